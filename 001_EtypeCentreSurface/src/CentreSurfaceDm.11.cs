@@ -1,0 +1,378 @@
+using System.Windows.Input;
+using WiMP_ControlSurface_WPF;
+using Galritra.Objects;
+using Memory;
+using Galritra.Properties;
+using static ExtensionMethods.ExtensionMethodClass;
+using Microsoft.Practices.EnterpriseLibrary.Logging;
+using System.Windows;
+using System.Reflection;
+using SharedResources;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Application = System.Windows.Application;
+using System.IO.Ports;
+using System.IO;
+using Galritra;
+using Galritra.Objects.StateVariablesIds;
+using Galritra.Objects.ModuleInfo;
+using Galritra.Enums;
+using System;
+using System.Timers;
+using System.Windows.Threading;
+using Etype_CentreSurface.EventArgs;
+using Controls;
+using SharedControls.ViewModel.MetaData;
+using System.Windows.Input;
+using SharedControls.ViewModel.Vm_Bases;
+using Galritra.Objects.Enum;
+using System.Windows.Media.Effects;
+
+namespace Etype_CentreSurface
+{
+    public partial class CentreSurfaceDm : SurfaceDevice
+    {
+        /// <summary>
+        /// if the console just powered up lets restore the last state
+        /// </summary>
+        public void ReProcessPowerUpSnapshot()
+        {
+            // Only meaningful when CheckForSnapShot returns true; otherwise it is left unused and
+            // no date is published.
+            DateTime SnapshotTime;
+            // go process the file list
+            if (AutoSnapshots.CheckForSnapShot(out SnapshotTime))
+            {
+                // GetDateTimeFormats('g') returns every general short date/time pattern of the
+                // current culture, and this takes the third one. The culture must supply at least
+                // three such patterns, or the index throws.
+                string Result = SnapshotTime.GetDateTimeFormats('g')[2].ToString();
+                SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.AutoSnapShotDateTime, Result, true);
+            }
+        }
+
+        /// <summary>
+        /// Callback method that handles the Usb Key Changed event.
+        /// </summary>
+        /// <param name="sender">The <see cref="System.Object"/> instance containing the event data.</param>
+        /// <param name="e">The <see cref="UsbKeyEventArgs"/> instance containing the event data.</param>
+        private void HandleUsbKeyEvent(object sender, UsbKeyEventArgs e)
+        {
+            // Only insertion and removal change state; every other action is ignored.
+            switch (e.Action)
+            {
+                // The drive letter comes from MainWindow, which must already hold the inserted
+                // key's letter when this event arrives.
+                case UsbAction.Inserted:
+                    // Found a USB drive
+                    MonitorUsbKey(MainWindow.UsbDriveLetter);
+                    break;
+
+                // Both USB info fields are blanked so the UI shows no details of a key that is
+                // gone. The watcher is then stopped so it raises no events for the removed drive.
+                case UsbAction.Removed:
+                    // Removed
+                    SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.UsbDate, string.Empty, true);
+                    SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.UsbProductVersion, string.Empty, true);
+                    watcher.EnableRaisingEvents = false;
+                    break;
+
+                // invalid shares the default branch, so both do nothing.
+                case UsbAction.invalid:
+                default:
+                    // Invalid
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Close and release resources the Import (with progress bar) used.
+        /// </summary>
+        private void ImportFinished(bool ProjectSettingsFilesImported = false, bool userDefLayersImported = false)
+        {
+            // Any exception is only logged, not rethrown. The remaining steps after the failing
+            // one, including the cursor restore, are then skipped.
+            try
+            {
+                // The progress window closes first, before any page refresh, so the user sees the
+                // refreshed pages rather than the progress bar.
+                LongOperationWindow.Close();
+
+                // The user options page is reloaded only when project settings files came in;
+                // otherwise it keeps its current content.
+                if (ProjectSettingsFilesImported)
+                {
+                    MainMenu?.UserOptionPage?.updatePage();
+                }
+
+                if (userDefLayersImported)
+                {
+                    // Layer refresh and the main menu notification happen only while a main menu
+                    // exists.
+                    if (MainMenu != null)
+                    {
+                        MainMenu?.UserLayerPage?.updatePage(true);
+                        StateVars sv = new StateVars();
+                        SvMap?.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.RefreshMainMenu, out sv);
+                        // Notifying the RefreshMainMenu subscribers makes the main menu pick up
+                        // the newly imported user layers.
+                        sv.NotifySubscriber();
+                    }
+                }
+
+                // Direct the state change into the code side
+                UpdateUsbKeyObservers(usbGalritraExportsFolder);
+                // This runs after the USB observers are updated, so the project and show lists
+                // reflect the exports folder just handled.
+                RefreshProjectsAndShows();
+                // This puts back the cursor that was in place before the import began.
+                Mouse.OverrideCursor = savedCursor;
+            }
+
+            catch (Exception ex)
+            {
+                Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.",
+                    MethodBase.GetCurrentMethod().Name, ExceptionHelper.GetExceptionLine(ex), ex.ToString()));
+            }
+        }
+
+        /// <summary>
+        /// Initialize a subset of the SVs used for automation.
+        /// </summary>
+        private void InitAutomation()
+        {
+            //                                  SV ID,                                    Event Handler,
+            // Project management section
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabCurrProj_TxtProjName, null, " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabCurrProj_TxtCreated, null, " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabCurrProj_TxtModified, null, " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabCurrProj_TxtUser, null, " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabCurrProj_TxtDescription, null, " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabProjMan_Name, null, " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabProjMan_Created, null, " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabProjMan_Modified, null, " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabProjMan_User, null, " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabProjMan_Description, null, " "); // Local
+            // Most string SVs here start as a single space and have no handler. This one routes
+            // changes to the number pad string update.
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabProjMan_NumCues, new EventHandler<SvEventArgs>(CmdNumberPadStringUpdate), " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabCurrProj_TxtNumScenes, null, " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.UsbProductVersion, null, " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.UsbDate, null, " "); // Local
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabCurrProj_ChkShow, null); // Local
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabCurrProj_ChkProject, null); // Local
+
+            // Cue list management section
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabCueLists_ChkKeepMic, null);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabCueLists_ChkKeepAssig, null);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabCueLists_ChkDelayRampMic, null);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabCueLists_ChkDelayRampAssig, null);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabCueLists_ChkConfirmTransition, null);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabCueLists_ChkRetainBusVUunderMute, null);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabCueLists_ChkMuteAutoUnlatch, null);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabCueLists_ChkShowDelayRampCurve, null);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabCueLists_ChkShowSelectAvailable, null);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabCueLists_ChkShowActiveAssigDestNames, null);
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.CurShowName, null, " "); // Local
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabCueLists_ChkProjects, null);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabCueLists_ChkShows, null);
+            // Block SVs carry list content rather than a single value. This list has no handler
+            // and is only written for display.
+            AttachBlockSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabCueLists_ListCqProjetsShows, null); // Local
+            // Changes to the cue list contents are handled by CueListCuesUpdated.
+            AttachBlockSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabCueListManage_ListCues, new EventHandler<SvEventArgs>(CueListCuesUpdated));
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.CentreCueListContentProject, new EventHandler<SvEventArgs>(CommandCueListProject), " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.CentreCueListContentCues, new EventHandler<SvEventArgs>(CommandCueListCues), " "); // Local
+
+            // Project management section
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabProjMan_NewAction, new EventHandler<SvEventArgs>(CommandProjNew), " "); // Local
+            // Each project action SV is a string command with its own handler. Writing to the SV
+            // is what triggers the action.
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabProjMan_ActivateAction, new EventHandler<SvEventArgs>(CommandProjActivate), " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabProjMan_RenameAction, new EventHandler<SvEventArgs>(CommandProjRename), " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabProjMan_SaveAction, new EventHandler<SvEventArgs>(CommandProjSave), " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabProjMan_ImportAction, new EventHandler<SvEventArgs>(CommandProjImport), " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabProjMan_ExportAction, new EventHandler<SvEventArgs>(CommandProjExport), " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabProjMan_DeleteAction, new EventHandler<SvEventArgs>(CommandProjDelete), " "); // Local
+
+            // Selecting in the project list view arrives through this SV and is handled by
+            // CommandProjSelect.
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabProjMan_ListView, new EventHandler<SvEventArgs>(CommandProjSelect), " "); // Local
+            // Cue list (show) management section
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabShowMan_NewAction, new EventHandler<SvEventArgs>(CommandShowNew), " "); // Local
+            // Show actions mirror the project actions above, one handler per command.
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabShowMan_ActivateAction, new EventHandler<SvEventArgs>(CommandShowActivate), " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabShowMan_RenameAction, new EventHandler<SvEventArgs>(CommandShowRename), " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabShowMan_SaveAction, new EventHandler<SvEventArgs>(CommandShowSave), " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabShowMan_ImportAction, new EventHandler<SvEventArgs>(CommandShowImport), " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabShowMan_ExportAction, new EventHandler<SvEventArgs>(CommandShowExport), " "); // Local
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabShowMan_DeleteAction, new EventHandler<SvEventArgs>(CommandShowDelete), " "); // Local
+
+            //Usb File Management
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabUsbFiles_DeleteAction, new EventHandler<SvEventArgs>(CommandUsbFileRename), " ");
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabUsbFiles_RenameAction, new EventHandler<SvEventArgs>(CommandUsbFileDelete), " ");
+
+            // The power button is a switch SV whose handler is CommandPowerButton.
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.PowerButton, new EventHandler<SvEventArgs>(CommandPowerButton));
+
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.ConfIndConsoleMode);
+
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabShowMan_ChkSelectAll); // Local: This Is the Show check box
+
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.SettingsSeyeTrackingStatus);
+            // Replies to the auto shutdown and auto load snapshot prompts come back through these
+            // string SVs.
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.cmdAutoShutdown, new EventHandler<SvEventArgs>(CommandShutdownReply), " ");
+            // This is where ReProcessPowerUpSnapshot publishes the formatted snapshot time.
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.AutoSnapShotDateTime, null, " ");
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.cmdAutoLoadSnapShot, new EventHandler<SvEventArgs>(CommandLoadSnapShotReply), " ");
+
+            // Surface lock and auto data ready are both registered with an explicit initial value
+            // of 0.
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.CentreLockSurface, new EventHandler<SvEventArgs>(CommandLockSurface), 0);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.CentreAutoDataReadyEnabled, new EventHandler<SvEventArgs>(CommandAutoDataReady), 0);
+
+            // These profile switches have no handler; other code reads their values.
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProfileSettingsLamps);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProfileSettingsEyTkCalib);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProfileSettingsVuOnStart);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProfileSettingsAuxSndFx);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProfileSettingsClearOnShw);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProfileSettingsAllUsrParm);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProfileSettingsAutoSnapshot);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProfileSettingsConfirmExit);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProfileSettingsLockOnStart);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProfileSettingsKeepLayers);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProfileSettingsShowTooltips);
+
+            // percentage SVs
+
+            AttachPercentageSv(StateVariableIDs.CentreSurfaceDeviceIDs.Brightness_value, 50, new EventHandler<SvEventArgs>(CommandMetersBrightness));
+            // All five brightness levels start at 50 percent. Each one has its own handler.
+            AttachPercentageSv(StateVariableIDs.CentreSurfaceDeviceIDs.SurfBrightness_value, 50, new EventHandler<SvEventArgs>(CommandSurfaceBrightness));
+            AttachPercentageSv(StateVariableIDs.CentreSurfaceDeviceIDs.ScreenBrightness_value, 50, new EventHandler<SvEventArgs>(CommandScreenBrightness));
+            AttachPercentageSv(StateVariableIDs.CentreSurfaceDeviceIDs.MasterBrightness_value, 50, new EventHandler<SvEventArgs>(CommandMasterBrightness));
+            AttachPercentageSv(StateVariableIDs.CentreSurfaceDeviceIDs.LampBrightness_value, 50, new EventHandler<SvEventArgs>(CommandLampBrightness));
+
+            // Each platform version string has its own handler to fill or react to its value.
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.SettingsAudioPlatformVersion, new EventHandler<SvEventArgs>(CommandVersionAudio), " ");
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.SettingsMainPlatformVersion, new EventHandler<SvEventArgs>(CommandVersionMain), " ");
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.SettingsAuxPlatformVersion, new EventHandler<SvEventArgs>(CommandVersionAuto), " ");
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.SettingsCentreVersion, new EventHandler<SvEventArgs>(CommandVersionCentre), " ");
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.SettingsCueVersion, new EventHandler<SvEventArgs>(CommandVersionBridge), " ");
+
+            // Each solo mode switch has its own handler.
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProfileSettingsIpSoloMode, new EventHandler<SvEventArgs>(CommandIpSoloMode));
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProfileSettingsOpSoloMode, new EventHandler<SvEventArgs>(CommandOpSoloMode));
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProfileSettingsSipSoloMode, new EventHandler<SvEventArgs>(CommandSIPSoloMode));
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProfileSettingsSoloMode, new EventHandler<SvEventArgs>(CommandSoloPrioMode));
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProfileSettingsIpSoloIsIp, new EventHandler<SvEventArgs>(CommandAutoCanMode));
+
+            // All six meter mode switches share CommandMeterMode. The handler must tell them apart
+            // from the event arguments, so a new mode added here needs handling there too.
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MeterMode_00, new EventHandler<SvEventArgs>(CommandMeterMode));
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MeterMode_01, new EventHandler<SvEventArgs>(CommandMeterMode));
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MeterMode_02, new EventHandler<SvEventArgs>(CommandMeterMode));
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MeterMode_03, new EventHandler<SvEventArgs>(CommandMeterMode));
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MeterMode_04, new EventHandler<SvEventArgs>(CommandMeterMode));
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MeterMode_05, new EventHandler<SvEventArgs>(CommandMeterMode));
+
+            // Both trims start at 50. PFL trim drives the headphones and monitor trim drives the
+            // monitor view.
+            AttachGainSv(StateVariableIDs.CentreSurfaceDeviceIDs.TrimPFL, 50, new EventHandler<SvEventArgs>(CommandPflTrim)); // Headphones
+            AttachGainSv(StateVariableIDs.CentreSurfaceDeviceIDs.TrimMonitor, 50, new EventHandler<SvEventArgs>(CommandMonitorTrim)); // MonitorView
+            // M_Mon, Silence, M_CR1 and M_CR2 share one handler, so it must identify the source
+            // SV.
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.M_Mon, new EventHandler<SvEventArgs>(CommandMonitorMode));
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.Silence, new EventHandler<SvEventArgs>(CommandMonitorMode));
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.M_CR1, new EventHandler<SvEventArgs>(CommandMonitorMode));
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.M_CR2, new EventHandler<SvEventArgs>(CommandMonitorMode));
+            // The tape switch has a separate handler, CommandMonitorScrn.
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.CentreMonitorMonitorTapeSwitch, new EventHandler<SvEventArgs>(CommandMonitorScrn));
+        }
+
+        /// <summary>
+        /// Initializing channels array.
+        /// </summary>
+        private void InitializingChannelArrays()
+        {
+            // DisplayedInputChannelMainNames must hold at least channels.Length entries, or this
+            // throws.
+            for (int channelIndex = 0; channelIndex < channels.Length; channelIndex++)
+            {
+                // Each channel gets its own state variable, seeded with that channel's main
+                // display name.
+                channels[channelIndex] = new StateVarsString(Galritra.Objects.BaseObject.DisplayedInputChannelMainNames[channelIndex], false, false);
+            }
+        }
+
+        /// <summary>
+        /// Initializes the callbacks and local variables used in this project.
+        /// </summary>
+        private void InitLocals()
+        {
+            // Dictionary Add throws on a duplicate key, so this method must run only once per
+            // SvMap, and these IDs must not already be registered elsewhere.
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.LeftSurfaceRunning, this.LeftSurfaceRunningSv);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.Restart, this.ConsoleRestartSv);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.ConsoleMode, this.ConsoleModeSv);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.ConsoleType, this.ConsoleTypeSv);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.HeadAmpConsoleMode, this.HeadAmpConsoleModeSv);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.MicTracking, this.MicTrackingSv);
+            ((Dictionary<StateVariableIDs.CentreSurfaceDeviceIDs, StateVars>)SvMap).Add(StateVariableIDs.CentreSurfaceDeviceIDs.MicAutoNull, this.MicAutoNullSv);
+            // From here on, each ID maps to an existing field, so later writes through SvMap reach
+            // these same objects.
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.ProcessingWavesPresent, this.ProcessWavesSv);
+            ((Dictionary<StateVariableIDs.CentreSurfaceDeviceIDs, StateVars>)SvMap).Add(StateVariableIDs.CentreSurfaceDeviceIDs.MetersMultiplexed, this.Meterdata);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.Rack1Present, this.Rack1PresentSv);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.Rack2Present, this.Rack2PresentSv);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.AudioRackPresenceStatus, this.AudioRackStatus);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.LeftMasterSurfaceStatus, this.LeftMasterSurface);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.LeftSlaveSurfaceStatus, this.LeftSlaveSurface);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.RightMasterSurface, this.RightMasterSurface);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.RightSlaveSurface, this.RightSlaveSurface);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.CentreMasterSurface, this.CentreMasterSurface);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.CentreSlaveSurface, this.CentreSlaveSurface);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.SamMasterSurfaceStatus, this.SamMasterSurface);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.SamSlaveSurfaceStatus, this.SamSlaveSurface);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.AutoSurfaceStatus, this.AutoSurface);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.RemoteSurfaceStatus, this.RemoteSurface);
+
+            // The indexer replaces any existing entry instead of throwing, so these assignments
+            // may be repeated. Only the five IDs listed here get a processing function.
+            svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.LeftSurfaceRunning] = processLeftSurfaceRunning;
+            svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.ConsoleMode] = process_ConsoleMode;
+            svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.ConsoleType] = process_ConsoleType;
+            svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.HeadAmpConsoleMode] = process_HeadAmpConsoleMode;
+            svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.ProcessingWavesPresent] = process_Waves;
+        }
+
+        /// <summary>
+        /// Initializes the meter buffers.
+        /// </summary>
+        private void InitMeterBuffers()
+        {
+            // The six input buffers must each hold at least MaxInputChannels entries.
+            for (int i = 0; i < Galritra.Objects.BaseObject.MaxInputChannels; i++)
+            {
+                // Every slot starts at the default raw value, so no meter shows a reading before
+                // real data arrives.
+                RawMeterBlockInputA[i] = INT_RawMeterBlockDefault;
+                RawMeterBlockInputB[i] = INT_RawMeterBlockDefault;
+                RawMeterBlockInputC[i] = INT_RawMeterBlockDefault;
+                RawMeterBlockInputD[i] = INT_RawMeterBlockDefault;
+                RawMeterBlockInputComp[i] = INT_RawMeterBlockDefault;
+                RawMeterBlockInputGateState[i] = INT_RawMeterBlockDefault;
+            }
+
+            // The LCR and output buffers are sized by the output channel count, not the input
+            // count.
+            for (int i = 0; i < Galritra.Objects.BaseObject.MaxOutputChannels; i++)
+            {
+                RawMeterBlockLCR[i] = INT_RawMeterBlockDefault;
+                RawMeterBlockOutput[i] = INT_RawMeterBlockDefault;
+                RawMeterBlockOutputComp[i] = INT_RawMeterBlockDefault;
+            }
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace Etype_CentreSurface
+{
+    public class UsbKeyEventArgs : EventArgs
+    {
+        public UsbKeyEventArgs(UsbAction action, String s)
+        {
+            this.Action = action;
+            this.Message = s;
+        }
+
+        public String Message { get; set; }
+
+        public UsbAction Action { get; set; }
+    }
+}

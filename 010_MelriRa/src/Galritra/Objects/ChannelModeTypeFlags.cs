@@ -1,0 +1,15 @@
+namespace Galritra.Objects
+{
+    public enum ChannelModeTypeFlags : ushort
+    {
+        /// <summary>
+        /// Implicit values run 0 to 5. Linked and stereo each split into left and right.
+        /// </summary>
+        Channel_Mono,
+        Channel_Linked_Left,
+        Channel_Linked_Right,
+        Channel_Stereo_Left,
+        Channel_Stereo_Right,
+        Channel_VCA
+    }
+}

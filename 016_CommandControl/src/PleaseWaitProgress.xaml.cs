@@ -1,0 +1,48 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace CommandControl
+{
+    /// <summary>
+    /// Interaction logic for PleaseWaitProgress.xaml
+    /// </summary>
+    public partial class PleaseWaitProgress : Window
+    {
+        public PleaseWaitProgress(string txt, bool ShowExit = false)
+        {
+            InitializeComponent();
+            WhatsInstallingText = txt;
+            // Hidden rather than Collapsed keeps the button's row height, so the window layout
+            // stays the same either way.
+            if (ShowExit == true) { ExitButton.Visibility = Visibility.Visible; }
+            else { ExitButton.Visibility = Visibility.Hidden; }
+        }
+        private int progress = 0;
+        public delegate void UpdateProgressStatus();
+        /// <summary>
+        /// Post-increment shows the old count, so the first call sets the bar to 0 and the bar
+        /// reaches Maximum only on call Maximum+1; WPF clamps values past Maximum.
+        /// </summary>
+        public void UpdateBarStatus() => PleaseWaitBar.Value = progress++;
+
+        public delegate void ClearProgressStatus();
+        public delegate void CloseWaitScreen();
+        public void Done() => Close();
+
+        /// <summary>
+        /// Set before advancing; the bar's Minimum is 0.
+        /// </summary>
+        public void SetProgressLength(int howlong) => PleaseWaitBar.Maximum = howlong;   // set the length of the progress bar
+
+        public string WhatsInstallingText
+        {
+            get => Installing_Text.Text;
+            set { Installing_Text.Text = value; }
+        }
+
+        private void ExitPleaseWait(object sender, RoutedEventArgs e)  // the exit button
+        {
+            Done();         // allow the user to bail out
+        }
+    }
+}

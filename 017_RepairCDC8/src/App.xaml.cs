@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace RepairCDC8
+{
+    public partial class App : Application
+    {
+    }
+}

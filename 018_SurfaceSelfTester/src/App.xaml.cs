@@ -1,0 +1,7 @@
+using System.Windows;
+
+namespace SurfaceSelfTester {
+    public partial class App : Application
+    {
+    }
+}
