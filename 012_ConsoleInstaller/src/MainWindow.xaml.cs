@@ -101,10 +101,10 @@ namespace ConsoleInstaller {
             // This runs on the UI thread and waits without limit for the background tool to exit,
             // so the window is not shown before that.
             SetDesktopBackground();
-            // The window is placed at the position that LanveTro.ScreenData reports for
+            // The window is placed at the position that SharedResources.ScreenData reports for
             // index 0.
-            Top = LanveTro.ScreenData.Y(0);
-            Left = LanveTro.ScreenData.X(0);
+            Top = SharedResources.ScreenData.Y(0);
+            Left = SharedResources.ScreenData.X(0);
             InstallProgress.Value = 0;
             InstallProgress.Maximum = 6;
         }

@@ -1,7 +1,7 @@
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
-using LanveTro;
+using SharedResources;
 
 namespace ConsoleInstaller
 {

@@ -17,6 +17,15 @@ namespace CommandControl
             if (ShowExit == true) { ExitButton.Visibility = Visibility.Visible; }
             else { ExitButton.Visibility = Visibility.Hidden; }
         }
+
+        /// <summary>
+        /// The wait window of the automation surface: its caller centres it on this screen.
+        /// </summary>
+        public PleaseWaitProgress(int screenNumber) : this(string.Empty)
+        {
+            this.screenNumber = screenNumber;
+        }
+        public int screenNumber;
         private int progress = 0;
         public delegate void UpdateProgressStatus();
         /// <summary>

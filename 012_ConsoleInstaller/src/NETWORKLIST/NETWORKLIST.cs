@@ -23,6 +23,19 @@ namespace NETWORKLIST {
     /// <summary>
     /// The Guid must equal the COM interface ID, or the cast from the COM object fails.
     /// </summary>
+    /// <summary>
+    /// The Network List Manager object (CLSID DCB00C01-570F-4A9B-8D69-199FDBA5723B) as the installer
+    /// casts it: the Guid is that of INetworkListManager, so the cast is a QueryInterface for it.
+    /// GetNetworks is its first method after IDispatch.
+    /// </summary>
+    [Guid("DCB00000-570F-4A9B-8D69-199FDBA5723B"), TypeIdentifier]
+    [ComImport]
+    public interface NetworkListManager {
+        [DispId(1)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        IEnumNetworks GetNetworks([In] NLM_ENUM_NETWORK Flags);
+    }
     [Guid("DCB00002-570F-4A9B-8D69-199FDBA5723B"), TypeIdentifier]
     [ComImport]
     public interface INetwork {

@@ -254,10 +254,10 @@ namespace ConsoleLauncher
                     for (Int32 i = 1; i < 255; i++)
                     {
                         // Drives the progress bar: +0.1 per step, wrapping to 0 above 999.
-                        ServerSelectWindow.scancounter += (float)0.1;
-                        if (ServerSelectWindow.scancounter > 999)
+                        scancounter += (float)0.1;
+                        if (scancounter > 999)
                         {
-                            ServerSelectWindow.scancounter = 0;
+                            scancounter = 0;
                         }
                         string ip = stem + i.ToString();
                         Ping ping = new Ping();
@@ -278,10 +278,10 @@ namespace ConsoleLauncher
             // at most.
             do
             {
-                ServerSelectWindow.scancounter += (float)0.1;
-                if (ServerSelectWindow.scancounter > 999)
+                scancounter += (float)0.1;
+                if (scancounter > 999)
                 {
-                    ServerSelectWindow.scancounter = 0;
+                    scancounter = 0;
                 }
                 System.Threading.Thread.Sleep(1);
             }
@@ -305,10 +305,10 @@ namespace ConsoleLauncher
 
             for (Int32 i = 1; i < 255; i++)
             {
-                ServerSelectWindow.scancounter += (float)0.1;
-                if (ServerSelectWindow.scancounter > 999)
+                scancounter += (float)0.1;
+                if (scancounter > 999)
                 {
-                    ServerSelectWindow.scancounter = 0;
+                    scancounter = 0;
                 }
                 string ip = stem + i.ToString();
                 Ping ping = new Ping();
@@ -324,10 +324,10 @@ namespace ConsoleLauncher
             }
             do
             {
-                ServerSelectWindow.scancounter += (float)0.1;
-                if (ServerSelectWindow.scancounter > 999)
+                scancounter += (float)0.1;
+                if (scancounter > 999)
                 {
-                    ServerSelectWindow.scancounter = 0;
+                    scancounter = 0;
                 }
                 System.Threading.Thread.Sleep(100);
                 System.Console.WriteLine("Try {0}", tryCount);
@@ -344,10 +344,10 @@ namespace ConsoleLauncher
         /// </summary>
         static void PingCompletedCallback(object sender, PingCompletedEventArgs e)
         {
-            ServerSelectWindow.scancounter += (float)0.1;
-            if (ServerSelectWindow.scancounter > 999)
+            scancounter += (float)0.1;
+            if (scancounter > 999)
             {
-                ServerSelectWindow.scancounter = 0;
+                scancounter = 0;
             }
             if (e.Cancelled)
             {
@@ -373,10 +373,10 @@ namespace ConsoleLauncher
                 return;
             if (reply.Status == IPStatus.Success)
             {
-                ServerSelectWindow.scancounter += (float)0.1;
-                if (ServerSelectWindow.scancounter > 999)
+                scancounter += (float)0.1;
+                if (scancounter > 999)
                 {
-                    ServerSelectWindow.scancounter = 0;
+                    scancounter = 0;
                 }
                 try
                 {
@@ -395,6 +395,11 @@ namespace ConsoleLauncher
         /// </summary>
         static Mutex SafeTest = new Mutex();
         static int tryCount;
+        /// <summary>
+        /// Shared progress value. Scanning code adds 0.1 per step and wraps past 999; 1000 marks a
+        /// finished scan with results. The launcher's ServerSelectWindow shows it.
+        /// </summary>
+        public static float scancounter = 0;
         static List<IPHostEntry> returnOfList;
     }
 }

@@ -162,7 +162,10 @@ namespace SharedResources
             CueDisplay,
             FilterUpdate,
             CueListSeqUpdate,
-            CueEventsUpdate
+            CueEventsUpdate,
+            Undefined = NoCommand,
+            CueListFilterUpdate = FilterUpdate,
+            CueListEventsUpdate = CueEventsUpdate
         }
     }
 
@@ -219,7 +222,20 @@ namespace SharedResources
             SaveRipple,
             PreviewSnapShot,
             User1SnapShot,
-            User2SnapShot
+            User2SnapShot,
+            SaveEdit,
+            AddTo,
+            Insert,
+            Replace,
+            Default,
+            DontSaveToHistory,
+            ClearCache,
+            UpdateSnapshot,
+            NoBackupButtonSetting,
+            NoBackupFaderSetting,
+            NoBackupMoreSetting,
+            SaveEntryNotSptBackup,
+            SaveEditNotSptBackup
         }
     }
 }

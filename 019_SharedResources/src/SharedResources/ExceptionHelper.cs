@@ -3,7 +3,7 @@ using System.Diagnostics;
 
 namespace SharedResources
 {
-    public class ExceptionHelper
+    public static class ExceptionHelper
     {
         /// <summary>
         /// gets the exception line number, wrapped code
@@ -11,7 +11,7 @@ namespace SharedResources
         /// <param name="ex"></param>
         /// <returns>return zero on error, if it fails then check the pdb
         /// is in the output folder, this is needed to get the line number</returns>
-        public static int GetExceptionLine(Exception ex)
+        public static int GetExceptionLine(this Exception ex)
         {
             int lineNumber = 0;
 
