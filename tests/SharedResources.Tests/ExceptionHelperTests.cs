@@ -2,8 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace SharedResources.Tests
 {
     public class ExceptionHelperTests

@@ -223,19 +223,19 @@ namespace SharedResources
             PreviewSnapShot,
             User1SnapShot,
             User2SnapShot,
-            SaveEdit,
             AddTo,
-            Insert,
             Replace,
-            Default,
             DontSaveToHistory,
             ClearCache,
-            UpdateSnapshot,
             NoBackupButtonSetting,
             NoBackupFaderSetting,
             NoBackupMoreSetting,
             SaveEntryNotSptBackup,
-            SaveEditNotSptBackup
+            SaveEditNotSptBackup,
+            SaveEdit = SaveCurrent,
+            Insert = AddCue,
+            Default = DefaultProject,
+            UpdateSnapshot = SnapShot
         }
     }
 }
