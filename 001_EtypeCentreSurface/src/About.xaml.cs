@@ -91,11 +91,11 @@ namespace Etype_CentreSurface
             string myString;
             switch (BaseObject.CDC_Consoletype)
             {
-                case BaseObject.eCDC_ConsoleType.cdc_five:
+                case BaseObject.eCDC_ConsoleType.CDC_FIVE:
                     myString = String.Format("CDC-5 {0}D V{1}", BaseObject.CDC_VersionDate,
                         BaseObject.CDC_VersionNumber);
                     break;
-                case BaseObject.eCDC_ConsoleType.cdc_six:
+                case BaseObject.eCDC_ConsoleType.CDC_Six:
                     myString = String.Format("CDC-6 {0}D V{1}", BaseObject.CDC_VersionDate,
                         BaseObject.CDC_VersionNumber);
                     break;
@@ -149,12 +149,12 @@ namespace Etype_CentreSurface
             myBitmapImage.BeginInit();
             switch (BaseObject.CDC_Consoletype)
             {
-                case BaseObject.eCDC_ConsoleType.cdc_five:
+                case BaseObject.eCDC_ConsoleType.CDC_FIVE:
                     myBitmapImage.UriSource =
                         new Uri("/Etype_CentreSurface;component/Logos/CDC five blue on white.png",
                             UriKind.Relative);
                     break;
-                case BaseObject.eCDC_ConsoleType.cdc_six:
+                case BaseObject.eCDC_ConsoleType.CDC_Six:
                     myBitmapImage.UriSource =
                         new Uri("/Etype_CentreSurface;component/Logos/CDC six blue on white.png",
                             UriKind.Relative);

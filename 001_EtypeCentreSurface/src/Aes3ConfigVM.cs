@@ -6,9 +6,7 @@ using System.Windows.Input;
 
 using Galritra.Utils.Commands;
 
-using CommonResources;
 
-using GENERAL_CLASS;
 
 namespace Etype_CentreSurface
 {
@@ -317,7 +315,7 @@ namespace Etype_CentreSurface
    /// <summary>
    /// Only the field matching ChangeType is filled in; the other keeps its default value.
    /// </summary>
-   public class AESConfigChangedEventArgs: EventArgs
+   public class AESConfigChangedEventArgs: System.EventArgs
    {
       public AESConfigChangedEventArgs(Aes3ConfigDataModel.AESConfigChangeType changeType)
       {

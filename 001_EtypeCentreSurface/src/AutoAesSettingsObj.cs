@@ -217,15 +217,15 @@ namespace Etype_CentreSurface
         /// </summary>
         public static cSvDataTable[] SvIdInitTable = new cSvDataTable[]
         {
-           new cSvDataTable ((ushort)StateVariableAutoIDs.AutoAesControlIds.Aes1SampleRate, 0,"AES_1_SampleRate", AutoStateVars.eAutomationReplaytypes.CentreSurfacePersistent, true),
-            new cSvDataTable ((ushort)StateVariableAutoIDs.AutoAesControlIds.Aes2SampleRate, 0,"AES_2_SampleRate", AutoStateVars.eAutomationReplaytypes.CentreSurfacePersistent, true),
-            new cSvDataTable ((ushort)StateVariableAutoIDs.AutoAesControlIds.Aes3SampleRate, 0,"AES_3_SampleRate", AutoStateVars.eAutomationReplaytypes.CentreSurfacePersistent, true),
-            new cSvDataTable ((ushort)StateVariableAutoIDs.AutoAesControlIds.Aes4SampleRate, 0,"AES_4_SampleRate", AutoStateVars.eAutomationReplaytypes.CentreSurfacePersistent, true),
+           new cSvDataTable ((ushort)StateVariableAutoIDs.AutoAesControlIds.AES_1_SampleRate, 0,"AES_1_SampleRate", AutoStateVars.eAutomationReplaytypes.CentreSurfacePersistent, true),
+            new cSvDataTable ((ushort)StateVariableAutoIDs.AutoAesControlIds.AES_2_SampleRate, 0,"AES_2_SampleRate", AutoStateVars.eAutomationReplaytypes.CentreSurfacePersistent, true),
+            new cSvDataTable ((ushort)StateVariableAutoIDs.AutoAesControlIds.AES_3_SampleRate, 0,"AES_3_SampleRate", AutoStateVars.eAutomationReplaytypes.CentreSurfacePersistent, true),
+            new cSvDataTable ((ushort)StateVariableAutoIDs.AutoAesControlIds.AES_4_SampleRate, 0,"AES_4_SampleRate", AutoStateVars.eAutomationReplaytypes.CentreSurfacePersistent, true),
 
-            new cSvDataTable ((ushort)StateVariableAutoIDs.AutoAesControlIds.Aes1ClockSource, 0,"AES_1_ClockSource", AutoStateVars.eAutomationReplaytypes.CentreSurfacePersistent, true),
-            new cSvDataTable ((ushort)StateVariableAutoIDs.AutoAesControlIds.Aes2ClockSource, 0,"AES_2_ClockSource", AutoStateVars.eAutomationReplaytypes.CentreSurfacePersistent, true),
-            new cSvDataTable ((ushort)StateVariableAutoIDs.AutoAesControlIds.Aes3ClockSource, 0,"AES_3_ClockSource", AutoStateVars.eAutomationReplaytypes.CentreSurfacePersistent, true),
-           new cSvDataTable ((ushort)StateVariableAutoIDs.AutoAesControlIds.Aes4ClockSource, 0, "AES_4_ClockSource", AutoStateVars.eAutomationReplaytypes.CentreSurfacePersistent, true),
+            new cSvDataTable ((ushort)StateVariableAutoIDs.AutoAesControlIds.AES_1_ClockSource, 0,"AES_1_ClockSource", AutoStateVars.eAutomationReplaytypes.CentreSurfacePersistent, true),
+            new cSvDataTable ((ushort)StateVariableAutoIDs.AutoAesControlIds.AES_2_ClockSource, 0,"AES_2_ClockSource", AutoStateVars.eAutomationReplaytypes.CentreSurfacePersistent, true),
+            new cSvDataTable ((ushort)StateVariableAutoIDs.AutoAesControlIds.AES_3_ClockSource, 0,"AES_3_ClockSource", AutoStateVars.eAutomationReplaytypes.CentreSurfacePersistent, true),
+           new cSvDataTable ((ushort)StateVariableAutoIDs.AutoAesControlIds.AES_4_ClockSource, 0, "AES_4_ClockSource", AutoStateVars.eAutomationReplaytypes.CentreSurfacePersistent, true),
         };
         #endregion
 

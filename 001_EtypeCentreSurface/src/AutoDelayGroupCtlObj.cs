@@ -4,11 +4,8 @@ using System.Collections.Generic;
 using Galritra;
 using Galritra.Objects;
 using Galritra.Messages;
-using Galritra.SoundNetwork;
 using SharedResources;
-using SharedResources.StaticCueData;
-using Galritra.EventPars;
-using Galritra.EventMessages;
+using static SharedResources.StaticCueData;
 
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 

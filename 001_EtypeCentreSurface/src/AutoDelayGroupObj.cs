@@ -9,7 +9,6 @@ using MelriRa.Properties;
 using SharedResources;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using CyneVex;
-using Galritra.Extensions;
 
 
 
@@ -60,7 +59,7 @@ namespace Etype_CentreSurface
                 {
                     switch (SvIdInitTable[variableIdx].AutoSvType)
                     {
-                        case AutoStateVars.eAutomationdatatypes.Block:
+                        case AutoStateVarsTypes.AutoSvBlock:
                             // Block controls start with two-byte buffers in both directions. A
                             // recalled block of another length therefore counts as changed, and
                             // always notifies.
@@ -75,21 +74,21 @@ namespace Etype_CentreSurface
                             SvMap.Add((StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs)(SvIdInitTable[variableIdx].AutoSvID), AutoSvBlock);
                             AutoSvBlock.Parent = this;
                             break;
-                        case AutoStateVars.eAutomationdatatypes.Byte:
+                        case AutoStateVarsTypes.AutoSvByte:
                             AutoStateVarsByte AutoSvByte = new AutoStateVarsByte(SvIdInitTable[variableIdx].AutoXmlTag, ref AutoDelayGroup[ind_index]);
                             AutoSvByte.SvReplayMask = SvIdInitTable[variableIdx].ReplayScope;
 
                             SvMap.Add((StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs)(SvIdInitTable[variableIdx].AutoSvID), AutoSvByte);
                             AutoSvByte.Parent = this;
                             break;
-                        case AutoStateVars.eAutomationdatatypes.Freq:
+                        case AutoStateVarsTypes.AutoSvFreq:
                             AutoStateVarsFreq AutoSvFreq = new AutoStateVarsFreq(SvIdInitTable[variableIdx].AutoXmlTag, ref AutoDelayGroup[ind_index]);
                             AutoSvFreq.SvReplayMask = SvIdInitTable[variableIdx].ReplayScope;
 
                             SvMap.Add((StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs)(SvIdInitTable[variableIdx].AutoSvID), AutoSvFreq);
                             AutoSvFreq.Parent = this;
                             break;
-                        case AutoStateVars.eAutomationdatatypes.Gain:
+                        case AutoStateVarsTypes.AutoSvGain:
                             AutoStateVarsGain AutoSvGain = new AutoStateVarsGain(SvIdInitTable[variableIdx].AutoXmlTag, ref AutoDelayGroup[ind_index]);
                             AutoSvGain.SvReplayMask = SvIdInitTable[variableIdx].ReplayScope;
 
@@ -105,21 +104,21 @@ namespace Etype_CentreSurface
                             SvMap.Add((StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs)(SvIdInitTable[variableIdx].AutoSvID), AutoSvGain10);
                             AutoSvGain10.Parent = this;
                             break;
-                        case AutoStateVars.eAutomationdatatypes.Switch:
+                        case AutoStateVarsTypes.AutoSvSwitch:
                             AutoStateVarsSwitch AutoSvSwitch = new AutoStateVarsSwitch(SvIdInitTable[variableIdx].AutoXmlTag, ref AutoDelayGroup[ind_index]);
                             AutoSvSwitch.SvReplayMask = SvIdInitTable[variableIdx].ReplayScope;
 
                             SvMap.Add((StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs)(SvIdInitTable[variableIdx].AutoSvID), AutoSvSwitch);
                             AutoSvSwitch.Parent = this;
                             break;
-                        case AutoStateVars.eAutomationdatatypes.String:
+                        case AutoStateVarsTypes.AutoSvString:
                             AutoStateVarsString AutoSvString = new AutoStateVarsString(SvIdInitTable[variableIdx].AutoXmlTag, ref AutoDelayGroup[ind_index]);
                             AutoSvString.SvReplayMask = SvIdInitTable[variableIdx].ReplayScope;
 
                             SvMap.Add((StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs)(SvIdInitTable[variableIdx].AutoSvID), AutoSvString);
                             AutoSvString.Parent = this;
                             break;
-                        case AutoStateVars.eAutomationdatatypes.Time:
+                        case AutoStateVarsTypes.AutoSvTime:
                             AutoStateVarsTime AutoSvTime = new AutoStateVarsTime(SvIdInitTable[variableIdx].AutoXmlTag, ref AutoDelayGroup[ind_index]);
                             AutoSvTime.SvReplayMask = SvIdInitTable[variableIdx].ReplayScope;
 
@@ -196,7 +195,7 @@ namespace Etype_CentreSurface
                         SvMap.TryGetValue((StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs)SvNumber, out Mod);
                         DecodeMessage(message, Mod);
                         break;
-                    case Message.eMsgType.DataMsgType:
+                    case Message.eMsgType.DataMsg:
                         DataMsg LocalMessage = (DataMsg)message;
                         SvNumber = LocalMessage.SvParamID;
                         AutoStateVars ModMod;
@@ -614,10 +613,10 @@ namespace Etype_CentreSurface
 		/// Each entry gives the control ID, data type, XML tag and replay scope. All four controls
 		/// here are marked NotReplayable.
 		/// </summary>
-		public static cSvDataTable[] SvIdInitTable = { 	new cSvDataTable((UInt16)StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs.DGAssignment,		    					AutoStateVars.eAutomationdatatypes.Block, 	"DGAssignmentBlock", AutoStateVars.eAutomationReplaytypes.NotReplayable, true),
-		 										new cSvDataTable((UInt16)StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs.DelayGroupName,		    					AutoStateVars.eAutomationdatatypes.String, 	"DelayGroupName", AutoStateVars.eAutomationReplaytypes.NotReplayable, true),
-		 										new cSvDataTable((UInt16)StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs.DelayGroupTime,		    					AutoStateVars.eAutomationdatatypes.Time, 	"DelayGroupTime", AutoStateVars.eAutomationReplaytypes.NotReplayable, true),
-		 										new cSvDataTable((UInt16)StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs.DGChannelAssign,		    					AutoStateVars.eAutomationdatatypes.Switch, 	"DGChannelAssign", AutoStateVars.eAutomationReplaytypes.NotReplayable, true),
+		public static cSvDataTable[] SvIdInitTable = { 	new cSvDataTable((UInt16)StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs.AssignmentBlock,		    					AutoStateVarsTypes.AutoSvBlock, 	"DGAssignmentBlock", AutoStateVars.eAutomationReplaytypes.NotReplayable, true),
+		 										new cSvDataTable((UInt16)StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs.Name,		    					AutoStateVarsTypes.AutoSvString, 	"DelayGroupName", AutoStateVars.eAutomationReplaytypes.NotReplayable, true),
+		 										new cSvDataTable((UInt16)StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs.DelayTime,		    					AutoStateVarsTypes.AutoSvTime, 	"DelayGroupTime", AutoStateVars.eAutomationReplaytypes.NotReplayable, true),
+		 										new cSvDataTable((UInt16)StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs.ChannelAssignInd,		    					AutoStateVarsTypes.AutoSvSwitch, 	"DGChannelAssign", AutoStateVars.eAutomationReplaytypes.NotReplayable, true),
 					  };
 		
 	}

@@ -124,31 +124,31 @@ namespace Etype_CentreSurface
         // This table is defined the orders of OBJECT message ports within an instance of this type
         // ie: the audio that this device will be subscribing for
         public static ushort[,] ChannelLinkData = new ushort[,] 
-                            { { (ushort)AutoFxReverbUnitIds.SVID_FX_REV_PRE_SET, (ushort)AutoFxReverbUnitIds.SVID_FX_REV_PRE_SET },
-                        { (ushort)AutoFxReverbUnitIds.SVID_FX_REV_NAME,(ushort)AutoFxReverbUnitIds.SVID_FX_REV_NAME},
-                        { (ushort)AutoFxReverbUnitIds.SVID_FX_REV_PRE_DELAY,(ushort)AutoFxReverbUnitIds.SVID_FX_REV_PRE_DELAY},
-                        { (ushort)AutoFxReverbUnitIds.SVID_FX_REV_HS_SHELF_FREQ ,(ushort)AutoFxReverbUnitIds.SVID_FX_REV_HS_SHELF_FREQ},
-                        { (ushort)AutoFxReverbUnitIds.SVID_FX_REV_HS_SHELF_GAIN ,(ushort)AutoFxReverbUnitIds.SVID_FX_REV_HS_SHELF_GAIN},
-                        { (ushort)AutoFxReverbUnitIds.SVID_FX_REV_HS_SHELF_IN ,(ushort)AutoFxReverbUnitIds.SVID_FX_REV_HS_SHELF_IN},
-                        { (ushort)AutoFxReverbUnitIds.SVID_FX_REV_LS_SHELF_FREQ ,(ushort)AutoFxReverbUnitIds.SVID_FX_REV_LS_SHELF_FREQ},
-                        { (ushort)AutoFxReverbUnitIds.SVID_FX_REV_LS_SHELF_GAIN ,(ushort)AutoFxReverbUnitIds.SVID_FX_REV_LS_SHELF_GAIN},
-                        { (ushort)AutoFxReverbUnitIds.SVID_FX_REV_LS_SHELF_IN ,(ushort)AutoFxReverbUnitIds.SVID_FX_REV_LS_SHELF_IN},
-                        { (ushort)AutoFxReverbUnitIds.SVID_FX_REV_TIME ,(ushort)AutoFxReverbUnitIds.SVID_FX_REV_TIME}, }; // End of ChannelLinkData
+                            { { (ushort)AutoFxReverbUnitIds.FxReverbPresetNumber, (ushort)AutoFxReverbUnitIds.FxReverbPresetNumber },
+                        { (ushort)AutoFxReverbUnitIds.ReverbName,(ushort)AutoFxReverbUnitIds.ReverbName},
+                        { (ushort)AutoFxReverbUnitIds.ReverbPreDelay,(ushort)AutoFxReverbUnitIds.ReverbPreDelay},
+                        { (ushort)AutoFxReverbUnitIds.HS_FilterFreq ,(ushort)AutoFxReverbUnitIds.HS_FilterFreq},
+                        { (ushort)AutoFxReverbUnitIds.HS_FilterGain ,(ushort)AutoFxReverbUnitIds.HS_FilterGain},
+                        { (ushort)AutoFxReverbUnitIds.HS_FilterIn ,(ushort)AutoFxReverbUnitIds.HS_FilterIn},
+                        { (ushort)AutoFxReverbUnitIds.LS_FilterFreq ,(ushort)AutoFxReverbUnitIds.LS_FilterFreq},
+                        { (ushort)AutoFxReverbUnitIds.LS_FilterGain ,(ushort)AutoFxReverbUnitIds.LS_FilterGain},
+                        { (ushort)AutoFxReverbUnitIds.LS_FilterIn ,(ushort)AutoFxReverbUnitIds.LS_FilterIn},
+                        { (ushort)AutoFxReverbUnitIds.ReverbTime ,(ushort)AutoFxReverbUnitIds.ReverbTime}, }; // End of ChannelLinkData
 
         // We keep a table of state variables that can be of a specific type
         public static cSvDataTable[] SvIdInitTable = new cSvDataTable[] 
                                 {   
                     // {SvId, SvType, Xml Tag, ReplayType, Published}
-                    new cSvDataTable((ushort)AutoFxReverbUnitIds.SVID_FX_REV_PRE_SET, 4, "FxReverbPresetNumber", AutoStateVars.eAutomationReplaytypes.State  ,  true ), 
-                    new cSvDataTable((ushort)AutoFxReverbUnitIds.SVID_FX_REV_NAME, 6, "ReverbName", AutoStateVars.eAutomationReplaytypes.State  ,  true ), 
-                    new cSvDataTable((ushort)AutoFxReverbUnitIds.SVID_FX_REV_PRE_DELAY, 7, "ReverbPreDelay", AutoStateVars.eAutomationReplaytypes.State  ,  true ), 
-                    new cSvDataTable((ushort)AutoFxReverbUnitIds.SVID_FX_REV_HS_SHELF_FREQ, 1, "HS_FilterFreq", AutoStateVars.eAutomationReplaytypes.State  ,  true ), 
-                    new cSvDataTable((ushort)AutoFxReverbUnitIds.SVID_FX_REV_HS_SHELF_GAIN, 2, "HS_FilterGain", AutoStateVars.eAutomationReplaytypes.State  ,  true ),
-                    new cSvDataTable((ushort)AutoFxReverbUnitIds.SVID_FX_REV_HS_SHELF_IN, 4, "HS_FilterIn", AutoStateVars.eAutomationReplaytypes.State  ,  true ),
-                    new cSvDataTable((ushort)AutoFxReverbUnitIds.SVID_FX_REV_LS_SHELF_FREQ, 1, "LS_FilterFreq", AutoStateVars.eAutomationReplaytypes.State  ,  true ), 
-                    new cSvDataTable((ushort)AutoFxReverbUnitIds.SVID_FX_REV_LS_SHELF_GAIN, 2, "LS_FilterGain", AutoStateVars.eAutomationReplaytypes.State  ,  true ), 
-                    new cSvDataTable((ushort)AutoFxReverbUnitIds.SVID_FX_REV_LS_SHELF_IN, 4, "LS_FilterIn", AutoStateVars.eAutomationReplaytypes.State  ,  true ),
-                    new cSvDataTable((ushort)AutoFxReverbUnitIds.SVID_FX_REV_TIME, 7, "ReverbTime", AutoStateVars.eAutomationReplaytypes.State  ,  true ),
+                    new cSvDataTable((ushort)AutoFxReverbUnitIds.FxReverbPresetNumber, 4, "FxReverbPresetNumber", AutoStateVars.eAutomationReplaytypes.State  ,  true ), 
+                    new cSvDataTable((ushort)AutoFxReverbUnitIds.ReverbName, 6, "ReverbName", AutoStateVars.eAutomationReplaytypes.State  ,  true ), 
+                    new cSvDataTable((ushort)AutoFxReverbUnitIds.ReverbPreDelay, 7, "ReverbPreDelay", AutoStateVars.eAutomationReplaytypes.State  ,  true ), 
+                    new cSvDataTable((ushort)AutoFxReverbUnitIds.HS_FilterFreq, 1, "HS_FilterFreq", AutoStateVars.eAutomationReplaytypes.State  ,  true ), 
+                    new cSvDataTable((ushort)AutoFxReverbUnitIds.HS_FilterGain, 2, "HS_FilterGain", AutoStateVars.eAutomationReplaytypes.State  ,  true ),
+                    new cSvDataTable((ushort)AutoFxReverbUnitIds.HS_FilterIn, 4, "HS_FilterIn", AutoStateVars.eAutomationReplaytypes.State  ,  true ),
+                    new cSvDataTable((ushort)AutoFxReverbUnitIds.LS_FilterFreq, 1, "LS_FilterFreq", AutoStateVars.eAutomationReplaytypes.State  ,  true ), 
+                    new cSvDataTable((ushort)AutoFxReverbUnitIds.LS_FilterGain, 2, "LS_FilterGain", AutoStateVars.eAutomationReplaytypes.State  ,  true ), 
+                    new cSvDataTable((ushort)AutoFxReverbUnitIds.LS_FilterIn, 4, "LS_FilterIn", AutoStateVars.eAutomationReplaytypes.State  ,  true ),
+                    new cSvDataTable((ushort)AutoFxReverbUnitIds.ReverbTime, 7, "ReverbTime", AutoStateVars.eAutomationReplaytypes.State  ,  true ),
 
                     }; // End of SvIdInitTable
 

@@ -9,7 +9,7 @@ using MelriRa.Properties;
 using Galritra.Data;
 using Galritra.Messages;
 using Galritra.Objects;
-using static Galritra.Objects.StateVariableAuto;
+using Galritra.Objects.StateVariableAuto;
 
 namespace Etype_CentreSurface
 {
@@ -43,10 +43,10 @@ namespace Etype_CentreSurface
         /// whether the variable is saved in cues. IDs must be unique, because SvMap.Add throws on a
         /// duplicate.
         /// </summary>
-        public static cSvDataTable[] SvIdInitTable = {   new cSvDataTable(0, (ushort)AutoStateVars.eAutoSvType.ObtGain, "Fader",  AutoStateVars.eAutomationReplaytypes.A1_Fader, true),
-                                                         new cSvDataTable(1, (ushort)AutoStateVars.eAutoSvType.ObtSwitch, "Mute", AutoStateVars.eAutomationReplaytypes.A2_Mute,  true),
-                                                         new cSvDataTable(2, (ushort)AutoStateVars.eAutoSvType.ObtSwitch, "HardMute", AutoStateVars.eAutomationReplaytypes.None,  false),
-                                                         new cSvDataTable(3, (ushort)AutoStateVars.eAutoSvType.ObtSwitch, "ChannelMutePressandHold",  AutoStateVars.eAutomationReplaytypes.None,  false)
+        public static cSvDataTable[] SvIdInitTable = {   new cSvDataTable(0, (ushort)AutoStateVarsTypes.AutoSvGain, "Fader",  AutoStateVars.eAutomationReplaytypes.A1_Fader, true),
+                                                         new cSvDataTable(1, (ushort)AutoStateVarsTypes.AutoSvSwitch, "Mute", AutoStateVars.eAutomationReplaytypes.A2_Mute,  true),
+                                                         new cSvDataTable(2, (ushort)AutoStateVarsTypes.AutoSvSwitch, "HardMute", AutoStateVars.eAutomationReplaytypes.None,  false),
+                                                         new cSvDataTable(3, (ushort)AutoStateVarsTypes.AutoSvSwitch, "ChannelMutePressandHold",  AutoStateVars.eAutomationReplaytypes.None,  false)
 
                                                      };
         /// <summary>
@@ -67,7 +67,7 @@ namespace Etype_CentreSurface
                 {
                     switch (SvIdInitTable[a].AutoSvType)
                     {
-                        case (ushort)AutoStateVars.eAutoSvType.ObtByte:
+                        case (ushort)AutoStateVarsTypes.AutoSvByte:
                             var svByte = new AutoStateVarsByte(SvIdInitTable[a].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
                             var SviD = SvIdInitTable[a].AutoSvID;
                             SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)SviD, svByte);
@@ -75,7 +75,7 @@ namespace Etype_CentreSurface
                             svByte.SaveInCueFile = SvIdInitTable[a].SaveInCueFile;
                             svByte.Parent = this;
                             break;
-                        case (ushort)AutoStateVars.eAutoSvType.ObtShort:
+                        case (ushort)AutoStateVarsTypes.AutoSvFreq:
                             var svShort = new AutoStateVarsFreq(SvIdInitTable[a].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
                             var SviD1 = SvIdInitTable[a].AutoSvID;
                             SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)SviD1, svShort);
@@ -83,7 +83,7 @@ namespace Etype_CentreSurface
                             svShort.SaveInCueFile = SvIdInitTable[a].SaveInCueFile;
                             svShort.Parent = this;
                             break;
-                        case (ushort)AutoStateVars.eAutoSvType.ObtGain:
+                        case (ushort)AutoStateVarsTypes.AutoSvGain:
                             var svfader1 = new AutoStateVarsGain(SvIdInitTable[a].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
                             var SviD01 = SvIdInitTable[a].AutoSvID;
                             SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)SviD01, svfader1);
@@ -95,7 +95,7 @@ namespace Etype_CentreSurface
                             svfader1.MaxGain = 10;
                             svfader1.MinGain = DspDriver.Min_dBs;
                             break;
-                        case (ushort)AutoStateVars.eAutoSvType.ObtPercentage:
+                        case (ushort)AutoStateVarsTypes.AutoSvPercentage:
                             var svPerc = new AutoStateVarsPercentage(SvIdInitTable[a].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
                             var SviD006 = SvIdInitTable[a].AutoSvID;
                             SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)SviD006, svPerc);
@@ -103,7 +103,7 @@ namespace Etype_CentreSurface
                             svPerc.SaveInCueFile = SvIdInitTable[a].SaveInCueFile;
                             svPerc.Parent = this;
                             break;
-                        case (ushort)AutoStateVars.eAutoSvType.ObtQFactor:
+                        case (ushort)AutoStateVarsTypes.AutoSvQ:
                             var svQ = new AutoStateVarsQ(SvIdInitTable[a].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
                             var ucSviC = SvIdInitTable[a].AutoSvID;
                             SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)ucSviC, svQ);
@@ -111,7 +111,7 @@ namespace Etype_CentreSurface
                             svQ.SaveInCueFile = SvIdInitTable[a].SaveInCueFile;
                             svQ.Parent = this;
                             break;
-                        case (ushort)AutoStateVars.eAutoSvType.ObtSwitch:
+                        case (ushort)AutoStateVarsTypes.AutoSvSwitch:
                             var svSwitch = new AutoStateVarsSwitch(SvIdInitTable[a].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
                             var MamSlime = SvIdInitTable[a].AutoSvID;
                             SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)MamSlime, svSwitch);
@@ -120,7 +120,7 @@ namespace Etype_CentreSurface
                             svSwitch.Parent = this;
                             break;
 
-                        case (ushort)AutoStateVars.eAutoSvType.ObtString:
+                        case (ushort)AutoStateVarsTypes.AutoSvString:
                             var svstr = new AutoStateVarsString(SvIdInitTable[a].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
                             var ucSviCx = SvIdInitTable[a].AutoSvID;
                             SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)ucSviCx, svstr);
@@ -128,7 +128,7 @@ namespace Etype_CentreSurface
                             svstr.SaveInCueFile = SvIdInitTable[a].SaveInCueFile;
                             svstr.Parent = this;
                             break;
-                        case (ushort)AutoStateVars.eAutoSvType.ObtTime:
+                        case (ushort)AutoStateVarsTypes.AutoSvTime:
                             var svt = new AutoStateVarsTime(SvIdInitTable[a].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
                             var MerSviS = SvIdInitTable[a].AutoSvID;
                             SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)MerSviS, svt);

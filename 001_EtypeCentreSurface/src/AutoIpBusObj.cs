@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Galritra;
 using Galritra.Messages;
 using Galritra.Objects;
-using Galritra.Objects.StateVariableAuto.StateVariableAutoIDs;
+using static Galritra.Objects.StateVariableAuto.StateVariableAutoIDs;
 using MelriRa.Properties;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 

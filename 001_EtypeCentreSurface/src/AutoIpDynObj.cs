@@ -230,7 +230,7 @@ namespace Etype_CentreSurface
                     new cSvDataTable((ushort) AutoIpDynIds.Chain_Q , (ushort) cSvTypes.SvAutoQ , "Chain_Q" , AutoStateVars.eAutomationReplaytypes.MixerContexts ,true ),
                     new cSvDataTable((ushort) AutoIpDynIds.Chain_InOut , (ushort) cSvTypes.SvAutoSwitch , "Chain_InOut" , AutoStateVars.eAutomationReplaytypes.MixerContexts ,true ),
                     new cSvDataTable((ushort) AutoIpDynIds.Chain_Shelf , (ushort) cSvTypes.SvAutoSwitch , "Chain_Shelf" , AutoStateVars.eAutomationReplaytypes.MixerContexts ,true ),
-                    new cSvDataTable((ushort) AutoIpDynIds.Chain_HighShelf , (ushort) cSvTypes.SvAutoSwitch , "Chain_HIGH_Shelf" , AutoStateVars.eAutomationReplaytypes.MixerContexts ,true ),
+                    new cSvDataTable((ushort) AutoIpDynIds.Chain_HIGH_Shelf , (ushort) cSvTypes.SvAutoSwitch , "Chain_HIGH_Shelf" , AutoStateVars.eAutomationReplaytypes.MixerContexts ,true ),
 
                     new cSvDataTable((ushort) AutoIpDynIds.Gate_InOut , (ushort) cSvTypes.SvAutoSwitch , "Gate_InOut" , AutoStateVars.eAutomationReplaytypes.MixerContexts ,true ),
                     new cSvDataTable((ushort) AutoIpDynIds.Gate_Threshold , (ushort) cSvTypes.SvAutoGain , "Gate_Threshold" , AutoStateVars.eAutomationReplaytypes.MixerContexts ,true ),
@@ -240,13 +240,13 @@ namespace Etype_CentreSurface
                     new cSvDataTable((ushort) AutoIpDynIds.Gate_Depth , (ushort) cSvTypes.SvAutoGain , "Gate_Depth" , AutoStateVars.eAutomationReplaytypes.MixerContexts ,true ),
 
                     new cSvDataTable((ushort) AutoIpDynIds.Compressor_InOut , (ushort) cSvTypes.SvAutoSwitch , "Compressor_InOut" , AutoStateVars.eAutomationReplaytypes.MixerContexts ,true ),
-                    new cSvDataTable((ushort) AutoIpDynIds.Compressor_Threshold , (ushort) cSvTypes.SvAutoGain , "Compressor_ThresholdLevel" , AutoStateVars.eAutomationReplaytypes.MixerContexts ,true ),
+                    new cSvDataTable((ushort) AutoIpDynIds.Compressor_ThresholdLevel , (ushort) cSvTypes.SvAutoGain , "Compressor_ThresholdLevel" , AutoStateVars.eAutomationReplaytypes.MixerContexts ,true ),
                     new cSvDataTable((ushort) AutoIpDynIds.Compressor_AttackTime , (ushort) cSvTypes.SvAutoTime , "Compressor_AttackTime" , AutoStateVars.eAutomationReplaytypes.MixerContexts ,true ),
                     new cSvDataTable((ushort) AutoIpDynIds.Compressor_Ratio , (ushort) cSvTypes.SvAutoRatio , "Compressor_Ratio" , AutoStateVars.eAutomationReplaytypes.BaseData ,true ),
                     new cSvDataTable((ushort) AutoIpDynIds.Compressor_Vintage , (ushort) cSvTypes.SvAutoSwitch , "Compressor_Vintage" , AutoStateVars.eAutomationReplaytypes.MixerContexts ,true ),
-                    new cSvDataTable((ushort) AutoIpDynIds.Compressor_HoldTime , (ushort) cSvTypes.SvAutoTime , "Compressor_CompHoldTime" , AutoStateVars.eAutomationReplaytypes.MixerContexts ,true ),
+                    new cSvDataTable((ushort) AutoIpDynIds.Compressor_CompHoldTime , (ushort) cSvTypes.SvAutoTime , "Compressor_CompHoldTime" , AutoStateVars.eAutomationReplaytypes.MixerContexts ,true ),
                     new cSvDataTable((ushort) AutoIpDynIds.Compressor_ReleaseTime , (ushort) cSvTypes.SvAutoTime , "Compressor_ReleaseTime" , AutoStateVars.eAutomationReplaytypes.MixerContexts ,true ),
-                    new cSvDataTable((ushort) AutoIpDynIds.Compressor_MakeupGain , (ushort) cSvTypes.SvAutoGain , "Compressor_MakeUpGain" , AutoStateVars.eAutomationReplaytypes.MixerContexts ,true ),
+                    new cSvDataTable((ushort) AutoIpDynIds.Compressor_MakeUpGain , (ushort) cSvTypes.SvAutoGain , "Compressor_MakeUpGain" , AutoStateVars.eAutomationReplaytypes.MixerContexts ,true ),
 
          };
 

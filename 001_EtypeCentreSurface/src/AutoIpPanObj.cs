@@ -34,7 +34,7 @@ namespace Etype_CentreSurface
                 {
                     switch (SvIdInitTable[i].AutoSvType)
                     {
-                        case (uint)AutoStateVars.eSvType.Angle:
+                        case (uint)AutoStateVarsTypes.AutoSvDegree:
                             var angleSv = new AutoStateVarsDegree(SvIdInitTable[i].AutoXmlTag,
                                 ref BaseObject.SystemInputChannelNames[channelIndex]);
                             ushort svID = SvIdInitTable[i].AutoSvID;
@@ -42,7 +42,7 @@ namespace Etype_CentreSurface
                             angleSv.Parent = this;
                             break;
 
-                        case (uint)AutoStateVars.eSvType.Byte_type:
+                        case (uint)AutoStateVarsTypes.AutoSvByte:
                             var byteSv = new AutoStateVarsByte(SvIdInitTable[i].AutoXmlTag,
                                 ref BaseObject.SystemInputChannelNames[channelIndex]);
                             ushort sv = SvIdInitTable[i].AutoSvID;
@@ -50,7 +50,7 @@ namespace Etype_CentreSurface
                             byteSv.Parent = this;
                             break;
 
-                        case (uint) AutoStateVars.eSvType.Frequency:
+                        case (uint) AutoStateVarsTypes.AutoSvFreq:
                             int freqArrayPosition = i;
                             var freqSv = new AutoStateVarsFreq(SvIdInitTable[freqArrayPosition].AutoXmlTag,
                                 ref BaseObject.SystemInputChannelNames[channelIndex]);
@@ -59,7 +59,7 @@ namespace Etype_CentreSurface
                             freqSv.Parent = this;
                             break;
 
-                        case (uint)AutoStateVars.eSvType.Gain:
+                        case (uint)AutoStateVarsTypes.AutoSvGain:
                             var gainSv = new AutoStateVarsGain(SvIdInitTable[i].AutoXmlTag,
                                 ref BaseObject.SystemInputChannelNames[channelIndex]);
                             ushort gainSvID = SvIdInitTable[i].AutoSvID;
@@ -67,7 +67,7 @@ namespace Etype_CentreSurface
                             gainSv.Parent = this;
                             break;
 
-                        case (uint)AutoStateVars.eSvType.Percent:
+                        case (uint)AutoStateVarsTypes.AutoSvPercentage:
                             var percentSv = new AutoStateVarsPercentage(SvIdInitTable[i].AutoXmlTag,
                                 ref BaseObject.SystemInputChannelNames[channelIndex]);
                             ushort PercentSvId = SvIdInitTable[i].AutoSvID;
@@ -75,7 +75,7 @@ namespace Etype_CentreSurface
                             percentSv.Parent = this;
                             break;
 
-                        case (uint)AutoStateVars.eSvType.Q:
+                        case (uint)AutoStateVarsTypes.AutoSvQ:
                             var qSV = new AutoStateVarsQ(SvIdInitTable[i].AutoXmlTag,
                                 ref BaseObject.SystemInputChannelNames[channelIndex]);
                             ushort qID = SvIdInitTable[i].AutoSvID;
@@ -83,7 +83,7 @@ namespace Etype_CentreSurface
                             qSV.Parent = this;
                             break;
 
-                        case (uint) AutoStateVars.eSvType.Switch:
+                        case (uint) AutoStateVarsTypes.AutoSvSwitch:
                             var switchSv = new AutoStateVarsSwitch(SvIdInitTable[i].AutoXmlTag,
                                 ref BaseObject.SystemInputChannelNames[channelIndex]);
                             ushort switchID = SvIdInitTable[i].AutoSvID;
@@ -91,7 +91,7 @@ namespace Etype_CentreSurface
                             switchSv.Parent = this;
                             break;
 
-                        case (uint)AutoStateVars.eSvType.Text:
+                        case (uint)AutoStateVarsTypes.AutoSvString:
                             var textSv = new AutoStateVarsString(SvIdInitTable[i].AutoXmlTag,
                                 ref BaseObject.SystemInputChannelNames[channelIndex]);
                             ushort textSvID = SvIdInitTable[i].AutoSvID;
@@ -99,7 +99,7 @@ namespace Etype_CentreSurface
                             textSv.Parent = this;
                             break;
 
-                        case (uint) AutoStateVars.eSvType.Time:
+                        case (uint) AutoStateVarsTypes.AutoSvTime:
                             var timeSv = new AutoStateVarsTime(SvIdInitTable[i].AutoXmlTag,
                                 ref BaseObject.SystemInputChannelNames[channelIndex]);
                             ushort timeID = SvIdInitTable[i].AutoSvID;
@@ -149,17 +149,17 @@ namespace Etype_CentreSurface
         // This is my state table initialiser
         public static cSvDataTable[] SvIdInitTable =
         {
-            new cSvDataTable((ushort)StateVariableAutoIDs.AutoIpPanIDs.statePanState,
-                (uint)AutoStateVars.eSvType.Switch, "PanState",
+            new cSvDataTable((ushort)StateVariableAutoIDs.AutoIpPanIDs.Pan_State,
+                (uint)AutoStateVarsTypes.AutoSvSwitch, "PanState",
                 AutoStateVars.eAutomationReplaytypes.Momentary),
-            new cSvDataTable((ushort)StateVariableAutoIDs.AutoIpPanIDs.statePanLR, (uint)AutoStateVars.eSvType.Angle,
+            new cSvDataTable((ushort)StateVariableAutoIDs.AutoIpPanIDs.Pan_LeftRightValue, (uint)AutoStateVarsTypes.AutoSvDegree,
                 "PanLeftRight"),
-            new cSvDataTable((ushort)StateVariableAutoIDs.AutoIpPanIDs.statePanSubLR,
-                (uint)AutoStateVars.eSvType.Angle, "SubPanLeftRight"),
-            new cSvDataTable((ushort)StateVariableAutoIDs.AutoIpPanIDs.statePanWidth,
-                (uint)AutoStateVars.eSvType.Percent, "PanWidth"),
-            new cSvDataTable((ushort)StateVariableAutoIDs.AutoIpPanIDs.statePanBalance,
-                (uint)AutoStateVars.eSvType.Angle, "PanBalance")
+            new cSvDataTable((ushort)StateVariableAutoIDs.AutoIpPanIDs.SubPan_LeftRightValue,
+                (uint)AutoStateVarsTypes.AutoSvDegree, "SubPanLeftRight"),
+            new cSvDataTable((ushort)StateVariableAutoIDs.AutoIpPanIDs.Pan_Width,
+                (uint)AutoStateVarsTypes.AutoSvPercentage, "PanWidth"),
+            new cSvDataTable((ushort)StateVariableAutoIDs.AutoIpPanIDs.Pan_Balance,
+                (uint)AutoStateVarsTypes.AutoSvDegree, "PanBalance")
         };
 
 
@@ -170,11 +170,11 @@ namespace Etype_CentreSurface
 
         public static ushort[,] ChannelLinkData =
         {
-            {611, (ushort)StateVariableAutoIDs.AutoIpPanIDs.statePanState},
-            {607, (ushort)StateVariableAutoIDs.AutoIpPanIDs.statePanLR},
-            {610, (ushort)StateVariableAutoIDs.AutoIpPanIDs.statePanSubLR},
-            {608, (ushort)StateVariableAutoIDs.AutoIpPanIDs.statePanWidth},
-            {609, (ushort)StateVariableAutoIDs.AutoIpPanIDs.statePanBalance},
+            {611, (ushort)StateVariableAutoIDs.AutoIpPanIDs.Pan_State},
+            {607, (ushort)StateVariableAutoIDs.AutoIpPanIDs.Pan_LeftRightValue},
+            {610, (ushort)StateVariableAutoIDs.AutoIpPanIDs.SubPan_LeftRightValue},
+            {608, (ushort)StateVariableAutoIDs.AutoIpPanIDs.Pan_Width},
+            {609, (ushort)StateVariableAutoIDs.AutoIpPanIDs.Pan_Balance},
         };
 
 

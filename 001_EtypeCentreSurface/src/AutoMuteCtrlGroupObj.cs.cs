@@ -252,7 +252,7 @@ namespace Etype_CentreSurface
                             DecodeMessage(message, addedSV);
                         }
                         break;
-                    case eMsgType.DATA:
+                    case eMsgType.Data:
                         {
                             // DATA messages are cast to DataMsg, and an object of another type
                             // throws InvalidCastException, which the catch reports.

@@ -9,7 +9,6 @@ using MelriRa;
 using Galritra;
 
 using SharedResources;
-using Galritra.Interfaces;
 
 
 namespace Etype_CentreSurface

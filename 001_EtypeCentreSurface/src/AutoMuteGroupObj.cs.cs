@@ -267,7 +267,7 @@ namespace Etype_CentreSurface
                             DecodeMessage(message, addedSV);
                         }
                         break;
-                    case eMsgType.DATA:
+                    case eMsgType.Data:
                         {
                             // A message of type DATA that is not a DataMsg throws
                             // InvalidCastException here; the catch reports it.

@@ -7,11 +7,9 @@ using System.Windows.Controls;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using Galritra.Messages;
 using Galritra.Objects;
-using Galritra.Interfaces;
 
 using Galritra.Data;
 using CDC_Globals;
-using Ecosystem.ScopeDataManager;
 using SharedResources;
 using StaticCueData = SharedResources.StaticCueData;
 using Galritra;
@@ -353,7 +351,7 @@ namespace Etype_CentreSurface
                         r.Text = (g.DataFromAudio).ToString();
                         break;
                     }
-                case StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.ChainQ:
+                case StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.Chain_Q:
                     {
                         AutoStateVarsQ q = (AutoStateVarsQ)SV;
                         r.Text = (q.DataFromAudio).ToString();

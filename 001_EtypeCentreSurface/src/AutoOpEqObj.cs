@@ -118,7 +118,7 @@ namespace Etype_CentreSurface
                         // Each case repeats the same four steps: build the typed value, key it by
                         // AutoSvID, copy the replay scope and set the parent. Only the value class
                         // differs, so a new type needs a new case in the same shape.
-                        case (ushort)AutoStateVars.autoStateValueType.EAUTOSTATEBYTE:
+                        case (ushort)AutoStateVarsTypes.AutoSvByte:
                             AutoStateVarsByte ssByte = new AutoStateVarsByte(SvIdInitTable[i].AutoXmlTag, ref  channelLinkName);
                             ushort kk = SvIdInitTable[i].AutoSvID;
                             this.SvMap.Add((Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds)kk, ssByte);
@@ -126,7 +126,7 @@ namespace Etype_CentreSurface
                             ssByte.Parent = this;
                             break;
 
-                        case (ushort)AutoStateVars.autoStateValueType.EAUTOSTATEFREQ:
+                        case (ushort)AutoStateVarsTypes.AutoSvFreq:
                             AutoStateVarsFreq ssFreq = new AutoStateVarsFreq(SvIdInitTable[i].AutoXmlTag, ref  channelLinkName);
                             ushort kf = SvIdInitTable[i].AutoSvID;
                             this.SvMap.Add((Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds)kf, ssFreq);
@@ -134,7 +134,7 @@ namespace Etype_CentreSurface
                             ssFreq.Parent = this;
                             break;
 
-                        case (ushort)AutoStateVars.autoStateValueType.EAUTOSTATEGAIN:
+                        case (ushort)AutoStateVarsTypes.AutoSvGain:
                             AutoStateVarsGain ssGain = new AutoStateVarsGain(SvIdInitTable[i].AutoXmlTag, ref  channelLinkName);
                             ushort kg = SvIdInitTable[i].AutoSvID;
                             this.SvMap.Add((Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds)kg, ssGain);
@@ -142,7 +142,7 @@ namespace Etype_CentreSurface
                             ssGain.Parent = this;
                             break;
 
-                        case (ushort)AutoStateVars.autoStateValueType.EAUTOSTATEQ:
+                        case (ushort)AutoStateVarsTypes.AutoSvQ:
                             AutoStateVarsQ ssQ = new AutoStateVarsQ(SvIdInitTable[i].AutoXmlTag, ref  channelLinkName);
                             ushort kq = SvIdInitTable[i].AutoSvID;
                             this.SvMap.Add((Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds)kq, ssQ);
@@ -150,7 +150,7 @@ namespace Etype_CentreSurface
                             ssQ.Parent = this;
                             break;
 
-                        case (ushort)AutoStateVars.autoStateValueType.EAUTOSTATESWITCH:
+                        case (ushort)AutoStateVarsTypes.AutoSvSwitch:
                             AutoStateVarsSwitch ssOnOff = new AutoStateVarsSwitch(SvIdInitTable[i].AutoXmlTag, ref  channelLinkName);
                             ushort ks = SvIdInitTable[i].AutoSvID;
                             this.SvMap.Add((Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds)ks, ssOnOff);
@@ -158,7 +158,7 @@ namespace Etype_CentreSurface
                             ssOnOff.Parent = this;
                             break;
 
-                        case (ushort)Galritra.Objects.AutoStateVars.autoStateValueType.EAUTOSTATESTRING:
+                        case (ushort)Galritra.Objects.AutoStateVarsTypes.AutoSvString:
                             AutoStateVarsString ssString = new AutoStateVarsString(SvIdInitTable[i].AutoXmlTag, ref  channelLinkName);
                             ushort kst = SvIdInitTable[i].AutoSvID;
                             this.SvMap.Add((Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds)kst, ssString);
@@ -166,7 +166,7 @@ namespace Etype_CentreSurface
                             ssString.Parent = this;
                             break;
 
-                        case (ushort)Galritra.Objects.AutoStateVars.autoStateValueType.EAUTOSTATETIME:
+                        case (ushort)Galritra.Objects.AutoStateVarsTypes.AutoSvTime:
                             AutoStateVarsTime ssTime = new AutoStateVarsTime(SvIdInitTable[i].AutoXmlTag, ref  channelLinkName);
                             ushort km = SvIdInitTable[i].AutoSvID;
                             this.SvMap.Add((Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds)km, ssTime);

@@ -6,7 +6,6 @@ using Galritra.Objects;
 using Galritra.Data;
 using CyneVex;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
-using System.Windows.Forms;
 using System.Windows.Threading;
 using Galritra.Objects.StateVariableAuto;
 using SharedResources;
@@ -55,7 +54,7 @@ namespace Etype_CentreSurface
             {
             new cSvDataTable(
                 (ushort)StateVariableAutoIDs.AutoOpPanIDs.InsertFaderInput,
-                (ushort)StateVariableAutoIDs.Types.AUTOSWITCH16TYPE,
+                (ushort)AutoStateVarsTypes.AutoSvSwitch16,
                 "InsertSendAudio_Source",
                 AutoStateVars.eAutomationReplaytypes.specialCopyCue,
                 true
@@ -63,14 +62,14 @@ namespace Etype_CentreSurface
 
             new cSvDataTable(
                 (ushort)StateVariableAutoIDs.AutoOpPanIDs.MainFaderInput,
-                (ushort)StateVariableAutoIDs.Types.AUTOSWITCH16TYPE,
+                (ushort)AutoStateVarsTypes.AutoSvSwitch16,
                 "MainOutputAudio_Source",
                 AutoStateVars.eAutomationReplaytypes.specialCopyCue,
                 true
                 ),
             new cSvDataTable(
                 (ushort)StateVariableAutoIDs.AutoOpPanIDs.DirectFaderInput,
-                (ushort)StateVariableAutoIDs.Types.AUTOSWITCH16TYPE,
+                (ushort)AutoStateVarsTypes.AutoSvSwitch16,
                 "DirectOutputAudio_Source",
                 AutoStateVars.eAutomationReplaytypes.specialCopyCue,
                 true
@@ -78,7 +77,7 @@ namespace Etype_CentreSurface
 
               new cSvDataTable(
                 (ushort)StateVariableAutoIDs.AutoOpPanIDs.GainTrim,
-                (ushort)StateVariableAutoIDs.Types.AUTOFADERSTATETYPE,
+                (ushort)AutoStateVarsTypes.AutoSvGain,
                 "GainTrimValue",
                 AutoStateVars.eAutomationReplaytypes.gainTrimOpDelay,
                 true
@@ -86,7 +85,7 @@ namespace Etype_CentreSurface
 
                 new cSvDataTable(
                 (ushort)StateVariableAutoIDs.AutoOpPanIDs.DirectOutput,
-                (ushort)StateVariableAutoIDs.Types.AUTOFADERSTATETYPE,
+                (ushort)AutoStateVarsTypes.AutoSvGain,
                 "DirectOut",
                 AutoStateVars.eAutomationReplaytypes.specialCopyCue,
                 true
@@ -94,7 +93,7 @@ namespace Etype_CentreSurface
 
               new cSvDataTable(
                 (ushort)StateVariableAutoIDs.AutoOpPanIDs.InsertFaderOutput,
-                (ushort)StateVariableAutoIDs.Types.AUTOFADERSTATETYPE,
+                (ushort)AutoStateVarsTypes.AutoSvGain,
                 "ReturnTrim",
                 AutoStateVars.eAutomationReplaytypes.specialCopyCue,
                 true
@@ -103,7 +102,7 @@ namespace Etype_CentreSurface
 
             new cSvDataTable(
                 (ushort)StateVariableAutoIDs.AutoOpPanIDs.MainDetails,
-                (ushort)StateVariableAutoIDs.Types.AUTOSWITCH16TYPE,
+                (ushort)AutoStateVarsTypes.AutoSvSwitch16,
                 "OutputPatch_AudioPatch",
                 AutoStateVars.eAutomationReplaytypes.specialCopyCue,
                 true
@@ -111,7 +110,7 @@ namespace Etype_CentreSurface
 
               new cSvDataTable(
                 (ushort)StateVariableAutoIDs.AutoOpPanIDs.InsertDetails,
-                (ushort)StateVariableAutoIDs.Types.AUTOSWITCH16TYPE,
+                (ushort)AutoStateVarsTypes.AutoSvSwitch16,
                 "InsertSend_AudioPatch",
                 AutoStateVars.eAutomationReplaytypes.specialCopyCue,
                 true
@@ -119,7 +118,7 @@ namespace Etype_CentreSurface
 
                 new cSvDataTable(
                 (ushort)StateVariableAutoIDs.AutoOpPanIDs.InsertDetailsReturn,
-                (ushort)StateVariableAutoIDs.Types.AUTOSWITCH16TYPE,
+                (ushort)AutoStateVarsTypes.AutoSvSwitch16,
                 "InsertReturn_AudioPatch",
                 AutoStateVars.eAutomationReplaytypes.specialCopyCue,
                 true
@@ -128,7 +127,7 @@ namespace Etype_CentreSurface
 
             new cSvDataTable(
                  (ushort)StateVariableAutoIDs.AutoOpPanIDs.DirectDetails,
-                 (ushort)StateVariableAutoIDs.Types.AUTOSWITCH16TYPE,
+                 (ushort)AutoStateVarsTypes.AutoSvSwitch16,
                  "DirectOut_AudioPatch",
                  AutoStateVars.eAutomationReplaytypes.specialCopyCue,
                  true
@@ -136,7 +135,7 @@ namespace Etype_CentreSurface
 
             new cSvDataTable(
                 (ushort)StateVariableAutoIDs.AutoOpPanIDs.InsertDynamicsSW,
-                (ushort)StateVariableAutoIDs.Types.AUTOSWITCHTYPE,
+                (ushort)AutoStateVarsTypes.AutoSvSwitch,
                 "Insert",
                 AutoStateVars.eAutomationReplaytypes.activeCopyCue,
                 true
@@ -181,7 +180,7 @@ namespace Etype_CentreSurface
                 // Type cast each atribute so it forces class atributes to be correctly added to the dictionary...
                 switch (SvIdInitTable[tableIndex].AutoSvType)
                 {
-                    case (ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.Types.AUTOFADERSTATETYPEDEGREE:
+                    case (ushort)Galritra.Objects.AutoStateVarsTypes.AutoSvDegree:
                         {
                                 AutoStateVarsDegree tempSV = new AutoStateVarsDegree(SvIdInitTable[tableIndex].AutoXmlTag, ref chanName);
                                 ushort index = SvIdInitTable[tableIndex].AutoSvID;
@@ -193,7 +192,7 @@ namespace Etype_CentreSurface
                                 tempSV.Parent = this;
                         }
                         break;
-                    case (ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.Types.AUTOBYTETYPE:
+                    case (ushort)Galritra.Objects.AutoStateVarsTypes.AutoSvByte:
                         {
                             AutoStateVarsByte tempSV = new AutoStateVarsByte(SvIdInitTable[tableIndex].AutoXmlTag, ref chanName);
                             ushort index = SvIdInitTable[tableIndex].AutoSvID;
@@ -202,7 +201,7 @@ namespace Etype_CentreSurface
                             tempSV.Parent = this;
                         }
                         break;
-                    case (ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.Types.AUTOFREQSTATETYPE:
+                    case (ushort)Galritra.Objects.AutoStateVarsTypes.AutoSvFreq:
                         {
                             AutoStateVarsFreq tempSV = new AutoStateVarsFreq(SvIdInitTable[tableIndex].AutoXmlTag, ref chanName);
                             ushort index = SvIdInitTable[tableIndex].AutoSvID;
@@ -211,7 +210,7 @@ namespace Etype_CentreSurface
                             tempSV.Parent = this;
                         }
                         break;
-                    case (ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.Types.AUTOFADERSTATETYPE:
+                    case (ushort)Galritra.Objects.AutoStateVarsTypes.AutoSvGain:
                         {
                             AutoStateVarsGain tempSV = new AutoStateVarsGain(SvIdInitTable[tableIndex].AutoXmlTag, ref chanName);
                             ushort index = SvIdInitTable[tableIndex].AutoSvID;
@@ -220,7 +219,7 @@ namespace Etype_CentreSurface
                             tempSV.Parent = this;
                         }
                         break;
-                    case (ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.Types.AUTOFADERSTATETYPEPERCENTAGE:
+                    case (ushort)Galritra.Objects.AutoStateVarsTypes.AutoSvPercentage:
                         {
                             AutoStateVarsPercentage tempSV = new AutoStateVarsPercentage(SvIdInitTable[tableIndex].AutoXmlTag, ref chanName);
                             ushort index = SvIdInitTable[tableIndex].AutoSvID;
@@ -229,7 +228,7 @@ namespace Etype_CentreSurface
                             tempSV.Parent = this;
                         }
                         break;
-                    case (ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.Types.AUTOQTYPE:
+                    case (ushort)Galritra.Objects.AutoStateVarsTypes.AutoSvQ:
                         {
                             AutoStateVarsQ tempSV = new AutoStateVarsQ(SvIdInitTable[tableIndex].AutoXmlTag, ref chanName);
                             ushort index = SvIdInitTable[tableIndex].AutoSvID;
@@ -238,7 +237,7 @@ namespace Etype_CentreSurface
                             tempSV.Parent = this;
                         }
                         break;
-                    case (ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.Types.AUTOSWITCHTYPE:
+                    case (ushort)Galritra.Objects.AutoStateVarsTypes.AutoSvSwitch:
                         {
                             AutoStateVarsSwitch tempSV = new AutoStateVarsSwitch(SvIdInitTable[tableIndex].AutoXmlTag, ref chanName);
                             ushort index = SvIdInitTable[tableIndex].AutoSvID;
@@ -247,7 +246,7 @@ namespace Etype_CentreSurface
                             tempSV.Parent = this;
                         }
                         break;
-                     case (ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.Types.AUTOSWITCH16TYPE:
+                     case (ushort)Galritra.Objects.AutoStateVarsTypes.AutoSvSwitch16:
                         {
                             AutoStateVarsSwitch16 tempSV = new AutoStateVarsSwitch16(SvIdInitTable[tableIndex].AutoXmlTag, ref chanName);
                             ushort index = SvIdInitTable[tableIndex].AutoSvID;
@@ -256,7 +255,7 @@ namespace Etype_CentreSurface
                             tempSV.Parent = this;
                         }
                         break;
-                    case (ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.Types.AUTOSTRINGTYPE:
+                    case (ushort)Galritra.Objects.AutoStateVarsTypes.AutoSvString:
                         {
                             AutoStateVarsString tempSV = new AutoStateVarsString(SvIdInitTable[tableIndex].AutoXmlTag, ref chanName);
                             ushort index = SvIdInitTable[tableIndex].AutoSvID;
@@ -265,7 +264,7 @@ namespace Etype_CentreSurface
                             tempSV.Parent = this;
                         }
                         break;
-                    case (ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.Types.AUTOTIMETYPE:
+                    case (ushort)Galritra.Objects.AutoStateVarsTypes.AutoSvTime:
                         {
                             AutoStateVarsTime tempSV = new AutoStateVarsTime(SvIdInitTable[tableIndex].AutoXmlTag, ref chanName);
                             ushort index = SvIdInitTable[tableIndex].AutoSvID;
@@ -484,13 +483,13 @@ namespace Etype_CentreSurface
         public static ushort[,] ChannelLinkData =
             new ushort[,]{
             // Source From AudioSignalLocation  && Then Linking to AutoStateVarsID
-            {449, (ushort)StateVariableAutoIDs.AutoOpPanIDs.PanState },
-            {441, (ushort)StateVariableAutoIDs.AutoOpPanIDs.PanLR },
-            {442, (ushort)StateVariableAutoIDs.AutoOpPanIDs.PanW },
-            {443, (ushort)StateVariableAutoIDs.AutoOpPanIDs.PanBal },
-            {594, (ushort)StateVariableAutoIDs.AutoOpPanIDs.OutputDelay },
-            {593, (ushort)StateVariableAutoIDs.AutoOpPanIDs.OutputDelaySw },
-            {595, (ushort)StateVariableAutoIDs.AutoOpPanIDs.OutputDelayUnits },
+            {449, (ushort)StateVariableAutoIDs.AutoOpPanIDs.Pan_State },
+            {441, (ushort)StateVariableAutoIDs.AutoOpPanIDs.Pan_LeftRightValue },
+            {442, (ushort)StateVariableAutoIDs.AutoOpPanIDs.Pan_Width },
+            {443, (ushort)StateVariableAutoIDs.AutoOpPanIDs.Mix_BalanceSV },
+            {594, (ushort)StateVariableAutoIDs.AutoOpPanIDs.OutputDelaySV },
+            {593, (ushort)StateVariableAutoIDs.AutoOpPanIDs.OutputDelaySV },
+            {595, (ushort)StateVariableAutoIDs.AutoOpPanIDs.OutputDelayUnitsSV },
             };
 
 
@@ -503,51 +502,51 @@ namespace Etype_CentreSurface
             new cSvDataTable[]
             {
             new cSvDataTable(
-                (ushort)StateVariableAutoIDs.AutoOpPanIDs.PanState,
-                (ushort)StateVariableAutoIDs.Types.AUTOSWITCHTYPE,
+                (ushort)StateVariableAutoIDs.AutoOpPanIDs.Pan_State,
+                (ushort)AutoStateVarsTypes.AutoSvSwitch,
                 "PanState",
                 AutoStateVars.eAutomationReplaytypes.activeCopyCue,
                 true
                 ),
 
             new cSvDataTable(
-                (ushort)StateVariableAutoIDs.AutoOpPanIDs.PanLR,
-                (ushort)StateVariableAutoIDs.Types.AUTOFADERSTATETYPEDEGREE,
+                (ushort)StateVariableAutoIDs.AutoOpPanIDs.Pan_LeftRightValue,
+                (ushort)AutoStateVarsTypes.AutoSvDegree,
                 "PanLeftRight",
                 AutoStateVars.eAutomationReplaytypes.activeCopyCue,
                 true
                 ),
             new cSvDataTable(
-                (ushort)StateVariableAutoIDs.AutoOpPanIDs.PanW,
-                (ushort)StateVariableAutoIDs.Types.AUTOFADERSTATETYPEPERCENTAGE,
+                (ushort)StateVariableAutoIDs.AutoOpPanIDs.Pan_Width,
+                (ushort)AutoStateVarsTypes.AutoSvPercentage,
                 "PanWidth",
                 AutoStateVars.eAutomationReplaytypes.activeCopyCue,
                 true
                 ),
             new cSvDataTable(
-                (ushort)StateVariableAutoIDs.AutoOpPanIDs.PanBal,
-                (ushort)StateVariableAutoIDs.Types.AUTOFADERSTATETYPE,
+                (ushort)StateVariableAutoIDs.AutoOpPanIDs.Mix_BalanceSV,
+                (ushort)AutoStateVarsTypes.AutoSvGain,
                 "PanBalance",
                 AutoStateVars.eAutomationReplaytypes.activeCopyCue,
                 true
                 ),
             new cSvDataTable(
-                (ushort)StateVariableAutoIDs.AutoOpPanIDs.OutputDelay,
-                (ushort)StateVariableAutoIDs.Types.AUTOTIMETYPE,
+                (ushort)StateVariableAutoIDs.AutoOpPanIDs.OutputDelaySV,
+                (ushort)AutoStateVarsTypes.AutoSvTime,
                 "OutputDelaySV",
                 AutoStateVars.eAutomationReplaytypes.activeCopyCue,
                 true
                 ),
             new cSvDataTable(
-                (ushort)StateVariableAutoIDs.AutoOpPanIDs.OutputDelaySw,
-                (ushort)StateVariableAutoIDs.Types.AUTOSWITCHTYPE,
+                (ushort)StateVariableAutoIDs.AutoOpPanIDs.OutputDelaySV,
+                (ushort)AutoStateVarsTypes.AutoSvSwitch,
                 "OutputDelaySwSV",
                 AutoStateVars.eAutomationReplaytypes.activeCopyCue,
                 true
                 ),
             new cSvDataTable(
-                (ushort)StateVariableAutoIDs.AutoOpPanIDs.OutputDelayUnits,
-                (ushort)StateVariableAutoIDs.Types.AUTOSWITCHTYPE,
+                (ushort)StateVariableAutoIDs.AutoOpPanIDs.OutputDelayUnitsSV,
+                (ushort)AutoStateVarsTypes.AutoSvSwitch,
                 "OutputDelayUnitsSV",
                 AutoStateVars.eAutomationReplaytypes.activeCopyCue,
                 true
@@ -591,7 +590,7 @@ namespace Etype_CentreSurface
                     // Type cast each atribute so it forces class atributes to be correctly added to the dictionary...
                     switch (SvIdInitTable[tableIndex].AutoSvType)
                     {
-                        case (ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.Types.AUTOFADERSTATETYPEDEGREE:
+                        case (ushort)Galritra.Objects.AutoStateVarsTypes.AutoSvDegree:
                             {
                                 AutoStateVarsDegree tempSV = new AutoStateVarsDegree(SvIdInitTable[tableIndex].AutoXmlTag, ref chanName);
                                 ushort index = SvIdInitTable[tableIndex].AutoSvID;
@@ -599,7 +598,7 @@ namespace Etype_CentreSurface
                                 tempSV.Parent = this;
                             }
                             break;
-                        case (ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.Types.AUTOBYTETYPE:
+                        case (ushort)Galritra.Objects.AutoStateVarsTypes.AutoSvByte:
                             {
                                 AutoStateVarsByte tempSV = new AutoStateVarsByte(SvIdInitTable[tableIndex].AutoXmlTag, ref chanName);
                                 ushort index = SvIdInitTable[tableIndex].AutoSvID;
@@ -607,7 +606,7 @@ namespace Etype_CentreSurface
                                 tempSV.Parent = this;
                             }
                             break;
-                        case (ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.Types.AUTOFREQSTATETYPE:
+                        case (ushort)Galritra.Objects.AutoStateVarsTypes.AutoSvFreq:
                             {
                                 AutoStateVarsFreq tempSV = new AutoStateVarsFreq(SvIdInitTable[tableIndex].AutoXmlTag, ref chanName);
                                 ushort index = SvIdInitTable[tableIndex].AutoSvID;
@@ -615,7 +614,7 @@ namespace Etype_CentreSurface
                                 tempSV.Parent = this;
                             }
                             break;
-                        case (ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.Types.AUTOFADERSTATETYPE:
+                        case (ushort)Galritra.Objects.AutoStateVarsTypes.AutoSvGain:
                             {
                                 AutoStateVarsGain tempSV = new AutoStateVarsGain(SvIdInitTable[tableIndex].AutoXmlTag, ref chanName);
                                 ushort index = SvIdInitTable[tableIndex].AutoSvID;
@@ -623,7 +622,7 @@ namespace Etype_CentreSurface
                                 tempSV.Parent = this;
                             }
                             break;
-                        case (ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.Types.AUTOFADERSTATETYPEPERCENTAGE:
+                        case (ushort)Galritra.Objects.AutoStateVarsTypes.AutoSvPercentage:
                             {
                                 AutoStateVarsPercentage tempSV = new AutoStateVarsPercentage(SvIdInitTable[tableIndex].AutoXmlTag, ref chanName);
                                 ushort index = SvIdInitTable[tableIndex].AutoSvID;
@@ -631,7 +630,7 @@ namespace Etype_CentreSurface
                                 tempSV.Parent = this;
                             }
                             break;
-                        case (ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.Types.AUTOQTYPE:
+                        case (ushort)Galritra.Objects.AutoStateVarsTypes.AutoSvQ:
                             {
                                 AutoStateVarsQ tempSV = new AutoStateVarsQ(SvIdInitTable[tableIndex].AutoXmlTag, ref chanName);
                                 ushort index = SvIdInitTable[tableIndex].AutoSvID;
@@ -639,7 +638,7 @@ namespace Etype_CentreSurface
                                 tempSV.Parent = this;
                             }
                             break;
-                        case (ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.Types.AUTOSWITCHTYPE:
+                        case (ushort)Galritra.Objects.AutoStateVarsTypes.AutoSvSwitch:
                             {
                                 AutoStateVarsSwitch tempSV = new AutoStateVarsSwitch(SvIdInitTable[tableIndex].AutoXmlTag, ref chanName);
                                 ushort index = SvIdInitTable[tableIndex].AutoSvID;
@@ -647,7 +646,7 @@ namespace Etype_CentreSurface
                                 tempSV.Parent = this;
                             }
                             break;
-                        case (ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.Types.AUTOSTRINGTYPE:
+                        case (ushort)Galritra.Objects.AutoStateVarsTypes.AutoSvString:
                             {
                                 AutoStateVarsString tempSV = new AutoStateVarsString(SvIdInitTable[tableIndex].AutoXmlTag, ref chanName);
                                 ushort index = SvIdInitTable[tableIndex].AutoSvID;
@@ -655,7 +654,7 @@ namespace Etype_CentreSurface
                                 tempSV.Parent = this;
                             }
                             break;
-                        case (ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.Types.AUTOTIMETYPE:
+                        case (ushort)Galritra.Objects.AutoStateVarsTypes.AutoSvTime:
                             {
                                 AutoStateVarsTime tempSV = new AutoStateVarsTime(SvIdInitTable[tableIndex].AutoXmlTag, ref chanName);
                                 ushort index = SvIdInitTable[tableIndex].AutoSvID;

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using Galritra.Messages;
 using Galritra.Objects;
-using Galritra.Structs;
 using Galritra.Data;
 using Galritra;
 
@@ -29,9 +28,9 @@ namespace Etype_CentreSurface
         new ushort[,]
         {
             //Halcon Cltr,   Auto Composite SV
-            { 425,    (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.AutoOutputFader },
-            { 427,    (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.AutoOutputFaderMute },
-            { 433,    (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.AutoOutputFaderHardMute },
+            { 425,    (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.Fader },
+            { 427,    (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.Mute },
+            { 433,    (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.HardMuteStatus },
             { 430,    (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.AutoOutputFaderMuteSwitchStatus },
         };
 
@@ -43,9 +42,9 @@ namespace Etype_CentreSurface
        {
             //  AutoSvID                                                                           SaveInCueFile
             //           SvType                                                                          ReplayScope
-            new cSvDataTable((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.AutoOutputFader,       (int)(StateVariableGroup.SVtype.STypePercentageAndCmd), "Fader", AutoStateVars.eAutomationReplaytypes.ReplayPan, true),
-            new cSvDataTable((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.AutoOutputFaderMute,   (int)(StateVariableGroup.SVtype.STypeSwitch), "Mute", AutoStateVars.eAutomationReplaytypes.ReplaySurround, true),        
-            new cSvDataTable((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.AutoOutputFaderHardMute,   (int)(StateVariableGroup.SVtype.STypeSwitch), "HardMute", AutoStateVars.eAutomationReplaytypes.None,  false),        
+            new cSvDataTable((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.Fader,       (int)(StateVariableGroup.SVtype.STypePercentageAndCmd), "Fader", AutoStateVars.eAutomationReplaytypes.ReplayPan, true),
+            new cSvDataTable((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.Mute,   (int)(StateVariableGroup.SVtype.STypeSwitch), "Mute", AutoStateVars.eAutomationReplaytypes.ReplaySurround, true),        
+            new cSvDataTable((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.HardMuteStatus,   (int)(StateVariableGroup.SVtype.STypeSwitch), "HardMute", AutoStateVars.eAutomationReplaytypes.None,  false),        
             new cSvDataTable((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.AutoOutputFaderMuteSwitchStatus,   (int)(StateVariableGroup.SVtype.STypeSwitch),"OutputMutePressandHoldStatus" ,AutoStateVars.eAutomationReplaytypes.None,  false),        
         };
         #endregion
@@ -333,7 +332,7 @@ namespace Etype_CentreSurface
                             break;
                         }
 
-                    case (Message.eMsgType.eDataMsg):
+                    case (Message.eMsgType.DataMsg):
                         {
                             DataMsg theMessage = (DataMsg)message;
                             svType = theMessage.SvParamID;

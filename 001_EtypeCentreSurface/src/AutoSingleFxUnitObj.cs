@@ -6,7 +6,7 @@ using Galritra.Messages;
 using Galritra.Objects;
 using MelriRa;
 using Galritra.Objects.StateVariableAuto;
-using SharedResources.StaticCueData;
+using static SharedResources.StaticCueData;
 
 namespace Etype_CentreSurface
 {
@@ -259,7 +259,7 @@ namespace Etype_CentreSurface
                         SvMap.TryGetValue((StateVariableAutoIDs.AutoSingleFxUnitIds)matchedSv, out foundSv);
                         DecodeMessage(message, foundSv);
                         break;
-                    case Message.eMsgType.DATA:
+                    case Message.eMsgType.Data:
                         DataMsg dataMessage;
                         // If the message is not a DataMsg, this gives null and the next line
                         // throws. The catch below reports that.

@@ -10,8 +10,6 @@ using Galritra;
 using Galritra.Messages;
 using Galritra.Objects;
 using Galritra.Objects.StateVariableAuto;
-using Galritra.Events;
-using Galritra.Surfaces.Etype_CentreSurface;
 
 using SharedResources;
 

@@ -4,10 +4,8 @@ using Galritra;
 using SharedResources;
 using Galritra.Objects;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
-using SharedUserControls.Misc;
 using MelriRa.Properties;
 using Galritra.Messages;
-using SharedResources.Properties;
 
 namespace Etype_CentreSurface
 {

@@ -4,16 +4,11 @@ using System.Linq.Expressions;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Threading;
-using Galritra.Properties;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using SharedResources;
-using Galritra.Enums;
 using Galritra.Objects;
 using Galritra.Objects.StateVariableAuto;
-using GalritraBaseObjectLib;
-using GalritraSharedData;
 using CyneVex;
-using Galritra.Events;
 
 using System.Diagnostics;
 using System.Windows;
@@ -111,7 +106,7 @@ namespace Etype_CentreSurface
                                 {
                                     // The layer's Colour value is cast straight to SwitchColours,
                                     // so it must be a valid member of that enum.
-                                    ExtraBottom_01.SetupSwitchColours(SwitchDrv.SwitchColours.Off, (SwitchDrv.SwitchColours)sl.Colour);
+                                    ExtraBottom_01.SetupSwitchColours(SwitchDrv.SwitchColours.OFF, (SwitchDrv.SwitchColours)sl.Colour);
                                     ExtraBottom_01.updateSwitchStatus(0);
                                 }
                                 else
@@ -143,7 +138,7 @@ namespace Etype_CentreSurface
                             {
                                 if (sr.Active == true)
                                 {
-                                    ExtraBottom_03.SetupSwitchColours(SwitchDrv.SwitchColours.Off, (SwitchDrv.SwitchColours)sr.Colour);
+                                    ExtraBottom_03.SetupSwitchColours(SwitchDrv.SwitchColours.OFF, (SwitchDrv.SwitchColours)sr.Colour);
                                     ExtraBottom_03.updateSwitchStatus(0);
                                 }
                                 else

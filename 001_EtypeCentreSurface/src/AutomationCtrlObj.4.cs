@@ -13,7 +13,6 @@ using System.Windows.Documents;
 using System.Windows.Shapes;
 using System.Windows.Threading;
 
-using EmbeddedResourceDllExtractor;
 
 using Microsoft.Win32;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
@@ -25,8 +24,8 @@ using Galritra;
 using Galritra.Data;
 using Galritra.Messages;
 using Galritra.Objects;
-using Galritra.Properties;
 using LorroFen;
+using LorroFen.Model;
 
 using StateVariableAutoIDs = Galritra.Objects.StateVariableAuto.StateVariableAutoIDs;
 
@@ -416,13 +415,13 @@ namespace Etype_CentreSurface
 					{
 						RegistryKey childKey;
 						// Any registry or warm-start failure is logged and the recall continues.
-						if ((childKey = Registry.CurrentUser.OpenSubKey(DALRIVIK_Globals.DALRIVIK_Strings.STR_DALRIVIK_InfoKey, true)) != null)
+						if ((childKey = Registry.CurrentUser.OpenSubKey(CDC_Globals.CDC_Strings.STR_CDC_InfoKey, true)) != null)
 						{
-							string warmStart = (string)childKey.GetValue(DALRIVIK_Globals.DALRIVIK_Strings.STR_DALRIVIK_ConsoleStartMode);
+							string warmStart = (string)childKey.GetValue(CDC_Globals.CDC_Strings.STR_CDC_ConsoleStartMode);
 
 							if (warmStart != null)
 							{
-								if (warmStart == DALRIVIK_Globals.DALRIVIK_Strings.STR_DALRIVIK_WarmStartFlag)
+								if (warmStart == CDC_Globals.CDC_Strings.STR_CDC_WarmStartFlag)
 								{
 									StateVars sv;
 									((CentreSurfaceDm)this.Parent).SvMap.TryGetValue(StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.PRESIST_STATUS_VAR_1, out sv);

@@ -18,15 +18,12 @@ using MelriRa.Properties;
 using LorroFen;
 using LorroFen.Model;
 
-using CentreSurface_Model;
 
-using CentreSurface_View;
 
 using Etype_CentreSurface.Properties;
 
 using SharedResources;
 
-using SharedUserControls.PleaseWait;
 
 namespace Etype_CentreSurface
 {

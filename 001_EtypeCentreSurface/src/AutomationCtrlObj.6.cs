@@ -12,16 +12,12 @@ using System.Security.Cryptography;
 using System.Reflection.Emit;
 using System.Xml.XPath;
 using System.Reflection;
-using static Galritra.Objects.AutoLibraryRecallFlags;
-using static Galritra.Objects.StateVariablesIds;
-using status = Galritra.Objects.AutoSurfaceStatusSV.AutoSurfaceStatus;
+using Galritra.Objects.StateVariablesIds;
 using Microsoft.Surface.Presentation;
-using Galritra.Binders.SendBinder;
 using SharedResources;
 using LorroFen;
 using LorroFen.DataAccess;
 using Galritra.Objects;
-using SharedResources.Controls;
 
 namespace Etype_CentreSurface
 {
@@ -241,7 +237,7 @@ namespace Etype_CentreSurface
                         // live mode and, later, to write into each cue's mode array.
                         for (int u = 0; u < objSelectedChannel.ChannelNo; u++)
                         {
-                            if (AudioDevArray[u] == (byte)StateVariableIDs.InputChannelModes.MONO)
+                            if (AudioDevArray[u] == (byte)StateVariableIDs.InputChannelModes.Mono)
                             {
                                 mc--;
                             }

@@ -9,8 +9,6 @@ using LorroFen;
 using LorroFen.DataAccess;
 using CyneVex;
 using CDC_Globals;
-using Etype_CentreSurface.CentreUserControls;
-using Etype_CentreSurface.Dialogs;
 using Ionic.Zip;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using Microsoft.Surface;
@@ -293,7 +291,7 @@ namespace Etype_CentreSurface
         /// Timer callback that advances every unfinished gain crossfade by one step. When a pass
         /// finds nothing left to process, it clears the list and stops the timer.
         /// </summary>
-        public void UpdateXFadeStatusCallBackTimeout(object sender, EventArgs e)
+        public void UpdateXFadeStatusCallBackTimeout(object sender, System.EventArgs e)
         {
             Console.WriteLine("UpdateXFadeStatusCallBackTimeout {0}", Stepcount);
             Stepcount++;

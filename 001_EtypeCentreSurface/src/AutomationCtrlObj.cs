@@ -2,16 +2,10 @@ using System;
 using System.Windows.Threading;
 using Galritra;
 using Galritra.Data;
-using Galritra.Properties;
 using Galritra.Objects;
-using GalritraDynInd.AeSDefaultData;
-using Galritra.Objects.StateVarsAudio;
 using Galritra.Objects.StateVariableAuto;
-using Galritra.UtilityClasses;
 using NAudio.CoreAudioApi;
 using SharedResources;
-using IO = SharedResources.IO;
-using GalritraDynInd.CustomData;
 
 namespace Etype_CentreSurface
 {
@@ -137,52 +131,52 @@ namespace Etype_CentreSurface
             NumberPad0SV = new StateVarsSwitch();
             // All twelve number pad keys share NumberPadFunction, so that handler has to tell the
             // keys apart by the id it receives, not by which delegate was called.
-            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.Numberpad0, NumberPad0SV);
-            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.Numberpad0), NumberPadFunction);
+            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.NumberPad0, NumberPad0SV);
+            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.NumberPad0), NumberPadFunction);
             //NumberPad1
             NumberPad1SV = new StateVarsSwitch();
-            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.Numberpad1, NumberPad1SV);
-            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.Numberpad1), NumberPadFunction);
+            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.NumberPad1, NumberPad1SV);
+            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.NumberPad1), NumberPadFunction);
             //NumberPad2
             NumberPad2SV = new StateVarsSwitch();
-            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.Numberpad2, NumberPad2SV);
-            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.Numberpad2), NumberPadFunction);
+            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.NumberPad2, NumberPad2SV);
+            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.NumberPad2), NumberPadFunction);
             //NumberPad3
             NumberPad3SV = new StateVarsSwitch();
-            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.Numberpad3, NumberPad3SV);
-            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.Numberpad3), NumberPadFunction);
+            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.NumberPad3, NumberPad3SV);
+            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.NumberPad3), NumberPadFunction);
             //NumberPad4
             NumberPad4SV = new StateVarsSwitch();
-            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.Numberpad4, NumberPad4SV);
-            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.Numberpad4), NumberPadFunction);
+            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.NumberPad4, NumberPad4SV);
+            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.NumberPad4), NumberPadFunction);
             //NumberPad5
             NummberPad5SV = new StateVarsSwitch();
-            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.Numberpad5, NummberPad5SV);
-            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.Numberpad5), NumberPadFunction);
+            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.NumberPad5, NummberPad5SV);
+            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.NumberPad5), NumberPadFunction);
             //NumberPad6
             NumberPad6SV = new StateVarsSwitch();
-            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.Numberpad6, NumberPad6SV);
-            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.Numberpad6), NumberPadFunction);
+            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.NumberPad6, NumberPad6SV);
+            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.NumberPad6), NumberPadFunction);
             //NumberPad7
             NumberPad7SV = new StateVarsSwitch();
-            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.Numberpad7, NumberPad7SV);
-            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.Numberpad7), NumberPadFunction);
+            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.NumberPad7, NumberPad7SV);
+            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.NumberPad7), NumberPadFunction);
             //NumberPad8
             NumberPad8SV = new StateVarsSwitch();
-            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.Numberpad8, NumberPad8SV);
-            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.Numberpad8), NumberPadFunction);
+            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.NumberPad8, NumberPad8SV);
+            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.NumberPad8), NumberPadFunction);
             //NumberPad9
             NumberPad9SV = new StateVarsSwitch();
-            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.Numberpad9, NumberPad9SV);
-            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.Numberpad9), NumberPadFunction);
+            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.NumberPad9, NumberPad9SV);
+            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.NumberPad9), NumberPadFunction);
             //NumberPadEX1
             NumberPadEX1SV = new StateVarsSwitch();
-            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.NumberpadEx1, NumberPadEX1SV);
-            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.NumberpadEx1), NumberPadFunction);
+            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.NumberPadEX1, NumberPadEX1SV);
+            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.NumberPadEX1), NumberPadFunction);
             //NumberPadEX2
             NumberPadEX2SV = new StateVarsSwitch();
-            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.NumberpadEx2, NumberPadEX2SV);
-            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.NumberpadEx2), NumberPadFunction);
+            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.NumberPadEX2, NumberPadEX2SV);
+            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.NumberPadEX2), NumberPadFunction);
             //UpdateSwitch
             UpdateSwitchSV = new StateVarsSwitch();
             // Update is the only key here with its own handler. It is registered alongside the pad
@@ -407,18 +401,18 @@ namespace Etype_CentreSurface
         private void NumberPadSwitchSubscriptions()
         {
             UpdateSwitch.SurfaceSubscription(UpdateSwitch.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.UpdateSwitch, Handle, Parent.DeviceServerID);
-            NumberPad0.SurfaceSubscription(NumberPad0.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.Numberpad0, Handle, Parent.DeviceServerID);
-            NummberPad1.SurfaceSubscription(NummberPad1.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.Numberpad1, Handle, Parent.DeviceServerID);
-            NumberPad2.SurfaceSubscription(NumberPad2.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.Numberpad2, Handle, Parent.DeviceServerID);
-            NumberPad3.SurfaceSubscription(NumberPad3.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.Numberpad3, Handle, Parent.DeviceServerID);
-            NumberPad4.SurfaceSubscription(NumberPad4.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.Numberpad4, Handle, Parent.DeviceServerID);
-            NumberPad5.SurfaceSubscription(NumberPad5.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.Numberpad5, Handle, Parent.DeviceServerID);
-            NumberPad6.SurfaceSubscription(NumberPad6.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.Numberpad6, Handle, Parent.DeviceServerID);
-            NumberPad7.SurfaceSubscription(NumberPad7.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.Numberpad7, Handle, Parent.DeviceServerID);
-            NumberPad8.SurfaceSubscription(NumberPad8.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.Numberpad8, Handle, Parent.DeviceServerID);
-            NumberPad9.SurfaceSubscription(NumberPad9.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.Numberpad9, Handle, Parent.DeviceServerID);
-            NumberPadEX1.SurfaceSubscription(NumberPadEX1.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.NumberpadEx1, Handle, Parent.DeviceServerID);
-            NumberPadEX2.SurfaceSubscription(NumberPadEX2.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.NumberpadEx2, Handle, Parent.DeviceServerID);
+            NumberPad0.SurfaceSubscription(NumberPad0.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.NumberPad0, Handle, Parent.DeviceServerID);
+            NummberPad1.SurfaceSubscription(NummberPad1.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.NumberPad1, Handle, Parent.DeviceServerID);
+            NumberPad2.SurfaceSubscription(NumberPad2.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.NumberPad2, Handle, Parent.DeviceServerID);
+            NumberPad3.SurfaceSubscription(NumberPad3.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.NumberPad3, Handle, Parent.DeviceServerID);
+            NumberPad4.SurfaceSubscription(NumberPad4.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.NumberPad4, Handle, Parent.DeviceServerID);
+            NumberPad5.SurfaceSubscription(NumberPad5.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.NumberPad5, Handle, Parent.DeviceServerID);
+            NumberPad6.SurfaceSubscription(NumberPad6.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.NumberPad6, Handle, Parent.DeviceServerID);
+            NumberPad7.SurfaceSubscription(NumberPad7.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.NumberPad7, Handle, Parent.DeviceServerID);
+            NumberPad8.SurfaceSubscription(NumberPad8.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.NumberPad8, Handle, Parent.DeviceServerID);
+            NumberPad9.SurfaceSubscription(NumberPad9.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.NumberPad9, Handle, Parent.DeviceServerID);
+            NumberPadEX1.SurfaceSubscription(NumberPadEX1.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.NumberPadEX1, Handle, Parent.DeviceServerID);
+            NumberPadEX2.SurfaceSubscription(NumberPadEX2.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.NumberPadEX2, Handle, Parent.DeviceServerID);
 
         }
 

@@ -12,7 +12,6 @@ using Galritra;
 
 using LorroFen;
 
-using DALRIVIK_Globals;
 using SharedResources;
 
 namespace Etype_CentreSurface
@@ -98,7 +97,7 @@ namespace Etype_CentreSurface
         /// Runs on every activation, so the page is added to the back-window list each time it
         /// regains focus.
         /// </summary>
-        private void window_Activated(object sender, EventArgs e)
+        private void window_Activated(object sender, System.EventArgs e)
         {
             CentreSurfaceDm.DM.MainMenu.AddToBackWindowList(this, 0);
             CentreSurfaceDm.DM.CentreScreenStatus.MenuDisplay = true;

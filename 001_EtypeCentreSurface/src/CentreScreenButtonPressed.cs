@@ -17,7 +17,7 @@ namespace Etype_CentreSurface
     /// Event data with no fields; the event itself is the whole message, so subscribers have
     /// nothing to read from it.
     /// </summary>
-    public class CentreScreenButtonPressed : EventArgs
+    public class CentreScreenButtonPressed : System.EventArgs
     {
         public CentreScreenButtonPressed()
         {

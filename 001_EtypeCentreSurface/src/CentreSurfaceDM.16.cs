@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
+using Galritra;
 using Galritra.Objects;
 using MelriRa.Utils;
 using LorroFen.Model;
-using Etype_CentreSurface.Config;
-using Etype_CentreSurface.Resources;
-using Etype_CentreSurface.UI;
 using Etype_CentreSurface.EventArgs;
 using System.Diagnostics;
 using System.Threading.Tasks;
@@ -21,11 +19,9 @@ using System.Windows.Forms;
 using MelriRa;
 using System.Runtime.CompilerServices;
 using NAudio.Utils;
-using Etype_CentreSurface.Sections;
 using static Galritra.Objects.StateVariablesIds.StateVariableIDs;
 using static Galritra.Objects.BaseObject;
 
-using Galritra_app;
 
 
 

@@ -9,26 +9,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
 using Galritra;
-using Galritra.Interface;
 using Galritra.Objects;
-using Galritra.Objects.StateVariablesIds.StateVariableIDs;
-using Galritra.Properties;
+using static Galritra.Objects.StateVariablesIds.StateVariableIDs;
 using CyneVex;
 using CDC_Globals;
-using Etype_CentreSurface.AutoBackUpForOs;
-using Etype_CentreSurface.CuelistInfo;
-using Etype_CentreSurface.ExportImportScreen;
-using Etype_CentreSurface.Factory;
-using Etype_CentreSurface.VirtualMenu;
 using EcoIndependentWindows;
 using Etype_CentreSurface.EventArgs;
-using Etype_CentreSurface.Helpers;
-using Etype_CentreSurface.LockScreen;
-using Etype_CentreSurface.Messages;
-using Etype_CentreSurface.MuteGroups;
-using Etype_CentreSurface.Recall;
-using Etype_CentreSurface.RecordingStudioMenu;
-using Etype_CentreSurface.RightMenu;
 using Etype_CentreSurface.ViewModel;
 using Microsoft.Win32;
 using System.Management;
@@ -136,7 +122,7 @@ namespace Etype_CentreSurface
 
             NewShowVM.DisplayCuelist(MyDeviceManager);
 
-            if (BaseObject.CDC_Consoletype == BaseObject.eCDC_ConsoleType.CDC_5)
+            if (BaseObject.CDC_Consoletype == BaseObject.eCDC_ConsoleType.CDC5)
             {
                 // The CDC_5 console has its own notification bar and extension buttons. After they
                 // are shown, the monitor LEDs are updated from the menu extension's shown state.

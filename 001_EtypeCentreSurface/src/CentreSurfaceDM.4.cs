@@ -12,7 +12,6 @@ using Galritra.Data;
 using Galritra.Messages;
 
 using SharedResources;
-using SharedResources.Commands;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -23,21 +22,13 @@ using System.Threading;
 using System.Windows.Threading;
 using System.Collections.Concurrent;
 using Galritra.Objects;
-using Galritra.DeviceDataManagers;
 using Galritra.Objects.StateVariablesIds;
-using Galritra.Debug;
 using MelriRa.Properties;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
-using SharedResources.TraceListeners;
-using Zaltanor.Galritra.DeviceDrivers.StateVariableManagers;
-using SharedResources.Interfaces;
-using Eco.IOSystem;
-using EcoIODataModel;
 using LorroFen;
-using Zaltanor.Galritra.CDC.Commands.Surface.Controls.Coupled;
+using LorroFen.Model;
 using System.Xml.Linq;
 using SharedUserControls;
-using MidiPatcher;
 
 #endregion
 
@@ -262,7 +253,7 @@ namespace Etype_CentreSurface
             // Decode The Message to Its SV ID
             DecodeMessage(message, GetSV(svID));
 
-            if (svID == StateVariableIDs.CentreSurfaceDeviceIDs.COMMAND_LOCK_SURFACE)
+            if (svID == StateVariableIDs.CentreSurfaceDeviceIDs.CommandLockSurface)
             {
               Logger.Write($"CommandLockSurface = '{SurfaceLocked}'");
             }
@@ -537,7 +528,7 @@ namespace Etype_CentreSurface
       // Titles are updated synchronously on the UI dispatcher, so this call blocks until the
       // update runs.
       Dispatcher.Invoke(() =>
-          UpdateTitles(notifactionBar)
+          notifactionBar.UpdateTitles()
       );
     }
 
@@ -576,7 +567,7 @@ namespace Etype_CentreSurface
             EcoProp.ProjectActiveLocation = newDataValue;
             break;
 
-          case StateVariableIDs.CentreSurfaceDeviceIDs.SELECTED_PROJECT_NAME:
+          case StateVariableIDs.CentreSurfaceDeviceIDs.SelectedProjectName:
             EcoProp.ProjectActiveName = newDataValue;
             break;
 

@@ -1,23 +1,15 @@
 using Galritra;
-using Galritra.Car2;
 using Galritra.Data;
 using Galritra.Messages;
 using Galritra.Objects;
 using Galritra.Objects.StateVariablesIds;
 using MelriRa;
-using MelriRa.Network;
 using MelriRa.Objects;
 using MelriRa.Properties;
-using MelriRa.USB;
-using MelriRa.USB.USBPackets;
 using LorroFen;
-using DM.Hardware;
 using EcoIndependentWindows;
-using MenuObjects;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
-using PowerControlObjects;
 using SharedResources;
-using SharedResources.Networking;
 using SharedUserControls;
 using System;
 using System.Diagnostics;
@@ -29,16 +21,13 @@ using System.Threading;
 using System.Windows;
 using System.Xml.Serialization;
 using Etype_CentreSurface.ViewModel;
-using DM;
 using Ionic.Zip;
 using System.Net.Sockets;
 using System.Management;
 using CyneVex;
 using NAudio.Midi;
-using Galritra.Access;
 using NAudio.Wave;
 using Visibility = System.Windows.Visibility;
-using System.Windows.Forms;
 using static Galritra.Globals;
 using static Galritra.Objects.StateVariablesIds.StateVariableIDs;
 
@@ -223,7 +212,7 @@ namespace Etype_CentreSurface
                     // We don't have any projects so create a default one and show then save it all
                     Project.CreateProjectAndShow();
                     string activeProjLocation = SetStringValue(CentreSurfaceDeviceIDs.ProjectLocationSV, Project.GetFirstProjectLocation(), true);
-                    SetStringValue(CentreSurfaceDeviceIDs.TempStoreProjectNameDDSV, GetStringValue(CentreSurfaceDeviceIDs.ProjectNameSV), true);
+                    SetStringValue(CentreSurfaceDeviceIDs.TempStoreProjectNameDDSV, GetStringValue(CentreSurfaceDeviceIDs.ProjectName), true);
                     SetStringValue(CentreSurfaceDeviceIDs.ProjectNameDDSV, GetStringValue(CentreSurfaceDeviceIDs.ShowNameDDSV), true);
                     string showFileName = SetStringValue(CentreSurfaceDeviceIDs.ShowNameSV, Show.GetFirstShow(activeProjLocation).Name, true);
                     SetStringValue(CentreSurfaceDeviceIDs.TempStoreShowNameSV, showFileName, true);
@@ -242,8 +231,8 @@ namespace Etype_CentreSurface
                     // values are read back from the SVs that were just set, so the ProjectName and
                     // ShowName assignments must stay ahead of them.
                     SetStringValue(CentreSurfaceDeviceIDs.ProjectLocationSV, EcoProp.ProjectActiveLocation, false);
-                    SetStringValue(CentreSurfaceDeviceIDs.ProjectNameSV, EcoProp.ProjectActiveName, false);
-                    SetStringValue(CentreSurfaceDeviceIDs.TempStoreProjectNameDDSV, GetStringValue(CentreSurfaceDeviceIDs.ProjectNameSV), true);
+                    SetStringValue(CentreSurfaceDeviceIDs.ProjectName, EcoProp.ProjectActiveName, false);
+                    SetStringValue(CentreSurfaceDeviceIDs.TempStoreProjectNameDDSV, GetStringValue(CentreSurfaceDeviceIDs.ProjectName), true);
 
                     SetStringValue(CentreSurfaceDeviceIDs.ShowLocationSV, EcoProp.ShowActiveLocation, false);
                     SetStringValue(CentreSurfaceDeviceIDs.ShowNameSV, EcoProp.ShowActiveName, false);
@@ -271,7 +260,7 @@ namespace Etype_CentreSurface
                 }
                 // The project name is always rebuilt from the folder name of the active location,
                 // whichever path set it. For example "D:\Projects\Gala" gives "Gala".
-                SetStringValue(CentreSurfaceDeviceIDs.ProjectNameSV, Path.GetFileName(EcoProp.ProjectActiveLocation), true);
+                SetStringValue(CentreSurfaceDeviceIDs.ProjectName, Path.GetFileName(EcoProp.ProjectActiveLocation), true);
 
                 // The show must exist as a file. If not, a project and show are created and the
                 // first show of the active project is selected, with a new show made when none is
@@ -402,7 +391,7 @@ namespace Etype_CentreSurface
                 // The power switch is cleared, given red off and green on colours, then set on, so
                 // the LED redraws with the new colours.
                 PowerControl?.Power_SW?.updateSwitchStatus(0);
-                PowerControl?.Power_SW?.SetOffOnColours(SwitchDrv.SwitchColours.Red, SwitchDrv.SwitchColours.Green);
+                PowerControl?.Power_SW?.SetOffOnColours(SwitchDrv.SwitchColours.RED, SwitchDrv.SwitchColours.GREEN);
                 PowerControl?.Power_SW?.updateSwitchStatus(1);
                 // Unlike the lines above, this line and the next dereference PowerControl without
                 // a null check.
@@ -416,7 +405,7 @@ namespace Etype_CentreSurface
                     DM.CentreScreenStatus.MenuDisplay = true;
                     DM.CentreScreenStatus.CueListDisplay = false;
                     // Only CDC5 shows the cue list alongside the menu at start-up.
-                    if (MyDeviceManager.CDC_Consoletype == eCDC_ConsoleType.CDC5)
+                    if (CDC_Consoletype == eCDC_ConsoleType.CDC5)
                     {
                         DM.CentreScreenStatus.CueListDisplay = true;
                     }

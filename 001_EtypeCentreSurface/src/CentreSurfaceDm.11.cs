@@ -1,9 +1,5 @@
 using System.Windows.Input;
-using WiMP_ControlSurface_WPF;
 using Galritra.Objects;
-using Memory;
-using Galritra.Properties;
-using static ExtensionMethods.ExtensionMethodClass;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using System.Windows;
 using System.Reflection;
@@ -15,17 +11,11 @@ using System.IO.Ports;
 using System.IO;
 using Galritra;
 using Galritra.Objects.StateVariablesIds;
-using Galritra.Objects.ModuleInfo;
-using Galritra.Enums;
 using System;
 using System.Timers;
 using System.Windows.Threading;
 using Etype_CentreSurface.EventArgs;
-using Controls;
-using SharedControls.ViewModel.MetaData;
 using System.Windows.Input;
-using SharedControls.ViewModel.Vm_Bases;
-using Galritra.Objects.Enum;
 using System.Windows.Media.Effects;
 
 namespace Etype_CentreSurface

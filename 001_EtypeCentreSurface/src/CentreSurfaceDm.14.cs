@@ -1,5 +1,6 @@
 using System;
 using Galritra.Objects;
+using Galritra.Objects.StateVariablesIds;
 using System.Net.Sockets;
 using System.IO.Ports;
 using System.Threading;
@@ -7,8 +8,6 @@ using System.IO;
 using Microsoft.VisualBasic.FileIO;
 using Ionic.Zip;
 using System.Diagnostics;
-using DALRIVIK_Globals;
-using DALRIVIK_Globals.Globals;
 using CyneVex;
 
 using System.ComponentModel;
@@ -19,46 +18,16 @@ using MelriRa.Properties;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 
 using EcoIndependentWindows;
-using EcoIndependentWindows.ViewModel;
 using SharedResources;
-using StateVariablesIds;
 using Galritra.Data;
 using Microsoft.Surface.Presentation;
 using System.Linq.Expressions;
-using Remote.Surface;
 using System.Runtime.InteropServices;
-using CyneVex.Auditoria2Handler;
-using CyneVex.AudioMotion;
-using CyneVex.Ctrl;
-using CyneVex.EqGeq;
-using CyneVex.Insert;
-using CyneVex.Output;
-using CyneVex.Preamp;
-using CyneVex.ReturnChannel;
-using CyneVex.fxReturnChannel;
-using CyneVex.tapeReturnChannel;
-using CyneVex.Bus;
-using CyneVex.Main;
-using CyneVex.StatusAndClockLedsMidiHandler;
-using CyneVex.TapeLoopSync;
-using CyneVex.FPseqLib;
-using GalritraDALib;
-using Galritra.Projects;
-using Galritra.Shows;
-using Etype_CentreSurface.CueLibrary.BL;
 using Etype_CentreSurface.EventArgs;
-using CyneVex.Remote;
-using CyneVex.Fpseq2jr;
-using CyneVex.FPseq2Setup;
-using CyneVex.FP2Helper;
 using System.Windows;
 using System.Windows.Controls.Primitives;
-using EcoIndependentWindows.SurfaceObjects;
 using System.Security.Cryptography;
-using Galritra.Properties;
 using LorroFen;
-using LorroFen.Mongo;
-using CyneVex.Gain;
 
 namespace Etype_CentreSurface
 {
@@ -821,7 +790,7 @@ namespace Etype_CentreSurface
                                 DirectoryInfo shwDir = Show.GetFirstShow(GetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.ProjectPath));
                                 if (shwDir != null)
                                 {
-                                    SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.ShowName, shwDir.Name, true);
+                                    SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.ShowNameSV, shwDir.Name, true);
                                     ShowActivate(GetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.ProjectPath), shwDir.Name);
                                 }
                             }

@@ -11,7 +11,6 @@ using System.Windows.Input;
 using System.Xml;
 using System.Xml.Linq;
 using Etype_CentreSurface.EventArgs;
-using Etype_CentreSurface.Util;
 using Etype_CentreSurface.ViewModel;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 

@@ -6,12 +6,10 @@ using System.Text;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Threading;
-using Etype_CentreSurface.AutomationTargetDataSourcesTableAdapters;
 using EcoIndependentWindows;
 using Ionic.Zip;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using SharedUserControls;
-using Galritra.GalritraNetSocket;
 using MelriRa;
 using NAudio.CoreAudioApi;
 using SendKeys = System.Windows.Forms.SendKeys;
@@ -21,9 +19,7 @@ using Galritra;
 using Galritra.Objects;
 
 using CyneVex;
-using CyneVex.MidiOscEvents;
 
-using LogEvent = SharedUserControls.ErrorLog.LogEvent;
 
 using LorroFen;
 using LorroFen.DataAccess;

@@ -2,23 +2,19 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Windows.Forms;
 using System.Reflection;
 using System.Xml.Linq;
 
 using Galritra;
 using Galritra.Messages;
 using Galritra.Objects;
-using Galritra.Objects.PresetLibrary1;
 using Galritra.Objects.StateVariablesIds;
-using Galritra.Properties;
 
 using CentreSurface = Galritra.Objects.StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs;
 
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 
 using ScreenBrightness;
-using ScreenBrightness.Client;
 
 
 namespace Etype_CentreSurface

@@ -9,6 +9,7 @@ namespace Etype_CentreSurface
     using System.Threading;
     using System.Windows;
     using System.Xml.Linq;
+    using Galritra;
     using Galritra.Data;
     using Galritra.Objects;
     using Galritra.Objects.StateVariablesIds;
@@ -19,7 +20,6 @@ namespace Etype_CentreSurface
     using SharedResources;
     using LorroFen;
     using LorroFen.DataAccess;
-    using Microsoft.Surface.Presentation.Input;
     using System.Windows.Documents;
 
     using static Galritra.Objects.StateVariablesIds.StateVariableIDs;
@@ -58,7 +58,7 @@ namespace Etype_CentreSurface
 
         private void CommandOpSoloMode(object sender, Etype_CentreSurface.EventArgs.SvEventArgs e) // CentreSurface.chOpSoloMode
         {
-            Solos.SetOpSoloMode((BaseObject.SoloModes)((StateVarsSwitch)GetSV(e.SvId)).Data);
+            SolosVM.Factory().SetOpSoloMode((BaseObject.SoloModes)((StateVarsSwitch)GetSV(e.SvId)).Data);
         }
 
         /// <summary>

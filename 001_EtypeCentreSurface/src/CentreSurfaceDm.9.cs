@@ -14,7 +14,7 @@ namespace Etype_CentreSurface
   using System.Net;
   using Galritra;
   using Galritra.Objects;
-  using Galritra.Objects.StateVariablesIds.StateVariableIDs;
+  using Galritra.Objects.StateVariablesIds;
   using Etype_CentreSurface.EventArgs;
   using System.Media;
   using SharedResources;
@@ -38,7 +38,7 @@ namespace Etype_CentreSurface
         string ft = usbFile.Attribute("FileType").Value.ToString();
         // Only "P" selects projects. Any other FileType value, including a lowercase "p", is
         // treated as a show.
-        UsbImportExport.ObjectTypes fileType = (ft == "P" ? UsbImportExport.ObjectTypes.Projects : UsbImportExport.ObjectTypes.Shows);
+        UsbImportExport.ObjectTypes fileType = (ft == "P" ? UsbImportExport.ObjectTypes.Project : UsbImportExport.ObjectTypes.Show);
         string currentFileName = usbFile.Element("CurrentFileName").Value.ToString();
         string newFileName = usbFile.Element("NewFileName").Value.ToString();
 
@@ -78,7 +78,7 @@ namespace Etype_CentreSurface
 
     private void CommandSurfaceBrightness(object sender, SvEventArgs e)
     {
-      this.SetSurfaceBrightness(((StateVarsPercentage)GetSV(e.SvId)).Data);
+      SetSurfaceBrightness(((StateVarsPercentage)GetSV(e.SvId)).Data);
     }
 
     private void CommandVersionAudio(object sender, SvEventArgs e)
@@ -211,9 +211,9 @@ namespace Etype_CentreSurface
             Logger.Write("Project folder deleted.");
 
             // Update GUI for new number of projects.
-            SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.ProjectsList, this.BuildProjectsList(), true);
+            SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.ProjectsList, BuildProjectsList(), true);
             // After the delete, the selected project goes back to the active project.
-            SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.SelectedProject, GetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.ActiveProject), true);
+            SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.SELECTED_PROJECT, GetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.ActiveProject), true);
           }
 
           LongOperationWindow.Close();
@@ -264,7 +264,7 @@ namespace Etype_CentreSurface
 
     private void DisplayMenuExtensionButtons()
     {
-      this.MenuEx = MenuExtensionDALRIVIK5.Factory(this);
+      this.MenuEx = MenuExtensionCDC5.Factory(this);
       this.MenuEx.Show();
 
     }
@@ -356,7 +356,7 @@ namespace Etype_CentreSurface
       LongOperationWindow.Close();
 
       // Update GUI for new number of projects.
-      SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.ProjectsList, this.BuildProjectsList(), true);
+      SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.ProjectsList, BuildProjectsList(), true);
     }
 
     private void CopyFolderProgressChanged(object sender, ProgressChangedEventArgs e)
@@ -387,9 +387,9 @@ namespace Etype_CentreSurface
               Logger.Write("Project folder duplicated.");
 
               // Update GUI for new number of projects.
-              SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.ProjectsList, this.BuildProjectsList(), true);
+              SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.ProjectsList, BuildProjectsList(), true);
               // The new copy becomes the selected project.
-              SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.SelectedProject, CopyFolderName, true);
+              SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.SELECTED_PROJECT, CopyFolderName, true);
             }
             LongOperationWindow.Close();
             // Clearing the flag here, after the window closes, lets a new long operation start.
@@ -436,7 +436,7 @@ namespace Etype_CentreSurface
                 if (RenameShowInShowFile(newShowFile, CopyFolderName))
                 {
                   // Update the selected list of shows in the mixer project.
-                  UpdateProjectSelectedShowsList(GetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.SelectedProject));
+                  UpdateProjectSelectedShowsList(GetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.SELECTED_PROJECT));
 
                   // Update the list of shows in the mixer project.
                   UpdateActiveProjectShowsList();

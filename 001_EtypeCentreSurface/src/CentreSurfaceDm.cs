@@ -1,21 +1,12 @@
 namespace Etype_CentreSurface
 {
-	using ecoServicesInvoker;
 	using Galritra;
-	using Galritra.Data.Show;
-	using Galritra.Microphone;
 	using Galritra.Objects;
 	using Galritra.Objects.StateVariablesIds;
-	using Galritra.Properties;
     using LorroFen;
-    using GalritraShared.BaseClasses;
-    using GalritraShared.Macros;
     using Etype_CentreSurface.EventArgs;
-	using Etype_CentreSurface.Pages;
 	using EcoIndependentWindows;
-	using Etype_CentreSurface.Windows;
 	using Microsoft.Practices.EnterpriseLibrary.Logging;
-	using Service;
 	using SharedUserControls;
 	using System;
 	using System.Collections.Concurrent;
@@ -174,7 +165,7 @@ namespace Etype_CentreSurface
 		private VcaSetupWindowIW vcaSetupWindow;
 		private bool vcaWndCreate;
 		public MenuExtensionCDC5 MenuEx;
-		public object notifactionBar;
+		public dynamic notifactionBar;
         public TalkBackSetupWnd TalkBackSetupWnd;
         public BusesSetupWndIW busesSetupWnd;
 

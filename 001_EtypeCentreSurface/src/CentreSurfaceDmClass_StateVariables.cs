@@ -1,4 +1,3 @@
-using Galritra.Properties;
 using Galritra.Objects;
 using Galritra.Objects.StateVariablesIds;
 using Etype_CentreSurface;
@@ -157,8 +156,8 @@ namespace Etype_CentreSurface {
 
 
 			// The bus start and end markers are registered with no handler in this method.
-			this.svMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.Start_Of_Buses, this.Start_Of_BusesSV);
-			this.svMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.End_Of_Buses, this.End_Of_BusesSV);
+			this.svMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.StartOfBuses, this.Start_Of_BusesSV);
+			this.svMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.EndOfBuses, this.End_Of_BusesSV);
 
 			// Locking the centre console is attached as a switch with LockCentreConsole_Function
 			// as its handler.
@@ -266,19 +265,19 @@ namespace Etype_CentreSurface {
 
 			// The factory, safe and user-option reset switches are registered with no handler in
 			// this method.
-			this.svMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.FactoryResetSW, this.FactoryResetSW);
+			this.svMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.FactoryReset, this.FactoryResetSW);
 
-			this.svMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.SafeResetSW, this.SafeResetSW);
+			this.svMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.SafeReset, this.SafeResetSW);
 
-			this.svMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.UserOptionResetSW, this.UserOptionResetSW);
+			this.svMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.UserOptionReset, this.UserOptionResetSW);
 
 			// The left and right scroll lock values are registered with no handler in this method.
-			this.svMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.ScrollLockforLeftSV, this.ScrollLockforLeftSV);
-			this.svMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.ScrollLockforRightSV, this.ScrollLockforRightSV);
+			this.svMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.ScrollLockforLeft, this.ScrollLockforLeftSV);
+			this.svMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.ScrollLockforRight, this.ScrollLockforRightSV);
 
 			// Showing the central windows reacts through ShowCentralWindowsFunction.
-			this.svMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.ShowCentralWindowsSV, this.ShowCentralWindowsSV);
-			svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.ShowCentralWindowsSV] = this.ShowCentralWindowsFunction;
+			this.svMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.ShowCentralWindows, this.ShowCentralWindowsSV);
+			svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.ShowCentralWindows] = this.ShowCentralWindowsFunction;
 
 			// The user options window is opened through this switch. It is attached last in the
 			// method.

@@ -115,22 +115,22 @@ namespace Etype_CentreSurface
             SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DgReset16, DG_ResetSvP);
 
             // VCA set-all values for slots 1 to 16, with number matching number.
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetAll1, VcaSetAllSv1);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetAll2, VcaSetAllSv2);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetAll3, VcaSetAllSv3);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetAll4, VcaSetAllSv4);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetAll5, VcaSetAllSv5);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetAll6, VcaSetAllSv6);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetAll7, VcaSetAllSv7);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetAll8, VcaSetAllSv8);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetAll9, VcaSetAllSv9);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetAll10, VcaSetAllSv10);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetAll11, VcaSetAllSv11);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetAll12, VcaSetAllSv12);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetAll13, VcaSetAllSv13);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetAll14, VcaSetAllSv14);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetAll15, VcaSetAllSv15);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetAll16, VcaSetAllSv16);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetAll1, VcaSetAllSv1);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetAll2, VcaSetAllSv2);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetAll3, VcaSetAllSv3);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetAll4, VcaSetAllSv4);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetAll5, VcaSetAllSv5);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetAll6, VcaSetAllSv6);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetAll7, VcaSetAllSv7);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetAll8, VcaSetAllSv8);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetAll9, VcaSetAllSv9);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetAll10, VcaSetAllSv10);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetAll11, VcaSetAllSv11);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetAll12, VcaSetAllSv12);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetAll13, VcaSetAllSv13);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetAll14, VcaSetAllSv14);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetAll15, VcaSetAllSv15);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetAll16, VcaSetAllSv16);
             // These two clear-all controls are single values for the whole surface, not per-slot
             // values like the banks around them. Only the suffix 1 appears, and no second slot is
             // registered.
@@ -152,22 +152,22 @@ namespace Etype_CentreSurface
 
 
             // VCA block values for slots 1 to 16. These get no handler link in this method.
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaBlock1, VcaBlockSv1);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaBlock2, VcaBlockSv2);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaBlock3, VcaBlockSv3);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaBlock4, VcaBlockSv4);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaBlock5, VcaBlockSv5);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaBlock6, VcaBlockSv6);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaBlock7, VcaBlockSv7);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaBlock8, VcaBlockSv8);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaBlock9, VcaBlockSv9);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaBlock10, VcaBlockSv10);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaBlock11, VcaBlockSv11);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaBlock12, VcaBlockSv12);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaBlock13, VcaBlockSv13);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaBlock14, VcaBlockSv14);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaBlock15, VcaBlockSv15);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaBlock16, VcaBlockSv16);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCABlock1, VcaBlockSv1);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCABlock2, VcaBlockSv2);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCABlock3, VcaBlockSv3);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCABlock4, VcaBlockSv4);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCABlock5, VcaBlockSv5);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCABlock6, VcaBlockSv6);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCABlock7, VcaBlockSv7);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCABlock8, VcaBlockSv8);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCABlock9, VcaBlockSv9);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCABlock10, VcaBlockSv10);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCABlock11, VcaBlockSv11);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCABlock12, VcaBlockSv12);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCABlock13, VcaBlockSv13);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCABlock14, VcaBlockSv14);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCABlock15, VcaBlockSv15);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCABlock16, VcaBlockSv16);
 
             // Delay-group block values A to P. All of them are linked to the shared block handler
             // further down.
@@ -190,22 +190,22 @@ namespace Etype_CentreSurface
 
             // VCA name values for slots 1 to 16. Their ids are named VcaSetupN while the state
             // values are named VcaSetupNameSvN.
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetup1, VcaSetupNameSv1);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetup2, VcaSetupNameSv2);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetup3, VcaSetupNameSv3);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetup4, VcaSetupNameSv4);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetup5, VcaSetupNameSv5);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetup6, VcaSetupNameSv6);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetup7, VcaSetupNameSv7);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetup8, VcaSetupNameSv8);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetup9, VcaSetupNameSv9);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetup10, VcaSetupNameSv10);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetup11, VcaSetupNameSv11);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetup12, VcaSetupNameSv12);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetup13, VcaSetupNameSv13);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetup14, VcaSetupNameSv14);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetup15, VcaSetupNameSv15);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetup16, VcaSetupNameSv16);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup1, VcaSetupNameSv1);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup2, VcaSetupNameSv2);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup3, VcaSetupNameSv3);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup4, VcaSetupNameSv4);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup5, VcaSetupNameSv5);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup6, VcaSetupNameSv6);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup7, VcaSetupNameSv7);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup8, VcaSetupNameSv8);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup9, VcaSetupNameSv9);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup10, VcaSetupNameSv10);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup11, VcaSetupNameSv11);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup12, VcaSetupNameSv12);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup13, VcaSetupNameSv13);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup14, VcaSetupNameSv14);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup15, VcaSetupNameSv15);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup16, VcaSetupNameSv16);
 
             // Delay-group name values A to P. Their ids are named DG_SetupX while the state values
             // are named DG_SetupNameSvX.

@@ -8,29 +8,22 @@ using Etype_CentreSurface;
 using Microsoft.CSharp.RuntimeBinder;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using SharedResources;
-using SharedUserControls.Helpers;
-using MelriRa.Helpers;
 
 using ITouch = System.Windows.Forms;
 using System.Collections.Generic;
 
 using Galritra;
 using Galritra.Data;
-using Galritra.Equipment;
 using System.Windows.Resources;
 using EcoIndependentWindows;
-using Etype_CentreSurface.View;
 using Etype_CentreSurface.ViewModel;
-using Galritra.Properties;
 using System.Windows.Controls.Primitives;
 using Etype_CentreSurface.Properties;
 using MelriRa.Properties;
 using Etype_CentreSurface.EventArgs;
 using System.Linq;
 using Galritra.Objects;
-using Galritra.Strategys.MidiStrategy;
 
-using Galritra.Strategys.Helpers;
 using Galritra.Objects.StateVariablesIds;
 using NetModule = Galritra.Objects.BaseObject;
 using CentreStateVarIds = Galritra.Objects.StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs;

@@ -834,7 +834,7 @@ namespace Etype_CentreSurface
             }//flip on
         }//Remember_Click
 
-        private void window_Activated(object sender, EventArgs e)
+        private void window_Activated(object sender, System.EventArgs e)
         {
             // Registering as a back window makes main menu windows open above this one whenever it
             // is activated.

@@ -46,11 +46,11 @@ namespace Etype_CentreSurface
             this.ClientList.DataContext = this;
             this.ClientList.ItemsSource = this.Clients;
             cdm.CentralWindows.Add(this);
-            this.Height = StateVars.CentralScrenHeight;
-            this.Width = StateVars.CentralScreenWidth;
-            this.MetaContainer.Height = StateVars.CentralScrenHeight - StateVars.NotificationbarHeight;
-            this.MetaContainer.Width = StateVars.CentralScreenWidth;
-            this.MetaContainer.Margin = new Thickness(0, StateVars.NotificationbarHeight, 0, 0);
+            this.Height = BaseObject.CentralScrenHeight;
+            this.Width = BaseObject.CentralScreenWidth;
+            this.MetaContainer.Height = BaseObject.CentralScrenHeight - BaseObject.NotificationbarHeight;
+            this.MetaContainer.Width = BaseObject.CentralScreenWidth;
+            this.MetaContainer.Margin = new Thickness(0, BaseObject.NotificationbarHeight, 0, 0);
             this.Top = App.CentralTop;
             this.Left = App.CentralLeft;
             this.WindowStyle = WindowStyle.None;

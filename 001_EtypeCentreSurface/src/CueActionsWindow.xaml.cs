@@ -10,7 +10,6 @@ using System.Windows.Media.Effects;
 using Microsoft.Surface.Presentation.Controls;
 using Galritra;
 using Galritra.Objects;
-using Galritra.Properties;
 using SharedResources;
 using Galritra.Data;
 using MelriRa;
@@ -174,7 +173,7 @@ namespace Etype_CentreSurface
             dispatcherTimer.Start();
         }
 
-        private void dispatcherTimer_Tick(object sender, EventArgs e)
+        private void dispatcherTimer_Tick(object sender, System.EventArgs e)
         {
             dispatcherTimer.Stop();
             // Clearing the field after Stop means this tick handler runs exactly once; the popup

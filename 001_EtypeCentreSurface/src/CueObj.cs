@@ -6,6 +6,7 @@ using Microsoft.Practices.EnterpriseLibrary.Logging;
 using Galritra.Objects;
 using System.Windows.Threading;
 using LorroFen;
+using LorroFen.Model;
 using System.IO;
 
 #region Documentation

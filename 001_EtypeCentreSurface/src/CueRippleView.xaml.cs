@@ -135,7 +135,7 @@ namespace Etype_CentreSurface
     /// <summary>
     /// This is an empty event args class - so that we can pass an empty event argument.
     /// </summary>
-    public class CueRippleRequestEventArgs : EventArgs
+    public class CueRippleRequestEventArgs : System.EventArgs
     {
         /// <summary>
         /// Constructor

@@ -304,7 +304,7 @@ namespace Etype_CentreSurface
 			}
 		}
 
-		protected override void OnSourceInitialized(EventArgs e)
+		protected override void OnSourceInitialized(System.EventArgs e)
 		{
 			base.OnSourceInitialized(e);
 			var source = PresentationSource.FromVisual(this) as HwndSource;

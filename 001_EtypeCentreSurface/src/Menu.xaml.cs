@@ -597,7 +597,7 @@ namespace Etype_CentreSurface
 		/// Activating the menu window tells the hardware that the cue list, not the menu, is the
 		/// active display.
 		/// </summary>
-		private void CentreWindowBase_Activated(object sender, EventArgs e)
+		private void CentreWindowBase_Activated(object sender, System.EventArgs e)
 		{
 			if (DM != null)
 			{

@@ -5,8 +5,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
 using Galritra.Objects;
-using Galritra.Init;
-using Galritra.Properties;
 using System.Windows.Media.Animation;
 using System.Windows.Media;
 

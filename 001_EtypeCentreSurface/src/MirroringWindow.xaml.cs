@@ -9,8 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Galritra;
 using Galritra.Objects;
-using Galritra.Init;
-using Galritra.Properties;
 using Microsoft.Surface.Presentation.Controls;
 using static Galritra.Objects.StateVariablesIds.StateVariableIDs;
 using System.Windows.Media;
@@ -457,7 +455,7 @@ namespace Etype_CentreSurface
 
         #region General Window Handler Methods
 
-        private void window_Activated(object sender, EventArgs e)
+        private void window_Activated(object sender, System.EventArgs e)
         {
             // Runs each time the window becomes active.
             CentreSurfaceDm.DM.MainMenu.AddToBackWindowList(this, 0);

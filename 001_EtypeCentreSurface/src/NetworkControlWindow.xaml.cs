@@ -12,7 +12,6 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using Galritra.Objects;
 using System.ComponentModel;
-using DALRIVIK_Globals;
 using System.Xml;
 using System.Net;
 using System.Net.Sockets;
@@ -135,7 +134,7 @@ namespace Etype_CentreSurface
         /// adapter. Entries are matched by adapter name and are never removed, so an adapter that
         /// disappears stays listed with its last status.
         /// </summary>
-        void ClientBlinkTimer_Tick(object sender, EventArgs e)
+        void ClientBlinkTimer_Tick(object sender, System.EventArgs e)
         {
             string Name = string.Format("NetWork Setup For  [{0}]", System.Net.Dns.GetHostName());
             bool Found = false; // if knownnet adaptor is also in clients list
@@ -147,10 +146,10 @@ namespace Etype_CentreSurface
                 RegistryKey key;
                 // The key is opened writable. If it is absent, the label and icon keep whatever
                 // they last showed.
-                if ((key = Registry.CurrentUser.OpenSubKey(DALRIVIK_Strings.STR_DALRIVIK_InfoKey, true)) != null)
+                if ((key = Registry.CurrentUser.OpenSubKey(CDC_Globals.CDC_Strings.STR_CDC_InfoKey, true)) != null)
                 {
 
-                    Connection = (string)key.GetValue(Galritra.Objects.BaseObject.STR_DALRIVIK_BridgeAddress);
+                    Connection = (string)key.GetValue(Galritra.Objects.BaseObject.STR_CDC_BridgeAddress);
                     // A missing value means no bridge has been chosen yet, so the icon turns
                     // half-transparent yellow and the operator is prompted.
                     if (Connection != null)
@@ -389,14 +388,14 @@ namespace Etype_CentreSurface
                         RegistryKey key;
                         // The bridge is only saved when the key already exists; CreateSubKey then
                         // opens that same key for writing.
-                        if ((key = Registry.CurrentUser.OpenSubKey(DALRIVIK_Strings.STR_DALRIVIK_InfoKey, true)) != null)
+                        if ((key = Registry.CurrentUser.OpenSubKey(CDC_Globals.CDC_Strings.STR_CDC_InfoKey, true)) != null)
                         {
-                            string _Connection = (string)key.GetValue(Galritra.Objects.BaseObject.STR_DALRIVIK_BridgeAddress);
+                            string _Connection = (string)key.GetValue(Galritra.Objects.BaseObject.STR_CDC_BridgeAddress);
 
                             // Set the subkey
-                            key = Registry.CurrentUser.CreateSubKey(DALRIVIK_Strings.STR_DALRIVIK_InfoKey);
+                            key = Registry.CurrentUser.CreateSubKey(CDC_Globals.CDC_Strings.STR_CDC_InfoKey);
 
-                            key.SetValue(Galritra.Objects.BaseObject.STR_DALRIVIK_BridgeAddress, DeviceName);
+                            key.SetValue(Galritra.Objects.BaseObject.STR_CDC_BridgeAddress, DeviceName);
 
                             key.Close();
                         }
@@ -417,7 +416,7 @@ namespace Etype_CentreSurface
         /// Runs on every activation: it puts the window on the back list again, shows the menu and
         /// refreshes the hardware switches.
         /// </summary>
-        private void window_Activated(object sender, EventArgs e)
+        private void window_Activated(object sender, System.EventArgs e)
         {
             CentreSurfaceDm.DM.MainMenu.AddToBackWindowList(this, 0);
             CentreSurfaceDm.DM.CentreScreenStatus.MenuDisplay = true;

@@ -126,7 +126,7 @@ namespace Etype_CentreSurface
         /// <summary>
         /// Update the Clock.
         /// </summary>
-        public void UpdateTime(object sender, EventArgs e)
+        public void UpdateTime(object sender, System.EventArgs e)
         {
             UpdateNotificationClock();
 
@@ -252,7 +252,7 @@ namespace Etype_CentreSurface
 
         public void SetSIP( BaseObject.SoloModes SoloMode)
         {
-            if (SoloMode == BaseObject.SoloModes.SIP)
+            if (SoloMode == BaseObject.SoloModes.SIP_Mode)
             {
                 SIP.Visibility = Visibility.Visible;
             }

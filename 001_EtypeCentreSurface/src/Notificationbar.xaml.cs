@@ -57,7 +57,7 @@ namespace Etype_CentreSurface
             this.Timetmr.Start();
         }
 
-        public void UpdateTime(object sender, EventArgs e)
+        public void UpdateTime(object sender, System.EventArgs e)
         {
             UpdateNotificationClock();
         }
@@ -142,7 +142,7 @@ namespace Etype_CentreSurface
         /// <param name="SoloMode">The Solo Mode</param>
         public void SetSIP(BaseObject.SoloModes SoloMode)
         {
-            if (SoloMode == BaseObject.SoloModes.Sip)
+            if (SoloMode == BaseObject.SoloModes.SIP_Mode)
             {
                 SIP.Visibility = Visibility.Visible;
             }

@@ -227,7 +227,7 @@ namespace Etype_CentreSurface
 	/// The NumberPad event args.
 	/// </summary>
 	#endregion " Doc Comment "
-	public class NumberPadEventArgs : EventArgs
+	public class NumberPadEventArgs : System.EventArgs
 	{
 		#region " Methods "
 

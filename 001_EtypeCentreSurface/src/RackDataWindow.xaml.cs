@@ -5,8 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using Galritra.Etypes.DataContracts;
-using Galritra.Properties;
 using Microsoft.Win32;
 using Galritra.Objects;
 

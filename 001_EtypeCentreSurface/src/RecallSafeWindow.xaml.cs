@@ -1,5 +1,4 @@
 using Galritra;
-using Galritra.Events;
 using Galritra.Objects;
 using Etype_CentreSurface;
 using System.ComponentModel;

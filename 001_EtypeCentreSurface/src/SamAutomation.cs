@@ -2,7 +2,6 @@ using System;
 using System.Net.Sockets;
 using System.Threading;
 using System.Net;
-using MelriRa.Globals;
 using Galritra;
 using System.Management;
 using Galritra.Objects;

@@ -2,8 +2,9 @@ using System;
 using System.Diagnostics;
 using System.ComponentModel;
 using Galritra.Data;
+using Galritra.Objects;
 using Etype_CentreSurface.ViewModel;
-using Galritra.Objects.BaseObject;
+using static Galritra.Objects.BaseObject;
 using SharedUserControls;
 using Galritra.Objects.StateVariablesIds;
 
@@ -48,7 +49,7 @@ namespace Etype_CentreSurface
 
       #endregion
 
-      public delegate void Message(object sender, EventArgs e);
+      public delegate void Message(object sender, System.EventArgs e);
 
       /// <summary>
       /// Handlers are never stored, so subscribing only writes a trace line and the event is never
@@ -72,7 +73,7 @@ namespace Etype_CentreSurface
          this.ipSoloMode = ipSoloMode;
 
          // Remembers the last non-SIP mode so switching SIP off can restore it.
-         if (ipSoloMode != SoloModes.SIP)
+         if (ipSoloMode != SoloModes.SIP_Mode)
          {
             previpSoloMode = ipSoloMode;
          }
@@ -241,7 +242,7 @@ namespace Etype_CentreSurface
                // With SIP on, true only while the input mode is actually SIP.
                if (this.sipSoloMode == true)
                {
-                   return (((this.IpSoloMode == SoloModes.SIP) && (this.sipSoloMode == true)));
+                   return (((this.IpSoloMode == SoloModes.SIP_Mode) && (this.sipSoloMode == true)));
 
                }
                else
@@ -261,7 +262,7 @@ namespace Etype_CentreSurface
 
                if (sipSoloMode) //If we've switched sipmode on, switch solo mode to SIP
                {
-                   this.IpSoloMode = SoloModes.SIP;
+                   this.IpSoloMode = SoloModes.SIP_Mode;
                }
                else //If we've switched siomode off, switch solo mode back to previous solo mode
                {
@@ -277,12 +278,12 @@ namespace Etype_CentreSurface
       {
          get 
          {
-             return (this.IpSoloMode == SoloModes.Auto);
+             return (this.IpSoloMode == SoloModes.Auto_PFL_AFL_Mode);
          }
          set 
          {
              // Selecting a radio button always sets its mode; the bound value itself is ignored.
-             this.IpSoloMode = SoloModes.Auto;
+             this.IpSoloMode = SoloModes.Auto_PFL_AFL_Mode;
              
              //if SIP mode is on and we switch to Auto solo mode, switch off sipmode
              if (this.sipSoloMode == true)
@@ -299,12 +300,12 @@ namespace Etype_CentreSurface
       {
         get 
          {
-             return (this.IpSoloMode == SoloModes.AFL);
+             return (this.IpSoloMode == SoloModes.AFL_Mode);
 
          }
          set 
          {
-             this.IpSoloMode = SoloModes.AFL;
+             this.IpSoloMode = SoloModes.AFL_Mode;
 
              //if SIP mode is on and we switch to AFL solo mode, switch off sipmode
              if (this.sipSoloMode == true)
@@ -320,12 +321,12 @@ namespace Etype_CentreSurface
       {
         get 
          {
-             return (this.IpSoloMode == SoloModes.PFL);
+             return (this.IpSoloMode == SoloModes.PFL_Mode);
 
          }
          set 
          {
-             this.IpSoloMode = SoloModes.PFL;
+             this.IpSoloMode = SoloModes.PFL_Mode;
              //if SIP mode is on and we switch to PFL solo mode, switch off sipmode
 
             if (this.sipSoloMode == true)
@@ -342,13 +343,13 @@ namespace Etype_CentreSurface
       {
          get 
          {
-             return (this.OpSoloMode == SoloModes.Auto);
+             return (this.OpSoloMode == SoloModes.Auto_PFL_AFL_Mode);
 
          }
          set 
          {
              // Output modes have no SIP state to clear.
-             this.OpSoloMode = SoloModes.Auto;
+             this.OpSoloMode = SoloModes.Auto_PFL_AFL_Mode;
          }
       }
 
@@ -356,12 +357,12 @@ namespace Etype_CentreSurface
       {           
          get 
          {
-             return (this.OpSoloMode == SoloModes.AFL);
+             return (this.OpSoloMode == SoloModes.AFL_Mode);
 
          }
          set 
          {
-             this.OpSoloMode = SoloModes.AFL;
+             this.OpSoloMode = SoloModes.AFL_Mode;
          }
       }
 
@@ -369,12 +370,12 @@ namespace Etype_CentreSurface
       {
         get 
          {
-             return (this.OpSoloMode == SoloModes.PFL);
+             return (this.OpSoloMode == SoloModes.PFL_Mode);
 
          }
          set 
          {
-             this.OpSoloMode = SoloModes.PFL;
+             this.OpSoloMode = SoloModes.PFL_Mode;
          
          }
       }

@@ -44,7 +44,7 @@ namespace Etype_CentreSurface
             }
         }
 
-        static void SplashTimerTick(object sender, EventArgs e)
+        static void SplashTimerTick(object sender, System.EventArgs e)
         {
             CloseSplash();
         }

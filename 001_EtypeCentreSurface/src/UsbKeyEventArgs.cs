@@ -2,7 +2,7 @@ using System;
 
 namespace Etype_CentreSurface
 {
-    public class UsbKeyEventArgs : EventArgs
+    public class UsbKeyEventArgs : System.EventArgs
     {
         public UsbKeyEventArgs(UsbAction action, String s)
         {

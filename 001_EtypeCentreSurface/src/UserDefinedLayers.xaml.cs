@@ -425,7 +425,7 @@ namespace Etype_CentreSurface
 
         }
 
-        private void QueueTimerCallback(object sender, EventArgs e)
+        private void QueueTimerCallback(object sender, System.EventArgs e)
         {
             QueueTimer.Stop();
             // Each tick removes the press at the head of the queue. The next press is selected

@@ -6,10 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.ComponentModel;
 using Galritra;
-using Galritra.Controls;
 using Galritra.Objects;
-using Galritra.Enums;
-using Galritra.Base;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 
 namespace Etype_CentreSurface

@@ -11,7 +11,6 @@ using Microsoft.Practices.EnterpriseLibrary.Logging.Formatters;
 using System.Windows;
 using System.Windows.Controls;
 using Etype_CentreSurface.ViewModel;
-using SharedInterfaces;
 using SharedResources;
 using System.Diagnostics.CodeAnalysis;
 
@@ -165,7 +164,7 @@ namespace Etype_CentreSurface
                 // is missing, .Value is read on null and throws, and the catch makes Create return
                 // null.
                 string showName = showFileDoc.SelectSingleNode(EcoProp.CurrentShowNameXPath).Value;
-                dm.SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.ShowName, showName, true);
+                dm.SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.ShowNameSV, showName, true);
                 dm.SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.ShowPath, window.Location, true);
                 EcoProp.Save();
 
@@ -259,7 +258,7 @@ namespace Etype_CentreSurface
             XmlDocument showFileDoc = new XmlDocument();
             showFileDoc.Load(showFileLoc);
             string showName = showFileDoc.SelectSingleNode(EcoProp.CurrentShowNameXPath).Value;
-            DM.SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.ShowName, showName, true);
+            DM.SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.ShowNameSV, showName, true);
             EcoProp.Save();
 
             CueActionsWindow.Reference.ShowNameHead.Text = this.ShowNameHead.Text = STR_PROJECT + EcoProp.ProjectActiveName + " / SHOW: " + showName;
@@ -451,7 +450,7 @@ namespace Etype_CentreSurface
             }
         }
 
-        private void OnCueListActivated(object sender, EventArgs e)
+        private void OnCueListActivated(object sender, System.EventArgs e)
         {
 
             Logger.Write("****CUE LIST ACTIVATED");

@@ -9,7 +9,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using Galritra.Objects;
-using MainWindow = Etype_CSGui.MainWindow;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 
 namespace Etype_CentreSurface
@@ -142,11 +141,11 @@ namespace Etype_CentreSurface
             }
             else if (ButtonName == "ExtTBMon")
             {
-                EncoderHardwareID = BaseObject.HardwareEventIds.ExtTBToMonitor;
+                EncoderHardwareID = BaseObject.HardwareEventIds.Ext_TB_To_Monitor;
             }
             else if (ButtonName == "ExtTBPhones")
             {
-                EncoderHardwareID = BaseObject.HardwareEventIds.ExtTBToPhones;
+                EncoderHardwareID = BaseObject.HardwareEventIds.Ext_TB_To_Phones;
             }
             else if (ButtonName == "TBtoPhones")
             {
@@ -196,7 +195,7 @@ namespace Etype_CentreSurface
         private void TBLevel_Changed(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             Slider Sld = (Slider)sender;
-            BaseObject.HardwareEventIds EncoderHardwareID = BaseObject.HardwareEventIds.TalkBackLevel;
+            BaseObject.HardwareEventIds EncoderHardwareID = BaseObject.HardwareEventIds.Talkback_level;
 
             try
             {
@@ -347,19 +346,19 @@ namespace Etype_CentreSurface
         {
             switch (SvID)
             {
-                case (ushort)StateVariableIDs.MonitorSurfaceCtrlIDs.TalktoBuses:
+                case (ushort)StateVariableIDs.MonitorSurfaceCtrlIDs.Talk_To_Buses_SW:
                     TBtoBus_Value = data;
                     break;
-                case (ushort)StateVariableIDs.MonitorSurfaceCtrlIDs.TalktoBus:
+                case (ushort)StateVariableIDs.MonitorSurfaceCtrlIDs.Talk_To_Bus_SW:
                     TBtoBuses_Value = data;
                     break;
                 case (ushort)StateVariableIDs.MonitorSurfaceCtrlIDs.TalkBackButton:
                     TB_Value = data;
                     break;
-                case (ushort)StateVariableIDs.MonitorSurfaceCtrlIDs.ExtTB_tomon:
+                case (ushort)StateVariableIDs.MonitorSurfaceCtrlIDs.ExtTBtoMonSw:
                     ExtTB_MonValue = data;
                     break;
-                case (ushort)StateVariableIDs.MonitorSurfaceCtrlIDs.ExtTB_toPhones:
+                case (ushort)StateVariableIDs.MonitorSurfaceCtrlIDs.Ext_TB_To_Phones_SW:
                     ExtTB_PhonesValue = data;
                     break;
                 case (ushort)StateVariableIDs.MonitorSurfaceCtrlIDs.TalktoPhones:
@@ -374,7 +373,7 @@ namespace Etype_CentreSurface
         {
             switch (SvID)
             {
-                case (ushort)StateVariableIDs.MonitorSurfaceCtrlIDs.TBLevel:
+                case (ushort)StateVariableIDs.MonitorSurfaceCtrlIDs.Talkback_level:
                     TBstring_Value = data;
                     break;
                 case (ushort)StateVariableIDs.MonitorSurfaceCtrlIDs.ExtTB_TrimString:

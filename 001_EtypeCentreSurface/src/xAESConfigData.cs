@@ -1,7 +1,6 @@
 using SharedResources;
 
 using LorroFen;
-using MelriRa.VarClasses;
 using System;
 using System.IO;
 using System.Xml.Linq;
@@ -9,7 +8,7 @@ using System.Reflection;
 using System.Collections.Generic;
 
 using Microsoft.Practices.EnterpriseLibrary.Logging;
-using static Aes3ConfigDataModel;
+using static Etype_CentreSurface.Aes3ConfigDataModel;
 
 namespace Etype_CentreSurface
 {

@@ -1108,22 +1108,22 @@ namespace EcoIndependentWindows
             MapIndexMuteToSurfaceDeviceID.Add(6, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.MuteAssign7);
             MapIndexMuteToSurfaceDeviceID.Add(7, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.MuteAssign8);
 
-            MapIndexVCAResetToSurfaceDeviceID.Add(0, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VcaReset1);
-            MapIndexVCAResetToSurfaceDeviceID.Add(1, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VcaReset2);
-            MapIndexVCAResetToSurfaceDeviceID.Add(2, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VcaReset3);
-            MapIndexVCAResetToSurfaceDeviceID.Add(3, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VcaReset4);
-            MapIndexVCAResetToSurfaceDeviceID.Add(4, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VcaReset5);
-            MapIndexVCAResetToSurfaceDeviceID.Add(5, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VcaReset6);
-            MapIndexVCAResetToSurfaceDeviceID.Add(6, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VcaReset7);
-            MapIndexVCAResetToSurfaceDeviceID.Add(7, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VcaReset8);
-            MapIndexVCAResetToSurfaceDeviceID.Add(8, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VcaReset9);
-            MapIndexVCAResetToSurfaceDeviceID.Add(9, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VcaReset10);
-            MapIndexVCAResetToSurfaceDeviceID.Add(10, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VcaReset11);
-            MapIndexVCAResetToSurfaceDeviceID.Add(11, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VcaReset12);
-            MapIndexVCAResetToSurfaceDeviceID.Add(12, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VcaReset13);
-            MapIndexVCAResetToSurfaceDeviceID.Add(13, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VcaReset14);
-            MapIndexVCAResetToSurfaceDeviceID.Add(14, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VcaReset15);
-            MapIndexVCAResetToSurfaceDeviceID.Add(15, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VcaReset16);
+            MapIndexVCAResetToSurfaceDeviceID.Add(0, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VCAReset1);
+            MapIndexVCAResetToSurfaceDeviceID.Add(1, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VCAReset2);
+            MapIndexVCAResetToSurfaceDeviceID.Add(2, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VCAReset3);
+            MapIndexVCAResetToSurfaceDeviceID.Add(3, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VCAReset4);
+            MapIndexVCAResetToSurfaceDeviceID.Add(4, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VCAReset5);
+            MapIndexVCAResetToSurfaceDeviceID.Add(5, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VCAReset6);
+            MapIndexVCAResetToSurfaceDeviceID.Add(6, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VCAReset7);
+            MapIndexVCAResetToSurfaceDeviceID.Add(7, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VCAReset8);
+            MapIndexVCAResetToSurfaceDeviceID.Add(8, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VCAReset9);
+            MapIndexVCAResetToSurfaceDeviceID.Add(9, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VCAReset10);
+            MapIndexVCAResetToSurfaceDeviceID.Add(10, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VCAReset11);
+            MapIndexVCAResetToSurfaceDeviceID.Add(11, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VCAReset12);
+            MapIndexVCAResetToSurfaceDeviceID.Add(12, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VCAReset13);
+            MapIndexVCAResetToSurfaceDeviceID.Add(13, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VCAReset14);
+            MapIndexVCAResetToSurfaceDeviceID.Add(14, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VCAReset15);
+            MapIndexVCAResetToSurfaceDeviceID.Add(15, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VCAReset16);
 
             MapIndexVCASetAllToSurfaceDeviceID.Add(0, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VcaAssignAll1);
             MapIndexVCASetAllToSurfaceDeviceID.Add(1, StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.VcaAssignAll2);

@@ -122,48 +122,48 @@ namespace Etype_AutoSurface
             svMap = SvMapAuto.Create(); 
 
             // Commands for string state variables
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_LIST_ASC, SetProjectsList);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_ACTIVE_LOCATION, SetProjectCurrentLocation);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_ACTIVE_NAME, SetProjectActiveName);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_SELECTED_NAME, SetProjectSelectedName);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_SELECTED_SHOWS_LIST, SetProjectSelectedShowsList);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.ACTIVE_PROJECT_SHOWS_LIST, SetActiveProjectShowsList);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_ACTIVE_LOCATION, SetShowLocationActive);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_ACTIVE_NAME, SetShowNameActive);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_SELECTED_NAME, SetShowNameSelected);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CUE_ACTIVE_LOCATION, SetCueActiveLocation);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectsList, SetProjectsList);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveLocation, SetProjectCurrentLocation);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveName, SetProjectActiveName);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectSelectedName, SetProjectSelectedName);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectSelectedShowsList, SetProjectSelectedShowsList);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveProjectShowsList, SetActiveProjectShowsList);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.ShowActiveLocation, SetShowLocationActive);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.ShowActiveName, SetShowNameActive);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.ShowSelectedName, SetShowNameSelected);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CueActiveLocation, SetCueActiveLocation);
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.SHOWS_LIST_FOR_PROJECT, SetShowsListForProject);
-            AttachBlockSv(StateVariableIDs.AutoSurfaceDeviceIDs.CUE_DATA_FOR_SHOW, SetCueDataForShow);
+            AttachBlockSv(StateVariableIDs.AutoSurfaceDeviceIDs.XCueListData, SetCueDataForShow);
             AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.AUTOMATION_SHUTDOWN_CMD);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.EDIT_FILELIST_TREEVIEW_ASC, SetAutoTree);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.GALRITRA_USBCADACEXPORTS_ASC, SetUSBGalritraExports);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.USBKEY_NAME_ASC, SetUSBKeyName);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.AutoTree, SetAutoTree);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.USBGalritraExports, SetUSBGalritraExports);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.USBKeyName, SetUSBKeyName);
 
             // Command for Switch state variables
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_EXPORT_CMD, OldCommandShowExport);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_IMPORT_CMD, OldCommandShowImport);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.AUTOMATION_LOAD_WINDOWS_CMD, CommandPreLoadWindows);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.AUTOMATION_SHUTDOWN_CONFIRM_CMD, CommandShutdownConfirm);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowExport, OldCommandShowExport);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowImport, OldCommandShowImport);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdPreLoadWindows, CommandPreLoadWindows);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShutdownConfirm, CommandShutdownConfirm);
             // This is a string variable, not a switch. A non-empty value is the snapshot file name
             // to ask about. An empty value does nothing.
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.AUTOMATION_LOAD_SNAPSHOT_CONFIRM_CMD, CommandLoadSnapShotConfirm); //Load the recovery snapshot
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.AUTOMATION_SHUTDOWN_CONFIRM_RESULT_ASC);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.AUTOMATION_LOAD_SNAPSHOT_CONFIRM_RESULT_ASC);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.POWER_SCREEN_INUSE_CMD, PowerScreenInUse);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.Show_NEW_PANEL_CMD, CommandShowNewPanel);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_EDIT_PANEL_CMD, CommandShowEditPanel);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_NEW_PANEL_CMD, CommandProjectNewPanel);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_SELECT_PANEL_CMD);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_EDIT_PANEL_CMD, CommandProjectEditPanel);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CUE_FILTER_SETTINGS_PANEL_CMD, CommandCueSettingsPanel);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CUE_LIST_EDITOR_PANEL_CMD, CommandCueListEditorPanel);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CUE_LIST_EDITOR_CANCEL_CMD, CommandCancelCueListEditorPanel);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CUE_EVENT_EDITOR_PANEL_CMD, CommandCueEventEditorPanel);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdLoadSnapShotConfirm, CommandLoadSnapShotConfirm); //Load the recovery snapshot
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShutdownReply);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdLoadSnapShotReply);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.PowerScreenInUse, PowerScreenInUse);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowNewPanel, CommandShowNewPanel);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowEditPanel, CommandShowEditPanel);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjectNewPanel, CommandProjectNewPanel);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdSwitchToProjectPanel);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjectEditPanel, CommandProjectEditPanel);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueSettingsPanel, CommandCueSettingsPanel);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueListEditorPanel, CommandCueListEditorPanel);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdCancelCueListEditorPanel, CommandCancelCueListEditorPanel);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueEventEditorPanel, CommandCueEventEditorPanel);
             AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CUE_SELECTOR_PANEL_CMD, CommandCueSelectorPanel);
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_EDIT_RESULT_ASC, null); //This is no longer used for anything.
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.WND_TITLE_CMD, WndTopDisplay_Function);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.VIEW_SHOWS_CMD, CommandSwitchToShowsPanel);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_EDIT_SELECTED_ASC, CommandSelectNewProject);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.WndTopDisplay, WndTopDisplay_Function);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdSwitchToShowsPanel, CommandSwitchToShowsPanel);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjSelect, CommandSelectNewProject);
 
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_IMPORT_RESULT_ASC);
 
@@ -189,32 +189,32 @@ namespace Etype_AutoSurface
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_NEW_NAME_ASC);
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_RENAME_NAME_ASC);
             AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.IMPORT_SEL_NAME_CMD);
-            AttachBlockSv(StateVariableIDs.AutoSurfaceDeviceIDs.CUE_DATA_UPDATE);
+            AttachBlockSv(StateVariableIDs.AutoSurfaceDeviceIDs.XCueListUpdateData);
 
             //ERROR MESSAGE BOX COMMANDS
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_SHOW_NEW_CMD, ResultShowNew);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_SHOW_DELETE_CMD, ResultShowDelete);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_SHOW_RENAME_CMD, ResultShowRename);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_IMPORT_CMD, ResultImport);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_EXPORT_CMD, ResultExport);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_CUE_EDIT_CMD, ResultCueEdit);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.ResultShowNew, ResultShowNew);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.ResultShowDelete, ResultShowDelete);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.ResultShowRename, ResultShowRename);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.ResultImport, ResultImport);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.ResultExport, ResultExport);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.ResultCueEdit, ResultCueEdit);
 
             //PROJECT PANEL COMMANDS
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_PROJECT_NEW_CMD, ResultProjectNew);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_PROJECT_RENAME_CMD, ResultProjectRename);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_PROJECT_DELETE_CMD, ResultProjectDelete);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_PROJECT_ACTIVATE_CMD, ResultProjectActivate);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.ResultProjectNew, ResultProjectNew);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.ResultProjectRename, ResultProjectRename);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.ResultProjectDelete, ResultProjectDelete);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.ResultProjectActivate, ResultProjectActivate);
             #endregion Switches
 
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.AUTO_SURFACE_VERSION_ASC);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.VersionAuto);
 
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_DELETE_CMD);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_ACTIVATE_CMD);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_RENAME_CMD);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjDelete);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjActivate);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjRename);
 
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_DELETE_CMD);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowDelete);
             AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_NAME_SELECT_CMD);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_RENAME_CMD);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowRename);
             // Runs after every variable is attached, so the parent link covers the whole map.
             SvMap.SetParent(this);
         }
@@ -376,11 +376,11 @@ namespace Etype_AutoSurface
         public void AutoDump()
         {
             Logger.Write(string.Empty);
-            Logger.Write(string.Format("Dump:ProjectActiveLocation = '{0}'", GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_ACTIVE_LOCATION)));
-            Logger.Write(string.Format("Dump:ProjectActiveName     = '{0}'", GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_ACTIVE_NAME)));
-            Logger.Write(string.Format("Dump:ProjectSelectedName   = '{0}'", GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_SELECTED_NAME)));
-            Logger.Write(string.Format("Dump:ShowActiveName        = '{0}'", GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_ACTIVE_NAME)));
-            Logger.Write(string.Format("Dump:ShowSelectedNam       = '{0}'", GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_SELECTED_NAME)));
+            Logger.Write(string.Format("Dump:ProjectActiveLocation = '{0}'", GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveLocation)));
+            Logger.Write(string.Format("Dump:ProjectActiveName     = '{0}'", GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveName)));
+            Logger.Write(string.Format("Dump:ProjectSelectedName   = '{0}'", GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectSelectedName)));
+            Logger.Write(string.Format("Dump:ShowActiveName        = '{0}'", GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ShowActiveName)));
+            Logger.Write(string.Format("Dump:ShowSelectedNam       = '{0}'", GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ShowSelectedName)));
         }
 
         private void CommandDummy(StateVariableIDs.AutoSurfaceDeviceIDs SvID)
@@ -426,7 +426,7 @@ namespace Etype_AutoSurface
                 {
                     string result = "";
 
-                    SetSwitchValue(StateVariableIDs.AutoSurfaceDeviceIDs.POWER_SCREEN_INUSE_CMD, 1);
+                    SetSwitchValue(StateVariableIDs.AutoSurfaceDeviceIDs.PowerScreenInUse, 1);
                     // The main surface is disabled for the whole dialog and re-enabled when the
                     // using block ends, even if the dialog throws.
                     using (new MainSurfaceDisable(App.ScreenIndex))
@@ -455,8 +455,8 @@ namespace Etype_AutoSurface
                                 break;
                         }
 
-                        SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.AUTOMATION_SHUTDOWN_CONFIRM_RESULT_ASC, result);
-                        SetSwitchValue(StateVariableIDs.AutoSurfaceDeviceIDs.POWER_SCREEN_INUSE_CMD, 0);
+                        SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShutdownReply, result);
+                        SetSwitchValue(StateVariableIDs.AutoSurfaceDeviceIDs.PowerScreenInUse, 0);
                     }
                 }
                 catch (Exception ex)
@@ -551,7 +551,7 @@ namespace Etype_AutoSurface
 
                         // Written through DM rather than this. Both reach the same instance as
                         // long as the singleton has not been cleared.
-                        DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.AUTOMATION_LOAD_SNAPSHOT_CONFIRM_RESULT_ASC, result);
+                        DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdLoadSnapShotReply, result);
                     }
                 }
                 catch (Exception ex)
@@ -600,7 +600,7 @@ namespace Etype_AutoSurface
                     // WND_TITLE_CMD is attached in the constructor, so the lookup is expected to
                     // succeed. If it did not, the cast and NotifySubscriber would throw, be
                     // logged, and leave the panel unopened.
-                    DM.SvMap.TryGetValue(StateVariableIDs.AutoSurfaceDeviceIDs.WND_TITLE_CMD, out sv);
+                    DM.SvMap.TryGetValue(StateVariableIDs.AutoSurfaceDeviceIDs.WndTopDisplay, out sv);
                     ((StateVarsSwitch)sv).Data = 7;
                     sv.NotifySubscriber();
                     // Closes every other cue panel before this one opens, so only one cue editor
@@ -625,7 +625,7 @@ namespace Etype_AutoSurface
                 {
                     Logger.Write("CommandCueListEditorPanel");
                     StateVars sv;
-                    DM.SvMap.TryGetValue(StateVariableIDs.AutoSurfaceDeviceIDs.WND_TITLE_CMD, out sv);
+                    DM.SvMap.TryGetValue(StateVariableIDs.AutoSurfaceDeviceIDs.WndTopDisplay, out sv);
                     ((StateVarsSwitch)sv).Data = 8;
                     sv.NotifySubscriber();
                     ExitAnyOtherVMsExcept(CueListEditorVM);
@@ -671,7 +671,7 @@ namespace Etype_AutoSurface
                 {
                     Logger.Write("CommandCueEventEditorPanel");
                     StateVars sv;
-                    DM.SvMap.TryGetValue(StateVariableIDs.AutoSurfaceDeviceIDs.WND_TITLE_CMD, out sv);
+                    DM.SvMap.TryGetValue(StateVariableIDs.AutoSurfaceDeviceIDs.WndTopDisplay, out sv);
                     ((StateVarsSwitch)sv).Data = 9;
                     sv.NotifySubscriber();
                     ExitAnyOtherVMsExcept(CueEventEditorVM);
@@ -694,7 +694,7 @@ namespace Etype_AutoSurface
                 {
                     Logger.Write("CommandCueSelectorPanel");
                     StateVars sv;
-                    DM.SvMap.TryGetValue(StateVariableIDs.AutoSurfaceDeviceIDs.WND_TITLE_CMD, out sv);
+                    DM.SvMap.TryGetValue(StateVariableIDs.AutoSurfaceDeviceIDs.WndTopDisplay, out sv);
                     ((StateVarsSwitch)sv).Data = 10;
                     sv.NotifySubscriber();
                     ExitAnyOtherVMsExcept(CueSelectorVM);
@@ -1581,7 +1581,7 @@ namespace Etype_AutoSurface
         /// </summary>
         private void SetCueDataForShow(StateVariableIDs.AutoSurfaceDeviceIDs SvID)
         {
-            byte[] data = DM.GetBlockValue(StateVariableIDs.AutoSurfaceDeviceIDs.CUE_DATA_FOR_SHOW);
+            byte[] data = DM.GetBlockValue(StateVariableIDs.AutoSurfaceDeviceIDs.XCueListData);
             try
             {
                 String versionNo = null, isForMaster = null;
@@ -1837,44 +1837,44 @@ namespace Etype_AutoSurface
         {
             AssignmentSet assignmentSet = new AssignmentSet(STR_AutomationAssignments, this);
 
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_NAMES_LIST, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_LIST_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_LIST_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_LOCATION_ACTIVE, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_ACTIVE_LOCATION, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_ACTIVE_LOCATION, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_NAME_ACTIVE, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_ACTIVE_NAME, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_ACTIVE_NAME, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_NAME_SELECTED, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_SELECTED_NAME, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_SELECTED_NAME, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_SELECTED_SHOWS_LIST, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_SELECTED_SHOWS_LIST, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_SELECTED_SHOWS_LIST, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.ACTIVE_PROJECT_SHOWS_LIST, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ACTIVE_PROJECT_SHOWS_LIST, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ACTIVE_PROJECT_SHOWS_LIST, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_LOCATION_ACTIVE, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_ACTIVE_LOCATION, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_ACTIVE_LOCATION, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_ACTIVE_NAME, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_ACTIVE_NAME, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_ACTIVE_NAME, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_NAME_SELECTED, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_SELECTED_NAME, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_SELECTED_NAME, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.CUE_ACTIVE_LOCATION, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CUE_ACTIVE_LOCATION, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CUE_ACTIVE_LOCATION, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.WDS_DATA_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.EDIT_FILELIST_TREEVIEW_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.EDIT_FILELIST_TREEVIEW_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.GALRITRA_USBCADACEXPORTS_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.GALRITRA_USBCADACEXPORTS_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.GALRITRA_USBCADACEXPORTS_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.USBKEY_NAME_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.USBKEY_NAME_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.USBKEY_NAME_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_EXPORT_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_EXPORT_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_EXPORT_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_IMPORT_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_IMPORT_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_IMPORT_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.Show_NEW_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.Show_NEW_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.Show_NEW_PANEL_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.AUTOMATION_LOAD_WINDOWS_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.AUTOMATION_LOAD_WINDOWS_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.AUTOMATION_LOAD_WINDOWS_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.AUTOMATION_SHUTDOWN_CONFIRM_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.AUTOMATION_SHUTDOWN_CONFIRM_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.AUTOMATION_SHUTDOWN_CONFIRM_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.POWER_SCREEN_INUSE_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.POWER_SCREEN_INUSE_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.POWER_SCREEN_INUSE_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.AUTOMATION_SHUTDOWN_CONFIRM_RESULT_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.AUTOMATION_SHUTDOWN_CONFIRM_RESULT_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.AUTOMATION_SHUTDOWN_CONFIRM_RESULT_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.AUTOMATION_LOAD_SNAPSHOT_CONFIRM_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.AUTOMATION_LOAD_SNAPSHOT_CONFIRM_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.AUTOMATION_LOAD_SNAPSHOT_CONFIRM_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.AUTOMATION_LOAD_SNAPSHOT_CONFIRM_RESULT_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.AUTOMATION_LOAD_SNAPSHOT_CONFIRM_RESULT_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.AUTOMATION_LOAD_SNAPSHOT_CONFIRM_RESULT_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_NEW_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_NEW_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_NEW_PANEL_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.WND_TITLE_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.WND_TITLE_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.WND_TITLE_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_SELECT_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_SELECT_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_SELECT_PANEL_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_EDIT_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_EDIT_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_EDIT_PANEL_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_EDIT_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_EDIT_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_EDIT_PANEL_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.CUE_FILTER_SETTINGS_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CUE_FILTER_SETTINGS_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CUE_FILTER_SETTINGS_PANEL_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.CUE_EVENT_EDITOR_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CUE_EVENT_EDITOR_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CUE_EVENT_EDITOR_PANEL_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.CUE_LIST_EDITOR_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CUE_LIST_EDITOR_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CUE_LIST_EDITOR_PANEL_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.CUE_LIST_EDITOR_CANCEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CUE_LIST_EDITOR_CANCEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CUE_LIST_EDITOR_CANCEL_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_NAMES_LIST, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ProjectsList, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ProjectsList, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_LOCATION_ACTIVE, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveLocation, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveLocation, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_NAME_ACTIVE, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveName, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveName, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_NAME_SELECTED, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ProjectSelectedName, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ProjectSelectedName, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_SELECTED_SHOWS_LIST, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ProjectSelectedShowsList, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ProjectSelectedShowsList, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.ACTIVE_PROJECT_SHOWS_LIST, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ActiveProjectShowsList, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ActiveProjectShowsList, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_LOCATION_ACTIVE, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ShowActiveLocation, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ShowActiveLocation, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_ACTIVE_NAME, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ShowActiveName, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ShowActiveName, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_NAME_SELECTED, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ShowSelectedName, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ShowSelectedName, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.CUE_ACTIVE_LOCATION, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CueActiveLocation, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CueActiveLocation, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.WDS_DATA_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.AutoTree, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.AutoTree, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.GALRITRA_USBCADACEXPORTS_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.USBGalritraExports, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.USBGalritraExports, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.USBKEY_NAME_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.USBKeyName, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.USBKeyName, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_EXPORT_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowExport, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowExport, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_IMPORT_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowImport, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowImport, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.Show_NEW_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowNewPanel, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowNewPanel, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.AUTOMATION_LOAD_WINDOWS_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdPreLoadWindows, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdPreLoadWindows, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.AUTOMATION_SHUTDOWN_CONFIRM_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdShutdownConfirm, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdShutdownConfirm, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.POWER_SCREEN_INUSE_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PowerScreenInUse, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PowerScreenInUse, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.AUTOMATION_SHUTDOWN_CONFIRM_RESULT_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdShutdownReply, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdShutdownReply, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.AUTOMATION_LOAD_SNAPSHOT_CONFIRM_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdLoadSnapShotConfirm, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdLoadSnapShotConfirm, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.AUTOMATION_LOAD_SNAPSHOT_CONFIRM_RESULT_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdLoadSnapShotReply, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdLoadSnapShotReply, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_NEW_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjectNewPanel, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjectNewPanel, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.WND_TITLE_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.WndTopDisplay, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.WndTopDisplay, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_SELECT_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdSwitchToProjectPanel, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdSwitchToProjectPanel, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_EDIT_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowEditPanel, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowEditPanel, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_EDIT_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjectEditPanel, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjectEditPanel, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.CUE_FILTER_SETTINGS_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueSettingsPanel, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueSettingsPanel, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.CUE_EVENT_EDITOR_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueEventEditorPanel, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueEventEditorPanel, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.CUE_LIST_EDITOR_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueListEditorPanel, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueListEditorPanel, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.CUE_LIST_EDITOR_CANCEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdCancelCueListEditorPanel, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdCancelCueListEditorPanel, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.CUE_SELECTOR_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CUE_SELECTOR_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CUE_SELECTOR_PANEL_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_EDIT_RESULT_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_EDIT_RESULT_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_EDIT_RESULT_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
             // A second rack source feeding the same selector-panel switch, so either rack command
             // opens the cue selector.
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.CUE_SELECTOR_SHOW_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CUE_SELECTOR_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CUE_SELECTOR_PANEL_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_EDIT_RESULT_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_EDIT_RESULT_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_EDIT_RESULT_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.VIEW_SHOWS_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.VIEW_SHOWS_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.VIEW_SHOWS_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.VIEW_SHOWS_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdSwitchToShowsPanel, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdSwitchToShowsPanel, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.GIG_LIST_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.GIG_LIST_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.GIG_LIST_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.USBKEY_LIST_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.USBKEY_LIST_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.USBKEY_LIST_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.GALRITRA_SHOWS_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.GALRITRA_SHOWS_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.GALRITRA_SHOWS_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
@@ -1885,9 +1885,9 @@ namespace Etype_AutoSurface
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_IMPORT_RESULT_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_IMPORT_RESULT_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_IMPORT_RESULT_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_LIST_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_LIST_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_LIST_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOWS_LIST_FOR_PROJECT, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOWS_LIST_FOR_PROJECT, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOWS_LIST_FOR_PROJECT, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.CUE_DATA_FOR_SHOW, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CUE_DATA_FOR_SHOW, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CUE_DATA_FOR_SHOW, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.CUE_DATA_UPDATE, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CUE_DATA_UPDATE, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CUE_DATA_UPDATE, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_EDIT_SELECTED_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_EDIT_SELECTED_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_EDIT_SELECTED_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.CUE_DATA_FOR_SHOW, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.XCueListData, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.XCueListData, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.CUE_DATA_UPDATE, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.XCueListUpdateData, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.XCueListUpdateData, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_EDIT_SELECTED_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjSelect, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjSelect, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.INVALID_FILES_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.INVALID_FILES_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.INVALID_FILES_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.IMPORT_SOURCE_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.IMPORT_SOURCE_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.IMPORT_SOURCE_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.IMPORT_DEST_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.IMPORT_DEST_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.IMPORT_DEST_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
@@ -1898,25 +1898,25 @@ namespace Etype_AutoSurface
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_RENAME_NAME_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_RENAME_NAME_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_RENAME_NAME_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_NEW_NAME_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_NEW_NAME_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_NEW_NAME_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.IMPORT_SEL_NAME_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.IMPORT_SEL_NAME_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.IMPORT_SEL_NAME_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.RESULT_PROJECT_NEW_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_PROJECT_NEW_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_PROJECT_NEW_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.RESULT_PROJECT_RENAME_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_PROJECT_RENAME_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_PROJECT_RENAME_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.RESULT_PROJECT_DELETE_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_PROJECT_DELETE_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_PROJECT_DELETE_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.RESULT_PROJECT_ACTIVATE_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_PROJECT_ACTIVATE_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_PROJECT_ACTIVATE_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.RESULT_SHOW_NEW_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_SHOW_NEW_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_SHOW_NEW_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.RESULT_SHOW_DELETE_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_SHOW_DELETE_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_SHOW_DELETE_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.RESULT_SHOW_RENAME_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_SHOW_RENAME_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_SHOW_RENAME_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.RESULT_IMPORT_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_IMPORT_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_IMPORT_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.RESULT_EXPORT_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_EXPORT_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_EXPORT_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.RESULT_CUE_EDIT_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_CUE_EDIT_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.RESULT_CUE_EDIT_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.AUTO_SURFACE_VERSION_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.AUTO_SURFACE_VERSION_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.AUTO_SURFACE_VERSION_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.AUTO_SURFACE_VERSION_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.AUTO_SURFACE_VERSION_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.AUTO_SURFACE_VERSION_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_DELETE_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_DELETE_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_DELETE_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_ACTIVATE_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_ACTIVATE_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_ACTIVATE_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_RENAME_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_RENAME_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.PROJECT_RENAME_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.RESULT_PROJECT_NEW_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ResultProjectNew, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ResultProjectNew, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.RESULT_PROJECT_RENAME_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ResultProjectRename, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ResultProjectRename, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.RESULT_PROJECT_DELETE_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ResultProjectDelete, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ResultProjectDelete, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.RESULT_PROJECT_ACTIVATE_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ResultProjectActivate, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ResultProjectActivate, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.RESULT_SHOW_NEW_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ResultShowNew, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ResultShowNew, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.RESULT_SHOW_DELETE_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ResultShowDelete, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ResultShowDelete, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.RESULT_SHOW_RENAME_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ResultShowRename, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ResultShowRename, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.RESULT_IMPORT_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ResultImport, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ResultImport, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.RESULT_EXPORT_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ResultExport, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ResultExport, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.RESULT_CUE_EDIT_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ResultCueEdit, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.ResultCueEdit, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.AUTO_SURFACE_VERSION_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.VersionAuto, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.VersionAuto, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.AUTO_SURFACE_VERSION_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.VersionAuto, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.VersionAuto, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_DELETE_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowDelete, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowDelete, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_ACTIVATE_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjActivate, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjActivate, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_RENAME_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjRename, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjRename, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_NAME_SELECT_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_NAME_SELECT_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_NAME_SELECT_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
             // The only assignment whose source is the centre master surface rather than the audio
             // rack.
-            assignmentSet.AddAssignment(Name, Globals.STR_CentreMasterSurfaceName, (ushort)StateVariableIDs.CentreMasterSurfaceDeviceIDs.SHOW_RENAME_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_RENAME_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_RENAME_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_CentreMasterSurfaceName, (ushort)StateVariableIDs.CentreMasterSurfaceDeviceIDs.SHOW_RENAME_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowRename, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowRename, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.ActivateSet();
         }
 
@@ -1980,7 +1980,7 @@ namespace Etype_AutoSurface
             AssignAutomation();
             // Published after the assignments are activated, so the version written here can reach
             // the rack through the AUTO_SURFACE_VERSION_ASC link.
-            SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.AUTO_SURFACE_VERSION_ASC, Utils.GetFriendlyVersion(Assembly.GetExecutingAssembly()));
+            SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.VersionAuto, Utils.GetFriendlyVersion(Assembly.GetExecutingAssembly()));
             ChannelSelector.MapSVIdsToWndObjMap(DM.ChannelSelectorWnd);
             ChannelSelector.CreateAssignementSetForChannelsSetup(DM.ChannelSelector.Name);
             BusSelector.MapSVIdsToWndObjMap(DM.BusSelectorWnd);

@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Galritra.Messages.ProBase;
-using Galritra.Messages.I2C;
 using Galritra.Objects;
-using Galritra.Objects.Invalidation;
-using Galritra.Objects.Parameters;
 using Galritra.Objects.StateVariableAuto;
 using Galritra.Messages;
 using Microsoft.Practices.EnterpriseLibrary.Logging;

@@ -3,15 +3,13 @@ using System.Collections.Generic;
 
 using Galritra;
 using Galritra.Messages;
-using Galritra.Surface.HwBase;
-using Galritra.Surface.AudioDevice;
 using Galritra.Data;
 using Galritra.Objects;
 using Galritra.Objects.StateVariableAuto;
-using Galritra.Properties;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using SharedResources;
 using LorroFen;
+using LorroFen.Model;
 
 namespace Etype_CentreSurface
 {
@@ -906,7 +904,7 @@ namespace Etype_CentreSurface
                 Message.eMsgType MsgType = message.MessageType;
                 switch (MsgType)
                 {
-                    case Message.eMsgType.SVCHANGED:
+                    case Message.eMsgType.SVChange:
                         {
                             ushort sv_id = message.SvParamID;
                             AutoStateVars SelStateVariable;

@@ -38,17 +38,17 @@ namespace Etype_CentreSurface
       //************************************************************************
       public static UInt16[,] ChannelLinkData = 
                           new UInt16[,] {
-                                         {1,  (UInt16)StateVariableAuto.StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs.DGAssignment},
-                                         {0,  (UInt16)StateVariableAuto.StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs.DGDelayName},
-                                         {3,  (UInt16)StateVariableAuto.StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs.DGDelayTime},
+                                         {1,  (UInt16)StateVariableAuto.StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs.AssignmentBlock},
+                                         {0,  (UInt16)StateVariableAuto.StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs.Name},
+                                         {3,  (UInt16)StateVariableAuto.StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs.DelayTime},
                                          {11, (UInt16)StateVariableAuto.StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs.DGOutputMode}
                                         };
 
       //------------------------------------------------------------------------
       public static cSvDataTable[] SvIdInitTable = new cSvDataTable[] {
-        new cSvDataTable((UInt16)StateVariableAuto.StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs.DGAssignment,        (byte)StateVariableAuto.eVariableType.VAR_TYPE_BLOCK,   "DGAssignmentBlock", AutoStateVars.eAutomationReplaytypes.Console, true),
-        new cSvDataTable((UInt16)StateVariableAuto.StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs.DGDelayName,        (byte)StateVariableAuto.eVariableType.VAR_TYPE_STRING,   "DelayGroupName", AutoStateVars.eAutomationReplaytypes.Console, true),
-        new cSvDataTable((UInt16)StateVariableAuto.StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs.DGDelayTime,        (byte)StateVariableAuto.eVariableType.VAR_TYPE_TIME,    "DelayGroupTime", AutoStateVars.eAutomationReplaytypes.Console, true),
+        new cSvDataTable((UInt16)StateVariableAuto.StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs.AssignmentBlock,        (byte)StateVariableAuto.eVariableType.VAR_TYPE_BLOCK,   "DGAssignmentBlock", AutoStateVars.eAutomationReplaytypes.Console, true),
+        new cSvDataTable((UInt16)StateVariableAuto.StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs.Name,        (byte)StateVariableAuto.eVariableType.VAR_TYPE_STRING,   "DelayGroupName", AutoStateVars.eAutomationReplaytypes.Console, true),
+        new cSvDataTable((UInt16)StateVariableAuto.StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs.DelayTime,        (byte)StateVariableAuto.eVariableType.VAR_TYPE_TIME,    "DelayGroupTime", AutoStateVars.eAutomationReplaytypes.Console, true),
         new cSvDataTable((UInt16)StateVariableAuto.StateVariableAutoIDs.AutoDelayGroupCtrlGroupIDs.DGOutputMode,        (byte)StateVariableAuto.eVariableType.VAR_TYPE_SWITCH,"DGChannelAssign", AutoStateVars.eAutomationReplaytypes.Console, true)
         };
 
@@ -209,7 +209,7 @@ namespace Etype_CentreSurface
       {
         switch (message.MessageType)
         {
-          case Message.eMsgType.DATA_MSG:
+          case Message.eMsgType.DataMsg:
             DataMsg dataMsg = (DataMsg)message;
             // reply is used only as the lookup key. The method always returns 0.
             reply = dataMsg.SvParamID;

@@ -74,14 +74,14 @@ namespace Etype_CentreSurface
                     switch (SvIdInitTable[i].AutoSvType)
                     {
 
-                        case StateVariableAuto.StateVariableAutoIDs.AutoStateVarsTableIds.Byte:
+                        case AutoStateVarsTypes.AutoSvByte:
                                     AutoStateVarsByte halByte = new AutoStateVarsByte(SvIdInitTable[i].AutoXmlTag, ref title);
 
                                     ushort k = SvIdInitTable[i].AutoSvID;
                                     SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)k, (AutoStateVars)halByte);
                                     ((AutoStateVars)halByte).Parent = this;
                         break;
-                            case StateVariableAuto.StateVariableAutoIDs.AutoStateVarsTableIds.Degree:
+                            case AutoStateVarsTypes.AutoSvDegree:
                                     {
                                         AutoStateVarsDegree halDegree = new AutoStateVarsDegree(SvIdInitTable[i].AutoXmlTag, ref title);
 
@@ -91,7 +91,7 @@ namespace Etype_CentreSurface
                                     }
                                  break;
 
-                        case StateVariableAuto.StateVariableAutoIDs.AutoStateVarsTableIds.Freq:
+                        case AutoStateVarsTypes.AutoSvFreq:
                                     {
                                         AutoStateVarsFreq halFreq = new AutoStateVarsFreq(SvIdInitTable[i].AutoXmlTag, ref title);
 
@@ -100,7 +100,7 @@ namespace Etype_CentreSurface
                                         ((AutoStateVars)halFreq).Parent = this;
                                     }
                             break;
-                                    case StateVariableAuto.StateVariableAutoIDs.AutoStateVarsTableIds.Gain:
+                                    case AutoStateVarsTypes.AutoSvGain:
                                         {
                                             AutoStateVarsGain halGain = new AutoStateVarsGain(SvIdInitTable[i].AutoXmlTag, ref title);
 
@@ -109,7 +109,7 @@ namespace Etype_CentreSurface
                                             ((AutoStateVars)halGain).Parent = this;
                                         }
                                 break;
-                                    case StateVariableAuto.StateVariableAutoIDs.AutoStateVarsTableIds.Level:
+                                    case AutoStateVarsTypes.AutoSvGroupLevel:
                                         {
                                             AutoStateVarsGain halLevel = new AutoStateVarsGain(SvIdInitTable[i].AutoXmlTag, ref title);
 
@@ -118,7 +118,7 @@ namespace Etype_CentreSurface
                                             ((AutoStateVars)halLevel).Parent = this;
                                         }
                                 break;
-                            case StateVariableAuto.StateVariableAutoIDs.AutoStateVarsTableIds.Switch:
+                            case AutoStateVarsTypes.AutoSvSwitch:
                                         {
                                             AutoStateVarsSwitch halSwitch = new AutoStateVarsSwitch(SvIdInitTable[i].AutoXmlTag, ref title);
 
@@ -127,7 +127,7 @@ namespace Etype_CentreSurface
                                             ((AutoStateVars)halSwitch).Parent = this;
                                         }
                                 break;
-                            case StateVariableAuto.StateVariableAutoIDs.AutoStateVarsTableIds.AString:
+                            case AutoStateVarsTypes.AutoSvString:
                                         {
                                             AutoStateVarsString haSaveRecallString = new AutoStateVarsString(SvIdInitTable[i].AutoXmlTag,
                                                     ref title) { DataFromAudio = string.Empty, DataToAudio = string.Empty };
@@ -137,7 +137,7 @@ namespace Etype_CentreSurface
                                         }
                                 break;
 
-                                    case StateVariableAuto.StateVariableAutoIDs.AutoStateVarsTableIds.Time:
+                                    case AutoStateVarsTypes.AutoSvTime:
                                         AutoStateVarsTime halTime = new AutoStateVarsTime(SvIdInitTable[i].AutoXmlTag, ref title);
 
                                         ushort l = SvIdInitTable[i].AutoSvID;
@@ -219,7 +219,7 @@ namespace Etype_CentreSurface
             {
                 switch (message.MessageType)
                 {
-                    case Message.eMsgType.DataMessage:
+                    case Message.eMsgType.DataMsg:
                         {
                             DataMsg dm = (DataMsg)message; // cast as data message
                             n = dm.SvParamID;
@@ -317,44 +317,44 @@ namespace Etype_CentreSurface
         public static cSvDataTable[] SvIdInitTable = new cSvDataTable[]
         {
             new cSvDataTable(0x0009,  // Object State Variable 
-                StateVariableAuto.StateVariableAutoIDs.AutoStateVarsTableIds.Switch,   // Object State Variable
+                AutoStateVarsTypes.AutoSvSwitch,   // Object State Variable
                 "FxReverbPresetNumber",             // XML tag name
                 AutoStateVars.eAutomationReplaytypes.Global, true),  // MidiType
             new cSvDataTable(0x0001,  //  1// Object State Variable 
-                StateVariableAuto.StateVariableAutoIDs.AutoStateVarsTableIds.AString,   // Object State Variable
+                AutoStateVarsTypes.AutoSvString,   // Object State Variable
                 "ReverbName",             // XML tag name
                 AutoStateVars.eAutomationReplaytypes.Global, true),  // MidiType
 
             new cSvDataTable(0x0008,  // Object State Variable 
-                StateVariableAuto.StateVariableAutoIDs.AutoStateVarsTableIds.Time,   // Object State Variable
+                AutoStateVarsTypes.AutoSvTime,   // Object State Variable
                 "ReverbPreDelay",             // XML tag name
                 AutoStateVars.eAutomationReplaytypes.Global, true),  // MidiType
             new cSvDataTable(0x0002,  //  2// Object State Variable 
-                StateVariableAuto.StateVariableAutoIDs.AutoStateVarsTableIds.Freq,   // Object State Variable
+                AutoStateVarsTypes.AutoSvFreq,   // Object State Variable
                 "HS_FilterFreq",             // XML tag name
                 AutoStateVars.eAutomationReplaytypes.Global, true),  // MidiType
             new cSvDataTable(0x0003,  //  3// Object State Variable 
-                StateVariableAuto.StateVariableAutoIDs.AutoStateVarsTableIds.Gain,   // Object State Variable
+                AutoStateVarsTypes.AutoSvGain,   // Object State Variable
                 "HS_FilterGain",             // XML tag name
                 AutoStateVars.eAutomationReplaytypes.Global, true),  // MidiType
             new cSvDataTable(0x0004,  //  4// Object State Variable 
-                StateVariableAuto.StateVariableAutoIDs.AutoStateVarsTableIds.Switch,   // Object State Variable
+                AutoStateVarsTypes.AutoSvSwitch,   // Object State Variable
                 "HS_FilterIn",             // XML tag name
                 AutoStateVars.eAutomationReplaytypes.Global, true),  // MidiType
             new cSvDataTable(0x0005,  //  5// Object State Variable 
-                StateVariableAuto.StateVariableAutoIDs.AutoStateVarsTableIds.Freq,   // Object State Variable
+                AutoStateVarsTypes.AutoSvFreq,   // Object State Variable
                 "LS_FilterFreq",             // XML tag name
                 AutoStateVars.eAutomationReplaytypes.Global, true),  // MidiType
             new cSvDataTable(0x0006,  //  6// Object State Variable 
-                StateVariableAuto.StateVariableAutoIDs.AutoStateVarsTableIds.Gain,   // Object State Variable
+                AutoStateVarsTypes.AutoSvGain,   // Object State Variable
                 "LS_FilterGain",             // XML tag name
                 AutoStateVars.eAutomationReplaytypes.Global, true),  // MidiType
             new cSvDataTable(0x0007,  //  7// Object State Variable 
-                StateVariableAuto.StateVariableAutoIDs.AutoStateVarsTableIds.Switch,   // Object State Variable
+                AutoStateVarsTypes.AutoSvSwitch,   // Object State Variable
                 "LS_FilterIn",             // XML tag name
                 AutoStateVars.eAutomationReplaytypes.Global, true),  // MidiType
             new cSvDataTable(0x000B,  // Object State Variable 
-                StateVariableAuto.StateVariableAutoIDs.AutoStateVarsTableIds.Time,   // Object State Variable
+                AutoStateVarsTypes.AutoSvTime,   // Object State Variable
                 "ReverbTime",             // XML tag name
                 AutoStateVars.eAutomationReplaytypes.Global, true),  // MidiType
 

@@ -139,7 +139,7 @@ namespace Etype_CentreSurface
                 // Left out of cue files. It carries the whole-rack array set by
                 // ProcessPhantomPowerArray.
                 PhantomPowerChannelArraySv.SaveInCueFile = false;
-                SvMap.Add(StateVariableAutoIDs.AutoIORacksIDs.PhantomArrayId, PhantomPowerChannelArraySv);
+                SvMap.Add(StateVariableAutoIDs.AutoIORacksIDs.PhantomPowerArray, PhantomPowerChannelArraySv);
                 PhantomPowerChannelArraySv.DataFromAudio = new byte[] { Convert.ToByte(0) };
                 PhantomPowerChannelArraySv.DataToAudio = new byte[] { Convert.ToByte(0) };
 
@@ -147,7 +147,7 @@ namespace Etype_CentreSurface
                 MicGainChannelArraySv.Parent = this;
                 // Also left out of cues. It is filled by ProcessMicGainArray.
                 MicGainChannelArraySv.SaveInCueFile = false;
-                SvMap.Add(StateVariableAutoIDs.AutoIORacksIDs.MicGainArrayId, MicGainChannelArraySv);
+                SvMap.Add(StateVariableAutoIDs.AutoIORacksIDs.MicGainArray, MicGainChannelArraySv);
                 MicGainChannelArraySv.DataFromAudio = new byte[] { Convert.ToByte(0) };
                 MicGainChannelArraySv.DataToAudio = new byte[] { Convert.ToByte(0) };
             }
@@ -342,14 +342,14 @@ namespace Etype_CentreSurface
             // every input.
             if (M48V != null)
             {
-                SvMap.TryGetValue(StateVariableAutoIDs.AutoIORacksIDs.PhantomArrayId, out tmpSv);
+                SvMap.TryGetValue(StateVariableAutoIDs.AutoIORacksIDs.PhantomPowerArray, out tmpSv);
                 ((AutoStateVarsBlock)tmpSv).DataToAudio = M48V;
                 ((AutoStateVarsBlock)tmpSv).DataFromAudio = M48V;
                 tmpSv.NotifySubscriber();
             }
             else
             {
-                SvMap.TryGetValue(StateVariableAutoIDs.AutoIORacksIDs.PhantomArrayId, out tmpSv);
+                SvMap.TryGetValue(StateVariableAutoIDs.AutoIORacksIDs.PhantomPowerArray, out tmpSv);
                 ((AutoStateVarsBlock)tmpSv).DataToAudio = BlankFilter;
                 ((AutoStateVarsBlock)tmpSv).DataFromAudio = BlankFilter;
                 tmpSv.NotifySubscriber();
@@ -362,14 +362,14 @@ namespace Etype_CentreSurface
             // Same null handling as the phantom array.
             if (MicGain != null)
             {
-                SvMap.TryGetValue(StateVariableAutoIDs.AutoIORacksIDs.MicGainArrayId, out tmpSv);
+                SvMap.TryGetValue(StateVariableAutoIDs.AutoIORacksIDs.MicGainArray, out tmpSv);
                 ((AutoStateVarsBlock)tmpSv).DataToAudio = MicGain;
                 ((AutoStateVarsBlock)tmpSv).DataFromAudio = MicGain;
                 tmpSv.NotifySubscriber();
             }
             else
             {
-                SvMap.TryGetValue(StateVariableAutoIDs.AutoIORacksIDs.MicGainArrayId, out tmpSv);
+                SvMap.TryGetValue(StateVariableAutoIDs.AutoIORacksIDs.MicGainArray, out tmpSv);
                 ((AutoStateVarsBlock)tmpSv).DataToAudio = BlankFilter;
                 ((AutoStateVarsBlock)tmpSv).DataFromAudio = BlankFilter;
                 tmpSv.NotifySubscriber();

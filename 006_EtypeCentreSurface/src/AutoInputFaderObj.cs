@@ -34,8 +34,8 @@ namespace Etype_CentreSurface
         /// </summary>
         public static ushort[,] ChannelLinkData = new ushort[,]
                                                       {
-                                                    { 592, (ushort)StateVariable.AutoInpFaderIDs.FADER_GAIN },
-                                                    { 593, (ushort)StateVariable.AutoInpFaderIDs.MUTE_STATE },
+                                                    { 592, (ushort)StateVariable.AutoInpFaderIDs.Fader },
+                                                    { 593, (ushort)StateVariable.AutoInpFaderIDs.Mute },
                                                     { 597, (ushort)StateVariable.AutoInpFaderIDs.CHANNEL_MUTE_VAL },
                                                     { 595, (ushort)StateVariable.AutoInpFaderIDs.STEREO_MUTE }
                                                       };
@@ -45,8 +45,8 @@ namespace Etype_CentreSurface
         /// </summary>
         public static cSvDataTable[] SvIdInitTable = new cSvDataTable[]
                                                      {
-                                                                new cSvDataTable((ushort)StateVariable.AutoInpFaderIDs.FADER_GAIN, (ushort) StateVariable.SVDATATABLETYPES.SVTYPE_GAIN,   "Fader",(AutoStateVars.eAutomationReplaytypes) 8,true),
-                                                                new cSvDataTable((ushort)StateVariable.AutoInpFaderIDs.MUTE_STATE,  (ushort) StateVariable.SVDATATABLETYPES.SVTYPE_SWITCH,   "Mute",(AutoStateVars.eAutomationReplaytypes) 16,true),
+                                                                new cSvDataTable((ushort)StateVariable.AutoInpFaderIDs.Fader, (ushort) StateVariable.SVDATATABLETYPES.SVTYPE_GAIN,   "Fader",(AutoStateVars.eAutomationReplaytypes) 8,true),
+                                                                new cSvDataTable((ushort)StateVariable.AutoInpFaderIDs.Mute,  (ushort) StateVariable.SVDATATABLETYPES.SVTYPE_SWITCH,   "Mute",(AutoStateVars.eAutomationReplaytypes) 16,true),
                                                                 new cSvDataTable((ushort)StateVariable.AutoInpFaderIDs.CHANNEL_MUTE_VAL,  (ushort) StateVariable.SVDATATABLETYPES.SVTYPE_SWITCH,   "HardMute",(AutoStateVars.eAutomationReplaytypes) 0,false),
                                                                 new cSvDataTable((ushort)StateVariable.AutoInpFaderIDs.STEREO_MUTE,  (ushort) StateVariable.SVDATATABLETYPES.SVTYPE_SWITCH,   "ChannelMutePressandHold",(AutoStateVars.eAutomationReplaytypes) 0,false),
                                                      };

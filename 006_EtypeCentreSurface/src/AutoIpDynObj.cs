@@ -2,18 +2,11 @@ using System.Collections.Generic;
 using System;
 using System.Diagnostics;
 using Galritra.Data;
-using Galritra.SharedProperties;
 using Galritra.Objects;
-using Galritra.Properties;
-using Galritra.Objects.StateVariableAuto.StateVariableAutoIDs;
-using Galritra.Enums.SvEnums;
-using Galritra.Devices.iDr4;
+using static Galritra.Objects.StateVariableAuto.StateVariableAutoIDs;
 using Galritra.Messages;
 using SharedResources;
-using SharedResources.StaticCueData;
-using Console = Galritra.Properties.DebugConsole;
-using Galritra.Devices.UniMix;
-using SharedUserControls.AutomationUserControls;
+using static SharedResources.StaticCueData;
 using System.Linq;
 using System.Windows.Controls;
 using Galritra.Objects.StateVariableAuto;
@@ -338,25 +331,25 @@ namespace Etype_CentreSurface
         /// </summary>
         public static ushort[,] ChannelLinkData = new ushort[,]
         {
-            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Freq1 , (ushort)AutoIpDynIds.inputDRE_Freq1 },
-            {(ushort) AutoIpDynAudioControllerIds.inputDRE_CutBoost1 , (ushort)AutoIpDynIds.inputDRE_CutBoost1 },
-            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Q1 , (ushort)AutoIpDynIds.inputDRE_Q1 },
-            {(ushort) AutoIpDynAudioControllerIds.inputDRE_InOut1 , (ushort)AutoIpDynIds.inputDRE_InOut1},
-            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Shelf1, (ushort)AutoIpDynIds.inputDRE_Shelf1 },
-            {(ushort) AutoIpDynAudioControllerIds.inputDRE_HIGH_Shelf, (ushort)AutoIpDynIds.inputDRE_HIGH_Shelf },
-            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Gate_InOut , (ushort)AutoIpDynIds.inputDRE_Gate_InOut },
-            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Gate_DoubleThresholdLevel , (ushort)AutoIpDynIds.inputDRE_Gate_Threshold },
-            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Gate_AttackTime , (ushort)AutoIpDynIds.inputDRE_Gate_AttackTime },
-            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Gate_ReleaseTime, (ushort)AutoIpDynIds.inputDRE_Gate_ReleaseTime },
-            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Gate_HoldTime , (ushort)AutoIpDynIds.inputDRE_Gate_HoldTime },
-            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Gate_Depth , (ushort)AutoIpDynIds.inputDRE_Gate_Depth },
-            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Compressor_InOut , (ushort)AutoIpDynIds.inputDRE_Compressor_InOut },
-            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Compressor_ThresholdLevel , (ushort)AutoIpDynIds.inputDRE_Compressor_ThresholdLevel },
-            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Compressor_AttackTime , (ushort)AutoIpDynIds.inputDRE_Compressor_AttackTime},
-            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Compressor_Ratio , (ushort)AutoIpDynIds.inputDRE_Compressor_Ratio},
-            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Compressor_Vintage, (ushort)AutoIpDynIds.inputDRE_Compressor_Vintage },
-            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Compressor_ReleaseTime, (ushort)AutoIpDynIds.inputDRE_Compressor_ReleaseTime },
-            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Compressor_MakeUpGain , (ushort)AutoIpDynIds.inputDRE_Compressor_MakeUpGain },
+            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Freq1 , (ushort)AutoIpDynIds.Chain_Freq },
+            {(ushort) AutoIpDynAudioControllerIds.inputDRE_CutBoost1 , (ushort)AutoIpDynIds.Chain_CutBoost },
+            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Q1 , (ushort)AutoIpDynIds.Chain_Q },
+            {(ushort) AutoIpDynAudioControllerIds.inputDRE_InOut1 , (ushort)AutoIpDynIds.Chain_InOut},
+            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Shelf1, (ushort)AutoIpDynIds.Chain_Shelf },
+            {(ushort) AutoIpDynAudioControllerIds.inputDRE_HIGH_Shelf, (ushort)AutoIpDynIds.Chain_HIGH_Shelf },
+            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Gate_InOut , (ushort)AutoIpDynIds.Gate_InOut },
+            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Gate_DoubleThresholdLevel , (ushort)AutoIpDynIds.Gate_Threshold },
+            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Gate_AttackTime , (ushort)AutoIpDynIds.Gate_AttackTime },
+            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Gate_ReleaseTime, (ushort)AutoIpDynIds.Gate_ReleaseTime },
+            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Gate_HoldTime , (ushort)AutoIpDynIds.Gate_HoldTime },
+            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Gate_Depth , (ushort)AutoIpDynIds.Gate_Depth },
+            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Compressor_InOut , (ushort)AutoIpDynIds.Compressor_InOut },
+            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Compressor_ThresholdLevel , (ushort)AutoIpDynIds.Compressor_ThresholdLevel },
+            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Compressor_AttackTime , (ushort)AutoIpDynIds.Compressor_AttackTime},
+            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Compressor_Ratio , (ushort)AutoIpDynIds.Compressor_Ratio},
+            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Compressor_Vintage, (ushort)AutoIpDynIds.Compressor_Vintage },
+            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Compressor_ReleaseTime, (ushort)AutoIpDynIds.Compressor_ReleaseTime },
+            {(ushort) AutoIpDynAudioControllerIds.inputDRE_Compressor_MakeUpGain , (ushort)AutoIpDynIds.Compressor_MakeUpGain },
         };
 
         /// <summary>
@@ -366,45 +359,45 @@ namespace Etype_CentreSurface
         /// </summary>
         public static cSvDataTable[] SvIdInitTable =
         {
-            new cSvDataTable ((ushort) AutoIpDynIds.inputDRE_Freq1, (ushort) eAutomationSvDataTypes.Frequency , "Chain_Freq",
+            new cSvDataTable ((ushort) AutoIpDynIds.Chain_Freq, (ushort) eAutomationSvDataTypes.Frequency , "Chain_Freq",
                     (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.inputDRE_CutBoost1 , (ushort) eAutomationSvDataTypes.Gain , "Chain_CutBoost",
+            new cSvDataTable ((ushort) AutoIpDynIds.Chain_CutBoost , (ushort) eAutomationSvDataTypes.Gain , "Chain_CutBoost",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.inputDRE_Q1, (ushort) eAutomationSvDataTypes.Q , "Chain_Q",
+            new cSvDataTable ((ushort) AutoIpDynIds.Chain_Q, (ushort) eAutomationSvDataTypes.Q , "Chain_Q",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.inputDRE_InOut1 ,(ushort) eAutomationSvDataTypes.Switch, "Chain_InOut",
+            new cSvDataTable ((ushort) AutoIpDynIds.Chain_InOut ,(ushort) eAutomationSvDataTypes.Switch, "Chain_InOut",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.inputDRE_Shelf1, (ushort) eAutomationSvDataTypes.Switch , "Chain_Shelf",
+            new cSvDataTable ((ushort) AutoIpDynIds.Chain_Shelf, (ushort) eAutomationSvDataTypes.Switch , "Chain_Shelf",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.inputDRE_HIGH_Shelf , (ushort) eAutomationSvDataTypes.Switch, "Chain_HIGH_Shelf",
+            new cSvDataTable ((ushort) AutoIpDynIds.Chain_HIGH_Shelf , (ushort) eAutomationSvDataTypes.Switch, "Chain_HIGH_Shelf",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.inputDRE_Gate_InOut , (ushort) eAutomationSvDataTypes.Switch, "Gate_InOut",
+            new cSvDataTable ((ushort) AutoIpDynIds.Gate_InOut , (ushort) eAutomationSvDataTypes.Switch, "Gate_InOut",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.inputDRE_Gate_Threshold , (ushort) eAutomationSvDataTypes.Gain, "Gate_Threshold",
+            new cSvDataTable ((ushort) AutoIpDynIds.Gate_Threshold , (ushort) eAutomationSvDataTypes.Gain, "Gate_Threshold",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.inputDRE_Gate_AttackTime , (ushort) eAutomationSvDataTypes.Time, "Gate_AttackTime",
+            new cSvDataTable ((ushort) AutoIpDynIds.Gate_AttackTime , (ushort) eAutomationSvDataTypes.Time, "Gate_AttackTime",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.inputDRE_Gate_ReleaseTime, (ushort) eAutomationSvDataTypes.Time, "Gate_ReleaseTime",
+            new cSvDataTable ((ushort) AutoIpDynIds.Gate_ReleaseTime, (ushort) eAutomationSvDataTypes.Time, "Gate_ReleaseTime",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.inputDRE_Gate_HoldTime, (ushort) eAutomationSvDataTypes.Time, "Gate_HoldTime",
+            new cSvDataTable ((ushort) AutoIpDynIds.Gate_HoldTime, (ushort) eAutomationSvDataTypes.Time, "Gate_HoldTime",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.inputDRE_Gate_Depth , (ushort) eAutomationSvDataTypes.Gain, "Gate_Depth",
+            new cSvDataTable ((ushort) AutoIpDynIds.Gate_Depth , (ushort) eAutomationSvDataTypes.Gain, "Gate_Depth",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.inputDRE_Compressor_InOut , (ushort) eAutomationSvDataTypes.Switch, "Compressor_InOut",
+            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_InOut , (ushort) eAutomationSvDataTypes.Switch, "Compressor_InOut",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.inputDRE_Compressor_ThresholdLevel, (ushort) eAutomationSvDataTypes.Gain, "Compressor_ThresholdLevel",
+            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_ThresholdLevel, (ushort) eAutomationSvDataTypes.Gain, "Compressor_ThresholdLevel",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.inputDRE_Compressor_AttackTime , (ushort) eAutomationSvDataTypes.Time, "Compressor_AttackTime",
+            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_AttackTime , (ushort) eAutomationSvDataTypes.Time, "Compressor_AttackTime",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.inputDRE_Compressor_Ratio , (ushort) eAutomationSvDataTypes.Ratio, "Compressor_Ratio",
+            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_Ratio , (ushort) eAutomationSvDataTypes.Ratio, "Compressor_Ratio",
                 (AutoStateVars.eAutomationReplaytypes.Min),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.inputDRE_Compressor_Vintage, (ushort) eAutomationSvDataTypes.Switch, "Compressor_Vintage",
+            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_Vintage, (ushort) eAutomationSvDataTypes.Switch, "Compressor_Vintage",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.inputDRE_Compressor_CompHoldTime, (ushort) eAutomationSvDataTypes.Time, "Compressor_CompHoldTime",
+            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_CompHoldTime, (ushort) eAutomationSvDataTypes.Time, "Compressor_CompHoldTime",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.inputDRE_Compressor_ReleaseTime , (ushort) eAutomationSvDataTypes.Time, "Compressor_ReleaseTime",
+            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_ReleaseTime , (ushort) eAutomationSvDataTypes.Time, "Compressor_ReleaseTime",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.inputDRE_Compressor_MakeUpGain , (ushort) eAutomationSvDataTypes.Gain, "Compressor_MakeUpGain",
+            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_MakeUpGain , (ushort) eAutomationSvDataTypes.Gain, "Compressor_MakeUpGain",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
         };
 

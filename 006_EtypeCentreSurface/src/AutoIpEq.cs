@@ -10,7 +10,8 @@ namespace Etype_CentreSurface
 
     using Microsoft.Practices.EnterpriseLibrary.Logging;
     using MelriRa.Properties;
-    using SharedResources.StaticCueData;
+    using SharedResources;
+    using static SharedResources.StaticCueData;
 
     /*
      *  These SVs are exposed by each of the parametric equalisers:
@@ -383,36 +384,36 @@ namespace Etype_CentreSurface
         // These links are specific to this SINGLE instance of the the object, do not need an incoming parameter index value, 
         // but the element indices are their position in the source and target objects and AutoStateVars so resilient to change
         //  SourceObjectSvID,       TargetSvId
-        public static ushort[,] ChannelLinkData = {   {134    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_BYPASS},
-                                                        {162    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_FREQ_RANGE},
-                                                        {136    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_HPF_BYPASS}, 
-                                                        {137    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_HPF_FREQ}, 
+        public static ushort[,] ChannelLinkData = {   {134    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.EQ_Bypass},
+                                                        {162    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.EQ_FreqRange},
+                                                        {136    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.HPF_Bypass}, 
+                                                        {137    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.HPF_Freq}, 
 
-                                                        {142    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_LF_SHELF},  
-                                                        {138    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_LF_BYPASS},  
-                                                        {139    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_LF_FREQ},  
-                                                        {140    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_LF_GAIN},   
-                                                        {141    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_LF_Q},     
+                                                        {142    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.LF_Shelf},  
+                                                        {138    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.LF_Bypass},  
+                                                        {139    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.LF_Freq},  
+                                                        {140    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.LF_Gain},   
+                                                        {141    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.LF_Q},     
 
-                                                        {144    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_LMF_BYPASS}, 
-                                                        {145    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_LMF_FREQ}, 
-                                                        {146    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_LMF_GAIN},  
-                                                        {147    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_LMF_Q},   
+                                                        {144    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.LMF_Bypass}, 
+                                                        {145    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.LMF_Freq}, 
+                                                        {146    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.LMF_Gain},  
+                                                        {147    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.LMF_Q},   
 
-                                                        {149    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_HMF_BYPASS}, 
-                                                        {150    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_HMF_FREQ}, 
-                                                        {151    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_HMF_GAIN},  
-                                                        {152    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_HMF_Q},  
+                                                        {149    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.HMF_Bypass}, 
+                                                        {150    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.HMF_Freq}, 
+                                                        {151    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.HMF_Gain},  
+                                                        {152    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.HMF_Q},  
 
-                                                        {158    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_HF_SHELF},    
-                                                        {154    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_HF_BYPASS}, 
-                                                        {155    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_HF_FREQ}, 
-                                                        {156    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_HF_GAIN},  
-                                                        {157    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_HF_Q},  
+                                                        {158    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.HF_Shelf},    
+                                                        {154    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.HF_Bypass}, 
+                                                        {155    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.HF_Freq}, 
+                                                        {156    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.HF_Gain},  
+                                                        {157    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.HF_Q},  
 
-                                                        {160    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_LPF_BYPASS}, 
+                                                        {160    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.LPF_Bypass}, 
 
-                                                        {161    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.SV_ID_FT_INPUT_IP_EQ_LPF_FREQ}
+                                                        {161    ,   (ushort)StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds.LPF_Freq}
                                                     };
 
         // SvId, AutoSvType Type, ParameterName

@@ -98,26 +98,26 @@ namespace Etype_CentreSurface
         // Tables defining subscription any controls
         // Arrays defining control subscriptions
         public static ushort[,] ChannelLinkData = {
-            { (ushort)CentreSurfaceDm.eAudioRackGroups.MuteController0, (ushort)StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.AUTO_MUTE_CTRL_GROUP_0M_ID } , 
-            { (ushort)CentreSurfaceDm.eAudioRackGroups.MuteController1, (ushort)StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.AUTO_MUTE_CTRL_GROUP_1M_ID } , 
-            { (ushort)CentreSurfaceDm.eAudioRackGroups.MuteController2, (ushort)StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.AUTO_MUTE_CTRL_GROUP_2M_ID } , 
-            { (ushort)CentreSurfaceDm.eAudioRackGroups.MuteController3, (ushort)StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.AUTO_MUTE_CTRL_GROUP_3M_ID } , 
-            { (ushort)CentreSurfaceDm.eAudioRackGroups.MuteController4, (ushort)StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.AUTO_MUTE_CTRL_GROUP_4M_ID } , 
-            { (ushort)CentreSurfaceDm.eAudioRackGroups.MuteController5, (ushort)StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.AUTO_MUTE_CTRL_GROUP_5M_ID } , 
-            { (ushort)CentreSurfaceDm.eAudioRackGroups.MuteController6, (ushort)StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.AUTO_MUTE_CTRL_GROUP_6M_ID } , 
-            { (ushort)CentreSurfaceDm.eAudioRackGroups.MuteController7, (ushort)StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.AUTO_MUTE_CTRL_GROUP_7M_ID } , 
+            { (ushort)CentreSurfaceDm.eAudioRackGroups.MuteController0, (ushort)StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.MuteGrp1Sv } , 
+            { (ushort)CentreSurfaceDm.eAudioRackGroups.MuteController1, (ushort)StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.MuteGrp2Sv } , 
+            { (ushort)CentreSurfaceDm.eAudioRackGroups.MuteController2, (ushort)StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.MuteGrp3Sv } , 
+            { (ushort)CentreSurfaceDm.eAudioRackGroups.MuteController3, (ushort)StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.MuteGrp4Sv } , 
+            { (ushort)CentreSurfaceDm.eAudioRackGroups.MuteController4, (ushort)StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.MuteGrp5Sv } , 
+            { (ushort)CentreSurfaceDm.eAudioRackGroups.MuteController5, (ushort)StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.MuteGrp6Sv } , 
+            { (ushort)CentreSurfaceDm.eAudioRackGroups.MuteController6, (ushort)StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.MuteGrp7Sv } , 
+            { (ushort)CentreSurfaceDm.eAudioRackGroups.MuteController7, (ushort)StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.MuteGrp8Sv } , 
         };
 
         // Tables define per object static parameters 
         public static cSvDataTable[] SvIdInitTable = {
-                        new cSvDataTable((ushort) StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.AUTO_MUTE_CTRL_GROUP_0M_ID, Galritra.Objects.AutoStateVars.SVT_SWITCH, "MuteGrp1Sv", (Galritra.Objects.AutoStateVars.eAutomationReplaytypes)StateVariable.StateVariableDefinedReplaytypes.DEFAULT_REPLAY_SCOPE_BITS, true),
-                        new cSvDataTable((ushort) StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.AUTO_MUTE_CTRL_GROUP_1M_ID, Galritra.Objects.AutoStateVars.SVT_SWITCH, "MuteGrp2Sv", (Galritra.Objects.AutoStateVars.eAutomationReplaytypes)StateVariable.StateVariableDefinedReplaytypes.DEFAULT_REPLAY_SCOPE_BITS, true),
-                        new cSvDataTable((ushort) StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.AUTO_MUTE_CTRL_GROUP_2M_ID, Galritra.Objects.AutoStateVars.SVT_SWITCH, "MuteGrp3Sv", (Galritra.Objects.AutoStateVars.eAutomationReplaytypes)StateVariable.StateVariableDefinedReplaytypes.DEFAULT_REPLAY_SCOPE_BITS, true),
-                        new cSvDataTable((ushort) StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.AUTO_MUTE_CTRL_GROUP_3M_ID, Galritra.Objects.AutoStateVars.SVT_SWITCH, "MuteGrp4Sv", (Galritra.Objects.AutoStateVars.eAutomationReplaytypes)StateVariable.StateVariableDefinedReplaytypes.DEFAULT_REPLAY_SCOPE_BITS, true),
-                        new cSvDataTable((ushort) StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.AUTO_MUTE_CTRL_GROUP_4M_ID, Galritra.Objects.AutoStateVars.SVT_SWITCH, "MuteGrp5Sv", (Galritra.Objects.AutoStateVars.eAutomationReplaytypes)StateVariable.StateVariableDefinedReplaytypes.DEFAULT_REPLAY_SCOPE_BITS, true),
-                        new cSvDataTable((ushort) StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.AUTO_MUTE_CTRL_GROUP_5M_ID, Galritra.Objects.AutoStateVars.SVT_SWITCH, "MuteGrp6Sv", (Galritra.Objects.AutoStateVars.eAutomationReplaytypes)StateVariable.StateVariableDefinedReplaytypes.DEFAULT_REPLAY_SCOPE_BITS, true),
-                        new cSvDataTable((ushort) StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.AUTO_MUTE_CTRL_GROUP_6M_ID, Galritra.Objects.AutoStateVars.SVT_SWITCH, "MuteGrp7Sv", (Galritra.Objects.AutoStateVars.eAutomationReplaytypes)StateVariable.StateVariableDefinedReplaytypes.DEFAULT_REPLAY_SCOPE_BITS, true),
-                        new cSvDataTable((ushort) StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.AUTO_MUTE_CTRL_GROUP_7M_ID, Galritra.Objects.AutoStateVars.SVT_SWITCH, "MuteGrp8Sv", (Galritra.Objects.AutoStateVars.eAutomationReplaytypes)StateVariable.StateVariableDefinedReplaytypes.DEFAULT_REPLAY_SCOPE_BITS, true)
+                        new cSvDataTable((ushort) StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.MuteGrp1Sv, Galritra.Objects.AutoStateVars.SVT_SWITCH, "MuteGrp1Sv", (Galritra.Objects.AutoStateVars.eAutomationReplaytypes)StateVariable.StateVariableDefinedReplaytypes.DEFAULT_REPLAY_SCOPE_BITS, true),
+                        new cSvDataTable((ushort) StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.MuteGrp2Sv, Galritra.Objects.AutoStateVars.SVT_SWITCH, "MuteGrp2Sv", (Galritra.Objects.AutoStateVars.eAutomationReplaytypes)StateVariable.StateVariableDefinedReplaytypes.DEFAULT_REPLAY_SCOPE_BITS, true),
+                        new cSvDataTable((ushort) StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.MuteGrp3Sv, Galritra.Objects.AutoStateVars.SVT_SWITCH, "MuteGrp3Sv", (Galritra.Objects.AutoStateVars.eAutomationReplaytypes)StateVariable.StateVariableDefinedReplaytypes.DEFAULT_REPLAY_SCOPE_BITS, true),
+                        new cSvDataTable((ushort) StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.MuteGrp4Sv, Galritra.Objects.AutoStateVars.SVT_SWITCH, "MuteGrp4Sv", (Galritra.Objects.AutoStateVars.eAutomationReplaytypes)StateVariable.StateVariableDefinedReplaytypes.DEFAULT_REPLAY_SCOPE_BITS, true),
+                        new cSvDataTable((ushort) StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.MuteGrp5Sv, Galritra.Objects.AutoStateVars.SVT_SWITCH, "MuteGrp5Sv", (Galritra.Objects.AutoStateVars.eAutomationReplaytypes)StateVariable.StateVariableDefinedReplaytypes.DEFAULT_REPLAY_SCOPE_BITS, true),
+                        new cSvDataTable((ushort) StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.MuteGrp6Sv, Galritra.Objects.AutoStateVars.SVT_SWITCH, "MuteGrp6Sv", (Galritra.Objects.AutoStateVars.eAutomationReplaytypes)StateVariable.StateVariableDefinedReplaytypes.DEFAULT_REPLAY_SCOPE_BITS, true),
+                        new cSvDataTable((ushort) StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.MuteGrp7Sv, Galritra.Objects.AutoStateVars.SVT_SWITCH, "MuteGrp7Sv", (Galritra.Objects.AutoStateVars.eAutomationReplaytypes)StateVariable.StateVariableDefinedReplaytypes.DEFAULT_REPLAY_SCOPE_BITS, true),
+                        new cSvDataTable((ushort) StateVariable.StateVariableAutoIDs.AutoMuteCtrlGroupIDs.MuteGrp8Sv, Galritra.Objects.AutoStateVars.SVT_SWITCH, "MuteGrp8Sv", (Galritra.Objects.AutoStateVars.eAutomationReplaytypes)StateVariable.StateVariableDefinedReplaytypes.DEFAULT_REPLAY_SCOPE_BITS, true)
         };
 
         /// <summary>

@@ -105,16 +105,16 @@ namespace Etype_CentreSurface
         // Tables defining subscription any controls
         // Arrays defining control subscriptions
         public static ushort[,] ChannelLinkData = {
-            { 1, (ushort)StateVariable.StateVariableAutoIDs.AutoMuteGroupCtrlGroupIDs.AUTO_MUTE_GROUP_CTRL_CHANNEL_ASSIGNMENTS_ID } ,
-            { 0, (ushort)StateVariable.StateVariableAutoIDs.AutoMuteGroupCtrlGroupIDs.AUTO_MUTE_GROUP_CTRL_NAME_ID } ,
-            { 2, (ushort)StateVariable.StateVariableAutoIDs.AutoMuteGroupCtrlGroupIDs.AUTO_MUTE_GROUP_CTRL_CHANNEL_IND_ID } , 
+            { 1, (ushort)StateVariable.StateVariableAutoIDs.AutoMuteGroupCtrlGroupIDs.AssignmentBlock } ,
+            { 0, (ushort)StateVariable.StateVariableAutoIDs.AutoMuteGroupCtrlGroupIDs.Name } ,
+            { 2, (ushort)StateVariable.StateVariableAutoIDs.AutoMuteGroupCtrlGroupIDs.AssignChannelInd } , 
         };
          
         // Tables define per object static parameters 
         public static cSvDataTable[] SvIdInitTable = {
-                        new cSvDataTable((ushort) StateVariable.StateVariableAutoIDs.AutoMuteGroupCtrlGroupIDs.AUTO_MUTE_GROUP_CTRL_CHANNEL_ASSIGNMENTS_ID, Galritra.Objects.AutoStateVars.SVT_BLOCK, "MuteAssignementBlock", (Galritra.Objects.AutoStateVars.eAutomationReplaytypes)StateVariable.StateVariableDefinedReplaytypes.DEFAULT_REPLAY_SCOPE_BITS, true),
-                        new cSvDataTable((ushort) StateVariable.StateVariableAutoIDs.AutoMuteGroupCtrlGroupIDs.AUTO_MUTE_GROUP_CTRL_NAME_ID, Galritra.Objects.AutoStateVars.SVT_STRING, "MuteName", (Galritra.Objects.AutoStateVars.eAutomationReplaytypes)StateVariable.StateVariableDefinedReplaytypes.DEFAULT_REPLAY_SCOPE_BITS, true),
-                        new cSvDataTable((ushort) StateVariable.StateVariableAutoIDs.AutoMuteGroupCtrlGroupIDs.AUTO_MUTE_GROUP_CTRL_CHANNEL_IND_ID, Galritra.Objects.AutoStateVars.SVT_BYTE, "MuteAssignChannelInd", (Galritra.Objects.AutoStateVars.eAutomationReplaytypes)StateVariable.StateVariableDefinedReplaytypes.DEFAULT_REPLAY_SCOPE_BITS, true) 
+                        new cSvDataTable((ushort) StateVariable.StateVariableAutoIDs.AutoMuteGroupCtrlGroupIDs.AssignmentBlock, Galritra.Objects.AutoStateVars.SVT_BLOCK, "MuteAssignementBlock", (Galritra.Objects.AutoStateVars.eAutomationReplaytypes)StateVariable.StateVariableDefinedReplaytypes.DEFAULT_REPLAY_SCOPE_BITS, true),
+                        new cSvDataTable((ushort) StateVariable.StateVariableAutoIDs.AutoMuteGroupCtrlGroupIDs.Name, Galritra.Objects.AutoStateVars.SVT_STRING, "MuteName", (Galritra.Objects.AutoStateVars.eAutomationReplaytypes)StateVariable.StateVariableDefinedReplaytypes.DEFAULT_REPLAY_SCOPE_BITS, true),
+                        new cSvDataTable((ushort) StateVariable.StateVariableAutoIDs.AutoMuteGroupCtrlGroupIDs.AssignChannelInd, Galritra.Objects.AutoStateVars.SVT_BYTE, "MuteAssignChannelInd", (Galritra.Objects.AutoStateVars.eAutomationReplaytypes)StateVariable.StateVariableDefinedReplaytypes.DEFAULT_REPLAY_SCOPE_BITS, true) 
         };
 
 

@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using Galritra;
 using Galritra.Objects;
-using Galritra.Globals;
 using Galritra.Messages;
-using Galritra.CdcLoader;
-using Galritra.Messages.Process;
 using SharedResources;
 namespace Etype_CentreSurface
 {
@@ -22,22 +19,22 @@ namespace Etype_CentreSurface
         {
            // Routing Source Param and EQ Op Eq SV
             {35, 
-             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.OpEq_ByPass},
+             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.EQ_Bypass},
 
             {63,
-             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.OpEq_FreqRange},
+             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.EQ_FreqRange},
 
             {37,
-             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HPF_ByPass},
+             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HPF_Bypass},
 
             {38,
-             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HPF_Frequency},
+             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HPF_Freq},
 
             {39,
-             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LF_ByPass},
+             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LF_Bypass},
 
             {40,
-             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LF_Frequency},
+             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LF_Freq},
 
             {41,
              (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LF_Gain},
@@ -49,10 +46,10 @@ namespace Etype_CentreSurface
              (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LF_Shelf},
 
             {45,
-             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LMF_ByPass},
+             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LMF_Bypass},
 
             {46,
-             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LMF_Frequency},
+             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LMF_Freq},
 
             {47,
              (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LMF_Gain},
@@ -61,10 +58,10 @@ namespace Etype_CentreSurface
              (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LMF_Q},
 
              {50, 
-             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HMF_ByPass},
+             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HMF_Bypass},
 
             {51,
-             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HMF_Frequency},
+             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HMF_Freq},
 
             {52,
              (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HMF_Gain},
@@ -73,10 +70,10 @@ namespace Etype_CentreSurface
              (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HMF_Q},
 
              {55,
-             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HF_ByPass},
+             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HF_Bypass},
 
             {56,
-             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HF_Frequency},
+             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HF_Freq},
 
             {57,
              (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HF_Gain},
@@ -88,10 +85,10 @@ namespace Etype_CentreSurface
              (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HF_Shelf},
 
             {61,
-             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LPF_ByPass},
+             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LPF_Bypass},
 
             {62,
-             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LPF_Frequency},
+             (ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LPF_Freq},
         };
 
         /// <summary>
@@ -103,27 +100,27 @@ namespace Etype_CentreSurface
         /// </summary>
         public static cSvDataTable[] SvIdInitTable =
         {
-                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.OpEq_ByPass,           
+                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.EQ_Bypass,           
                                                 cSvDataTable.SV_Type.cSwitchSv, 
                                                 "EQ_Bypass", AutoStateVars.eAutomationReplaytypes.deltaEngineSetups, true), 
 
-                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.OpEq_FreqRange,        
+                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.EQ_FreqRange,        
                                                 cSvDataTable.SV_Type.cSwitchSv, 
                                                 "EQ_FreqRange", AutoStateVars.eAutomationReplaytypes.deltaEngineSetups, true), 
 
-                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HPF_ByPass,           
+                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HPF_Bypass,           
                                                 cSvDataTable.SV_Type.cSwitchSv, 
                                                 "HPF_Bypass", AutoStateVars.eAutomationReplaytypes.deltaEngineSetups, true), 
 
-                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HPF_Frequency,           
+                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HPF_Freq,           
                                                 cSvDataTable.SV_Type.cFloatSv, 
                                                 "HPF_Freq", AutoStateVars.eAutomationReplaytypes.deltaEngineSetups, true), 
 
-                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LF_ByPass,           
+                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LF_Bypass,           
                                                 cSvDataTable.SV_Type.cSwitchSv, 
                                                 "LF_Bypass", AutoStateVars.eAutomationReplaytypes.deltaEngineSetups, true), 
 
-                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LF_Frequency,           
+                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LF_Freq,           
                                                 cSvDataTable.SV_Type.cFloatSv, 
                                                 "LF_Freq", AutoStateVars.eAutomationReplaytypes.deltaEngineSetups, true), 
 
@@ -139,11 +136,11 @@ namespace Etype_CentreSurface
                                                 cSvDataTable.SV_Type.cSwitchSv, 
                                                 "LF_Shelf", AutoStateVars.eAutomationReplaytypes.deltaEngineSetups, true), 
 
-                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LMF_ByPass,           
+                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LMF_Bypass,           
                                                 cSvDataTable.SV_Type.cSwitchSv, 
                                                 "LMF_Bypass", AutoStateVars.eAutomationReplaytypes.deltaEngineSetups, true), 
 
-                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LMF_Frequency,           
+                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LMF_Freq,           
                                                 cSvDataTable.SV_Type.cFloatSv, 
                                                 "LMF_Freq", AutoStateVars.eAutomationReplaytypes.deltaEngineSetups, true), 
 
@@ -155,11 +152,11 @@ namespace Etype_CentreSurface
                                                 cSvDataTable.SV_Type.cQSv, 
                                                 "LMF_Q", AutoStateVars.eAutomationReplaytypes.deltaEngineSetups, true),
 
-                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HMF_ByPass,           
+                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HMF_Bypass,           
                                                 cSvDataTable.SV_Type.cSwitchSv, 
                                                 "HMF_Bypass", AutoStateVars.eAutomationReplaytypes.deltaEngineSetups, true), 
 
-                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HMF_Frequency,           
+                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HMF_Freq,           
                                                 cSvDataTable.SV_Type.cFloatSv, 
                                                 "HMF_Freq", AutoStateVars.eAutomationReplaytypes.deltaEngineSetups, true), 
 
@@ -171,11 +168,11 @@ namespace Etype_CentreSurface
                                                 cSvDataTable.SV_Type.cQSv, 
                                                 "HMF_Q", AutoStateVars.eAutomationReplaytypes.deltaEngineSetups, true), 
 
-                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HF_ByPass,           
+                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HF_Bypass,           
                                                 cSvDataTable.SV_Type.cSwitchSv, 
                                                 "HF_Bypass", AutoStateVars.eAutomationReplaytypes.deltaEngineSetups, true), 
 
-                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HF_Frequency,           
+                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.HF_Freq,           
                                                 cSvDataTable.SV_Type.cFloatSv, 
                                                 "HF_Freq", AutoStateVars.eAutomationReplaytypes.deltaEngineSetups, true), 
 
@@ -191,11 +188,11 @@ namespace Etype_CentreSurface
                                                 cSvDataTable.SV_Type.cSwitchSv, 
                                                 "HF_Shelf", AutoStateVars.eAutomationReplaytypes.deltaEngineSetups, true), 
 
-                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LPF_ByPass,           
+                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LPF_Bypass,           
                                                 cSvDataTable.SV_Type.cSwitchSv, 
                                                 "LPF_Bypass", AutoStateVars.eAutomationReplaytypes.deltaEngineSetups, true), 
 
-                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LPF_Frequency,           
+                new cSvDataTable ((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds.LPF_Freq,           
                                                 cSvDataTable.SV_Type.cFloatSv, 
                                                 "LPF_Freq", AutoStateVars.eAutomationReplaytypes.deltaEngineSetups, true), 
         };

@@ -26,19 +26,19 @@ namespace Etype_CentreSurface
 		/// Every ID used in ChannelLinkData must appear here.
 		/// </summary>
 		static public cSvDataTable[] SvIdInitTable = new[]{	// Specification of Auto SV types to setup
-			new cSvDataTable((ushort)((UInt32)StateVariableAutoIDs.AutoOpPanIDs.AutoPanState), 
+			new cSvDataTable((ushort)((UInt32)StateVariableAutoIDs.AutoOpPanIDs.Pan_State), 
 			ST.SV_SWITCH_2W,					"PanState", AutoStateVars.eAutomationReplaytypes.SV_REPLAY_AUDIO_PARAM,true),
-			new cSvDataTable((ushort)((UInt32)StateVariableAutoIDs.AutoOpPanIDs.AutoPanLeftRight),		
+			new cSvDataTable((ushort)((UInt32)StateVariableAutoIDs.AutoOpPanIDs.Pan_LeftRightValue),		
 			ST.SV_DEGREE,							"PanLeftRight", AutoStateVars.eAutomationReplaytypes.SV_REPLAY_AUDIO_PARAM,true),
-			new cSvDataTable((ushort)((UInt32)StateVariableAutoIDs.AutoOpPanIDs.AutoPanWidth),			
+			new cSvDataTable((ushort)((UInt32)StateVariableAutoIDs.AutoOpPanIDs.Pan_Width),			
 			ST.SV_PERCENT,						"PanWidth", AutoStateVars.eAutomationReplaytypes.SV_REPLAY_AUDIO_PARAM,true),
-			new cSvDataTable((ushort)((UInt32)StateVariableAutoIDs.AutoOpPanIDs.AutoPanBalance),		
+			new cSvDataTable((ushort)((UInt32)StateVariableAutoIDs.AutoOpPanIDs.Mix_BalanceSV),		
 			ST.SV_GAIN,							"PanBalance", AutoStateVars.eAutomationReplaytypes.SV_REPLAY_AUDIO_PARAM,true),
-			new cSvDataTable((ushort)((UInt32)StateVariableAutoIDs.AutoOpPanIDs.AutoOutputDelaySV),					
+			new cSvDataTable((ushort)((UInt32)StateVariableAutoIDs.AutoOpPanIDs.OutputDelaySV),					
 			ST.SV_TIME,							"OutputDelaySV", AutoStateVars.eAutomationReplaytypes.SV_REPLAY_AUDIO_PARAM,true),
-			new cSvDataTable((ushort)((UInt32)StateVariableAutoIDs.AutoOpPanIDs.AutoOutputDelaySwSV),					
+			new cSvDataTable((ushort)((UInt32)StateVariableAutoIDs.AutoOpPanIDs.OutputDelaySV),					
 			ST.SV_SWITCH_2W,							"OutputDelaySwSV", AutoStateVars.eAutomationReplaytypes.SV_REPLAY_AUDIO_PARAM,true),
-			new cSvDataTable((ushort)((UInt32)StateVariableAutoIDs.AutoOpPanIDs.AutoOutputDelayUnitsSV),					
+			new cSvDataTable((ushort)((UInt32)StateVariableAutoIDs.AutoOpPanIDs.OutputDelayUnitsSV),					
 			ST.SV_SWITCH_2W,							"OutputDelayUnitsSV", AutoStateVars.eAutomationReplaytypes.SV_REPLAY_AUDIO_PARAM,true),
 
 		};
@@ -137,19 +137,19 @@ namespace Etype_CentreSurface
 		/// </summary>
 		static public UInt16[,] ChannelLinkData = new UInt16[,]{
 			{449,
-                (UInt16)StateVariableAutoIDs.AutoOpPanIDs.AutoPanState},   // ele 8
+                (UInt16)StateVariableAutoIDs.AutoOpPanIDs.Pan_State},   // ele 8
 			{441,
-                (UInt16)StateVariableAutoIDs.AutoOpPanIDs.AutoPanLeftRight},  // ele 0
+                (UInt16)StateVariableAutoIDs.AutoOpPanIDs.Pan_LeftRightValue},  // ele 0
 			{442,
-                (UInt16)StateVariableAutoIDs.AutoOpPanIDs.AutoPanWidth},  // ele 1
+                (UInt16)StateVariableAutoIDs.AutoOpPanIDs.Pan_Width},  // ele 1
 			{443,
-                (UInt16)StateVariableAutoIDs.AutoOpPanIDs.AutoPanBalance},  // ele 2
+                (UInt16)StateVariableAutoIDs.AutoOpPanIDs.Mix_BalanceSV},  // ele 2
 			{594,       
-                (UInt16)StateVariableAutoIDs.AutoOpPanIDs.AutoOutputDelaySV},  // ele 9   output delay
+                (UInt16)StateVariableAutoIDs.AutoOpPanIDs.OutputDelaySV},  // ele 9   output delay
 			{593,       
-                (UInt16)StateVariableAutoIDs.AutoOpPanIDs.AutoOutputDelaySwSV},  // ele 10
+                (UInt16)StateVariableAutoIDs.AutoOpPanIDs.OutputDelaySV},  // ele 10
 			{595,       
-                (UInt16)StateVariableAutoIDs.AutoOpPanIDs.AutoOutputDelayUnitsSV},  // ele 11
+                (UInt16)StateVariableAutoIDs.AutoOpPanIDs.OutputDelayUnitsSV},  // ele 11
 			
 			};
 

@@ -170,10 +170,10 @@ namespace Etype_CentreSurface
         //....this link data is specific to this object and is stored with it
         private static ushort[,] channelLinkData =
                         {
-                            {(ushort)425,(ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.AUTO_OP_FADER},     //....fader level
-                            {(ushort)427,(ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.AUTO_OP_MUTE},     //....mute 
+                            {(ushort)425,(ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.Fader},     //....fader level
+                            {(ushort)427,(ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.Mute},     //....mute 
                             {(ushort)433,(ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.AUTO_OP_UNMUTE},   //....unmute
-                            {(ushort)430,(ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.AUTO_OP_PUSH_N_HOLD},     //....PushButton status
+                            {(ushort)430,(ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.OutputMutePressandHold},     //....PushButton status
                         };
         /// <summary>
         /// This returns the shared static array itself, so writing into it changes the links for
@@ -199,10 +199,10 @@ namespace Etype_CentreSurface
                     "Mute", AutoStateVars.eAutomationReplaytypes.MUTE, true ),
 
                 new cSvDataTable( 2, 4, // Switch
-                    "HardMute", AutoStateVars.eAutomationReplaytypes.NONE, false ),
+                    "HardMute", AutoStateVars.eAutomationReplaytypes.None, false ),
             
                 new cSvDataTable(3, 4, // Switch
-                    "OutputMutePressandHoldStatus", AutoStateVars.eAutomationReplaytypes.NONE, false ),
+                    "OutputMutePressandHoldStatus", AutoStateVars.eAutomationReplaytypes.None, false ),
 
         };
         

@@ -29,8 +29,8 @@ namespace Etype_CentreSurface
 			{
 			{ (ushort)AutomationSurfaceIDs.AutomationSurfaceSvIDs.FX_UNIT_NAME,                  (ushort)StateVariableAuto.StateVariableAutoIDs.AutoSingleFxUnitIds.UnitName },
 			{ (ushort)AutomationSurfaceIDs.AutomationSurfaceSvIDs.FX_UNIT_CONFIGURATION,         (ushort)StateVariableAuto.StateVariableAutoIDs.AutoSingleFxUnitIds.FxUnitConfiguration },
-			{ (ushort)AutomationSurfaceIDs.AutomationSurfaceSvIDs.FX_FEED1_GAIN,                 (ushort)StateVariableAuto.StateVariableAutoIDs.AutoSingleFxUnitIds.Feed1Gain },
-			{ (ushort)AutomationSurfaceIDs.AutomationSurfaceSvIDs.FX_FEED2_GAIN,                 (ushort)StateVariableAuto.StateVariableAutoIDs.AutoSingleFxUnitIds.Feed2Gain },
+			{ (ushort)AutomationSurfaceIDs.AutomationSurfaceSvIDs.FX_FEED1_GAIN,                 (ushort)StateVariableAuto.StateVariableAutoIDs.AutoSingleFxUnitIds.Feed1_Gain },
+			{ (ushort)AutomationSurfaceIDs.AutomationSurfaceSvIDs.FX_FEED2_GAIN,                 (ushort)StateVariableAuto.StateVariableAutoIDs.AutoSingleFxUnitIds.Feed2_Gain },
 			{ (ushort)AutomationSurfaceIDs.AutomationSurfaceSvIDs.FX_INPUT_LEFTLEVEL,            (ushort)StateVariableAuto.StateVariableAutoIDs.AutoSingleFxUnitIds.InputLeftlevel },
 			{ (ushort)AutomationSurfaceIDs.AutomationSurfaceSvIDs.FX_INPUT_RIGHTLEVEL,           (ushort)StateVariableAuto.StateVariableAutoIDs.AutoSingleFxUnitIds.InputRightlevel },
 			{ (ushort)AutomationSurfaceIDs.AutomationSurfaceSvIDs.FX_OUTPUT_PAN,                 (ushort)StateVariableAuto.StateVariableAutoIDs.AutoSingleFxUnitIds.FxOutputPan },

@@ -104,8 +104,8 @@ namespace Etype_CentreSurface
             ExtraButtons(); 
 
             CentreTouchScreenSV = new Galritra.Objects.StateVarsSwitch(0);
-            svMap.Add(Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.CENTRE_TOUCH_SCREEN, CentreTouchScreenSV);
-            svFunctionMap.Add((ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.CENTRE_TOUCH_SCREEN,CentreTouchScreenFunction);
+            svMap.Add(Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.CentreTouchScreen, CentreTouchScreenSV);
+            svFunctionMap.Add((ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.CentreTouchScreen,CentreTouchScreenFunction);
 
             // The post-increment hands out the current handle and then advances the counter. Every
             // object registered in this constructor therefore takes the next free number in

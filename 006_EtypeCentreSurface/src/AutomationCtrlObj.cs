@@ -135,8 +135,8 @@ namespace Etype_CentreSurface
             svFunctionMap.Add((ushort)AutomationCtrIds.NumberPad4, NumberPadFunction);
 
             NummberPad5SV = new StateVarsSwitch(0, false, false);
-            svMap.Add(AutomationCtrIds.NummberPad5, NummberPad5SV);
-            svFunctionMap.Add((ushort)AutomationCtrIds.NummberPad5, NumberPadFunction);
+            svMap.Add(AutomationCtrIds.NumberPad5, NummberPad5SV);
+            svFunctionMap.Add((ushort)AutomationCtrIds.NumberPad5, NumberPadFunction);
 
             NumberPad6SV = new StateVarsSwitch(0, false, false);
             svMap.Add(AutomationCtrIds.NumberPad6, NumberPad6SV);
@@ -269,58 +269,58 @@ namespace Etype_CentreSurface
         {
             // Numpad
             UpdateSwitch = DM.CreateSurfaceButton(AutomationControlNames[(int)ControlNameIndex.UpdateSwitch],
-                SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Nav_2,
+                SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.Nav_2,
                 BaseObject.MonitorSwitchRef.Nav1Flash,
                 DM.MyMainWindows.Update_Button, SwitchObj.SwitchModes.PushOn);
             NumberPad0 = DM.CreateSurfaceButton(AutomationControlNames[(int)ControlNameIndex.NumberPad0],
-                SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off,
+                SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF,
                 BaseObject.MonitorSwitchRef.GP_ContextBorder_R1_C2_Surface,
                 DM.MyMainWindows.NumberPad.Numpad0, SwitchObj.SwitchModes.PushOn);
 
             NummberPad1 = DM.CreateSurfaceButton(AutomationControlNames[(int)ControlNameIndex.NumberPad1],
-                SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off,
+                SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF,
                 BaseObject.MonitorSwitchRef.GP_ContextBorder_R1_C3_Surface,
                 DM.MyMainWindows.NumberPad.Numpad1, SwitchObj.SwitchModes.PushOn);
             NumberPad2 = DM.CreateSurfaceButton(AutomationControlNames[(int)ControlNameIndex.NumberPad2],
-                SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off,
+                SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF,
                 BaseObject.MonitorSwitchRef.GP_ContextBorder_R1_C4_Surface,
                 DM.MyMainWindows.NumberPad.Numpad2, SwitchObj.SwitchModes.PushOn);
             NumberPad3 = DM.CreateSurfaceButton(AutomationControlNames[(int)ControlNameIndex.NumberPad3],
-                SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off,
+                SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF,
                 BaseObject.MonitorSwitchRef.GP_ContextBorder_R1_C5_Surface,
                 DM.MyMainWindows.NumberPad.Numpad3, SwitchObj.SwitchModes.PushOn);
             NumberPad4 = DM.CreateSurfaceButton(AutomationControlNames[(int)ControlNameIndex.NumberPad4],
-                SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off,
+                SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF,
                 BaseObject.MonitorSwitchRef.GP_ContextBorder_R1_C6_Surface,
                 DM.MyMainWindows.NumberPad.Numpad4, SwitchObj.SwitchModes.PushOn);
             NumberPad5 = DM.CreateSurfaceButton(AutomationControlNames[(int)ControlNameIndex.NumberPad5],
-                SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off,
+                SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF,
                 BaseObject.MonitorSwitchRef.GP_ContextBorder_R1_C7_Surface,
                 DM.MyMainWindows.NumberPad.Numpad5, SwitchObj.SwitchModes.PushOn);
             NumberPad6 = DM.CreateSurfaceButton(AutomationControlNames[(int)ControlNameIndex.NumberPad6],
-                SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off,
+                SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF,
                 BaseObject.MonitorSwitchRef.GP_ContextBorder_R1_C8_Surface,
                 DM.MyMainWindows.NumberPad.Numpad6, SwitchObj.SwitchModes.PushOn);
 
             NumberPad7 = DM.CreateSurfaceButton(AutomationControlNames[(int)ControlNameIndex.NumberPad7],
-                SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off,
+                SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF,
                 BaseObject.MonitorSwitchRef.GP_ContextBorder_R1_C9_Surface,
                 DM.MyMainWindows.NumberPad.Numpad7, SwitchObj.SwitchModes.PushOn);
             NumberPad8 = DM.CreateSurfaceButton(AutomationControlNames[(int)ControlNameIndex.NumberPad8],
-                SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off,
+                SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF,
                 BaseObject.MonitorSwitchRef.GP_ContextBorder_R1_C10_Surface,
                 DM.MyMainWindows.NumberPad.Numpad8, SwitchObj.SwitchModes.PushOn);
             NumberPad9 = DM.CreateSurfaceButton(AutomationControlNames[(int)ControlNameIndex.NumberPad9],
-                SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off,
+                SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF,
                 BaseObject.MonitorSwitchRef.GP_ContextBorder_R1_C11_Surface,
                 DM.MyMainWindows.NumberPad.Numpad9, SwitchObj.SwitchModes.PushOn);
             NumberPadEX1 = DM.CreateSurfaceButton(AutomationControlNames[(int)ControlNameIndex.NumberPadEX1],
-                SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off,
+                SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF,
                 BaseObject.MonitorSwitchRef.GP_ContextBorder_R1_C10_Surface,
                 DM.MyMainWindows.NumberPad.Numpad8, SwitchObj.SwitchModes.PushOn);
 
             NumberPadEX2 = DM.CreateSurfaceButton(AutomationControlNames[(int)ControlNameIndex.NumberPadEX2],
-                SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off,
+                SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF,
                 BaseObject.MonitorSwitchRef.GP_ContextBorder_R1_C1_Surface,
                 DM.MyMainWindows.NumberPad.NumpadEX2, SwitchObj.SwitchModes.PushOn);
         }
@@ -356,25 +356,25 @@ namespace Etype_CentreSurface
         void CreateExtraButtons()
         {
             ExtraLeft_01 = DM.CreateSurfaceButton(AutomationControlNames[(int)ControlNameIndex.ExtraLeft_01],
-            SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Nav_1,
+            SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.Nav_1,
             BaseObject.MonitorSwitchRef.Nav2,
             DM.MyMainWindows.ExtraLeft_01, SwitchObj.SwitchModes.PushOn);
 
 
             ExtraLeft_02 = DM.CreateSurfaceButton(AutomationControlNames[(int)ControlNameIndex.ExtraLeft_02],
-            SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Nav_6,
+            SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.Nav_6,
             BaseObject.MonitorSwitchRef.Custom7_COL1_LowerButton,
             DM.MyMainWindows.ExtraLeft_02, SwitchObj.SwitchModes.PushOn);
 
 
             ExtraLeft_03 = DM.CreateSurfaceButton(AutomationControlNames[(int)ControlNameIndex.ExtraLeft_03],
-            SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Nav_2,
+            SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.Nav_2,
             BaseObject.MonitorSwitchRef.ThumbPage2,
             DM.MyMainWindows.ExtraLeft_03, SwitchObj.SwitchModes.PushOn);
 
 
             ExtraBottom_01 = DM.CreateSurfaceButton(AutomationControlNames[(int)ControlNameIndex.ExtraBottom_01],
-            SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Nav_5,
+            SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.Nav_5,
             BaseObject.MonitorSwitchRef.ThumbBank_A,
             DM.MyMainWindows.ExtraBottom_01, SwitchObj.SwitchModes.PushOn);
 
@@ -382,12 +382,12 @@ namespace Etype_CentreSurface
             // This is the only extra button created in FlipFlop mode; every other button here uses
             // PushOn.
             ExtraBtm_02_btnFlip = DM.CreateSurfaceButton(AutomationControlNames[(int)ControlNameIndex.ExtraBtm_Flip02],
-            SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Nav_3,
+            SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.Nav_3,
             BaseObject.MonitorSwitchRef.ThumbBank_B,
             DM.MyMainWindows.ExtraBottom_02, SwitchObj.SwitchModes.FlipFlop);
 
             ExtraBottom_03 = DM.CreateSurfaceButton(AutomationControlNames[(int)ControlNameIndex.ExtraBottom_03],
-            SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Nav_1,
+            SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.Nav_1,
             BaseObject.MonitorSwitchRef.ThumbBank_Blank,
             DM.MyMainWindows.ExtraBottom_03, SwitchObj.SwitchModes.PushOn);
         }
@@ -462,7 +462,7 @@ namespace Etype_CentreSurface
             NumberPad2.SurfaceSubscription(NumberPad2.SvMap, (ushort)TabIds.NA_AllAutomationControllerObjects, (ushort)AutomationCtrIds.NumberPad2, this.Handle, Parent.DeviceServerID);
             NumberPad3.SurfaceSubscription(NumberPad3.SvMap, (ushort)TabIds.NA_AllAutomationControllerObjects, (ushort)AutomationCtrIds.NumberPad3, this.Handle, Parent.DeviceServerID);
             NumberPad4.SurfaceSubscription(NumberPad4.SvMap, (ushort)TabIds.NA_AllAutomationControllerObjects, (ushort)AutomationCtrIds.NumberPad4, this.Handle, Parent.DeviceServerID);
-            NumberPad5.SurfaceSubscription(NumberPad5.SvMap, (ushort)TabIds.NA_AllAutomationControllerObjects, (ushort)AutomationCtrIds.NummberPad5, this.Handle, Parent.DeviceServerID);
+            NumberPad5.SurfaceSubscription(NumberPad5.SvMap, (ushort)TabIds.NA_AllAutomationControllerObjects, (ushort)AutomationCtrIds.NumberPad5, this.Handle, Parent.DeviceServerID);
             NumberPad6.SurfaceSubscription(NumberPad6.SvMap, (ushort)TabIds.NA_AllAutomationControllerObjects, (ushort)AutomationCtrIds.NumberPad6, this.Handle, Parent.DeviceServerID);
             NumberPad7.SurfaceSubscription(NumberPad7.SvMap, (ushort)TabIds.NA_AllAutomationControllerObjects, (ushort)AutomationCtrIds.NumberPad7, this.Handle, Parent.DeviceServerID);
             NumberPad8.SurfaceSubscription(NumberPad8.SvMap, (ushort)TabIds.NA_AllAutomationControllerObjects, (ushort)AutomationCtrIds.NumberPad8, this.Handle, Parent.DeviceServerID);

@@ -203,7 +203,7 @@ namespace Etype_CentreSurface
 
         private static void StartUsbControlSurfaceClient(string ipstring, SurfaceDevice SurfaceDM)
         {
-            UsbDALRIVIK6424ControlClientThread = new SurfaceUsbClient(BaseObject.DALRIVIK6424ControlSurfaceUsbThreadString, new Guid(BaseObject.DALRIVIK6424ControlSurfaceUsbGuid), 130, 1);
+            UsbDALRIVIK6424ControlClientThread = new SurfaceUsbClient(BaseObject.CDC6424ControlSurfaceUsbThreadString, new Guid(BaseObject.CDC6424ControlSurfaceUsbGuid), 130, 1);
             UsbDALRIVIK6424ControlClientThread.setSurfaceDM(SurfaceDM);
             // The label passed in here is the control surface USB thread string itself, with "
             // UsbThread" appended.
@@ -264,7 +264,7 @@ namespace Etype_CentreSurface
         /// </summary>
         private static void StartUsbPowerControlSurfaceClient(string ipstring, SurfaceDevice SurfaceDM)
         {
-            var ListGUID_DALRIVIK5PowerDistributionBoardUsb = new Guid(BaseObject.DALRIVIK5PowerDistributionBoardUsbGuid);
+            var ListGUID_DALRIVIK5PowerDistributionBoardUsb = new Guid(BaseObject.CDC5PowerDistributionBoardUsbGuid);
             var ListGUID_PowerControlDALRIVIK6424Usb = new Guid(BaseObject.PowerControlSurfaceUsbGiud);
 
             var FirstList = NativeMethods.EnumerateDevicesByInterface(ListGUID_DALRIVIK5PowerDistributionBoardUsb);
@@ -273,7 +273,7 @@ namespace Etype_CentreSurface
             // We are only currently working with one device so we can assume a successful will return an item [0].
             if (FirstList.Length != 0 && FirstList[0]?.InterfaceGuid == ListGUID_DALRIVIK5PowerDistributionBoardUsb)
             {
-                UsbPowerControlClientThread = new SurfaceUsbClient(BaseObject.DALRIVIK5PowerDistributionBoardUsbUsbThreadString, new Guid(BaseObject.DALRIVIK5PowerDistributionBoardUsbGuid), 130, 1);
+                UsbPowerControlClientThread = new SurfaceUsbClient(BaseObject.CDC5PowerDistributionBoardUsbUsbThreadString, new Guid(BaseObject.CDC5PowerDistributionBoardUsbGuid), 130, 1);
                 UsbPowerControlClientThread.setSurfaceDM(SurfaceDM);
                 // The thread name is the label plus " UsbThread". For example, "Power Control"
                 // gives "Power Control UsbThread".
@@ -300,7 +300,7 @@ namespace Etype_CentreSurface
 
             if (BaseObject.DALRIVIK_Consoletype != BaseObject.eDALRIVIK_ConsoleType.DALRIVIK5)
             {
-                StartUsbControlSurfaceClient(BaseObject.DALRIVIK6424ControlSurfaceUsbThreadString, this);
+                StartUsbControlSurfaceClient(BaseObject.CDC6424ControlSurfaceUsbThreadString, this);
             }
         }
         /// <summary>
@@ -405,9 +405,9 @@ namespace Etype_CentreSurface
         /// </summary>
         public void NumberPadUpdate(char inputChar)
         {
-            var inputString = GetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.NUMBER_PAD_STRING);
+            var inputString = GetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.NumberPadString);
             inputString += inputChar.ToString();
-            SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.NUMBER_PAD_STRING, inputString, true);
+            SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.NumberPadString, inputString, true);
         }
 
         /// <summary>
@@ -481,7 +481,7 @@ namespace Etype_CentreSurface
                     // The display is cleared directly because CmdNumberPadStringUpdate ignores
                     // empty values, so clearing the state variable alone would leave the old
                     // digits on screen.
-                    this.SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.NUMBER_PAD_STRING, string.Empty, true);
+                    this.SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.NumberPadString, string.Empty, true);
                     break;
                 case NumberPadDisplay.PadAction.Enter:
                     this.Dispatcher.Invoke(() =>
@@ -494,7 +494,7 @@ namespace Etype_CentreSurface
                     });
                     // The state variable is cleared too, so the next NumberPadUpdate starts from
                     // an empty string rather than appending to the old number.
-                    this.SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.NUMBER_PAD_STRING, string.Empty, true);
+                    this.SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.NumberPadString, string.Empty, true);
 
                     break;
             }
@@ -509,7 +509,7 @@ namespace Etype_CentreSurface
             // The block is then attached to that same surface ID.
             AddAssign(setAsg, StateVariableIDs.AudioDeviceIDs.ARC_WINDOW, StateVariableIDs.CentreSurfaceDeviceIDs.NUMBER_PAD_GPIOTRANSFERCOMMAND);
             AttachSv(StateVariableIDs.CentreSurfaceDeviceIDs.NUMBER_PAD_GPIOTRANSFERCOMMAND, this.GPIOtransferCommandSV, null);
-            AddAssign(setAsg, StateVariableIDs.AudioDeviceIDs.CueController, StateVariableIDs.CentreSurfaceDeviceIDs.NUMBER_PAD_STRING);
+            AddAssign(setAsg, StateVariableIDs.AudioDeviceIDs.CueController, StateVariableIDs.CentreSurfaceDeviceIDs.NumberPadString);
 
  
         }
@@ -518,10 +518,10 @@ namespace Etype_CentreSurface
         {
             // Assigning by key replaces any handler already mapped for these IDs instead of adding
             // a second one.
-            svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.METER_DATA] = new EventHandler<SvEventArgs>(this.MeterData_Function);
-            svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.METER_MODES] = new EventHandler<SvEventArgs>(this.MeterModes_Function);
-            svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.RACK1_PRESENT] = new EventHandler<SvEventArgs>(this.Rack1Present_Function);
-            svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.RACK2_PRESENT] = new EventHandler<SvEventArgs>(this.Rack2Present_Function);
+            svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.MeterData] = new EventHandler<SvEventArgs>(this.MeterData_Function);
+            svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.MeterModes] = new EventHandler<SvEventArgs>(this.MeterModes_Function);
+            svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.Rack1Present] = new EventHandler<SvEventArgs>(this.Rack1Present_Function);
+            svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.Rack2Present] = new EventHandler<SvEventArgs>(this.Rack2Present_Function);
         }
 
         /// <summary>

@@ -474,7 +474,7 @@ namespace Etype_CentreSurface
                 // Null-conditional access lets startup continue when no power switch is present.
                 // The switch is set to 0x00, recoloured, then set to 0x01.
                 PowerControl?.Power_SW?.updateSwitchStatus(0x00);
-                PowerControl?.Power_SW?.SetOffOnColours(SwitchDrv.SwitchColours.Off,SwitchDrv.SwitchColours.On);             
+                PowerControl?.Power_SW?.SetOffOnColours(SwitchDrv.SwitchColours.OFF,SwitchDrv.SwitchColours.On);             
                 PowerControl?.Power_SW?.updateSwitchStatus(0x01);
                 PowerControl.Power_SW?.updateSwitchStatus(0x01);
 

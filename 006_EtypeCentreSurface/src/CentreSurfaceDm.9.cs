@@ -145,8 +145,8 @@ namespace Etype_CentreSurface
 
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.IpSoloMode, new EventHandler<SvEventArgs>(CommandIpSoloMode), 0);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.OpSoloMode, new EventHandler<SvEventArgs>(CommandOpSoloMode), 0);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.SIPSoloMode, new EventHandler<SvEventArgs>(CommandSIPSoloMode), 0);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.SoloPrioMode, new EventHandler<SvEventArgs>(CommandSoloPrioMode), 0);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.SIP_SoloMode, new EventHandler<SvEventArgs>(CommandSIPSoloMode), 0);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.Solo_PrioMode, new EventHandler<SvEventArgs>(CommandSoloPrioMode), 0);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.AutoCanMode, new EventHandler<SvEventArgs>(CommandAutoCanMode), 0);
             // All six meter switches share CommandMeterMode, so the handler has to tell them apart
             // from the event arguments.
@@ -168,7 +168,7 @@ namespace Etype_CentreSurface
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MonitorMono, new EventHandler<SvEventArgs>(CommandMonitorMode), 0);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MonitorLeft, new EventHandler<SvEventArgs>(CommandMonitorMode), 0);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MonitorRight, new EventHandler<SvEventArgs>(CommandMonitorMode), 0);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MonitorDim, new EventHandler<SvEventArgs>(CommandMonitorScrn), 0);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MonitorDim_SW, new EventHandler<SvEventArgs>(CommandMonitorScrn), 0);
         }
 
         /// <summary>

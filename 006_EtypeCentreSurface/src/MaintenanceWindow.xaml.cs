@@ -24,10 +24,6 @@ using Ionic.Zip;
 using Galritra;
 using Galritra.Objects;
 using static Galritra.Objects.BaseObject;
-using static Galritra.Objects.ClassesMidi;
-using static Galritra.Objects.FunctionBuses;
-using static Galritra.Objects.ObjectHardwareManager;
-using static Galritra.Objects.SetupObject;
 
 using static System.Console;
 using SharedResources;

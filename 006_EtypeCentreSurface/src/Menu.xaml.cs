@@ -100,10 +100,10 @@ namespace Etype_CentreSurface
                     case BaseObject.eCDC_ConsoleType.CDC_FIVE:
                             logo.UriSource = new Uri("/Etype_CentreSurface;component/Logos/CDC five blue on white.png", UriKind.Relative);
                         break;
-                    case BaseObject.eCDC_ConsoleType.CDC_SIX:
+                    case BaseObject.eCDC_ConsoleType.CDC_Six:
                             logo.UriSource = new Uri("/Etype_CentreSurface;component/Logos/CDC six blue on white.png", UriKind.Relative);
                         break;
-                    case BaseObject.eCDC_ConsoleType.CDC_SEVEN:
+                    case BaseObject.eCDC_ConsoleType.cdc_seven:
                         {
                             // Delay Groups is collapsed in the markup and made visible only for
                             // CDC_SEVEN and CDC_SEVEN_PLUS_S.
@@ -120,7 +120,7 @@ namespace Etype_CentreSurface
                             logo.UriSource = new Uri("/Etype_CentreSurface;component/Logos/CDC sevens on white.png", UriKind.Relative);
                             break;
                         }
-                    case BaseObject.eCDC_ConsoleType.CDC_EIGHT:
+                    case BaseObject.eCDC_ConsoleType.cdc_eight:
                         {
                             AES3.Visibility = Visibility.Hidden;
                             logo.UriSource = new Uri("/Etype_CentreSurface;component/Logos/CDC eight blue on white.png", UriKind.Relative);

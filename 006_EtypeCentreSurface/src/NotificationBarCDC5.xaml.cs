@@ -213,7 +213,7 @@ namespace Etype_CentreSurface
         /// </summary>
         public void SetSIP(BaseObject.SoloModes SoloMode)
         {
-            if (SoloMode == BaseObject.SoloModes.SIP)
+            if (SoloMode == BaseObject.SoloModes.SIP_Mode)
             {
                 SIP.Visibility = Visibility.Visible;
             }

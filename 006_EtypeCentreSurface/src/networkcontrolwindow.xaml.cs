@@ -127,7 +127,7 @@ namespace Etype_CentreSurface
 
                 if (_key != null)
                 {
-                    _connected = (string)_key.GetValue(Galritra.Objects.BaseObject.STR_DALRIVIK_BridgeAddress);
+                    _connected = (string)_key.GetValue(Galritra.Objects.BaseObject.STR_CDC_BridgeAddress);
                     // Without a stored value, the icon is dimmed yellow until the operator picks
                     // an adapter.
                     if (_connected != null)
@@ -381,10 +381,10 @@ namespace Etype_CentreSurface
                     // label changes.
                     if (key != null)
                     {
-                        string _connectTo = (string)key.GetValue(Galritra.Objects.BaseObject.STR_DALRIVIK_BridgeAddress);
+                        string _connectTo = (string)key.GetValue(Galritra.Objects.BaseObject.STR_CDC_BridgeAddress);
 
                         key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(DALRIVIK_Globals.DALRIVIK_Strings.STR_DALRIVIK_InfoKey);
-                        key.SetValue(Galritra.Objects.BaseObject.STR_DALRIVIK_BridgeAddress, _selected);
+                        key.SetValue(Galritra.Objects.BaseObject.STR_CDC_BridgeAddress, _selected);
                     }
                     if (key != null)
                         key.Close();

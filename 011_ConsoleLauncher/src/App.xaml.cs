@@ -13,6 +13,14 @@ namespace ConsoleLauncher
     {
         public static Hashtable CommandLineArgs = new Hashtable();
 
+        // There is no MainWindow.xaml for a StartupUri: the window is created once App_Startup
+        // has read the command line that its constructor uses.
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+            new MainWindow().Show();
+        }
+
         private void App_Startup(object sender, StartupEventArgs e)
         {
             Mouse.OverrideCursor = Cursors.None;

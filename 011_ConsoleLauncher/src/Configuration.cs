@@ -2,10 +2,7 @@ using System.Linq;
 using System;
 using System.Windows.Controls;
 using System.Windows;
-using nsDotNetTools;
-using GalritraMsgLib;
 using LorroFen;
-using PortConnecterWrapper;
 
 namespace ConsoleLauncher
 {

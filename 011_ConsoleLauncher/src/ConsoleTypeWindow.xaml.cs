@@ -92,6 +92,7 @@ namespace ConsoleLauncher
         public ConsoleTypeWindow()
         {
             InitializeComponent();
+            ml_UpdateControls();
 
             Console_SIDE_CAR_A.Visibility = System.Windows.Visibility.Hidden;
             Console_SIDE_CAR_B.Visibility = System.Windows.Visibility.Hidden;

@@ -8,28 +8,18 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Media.Effects;
 using Galritra;
-using Galritra.BaseClasses;
-using Galritra.Properties;
 using CDC_Globals;
 using ConsoleLauncher.Properties;
 using Ionic.Zip;
-using ConsoleDefinitionType = CDC_Globals.CDC_Strings.ConsoleDefinitionType;
 using CultureInfo = System.Globalization.CultureInfo;
 using Encoding = System.Text.Encoding;
 using MessageBox = System.Windows.MessageBox;
 using Path = System.IO.Path;
 using WPF = System.Windows.Controls;
-using Galritra.Windows;
-using Galritra.Network;
-using ConsoleLauncher.WorkerThreads;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using Microsoft.Win32;
-using SX;
 using winusbdotnet;
-using WPF_UserControls;
 using Brushes = System.Windows.Media.Brushes;
-using CourseNotification;
-using SQL;
 using System.Windows.Input;
 
 namespace ConsoleLauncher
@@ -50,6 +40,7 @@ namespace ConsoleLauncher
                 US_CultInfo = new CultureInfo("en-US");
                 NotFound = true;
                 InitializeComponent();
+                ml_UpdateControls();
 
                 Galritra.Objects.BaseObject.GetConsoleSize();
                 UpdatesComplete_Button.Visibility = Visibility.Hidden;
@@ -453,7 +444,7 @@ namespace ConsoleLauncher
                     }
                 
 
-                var downloadclass = new ftptest.FtpClass("ftp://203.0.113.10/", ET_NameData, "FTP_PASSWORD_PLACEHOLDER");
+                var downloadclass = new ftptest.FtpClass(Properties.Settings.Default.SoftwareFtpServer, ET_NameData, "FTP_PASSWORD_PLACEHOLDER");
                 var list = downloadclass.directoryListDetailed(STR_Slash_CDC);
 
                 if (list[0] != "")
@@ -490,51 +481,51 @@ namespace ConsoleLauncher
                     if (CDC_ConsType != null)
                     {
                         NotFound = false;
-                        if (CDC_ConsType == Resources.CDC832SinglePC)
+                        if (CDC_ConsType == Properties.Resources.CDC832SinglePC)
                         {
                             CDC_ConsoleType = ConsoleTypes.CDC8_32_1PC;
                         }
-                        else if (CDC_ConsType == Resources.CDC816SinglePC)
+                        else if (CDC_ConsType == Properties.Resources.CDC816SinglePC)
                         {
                             CDC_ConsoleType = ConsoleTypes.CDC8_16;
                         }
-                        else if (CDC_ConsType == Resources.CDC8161PCSidecarA)
+                        else if (CDC_ConsType == Properties.Resources.CDC8161PCSidecarA)
                         {
                             CDC_ConsoleType = ConsoleTypes.CDC8_16_SIDECAR_A;
                         }
-                        else if (CDC_ConsType == Resources.CDC8161PCSidecarB)
+                        else if (CDC_ConsType == Properties.Resources.CDC8161PCSidecarB)
                         {
                             CDC_ConsoleType = ConsoleTypes.CDC8_16_SIDECAR_B;
                         }
-                        else if (CDC_ConsType == Resources.CDC8161PCSidecarDEMO)
+                        else if (CDC_ConsType == Properties.Resources.CDC8161PCSidecarDEMO)
                         {
                             CDC_ConsoleType = ConsoleTypes.CDC8_DEMO_SIDECAR;
                         }
-                        else if (CDC_ConsType == Resources.CDC516SinglePC)
+                        else if (CDC_ConsType == Properties.Resources.CDC516SinglePC)
                         {
                             CDC_ConsoleType = ConsoleTypes.CDC5_16;
                         }
-                        else if (CDC_ConsType == Resources.CDC616SinglePC)
+                        else if (CDC_ConsType == Properties.Resources.CDC616SinglePC)
                         {
                             CDC_ConsoleType = ConsoleTypes.CDC6_16;
                         }
-                        else if (CDC_ConsType == Resources.CDC6s16SinglePC)
+                        else if (CDC_ConsType == Properties.Resources.CDC6s16SinglePC)
                         {
                             CDC_ConsoleType = ConsoleTypes.CDC6_16;
                         }
-                        else if (CDC_ConsType == Resources.CDC6SiderCarA)
+                        else if (CDC_ConsType == Properties.Resources.CDC6SiderCarA)
                         {
                             CDC_ConsoleType = ConsoleTypes.CDC6_SIDECAR_A;
                         }
-                        else if (CDC_ConsType == Resources.CDC6SiderCarB)
+                        else if (CDC_ConsType == Properties.Resources.CDC6SiderCarB)
                         {
                             CDC_ConsoleType = ConsoleTypes.CDC6_SIDECAR_B;
                         }
-                        else if (CDC_ConsType == Resources.CDC5SiderCarA)
+                        else if (CDC_ConsType == Properties.Resources.CDC5SiderCarA)
                         {
                             CDC_ConsoleType = ConsoleTypes.CDC5_SIDECAR_A;
                         }
-                        else if (CDC_ConsType == Resources.CDC5SiderCarB)
+                        else if (CDC_ConsType == Properties.Resources.CDC5SiderCarB)
                         {
                             CDC_ConsoleType = ConsoleTypes.CDC5_SIDECAR_B;
                         }
@@ -558,35 +549,35 @@ namespace ConsoleLauncher
                     {
                         case ConsoleTypes.CDC8_32_1PC:
                             myCDCData32B = Registry.CurrentUser.CreateSubKey(CDC_Globals.CDC_Strings.STR_CDC_InfoKey);
-                            myCDCData32B.SetValue(CDC_Globals.CDC_Strings.STR_CDC_ConsoleType, Resources.CDC832SinglePC);
-                            myCDCData32B.SetValue(CDC_Globals.CDC_Strings.STR_CDC_ServerName, Resources.Local);
+                            myCDCData32B.SetValue(CDC_Globals.CDC_Strings.STR_CDC_ConsoleType, Properties.Resources.CDC832SinglePC);
+                            myCDCData32B.SetValue(CDC_Globals.CDC_Strings.STR_CDC_ServerName, Properties.Resources.Local);
                             myCDCData32B.Close();
                             break;
 
                         case ConsoleTypes.CDC8_32_2PC_LEFT:
                             myCDCData32B = Registry.CurrentUser.CreateSubKey(CDC_Globals.CDC_Strings.STR_CDC_InfoKey);
-                            myCDCData32B.SetValue(CDC_Globals.CDC_Strings.STR_CDC_ConsoleType, Resources.CDC832DoublePCLeft);
-                            myCDCData32B.SetValue(CDC_Globals.CDC_Strings.STR_CDC_ServerName, Resources.Local);
+                            myCDCData32B.SetValue(CDC_Globals.CDC_Strings.STR_CDC_ConsoleType, Properties.Resources.CDC832DoublePCLeft);
+                            myCDCData32B.SetValue(CDC_Globals.CDC_Strings.STR_CDC_ServerName, Properties.Resources.Local);
                             myCDCData32B.Close();
                             break;
 
                         case ConsoleTypes.CDC8_32_2PC_RIGHT:
                             myCDCData32B = Registry.CurrentUser.CreateSubKey(CDC_Globals.CDC_Strings.STR_CDC_InfoKey);
-                            myCDCData32B.SetValue(CDC_Globals.CDC_Strings.STR_CDC_ConsoleType, Resources.CDC832DoublePCRight);
+                            myCDCData32B.SetValue(CDC_Globals.CDC_Strings.STR_CDC_ConsoleType, Properties.Resources.CDC832DoublePCRight);
                             myCDCData32B.Close();
                             break;
 
                         case ConsoleTypes.CDC8_16:
                             myCDCData32B = Registry.CurrentUser.CreateSubKey(CDC_Globals.CDC_Strings.STR_CDC_InfoKey);
-                            myCDCData32B.SetValue(CDC_Globals.CDC_Strings.STR_CDC_ConsoleType, Resources.CDC816SinglePC);
-                            myCDCData32B.SetValue(CDC_Globals.CDC_Strings.STR_CDC_ServerName, Resources.Local);                           
+                            myCDCData32B.SetValue(CDC_Globals.CDC_Strings.STR_CDC_ConsoleType, Properties.Resources.CDC816SinglePC);
+                            myCDCData32B.SetValue(CDC_Globals.CDC_Strings.STR_CDC_ServerName, Properties.Resources.Local);                           
                             myCDCData32B.Close();
                             break;
 
                         case ConsoleTypes.CDC6_16:
                             myCDCData32B = Registry.CurrentUser.CreateSubKey(CDC_Globals.CDC_Strings.STR_CDC_InfoKey);
-                            myCDCData32B.SetValue(CDC_Globals.CDC_Strings.STR_CDC_ConsoleType, Resources.CDC616SinglePC);
-                            myCDCData32B.SetValue(CDC_Globals.CDC_Strings.STR_CDC_ServerName, Resources.Local);
+                            myCDCData32B.SetValue(CDC_Globals.CDC_Strings.STR_CDC_ConsoleType, Properties.Resources.CDC616SinglePC);
+                            myCDCData32B.SetValue(CDC_Globals.CDC_Strings.STR_CDC_ServerName, Properties.Resources.Local);
                             myCDCData32B.Close();
                             break;
 

@@ -20,8 +20,6 @@ using System.Security.Principal;
 
 
 using MelriRa;
-using CDC.USBConnections;
-using CdcMenu;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 
 using Tftp.Net;

@@ -51,6 +51,8 @@ namespace ConsoleLauncher
             CDC5_SIDECAR_A,      //CDC5 16Ch with Master
             CDC5_SIDECAR_B,      //CDC5 16Ch without Master
             CDC8_DUFF,         //UNKNOWN Console
+            CDC8_32_A,         //CDC8 32-Ch, right-hand screen with its own fader and encoder boards
+            CDC7_16,           //CDC7 16-Ch
         }
 
         private enum CtrlType
@@ -81,7 +83,6 @@ namespace ConsoleLauncher
             SlaveConsoleRightServeID
         }
 
-        private delegate bool EnumThreadProc(IntPtr hwnd, IntPtr lParam);
         private delegate bool EventHandler(CtrlType sig);
         public delegate void UpdateProgressStatus(string s);
         public delegate void UpdateUsbProgressStatus();
@@ -467,6 +468,7 @@ namespace ConsoleLauncher
 
         private void MainWindowsLoaded(object sender, RoutedEventArgs e)
         {
+            SystemEvents.SessionEnding += SessionEndingEvtHandler;
         }
         private void ProcessFtp(ftptest.FtpClass ftpClient, string[] DirData)
         {

@@ -65,7 +65,7 @@ namespace ConsoleLauncher
         /// </summary>
         private void Launch_Master_CDC8_16_Sidecar_DEMO()
         {
-            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(MainWindow.UpdateTextStatus), new object[] { "Loading CDC8 Sidecar\n" });
+            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(UpdateTextStatus), new object[] { "Loading CDC8 Sidecar\n" });
             DirectoryInfo sysFolder = new DirectoryInfo(Environment.SystemDirectory);
             try
             {
@@ -104,7 +104,7 @@ namespace ConsoleLauncher
 
             LeftUserDefUpdate.Dispose();
             RightUserDefUpdate.Dispose();
-            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(MainWindow.UpdateTextStatus), new object[] { "Waiting for Sidecar Surface\n" });
+            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(UpdateTextStatus), new object[] { "Waiting for Sidecar Surface\n" });
 
             try
             {
@@ -134,7 +134,7 @@ namespace ConsoleLauncher
         {
             if (RuningSamFlag == true)
             {
-                this.Dispatcher.BeginInvoke(new UpdateProgressStatus(MainWindow.UpdateTextStatus), new object[] { "Loading System Automation Manager\n" });
+                this.Dispatcher.BeginInvoke(new UpdateProgressStatus(UpdateTextStatus), new object[] { "Loading System Automation Manager\n" });
                 DirectoryInfo sysFolder = new DirectoryInfo(Environment.SystemDirectory);
                 try
                 {
@@ -160,8 +160,8 @@ namespace ConsoleLauncher
         /// </summary>
         private void Launch_Master_CDC8_32_1PC()
         {
-            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(MainWindow.UpdateTextStatus), new object[] { "Loading CDC8 Master Single PC\n" });
-            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(MainWindow.UpdateTextStatus), new object[] { "Waiting for DSP to Boot\n" });
+            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(UpdateTextStatus), new object[] { "Loading CDC8 Master Single PC\n" });
+            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(UpdateTextStatus), new object[] { "Waiting for DSP to Boot\n" });
 
             DirectoryInfo sysFolder = new DirectoryInfo(Environment.SystemDirectory);
 
@@ -198,8 +198,8 @@ namespace ConsoleLauncher
             LeftUserDefUpdate.Dispose();
             RightUserDefUpdate.Dispose();
 
-            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(MainWindow.UpdateTextStatus), new object[] { "Audio Started\n" });
-            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(MainWindow.UpdateTextStatus), new object[] { "Waiting for Left Surface\n" });
+            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(UpdateTextStatus), new object[] { "Audio Started\n" });
+            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(UpdateTextStatus), new object[] { "Waiting for Left Surface\n" });
             try
             {
                 string exePath = sysFolder.Root.Name + MainWindow.MainSurfaceProcessPath;
@@ -216,8 +216,8 @@ namespace ConsoleLauncher
                 this.Dispatcher.BeginInvoke(new UpdateProgressStatus(UpdateTextStatus), new object[] { "Please Re-Load Software\n" });
                 return;
             }
-            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(MainWindow.UpdateTextStatus), new object[] { "Left Surface Started\n" });
-            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(MainWindow.UpdateTextStatus), new object[] { "Waiting for Centre Surface\n" });
+            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(UpdateTextStatus), new object[] { "Left Surface Started\n" });
+            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(UpdateTextStatus), new object[] { "Waiting for Centre Surface\n" });
 
 
             try
@@ -237,8 +237,8 @@ namespace ConsoleLauncher
                 this.Dispatcher.BeginInvoke(new UpdateProgressStatus(UpdateTextStatus), new object[] { "Please Re-Load Software\n" });
                 return;
             }
-            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(MainWindow.UpdateTextStatus), new object[] { "Centre Surface Started\n" });
-            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(MainWindow.UpdateTextStatus), new object[] { "Waiting for Right Surface\n" });
+            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(UpdateTextStatus), new object[] { "Centre Surface Started\n" });
+            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(UpdateTextStatus), new object[] { "Waiting for Right Surface\n" });
 
             try
             {
@@ -257,7 +257,7 @@ namespace ConsoleLauncher
                 return;
             }
 
-            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(MainWindow.UpdateTextStatus), new object[] { "Right Surface Started\n" });
+            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(UpdateTextStatus), new object[] { "Right Surface Started\n" });
 
             try
             {
@@ -273,7 +273,7 @@ namespace ConsoleLauncher
                 this.Dispatcher.BeginInvoke(new UpdateProgressStatus(UpdateTextStatus), new object[] { "Please Re-Load Software\n" });
                 return;
             }
-            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(MainWindow.UpdateTextStatus), new object[] { "Auto Surface Started\n" });
+            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(UpdateTextStatus), new object[] { "Auto Surface Started\n" });
         }
 
 
@@ -404,7 +404,7 @@ namespace ConsoleLauncher
 
                 // One-shot timer that minimises the window 30 s after load.
                 WindowDisableTimer.Interval = TimeSpan.FromMilliseconds((double)30000);
-                WindowDisableTimer.Tick += new EventHandler(WindowDisableCallback);
+                WindowDisableTimer.Tick += new System.EventHandler(WindowDisableCallback);
                 WindowDisableTimer.Start();
                 TestForConsoleType();
 
@@ -416,9 +416,9 @@ namespace ConsoleLauncher
                 // is only configured here and is started by Launch_Master_CDC8_32_1PC. Handlers
                 // are added with +=, so running onLoaded twice would attach them twice.
                 launchTimer.Interval = TimeSpan.FromMilliseconds(3000);
-                launchTimer.Tick += new EventHandler(launchTimerCallback);
+                launchTimer.Tick += new System.EventHandler(launchTimerCallback);
                 CheckSurfaceTimer.Interval = TimeSpan.FromMilliseconds(1000);
-                CheckSurfaceTimer.Tick += new EventHandler(SurfaceCheckTimerCallback);
+                CheckSurfaceTimer.Tick += new System.EventHandler(SurfaceCheckTimerCallback);
                 launchTimer.Start();
             }
             Console.WriteLine("Done");
@@ -502,7 +502,7 @@ namespace ConsoleLauncher
                     WarmStartForce = true;
                     LastStartModetext.Content = "Disconnect Power Fail";
                     DebugString = string.Format("Disconnect Power Fail\n", new object[0]);
-                    this.Dispatcher.BeginInvoke(new UpdateProgressStatus(MainWindow.UpdateTextStatus), new object[] { DebugString });
+                    this.Dispatcher.BeginInvoke(new UpdateProgressStatus(UpdateTextStatus), new object[] { DebugString });
                     try
                     {
                         ProcessStartInfo startInfo = new ProcessStartInfo();
@@ -518,7 +518,7 @@ namespace ConsoleLauncher
                     catch (Exception ex55)
                     {
                         DebugString = string.Format("{0}", ex55);
-                        this.Dispatcher.BeginInvoke(new UpdateProgressStatus(MainWindow.UpdateTextStatus), new object[] { DebugString });
+                        this.Dispatcher.BeginInvoke(new UpdateProgressStatus(UpdateTextStatus), new object[] { DebugString });
                     }
                     break;
                 }
@@ -528,34 +528,16 @@ namespace ConsoleLauncher
                     WarmStartForce = false;
                     try
                     {
-                        var newstring = from el in XDocument.Parse(eventInstance.ToXml()).Root.Elements()
-                                        select el;
-
-                        foreach (var el in newstring)
+                        // The shutdown type is matched against "power off", "restart" and
+                        // "shutdown" below. If parsing throws, the exception is swallowed and
+                        // RaelPowerState stays empty, which ends as "Unknown Power Code" and a
+                        // cold start.
+                        string shutdownType = ConsoleStartMode.ShutdownActionType(eventInstance.ToXml());
+                        if (shutdownType != null)
                         {
-                            if (el.Name.LocalName == "EventData")
-                            {
-                                var newstring2 = from el2 in el.Elements()
-                                                 select el2;
-                                int i = 0;
-                                foreach (var el2 in newstring2)
-                                {
-                                    // The shutdown type is taken from the fifth Data element
-                                    // (index 4) under EventData and lowercased. It is then matched
-                                    // against "power off", "restart" and "shutdown" below. If
-                                    // parsing throws, the exception is swallowed and
-                                    // RaelPowerState stays empty, which ends as "Unknown Power
-                                    // Code" and a cold start.
-                                    if (i == 4)
-                                    {
-                                        RaelPowerState = el2.Value.ToLower();
-                                        DebugString = string.Format("ShutdownActionType 4 {0}\n", RaelPowerState);
-                                        this.Dispatcher.BeginInvoke(new UpdateProgressStatus(MainWindow.UpdateTextStatus), new object[] { DebugString });
-                                    }
-                                    i++;
-                                }
-                                break;
-                            }
+                            RaelPowerState = shutdownType;
+                            DebugString = string.Format("ShutdownActionType 4 {0}\n", RaelPowerState);
+                            this.Dispatcher.BeginInvoke(new UpdateProgressStatus(UpdateTextStatus), new object[] { DebugString });
                         }
                     }
                     catch (Exception)
@@ -609,52 +591,19 @@ namespace ConsoleLauncher
                 if (PowerSwitchRestart == true)
                 {
 
-                    if (RaelPowerState == "power off")
+                    // WarnResetStatus is read straight after PwrSwUpdate is constructed. A restart
+                    // always asks for warm, but SetToWarmStartMode still keeps cold when the
+                    // stored mode equals STR_LoaderColdStartMode.
+                    string lastStart;
+                    if (ConsoleStartMode.WarmStart(RaelPowerState, PwrSwUpdate.WarnResetStatus, out lastStart))
                     {
-                        LastStartModetext.Content = "Hard Power OFF";
-                        // WarnResetStatus is read straight after PwrSwUpdate is constructed. When
-                        // it is true, a power-off is treated as a warm start.
-                        if (PwrSwUpdate.WarnResetStatus == true)
-                        {
-                            LastStartModetext.Content = "Hard Power OFF + PS";
-                            SetToWarmStartMode();
-                        }
-                        else
-                        {
-                            SetToColdStartMode();
-                        }
-
-                    }
-                    else if (RaelPowerState == "restart")
-                    {
-                        LastStartModetext.Content = "User Restart";
-
-                        // A restart always asks for warm, but SetToWarmStartMode still keeps cold
-                        // when the stored mode equals STR_LoaderColdStartMode.
                         SetToWarmStartMode();
-
-                    }
-                    else if (RaelPowerState == "shutdown")
-                    {
-
-                        LastStartModetext.Content = "Soft Power Down";
-                        if (PwrSwUpdate.WarnResetStatus == true)
-                        {
-                            LastStartModetext.Content = "Soft Power Down + PS";
-                            SetToWarmStartMode();
-                        }
-                        else
-                        {
-                            SetToColdStartMode();
-                        }
-
                     }
                     else
                     {
-                        LastStartModetext.Content = "Unknown Power Code";
                         SetToColdStartMode();
                     }
-
+                    LastStartModetext.Content = lastStart;
                 }
 
 

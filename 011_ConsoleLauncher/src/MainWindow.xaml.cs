@@ -13,28 +13,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Threading;
-using GALRITRA;
-using GALRITRA.CdcDataLib;
-using GALRITRA.CdcGlobals;
-using GALRITRA.Tftp;
 using Galritra;
-using Galritra.Classes;
-using Galritra.Events;
-using Galritra.Events.Commands;
-using Galritra.Events.EventManagers;
 using Galritra.Objects;
-using Galritra.Properties;
-using Cadacdc.Resources.Localization;
-using GalritraWPF.Common.SharedUserControls;
 using Ionic.Zip;
 using Microsoft.Win32;
 
 
-using SpecDoc;
-using SpecDocHelper;
-using UsbAED_loading;
-using UsbPCDLL;
-using UsbWaves_IO;
 
 using ZipFile = Ionic.Zip.ZipFile;
 
@@ -141,65 +125,6 @@ namespace ConsoleLauncher
 
         public static Thread thread;
         public static Thread launcherthread;
-
-        internal Viewbox viewbox = new Viewbox();
-        internal TextBox Statustext = new TextBox();
-        internal Button button1 = new Button();
-        internal Button button2 = new Button();
-        internal TextBox LeftBayLeftFaderText = new TextBox();
-        internal TextBox LeftBayEncoderText = new TextBox();
-        internal TextBox LeftUserText = new TextBox();
-        internal TextBox CentreBayFaderText = new TextBox();
-        internal TextBox RightUserText = new TextBox();
-        internal Button UpdateLFader = new Button();
-        internal Button UpdateRFader = new Button();
-        internal Button UpdateEncoders = new Button();
-        internal Button UpdateMaster = new Button();
-        internal Button UpdateLeftUser = new Button();
-        internal Button UpdateRightUser = new Button();
-        internal TextBox LeftBayRightFaderText = new TextBox();
-        internal TextBlock rightname = new TextBlock();
-        internal Run ML_0074 = new Run();
-        internal Button UpdatesComplete_Button = new Button();
-        internal TextBox InternalAudioText = new TextBox();
-        internal Button updatebackplain = new Button();
-        internal Button CalibWindow = new Button();
-        internal Button ConsoleTypeWindow = new Button();
-        internal Label Loader_Title = new Label();
-        internal Label Loader_ConsoleName = new Label();
-        internal TextBox CenterPowerSwText = new TextBox();
-        internal Button updatepowerSW = new Button();
-        internal Grid CalibGrid = new Grid();
-        internal TabControl TC = new TabControl();
-        internal TabItem LeftItem = new TabItem();
-        internal Button SetLeftZero = new Button();
-        internal TextBox LeftItemText = new TextBox();
-        internal TabItem RightItem = new TabItem();
-        internal TextBox RightItemText = new TextBox();
-        internal Button SetRightZero = new Button();
-        internal TabItem MasterItem = new TabItem();
-        internal TextBox MasterItemText = new TextBox();
-        internal Button SetMasterZero = new Button();
-        internal Button MasterSetButton = new Button();
-        internal Button CalFinished = new Button();
-        internal TextBlock rightname_Copy = new TextBlock();
-        internal Button Language_Select = new Button();
-        internal Label ConsoleModetext = new Label();
-        internal Label StartModetext = new Label();
-        internal Label LastStartModetext = new Label();
-        internal Label SamtModetext = new Label();
-        internal Label SoftwareCurrentVersion = new Label();
-        internal Label NewVersion = new Label();
-        internal TextBox WavesInternalText = new TextBox();
-        internal Button UpdateWavesIO = new Button();
-        internal TextBox RightBayEncoderText = new TextBox();
-        internal Button RUpdateEncoders = new Button();
-        internal TextBox RightBayLeftFaderText = new TextBox();
-        internal TextBox RightBayRightText = new TextBox();
-        internal Button RUpdateLFaders = new Button();
-        internal Button RUpdateRFaders = new Button();
-        internal TextBox PowerDisBoardText = new TextBox();
-        internal Button UpdatePowerBoardButton = new Button();
 
         private void CreateFaderCalFile( string FaderCalFileName , Int32 FaderCount )
         {
@@ -545,14 +470,11 @@ namespace ConsoleLauncher
         private static Process SamSurfaceProcess;
 
         const string FaderBoardGUID = "58D07210-27C1-11DD-BD0B-0800200C9a84";
-        private const string ET_AddressData = @"ftp://updates.example/";
+        private static readonly string ET_AddressData = Properties.Settings.Default.ET_CallHome;
         const string ET_NameData = @"<ftp-user>";
         const string ET_PasswordData = @"<ftp-password>";
         private Boolean NotFound = false;
         public UpdateUsbtextbox GuiUpdate;
         public WavesFirmwareUpdater UpdateWaves;
-
-
-        internal MainWindow LoaderWindow;
     }
 }

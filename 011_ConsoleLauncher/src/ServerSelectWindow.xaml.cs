@@ -31,11 +31,6 @@ namespace ConsoleLauncher
         /// Host names starting with this text, ignoring case, are treated as consoles.
         /// </summary>
         public static string STR_EcoMixerHostName = "ecomixer";
-        /// <summary>
-        /// Shared progress value. Scanning code adds 0.1 per step and wraps past 999; 1000 marks a
-        /// finished scan with results.
-        /// </summary>
-        public static float scancounter = 0;
         private Thread DoitThread = null;
         public DispatcherTimer WindowCreateTimer = new DispatcherTimer();
 
@@ -95,7 +90,7 @@ namespace ConsoleLauncher
             Dispatcher.BeginInvoke(DispatcherPriority.ContextIdle, new Action(
                 delegate()
                 {
-                    Scanning.Value = scancounter;
+                    Scanning.Value = NetworkBrowser.scancounter;
                 }));
             WindowCreateTimer.Start();
         }
@@ -144,7 +139,7 @@ namespace ConsoleLauncher
         {
             Dispatcher.Invoke(new System.Action(() => { ServertextBox.Opacity = 1; ServerListBox.Opacity = 1; }));
             Dispatcher.Invoke(new System.Action(() => { ServerListBox.Items.Clear(); ServertextBox.Items.Clear(); }));
-            scancounter = 0;
+            NetworkBrowser.scancounter = 0;
             DoitThread = null;
             Thread.Sleep(1000);
             DoitThread = new Thread(doit);
@@ -192,7 +187,7 @@ namespace ConsoleLauncher
                             // keeps the scan going.
                             if(ConsoleTftpClient.DownloadConfigInfo(ServerName, out consoleInfoDoc, ConsoleInfoReceiveTimeoutMs)){
                                 Console.WriteLine("+++ Received ConsoleInfo from {0}", ServerName);
-                                var dev = ParseXmlDoc(consoleInfoDoc);
+                                var dev = NetworkDevice.ParseXmlDoc(consoleInfoDoc);
                                 if (dev != null)
                                 {
                                     dev.HostName = ServerName;
@@ -223,70 +218,6 @@ namespace ConsoleLauncher
             // Lets the next scan in.
             _pool.Release(1);
             returnOfList = null;
-        }
-
-        /// <summary>
-        /// Expects a root with a Data child. TypeShort picks the definition, and CDC7s shares
-        /// CDC7's. An unknown type or a missing Data element gives null.
-        /// </summary>
-        private static NetworkDevice ParseXmlDoc(XDocument consoleInfoDoc)
-        {
-            var data = consoleInfoDoc.Root?.Element("Data");
-            if (data == null)
-            {
-                return null;
-            }
-            Configuration.DeviceDefinition thisDevice = null;
-            string deviceType = data.Element("TypeShort")?.Value;
-            switch (deviceType)
-            {
-                case "CDC5" :
-                    thisDevice = Configuration.getDeviceByTypeId(Configuration.Device_Type.CDC5);
-                    break;
-                case "CDC6":
-                    thisDevice = Configuration.getDeviceByTypeId(Configuration.Device_Type.CDC6);
-                    break;
-                case "CDC7":
-                    thisDevice = Configuration.getDeviceByTypeId(Configuration.Device_Type.CDC7);
-                    break;
-                case "CDC7s":
-                    thisDevice = Configuration.getDeviceByTypeId(Configuration.Device_Type.CDC7);
-                    break;
-                case "CDC8":
-                    thisDevice = Configuration.getDeviceByTypeId(Configuration.Device_Type.CDC8);
-                    break;
-            }
-            if (thisDevice == null)
-            {
-                return null;
-            }
-            var dev = new NetworkDevice(thisDevice);
-            // Copies every child of Data and renames five of them to display keys. A repeated name
-            // makes Add throw, which the caller catches.
-            foreach (var element in data.Elements())
-            {
-                string elementName = element.Name.ToString();
-                switch (elementName)
-                {
-                    case "ConsoleName":
-                        elementName = "Console Name";
-                        break;
-                    case "ConsoleNickname":
-                        elementName = "User Definable Name";
-                        break;
-                    case "TypeLong":
-                        elementName = "Type Long";
-                        break;
-                    case "TypeShort":
-                        elementName = "Type Short";
-                        break;
-                    case "Buses":
-                        elementName = "Busses";
-                        break;
-                }
-                dev.NetworkDeviceInfo.Add(elementName, element.Value.ToString());
-            }
-            return dev;
         }
 
         /// <summary>
@@ -327,7 +258,7 @@ namespace ConsoleLauncher
             {
                 // 1000 lies past the 999 wrap and is at or above the default maximum of 100, so
                 // the bar shows full.
-                scancounter = 1000;
+                NetworkBrowser.scancounter = 1000;
                 foreach (string OutConsole in networkDeviceNamesFoundOnScan)
                 {
                     Console.WriteLine(OutConsole);

@@ -228,7 +228,7 @@ namespace Etype_CentreSurface.ViewModel
             // moment.
             lock (CentreSurfaceDm.CueListLock)
             {
-                CreateShowAndDisplayCuelist(this._MyDeviceManager, this._MyDeviceManager.GetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.PROJECT_ACTIVE_NAME), ShowName);
+                CreateShowAndDisplayCuelist(this._MyDeviceManager, this._MyDeviceManager.GetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.ProjectActiveName), ShowName);
             }
         }
 

@@ -262,7 +262,7 @@ namespace Etype_MainSurface
             // example, chnum 5 gives pair 2.
             ushort pair = (ushort)(chnum / 2);                                                      // is odd channel, and is a stereo, back to previous ch
             Galritra.Objects.StateVariablesIds.StateVariableIDs.OutputChannelBusWidths stereoMode = myMainSurfaceDm.O_O_MappingObj.GetStereoMode(pair);
-            if (stereoMode == Galritra.Objects.StateVariablesIds.StateVariableIDs.OutputChannelBusWidths.BUS_STEREO)
+            if (stereoMode == Galritra.Objects.StateVariablesIds.StateVariableIDs.OutputChannelBusWidths.StereoBus)
             {
                 // In a stereo pair an odd mapped output is moved back to the even one. For
                 // example, mapped output 7 becomes 6, and item 7 is then selected.

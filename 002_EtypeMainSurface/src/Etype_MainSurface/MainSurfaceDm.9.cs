@@ -655,10 +655,10 @@ namespace Etype_MainSurface
 		{
 			switch ((BaseObject.HeadAmpConsoleModes)HeadAmpConsoleModeSv.Data)
 			{
-				case BaseObject.HeadAmpConsoleModes.HeadAmpMasterConsoleMode:
+				case BaseObject.HeadAmpConsoleModes.MasterHeadAmpControl:
 					Console.WriteLine("HeadAmpConsoleMode_Function MASTER MODE");
 					break;
-				case BaseObject.HeadAmpConsoleModes.HeadAmpSlaveConsoleMode:
+				case BaseObject.HeadAmpConsoleModes.SlaveHeadAmpControl:
 					Console.WriteLine("HeadAmpConsoleMode_Function SLAVE MODE");
 					break;
 				default:

@@ -518,7 +518,7 @@ namespace Etype_MainSurface
 
 
       int message = Convert.ToInt32(name);
-      SocketReMapper_Property.VirtualSocketEventHandler(BaseObject.SocketMapperEventIds.VirtualSocketDown, (ushort)message);
+      SocketReMapper_Property.VirtualSocketEventHandler(BaseObject.SocketMapperEventIds.VirtualSocketDown_Event, (ushort)message);
 
     }
 
@@ -534,7 +534,7 @@ namespace Etype_MainSurface
 
 
       int message = Convert.ToInt32(name);
-      SocketReMapper_Property.VirtualSocketEventHandler(BaseObject.SocketMapperEventIds.Rack1SocketDown, (ushort)message);
+      SocketReMapper_Property.VirtualSocketEventHandler(BaseObject.SocketMapperEventIds.Rack1SocketDown_Event, (ushort)message);
 
     }
 
@@ -551,7 +551,7 @@ namespace Etype_MainSurface
 
 
       int message = Convert.ToInt32(name);
-      SocketReMapper_Property.VirtualSocketEventHandler(BaseObject.SocketMapperEventIds.Rack2SocketDown, (ushort)message);
+      SocketReMapper_Property.VirtualSocketEventHandler(BaseObject.SocketMapperEventIds.Rack2SocketDown_Event, (ushort)message);
 
     }
 
@@ -560,25 +560,25 @@ namespace Etype_MainSurface
     {
 
       // The rack commands carry no socket, so 0 is passed as the socket number.
-      SocketReMapper_Property.VirtualSocketEventHandler(BaseObject.SocketMapperEventIds.DefaultRack1Map, 0);
+      SocketReMapper_Property.VirtualSocketEventHandler(BaseObject.SocketMapperEventIds.DefaultRack1Map_Event, 0);
     }
 
     private void DefaultRack2Map_Event(object sender, MouseButtonEventArgs e)
     {
 
-      SocketReMapper_Property.VirtualSocketEventHandler(BaseObject.SocketMapperEventIds.DefaultRack2Map, 0);
+      SocketReMapper_Property.VirtualSocketEventHandler(BaseObject.SocketMapperEventIds.DefaultRack2Map_Event, 0);
     }
 
     private void ClearRack1_Event(object sender, MouseButtonEventArgs e)
     {
 
-      SocketReMapper_Property.VirtualSocketEventHandler(BaseObject.SocketMapperEventIds.ClearRack1, 0);
+      SocketReMapper_Property.VirtualSocketEventHandler(BaseObject.SocketMapperEventIds.ClearRack1_Event, 0);
     }
 
     private void ClearRack2_Event(object sender, MouseButtonEventArgs e)
     {
 
-      SocketReMapper_Property.VirtualSocketEventHandler(BaseObject.SocketMapperEventIds.ClearRack2, 0);
+      SocketReMapper_Property.VirtualSocketEventHandler(BaseObject.SocketMapperEventIds.ClearRack2_Event, 0);
     }
 
     private void RenameSocket_Event(object sender, MouseButtonEventArgs e)

@@ -1012,7 +1012,7 @@ namespace Etype_MainSurface
                     // Delete and lock-toggle write the XML directly to the state variable without
                     // going through SendMessage, so these commands are sent as a single, unsplit
                     // message.
-                    _mySettingsControlObj.SetStringValue(StateVariableIDs.SettingsLibIDs.SettingsLibOut, xCommand.ToString());
+                    _mySettingsControlObj.SetStringValue(StateVariableIDs.SettingsLibIDs.XSettingsLibCmd, xCommand.ToString());
                 }
             }
             catch (Exception ex)
@@ -1194,7 +1194,7 @@ namespace Etype_MainSurface
             if (lib != null)
             {
                 BusyFlagSwitch = true;
-                _mySettingsControlObj.SetStringValue(StateVariableIDs.SettingsLibIDs.SettingsLibOut, lib.GenerateXmlCommand().ToString());
+                _mySettingsControlObj.SetStringValue(StateVariableIDs.SettingsLibIDs.XSettingsLibCmd, lib.GenerateXmlCommand().ToString());
             }
         }
 
@@ -1407,7 +1407,7 @@ namespace Etype_MainSurface
 
                 // Parts go out in the order the splitter produced them.
                 foreach (var xmlMessage in xmlMsgSplitter.MsgPartsToSend)
-                    _mySettingsControlObj.SetStringValue(Galritra.Objects.StateVariablesIds.StateVariableIDs.SettingsLibIDs.SettingsLibOut, xmlMessage);
+                    _mySettingsControlObj.SetStringValue(Galritra.Objects.StateVariablesIds.StateVariableIDs.SettingsLibIDs.XSettingsLibCmd, xmlMessage);
         }
 
 

@@ -214,13 +214,13 @@ namespace Etype_MainSurface
                     EncoderCtrlObj = (Galritra.Objects.EncoderCtrlObj)objTmp;
                     emd = EncoderCtrlObj.CurrentEncoderMode;
                     break;
-                case Galritra.Objects.StateVariablesIds.StateVariableIDs.ScreenPositions.LEFT:
+                case Galritra.Objects.StateVariablesIds.StateVariableIDs.ScreenPositions.Left:
                     CloseLeftControls();
                     myMainSurfaceDm.ObjectNameMap.TryGetValue("Left Encoder Controller", out objTmp);
                     EncoderCtrlObj = (Galritra.Objects.EncoderCtrlObj)objTmp;
                     emd = EncoderCtrlObj.CurrentEncoderMode;
                     break;
-                case Galritra.Objects.StateVariablesIds.StateVariableIDs.ScreenPositions.RIGHT:
+                case Galritra.Objects.StateVariablesIds.StateVariableIDs.ScreenPositions.Right:
                     CloseRightControls();
                     myMainSurfaceDm.ObjectNameMap.TryGetValue("Right Encoder Controller", out objTmp);
                     EncoderCtrlObj = (Galritra.Objects.EncoderCtrlObj)objTmp;

@@ -105,20 +105,20 @@ namespace Galritra
                 // names not listed keep instance 0.
                 if (getSurfaceDM().DeviceServerID == Galritra.Messages.Message.eServerIDs.Right)
                 {
-                    if (SurfaceUsbTD.BoardName == Objects.BaseObject.DALRIVIK6424RightFaderSurfaceUsbThreadString)
+                    if (SurfaceUsbTD.BoardName == Objects.BaseObject.CDC6424RightFaderSurfaceUsbThreadString)
                         { SurfaceUsbTD.UsbInstance = 3; }
-                    if (SurfaceUsbTD.BoardName == Objects.BaseObject.DALRIVIK6424LeftFaderSurfaceUsbThreadString)
+                    if (SurfaceUsbTD.BoardName == Objects.BaseObject.CDC6424LeftFaderSurfaceUsbThreadString)
                         { SurfaceUsbTD.UsbInstance = 2; }
-                    if (SurfaceUsbTD.BoardName == Objects.BaseObject.DALRIVIK6424LayerSurfaceUsbThreadString)
+                    if (SurfaceUsbTD.BoardName == Objects.BaseObject.CDC6424LayerSurfaceUsbThreadString)
                         { SurfaceUsbTD.UsbInstance = 1; }
 
                 }
 
                 else
                 {
-                    if (SurfaceUsbTD.BoardName == Objects.BaseObject.DALRIVIK6424RightFaderSurfaceUsbThreadString)
+                    if (SurfaceUsbTD.BoardName == Objects.BaseObject.CDC6424RightFaderSurfaceUsbThreadString)
                         { SurfaceUsbTD.UsbInstance = 1; }
-                    if (SurfaceUsbTD.BoardName == Objects.BaseObject.DALRIVIK5UserDefinedButtonsRightSurfaceUsbThreadString)
+                    if (SurfaceUsbTD.BoardName == Objects.BaseObject.CDC5UserDefinedButtonsRightSurfaceUsbThreadString)
                         { SurfaceUsbTD.UsbInstance = 1; }
                 }
 

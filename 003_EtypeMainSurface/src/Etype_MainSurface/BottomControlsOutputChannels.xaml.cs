@@ -290,7 +290,7 @@ namespace Etype_MainSurface
 			ushort busNo = (ushort)(obj_channel / 2);
 			StateVariableIDs.OutputChannelBusWidths busMode = myMainSurfaceDm.O_O_MappingObj.GetStereoMode(busNo);
 
-			if (busMode == StateVariableIDs.OutputChannelBusWidths.Stereo)
+			if (busMode == StateVariableIDs.OutputChannelBusWidths.StereoBus)
 			{
 				// if odd in stereo mode then make it -1 from actual - this is because we only maintain the left half of the stereo bus in the NXN and KEY controls
 				if (IsOdd(busMap))

@@ -20,7 +20,7 @@ using AP_Globals;
 using Galritra.Objects;
 using Galritra.Objects.StateVariablesIds;
 using Microsoft.Expression.Drawing.Core;
-using Galritra.Objects.SurfaceObject;
+using static Galritra.Objects.SurfaceObject;
 
 
 namespace Etype_MainSurface

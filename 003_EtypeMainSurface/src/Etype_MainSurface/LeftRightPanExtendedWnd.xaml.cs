@@ -6,7 +6,7 @@ namespace Etype_MainSurface
     using System.Windows.Input;
     using System.Windows.Media.Animation;
     using Galritra.Objects;
-    using Galritra.Objects.SurfaceObject;
+    using static Galritra.Objects.SurfaceObject;
 
     /// <summary>
     /// Interaction logic for LeftRightPanExtendedWnd.xaml

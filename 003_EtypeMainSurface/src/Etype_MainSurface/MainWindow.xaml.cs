@@ -100,13 +100,13 @@ namespace Etype_MainSurface
                     case BaseObject.eCDC_ConsoleType.CDC6:
                         SetupScreenOffsetsCDC6();
                         break;
-                    case BaseObject.eCDC_ConsoleType.CDC6S:
+                    case BaseObject.eCDC_ConsoleType.CDC6s:
                         SetupScreenOffsetsCDC6s();
                         break;
                     case BaseObject.eCDC_ConsoleType.CDC7:
                         SetupScreenOffsetsCDC7();
                         break;
-                    case BaseObject.eCDC_ConsoleType.CDC7S:
+                    case BaseObject.eCDC_ConsoleType.CDC7s:
                         SetupScreenOffsetsCDC7s();
                         break;
                     case BaseObject.eCDC_ConsoleType.CDC8:

@@ -495,7 +495,7 @@ namespace Etype_MainSurface
                 // covered by the map is blanked whatever its entries hold.
                 if (this.m_showBusPanMode == StateVariablesIds.OutputChannelBusModes.BusMainDistribution || 
                     this.m_showBusPanMode == StateVariablesIds.OutputChannelBusModes.BusPostFaderPost ||
-                    this.BusWidth == StateVariablesIds.OutputChannelBusWidths.Mono)
+                    this.BusWidth == StateVariablesIds.OutputChannelBusWidths.MonoBus)
                 {
                     for (int i = 0; i < channelMap.Length; i++)
                     {                       

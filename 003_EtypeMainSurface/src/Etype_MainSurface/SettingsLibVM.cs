@@ -735,7 +735,7 @@ namespace Etype_MainSurface
 					XElement XcommandList = c.GenerateXmlCommand();
 					
 					// Sent as one string, without XmlMsgSplitter.
-					_mySettingsControlObj.SetStringValue(StateVariableIDs.SettingsLibIDs.MainCtrl, XcommandList.ToString());
+					_mySettingsControlObj.SetStringValue(StateVariableIDs.SettingsLibIDs.XSettingsLibCmd, XcommandList.ToString());
 				}
 			}
 			catch (Exception ex)
@@ -946,7 +946,7 @@ namespace Etype_MainSurface
 			{
 				BusyFlagSwitch = true;
 				XElement XcommandList = c.GenerateXmlCommand();
-				_mySettingsControlObj.SetStringValue(StateVariableIDs.SettingsLibIDs.MainCtrl, XcommandList.ToString());
+				_mySettingsControlObj.SetStringValue(StateVariableIDs.SettingsLibIDs.XSettingsLibCmd, XcommandList.ToString());
 			}
 		}
 		/// <summary>
@@ -1171,7 +1171,7 @@ namespace Etype_MainSurface
 			msgSplitter.TxMessage(message.ToString());
 			foreach (string msgPart in msgSplitter.MsgPartsToSend)
 			{
-				_mySettingsControlObj.SetStringValue(StateVariableIDs.SettingsLibIDs.MainCtrl, msgPart);
+				_mySettingsControlObj.SetStringValue(StateVariableIDs.SettingsLibIDs.XSettingsLibCmd, msgPart);
 			}
 		}
 

@@ -2,7 +2,7 @@ using Galritra;
 using Galritra.Globals;
 using Galritra.Objects;
 using static Galritra.Objects.BaseObject;
-using Galritra.Objects.SurfaceObject;
+using static Galritra.Objects.SurfaceObject;
 using Galritra.Objects.StateVariablesIds;
 using Galritra.Util;
 using MelriRa.GUIControls;

@@ -1,5 +1,4 @@
 using Galritra.Objects;
-using Galritra.Objects.SurfaceObject;
 using MelriRa.GUIControls;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using System;

@@ -1330,8 +1330,8 @@ namespace Etype_AutoSurface.ViewModel
                 {
                 instance = new AutomationVM();
 
-                string activeProject = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveProjectName);
-                string selectedProject = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.SelectedProjectName);
+                string activeProject = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveName);
+                string selectedProject = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectSelectedName);
                 
                 // With no selected project stored on the console, the first listed project is
                 // checked and written back as the selection. An empty project list leaves the
@@ -1341,7 +1341,7 @@ namespace Etype_AutoSurface.ViewModel
                     if (instance.Projects.Count > 0)
                         {
                         instance.Projects[0].IsChecked = true;
-                        AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.SelectedProjectName, instance.Projects[0].ProjectName);                       
+                        AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectSelectedName, instance.Projects[0].ProjectName);                       
                         }
                     }
 
@@ -1352,7 +1352,7 @@ namespace Etype_AutoSurface.ViewModel
                     if (project.ProjectName == activeProject)
                         {
                         project.IsActive = true;
-                        instance.Projects.IndicateActive((AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveProjectName)));
+                        instance.Projects.IndicateActive((AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveName)));
                         }
                     }
                 }
@@ -1400,7 +1400,7 @@ namespace Etype_AutoSurface.ViewModel
             {
             try
                 {
-                string activeProjectName = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveProjectName);
+                string activeProjectName = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveName);
                 if (activeProjectName != null)
                     {
                     ActiveProjectName = activeProjectName;
@@ -1421,7 +1421,7 @@ namespace Etype_AutoSurface.ViewModel
             {
             try
                 {
-                string selectedProjectName = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.SelectedProjectName);
+                string selectedProjectName = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectSelectedName);
                 if (selectedProjectName != null)
                     {
                     SelectedProjectName = selectedProjectName;
@@ -1442,7 +1442,7 @@ namespace Etype_AutoSurface.ViewModel
             {
             try
                 {
-                string activeShowName = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveShowName);
+                string activeShowName = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ShowActiveName);
                 if (activeShowName != null)
                     {
                     ActiveShowName = activeShowName;
@@ -1588,7 +1588,7 @@ namespace Etype_AutoSurface.ViewModel
                 {
                 if (project != null)
                     {
-                    string selectedProjectName = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveProjectName);
+                    string selectedProjectName = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveName);
                     // Activation is only offered when the selected project is not already the
                     // console's active project; picking the active one does nothing.
                     if (selectedProjectName != project.ProjectName)
@@ -1604,7 +1604,7 @@ namespace Etype_AutoSurface.ViewModel
                             // The new active name is read back from the console right after the
                             // request, so the label shows what the console reports, not the
                             // requested name.
-                            AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActivateProject, project.ProjectName);
+                            AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjActivate, project.ProjectName);
                             DisplayActiveProjectName();
                             AutoSurfaceDm.DM.AutoDump();
                             }
@@ -1645,7 +1645,7 @@ namespace Etype_AutoSurface.ViewModel
                     mesBox.ShowDialog();
                     if(mesBox.Result ==  MessageBoxResult.OK)
                         {
-                        AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.DeleteProjectName, project.ProjectName);
+                        AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjDelete, project.ProjectName);
                         AutoSurfaceDm.DM.AutoDump();
                         }
                     }
@@ -1687,7 +1687,7 @@ namespace Etype_AutoSurface.ViewModel
                                                   new XElement("CurrentProjectName", ProjectName),
                                                   new XElement("NewProjectName", newName));
 
-                        AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectSaveAs, renameCommand.ToString());
+                        AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjSave, renameCommand.ToString());
                         AutoSurfaceDm.DM.AutoDump();
                         }
                     }                   
@@ -1765,20 +1765,20 @@ namespace Etype_AutoSurface.ViewModel
                         if (KeyB.AudioReset)
                             {
                             Console.WriteLine("Reset Audio");
-                            AutoSurfaceDm.DM.SetSwitchValue(StateVariableIDs.AutoSurfaceDeviceIDs.RestartAudio, 1);
+                            AutoSurfaceDm.DM.SetSwitchValue(StateVariableIDs.AutoSurfaceDeviceIDs.ResetAudio, 1);
                             }
                         else
                             {
-                            AutoSurfaceDm.DM.SetSwitchValue(StateVariableIDs.AutoSurfaceDeviceIDs.RestartAudio, 0);
+                            AutoSurfaceDm.DM.SetSwitchValue(StateVariableIDs.AutoSurfaceDeviceIDs.ResetAudio, 0);
                             }
 
                         // A non-zero DefaultCode sends the strip counts before the code. The byte
                         // casts keep only the low 8 bits, so a count of 300 would be sent as 44.
                         if (KeyB.DefaultCode != 0)
                             {
-                            AutoSurfaceDm.DM.SetSwitchValue(StateVariableIDs.AutoSurfaceDeviceIDs.ACFaderStripNr, (byte)KeyB.NumberOfFxs);
-                            AutoSurfaceDm.DM.SetSwitchValue(StateVariableIDs.AutoSurfaceDeviceIDs.GroupStripNr, (byte)KeyB.NumberOfgroups);
-                            AutoSurfaceDm.DM.SetSwitchValue(StateVariableIDs.AutoSurfaceDeviceIDs.MixMatrixStripNr, (byte)KeyB.NumberOfMatrixs);
+                            AutoSurfaceDm.DM.SetSwitchValue(StateVariableIDs.AutoSurfaceDeviceIDs.NumberOfFx, (byte)KeyB.NumberOfFxs);
+                            AutoSurfaceDm.DM.SetSwitchValue(StateVariableIDs.AutoSurfaceDeviceIDs.NumberOfGroup, (byte)KeyB.NumberOfgroups);
+                            AutoSurfaceDm.DM.SetSwitchValue(StateVariableIDs.AutoSurfaceDeviceIDs.NumberOfMatrix, (byte)KeyB.NumberOfMatrixs);
                             AutoSurfaceDm.DM.SetSwitchValue(StateVariableIDs.AutoSurfaceDeviceIDs.NewProjectCode, (byte)KeyB.DefaultCode);
 
 
@@ -1802,7 +1802,7 @@ namespace Etype_AutoSurface.ViewModel
 							}
                         // The project name is sent last, after the audio, strip and code values it
                         // depends on.
-                        AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectNameNew, KeyB.Text);
+                        AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjNew, KeyB.Text);
                         }
                     else
                         {
@@ -1870,7 +1870,7 @@ namespace Etype_AutoSurface.ViewModel
                                                           new XElement("NewProjectName", newName),
                                                           new XElement("ActiveFlag", project.IsActive ? "T" : "F"));
 
-                                AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectRename, renameCommand.ToString());
+                                AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjRename, renameCommand.ToString());
                                 AutoSurfaceDm.DM.AutoDump();
                                 }
                             }
@@ -1943,7 +1943,7 @@ namespace Etype_AutoSurface.ViewModel
                                               new XAttribute("HasProjectSettings", AttachedSettings[(int)ImportTypes.PROJECT_SETTINGS].ToString()),
                                               new XAttribute("HasUserDefLayers", AttachedSettings[(int)ImportTypes.USER_DEF_LAYERS].ToString()));
 
-                    AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ExportProject, exportCommand.ToString());
+                    AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjExport, exportCommand.ToString());
                     }
                 }
             catch (Exception exception)
@@ -1985,12 +1985,12 @@ namespace Etype_AutoSurface.ViewModel
                 // stale projects remain.
                 this.Projects.Clear();
 
-                string strProjectNames = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CurrentProjectList);
+                string strProjectNames = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectsList);
 
                 if (!string.IsNullOrEmpty(strProjectNames))
                     {
-                    string selectedProjectName = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.SelectedProjectName);
-                    string activeProjectName  =  AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveProjectName);
+                    string selectedProjectName = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectSelectedName);
+                    string activeProjectName  =  AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveName);
 
                     // Names are split on commas with no trimming. A name containing a comma
                     // becomes two entries, and "a,,b" yields three entries, one of them empty.
@@ -2006,7 +2006,7 @@ namespace Etype_AutoSurface.ViewModel
                         if (project.ProjectName == activeProjectName)
                             {
                             project.IsActive = true;
-                            this.Projects.IndicateActive((AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveProjectName)));
+                            this.Projects.IndicateActive((AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveName)));
                             }
                         // More than one project can end up checked if names repeat, because every
                         // match is checked.
@@ -2023,7 +2023,7 @@ namespace Etype_AutoSurface.ViewModel
                         if (instance.Projects.Count > 0)
                             {
                             instance.Projects[0].IsChecked = true;
-                            AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.SelectedProjectName, instance.Projects[0].ProjectName);
+                            AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectSelectedName, instance.Projects[0].ProjectName);
                             }
                         }
 
@@ -2032,7 +2032,7 @@ namespace Etype_AutoSurface.ViewModel
                     if (this.Shows.Count > 0)
                         {
                         this.Shows[0].IsChecked = true;
-                        AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.SelectedShowName, instance.Shows[0].ShowName);
+                        AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ShowSelectedName, instance.Shows[0].ShowName);
                         }
                     }
 
@@ -2136,7 +2136,7 @@ namespace Etype_AutoSurface.ViewModel
             {
             try
                 {
-                string activeProjectName = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveProjectName);
+                string activeProjectName = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveName);
                 
                 // Identify current active project
                 foreach (ProjectDetails project in this.Projects)
@@ -2144,13 +2144,13 @@ namespace Etype_AutoSurface.ViewModel
                     if (project.ProjectName == activeProjectName)
                         {
                         project.IsActive = true;
-                        this.Projects.IndicateActive((AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveProjectName)));
+                        this.Projects.IndicateActive((AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveName)));
                         }
                     }
                 
                 this.ActiveProjectShows.Clear();
 
-                string strActiveProjectShowNames = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveProjectShowList);
+                string strActiveProjectShowNames = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveProjectShowsList);
 
                 if (!string.IsNullOrEmpty(strActiveProjectShowNames))
                     {
@@ -2167,11 +2167,11 @@ namespace Etype_AutoSurface.ViewModel
                     this._activeProjectShows[0].IsChecked = true;
                     }
 
-                string ProjectName  = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveProjectName);
+                string ProjectName  = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveName);
 
-                this.Projects.IndicateActive((AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveProjectName)));
+                this.Projects.IndicateActive((AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveName)));
 
-                this.ActiveProjectShows.IndicateActive(AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveShowName));
+                this.ActiveProjectShows.IndicateActive(AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ShowActiveName));
                 }
             catch (Exception exception)
                 {
@@ -2188,21 +2188,21 @@ namespace Etype_AutoSurface.ViewModel
             {
             try
                 {
-                string ProjectName = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.SelectedProjectName);
+                string ProjectName = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectSelectedName);
 
-                string ActiveProjectName = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveProjectName);
+                string ActiveProjectName = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveName);
                 foreach (ProjectDetails project in this.Projects)
                     {
                     if (project.ProjectName == ActiveProjectName)
                         {
                         project.IsActive = true;
-                        this.Projects.IndicateActive((AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveProjectName)));
+                        this.Projects.IndicateActive((AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveName)));
                         }
                     }
 
                 this.Shows.Clear();
 
-                string strShowNames = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CurrentShowList);
+                string strShowNames = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectSelectedShowsList);
 
                 if (!string.IsNullOrEmpty(strShowNames))
                     {
@@ -2219,17 +2219,17 @@ namespace Etype_AutoSurface.ViewModel
                     this.Shows[0].IsChecked = true;
                     }
 
-                string activeProject = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveProjectName);
+                string activeProject = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveName);
 
-                string selectedProject = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.SelectedProjectName);
+                string selectedProject = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectSelectedName);
 
                 // Active markers on the project and show lists are only set when the selected
                 // project is also the active one; otherwise an active show of the same name in
                 // another project would be marked.
                 if (activeProject == selectedProject)
                     {
-                    this.Projects.IndicateActive((AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveProjectName)));
-                    this.Shows.IndicateActive(AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveShowName));
+                    this.Projects.IndicateActive((AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveName)));
+                    this.Shows.IndicateActive(AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ShowActiveName));
                     }
 
                 this.SetModeInShows();
@@ -2547,12 +2547,12 @@ namespace Etype_AutoSurface.ViewModel
                         {
                         // The show is activated inside the selected project, not the active one,
                         // so this can switch projects as well.
-                        string project = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.SelectedProjectName);
+                        string project = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectSelectedName);
                         XElement activateCommand = new XElement("ShowActivate",
                                                   new XElement("ProjectName", project),
                                                   new XElement("ShowName", show.ShowName));
 
-                        AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActivateShow, activateCommand.ToString());
+                        AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowActivate, activateCommand.ToString());
                         AutoSurfaceDm.DM.AutoDump();
                         }
                     }
@@ -2581,7 +2581,7 @@ namespace Etype_AutoSurface.ViewModel
                                               new XElement("ProjectName", this.ActiveProjectName),
                                               new XElement("ShowName", show.ShowName));
 
-                    AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActivateShow, activateCommand.ToString());
+                    AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowActivate, activateCommand.ToString());
                     AutoSurfaceDm.DM.AutoDump();
                     }
                 
@@ -2603,7 +2603,7 @@ namespace Etype_AutoSurface.ViewModel
                 MesBoxWnd.ShowDialog();
                 if(MesBoxWnd.Result ==  MessageBoxResult.OK)
                     {
-                    AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.DeleteShow, show.ShowName);
+                    AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowDelete, show.ShowName);
                     AutoSurfaceDm.DM.AutoDump();
                     }
                 }
@@ -2634,7 +2634,7 @@ namespace Etype_AutoSurface.ViewModel
                                              new XElement("CurrentShowName", currentShowName),
                                              new XElement("NewShowName", newName));
 
-                        AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.SaveAs, saveCommand.ToString());
+                        AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowSave, saveCommand.ToString());
                         AutoSurfaceDm.DM.AutoDump();
                     }
                 }
@@ -2660,7 +2660,7 @@ namespace Etype_AutoSurface.ViewModel
                         return;
                     }
 
-                AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ExportShow, show.ShowName);
+                AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowExport, show.ShowName);
                 }
             }
 
@@ -2778,13 +2778,13 @@ namespace Etype_AutoSurface.ViewModel
                                                         new XAttribute("HasSettingsLib", HasSettingsLib.ToString()),
                                                         new XAttribute("HasUserDefLayers", HasUserDefLayers.ToString()));
 
-                            AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ImportProject, importCommand.ToString());
+                            AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjImport, importCommand.ToString());
                         }
                     }
                     else
                     {
 
-                        AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ImportShow, file.ExportFileName);
+                        AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowImport, file.ExportFileName);
                     }
                 }
                 }
@@ -2812,7 +2812,7 @@ namespace Etype_AutoSurface.ViewModel
                     // same coding is used for rename.
                     deleteCommand.Add(new XAttribute("FileType", ((file.FileType == UsbExportFileDetails.ExportFileType.Project) ? "P" : "S")));
 
-                    AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.DeleteFile, deleteCommand.ToString());
+                    AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdUsbFileDelete, deleteCommand.ToString());
                     }
                 }
             }
@@ -2861,7 +2861,7 @@ namespace Etype_AutoSurface.ViewModel
 
                                 renameCommand.Add(new XAttribute("FileType", ((file.FileType == UsbExportFileDetails.ExportFileType.Project) ? "P" : "S")));
 
-                                AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.RenameFile, renameCommand.ToString());
+                                AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdUsbFileRename, renameCommand.ToString());
                                 }                           
                             }
                         }
@@ -2877,7 +2877,7 @@ namespace Etype_AutoSurface.ViewModel
             {
             try
                 {
-                string currentProjectName = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.SelectedProjectName);
+                string currentProjectName = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectSelectedName);
                 if (!string.IsNullOrEmpty(currentProjectName))
                     {
                     KeyB = TouchKeyboard.GetTouchKeyboard(App.ScreenIndex, STR_NEWSHOWNAME, "", (uint)INT_MaxShowNameLength,
@@ -2896,7 +2896,7 @@ namespace Etype_AutoSurface.ViewModel
                             // runs.
                             if (!string.IsNullOrEmpty(newName))
                             {
-                                AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.NewShowName, newName);
+                                AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowNew, newName);
                             }
                             }
                         else // ie do nothing
@@ -2955,7 +2955,7 @@ namespace Etype_AutoSurface.ViewModel
                                                      new XElement("NewShowName", newName),
                                                      new XElement("ActiveFlag", show.IsActive ? "T" : "F"));
 
-                            AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.RenameShow, renameCommand.ToString());
+                            AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowRename, renameCommand.ToString());
                             AutoSurfaceDm.DM.AutoDump();
                             }
                         }
@@ -2972,13 +2972,13 @@ namespace Etype_AutoSurface.ViewModel
             {
             // The name compared here is the selected project, while IndicateActive is given the
             // console's active project name.
-            string activeProject = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.SelectedProjectName);
+            string activeProject = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectSelectedName);
             foreach (ProjectDetails project in instance.Projects)
                 {
                 if (project.ProjectName == activeProject)
                     {
                     project.IsActive = true;
-                    instance.Projects.IndicateActive((AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveProjectName)));
+                    instance.Projects.IndicateActive((AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveName)));
                     }
                 }
             }

@@ -131,7 +131,7 @@ namespace Etype_AutoSurface.ViewModel {
                     // is written to the device model.
                     IsChecked = true;
 
-                    AutoSurfaceDm.DM.SetStringValue(AutoSurfaceDeviceIDs.SelectedProjectName, ProjectName);
+                    AutoSurfaceDm.DM.SetStringValue(AutoSurfaceDeviceIDs.ProjectSelectedName, ProjectName);
 
                     // Only in the Projects view in normal mode does a press go to the device as a
                     // button press; in every other case it goes to the view model's edit handling.

@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using Galritra;
 using Galritra.Data;
-using Galritra.Etype_CentreSurface;
 using Galritra.Objects;
 using Galritra.Objects.StateVariablesIds;
 using Galritra.Utils.Commands;

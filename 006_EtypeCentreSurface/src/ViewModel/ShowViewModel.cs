@@ -1290,7 +1290,7 @@ namespace Etype_CentreSurface.ViewModel
         /// would be 1, 0, 1, 0. An index outside the array throws and is logged, and the window
         /// then stays visible.
         /// </summary>
-        private void ChannelSelectionDone(object sender, EventArgs e)
+        private void ChannelSelectionDone(object sender, System.EventArgs e)
         {
             try
             {

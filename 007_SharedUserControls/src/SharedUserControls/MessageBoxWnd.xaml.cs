@@ -5,10 +5,7 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using Galritra.Events;
-using Galritra.Instrument;
 using SharedResources;
-using Galritra.Utils.MVVM;
-using Galritra.Utils.Extensions;
 using System.Windows.Input;
 
 namespace SharedUserControls
@@ -26,7 +23,14 @@ namespace SharedUserControls
         private int _MaxWidthIncrease;
         private int _HeightIncrease;
 
-        public enum MessageType { MSG_NORMAL, MSG_WARNING, MSG_RESTART };
+        public enum MessageType { MSG_NORMAL, MSG_WARNING, MSG_RESTART,
+            // The names the callers use. Each shows one of the looks above: the warning look
+            // (red heavy subject) or the normal one.
+            Normal = MSG_NORMAL, NORMAL = MSG_NORMAL, MT_INFO = MSG_NORMAL, MsgInfo = MSG_NORMAL,
+            Information = MSG_NORMAL, MessageOnly = MSG_NORMAL, MESSAGE = MSG_NORMAL, NoIcon = MSG_NORMAL,
+            Question = MSG_NORMAL, Yes = MSG_NORMAL, RecallMessage = MSG_NORMAL,
+            Warning = MSG_WARNING, WARNING = MSG_WARNING, WarningOnly = MSG_WARNING, Exclamation = MSG_WARNING,
+            Error = MSG_WARNING, MsgError = MSG_WARNING, Critical = MSG_WARNING, CRITICAL = MSG_WARNING };
         private int _TextMessageHeight = 2;
         private readonly DispatcherTimer AbortTimer = new DispatcherTimer();
         private readonly DispatcherTimer CloseTimer = new DispatcherTimer();

@@ -32,13 +32,13 @@ namespace LorroFen
             BlockZero = 0x20
         }
 
-        public int Number { get; set; }
-        public string Name { get; set; }
-        public string Description { get; set; }
-        public bool Locked { get; set; }
+        internal int Number { get; set; }
+        internal string Name { get; set; }
+        internal string Description { get; set; }
+        internal bool Locked { get; set; }
         /// <summary>
         /// The item's file stem: its files are EcoProp.CueFileNmePrefix + stem + ".xml".
         /// </summary>
-        public string FileNameStem { get; set; }
+        internal string FileNameStem { get; set; }
     }
 }

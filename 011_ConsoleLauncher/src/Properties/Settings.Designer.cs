@@ -16,5 +16,27 @@ namespace ConsoleLauncher.Properties
                 return defaultInstance;
             }
         }
+
+        // The software check's update server; the default points it at this machine.
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("ftp://127.0.0.1/")]
+        public string SoftwareFtpServer
+        {
+            get
+            {
+                return ((string)(this["SoftwareFtpServer"]));
+            }
+        }
+
+        // Written as the registry's ET_CallHome server when that value is missing.
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("ftp://127.0.0.1/")]
+        public string ET_CallHome
+        {
+            get
+            {
+                return ((string)(this["ET_CallHome"]));
+            }
+        }
     }
 }

@@ -73,40 +73,40 @@ namespace Galritra.Objects
                 // PortSampleR
                 this.AES_Port1_SampleRate_Sv = new StateVarsByte(2, false, false);
                 // Add it to our state variable map, so I can look it up by id
-                this.SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.Port1_SampleRate, this.AES_Port1_SampleRate_Sv);
+                this.SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.AES_1_SampleRate, this.AES_Port1_SampleRate_Sv);
                 // Register a command handler for the SV - We are not allocating a subscription for this SV
-                this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port1_SampleRate, this.MyUpdateHandler);
+                this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_1_SampleRate, this.MyUpdateHandler);
 
                 // repeat for each state variable
                 this.AES_Port2_SampleRate_Sv = new StateVarsByte(2, false, false);
-                this.SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.Port2_SampleRate, this.AES_Port2_SampleRate_Sv);
-                this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port2_SampleRate, this.MyUpdateHandler);
+                this.SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.AES_2_SampleRate, this.AES_Port2_SampleRate_Sv);
+                this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_2_SampleRate, this.MyUpdateHandler);
 
                 this.AES_Port3_SampleRate_Sv = new StateVarsByte(2, false, false);
-                this.SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.Port3_SampleRate, this.AES_Port3_SampleRate_Sv);
-                this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port3_SampleRate, this.MyUpdateHandler);
+                this.SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.AES_3_SampleRate, this.AES_Port3_SampleRate_Sv);
+                this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_3_SampleRate, this.MyUpdateHandler);
 
                 this.AES_Port4_SampleRate_Sv = new StateVarsByte(2, false, false);
-                this.SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.Port4_SampleRate, this.AES_Port4_SampleRate_Sv);
-                this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port4_SampleRate, this.MyUpdateHandler);
+                this.SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.AES_4_SampleRate, this.AES_Port4_SampleRate_Sv);
+                this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_4_SampleRate, this.MyUpdateHandler);
 
                 // AES Clock
                 this.AES_Port1_ClockSource_Sv = new StateVarsByte(1, false, false);
-                this.SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.Port1_ClockSource, this.AES_Port1_ClockSource_Sv);
-                this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port1_ClockSource, this.MyUpdateHandler);
+                this.SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.AES_1_ClockSource, this.AES_Port1_ClockSource_Sv);
+                this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_1_ClockSource, this.MyUpdateHandler);
 
                 // repeat for each clock
                 this.AES_Port2_ClockSource_Sv = new StateVarsByte(1, false, false);
-                this.SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.Port2_ClockSource, this.AES_Port2_ClockSource_Sv);
-                this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port2_ClockSource, this.MyUpdateHandler);
+                this.SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.AES_2_ClockSource, this.AES_Port2_ClockSource_Sv);
+                this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_2_ClockSource, this.MyUpdateHandler);
 
                 this.AES_Port3_ClockSource_Sv = new StateVarsByte(1, false, false);
-                this.SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.Port3_ClockSource, this.AES_Port3_ClockSource_Sv);
-                this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port3_ClockSource, this.MyUpdateHandler);
+                this.SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.AES_3_ClockSource, this.AES_Port3_ClockSource_Sv);
+                this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_3_ClockSource, this.MyUpdateHandler);
 
                 this.AES_Port4_ClockSource_Sv = new StateVarsByte(1, false, false);
-                this.SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.Port4_ClockSource, this.AES_Port4_ClockSource_Sv);
-                this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port4_ClockSource, this.MyUpdateHandler);
+                this.SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.AES_4_ClockSource, this.AES_Port4_ClockSource_Sv);
+                this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_4_ClockSource, this.MyUpdateHandler);
 
                 // Set the parent of all state vars in this object.
                 // This enables the call chain from the state var back to the device
@@ -160,72 +160,72 @@ namespace Galritra.Objects
                 AESAssignmentSet.AddAssignment(
                     STR_AESObj,
                     STR_AESController,
-                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port1_SampleRate,
-                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port1_SampleRate,
-                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port1_SampleRate,
+                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_1_SampleRate,
+                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_1_SampleRate,
+                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_1_SampleRate,
                     Message.eConnectionControlCodes.SubscribeOnConnect,
                     Message.eEventMode.ValueUpdate);
 
                 AESAssignmentSet.AddAssignment(
                     STR_AESObj,
                     STR_AESController,
-                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port2_SampleRate,
-                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port2_SampleRate,
-                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port2_SampleRate,
+                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_2_SampleRate,
+                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_2_SampleRate,
+                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_2_SampleRate,
                     Message.eConnectionControlCodes.SubscribeOnConnect,
                     Message.eEventMode.ValueUpdate);
 
                 AESAssignmentSet.AddAssignment(
                     STR_AESObj,
                     STR_AESController,
-                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port3_SampleRate,
-                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port3_SampleRate,
-                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port3_SampleRate,
+                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_3_SampleRate,
+                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_3_SampleRate,
+                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_3_SampleRate,
                     Message.eConnectionControlCodes.SubscribeOnConnect,
                     Message.eEventMode.ValueUpdate);
 
                 AESAssignmentSet.AddAssignment(
                     STR_AESObj,
                     STR_AESController,
-                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port4_SampleRate,
-                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port4_SampleRate,
-                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port4_SampleRate,
-                    Message.eConnectionControlCodes.SubscribeOnConnect,
-                    Message.eEventMode.ValueUpdate);
-
-                AESAssignmentSet.AddAssignment(
-                   STR_AESObj,
-                   STR_AESController,
-                   (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port1_ClockSource,
-                   (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port1_ClockSource,
-                   (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port1_ClockSource,
-                   Message.eConnectionControlCodes.SubscribeOnConnect,
-                   Message.eEventMode.ValueUpdate);
-
-                AESAssignmentSet.AddAssignment(
-                    STR_AESObj,
-                    STR_AESController,
-                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port2_ClockSource,
-                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port2_ClockSource,
-                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port2_ClockSource,
+                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_4_SampleRate,
+                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_4_SampleRate,
+                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_4_SampleRate,
                     Message.eConnectionControlCodes.SubscribeOnConnect,
                     Message.eEventMode.ValueUpdate);
 
                 AESAssignmentSet.AddAssignment(
                    STR_AESObj,
                    STR_AESController,
-                   (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port3_ClockSource,
-                   (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port3_ClockSource,
-                   (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port3_ClockSource,
+                   (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_1_ClockSource,
+                   (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_1_ClockSource,
+                   (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_1_ClockSource,
                    Message.eConnectionControlCodes.SubscribeOnConnect,
                    Message.eEventMode.ValueUpdate);
 
                 AESAssignmentSet.AddAssignment(
                     STR_AESObj,
                     STR_AESController,
-                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port4_ClockSource,
-                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port4_ClockSource,
-                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port4_ClockSource,
+                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_2_ClockSource,
+                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_2_ClockSource,
+                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_2_ClockSource,
+                    Message.eConnectionControlCodes.SubscribeOnConnect,
+                    Message.eEventMode.ValueUpdate);
+
+                AESAssignmentSet.AddAssignment(
+                   STR_AESObj,
+                   STR_AESController,
+                   (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_3_ClockSource,
+                   (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_3_ClockSource,
+                   (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_3_ClockSource,
+                   Message.eConnectionControlCodes.SubscribeOnConnect,
+                   Message.eEventMode.ValueUpdate);
+
+                AESAssignmentSet.AddAssignment(
+                    STR_AESObj,
+                    STR_AESController,
+                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_4_ClockSource,
+                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_4_ClockSource,
+                    (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_4_ClockSource,
                     Message.eConnectionControlCodes.SubscribeOnConnect,
                     Message.eEventMode.ValueUpdate);
 
@@ -260,7 +260,7 @@ namespace Galritra.Objects
                 // Message type table
                 switch (message.MessageType)
                 {
-                    case Message.eMsgType.AudioSubscriptionMessage:
+                    case Message.eMsgType.AudioSubscription:
 
                         // cast the message to the generic message type
                         AudioSubscriptionMsg amsg = (AudioSubscriptionMsg)message;
@@ -310,7 +310,7 @@ namespace Galritra.Objects
 
                         break;
 
-                    case Message.eMsgType.SurfaceSubscriptionMessage:
+                    case Message.eMsgType.SurfaceSubscription:
 
                         // Cast the message to the generic message type
                         SurfaceSubscriptionMsg smsg = (SurfaceSubscriptionMsg)message;
@@ -440,8 +440,8 @@ namespace Galritra.Objects
             if (a != null && _myAESGuiDataModel != null)
             {
                 // Sample rates
-                if (SvId >= (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port1_SampleRate &&
-                    SvId <= (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port4_SampleRate)
+                if (SvId >= (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_1_SampleRate &&
+                    SvId <= (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_4_SampleRate)
                 {
                     // Sample rate id 0 to 3 becomes port 1 to 4. For example, id 2 is port 3.
                     int isPort = SvId + 1;
@@ -450,8 +450,8 @@ namespace Galritra.Objects
                         isPort,
                         a.Data);
                 }
-                else if (SvId >= (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port1_ClockSource &&
-                         SvId <= (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port4_ClockSource)
+                else if (SvId >= (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_1_ClockSource &&
+                         SvId <= (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_4_ClockSource)
                 {
                     // Clock sources
                     int isPort = SvId - 4 + 1;

@@ -42,7 +42,7 @@ namespace Galritra.Objects
             DG_GrpSetupSw = SwitchObj.Factory(dm, ((CentreSurfaceDm)dm).CurrentHandle++, "DelaygroupSetup");
             ((CentreSurfaceDm)dm).ObjectHandleMap.Add(DG_GrpSetupSw.Handle, DG_GrpSetupSw);
             ((CentreSurfaceDm)dm).ObjectNameMap.Add(DG_GrpSetupSw.Name, DG_GrpSetupSw);
-            DG_GrpSetupSw.SetOffOnColours(SwitchDrv.SwitchColours.Blue, SwitchDrv.SwitchColours.Green);
+            DG_GrpSetupSw.SetOffOnColours(SwitchDrv.SwitchColours.BLUE, SwitchDrv.SwitchColours.GREEN);
             DG_GrpSetupSw.WindObjMap.Add(2, ((CentreSurfaceDm)dm).MyMainWindows.DelaygroupSetup);
 
             // SvMap is still empty at this point, so this loop sets no parents.
@@ -65,7 +65,7 @@ namespace Galritra.Objects
             var map = MyDeviceManager.HardwareEventMap;
             // Throws if called twice, because Dictionary.Add rejects the duplicate DELAYGROUPSETUP
             // key.
-            map.Add(HardwareEventIds.DELAYGROUPSETUP, "DelaygroupSetup");
+            map.Add(HardwareEventIds.DelaygroupSetup, "DelaygroupSetup");
         }
 
         /// <summary>

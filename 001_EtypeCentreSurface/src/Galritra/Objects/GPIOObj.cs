@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Threading;
-using Galritra.Objects.StateVariablesIds.StateVariableIDs;
+using static Galritra.Objects.StateVariablesIds.StateVariableIDs;
 using Etype_CentreSurface;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using MelriRa.Properties;
@@ -401,7 +401,7 @@ namespace Galritra.Objects{
             }
             catch(Exception e)
             {
-                SharedResources.Globals.ReportMsgError(e);
+                Globals.ReportMsgError(e);
             }
             return 0;
         }
@@ -467,7 +467,7 @@ namespace Galritra.Objects{
             }
 
 
-            private void GPIOCallbackTimer(object sender, EventArgs e)
+            private void GPIOCallbackTimer(object sender, System.EventArgs e)
             {
                 // Stop before sending OFF: a DispatcherTimer keeps ticking until stopped, so
                 // without this each interval would resend Switch_OFF and the pulse would repeat

@@ -13,9 +13,9 @@ using LorroFen;
 using LorroFen.Properties;
 using Galritra.Messages;
 using Etype_CentreSurface;
-using static Galritra.Objects.StateVariablesIds;
+using Galritra.Objects.StateVariablesIds;
 using static Galritra.Objects.StateVariablesIds.StateVariableIDs;
-using static Galritra.BaseObject;
+using static Galritra.Objects.BaseObject;
 using System.Windows.Controls;
 
 namespace Galritra.Objects
@@ -413,50 +413,50 @@ namespace Galritra.Objects
             // Created as a select switch and then changed to on/off; this assignment must come
             // after CreateSurfaceButton or the select mode would stay.
             Talkback_On_SW.SwitchModeSV.Data = (byte)SwitchObj.SwitchModes.MODE_SWITCH_ONOFF;
-            SvMap.Add(MonitorSurfaceCtrlIDs.TalkbackOn, TB_OnSv);
-            SvMap.Add(MonitorSurfaceCtrlIDs.TalkToBus, TB_busSv);
-            SvMap.Add(MonitorSurfaceCtrlIDs.TalkToBuses, TB_busesSv);
+            SvMap.Add(MonitorSurfaceCtrlIDs.Talkback_On_SW, TB_OnSv);
+            SvMap.Add(MonitorSurfaceCtrlIDs.Talk_To_Bus_SW, TB_busSv);
+            SvMap.Add(MonitorSurfaceCtrlIDs.Talk_To_Buses_SW, TB_busesSv);
             SvMap.Add(MonitorSurfaceCtrlIDs.TalkbackOnPhones, TB_PhonesSv);
-            SvMap.Add(MonitorSurfaceCtrlIDs.ExtTbOnMonitor, ExtTB_MonSv);
-            SvMap.Add(MonitorSurfaceCtrlIDs.ExtTbOnPhones, ExtTB_PhonesSv);
+            SvMap.Add(MonitorSurfaceCtrlIDs.Ext_TB_To_Monitor_SW, ExtTB_MonSv);
+            SvMap.Add(MonitorSurfaceCtrlIDs.Ext_TB_To_Phones_SW, ExtTB_PhonesSv);
             SvMap.Add(MonitorSurfaceCtrlIDs.TABLevel, ExtTB_levelSV);
-            SvMap.Add(MonitorSurfaceCtrlIDs.TB_Level, TB_levelSV);
-            SvMap.Add(MonitorSurfaceCtrlIDs.PhonesTB_Level, PhonesTB_levelSV);
-            SvMap.Add(MonitorSurfaceCtrlIDs.TB_BusUserOption, TB_busUserOptionSv);
-            SvMap.Add(MonitorSurfaceCtrlIDs.TB_BusesUserOption, TB_busesUserOptionSv);
+            SvMap.Add(MonitorSurfaceCtrlIDs.Talkback_level, TB_levelSV);
+            SvMap.Add(MonitorSurfaceCtrlIDs.PhonesTB_level, PhonesTB_levelSV);
+            SvMap.Add(MonitorSurfaceCtrlIDs.TalktoBusUserOption, TB_busUserOptionSv);
+            SvMap.Add(MonitorSurfaceCtrlIDs.TalktoBusesUserOption, TB_busesUserOptionSv);
             // add SVs for the remote menu and buttons
             MenuSwitchColourSV = new StateVarsSwitch(32);
             BackSwitchColourSV = new StateVarsSwitch(16);
             CueSwitchColourSV = new StateVarsSwitch(96);
             SvMap.Add(MonitorSurfaceCtrlIDs.MenuSwitchColour, MenuSwitchColourSV);
             SvMap.Add(MonitorSurfaceCtrlIDs.BackSwitchColour, BackSwitchColourSV);
-            SvMap.Add(MonitorSurfaceCtrlIDs.CueSwitchColour, CueSwitchColourSV);
+            SvMap.Add(MonitorSurfaceCtrlIDs.CueListSwitchColour, CueSwitchColourSV);
             SvMap.Add(MonitorSurfaceCtrlIDs.MenuSwitch, MenuSwitchSV);
             SvMap.Add(MonitorSurfaceCtrlIDs.BackSwitch, BackSwitchSV);
-            SvMap.Add(MonitorSurfaceCtrlIDs.CueSwitch, CueSwitchSV);
-            SvMap.Add(MonitorSurfaceCtrlIDs.CueSwitchPressandHold, CueSwitchPressandHoldSv);
+            SvMap.Add(MonitorSurfaceCtrlIDs.CueListSwitch, CueSwitchSV);
+            SvMap.Add(MonitorSurfaceCtrlIDs.CueListSwitchPressandHold, CueSwitchPressandHoldSv);
 
             // wire up the state vars in the map to the SW handlers
-            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.TalkbackOn, updateTalkbackButtons);
-            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.TalkToBus, updateTalkbackButtons);
-            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.TalkToBuses, updateTalkbackButtons);
+            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.Talkback_On_SW, updateTalkbackButtons);
+            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.Talk_To_Bus_SW, updateTalkbackButtons);
+            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.Talk_To_Buses_SW, updateTalkbackButtons);
             SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.TalkbackOnPhones, updateTalkbackButtons);
-            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.ExtTbOnMonitor, updateTalkbackButtons);
-            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.ExtTbOnPhones, updateTalkbackButtons);
+            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.Ext_TB_To_Monitor_SW, updateTalkbackButtons);
+            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.Ext_TB_To_Phones_SW, updateTalkbackButtons);
             // The level IDs map to StateVarsGain and must only go to updateTalkbackStrings, which
             // casts to that type.
-            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.PhonesTB_Level, updateTalkbackStrings);
-            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.TB_Level, updateTalkbackStrings);
+            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.PhonesTB_level, updateTalkbackStrings);
+            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.Talkback_level, updateTalkbackStrings);
             SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.TABLevel, updateTalkbackStrings);
             SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.MenuSwitchColour, UpdateMenuButtonColoursSvs);
             SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.BackSwitchColour, UpdateMenuButtonColoursSvs);
-            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.CueSwitchColour, UpdateMenuButtonColoursSvs);
+            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.CueListSwitchColour, UpdateMenuButtonColoursSvs);
             // Remote menu buttons arriving from the audio rack are passed on as spoofed presses to
             // the automation controller.
             SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.MenuSwitch, SendButtonPress);
             SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.BackSwitch, SendButtonPress);
-            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.CueSwitch, SendButtonPress);
-            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.CueSwitchPressandHold, SendButtonPress);
+            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.CueListSwitch, SendButtonPress);
+            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.CueListSwitchPressandHold, SendButtonPress);
 
 
             this.MUTE_ALL_SW = MyDeviceManager.CreateSurfaceButton("Mute_All", chorgn, chydrn, MonitorSwitchRef.Master_Mute,
@@ -618,19 +618,19 @@ namespace Galritra.Objects
                (ushort)MonitorSurfaceCtrlIDs.TalkToBusGroupChanged, (ushort)MonitorSurfaceCtrlIDs.TalkToBusGroupStatus,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
             AR.AddAssignment(this.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.Talkback_On_Sw,
-               (ushort)MonitorSurfaceCtrlIDs.TalkbackOn, (ushort)MonitorSurfaceCtrlIDs.TalkbackOn,
+               (ushort)MonitorSurfaceCtrlIDs.Talkback_On_SW, (ushort)MonitorSurfaceCtrlIDs.Talkback_On_SW,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
             AR.AddAssignment(this.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.TalkToBus_Sw,
-               (ushort)MonitorSurfaceCtrlIDs.TalkToBus, (ushort)MonitorSurfaceCtrlIDs.TalkToBus,
+               (ushort)MonitorSurfaceCtrlIDs.Talk_To_Bus_SW, (ushort)MonitorSurfaceCtrlIDs.Talk_To_Bus_SW,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
             AR.AddAssignment(this.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.TalkToBuses_Sw,
-               (ushort)MonitorSurfaceCtrlIDs.TalkToBuses, (ushort)MonitorSurfaceCtrlIDs.TalkToBuses,
+               (ushort)MonitorSurfaceCtrlIDs.Talk_To_Buses_SW, (ushort)MonitorSurfaceCtrlIDs.Talk_To_Buses_SW,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
             AR.AddAssignment(this.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.Ext_TB_To_Monitor_Sw,
-               (ushort)MonitorSurfaceCtrlIDs.ExtTbOnMonitor, (ushort)MonitorSurfaceCtrlIDs.ExtTbOnMonitor,
+               (ushort)MonitorSurfaceCtrlIDs.Ext_TB_To_Monitor_SW, (ushort)MonitorSurfaceCtrlIDs.Ext_TB_To_Monitor_SW,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
             AR.AddAssignment(this.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.Ext_TB_To_Phones_Sw,
-               (ushort)MonitorSurfaceCtrlIDs.ExtTbOnPhones, (ushort)MonitorSurfaceCtrlIDs.ExtTbOnPhones,
+               (ushort)MonitorSurfaceCtrlIDs.Ext_TB_To_Phones_SW, (ushort)MonitorSurfaceCtrlIDs.Ext_TB_To_Phones_SW,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
             AR.AddAssignment(this.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.Int_TB_To_Phones_Sw,
                (ushort)MonitorSurfaceCtrlIDs.TalkbackOnPhones, (ushort)MonitorSurfaceCtrlIDs.TalkbackOnPhones,
@@ -639,17 +639,17 @@ namespace Galritra.Objects
                (ushort)MonitorSurfaceCtrlIDs.TABLevel, (ushort)MonitorSurfaceCtrlIDs.TABLevel,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
             AR.AddAssignment(this.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.Talkback_level,
-               (ushort)MonitorSurfaceCtrlIDs.TB_Level, (ushort)MonitorSurfaceCtrlIDs.TB_Level,
+               (ushort)MonitorSurfaceCtrlIDs.Talkback_level, (ushort)MonitorSurfaceCtrlIDs.Talkback_level,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
             AR.AddAssignment(this.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.TB_to_Phones_Trim,
-               (ushort)MonitorSurfaceCtrlIDs.PhonesTB_Level, (ushort)MonitorSurfaceCtrlIDs.PhonesTB_Level,
+               (ushort)MonitorSurfaceCtrlIDs.PhonesTB_level, (ushort)MonitorSurfaceCtrlIDs.PhonesTB_level,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
             // talkback user options and remote menu buttons from the audio rack
             AR.AddAssignment(this.Name, "Audio Rack", (ushort)AudioRackHardwareEvents.TalkToBusUserOption,
-               (ushort)MonitorSurfaceCtrlIDs.TB_BusUserOption, (ushort)MonitorSurfaceCtrlIDs.TB_BusUserOption,
+               (ushort)MonitorSurfaceCtrlIDs.TalktoBusUserOption, (ushort)MonitorSurfaceCtrlIDs.TalktoBusUserOption,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
             AR.AddAssignment(this.Name, "Audio Rack", (ushort)AudioRackHardwareEvents.TalkToBusesUserOption,
-               (ushort)MonitorSurfaceCtrlIDs.TB_BusesUserOption, (ushort)MonitorSurfaceCtrlIDs.TB_BusesUserOption,
+               (ushort)MonitorSurfaceCtrlIDs.TalktoBusesUserOption, (ushort)MonitorSurfaceCtrlIDs.TalktoBusesUserOption,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
             AR.AddAssignment(this.Name, "Audio Rack", (ushort)AudioRackHardwareEvents.MenuBtn,
                (ushort)MonitorSurfaceCtrlIDs.MenuSwitch, (ushort)MonitorSurfaceCtrlIDs.MenuSwitch,
@@ -658,10 +658,10 @@ namespace Galritra.Objects
                (ushort)MonitorSurfaceCtrlIDs.BackSwitch, (ushort)MonitorSurfaceCtrlIDs.BackSwitch,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
             AR.AddAssignment(this.Name, "Audio Rack", (ushort)AudioRackHardwareEvents.CueBtn,
-               (ushort)MonitorSurfaceCtrlIDs.CueSwitch, (ushort)MonitorSurfaceCtrlIDs.CueSwitch,
+               (ushort)MonitorSurfaceCtrlIDs.CueListSwitch, (ushort)MonitorSurfaceCtrlIDs.CueListSwitch,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
             AR.AddAssignment(this.Name, "Audio Rack", (ushort)AudioRackHardwareEvents.CueBtnPressandHold,
-               (ushort)MonitorSurfaceCtrlIDs.CueSwitchPressandHold, (ushort)MonitorSurfaceCtrlIDs.CueSwitchPressandHold,
+               (ushort)MonitorSurfaceCtrlIDs.CueListSwitchPressandHold, (ushort)MonitorSurfaceCtrlIDs.CueListSwitchPressandHold,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
             AR.AddAssignment(this.Name, "Audio Rack", (ushort)AudioRackHardwareEvents.MenuBtnColour,
                (ushort)MonitorSurfaceCtrlIDs.MenuSwitchColour, (ushort)MonitorSurfaceCtrlIDs.MenuSwitchColour,
@@ -670,7 +670,7 @@ namespace Galritra.Objects
                (ushort)MonitorSurfaceCtrlIDs.BackSwitchColour, (ushort)MonitorSurfaceCtrlIDs.BackSwitchColour,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
             AR.AddAssignment(this.Name, "Audio Rack", (ushort)AudioRackHardwareEvents.CueBtnColour,
-               (ushort)MonitorSurfaceCtrlIDs.CueSwitchColour, (ushort)MonitorSurfaceCtrlIDs.CueSwitchColour,
+               (ushort)MonitorSurfaceCtrlIDs.CueListSwitchColour, (ushort)MonitorSurfaceCtrlIDs.CueListSwitchColour,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
 
             AR.ActivateSet();
@@ -701,12 +701,12 @@ namespace Galritra.Objects
             }
             
             // send messages to inform listeners of the talk to bus user options
-            if (data == (ushort)MonitorSurfaceCtrlIDs.TalkToBus)
+            if (data == (ushort)MonitorSurfaceCtrlIDs.Talk_To_Bus_SW)
             {
                 TB_busUserOptionSv.Data = ((StateVarsSwitch)state).Data;
                 TB_busUserOptionSv.NotifySubscriber();
             }
-            else if (data == (ushort)MonitorSurfaceCtrlIDs.TalkToBuses)
+            else if (data == (ushort)MonitorSurfaceCtrlIDs.Talk_To_Buses_SW)
             {
                 TB_busesUserOptionSv.Data = ((StateVarsSwitch)state).Data;
                 TB_busesUserOptionSv.NotifySubscriber();
@@ -752,10 +752,10 @@ namespace Galritra.Objects
                 case (ushort)MonitorSurfaceCtrlIDs.BackSwitch:
                     spoof.SvParamID = (ushort)MenuButtonOffsets.BackBtnPress;
                     break;
-                case (ushort)MonitorSurfaceCtrlIDs.CueSwitch:
+                case (ushort)MonitorSurfaceCtrlIDs.CueListSwitch:
                     spoof.SvParamID = (ushort)MenuButtonOffsets.CueListBtnPress;
                     break;
-                case (ushort)MonitorSurfaceCtrlIDs.CueSwitchPressandHold:
+                case (ushort)MonitorSurfaceCtrlIDs.CueListSwitchPressandHold:
                     spoof.SvParamID = (ushort)MenuButtonOffsets.CueListBtnPressandHold;
                     break;
                 default: break;
@@ -879,25 +879,25 @@ namespace Galritra.Objects
         public void addHardwareEventsIn()
         {
             Dictionary<HardwareEventIds, string> HardwareEventMap = MyDeviceManager.HardwareEventMap;
-            HardwareEventMap.Add(HardwareEventIds.Monitorsource_LR_Sw, "Monitor_Source_LR");
-            HardwareEventMap.Add(HardwareEventIds.MonitorsourceC_Sw, "Monitor_Source_C");
-            HardwareEventMap.Add(HardwareEventIds.Phones_On_Sw, "PhonesOn");
-            HardwareEventMap.Add(HardwareEventIds.MonitorOn_Sw, "MonitorOn");
+            HardwareEventMap.Add(HardwareEventIds.Monitor_Source_LR, "Monitor_Source_LR");
+            HardwareEventMap.Add(HardwareEventIds.Monitor_Source_C, "Monitor_Source_C");
+            HardwareEventMap.Add(HardwareEventIds.PhonesOn, "PhonesOn");
+            HardwareEventMap.Add(HardwareEventIds.MonitorOn, "MonitorOn");
             HardwareEventMap.Add(HardwareEventIds.Phones_Fader, "Phones_Fader");
             HardwareEventMap.Add(HardwareEventIds.MonitorLR_Fader, "MonitorLR_Fader");
             HardwareEventMap.Add(HardwareEventIds.MonitorWedge_Fader, "MonitorWedge_Fader");
-            HardwareEventMap.Add(HardwareEventIds.MonitorDim_Sw, "MonitorDim");
-            HardwareEventMap.Add(HardwareEventIds.MonitorMonoChk_Sw, "MonitorMonoChk");
-            HardwareEventMap.Add(HardwareEventIds.LCR_On_Sw, "LCR_On");
-            HardwareEventMap.Add(HardwareEventIds.LCR_Sel_Sw, "LCR_Sel");
+            HardwareEventMap.Add(HardwareEventIds.MonitorDim, "MonitorDim");
+            HardwareEventMap.Add(HardwareEventIds.MonitorMonoChk, "MonitorMonoChk");
+            HardwareEventMap.Add(HardwareEventIds.LCR_On, "LCR_On");
+            HardwareEventMap.Add(HardwareEventIds.LCR_Sel, "LCR_Sel");
             HardwareEventMap.Add(HardwareEventIds.LCR_Fader, "LCR_Fader");
-            HardwareEventMap.Add(HardwareEventIds.TalkToBus_Sw, "Talk_To_Bus");
-            HardwareEventMap.Add(HardwareEventIds.TalkToBuses_Sw, "Talk_To_Buses");
-            HardwareEventMap.Add(HardwareEventIds.Talkback_On_Sw, "Talkback_On");
+            HardwareEventMap.Add(HardwareEventIds.Talk_To_Bus, "Talk_To_Bus");
+            HardwareEventMap.Add(HardwareEventIds.Talk_To_Buses, "Talk_To_Buses");
+            HardwareEventMap.Add(HardwareEventIds.Talkback_On, "Talkback_On");
             HardwareEventMap.Add(HardwareEventIds.Talkback_level, "Talkback_level");
-            HardwareEventMap.Add(HardwareEventIds.Ext_TB_To_Monitor_Sw, "Ext_TB_To_Monitor");
-            HardwareEventMap.Add(HardwareEventIds.Ext_TB_To_Phones_Sw, "Ext_TB_To_Phones");
-            HardwareEventMap.Add(HardwareEventIds.Int_TB_To_Phones_Sw, "Int_TB_To_Phones");
+            HardwareEventMap.Add(HardwareEventIds.Ext_TB_To_Monitor, "Ext_TB_To_Monitor");
+            HardwareEventMap.Add(HardwareEventIds.Ext_TB_To_Phones, "Ext_TB_To_Phones");
+            HardwareEventMap.Add(HardwareEventIds.Int_TB_To_Phones, "Int_TB_To_Phones");
             HardwareEventMap.Add(HardwareEventIds.S_I_P, "S_I_P");
             HardwareEventMap.Add(HardwareEventIds.Mute_All, "Mute_All");
             HardwareEventMap.Add(HardwareEventIds.Ext_TB_Trim, "Ext_TB_Trim");

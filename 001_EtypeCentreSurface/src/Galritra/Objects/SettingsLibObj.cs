@@ -3,23 +3,17 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Galritra.Messages;
-using Galritra.EventParameters;
-using Galritra.Properties;
 
 using Galritra.Objects.StateVariablesIds;
 using Etype_CentreSurface;
 using MelriRa.Utils;
-using nsController;
 using System.IO;
 using System.Globalization;
 using SharedResources;
 using System.Reflection;
 using System.Xml.Linq;
-using nsControllerUtils;
 using System.Xml.Serialization;
 using LorroFen;
-using IntelliConsoleLib;
-using Galritra.StateVariablesIds;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 
 namespace Galritra.Objects
@@ -56,11 +50,11 @@ namespace Galritra.Objects
             // There is one string state variable. It carries incoming command fragments and also
             // outgoing listing fragments.
             SettinglibCommand_Sv = new StateVarsString(null, false, false);
-            SvMap.Add(Galritra.Objects.StateVariablesIds.StateVariableIDs.SettingsLibSurfaceCtrlIDs.Command, SettinglibCommand_Sv);
+            SvMap.Add(Galritra.Objects.StateVariablesIds.StateVariableIDs.SettingsLibSurfaceCtrlIDs.XSettingsLibCmd, SettinglibCommand_Sv);
 
             // The command id is mapped to its handler here. EntryPointMessage calls whatever
             // handler is found for the id of an incoming Surface message.
-            SvFunctionMap.Add((UInt16)StateVariableIDs.SettingsLibSurfaceCtrlIDs.Command, SettingsLibCommandHandler);
+            SvFunctionMap.Add((UInt16)StateVariableIDs.SettingsLibSurfaceCtrlIDs.XSettingsLibCmd, SettingsLibCommandHandler);
 
             SettinglibCommand_Sv.Parent = this;
         }
@@ -77,7 +71,7 @@ namespace Galritra.Objects
                 this.Name, Globals.STR_AudioRackName,
                 (UInt16)StateVariableIDs.AudioObjIDs.SettingsLib,
                 (byte)StateVariableIDs.AudioObjInstance.Instance_0,
-                (UInt16)StateVariableIDs.SettingsLibSurfaceCtrlIDs.Command,
+                (UInt16)StateVariableIDs.SettingsLibSurfaceCtrlIDs.XSettingsLibCmd,
                 Message.eConnectionControlCodes.SubscriptionRequest,
                 Message.eEventMode.OnDemand
                 );

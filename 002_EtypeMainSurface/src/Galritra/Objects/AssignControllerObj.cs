@@ -49,7 +49,7 @@ namespace Galritra.Objects
             ((MainSurfaceDm)dm).ObjectNameMap.Add(AssignCopySW.Name, AssignCopySW);
             AssignCopySW.SwitchModeSV.Data = 0x01;
             AssignCopySV = new StateVarsSwitch(0x00, false, false);
-            SvMap.Add(StateVariableIDs.AssignCtlSvIds.AcCopySv, AssignCopySV);
+            SvMap.Add(StateVariableIDs.AssignCtlSvIds.Copy, AssignCopySV);
             // The 0x0002 and 0x0003 keys must match the numeric values of AcCopySv and
             // AcCopyReleaseSv, since EntryPointMessage looks up both maps with the same incoming
             // id.
@@ -64,11 +64,11 @@ namespace Galritra.Objects
             ((MainSurfaceDm)dm).ObjectNameMap.Add(AssignSafeSW.Name, AssignSafeSW);
             AssignSafeSW.SwitchModeSV.Data = 0x01;
             AssignSafeSV = new StateVarsSwitch(0x00, false, false);
-            SvMap.Add(StateVariableIDs.AssignCtlSvIds.AcSafeSv, AssignSafeSV);
+            SvMap.Add(StateVariableIDs.AssignCtlSvIds.Safe, AssignSafeSV);
             // 0x0006 and 0x0007 likewise must match AcSafeSv and AcSafeReleaseSv.
             SvFunctionMap.Add(0x0006, SafeSelect);
             AssignSafeReleaseSv = new StateVarsSwitch(0x00, false, false);
-            SvMap.Add(StateVariableIDs.AssignCtlSvIds.AcSafeReleaseSv, AssignSafeReleaseSv);
+            SvMap.Add(StateVariableIDs.AssignCtlSvIds.SafeReleased, AssignSafeReleaseSv);
             SvFunctionMap.Add(0x0007, SafeRelease);
 
             // The large console wires the copy and safe switches to different encoder switch
@@ -104,10 +104,10 @@ namespace Galritra.Objects
             // Subscriptions link switch state variables 0x00 (press) and 0x01 (release) to this
             // object's press and release ids without an initial notify; RunningFlag is set only
             // afterwards, so presses before this are ignored.
-            AssignCopySW.SurfaceSubscriptionNoNotify(AssignCopySW.SvMap, 0x00, (ushort)StateVariableIDs.AssignCtlSvIds.AcCopySv, Handle, Parent.DeviceServerID);
+            AssignCopySW.SurfaceSubscriptionNoNotify(AssignCopySW.SvMap, 0x00, (ushort)StateVariableIDs.AssignCtlSvIds.Copy, Handle, Parent.DeviceServerID);
             AssignCopySW.SurfaceSubscriptionNoNotify(AssignCopySW.SvMap, 0x01, (ushort)StateVariableIDs.AssignCtlSvIds.AcCopyReleaseSv, Handle, Parent.DeviceServerID);
-            AssignSafeSW.SurfaceSubscriptionNoNotify(AssignSafeSW.SvMap, 0x00, (ushort)StateVariableIDs.AssignCtlSvIds.AcSafeSv, Handle, Parent.DeviceServerID);
-            AssignSafeSW.SurfaceSubscriptionNoNotify(AssignSafeSW.SvMap, 0x01, (ushort)StateVariableIDs.AssignCtlSvIds.AcSafeReleaseSv, Handle, Parent.DeviceServerID);
+            AssignSafeSW.SurfaceSubscriptionNoNotify(AssignSafeSW.SvMap, 0x00, (ushort)StateVariableIDs.AssignCtlSvIds.Safe, Handle, Parent.DeviceServerID);
+            AssignSafeSW.SurfaceSubscriptionNoNotify(AssignSafeSW.SvMap, 0x01, (ushort)StateVariableIDs.AssignCtlSvIds.SafeReleased, Handle, Parent.DeviceServerID);
 
             AssignCopySW.updateSwitchStatus((byte)OffSingleColour);
             AssignSafeSW.updateSwitchStatus((byte)OffSingleColour);

@@ -53,10 +53,10 @@ namespace Galritra.Objects
             BusFaderPositionSv = new StateVarsGain(DspDriver.Min_dBs, false, false);
             BusOnSv = new StateVarsSwitch((byte)0, false, false);
 
-            SvMap.Add(StateVariableIDs.PanBusObjSvIds.LeftRight_ChangedSV, LeftRight_ChangedSV);
-            SvMap.Add(StateVariableIDs.PanBusObjSvIds.LeftRight_StatusSV, LeftRight_StatusSV);
-            SvMap.Add(StateVariableIDs.PanBusObjSvIds.BusFaderPositionSv, BusFaderPositionSv);
-            SvMap.Add(StateVariableIDs.PanBusObjSvIds.BusOnSv, BusOnSv);
+            SvMap.Add(StateVariableIDs.PanBusObjSvIds.LeftRight_Changed, LeftRight_ChangedSV);
+            SvMap.Add(StateVariableIDs.PanBusObjSvIds.LeftRight_Status, LeftRight_StatusSV);
+            SvMap.Add(StateVariableIDs.PanBusObjSvIds.BusFaderPosition, BusFaderPositionSv);
+            SvMap.Add(StateVariableIDs.PanBusObjSvIds.BusOn, BusOnSv);
 
             foreach (var kvp in SvMap)
             {
@@ -166,9 +166,9 @@ namespace Galritra.Objects
             PopWnd = (MultiBusInfoBar)wnd;
             WindObjMap.Clear();
 
-            WindObjMap.Add(StateVariableIDs.PanBusObjSvIds.LeftRight_StatusSV, ((MultiBusInfoBar)wnd).BusPanArray[Index]);
-            WindObjMap.Add(StateVariableIDs.PanBusObjSvIds.BusFaderPositionSv, ((MultiBusInfoBar)wnd).BusPanArray[Index]);
-            WindObjMap.Add(StateVariableIDs.PanBusObjSvIds.BusOnSv, ((MultiBusInfoBar)wnd).BusPanArray[Index]);
+            WindObjMap.Add(StateVariableIDs.PanBusObjSvIds.LeftRight_Status, ((MultiBusInfoBar)wnd).BusPanArray[Index]);
+            WindObjMap.Add(StateVariableIDs.PanBusObjSvIds.BusFaderPosition, ((MultiBusInfoBar)wnd).BusPanArray[Index]);
+            WindObjMap.Add(StateVariableIDs.PanBusObjSvIds.BusOn, ((MultiBusInfoBar)wnd).BusPanArray[Index]);
         }
 
         public override void HardwareEvent(byte[] DataBlock, HardwareEventIds HardwareEvent)
@@ -184,13 +184,13 @@ namespace Galritra.Objects
         {
             switch (SvID)
             {
-                case StateVariableIDs.PanBusObjSvIds.BusOnSv:
+                case StateVariableIDs.PanBusObjSvIds.BusOn:
                    ((BusPanControl)r).BusOn_Value = BusOnSv.Data;
                     break;
-                case StateVariableIDs.PanBusObjSvIds.LeftRight_StatusSV:
+                case StateVariableIDs.PanBusObjSvIds.LeftRight_Status:
                     ((BusPanControl)r).LeftRightValue = LeftRight_StatusSV.Data;
                     break;
-                case StateVariableIDs.PanBusObjSvIds.BusFaderPositionSv:
+                case StateVariableIDs.PanBusObjSvIds.BusFaderPosition:
                     ((BusPanControl)r).Fader_Value = BusFaderPositionSv.Data;
                     break;
             }

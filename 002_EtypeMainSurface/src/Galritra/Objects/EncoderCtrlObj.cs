@@ -161,7 +161,7 @@ namespace Galritra.Objects
         private void AssignFxEncoder(AssignmentSet CurrentSet, EncoderSwObj Encoder, string EncoderName, string objectname, UInt16 SvId, EncoderSwObj.EncoderModes Mode)
         {
             Encoder.EncoderMode = Mode;
-            CurrentSet.AddAssignment(EncoderName, objectname, SvId, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+            CurrentSet.AddAssignment(EncoderName, objectname, SvId, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
         }
 
         /// <summary>
@@ -413,33 +413,33 @@ namespace Galritra.Objects
             EncoderArrayCtl = EncoderArray;
 
 
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 0, 0, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);  // Clear the encoder state.. Spin
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 0, 0, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);  // Clear the encoder state.. Spin
 
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 134, 1, 26, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 135, 2, 27, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 162, 3, 28, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 158, 23, 48, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 142, 10, 35, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 160, 24, 49, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 154, 19, 44, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 149, 15, 40, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 144, 11, 36, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 138, 6, 31, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 136, 4, 29, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 137, 5, 30, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 139, 7, 32, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 140, 8, 33, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 141, 9, 34, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 145, 12, 37, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 146, 13, 38, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 147, 14, 39, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 150, 16, 41, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 151, 17, 42, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 152, 18, 43, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 155, 20, 45, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 156, 21, 46, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 157, 22, 47, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 161, 25, 50, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 134, 1, 26, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 135, 2, 27, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 162, 3, 28, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 158, 23, 48, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 142, 10, 35, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 160, 24, 49, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 154, 19, 44, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 149, 15, 40, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 144, 11, 36, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 138, 6, 31, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 136, 4, 29, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 137, 5, 30, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 139, 7, 32, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 140, 8, 33, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 141, 9, 34, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 145, 12, 37, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 146, 13, 38, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 147, 14, 39, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 150, 16, 41, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 151, 17, 42, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 152, 18, 43, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 155, 20, 45, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 156, 21, 46, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 157, 22, 47, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 161, 25, 50, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
             // EncoderOffset plus NumberofVerticalEncoders must stay within the 18-entry vertical
             // tables, or the lookups run past the end.
@@ -448,17 +448,17 @@ namespace Galritra.Objects
                 for (int i = 0; i < NumberofVerticalEncoders; i++)
                 {
                     EncoderArray[i].EncoderMode = VertEncoderModes[i + EncoderOffset];
-                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)InputEQVert[i + EncoderOffset], 9, 0x8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)InputEQVert[i + EncoderOffset], 9, 0x8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                     if (InputEQVertPressHold[i + EncoderOffset] != StateVariableIDs.InputChannelSvIds.NONE)
                     {
                         if (InputEQVertPressHold[i + EncoderOffset].ToString().Contains("Flat"))
                         {
-                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)InputEQVertPressHold[i + EncoderOffset], 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)InputEQVertPressHold[i + EncoderOffset], 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                         }
                         else
                         {
-                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)InputEQVertPressHold[i + EncoderOffset], 0, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)InputEQVertPressHold[i + EncoderOffset], 1, 1, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)InputEQVertPressHold[i + EncoderOffset], 0, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)InputEQVertPressHold[i + EncoderOffset], 1, 1, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                         }
                     }
                 }
@@ -469,17 +469,17 @@ namespace Galritra.Objects
                 for (int i = 0; i < NumberOfMultiChannelSlots; i++)
                 {
                     EncoderArray[i].EncoderMode = HorizEncoderModes[i + EncoderOffset];
-                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)InputEQHoriz[i + EncoderOffset], 9, 0x8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)InputEQHoriz[i + EncoderOffset], 9, 0x8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                     if (InputEQHorizPressHold[i + EncoderOffset] != StateVariableIDs.InputChannelSvIds.NONE)
                     {
                         if (InputEQHorizPressHold[i + EncoderOffset].ToString().Contains("Flat"))
                         {
-                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)InputEQHorizPressHold[i + EncoderOffset], 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)InputEQHorizPressHold[i + EncoderOffset], 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                         }
                         else
                         {
-                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)InputEQHorizPressHold[i + EncoderOffset], 0, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)InputEQHorizPressHold[i + EncoderOffset], 1, 1, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)InputEQHorizPressHold[i + EncoderOffset], 0, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)InputEQHorizPressHold[i + EncoderOffset], 1, 1, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                         }
                     }
                 }
@@ -508,50 +508,50 @@ namespace Galritra.Objects
 
             EncoderArrayCtl = EncoderArray;
 
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 1, 0, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);  // Clear the encoder state.. Spin
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 1, 0, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);  // Clear the encoder state.. Spin
 
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 35, 1, 26, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 36, 2, 27, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 63, 3, 28, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 59, 23, 48, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 43, 10, 35, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 61, 24, 49, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 55, 19, 44, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 50, 15, 40, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 45, 11, 36, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 39, 6, 31, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 37, 4, 29, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 38, 5, 30, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 40, 7, 32, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 41, 8, 33, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 42, 9, 34, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 46, 12, 37, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 47, 13, 38, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 48, 14, 39, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 51, 16, 41, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 52, 17, 42, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 53, 18, 43, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 56, 20, 45, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 57, 21, 46, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 58, 22, 47, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-            CurrentSet.AddAssignment(objectname, AudioChannelName, 62, 25, 50, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 35, 1, 26, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 36, 2, 27, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 63, 3, 28, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 59, 23, 48, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 43, 10, 35, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 61, 24, 49, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 55, 19, 44, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 50, 15, 40, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 45, 11, 36, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 39, 6, 31, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 37, 4, 29, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 38, 5, 30, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 40, 7, 32, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 41, 8, 33, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 42, 9, 34, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 46, 12, 37, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 47, 13, 38, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 48, 14, 39, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 51, 16, 41, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 52, 17, 42, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 53, 18, 43, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 56, 20, 45, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 57, 21, 46, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 58, 22, 47, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+            CurrentSet.AddAssignment(objectname, AudioChannelName, 62, 25, 50, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
             if (IsVertical)
             {
                 for (int i = 0; i < NumberofVerticalEncoders; i++)
                 {
                     EncoderArray[i].EncoderMode = VertEncoderModes[i + EncoderOffset];
-                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)OutputEQVert[i + EncoderOffset], 9, 0x8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)OutputEQVert[i + EncoderOffset], 9, 0x8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                     if (OutputEQVertPressHold[i + EncoderOffset] != StateVariableIDs.OutputChannelSvIds.NONE)
                     {
                         if (OutputEQVertPressHold[i + EncoderOffset].ToString().Contains("Flat"))
                         {
-                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)OutputEQVertPressHold[i + EncoderOffset], 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)OutputEQVertPressHold[i + EncoderOffset], 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                         }
                         else
                         {
-                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)OutputEQVertPressHold[i + EncoderOffset], 0, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)OutputEQVertPressHold[i + EncoderOffset], 1, 1, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)OutputEQVertPressHold[i + EncoderOffset], 0, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)OutputEQVertPressHold[i + EncoderOffset], 1, 1, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                         }
                     }
                 }
@@ -562,17 +562,17 @@ namespace Galritra.Objects
                 for (int i = 0; i < NumberOfMultiChannelSlots; i++)
                 {
                     EncoderArray[i].EncoderMode = HorizEncoderModes[i + EncoderOffset];
-                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)OutputEQHoriz[i + EncoderOffset], 9, 0x8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)OutputEQHoriz[i + EncoderOffset], 9, 0x8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                     if (OutputEQHorizPressHold[i + EncoderOffset] != StateVariableIDs.OutputChannelSvIds.NONE)
                     {
                         if (OutputEQHorizPressHold[i + EncoderOffset].ToString().Contains("Flat"))
                         {
-                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)OutputEQHorizPressHold[i + EncoderOffset], 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)OutputEQHorizPressHold[i + EncoderOffset], 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                         }
                         else
                         {
-                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)OutputEQHorizPressHold[i + EncoderOffset], 0, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)OutputEQHorizPressHold[i + EncoderOffset], 1, 1, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)OutputEQHorizPressHold[i + EncoderOffset], 0, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                            CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)OutputEQHorizPressHold[i + EncoderOffset], 1, 1, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                         }
                     }
                 }
@@ -785,8 +785,8 @@ namespace Galritra.Objects
 
                             // On outputs the encoder follows state variable 9 and pushes to 14.
                             // Every output strip is fixed to GainControl over -20..20.
-                            CurrentSet.AddAssignment(EncoderNames[offset], getScrollOrderOutputChannelNames(Mapping.getMappedOutputChannel((UInt16)(i + LeftIndexChannel))), 9, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                            CurrentSet.AddAssignment(EncoderNames[offset], getScrollOrderOutputChannelNames(Mapping.getMappedOutputChannel((UInt16)(i + LeftIndexChannel))), 14, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                            CurrentSet.AddAssignment(EncoderNames[offset], getScrollOrderOutputChannelNames(Mapping.getMappedOutputChannel((UInt16)(i + LeftIndexChannel))), 9, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                            CurrentSet.AddAssignment(EncoderNames[offset], getScrollOrderOutputChannelNames(Mapping.getMappedOutputChannel((UInt16)(i + LeftIndexChannel))), 14, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
 
                             EncoderArray[offset].EncoderMode = EncoderSwObj.EncoderModes.GainControl;
@@ -808,7 +808,7 @@ namespace Galritra.Objects
 
                             ctrlindex = (UInt16)((fxhelper1 + LeftIndexChannel));
                             UInt16 micgaintype = FindInputMicGainType(ctrlindex);
-                            CurrentSet.AddAssignment(EncoderNames[offset], (string)SystemInputChannelNames[Mapping.getMappedInputChannel(ctrlindex)], micgaintype, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                            CurrentSet.AddAssignment(EncoderNames[offset], (string)SystemInputChannelNames[Mapping.getMappedInputChannel(ctrlindex)], micgaintype, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                             switch (micgaintype)
                             {
@@ -817,7 +817,7 @@ namespace Galritra.Objects
                                 case 55:
                                 case 56:
                                 case 77:
-                                    CurrentSet.AddAssignment(EncoderNames[offset], (string)SystemInputChannelNames[Mapping.getMappedInputChannel(ctrlindex)], 81, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                                    CurrentSet.AddAssignment(EncoderNames[offset], (string)SystemInputChannelNames[Mapping.getMappedInputChannel(ctrlindex)], 81, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                                     break;
                             }
                         }
@@ -879,8 +879,8 @@ namespace Galritra.Objects
                     if (IsOutput)
                     {
                         OutputOutputMappingObj Mapping = MyDeviceManager.O_O_MappingObj;
-                        CurrentSet.AddandActivateAssignment(EncoderName, getScrollOrderOutputChannelNames(Mapping.getMappedOutputChannel(ChannelNumber)), 9, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                        CurrentSet.AddandActivateAssignment(EncoderName, getScrollOrderOutputChannelNames(Mapping.getMappedOutputChannel(ChannelNumber)), 14, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                        CurrentSet.AddandActivateAssignment(EncoderName, getScrollOrderOutputChannelNames(Mapping.getMappedOutputChannel(ChannelNumber)), 9, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                        CurrentSet.AddandActivateAssignment(EncoderName, getScrollOrderOutputChannelNames(Mapping.getMappedOutputChannel(ChannelNumber)), 14, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                         Encoder.EncoderMode = EncoderSwObj.EncoderModes.GainControl;
                         Encoder.SetMinMaxValues(-20f, 20f);
 
@@ -898,7 +898,7 @@ namespace Galritra.Objects
 
                         UInt16 micgaintype = FindInputMicGainType(ctrlindex, custnumber, IsCustom);
 
-                        CurrentSet.AddandActivateAssignment(EncoderName, useName, micgaintype, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                        CurrentSet.AddandActivateAssignment(EncoderName, useName, micgaintype, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                         switch (micgaintype)
                         {
@@ -906,7 +906,7 @@ namespace Galritra.Objects
                             case 56:
                             case 77:
                                 CurrentSet.AddandActivateAssignment(EncoderName, useName,
-                                    81, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                                    81, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                                 break;
 
                         }
@@ -1159,14 +1159,14 @@ namespace Galritra.Objects
             // new one is added.
             UInt16 micgaintype = FindInputMicGainType((UInt16)Index, customstripno, Iscustom);
 
-            CurrentSetCtl.AddandActivateAssignment(WhichNames[StripOffsett], SystemInputChannelNames[Mapping.getMappedInputChannel((UInt16)Index)], micgaintype, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+            CurrentSetCtl.AddandActivateAssignment(WhichNames[StripOffsett], SystemInputChannelNames[Mapping.getMappedInputChannel((UInt16)Index)], micgaintype, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
             switch (micgaintype)
             {
                 case 55:
                 case 56:
                 case 77:
-                    CurrentSetCtl.AddandActivateAssignment(WhichNames[StripOffsett], SystemInputChannelNames[Mapping.getMappedInputChannel((UInt16)Index)], 81, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSetCtl.AddandActivateAssignment(WhichNames[StripOffsett], SystemInputChannelNames[Mapping.getMappedInputChannel((UInt16)Index)], 81, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                     break;
                 }
                 }
@@ -1251,7 +1251,7 @@ namespace Galritra.Objects
                         Result = CurrentSetCtl.RemoveandDeactivateAssignment(WhichNames[StripOffsett]);
                     }
 
-                    CurrentSetCtl.AddandActivateAssignment(WhichNames[StripOffsett], SystemInputChannelNames[Mapping.getMappedInputChannel((UInt16)Index)], SvtoSubscribe, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSetCtl.AddandActivateAssignment(WhichNames[StripOffsett], SystemInputChannelNames[Mapping.getMappedInputChannel((UInt16)Index)], SvtoSubscribe, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                     // State variables 55, 56 and 77 get a second subscription to 81 on the push
                     // channel, the same rule used in createAssignmentSetMicGain and
@@ -1262,7 +1262,7 @@ namespace Galritra.Objects
                         case 56:
                         case 77:
                             CurrentSetCtl.AddandActivateAssignment(WhichNames[StripOffsett], SystemInputChannelNames[Mapping.getMappedInputChannel((UInt16)Index)],
-                                81, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                                81, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                             break;
 
                     }
@@ -1449,43 +1449,43 @@ namespace Galritra.Objects
                 string SystemName1 = getScrollOrderOutputChannelNames(Mapping.getMappedOutputChannel((UInt16)Stripoffsett1));
                 string SystemName2 = getScrollOrderOutputChannelNames(Mapping.getMappedOutputChannel((UInt16)Stripoffsett2));
 
-                CurrentSet.AddAssignment(objectname, SystemName1, 1, 65535, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 2, 1, 1, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 20, 65535, 18, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 12, 6, 16, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 13, 7, 17, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 18, 65535, 21, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 24, 11, 25, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 11, 5, 15, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 23, 10, 24, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 17, 65535, 20, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 10, 4, 14, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 22, 8, 22, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 9, 2, 12, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 25, 9, 23, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 19, 65535, 19, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 29, 50, 51, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 27, 54, 55, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                CurrentSet.AddAssignment(objectname, SystemName1, 1, 65535, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 2, 1, 1, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 20, 65535, 18, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 12, 6, 16, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 13, 7, 17, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 18, 65535, 21, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 24, 11, 25, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 11, 5, 15, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 23, 10, 24, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 17, 65535, 20, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 10, 4, 14, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 22, 8, 22, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 9, 2, 12, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 25, 9, 23, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 19, 65535, 19, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 29, 50, 51, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 27, 54, 55, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
 
                 if (stereo)
                 {
 
-                    CurrentSet.AddAssignment(objectname, SystemName2, 20, 65535, 44, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 22, 32, 45, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 9, 26, 36, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 12, 30, 40, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 13, 31, 41, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 18, 65535, 43, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 24, 35, 48, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 11, 29, 39, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 23, 34, 47, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 17, 65535, 42, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 10, 28, 38, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 25, 33, 46, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 19, 65535, 49, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 29, 52, 53, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 27, 56, 57, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 20, 65535, 44, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 22, 32, 45, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 9, 26, 36, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 12, 30, 40, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 13, 31, 41, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 18, 65535, 43, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 24, 35, 48, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 11, 29, 39, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 23, 34, 47, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 17, 65535, 42, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 10, 28, 38, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 25, 33, 46, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 19, 65535, 49, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 29, 52, 53, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 27, 56, 57, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                 }
 
@@ -1499,72 +1499,72 @@ namespace Galritra.Objects
 
 
                 // enable on switch
-                CurrentSet.AddAssignment(objectname, SystemName1, 0, 0, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 5, 107, 107, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 1, 1, 1, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 2, 65535, 72, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 60, 65535, 71, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 61, 65535, 104, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 50, 14, 67, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 51, 65535, 65, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 49, 4, 49, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 54, 17, 50, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 57, 5, 51, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 59, 9, 55, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 52, 6, 52, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 55, 7, 53, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 58, 10, 56, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 62, 11, 57, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 6, 8, 54, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 64, 2, 3, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 66, 32, 59, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 74, 45, 46, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 71, 65535, 63, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 8, 16, 69, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 10, 18, 70, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 73, 65535, 66, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 16, 74, 75, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 14, 78, 79, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 75, 73, 73, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 67, 33, 60, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 68, 34, 61, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 70, 35, 62, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 72, 65535, 64, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 7, 15, 68, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, SystemName1, 11, 19, 20, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                CurrentSet.AddAssignment(objectname, SystemName1, 0, 0, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 5, 107, 107, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 1, 1, 1, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 2, 65535, 72, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 60, 65535, 71, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 61, 65535, 104, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 50, 14, 67, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 51, 65535, 65, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 49, 4, 49, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 54, 17, 50, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 57, 5, 51, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 59, 9, 55, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 52, 6, 52, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 55, 7, 53, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 58, 10, 56, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 62, 11, 57, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 6, 8, 54, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 64, 2, 3, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 66, 32, 59, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 74, 45, 46, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 71, 65535, 63, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 8, 16, 69, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 10, 18, 70, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 73, 65535, 66, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 16, 74, 75, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 14, 78, 79, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 75, 73, 73, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 67, 33, 60, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 68, 34, 61, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 70, 35, 62, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 72, 65535, 64, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 7, 15, 68, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, SystemName1, 11, 19, 20, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                 if (stereo)
                 {
 
-                    CurrentSet.AddAssignment(objectname, SystemName2, 5, 108, 108, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName1, 2, 65535, 105, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 50, 40, 100, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 51, 65535, 98, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 49, 23, 82, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 54, 43, 83, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 57, 24, 84, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 59, 28, 88, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 52, 25, 85, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 55, 26, 86, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 58, 29, 89, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 62, 30, 90, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 6, 27, 87, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 64, 2, 3, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 66, 36, 92, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 74, 47, 48, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 71, 65535, 96, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 8, 42, 102, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 75, 106, 106, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 10, 44, 103, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 73, 65535, 99, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 16, 76, 77, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 14, 80, 81, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 67, 37, 93, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 68, 38, 94, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 70, 39, 95, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 72, 65535, 97, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 7, 41, 101, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(objectname, SystemName2, 11, 21, 22, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 5, 108, 108, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName1, 2, 65535, 105, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 50, 40, 100, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 51, 65535, 98, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 49, 23, 82, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 54, 43, 83, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 57, 24, 84, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 59, 28, 88, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 52, 25, 85, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 55, 26, 86, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 58, 29, 89, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 62, 30, 90, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 6, 27, 87, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 64, 2, 3, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 66, 36, 92, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 74, 47, 48, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 71, 65535, 96, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 8, 42, 102, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 75, 106, 106, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 10, 44, 103, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 73, 65535, 99, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 16, 76, 77, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 14, 80, 81, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 67, 37, 93, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 68, 38, 94, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 70, 39, 95, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 72, 65535, 97, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 7, 41, 101, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(objectname, SystemName2, 11, 21, 22, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                 }
 
     
@@ -1616,32 +1616,32 @@ namespace Galritra.Objects
 
                 if (stereo)
                 {
-                    CurrentSet.AddAssignment(EncoderNames[3], SystemName1, 9, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(EncoderNames[4], SystemName1, 10, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(EncoderNames[5], SystemName1, 11, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[3], SystemName1, 9, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(EncoderNames[4], SystemName1, 10, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(EncoderNames[5], SystemName1, 11, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
-                    CurrentSet.AddAssignment(EncoderNames[7], SystemName2, 9, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(EncoderNames[8], SystemName2, 10, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(EncoderNames[9], SystemName2, 11, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[7], SystemName2, 9, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(EncoderNames[8], SystemName2, 10, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(EncoderNames[9], SystemName2, 11, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
-                    CurrentSet.AddAssignment(EncoderNames[3], SystemName1, 14, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(EncoderNames[4], SystemName1, 15, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(EncoderNames[5], SystemName1, 16, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[3], SystemName1, 14, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(EncoderNames[4], SystemName1, 15, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(EncoderNames[5], SystemName1, 16, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
-                    CurrentSet.AddAssignment(EncoderNames[7], SystemName2, 14, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(EncoderNames[8], SystemName2, 15, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(EncoderNames[9], SystemName2, 16, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[7], SystemName2, 14, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(EncoderNames[8], SystemName2, 15, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(EncoderNames[9], SystemName2, 16, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                 }
                 else
                 {
-                    CurrentSet.AddAssignment(EncoderNames[5], SystemName1, 9, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(EncoderNames[6], SystemName1, 10, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(EncoderNames[7], SystemName1, 11, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[5], SystemName1, 9, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(EncoderNames[6], SystemName1, 10, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(EncoderNames[7], SystemName1, 11, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
-                    CurrentSet.AddAssignment(EncoderNames[5], SystemName1, 14, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(EncoderNames[6], SystemName1, 15, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(EncoderNames[7], SystemName1, 16, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[5], SystemName1, 14, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(EncoderNames[6], SystemName1, 15, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(EncoderNames[7], SystemName1, 16, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                 }
 
 
@@ -1657,71 +1657,71 @@ namespace Galritra.Objects
                 if (stereo)
                 {
                     EncoderArray[1].EncoderMode = EncoderSwObj.EncoderModes.MicLevel;
-                    CurrentSet.AddAssignment(EncoderNames[1], SystemName1, 52, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[1], SystemName1, 52, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                     EncoderArray[2].EncoderMode = EncoderSwObj.EncoderModes.GainControl;
                     EncoderArray[2].SetMinMaxValues(-20, 20);
-                    CurrentSet.AddAssignment(EncoderNames[2], SystemName1, 55, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[2], SystemName1, 55, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                     EncoderArray[3].EncoderMode = EncoderSwObj.EncoderModes.DelayControl;
-                    CurrentSet.AddAssignment(EncoderNames[3], SystemName1, 58, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[3], SystemName1, 58, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                     EncoderArray[4].EncoderMode = EncoderSwObj.EncoderModes.GainControl;
                     EncoderArray[4].SetMinMaxValues(-20, 20);
-                    CurrentSet.AddAssignment(EncoderNames[4], SystemName1, 66, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[4], SystemName1, 66, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                     EncoderArray[5].EncoderMode = EncoderSwObj.EncoderModes.GainControl;
                     EncoderArray[5].SetMinMaxValues(-20, 20);
-                    CurrentSet.AddAssignment(EncoderNames[5], SystemName1, 67, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[5], SystemName1, 67, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                     EncoderArray[6].EncoderMode = EncoderSwObj.EncoderModes.MicLevel;
-                    CurrentSet.AddAssignment(EncoderNames[6], SystemName2, 52, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[6], SystemName2, 52, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                     EncoderArray[7].EncoderMode = EncoderSwObj.EncoderModes.GainControl;
                     EncoderArray[7].SetMinMaxValues(-20, 20);
-                    CurrentSet.AddAssignment(EncoderNames[7], SystemName2, 55, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[7], SystemName2, 55, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                     EncoderArray[8].EncoderMode = EncoderSwObj.EncoderModes.DelayControl;
-                    CurrentSet.AddAssignment(EncoderNames[8], SystemName2, 58, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[8], SystemName2, 58, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                     EncoderArray[9].EncoderMode = EncoderSwObj.EncoderModes.GainControl;
                     EncoderArray[9].SetMinMaxValues(-20, 20);
-                    CurrentSet.AddAssignment(EncoderNames[9], SystemName2, 66, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[9], SystemName2, 66, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                     EncoderArray[10].EncoderMode = EncoderSwObj.EncoderModes.GainControl;
                     EncoderArray[10].SetMinMaxValues(-20, 20);
-                    CurrentSet.AddAssignment(EncoderNames[10], SystemName2, 67, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[10], SystemName2, 67, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
-                    CurrentSet.AddAssignment(EncoderNames[2], SystemName1, 81, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(EncoderNames[4], SystemName1, 82, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(EncoderNames[5], SystemName1, 83, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(EncoderNames[7], SystemName2, 81, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(EncoderNames[9], SystemName2, 82, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(EncoderNames[10], SystemName2, 83, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[2], SystemName1, 81, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(EncoderNames[4], SystemName1, 82, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(EncoderNames[5], SystemName1, 83, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(EncoderNames[7], SystemName2, 81, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(EncoderNames[9], SystemName2, 82, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(EncoderNames[10], SystemName2, 83, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                 }
                 else
                 {
                     EncoderArray[4].EncoderMode = EncoderSwObj.EncoderModes.MicLevel;
-                    CurrentSet.AddAssignment(EncoderNames[4], SystemName1, 52, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[4], SystemName1, 52, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                     EncoderArray[5].EncoderMode = EncoderSwObj.EncoderModes.GainControl;
                     EncoderArray[5].SetMinMaxValues(-20, 20);
-                    CurrentSet.AddAssignment(EncoderNames[5], SystemName1, 55, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[5], SystemName1, 55, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                     EncoderArray[6].EncoderMode = EncoderSwObj.EncoderModes.DelayControl;
-                    CurrentSet.AddAssignment(EncoderNames[6], SystemName1, 58, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[6], SystemName1, 58, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                     EncoderArray[7].EncoderMode = EncoderSwObj.EncoderModes.GainControl;
                     EncoderArray[7].SetMinMaxValues(-20, 20);
-                    CurrentSet.AddAssignment(EncoderNames[7], SystemName1, 66, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[7], SystemName1, 66, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                     EncoderArray[8].EncoderMode = EncoderSwObj.EncoderModes.GainControl;
                     EncoderArray[8].SetMinMaxValues(-20, 20);
-                    CurrentSet.AddAssignment(EncoderNames[8], SystemName1, 67, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[8], SystemName1, 67, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
-                    CurrentSet.AddAssignment(EncoderNames[5], SystemName1, 81, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(EncoderNames[7], SystemName1, 82, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(EncoderNames[8], SystemName1, 83, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[5], SystemName1, 81, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(EncoderNames[7], SystemName1, 82, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(EncoderNames[8], SystemName1, 83, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                 }
 
             }
@@ -1747,67 +1747,67 @@ namespace Galritra.Objects
 
             if (Isoutput)
             {
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 1, 0, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);  // Clear the encoder state.. Spin
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 65, 1, 17, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 66, 2, 18, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 67, 3, 19, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 68, 4, 20, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 69, 5, 21, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 70, 6, 22, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 71, 7, 23, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 72, 8, 24, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 73, 9, 25, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 74, 10, 26, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 75, 11, 27, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 76, 13, 29, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 77, 14, 30, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 78, 15, 31, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 79, 16, 32, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 1, 0, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);  // Clear the encoder state.. Spin
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 65, 1, 17, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 66, 2, 18, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 67, 3, 19, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 68, 4, 20, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 69, 5, 21, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 70, 6, 22, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 71, 7, 23, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 72, 8, 24, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 73, 9, 25, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 74, 10, 26, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 75, 11, 27, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 76, 13, 29, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 77, 14, 30, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 78, 15, 31, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 79, 16, 32, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                 for (int i = 0; i < NumberOfMultiChannelSlots; i++)
                 {
                     EncoderArray[i].EncoderMode = MyDeviceManager.DynamicsOutput.DynamicEncoderModes[i];
-                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)MyDeviceManager.DynamicsOutput.DynamicsEncoder[i], 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)MyDeviceManager.DynamicsOutput.DynamicsEncoder[i], 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                     if (MyDeviceManager.DynamicsOutput.DynamicMinMax[i, 0] != -0xff)
                     {
                         EncoderArray[i].SetMinMaxValues(MyDeviceManager.DynamicsOutput.DynamicMinMax[i, 0], MyDeviceManager.DynamicsOutput.DynamicMinMax[i, 1]);
                     }
-                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)MyDeviceManager.DynamicsOutput.DynamicsEncoder_Reset[i], 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)MyDeviceManager.DynamicsOutput.DynamicsEncoder_Reset[i], 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                 }
             }
             else
             {
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 0, 0, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);  // Clear the encoder state.. Spin
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 85, 1, 24, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 86, 2, 25, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 87, 3, 26, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 88, 4, 27, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 89, 5, 28, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 90, 6, 29, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 91, 7, 30, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 92, 8, 31, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 93, 9, 32, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 94, 10, 33, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 95, 11, 34, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 97, 13, 35, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 98, 12, 36, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 99, 14, 37, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 100, 15, 38, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 101, 16, 39, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 102, 17, 40, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 103, 18, 41, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 104, 20, 43, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 105, 21, 44, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 106, 22, 45, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, 107, 23, 46, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 0, 0, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);  // Clear the encoder state.. Spin
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 85, 1, 24, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 86, 2, 25, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 87, 3, 26, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 88, 4, 27, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 89, 5, 28, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 90, 6, 29, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 91, 7, 30, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 92, 8, 31, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 93, 9, 32, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 94, 10, 33, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 95, 11, 34, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 97, 13, 35, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 98, 12, 36, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 99, 14, 37, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 100, 15, 38, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 101, 16, 39, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 102, 17, 40, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 103, 18, 41, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 104, 20, 43, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 105, 21, 44, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 106, 22, 45, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, 107, 23, 46, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                 for (int i = 0; i < NumberOfMultiChannelSlots; i++)
                 {
                     EncoderArray[i].EncoderMode = MyDeviceManager.Dynamics.DynamicEncoderModes[i];
-                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)MyDeviceManager.Dynamics.DynamicsEncoder[i], 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)MyDeviceManager.Dynamics.DynamicsEncoder[i], 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                     if (MyDeviceManager.Dynamics.DynamicMinMax[i, 0] != -0xff)
                     {
                         EncoderArray[i].SetMinMaxValues(MyDeviceManager.Dynamics.DynamicMinMax[i, 0], MyDeviceManager.Dynamics.DynamicMinMax[i, 1]);
                     }
-                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)MyDeviceManager.Dynamics.DynamicsEncoderReset[i], 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (UInt16)MyDeviceManager.Dynamics.DynamicsEncoderReset[i], 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                 }
             }
             CurrentSetCtl = CurrentSet;
@@ -1829,18 +1829,18 @@ namespace Galritra.Objects
             if (isoutput)
             {
                 
-                PanSet.AddAssignment(objectname, AudioChannelName, 1, 0, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                PanSet.AddAssignment(objectname, AudioChannelName, 449, 6, 12, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                PanSet.AddAssignment(objectname, AudioChannelName, 594, 3, 9, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                PanSet.AddAssignment(objectname, AudioChannelName, 593, 4, 10, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                PanSet.AddAssignment(objectname, AudioChannelName, 595, 5, 11, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                PanSet.AddAssignment(objectname, AudioChannelName, 1, 0, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                PanSet.AddAssignment(objectname, AudioChannelName, 449, 6, 12, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                PanSet.AddAssignment(objectname, AudioChannelName, 594, 3, 9, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                PanSet.AddAssignment(objectname, AudioChannelName, 593, 4, 10, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                PanSet.AddAssignment(objectname, AudioChannelName, 595, 5, 11, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
             }
             else
             {
-                PanSet.AddAssignment(objectname, AudioChannelName, 0, 0, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                PanSet.AddAssignment(objectname, AudioChannelName, 608, 1, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                PanSet.AddAssignment(objectname, AudioChannelName, 607, 2, 5, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                PanSet.AddAssignment(objectname, AudioChannelName, 611, 3, 6, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                PanSet.AddAssignment(objectname, AudioChannelName, 0, 0, 0, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                PanSet.AddAssignment(objectname, AudioChannelName, 608, 1, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                PanSet.AddAssignment(objectname, AudioChannelName, 607, 2, 5, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                PanSet.AddAssignment(objectname, AudioChannelName, 611, 3, 6, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
             }
 
             return PanSet;
@@ -1903,11 +1903,11 @@ namespace Galritra.Objects
             // LeftIndexChannel + pass.
             ctrlindex = (UInt16)((offsetindex + LeftIndexChannel));
 
-                            CurrentSet.AddAssignment(EncoderNames[offset], getScrollOrderOutputChannelNames(Mapping.getMappedOutputChannel(ctrlindex)), FindOutputPanType(ctrlindex), 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                            CurrentSet.AddAssignment(EncoderNames[offset], getScrollOrderOutputChannelNames(Mapping.getMappedOutputChannel(ctrlindex)), FindOutputPanType(ctrlindex), 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                             // Output pan encoders push to state variable 451; input pan encoders
                             // push to 613.
                             CurrentSet.AddAssignment(EncoderNames[offset], getScrollOrderOutputChannelNames(Mapping.getMappedOutputChannel(ctrlindex)),
-                                451, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                                451, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                             offsetindex = offsetindex + 1;
                         }
@@ -1927,10 +1927,10 @@ namespace Galritra.Objects
                                 offset = fxhelper3 + MyDeviceManager.ScreenOffsett;
 
                             ctrlindex = (UInt16)(offsetindex + LeftIndexChannel);
-                            CurrentSet.AddAssignment(EncoderNames[offset], SystemInputChannelNames[Mapping.getMappedInputChannel(ctrlindex)], FindInputPanType(ctrlindex), 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                            CurrentSet.AddAssignment(EncoderNames[offset], SystemInputChannelNames[Mapping.getMappedInputChannel(ctrlindex)], FindInputPanType(ctrlindex), 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                             EncoderArray[offset].EncoderMode = EncoderSwObj.EncoderModes.PanControl;
                             CurrentSet.AddAssignment(EncoderNames[offset],
-                                    SystemInputChannelNames[Mapping.getMappedInputChannel(ctrlindex)], 613, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                                    SystemInputChannelNames[Mapping.getMappedInputChannel(ctrlindex)], 613, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                             offsetindex = offsetindex + 1;
                         }
                     }
@@ -1994,9 +1994,9 @@ namespace Galritra.Objects
 
                         ctrlindex = ChannelNum;
 
-                        CurrentSet.AddandActivateAssignment(EncoderName, getScrollOrderOutputChannelNames(Mapping.getMappedOutputChannel(ctrlindex)), FindOutputPanType(ctrlindex, stripnumber, IsCustom), 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                        CurrentSet.AddandActivateAssignment(EncoderName, getScrollOrderOutputChannelNames(Mapping.getMappedOutputChannel(ctrlindex)), FindOutputPanType(ctrlindex, stripnumber, IsCustom), 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                         CurrentSet.AddandActivateAssignment(EncoderName, getScrollOrderOutputChannelNames(Mapping.getMappedOutputChannel(ctrlindex)), 
-                            451, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                            451, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
 
                         offsetindex = offsetindex + 1;
@@ -2014,9 +2014,9 @@ namespace Galritra.Objects
                         if (IsCustom)
                             useName = SystemInputChannelNames[ctrlindex];
 
-                        CurrentSet.AddandActivateAssignment(EncoderName, useName, FindInputPanType(ctrlindex, stripnumber, IsCustom), 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                        CurrentSet.AddandActivateAssignment(EncoderName, useName, FindInputPanType(ctrlindex, stripnumber, IsCustom), 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                         Encoder.EncoderMode = EncoderSwObj.EncoderModes.PanControl;
-                        CurrentSet.AddandActivateAssignment(EncoderName, useName, 613, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                        CurrentSet.AddandActivateAssignment(EncoderName, useName, 613, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                         offsetindex = offsetindex + 1;
                     }
 
@@ -2474,10 +2474,10 @@ namespace Galritra.Objects
                         }
 
                         CurrentSetCtl.AddandActivateAssignment(WhichNames[StripOffsett], getSystemOutputChannelNames(Mapping.getMappedOutputChannel((UInt16)Index)),
-                            SvtoSubscribe, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                            SvtoSubscribe, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                         CurrentSetCtl.AddandActivateAssignment(WhichNames[StripOffsett], getSystemOutputChannelNames(Mapping.getMappedOutputChannel((UInt16)Index)),
-                            451, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                            451, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                     }
                     else
@@ -2513,11 +2513,11 @@ namespace Galritra.Objects
                             Result = CurrentSetCtl.RemoveandDeactivateAssignment(WhichNames[StripOffsett]);
                         }
 
-                        CurrentSetCtl.AddandActivateAssignment(WhichNames[StripOffsett], SystemInputChannelNames[Mapping.getMappedInputChannel((UInt16)Index)],  SvtoSubscribe, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                        CurrentSetCtl.AddandActivateAssignment(WhichNames[StripOffsett], SystemInputChannelNames[Mapping.getMappedInputChannel((UInt16)Index)],  SvtoSubscribe, 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
 
                         CurrentSetCtl.AddandActivateAssignment(WhichNames[StripOffsett], SystemInputChannelNames[Mapping.getMappedInputChannel((UInt16)Index)], 
-                            613, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                            613, 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
 
                     }
 
@@ -2763,8 +2763,8 @@ namespace Galritra.Objects
                     for (UInt16 i = 0; i < NumberOfMultiChannelSlots; i++)
                     {
                         ctrlindex = (UInt16)(i + LeftIndexChannel);
-                        CurrentSet.AddAssignment(EncoderNames[i], SystemInputChannelNames[Mapping.getMappedInputChannel(ctrlindex)], (UInt16)(163 + (UInt16)StartStripSv), 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                        CurrentSet.AddAssignment(EncoderNames[i], SystemInputChannelNames[Mapping.getMappedInputChannel(ctrlindex)], (UInt16)(483 + (UInt16)(BusNumber + 1)), 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                        CurrentSet.AddAssignment(EncoderNames[i], SystemInputChannelNames[Mapping.getMappedInputChannel(ctrlindex)], (UInt16)(163 + (UInt16)StartStripSv), 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                        CurrentSet.AddAssignment(EncoderNames[i], SystemInputChannelNames[Mapping.getMappedInputChannel(ctrlindex)], (UInt16)(483 + (UInt16)(BusNumber + 1)), 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                         EncoderArray[i].EncoderMode = EncoderSwObj.EncoderModes.PanControl;
                     }
                     CurrentSetCtl = CurrentSet;
@@ -2819,9 +2819,9 @@ namespace Galritra.Objects
 
                     EncoderArray[4 + i].EncoderMode = EncoderSwObj.EncoderModes.FreqControl;
                     EncoderArray[4 + i].SetMinMaxValues(-80, 10);
-                    CurrentSet.AddAssignment(EncoderNames[4 + i], objectname, (UInt16)(98 + BusOffsetActualOut), 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[4 + i], objectname, (UInt16)(98 + BusOffsetActualOut), 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                     CurrentSet.AddAssignment(EncoderNames[4 + i], objectname,
-                        (UInt16)(351 + (UInt16)BusActiveMapOut), 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                        (UInt16)(351 + (UInt16)BusActiveMapOut), 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                 }
             }
             else
@@ -2830,13 +2830,13 @@ namespace Galritra.Objects
                 for(int i = 0; i < Etype_MainSurface.MainSurfaceDm.NumberOfVerticalBussesInScroll; i++)
                 {
 
-                    CurrentSet.AddAssignment(EncoderNames[3 + encoderindex], objectname, FindBusType((UInt16)(BusOffsett + i), EncoderArray[3 + encoderindex], true), 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[3 + encoderindex], objectname, FindBusType((UInt16)(BusOffsett + i), EncoderArray[3 + encoderindex], true), 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                     // Input bus pushes use 483 + 2*bus for the first encoder and 484 + 2*bus for
                     // the second; bus 1 gives 485 and 486.
-                    CurrentSet.AddAssignment(EncoderNames[3 + encoderindex], objectname, (UInt16)(483 + (UInt16)((BusOffsett + i) * 2)), 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[3 + encoderindex], objectname, (UInt16)(483 + (UInt16)((BusOffsett + i) * 2)), 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                     encoderindex++;
-                    CurrentSet.AddAssignment(EncoderNames[3 + encoderindex], objectname, FindBusType((UInt16)(BusOffsett + i), EncoderArray[3 + encoderindex], false), 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
-                    CurrentSet.AddAssignment(EncoderNames[3 + encoderindex], objectname, (UInt16)(484 + (UInt16)((BusOffsett + i) * 2)), 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnChange);
+                    CurrentSet.AddAssignment(EncoderNames[3 + encoderindex], objectname, FindBusType((UInt16)(BusOffsett + i), EncoderArray[3 + encoderindex], false), 9, 8, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
+                    CurrentSet.AddAssignment(EncoderNames[3 + encoderindex], objectname, (UInt16)(484 + (UInt16)((BusOffsett + i) * 2)), 4, 4, Message.eConnectionControlCodes.Add, Message.eEventMode.ON_CHANGE);
                     encoderindex++;
 
                 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using Galritra.SurfaceDevice;
 using EcoIndependentWindows;
 using Galritra.Messages;
 using Etype_MainSurface;
@@ -468,7 +467,7 @@ namespace Galritra.Objects
                     if (usc != null)
                         usc.Dispatcher.BeginInvoke(new UpdateSingleGEQStatus(this.UpdateSingleGEQ), usc, objtype, (GraphicEQSvIds)svpid);
                 }
-                else if (message.MessageType == Message.eMsgType.SvChange)
+                else if (message.MessageType == Message.eMsgType.SVChange)
                 {
                     // A plain change only decodes and refreshes. It does not run the SvFunctionMap
                     // handler, so the Changed switches are not re-armed on this path.

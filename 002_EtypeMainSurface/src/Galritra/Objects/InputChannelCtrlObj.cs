@@ -429,7 +429,7 @@ namespace Galritra.Objects
             MapforSV.Add(InputChannelCtlSvIds.DelayValue, DelayStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.FilterOn, FilterSwStatusSV);
             
-            MapforSV.Add(InputChannelCtlSvIds.FilterFrequencySV, FilterFrequencySwStatusSV);
+            MapforSV.Add(InputChannelCtlSvIds.FilterFrequency, FilterFrequencySwStatusSV);
 
             // Dynamic State Vars
             MapforSV.Add(InputChannelCtlSvIds.Gate_InOutStatus, Gate_InOutSV);
@@ -445,7 +445,7 @@ namespace Galritra.Objects
             MapforSV.Add(InputChannelCtlSvIds.TrimSVStatus, TrimStatusValue);
             MapforSV.Add(InputChannelCtlSvIds.TrimSVRightStatus, TrimStatusRightValue);
 
-            MapforSV.Add(InputChannelCtlSvIds.MixRoutingStatus, Mix_Routing_StatusSV);
+            MapforSV.Add(InputChannelCtlSvIds.Mix_Routing_Status, Mix_Routing_StatusSV);
             MapforSV.Add(InputChannelCtlSvIds.StereoSwitchChangedStatus, StereoBalanceChangedSwSV);
             MapforSV.Add(InputChannelCtlSvIds.StereoBalanceSwStatus, StereoBalanceStatusSwSV);
             
@@ -457,45 +457,45 @@ namespace Galritra.Objects
             MapforSV.Add(InputChannelCtlSvIds.PanWidthStatus, PanWidthStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.PanWidthChanged, PanWidthChangedSV);
             MapforSV.Add(InputChannelCtlSvIds.PanToGroupActiveStatus, PanToGroupActiveSV);
-            MapforSV.Add(InputChannelCtlSvIds.VCAStatus, VCAStatusSV);
-            MapforSV.Add(InputChannelCtlSvIds.MuteStatus, MuteStatusSV);
+            MapforSV.Add(InputChannelCtlSvIds.VCA_Status, VCAStatusSV);
+            MapforSV.Add(InputChannelCtlSvIds.Mute_Status, MuteStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.ChannelOpenStatus, ChannelOpenStatusSV);
             
             MapforSV.Add(InputChannelCtlSvIds.PanRightChannelStatus, PanRightChannelStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.PanRightChannelChanged, PanRightChannelChangedSV);
 
             MapforSV.Add(InputChannelCtlSvIds.Mix_BalanceStatus, Mix_BalanceStatusSV);
-            MapforSV.Add(InputChannelCtlSvIds.MixBalanceChanged, Mix_BalanceChangedSV);
+            MapforSV.Add(InputChannelCtlSvIds.Mix_BalanceChanged, Mix_BalanceChangedSV);
             
-            MapforSV.Add(InputChannelCtlSvIds.EQ_ByPassStatus, EQ_ByPassStatusSV);
+            MapforSV.Add(InputChannelCtlSvIds.EQ_BypassStatus, EQ_ByPassStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.EQ_FlatStatus, EQ_FlatStatusSV);
 
             // Filter
-            MapforSV.Add(InputChannelCtlSvIds.HPF_ByPassStatus, HPF_ByPassStatusSV);
+            MapforSV.Add(InputChannelCtlSvIds.HPF_BypassStatus, HPF_ByPassStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.HPF_FreqStatus, HPF_FreqStatusSV);
 
-            MapforSV.Add(InputChannelCtlSvIds.LF_ByPassStatus, LF_ByPassStatusSV);
+            MapforSV.Add(InputChannelCtlSvIds.LF_BypassStatus, LF_ByPassStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.LF_FreqStatus, LF_FreqStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.LF_GainStatus, LF_GainStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.LF_QStatus, LF_QStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.LF_ShelfStatus, LF_ShelfStatusSV);
 
-            MapforSV.Add(InputChannelCtlSvIds.LMF_ByPassStatus, LMF_ByPassStatusSV);
+            MapforSV.Add(InputChannelCtlSvIds.LMF_BypassStatus, LMF_ByPassStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.LMF_FreqStatus, LMF_FreqStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.LMF_GainStatus, LMF_GainStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.LMF_QStatus, LMF_QStatusSV);
 
-            MapforSV.Add(InputChannelCtlSvIds.HMF_ByPassStatus, HMF_ByPassStatusSV);
+            MapforSV.Add(InputChannelCtlSvIds.HMF_BypassStatus, HMF_ByPassStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.HMF_FreqStatus, HMF_FreqStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.HMF_GainStatus, HMF_GainStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.HMF_QStatus, HMF_QStatusSV);
 
-            MapforSV.Add(InputChannelCtlSvIds.HF_ByPassStatus, HF_ByPassStatusSV);
+            MapforSV.Add(InputChannelCtlSvIds.HF_BypassStatus, HF_ByPassStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.HF_FreqStatus, HF_FreqStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.HF_GainStatus, HF_GainStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.HF_QStatus, HF_QStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.HF_ShelfStatus, HF_ShelfStatusSV);
-            MapforSV.Add(InputChannelCtlSvIds.LPF_ByPassStatus, LPF_ByPassStatusSV);
+            MapforSV.Add(InputChannelCtlSvIds.LPF_BypassStatus, LPF_ByPassStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.LPF_FreqStatus, LPF_FreqStatusSV);
             
             //Encoders Entrys
@@ -1286,27 +1286,27 @@ namespace Galritra.Objects
                     break;
                     
                 //  EQ Filter Object Page
-                case InputChannelCtlSvIds.EQ_ByPassStatus:
+                case InputChannelCtlSvIds.EQ_BypassStatus:
                     ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.GENERALByPassValue = (int)EQ_ByPassStatusSV.Data;
                     break;
 
                 case InputChannelCtlSvIds.HPF_FreqStatus:
                     ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.FrequencyValueHP = HPF_FreqStatusSV.Data;
                     break;
-                case InputChannelCtlSvIds.HPF_ByPassStatus:
+                case InputChannelCtlSvIds.HPF_BypassStatus:
                     ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.HPByPassValue = (int)HPF_ByPassStatusSV.Data;
                     break;
 
                 case InputChannelCtlSvIds.LPF_FreqStatus:
                     ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.FrequencyValueLP = LPF_FreqStatusSV.Data;
                     break;
-                case InputChannelCtlSvIds.LPF_ByPassStatus:
+                case InputChannelCtlSvIds.LPF_BypassStatus:
                     ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.LPByPassValue = (int)LPF_ByPassStatusSV.Data;
                     break;
 
 
 
-                case InputChannelCtlSvIds.LF_ByPassStatus:
+                case InputChannelCtlSvIds.LF_BypassStatus:
                     ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.Filter0ByPassValue = (int)LF_ByPassStatusSV.Data;
                     break;
                 case InputChannelCtlSvIds.LF_FreqStatus:
@@ -1322,7 +1322,7 @@ namespace Galritra.Objects
                     ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.LowBandShelfValue = (int)LF_ShelfStatusSV.Data;
                     break;
                
-                case InputChannelCtlSvIds.LMF_ByPassStatus:
+                case InputChannelCtlSvIds.LMF_BypassStatus:
                     ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.Filter1ByPassValue = (int)LMF_ByPassStatusSV.Data;
                     break;
                 case InputChannelCtlSvIds.LMF_FreqStatus:
@@ -1335,7 +1335,7 @@ namespace Galritra.Objects
                     ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.QValue1 = LMF_QStatusSV.Data;
                     break;
                
-                case InputChannelCtlSvIds.HMF_ByPassStatus:
+                case InputChannelCtlSvIds.HMF_BypassStatus:
                     ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.Filter2ByPassValue = (int)HMF_ByPassStatusSV.Data;
                     break;
                 case InputChannelCtlSvIds.HMF_FreqStatus:
@@ -1348,7 +1348,7 @@ namespace Galritra.Objects
                     ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.QValue2 = HMF_QStatusSV.Data;
                     break;
                
-                case InputChannelCtlSvIds.HF_ByPassStatus:
+                case InputChannelCtlSvIds.HF_BypassStatus:
                     ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.Filter3ByPassValue = (int)HF_ByPassStatusSV.Data;
                     break;
                 case InputChannelCtlSvIds.HF_FreqStatus:
@@ -1506,12 +1506,12 @@ namespace Galritra.Objects
                         ((Etype_MainSurface.BottomControls)r).LeftRightCtrl.LeftRightBalancetValue = Mix_BalanceStatusSV.Data;
                         break;
                         
-                    case InputChannelCtlSvIds.VCAStatus:
+                    case InputChannelCtlSvIds.VCA_Status:
                         if (VCAStatusSV.Data == 255) ((Etype_MainSurface.BottomControls)r).VCA_Mute_Ctrl.VCAValue_Value = 0xff;
                         else ((Etype_MainSurface.BottomControls)r).VCA_Mute_Ctrl.VCAValue_Value = VCAStatusSV.Data;
                         break;
                         
-                    case InputChannelCtlSvIds.MuteStatus:
+                    case InputChannelCtlSvIds.Mute_Status:
                         if (MuteStatusSV.Data == 255) ((Etype_MainSurface.BottomControls)r).VCA_Mute_Ctrl.MUTEValue_Value = 0xff;
                         else ((Etype_MainSurface.BottomControls)r).VCA_Mute_Ctrl.MUTEValue_Value = MuteStatusSV.Data;
                         break;
@@ -1581,7 +1581,7 @@ namespace Galritra.Objects
 
                         break;
 
-                    case InputChannelCtlSvIds.MixRoutingStatus:
+                    case InputChannelCtlSvIds.Mix_Routing_Status:
                         ((Etype_MainSurface.BottomControls)r).LeftRightCtrl.PanStatusValue = Mix_Routing_StatusSV.Data;
                         ((Etype_MainSurface.MainSurfaceDm)MyDeviceManager).PanEncoders.UpdatePanAssignmentfromCtrl((int)IpObjIndex, false, IsCustomCtrl, CustomStripLoc);
                         break;

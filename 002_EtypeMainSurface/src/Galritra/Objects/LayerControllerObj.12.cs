@@ -270,7 +270,7 @@ namespace Galritra.Objects
                                                  0,                                                                           // Extension Range	                
                                                  0,                                                                           // Starting Source Address Extension
                                                  Message.eConnectionControlCodes.Range,                                       // Connection Mode
-                                                 Message.eEventMode.OnChange);
+                                                 Message.eEventMode.ON_CHANGE);
                     }
                     // Activation and mutex release happen only after every mapped channel has been
                     // added.
@@ -332,7 +332,7 @@ namespace Galritra.Objects
                                                  0,                                                                                               // Extension Range	                
                                                  0,                                                                        // Starting Source Address Extension
                                                  Message.eConnectionControlCodes.RangeSelected,                                             // Connection Mode
-                                                 Message.eEventMode.OnChange);
+                                                 Message.eEventMode.ON_CHANGE);
                         }
                     }
 
@@ -394,7 +394,7 @@ namespace Galritra.Objects
                                                  0,                                                                                               // Extension Range	                
                                                  0,                                                                        // Starting Source Address Extension
                                                   cntrlCode,                                                                                      // Connection Mode Absolute controller is attached to (paired with R) else relative select.
-                                                 Message.eEventMode.OnChange);
+                                                 Message.eEventMode.ON_CHANGE);
 
                         // A stereo-left channel also links to the next system input (indexNum +
                         // 1), which the existing comments describe as the paired right channel.
@@ -409,7 +409,7 @@ namespace Galritra.Objects
                                                                           2,                                                              // Extension Range	                
                                                                           2,                                                              // Starting Source Address Extension
                                                                          Message.eConnectionControlCodes.AbsSelected,                     // Map local channel Eq Select of Left to this Right.
-                                                                         Message.eEventMode.OnChange);
+                                                                         Message.eEventMode.ON_CHANGE);
                         }
                     }
 
@@ -479,7 +479,7 @@ namespace Galritra.Objects
                                          OutputChannelCtrlObj.ChannelLinkData[y, 2],                                        // Extension Range
                                          OutputChannelCtrlObj.ChannelLinkData[y, 1],  // Starting Source Address Extension
                                          Message.eConnectionControlCodes.AbsSelected,                                       // Map local channel Eq Select to all channels.
-                                         Message.eEventMode.OnChange);
+                                         Message.eEventMode.ON_CHANGE);
                         }
                     }
                     EqDynamicsControlLayerAssignment.ActivateSet();
@@ -538,7 +538,7 @@ namespace Galritra.Objects
                                      (ushort)(OutputChannelCtrlObjBus.ChannelLinkData[z, 1] + y * 4), // Starting Source Address Extension
                                      Message.eConnectionControlCodes.AbsSelected,                                                            // All Busses vca are linked. Only the selected Output Channel is relevant.
                                                                                                                                              // Source address can be used as the selected output channel index.
-                                     Message.eEventMode.OnChange);
+                                     Message.eEventMode.ON_CHANGE);
                             }
 
                     CentreBusLayerAssignment.ActivateSet();
@@ -756,7 +756,7 @@ namespace Galritra.Objects
                                         2,                                                                           // Extension Range	                
                                         2,                                                                           // Starting Source Address Extension
                                         Message.eConnectionControlCodes.AbsSelected,                                 // Connection Mode
-                                        Message.eEventMode.OnChange);
+                                        Message.eEventMode.ON_CHANGE);
 
                     InputSelectAssignment.AddAssignment(BaseObject.LayerSelectSwNames[y],                       // Control destination
                                         BaseObject.SystemInputChannelNames[(int)myInMapObj.getMappedInputChannel((ushort)(x + StartingChannelNumber))],  // Surface data Source
@@ -764,7 +764,7 @@ namespace Galritra.Objects
                                             5,                                                                           // Extension Range	                
                                             5,                                                                           // Starting Source Address Extension
                                             Message.eConnectionControlCodes.AbsSelected,                                 // Connection Mode
-                                            Message.eEventMode.OnChange);
+                                            Message.eEventMode.ON_CHANGE);
 
                     InputSelectAssignment.AddAssignment(BaseObject.LayerSelectSwNames[y],                       // Control destination
                                         BaseObject.SystemInputChannelNames[(int)myInMapObj.getMappedInputChannel((ushort)(x + StartingChannelNumber))],  // Surface data Source
@@ -772,7 +772,7 @@ namespace Galritra.Objects
                                             4,                                                                           // Extension Range	                
                                             4,                                                                           // Starting Source Address Extension
                                             Message.eConnectionControlCodes.AbsSelected,                                 // Connection Mode
-                                            Message.eEventMode.OnChange);
+                                            Message.eEventMode.ON_CHANGE);
 
                     InputSelectAssignment.AddAssignment(BaseObject.LayerSelectSwNames[y],                       // Control destination
                                         BaseObject.SystemInputChannelNames[(int)myInMapObj.getMappedInputChannel((ushort)(x + StartingChannelNumber))],  // Surface data Source
@@ -780,7 +780,7 @@ namespace Galritra.Objects
                                             0,                                                                           // Extension Range	                
                                             0,                                                                           // Starting Source Address Extension
                                             Message.eConnectionControlCodes.AbsSelected,                                 // Connection Mode
-                                            Message.eEventMode.OnChange);
+                                            Message.eEventMode.ON_CHANGE);
 
                     InputSelectAssignment.AddAssignment(BaseObject.LayerSelectSwNames[y],                       // Control destination
                                         BaseObject.SystemInputChannelNames[(int)myInMapObj.getMappedInputChannel((ushort)(x + StartingChannelNumber))],  // Surface data Source
@@ -788,7 +788,7 @@ namespace Galritra.Objects
                                             1,                                                                           // Extension Range	                
                                             1,                                                                           // Starting Source Address Extension
                                             Message.eConnectionControlCodes.AbsSelected,                                 // Connection Mode
-                                            Message.eEventMode.OnChange);
+                                            Message.eEventMode.ON_CHANGE);
                 }
             }
 

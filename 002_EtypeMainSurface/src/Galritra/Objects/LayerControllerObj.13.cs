@@ -269,7 +269,7 @@ namespace Galritra.Objects
                             {
                                 SwApressed = (StateVariableIDs.LayerCtlSvIds)myLayerList.Peek();
                                 Logger.Write(string.Format("myLayerList.Peek {0}", SwApressed));
-                                if (SwApressed == StateVariableIDs.LayerCtlSvIds.Follow_SV)
+                                if (SwApressed == StateVariableIDs.LayerCtlSvIds.Follow)
                                 {
                                     Console.WriteLine("-------------------------------------------Process Follow");
                                 }
@@ -439,7 +439,7 @@ namespace Galritra.Objects
                     GEQ_SELECTEDINDEX = MySurfaceDM.GEQExtendedWnd.GEQCtrl.GEQ_FirstBandIndexInTheBox_Value;
                     if (GEQLayerActive)
                     {
-                        LayerProcessor((ushort)StateVariableIDs.LayerCtlSvIds.GEQSV);
+                        LayerProcessor((ushort)StateVariableIDs.LayerCtlSvIds.GEQ);
                         Console.WriteLine("Selected Changed GEQ");
                     }
                 }

@@ -1289,7 +1289,7 @@ namespace Galritra.Objects
                                             // right depending on CustomScreenSideIsLeft.
                                             for (int i = offset; i < BaseObject.NumberOfMultiChannelSlots - offset2; i++)
                                             {
-                                                OnSwitchArray[i].SetupSwitchColours(SwitchDrv.SwitchColours.Green,
+                                                OnSwitchArray[i].SetupSwitchColours(SwitchDrv.SwitchColours.GREEN,
                                                 SwitchDrv.SwitchColours.Black);
                                                 OnSwitchArray[i].putSwitchStatus(0);
                                             }
@@ -1358,7 +1358,7 @@ namespace Galritra.Objects
                                             // slots.
                                             for (int i = 0; i < 16; i++)
                                             {
-                                                OnSwitchArray[i].SetupSwitchColours(SwitchDrv.SwitchColours.Green,
+                                                OnSwitchArray[i].SetupSwitchColours(SwitchDrv.SwitchColours.GREEN,
                                                 SwitchDrv.SwitchColours.Black);
                                                 OnSwitchArray[i].putSwitchStatus(0);
                                             }

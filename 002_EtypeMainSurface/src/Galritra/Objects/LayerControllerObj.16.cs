@@ -165,7 +165,7 @@ namespace Galritra.Objects {
           // are refreshed instead of being reset to green.
           if (MySurfaceDM.CueRippleParameterSelectFlag == false) {
               for (int i = 0; i < SelectSwitchArray.Length; i++) {
-                  SelectSwitchArray[i].SetupSwitchColours(SwitchDrv.SwitchColours.Green, SwitchDrv.SwitchColours.Green_OFF);
+                  SelectSwitchArray[i].SetupSwitchColours(SwitchDrv.SwitchColours.GREEN, SwitchDrv.SwitchColours.Green_OFF);
                   SelectSwitchArray[i].updateSwitchStatus(0);
               }
             ClearSelectedSwitch();
@@ -400,7 +400,7 @@ namespace Galritra.Objects {
     /// be updated.</param>
     public void RecallSafeChanged(StateVarsBlock SafeData) {
       SpoofBlock mySpoofCopy = new SpoofBlock(this);
-      ushort SV = (ushort)StateVariablesIds.StateVariableIDs.LayerCtlSvIds.SAFEDATA;
+      ushort SV = (ushort)StateVariablesIds.StateVariableIDs.LayerCtlSvIds.SafeData;
       mySpoofCopy.SetServer(Handle, SV, Handle);
       // The spoof block takes the caller's array reference instead of copying the bytes.
       mySpoofCopy.Data = SafeData.Data;

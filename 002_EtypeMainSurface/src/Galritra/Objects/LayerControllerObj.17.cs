@@ -226,7 +226,7 @@ namespace Galritra.Objects
             // Amber means on and Off means off. Subscribers are notified either way so the switch
             // light always follows the latest call.
             if (On) { OutputlayerLCRstatusSv.Data = (byte)SwitchDrv.SwitchColours.Amber; }
-            else { OutputlayerLCRstatusSv.Data = (byte)SwitchDrv.SwitchColours.Off; };
+            else { OutputlayerLCRstatusSv.Data = (byte)SwitchDrv.SwitchColours.OFF; };
             OutputlayerLCRstatusSv.NotifySubscriber();
         }
 
@@ -484,7 +484,7 @@ namespace Galritra.Objects
 
                         for (int i = 0; i < 16; i++)
                         {
-                            OnSwitchArray[i].SetupSwitchColours(SwitchDrv.SwitchColours.Red, SwitchDrv.SwitchColours.Off);
+                            OnSwitchArray[i].SetupSwitchColours(SwitchDrv.SwitchColours.RED, SwitchDrv.SwitchColours.OFF);
                             OnSwitchArray[i].putSwitchStatus((byte)SwitchDrv.SwitchStatus.Off);
                         }
                     }
@@ -641,7 +641,7 @@ namespace Galritra.Objects
             (ushort)0,
             (ushort)0,
             Messages.Message.eConnectionControlCodes.All,
-            Messages.Message.eEventMode.Null);
+            Messages.Message.eEventMode.NULL);
         }
 
         /// <summary>

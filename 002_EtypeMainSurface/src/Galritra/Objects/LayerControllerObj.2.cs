@@ -39,12 +39,12 @@ namespace Galritra.Objects
 			for (int i = 0; i < OnSwitchArray.Length; i++)
 			{
 				OnSwitchArray[i] = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.LayerOnSwNames[i]);
-				OnSwitchArray[i].SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Green);
+				OnSwitchArray[i].SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.GREEN);
 				// On switches use a 500 interval and select switches use 200. The value is handed
 				// to ChangeInterval unchanged.
 				OnSwitchArray[i].ChangeInterval(500);
 				// This forces the switch's MODE state variable to on/off latching behaviour.
-				StateVars l; OnSwitchArray[i].SvMap.TryGetValue((byte)StateVariableIDs.SwitchSvIds.MODE, out l);
+				StateVars l; OnSwitchArray[i].SvMap.TryGetValue((byte)StateVariableIDs.SwitchSvIds.SwitchMode, out l);
 				((StateVarsSwitch)l).Data = (byte)SwitchObj.SwitchModes.ON_OFF;
 				dm.ObjectHandleMap.Add(OnSwitchArray[i].Handle, OnSwitchArray[i]);
 				dm.ObjectNameMap.Add(OnSwitchArray[i].Name, OnSwitchArray[i]);
@@ -56,12 +56,12 @@ namespace Galritra.Objects
 				dm.ObjectHandleMap.Add(SoloSwitchArray[i].Handle, SoloSwitchArray[i]);
 				dm.ObjectNameMap.Add(SoloSwitchArray[i].Name, SoloSwitchArray[i]);
 
-				StateVars sv; SoloSwitchArray[i].SvMap.TryGetValue((byte)StateVariableIDs.SwitchSvIds.MODE, out sv);
+				StateVars sv; SoloSwitchArray[i].SvMap.TryGetValue((byte)StateVariableIDs.SwitchSvIds.SwitchMode, out sv);
 				((StateVarsSwitch)sv).Data = (byte)SwitchObj.SwitchModes.MOMENTARY;
 				SoloSwitchArray[i].ColourStatusMode = false;
 				// The off state shows yellow and the on state is dark, the reverse of the other
 				// switches. ColourStatusMode is false only for solo switches here.
-				SoloSwitchArray[i].SetOffOnColours(SwitchDrv.SwitchColours.Yellow, SwitchDrv.SwitchColours.Off);
+				SoloSwitchArray[i].SetOffOnColours(SwitchDrv.SwitchColours.YELLOW, SwitchDrv.SwitchColours.OFF);
 
 				// Bank and ref come from the table above, so the array must have at least as many
 				// rows as SoloSwitchArray has elements.
@@ -77,10 +77,10 @@ namespace Galritra.Objects
 				dm.ObjectHandleMap.Add(SelectSwitchArray[i].Handle, SelectSwitchArray[i]);
 				dm.ObjectNameMap.Add(SelectSwitchArray[i].Name, SelectSwitchArray[i]);
 
-				StateVars tg; SelectSwitchArray[i].SvMap.TryGetValue((byte)StateVariableIDs.SwitchSvIds.MODE, out tg);
+				StateVars tg; SelectSwitchArray[i].SvMap.TryGetValue((byte)StateVariableIDs.SwitchSvIds.SwitchMode, out tg);
 				((StateVarsSwitch)tg).Data = (byte)SwitchObj.SwitchModes.MOMENTARY;
 				SelectSwitchArray[i].ColourStatusMode = true;
-				SelectSwitchArray[i].SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Blue);
+				SelectSwitchArray[i].SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.BLUE);
 				// The select switch wiring depends on the model. CDC5 counts upward from encoder
 				// ref 18 (select 0 is 18, select 15 is 33). Other models count downward from 27
 				// (select 0 is 27, select 15 is 12).
@@ -324,105 +324,105 @@ namespace Galritra.Objects
 			// depends on the console type further down, and a switch with no driver has no
 			// hardware input.
 			InputLayerSw1_16 = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.IpLayerNames[0]);
-			InputLayerSw1_16.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Pink);
+			InputLayerSw1_16.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.PINK);
 			dm.ObjectHandleMap.Add(InputLayerSw1_16.Handle, InputLayerSw1_16);
 			dm.ObjectNameMap.Add(InputLayerSw1_16.Name, InputLayerSw1_16);
 			InputLayerSw1_16.ColourStatusMode = true;
 
 
 			InputLayerSw17_32 = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.IpLayerNames[1]);
-			InputLayerSw17_32.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Pink);
+			InputLayerSw17_32.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.PINK);
 			dm.ObjectHandleMap.Add(InputLayerSw17_32.Handle, InputLayerSw17_32);
 			dm.ObjectNameMap.Add(InputLayerSw17_32.Name, InputLayerSw17_32);
 			InputLayerSw17_32.ColourStatusMode = true;
 
 			InputLayerSw33_48 = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.IpLayerNames[2]);
-			InputLayerSw33_48.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Pink);
+			InputLayerSw33_48.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.PINK);
 			dm.ObjectHandleMap.Add(InputLayerSw33_48.Handle, InputLayerSw33_48);
 			dm.ObjectNameMap.Add(InputLayerSw33_48.Name, InputLayerSw33_48);
 			InputLayerSw33_48.ColourStatusMode = true;
 
 			InputLayerSw49_64 = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.IpLayerNames[3]);
-			InputLayerSw49_64.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Pink);
+			InputLayerSw49_64.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.PINK);
 			dm.ObjectHandleMap.Add(InputLayerSw49_64.Handle, InputLayerSw49_64);
 			dm.ObjectNameMap.Add(InputLayerSw49_64.Name, InputLayerSw49_64);
 			InputLayerSw49_64.ColourStatusMode = true;
 
 			InputLayerSw65_80 = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.IpLayerNames[4]);
-			InputLayerSw65_80.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Pink);
+			InputLayerSw65_80.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.PINK);
 			dm.ObjectHandleMap.Add(InputLayerSw65_80.Handle, InputLayerSw65_80);
 			dm.ObjectNameMap.Add(InputLayerSw65_80.Name, InputLayerSw65_80);
 			InputLayerSw65_80.ColourStatusMode = true;
 
 			InputLayerSw81_96 = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.IpLayerNames[5]);
-			InputLayerSw81_96.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Pink);
+			InputLayerSw81_96.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.PINK);
 			dm.ObjectHandleMap.Add(InputLayerSw81_96.Handle, InputLayerSw81_96);
 			dm.ObjectNameMap.Add(InputLayerSw81_96.Name, InputLayerSw81_96);
 			InputLayerSw81_96.ColourStatusMode = true;
 
 			InputLayerSw97_112 = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.IpLayerNames[6]);
-			InputLayerSw97_112.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Pink);
+			InputLayerSw97_112.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.PINK);
 			dm.ObjectHandleMap.Add(InputLayerSw97_112.Handle, InputLayerSw97_112);
 			dm.ObjectNameMap.Add(InputLayerSw97_112.Name, InputLayerSw97_112);
 			InputLayerSw97_112.ColourStatusMode = true;
 
 			InputLayerSw113_128 = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.IpLayerNames[7]);
-			InputLayerSw113_128.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Pink);
+			InputLayerSw113_128.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.PINK);
 			dm.ObjectHandleMap.Add(InputLayerSw113_128.Handle, InputLayerSw113_128);
 			dm.ObjectNameMap.Add(InputLayerSw113_128.Name, InputLayerSw113_128);
 			InputLayerSw113_128.ColourStatusMode = true;
 
 			OutputLayerSw1_16 = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.OpLayerNames[0]);
-			OutputLayerSw1_16.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Pink);
+			OutputLayerSw1_16.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.PINK);
 			dm.ObjectHandleMap.Add(OutputLayerSw1_16.Handle, OutputLayerSw1_16);
 			dm.ObjectNameMap.Add(OutputLayerSw1_16.Name, OutputLayerSw1_16);
 			OutputLayerSw1_16.ColourStatusMode = true;
 
 			OutputLayerSw17_32 = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.OpLayerNames[1]);
-			OutputLayerSw17_32.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Pink);
+			OutputLayerSw17_32.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.PINK);
 			dm.ObjectHandleMap.Add(OutputLayerSw17_32.Handle, OutputLayerSw17_32);
 			dm.ObjectNameMap.Add(OutputLayerSw17_32.Name, OutputLayerSw17_32);
 			OutputLayerSw17_32.ColourStatusMode = true;
 
 			OutputLayerSw33_48 = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.OpLayerNames[2]);
-			OutputLayerSw33_48.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Pink);
+			OutputLayerSw33_48.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.PINK);
 			dm.ObjectHandleMap.Add(OutputLayerSw33_48.Handle, OutputLayerSw33_48);
 			dm.ObjectNameMap.Add(OutputLayerSw33_48.Name, OutputLayerSw33_48);
 			OutputLayerSw33_48.ColourStatusMode = true;
 
 			VcaLayerSw = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.OpLayerNames[3]);
-			VcaLayerSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Pink);
+			VcaLayerSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.PINK);
 			dm.ObjectHandleMap.Add(VcaLayerSw.Handle, VcaLayerSw);
 			dm.ObjectNameMap.Add(VcaLayerSw.Name, VcaLayerSw);
 			VcaLayerSw.ColourStatusMode = true;
 
 
 			ScrollLeftSw = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.ScrollNames[0]);
-			ScrollLeftSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Pink);
+			ScrollLeftSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.PINK);
 			dm.ObjectHandleMap.Add(ScrollLeftSw.Handle, ScrollLeftSw);
 			dm.ObjectNameMap.Add(ScrollLeftSw.Name, ScrollLeftSw);
 			ScrollLeftSw.ColourStatusMode = true;
 
 
 			ScrollRightSw = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.ScrollNames[1]);
-			ScrollRightSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Pink);
+			ScrollRightSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.PINK);
 			dm.ObjectHandleMap.Add(ScrollRightSw.Handle, ScrollRightSw);
 			dm.ObjectNameMap.Add(ScrollRightSw.Name, ScrollRightSw);
 			ScrollRightSw.ColourStatusMode = true;
 
 
 			GEQSw = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.ScrollNames[2]);
-			GEQSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Blue);
+			GEQSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.BLUE);
 			dm.ObjectHandleMap.Add(GEQSw.Handle, GEQSw);
 			dm.ObjectNameMap.Add(GEQSw.Name, GEQSw);
 
 			FollowSw = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.ScrollNames[3]);
-			FollowSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Green);
+			FollowSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.GREEN);
 			dm.ObjectHandleMap.Add(FollowSw.Handle, FollowSw);
 			dm.ObjectNameMap.Add(FollowSw.Name, FollowSw);
 
 			SwapSw = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.ScrollNames[4]);
-			SwapSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Green);
+			SwapSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.GREEN);
 			dm.ObjectHandleMap.Add(SwapSw.Handle, SwapSw);
 			dm.ObjectNameMap.Add(SwapSw.Name, SwapSw);
 
@@ -432,19 +432,19 @@ namespace Galritra.Objects
 			{
 				/////MENU
 				MenuSw = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.AutomationControlNames[0]);
-				MenuSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Yellow);
+				MenuSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.YELLOW);
 				dm.ObjectHandleMap.Add(MenuSw.Handle, MenuSw);
 				dm.ObjectNameMap.Add(MenuSw.Name, MenuSw);
 
 				/////BACK
 				BackSw = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.AutomationControlNames[1]);
-				BackSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Red);
+				BackSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.RED);
 				dm.ObjectHandleMap.Add(BackSw.Handle, BackSw);
 				dm.ObjectNameMap.Add(BackSw.Name, BackSw);
 
 				/////CUE
 				CueSw = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.AutomationControlNames[2]);
-				CueSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Blue);
+				CueSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.BLUE);
 				dm.ObjectHandleMap.Add(CueSw.Handle, CueSw);
 				dm.ObjectNameMap.Add(CueSw.Name, CueSw);
 				// Cue is the only switch here set to toggle.
@@ -452,25 +452,25 @@ namespace Galritra.Objects
 
 				/////MUTE ALL
 				MuteAllSw = SwitchObj.Factory(dm, dm.currentHandle++, "Mute_All");
-				MuteAllSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Red);
+				MuteAllSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.RED);
 				dm.ObjectHandleMap.Add(MuteAllSw.Handle, MuteAllSw);
 				dm.ObjectNameMap.Add(MuteAllSw.Name, MuteAllSw);
 
 				/////SOLO CLEAR
 				SoloClearSw = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.AutomationControlNames[8]);
-				SoloClearSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Red);
+				SoloClearSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.RED);
 				dm.ObjectHandleMap.Add(SoloClearSw.Handle, SoloClearSw);
 				dm.ObjectNameMap.Add(SoloClearSw.Name, SoloClearSw);
 
 				/////TALKBACK ON
 				TB_OnSw = SwitchObj.Factory(dm, dm.currentHandle++, "Talkback_On");
-				TB_OnSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Magenta);
+				TB_OnSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.Magenta);
 				dm.ObjectHandleMap.Add(TB_OnSw.Handle, TB_OnSw);
 				dm.ObjectNameMap.Add(TB_OnSw.Name, TB_OnSw);
 
 				////SHIFT
 				ShiftSw = SwitchObj.Factory(dm, dm.currentHandle++, BaseObject.ScrollNames[5]);
-				ShiftSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Pink);
+				ShiftSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.PINK);
 				dm.ObjectHandleMap.Add(ShiftSw.Handle, ShiftSw);
 				dm.ObjectNameMap.Add(ShiftSw.Name, ShiftSw);
 
@@ -637,10 +637,10 @@ namespace Galritra.Objects
 				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.Cue_UtilityMode);
 				CueSw.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
-				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.Solo_Clear);
+				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.SoloClear);
 				SoloClearSw.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
-				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.TB_On);
+				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.Talkback_On);
 				TB_OnSw.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
 				o = new SwitchDrv(dm, BaseObject.CDC5EncoderSwitchRef.Scroll_Left);
@@ -661,7 +661,7 @@ namespace Galritra.Objects
 				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.VCA_Layer);
 				VcaLayerSw.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
-				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.Mute_All);
+				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.MUTE_ALL);
 				MuteAllSw.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
 				o = new SwitchDrv(dm, BaseObject.CDC5EncoderSwitchRef.Shift_MenuMode);
@@ -701,8 +701,8 @@ namespace Galritra.Objects
 			// The shift state variable is registered after all the switches exist. SHIFT is routed
 			// to ShiftFunction through SvFunctionMap.
 			ShiftSv = new StateVarsSwitch(0, false, false);
-			SvMap.Add(StateVariableIDs.LayerCtlSvIds.SHIFT, ShiftSv);
-			SvFunctionMap.Add((byte)StateVariableIDs.LayerCtlSvIds.SHIFT, ShiftFunction);
+			SvMap.Add(StateVariableIDs.LayerCtlSvIds.Shift, ShiftSv);
+			SvFunctionMap.Add((byte)StateVariableIDs.LayerCtlSvIds.Shift, ShiftFunction);
 		}
 	}
 

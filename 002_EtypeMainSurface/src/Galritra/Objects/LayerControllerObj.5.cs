@@ -69,7 +69,7 @@ namespace Galritra.Objects
                 {
                     // The select keys follow the bus output channel, found by offsetting BusNumber
                     // past the mix channels, and not the input channel of each strip.
-                    FaderLayerAssignment.AddAssignment(Name, getScrollOrderOutputChannelNames(OpMapping.getMappedOutputChannel((ushort)(BusNumber + MaxMixChannels))), (ushort)StateVariableIDs.OutputChannelSvIds.ChannelSelectA, ushort.MaxValue, (ushort)(StateVariableIDs.LayerCtlSvIds.Select_ON_SW1 + SelectSoloSwitchCount), Message.eConnectionControlCodes.SERIAL_CODES_AND_CONNECTION_CLOSED, Message.eEventMode.BLOCKING_EVENT);
+                    FaderLayerAssignment.AddAssignment(Name, getScrollOrderOutputChannelNames(OpMapping.getMappedOutputChannel((ushort)(BusNumber + MaxMixChannels))), (ushort)StateVariableIDs.OutputChannelSvIds.ChannelSelectA, ushort.MaxValue, (ushort)(StateVariableIDs.LayerCtlSvIds.ChannelSelectSw01 + SelectSoloSwitchCount), Message.eConnectionControlCodes.SERIAL_CODES_AND_CONNECTION_CLOSED, Message.eEventMode.BLOCKING_EVENT);
                     FaderLayerAssignment.AddAssignment(LayerOnSwNames[SelectSoloSwitchCount], getScrollOrderOutputChannelNames(OpMapping.getMappedOutputChannel((ushort)(BusNumber + MaxMixChannels))), (ushort)StateVariableIDs.OutputChannelSvIds.MixOnStatus, (ushort)EnumSelectOnSwitchMembersSVs.MixBusOn, (ushort)EnumSelectOnSwitchMembersSVs.MixBusOn, Message.eConnectionControlCodes.SERIAL_CODES_AND_CONNECTION_CLOSED, Message.eEventMode.BLOCKING_EVENT);
                     // Select status comes from the system-order output name, while the select and
                     // on links above use the scroll-order name.
@@ -125,11 +125,11 @@ namespace Galritra.Objects
                         /********Auto follw Mode************************  SC.13 Send Master Selected Multibus ****/
                         if (MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_LeftMasterSurfaceName || MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_LeftSlaveSurfaceName) 
                         {
-                            FaderLayerAssignment.AddAssignment(OledArray[OledNumberCount].Name, LeftMonitorModeControllerName, (ushort)StateVariableIDs.LayerCtlSvIds.SystemSelectStatus, (ushort)StateVariableIDs.OutputChannelSvIds.MixPan, (ushort)StateVariableIDs.OutputChannelSvIds.MixPan, Message.eConnectionControlCodes.SERIAL_CODES_AND_CONNECTION_CLOSED, Message.eEventMode.BLOCKING_EVENT);
+                            FaderLayerAssignment.AddAssignment(OledArray[OledNumberCount].Name, LeftMonitorModeControllerName, (ushort)StateVariableIDs.LayerCtlSvIds.SystemSelectStatus, (ushort)StateVariableIDs.OutputChannelSvIds.Mix_Pan, (ushort)StateVariableIDs.OutputChannelSvIds.Mix_Pan, Message.eConnectionControlCodes.SERIAL_CODES_AND_CONNECTION_CLOSED, Message.eEventMode.BLOCKING_EVENT);
                         }
                         else if (MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_RightMasterSurfaceName || MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_RightSlaveSurfaceName)
                         {
-                            FaderLayerAssignment.AddAssignment(OledArray[OledNumberCount].Name, RightMonitorModeControllerName, (ushort)StateVariableIDs.LayerCtlSvIds.SystemSelectStatus, (ushort)StateVariableIDs.OutputChannelSvIds.MixPan, (ushort)StateVariableIDs.OutputChannelSvIds.MixPan, Message.eConnectionControlCodes.SERIAL_CODES_AND_CONNECTION_CLOSED, Message.eEventMode.BLOCKING_EVENT);
+                            FaderLayerAssignment.AddAssignment(OledArray[OledNumberCount].Name, RightMonitorModeControllerName, (ushort)StateVariableIDs.LayerCtlSvIds.SystemSelectStatus, (ushort)StateVariableIDs.OutputChannelSvIds.Mix_Pan, (ushort)StateVariableIDs.OutputChannelSvIds.Mix_Pan, Message.eConnectionControlCodes.SERIAL_CODES_AND_CONNECTION_CLOSED, Message.eEventMode.BLOCKING_EVENT);
                         }
                     }
                     else
@@ -138,11 +138,11 @@ namespace Galritra.Objects
                         {
                             // The left and right branches bind the same routing destination. Only
                             // the follow-mode branch picks a side-specific controller.
-                            FaderLayerAssignment.AddAssignment(OledArray[OledNumberCount].Name, Globals.STR_AudioDeviceName, (ushort)((ushort)StateVariableIDs.NamedRoutingDestinationIds.MixBusPanMeterSelectLeft1 + BusNumber), (ushort)StateVariableIDs.OutputChannelSvIds.MixPan, (ushort)StateVariableIDs.OutputChannelSvIds.MixPan, Message.eConnectionControlCodes.SERIAL_CODES_AND_CONNECTION_CLOSED, Message.eEventMode.BLOCKING_EVENT);
+                            FaderLayerAssignment.AddAssignment(OledArray[OledNumberCount].Name, Globals.STR_AudioDeviceName, (ushort)((ushort)StateVariableIDs.NamedRoutingDestinationIds.MixBusPanMeterSelectLeft1 + BusNumber), (ushort)StateVariableIDs.OutputChannelSvIds.Mix_Pan, (ushort)StateVariableIDs.OutputChannelSvIds.Mix_Pan, Message.eConnectionControlCodes.SERIAL_CODES_AND_CONNECTION_CLOSED, Message.eEventMode.BLOCKING_EVENT);
                         }
                         else if (MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_RightMasterSurfaceName || MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_RightSlaveSurfaceName)
                         {
-                            FaderLayerAssignment.AddAssignment(OledArray[OledNumberCount].Name, Globals.STR_AudioDeviceName, (ushort)((ushort)StateVariableIDs.NamedRoutingDestinationIds.MixBusPanMeterSelectLeft1 + BusNumber), (ushort)StateVariableIDs.OutputChannelSvIds.MixPan, (ushort)StateVariableIDs.OutputChannelSvIds.MixPan, Message.eConnectionControlCodes.SERIAL_CODES_AND_CONNECTION_CLOSED, Message.eEventMode.BLOCKING_EVENT);
+                            FaderLayerAssignment.AddAssignment(OledArray[OledNumberCount].Name, Globals.STR_AudioDeviceName, (ushort)((ushort)StateVariableIDs.NamedRoutingDestinationIds.MixBusPanMeterSelectLeft1 + BusNumber), (ushort)StateVariableIDs.OutputChannelSvIds.Mix_Pan, (ushort)StateVariableIDs.OutputChannelSvIds.Mix_Pan, Message.eConnectionControlCodes.SERIAL_CODES_AND_CONNECTION_CLOSED, Message.eEventMode.BLOCKING_EVENT);
                         }
                     }
 
@@ -178,7 +178,7 @@ namespace Galritra.Objects
             {
                 // Each select key is bound to a different switch state variable, Select_ON_SW1
                 // plus the slot.
-                FaderLayerAssignment.AddAssignment(Name, VcaControllerNames[1 + OledCount], (ushort)StateVariableIDs.OLedSvIds.DataI, ushort.MaxValue, (ushort)(StateVariableIDs.LayerCtlSvIds.Select_ON_SW1 + OledCount), Message.eConnectionControlCodes.SERIAL_CODES_AND_CONNECTION_CLOSED, Message.eEventMode.BLOCKING_EVENT);
+                FaderLayerAssignment.AddAssignment(Name, VcaControllerNames[1 + OledCount], (ushort)StateVariableIDs.OLedSvIds.DataI, ushort.MaxValue, (ushort)(StateVariableIDs.LayerCtlSvIds.ChannelSelectSw01 + OledCount), Message.eConnectionControlCodes.SERIAL_CODES_AND_CONNECTION_CLOSED, Message.eEventMode.BLOCKING_EVENT);
 
                 FaderLayerAssignment.AddAssignment(LayerOnSwNames[OledCount], VcaControllerNames[1 + OledCount], (ushort)2, (ushort)0, (ushort)EnumSelectOnSwitchMembersSVs.HotStatus, Message.eConnectionControlCodes.SERIAL_CODES_AND_CONNECTION_CLOSED, Message.eEventMode.BLOCKING_EVENT);
 
@@ -236,7 +236,7 @@ namespace Galritra.Objects
 
             for (ushort OledCount = 0; OledCount < NumberOfMultiChannelSlots; OledCount++)
             {
-                FaderLayerAssignment.AddAssignment(Name, VcaControllerNames[1 + OledCount], (ushort)StateVariableIDs.OLedSvIds.DataI, ushort.MaxValue, (ushort)(StateVariableIDs.LayerCtlSvIds.Select_ON_SW1 + OledCount), Message.eConnectionControlCodes.SERIAL_CODES_AND_CONNECTION_CLOSED, Message.eEventMode.BLOCKING_EVENT);
+                FaderLayerAssignment.AddAssignment(Name, VcaControllerNames[1 + OledCount], (ushort)StateVariableIDs.OLedSvIds.DataI, ushort.MaxValue, (ushort)(StateVariableIDs.LayerCtlSvIds.ChannelSelectSw01 + OledCount), Message.eConnectionControlCodes.SERIAL_CODES_AND_CONNECTION_CLOSED, Message.eEventMode.BLOCKING_EVENT);
 
                 // Bus pan-on is offset the same way as the fader level above.
                 FaderLayerAssignment.AddAssignment(LayerOnSwNames[OledCount], VcaControllerNames[1 + OledCount], (ushort)(StateVariableIDs.VcaControllerSvIds.VcaBusButtonPanOn + MySurfaceDM.BusBarMultiInfo.SelectedBusProperty), (ushort)0, (ushort)EnumSelectOnSwitchMembersSVs.HotStatus, Message.eConnectionControlCodes.SERIAL_CODES_AND_CONNECTION_CLOSED, Message.eEventMode.BLOCKING_EVENT);
@@ -285,11 +285,11 @@ namespace Galritra.Objects
                     // A process on neither side gets no pan assignment on its displays.
                     if (MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_LeftMasterSurfaceName || MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_LeftSlaveSurfaceName)
                     {
-                        FaderLayerAssignment.AddAssignment(OledArray[OledBarCount].Name, LeftMonitorModeControllerName, (ushort)StateVariableIDs.LayerCtlSvIds.SystemSelectStatus, (ushort)StateVariableIDs.OutputChannelSvIds.MixPan, (ushort)StateVariableIDs.OutputChannelSvIds.MixPan, Message.eConnectionControlCodes.SERIAL_CODES_AND_CONNECTION_CLOSED, Message.eEventMode.BLOCKING_EVENT);
+                        FaderLayerAssignment.AddAssignment(OledArray[OledBarCount].Name, LeftMonitorModeControllerName, (ushort)StateVariableIDs.LayerCtlSvIds.SystemSelectStatus, (ushort)StateVariableIDs.OutputChannelSvIds.Mix_Pan, (ushort)StateVariableIDs.OutputChannelSvIds.Mix_Pan, Message.eConnectionControlCodes.SERIAL_CODES_AND_CONNECTION_CLOSED, Message.eEventMode.BLOCKING_EVENT);
                     }
                     else if (MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_RightMasterSurfaceName || MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_RightSlaveSurfaceName)
                     {
-                        FaderLayerAssignment.AddAssignment(OledArray[OledBarCount].Name, RightMonitorModeControllerName, (ushort)StateVariableIDs.LayerCtlSvIds.SystemSelectStatus, (ushort)StateVariableIDs.OutputChannelSvIds.MixPan, (ushort)StateVariableIDs.OutputChannelSvIds.MixPan, Message.eConnectionControlCodes.SERIAL_CODES_AND_CONNECTION_CLOSED, Message.eEventMode.BLOCKING_EVENT);
+                        FaderLayerAssignment.AddAssignment(OledArray[OledBarCount].Name, RightMonitorModeControllerName, (ushort)StateVariableIDs.LayerCtlSvIds.SystemSelectStatus, (ushort)StateVariableIDs.OutputChannelSvIds.Mix_Pan, (ushort)StateVariableIDs.OutputChannelSvIds.Mix_Pan, Message.eConnectionControlCodes.SERIAL_CODES_AND_CONNECTION_CLOSED, Message.eEventMode.BLOCKING_EVENT);
                     }
                 }
                 else
@@ -400,7 +400,7 @@ namespace Galritra.Objects
                 }
                 else
                 {
-                    SwapSw.updateSwitchStatus((byte)SwitchColours.Off);
+                    SwapSw.updateSwitchStatus((byte)SwitchColours.OFF);
                     MySurfaceDM.Dispatcher.BeginInvoke(new Etype_MainSurface.MultiChannelView.UpdateSwapWindow(MySurfaceDM.MyMultiChannelWindow.SwapWindowUpdate), false, 1, 2);
                 }
 

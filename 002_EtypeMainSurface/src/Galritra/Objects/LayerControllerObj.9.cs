@@ -376,8 +376,8 @@ namespace Galritra.Objects
             SvFunctionMap.Add((ushort)LayerCtlSvIds.OutputLCRstatus , LCRStatusSwitchFunction);
 
             VcaLayerSv = new StateVarsSwitch(0);
-            SvMap.Add(LayerCtlSvIds.VCALayerSw, VcaLayerSv);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.VCALayerSw , LayerProcessor);
+            SvMap.Add(LayerCtlSvIds.VcaLayer, VcaLayerSv);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.VcaLayer , LayerProcessor);
 
             ScrollLeftSv = new StateVarsSwitch(0);
             SvMap.Add(LayerCtlSvIds.ScrollLSw, ScrollLeftSv);
@@ -388,31 +388,31 @@ namespace Galritra.Objects
             SvFunctionMap.Add((ushort)LayerCtlSvIds.ScrollRSw , LayerProcessor);
 
             GEQSv = new StateVarsSwitch(0);
-            SvMap.Add(LayerCtlSvIds.GeqSw, GEQSv);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.GeqSw , LayerProcessor);
+            SvMap.Add(LayerCtlSvIds.GEQ, GEQSv);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.GEQ , LayerProcessor);
 
             FollowSv = new StateVarsSwitch(0);
-            SvMap.Add(LayerCtlSvIds.FollowSw, FollowSv);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.FollowSw , LayerProcessor);
+            SvMap.Add(LayerCtlSvIds.Follow, FollowSv);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.Follow , LayerProcessor);
 
             SwapSv = new StateVarsSwitch(0);
-            SvMap.Add(LayerCtlSvIds.SwapSw, SwapSv);
+            SvMap.Add(LayerCtlSvIds.Swap, SwapSv);
             // Swap goes to SwapControls instead of LayerProcessor, so a swap press is not treated
             // like a change of layer.
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.SwapSw , SwapControls);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.Swap , SwapControls);
 
             GoToLayerSv = new StateVarsSwitch(0);
-            SvMap.Add(LayerCtlSvIds.GoToLayerSW, GoToLayerSv);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.GoToLayerSW , LayerProcessor);
+            SvMap.Add(LayerCtlSvIds.GOTOLayer, GoToLayerSv);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.GOTOLayer , LayerProcessor);
 
             ScreenSwipeSv = new StateVarsSwitch(0);
-            SvMap.Add(LayerCtlSvIds.ScreenSwipeSv, ScreenSwipeSv);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.ScreenSwipeSv, LayerProcessor);
+            SvMap.Add(LayerCtlSvIds.ScreenSwipe, ScreenSwipeSv);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.ScreenSwipe, LayerProcessor);
 
             // UpdateIORack_SV is created with its field, not here, so it is registered without a
             // new instance like the other switches in this group get.
-            SvMap.Add(LayerCtlSvIds.UpdateIORack_Sv, UpdateIORack_SV);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.UpdateIORack_Sv , UpdateIORackFunction);
+            SvMap.Add(LayerCtlSvIds.UpdateIORack, UpdateIORack_SV);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.UpdateIORack , UpdateIORackFunction);
 
             #endregion
 
@@ -421,35 +421,35 @@ namespace Galritra.Objects
             // The copy, cue ripple and safe state variables are already created at their fields,
             // so here they are only put into the maps. Each id may be added only once, because
             // Dictionary.Add throws on a duplicate key.
-            SvMap.Add(LayerCtlSvIds.CopyActivateSV, CopyActivateSV);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.CopyActivateSV , CopyActivateFunction);
-            SvMap.Add(LayerCtlSvIds.CopyDataSV, CopyDataSV);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.CopyDataSV , CopyDataFunction);
+            SvMap.Add(LayerCtlSvIds.CopyActivate, CopyActivateSV);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.CopyActivate , CopyActivateFunction);
+            SvMap.Add(LayerCtlSvIds.CopyData, CopyDataSV);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.CopyData , CopyDataFunction);
             SvMap.Add(LayerCtlSvIds.CopyAssignOnSw, CopyAssignOnSV);
             SvFunctionMap.Add((ushort)LayerCtlSvIds.CopyAssignOnSw, CopyAssignFunction);
             
-            SvMap.Add(LayerCtlSvIds.Safe_assign_Sv, SafeAssignOnSV);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.Safe_assign_Sv , SafeAssignFunction);
+            SvMap.Add(LayerCtlSvIds.SafeAssign, SafeAssignOnSV);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.SafeAssign , SafeAssignFunction);
 
-            SvMap.Add(LayerCtlSvIds.CueRippleActivateSV, CueRippleActivateSV);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.CueRippleActivateSV , CueRippleActivateFunction);
-            SvMap.Add(LayerCtlSvIds.CueRippleDataSelectionSV, CueRippleDataSelectionSV);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.CueRippleDataSelectionSV , CueRippleDataFunction);
-            SvMap.Add(LayerCtlSvIds.CueRippleChannelDataReqSV, CueRippleChannelDataReqSV);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.CueRippleChannelDataReqSV , CueRippleChannelDataReqFunction);
-            SvMap.Add(LayerCtlSvIds.CueRippleData4ChannelSV, CueRippleData4ChannelSV);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.CueRippleData4ChannelSV , CueRippleData4ChannelFunction);
-            SvMap.Add(LayerCtlSvIds.CueRippleSelectedChannelsSV, CueRippleSelectedChannelsSV);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.CueRippleSelectedChannelsSV, CueRippleSelectedChannelsFunction);
+            SvMap.Add(LayerCtlSvIds.CueRippleActivate, CueRippleActivateSV);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.CueRippleActivate , CueRippleActivateFunction);
+            SvMap.Add(LayerCtlSvIds.CueRippleDataSelection, CueRippleDataSelectionSV);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.CueRippleDataSelection , CueRippleDataFunction);
+            SvMap.Add(LayerCtlSvIds.CueRippleChannelDataReq, CueRippleChannelDataReqSV);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.CueRippleChannelDataReq , CueRippleChannelDataReqFunction);
+            SvMap.Add(LayerCtlSvIds.CueRippleData4Channel, CueRippleData4ChannelSV);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.CueRippleData4Channel , CueRippleData4ChannelFunction);
+            SvMap.Add(LayerCtlSvIds.CueRippleSelectedChannels, CueRippleSelectedChannelsSV);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.CueRippleSelectedChannels, CueRippleSelectedChannelsFunction);
             SvMap.Add(LayerCtlSvIds.CueRippleAssignOnSw, CueRippleAssignOnSV);
             SvFunctionMap.Add((ushort)LayerCtlSvIds.CueRippleAssignOnSw, CueRippleAssignFunction);
 
-            SvMap.Add(LayerCtlSvIds.SafeActivateSV, SafeActivateSV);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.SafeActivateSV, SafeActivateFunction);
-            SvMap.Add(LayerCtlSvIds.SafeIndicationSV, SafeIndicationSV);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.SafeIndicationSV , SafeIndicationFunction);
-            SvMap.Add(LayerCtlSvIds.SafeDataSV, SafeDataSV);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.SafeDataSV, SafeDataFunction);
+            SvMap.Add(LayerCtlSvIds.SafeActivate, SafeActivateSV);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.SafeActivate, SafeActivateFunction);
+            SvMap.Add(LayerCtlSvIds.SafeIndication, SafeIndicationSV);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.SafeIndication , SafeIndicationFunction);
+            SvMap.Add(LayerCtlSvIds.SafeData, SafeDataSV);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.SafeData, SafeDataFunction);
             #endregion
 
             
@@ -461,8 +461,8 @@ namespace Galritra.Objects
             SvMap.Add(LayerCtlSvIds.MapOnScreenChannelNames, MapofOnScreenChannelNames);
 
 
-            SvMap.Add(LayerCtlSvIds.LockConsoleSv, LockConsoleSv);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.LockConsoleSv, LockConsoleFunction);
+            SvMap.Add(LayerCtlSvIds.LockConsole, LockConsoleSv);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.LockConsole, LockConsoleFunction);
 
             // The switch objects are attached before the loops below. The debug window links at
             // the end of the constructor use OnSwitchArray, SoloSwitchArray, SelectSwitchArray and
@@ -478,29 +478,29 @@ namespace Galritra.Objects
                 SoloSwitchSvArray[_i] = new StateVarsSwitch(0);
                 // Solo state variables go into SvMap with no handler in SvFunctionMap. Channel
                 // open, on the other hand, gets ChannelOpen_Function.
-                SvMap.Add((LayerCtlSvIds)(LayerCtlSvIds.SoloSw_1_16 + _i), SoloSwitchSvArray[_i]);
+                SvMap.Add((LayerCtlSvIds)(LayerCtlSvIds.ChannelSoloSw01 + _i), SoloSwitchSvArray[_i]);
 
 
                 ChannelOpenSvArray[_i] = new StateVarsSwitch(0);
-                SvMap.Add((LayerCtlSvIds)(LayerCtlSvIds.ChannelOpenSw_1_16 + _i), ChannelOpenSvArray[_i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.ChannelOpenSw_1_16 + _i), ChannelOpen_Function);
+                SvMap.Add((LayerCtlSvIds)(LayerCtlSvIds.ChannelOpen01 + _i), ChannelOpenSvArray[_i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.ChannelOpen01 + _i), ChannelOpen_Function);
             }
 
             for (int _i = 0; _i < (int)BaseObject.NumberOfLayerFaders; _i++)
             {
                 SelectSwitchSvArray[_i] = new StateVarsSwitch(0);
-                SvMap.Add((LayerCtlSvIds)(LayerCtlSvIds.SelectSw_1_16 + _i), SelectSwitchSvArray[_i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.SelectSw_1_16 + _i), SelectFunction);
+                SvMap.Add((LayerCtlSvIds)(LayerCtlSvIds.ChannelSelectSw01 + _i), SelectSwitchSvArray[_i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.ChannelSelectSw01 + _i), SelectFunction);
 
                 //Displaystatusblock Statusvariables
                 DisplayStatusBlockSv[_i] = new StateVarsBlock(new byte[1]);
-                SvMap.Add((LayerCtlSvIds)(LayerCtlSvIds.DisplayStatusBlockSv_1_16 + _i), DisplayStatusBlockSv[_i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.DisplayStatusBlockSv_1_16 + _i), DisplayDataBlockFunction);
+                SvMap.Add((LayerCtlSvIds)(LayerCtlSvIds.DisplayDataBlock_01 + _i), DisplayStatusBlockSv[_i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.DisplayDataBlock_01 + _i), DisplayDataBlockFunction);
 
 
                 InfoSwitchSvArray[_i] = new StateVarsSwitch(0);
-                SvMap.Add((LayerCtlSvIds)(LayerCtlSvIds.InfoSw + _i), InfoSwitchSvArray[_i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.InfoSw + _i), InfoSelectFunction);
+                SvMap.Add((LayerCtlSvIds)(LayerCtlSvIds.InfoSelect01 + _i), InfoSwitchSvArray[_i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.InfoSelect01 + _i), InfoSelectFunction);
 
                 // Each created switch takes the next handle from currentHandle and is put into
                 // both the handle map and the name map. Because of that, handles and names must be
@@ -510,15 +510,15 @@ namespace Galritra.Objects
                 MySurfaceDM.ObjectNameMap.Add(InfoSwitchArray[_i].Name, InfoSwitchArray[_i]);
 
                 VcaInfoSwitchSvArray[_i] = new StateVarsSwitch(0);
-                SvMap.Add((LayerCtlSvIds)(LayerCtlSvIds.VcaInfoSw + _i), VcaInfoSwitchSvArray[_i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.VcaInfoSw + _i), VcaInfoSelectFunction);
+                SvMap.Add((LayerCtlSvIds)(LayerCtlSvIds.VcaInfoSelect01 + _i), VcaInfoSwitchSvArray[_i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.VcaInfoSelect01 + _i), VcaInfoSelectFunction);
                 VcaInfoSwitchArray[_i] = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.VcaInfoSwNames[_i]);
                 MySurfaceDM.ObjectHandleMap.Add(VcaInfoSwitchArray[_i].Handle, VcaInfoSwitchArray[_i]);
                 MySurfaceDM.ObjectNameMap.Add(VcaInfoSwitchArray[_i].Name, VcaInfoSwitchArray[_i]);
 
                 UserGroupSwitchSvArray[_i] = new StateVarsSwitch(0);
-                SvMap.Add((LayerCtlSvIds)(LayerCtlSvIds.User_Groups_Sw + _i), UserGroupSwitchSvArray[_i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.User_Groups_Sw + _i), UsergroupFunction);
+                SvMap.Add((LayerCtlSvIds)(LayerCtlSvIds.UserGroup_Sw01 + _i), UserGroupSwitchSvArray[_i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.UserGroup_Sw01 + _i), UsergroupFunction);
                 UserGroupSwitchArray[_i] = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.UserGroupsSwNames[_i]);
                 MySurfaceDM.ObjectHandleMap.Add(UserGroupSwitchArray[_i].Handle, UserGroupSwitchArray[_i]);
                 MySurfaceDM.ObjectNameMap.Add(UserGroupSwitchArray[_i].Name, UserGroupSwitchArray[_i]);
@@ -527,34 +527,34 @@ namespace Galritra.Objects
 
 
                 MultiBusRowA_SwitchSvArray[_i] = new StateVarsSwitch(0);
-                SvMap.Add((LayerCtlSvIds)(LayerCtlSvIds.MultiBusRowAsw_1_16 + _i), MultiBusRowA_SwitchSvArray[_i]);
+                SvMap.Add((LayerCtlSvIds)(LayerCtlSvIds.MultiBusRowA_Sw01 + _i), MultiBusRowA_SwitchSvArray[_i]);
                 // All four multi-bus rows go to LayerProcessor, which is the same handler the
                 // layer switches use. The row is told apart by the id of the state variable.
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBusRowAsw_1_16 + _i), LayerProcessor);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBusRowA_Sw01 + _i), LayerProcessor);
                 MultiBusRowA_SwitchArray[_i] = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBusSw_A_Names[_i]);
                 MySurfaceDM.ObjectHandleMap.Add(MultiBusRowA_SwitchArray[_i].Handle, MultiBusRowA_SwitchArray[_i]);
                 MySurfaceDM.ObjectNameMap.Add(MultiBusRowA_SwitchArray[_i].Name, MultiBusRowA_SwitchArray[_i]);
 
 
                 MultiBusRowB_SwitchSvArray[_i] = new StateVarsSwitch(0);
-                SvMap.Add((LayerCtlSvIds)(LayerCtlSvIds.MultiBusRowBsw_1_16 + _i), MultiBusRowB_SwitchSvArray[_i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBusRowBsw_1_16 + _i), LayerProcessor);
+                SvMap.Add((LayerCtlSvIds)(LayerCtlSvIds.MultiBusRowB_Sw01 + _i), MultiBusRowB_SwitchSvArray[_i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBusRowB_Sw01 + _i), LayerProcessor);
                 MultiBusRowB_SwitchArray[_i] = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBusSw_B_Names[_i]);
                 MySurfaceDM.ObjectHandleMap.Add(MultiBusRowB_SwitchArray[_i].Handle, MultiBusRowB_SwitchArray[_i]);
                 MySurfaceDM.ObjectNameMap.Add(MultiBusRowB_SwitchArray[_i].Name, MultiBusRowB_SwitchArray[_i]);
 
 
                 MultiBusRowC_SwitchSvArray[_i] = new StateVarsSwitch(0);
-                SvMap.Add((LayerCtlSvIds)(LayerCtlSvIds.MultiBusRowCsw_1_16 + _i), MultiBusRowC_SwitchSvArray[_i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBusRowCsw_1_16 + _i), LayerProcessor);
+                SvMap.Add((LayerCtlSvIds)(LayerCtlSvIds.MultiBusRowC_Sw01 + _i), MultiBusRowC_SwitchSvArray[_i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBusRowC_Sw01 + _i), LayerProcessor);
                 MultiBusRowC_SwitchArray[_i] = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBusSw_C_Names[_i]);
                 MySurfaceDM.ObjectHandleMap.Add(MultiBusRowC_SwitchArray[_i].Handle, MultiBusRowC_SwitchArray[_i]);
                 MySurfaceDM.ObjectNameMap.Add(MultiBusRowC_SwitchArray[_i].Name, MultiBusRowC_SwitchArray[_i]);
 
 
                 MultiBusRowD_SwitchSvArray[_i] = new StateVarsSwitch(0);
-                SvMap.Add((LayerCtlSvIds)(LayerCtlSvIds.MultiBusRowDsw_1_16 + _i), MultiBusRowD_SwitchSvArray[_i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBusRowDsw_1_16 + _i), LayerProcessor);
+                SvMap.Add((LayerCtlSvIds)(LayerCtlSvIds.MultiBusRowD_Sw01 + _i), MultiBusRowD_SwitchSvArray[_i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBusRowD_Sw01 + _i), LayerProcessor);
                 MultiBusRowD_SwitchArray[_i] = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBusSw_D_Names[_i]);
                 MySurfaceDM.ObjectHandleMap.Add(MultiBusRowD_SwitchArray[_i].Handle, MultiBusRowD_SwitchArray[_i]);
                 MySurfaceDM.ObjectNameMap.Add(MultiBusRowD_SwitchArray[_i].Name, MultiBusRowD_SwitchArray[_i]);
@@ -566,46 +566,46 @@ namespace Galritra.Objects
             // order, from index 0 to 8. Changing the order of that name list changes which switch
             // is bound to which state variable.
             MultiBus_CollaspedSwitchSv = new StateVarsSwitch(0);
-            SvMap.Add(LayerCtlSvIds.MultiBusCollaspedSwitchSv, MultiBus_CollaspedSwitchSv);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.MultiBusCollaspedSwitchSv, LayerProcessor);
+            SvMap.Add(LayerCtlSvIds.MultiBus_CollaspedSw, MultiBus_CollaspedSwitchSv);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.MultiBus_CollaspedSw, LayerProcessor);
             MultiBus_CollaspedSwitch = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBus_FunctionsSw_Names[0]);
             MySurfaceDM.ObjectHandleMap.Add(MultiBus_CollaspedSwitch.Handle, MultiBus_CollaspedSwitch);
             MySurfaceDM.ObjectNameMap.Add(MultiBus_CollaspedSwitch.Name, MultiBus_CollaspedSwitch);
 
             MultiBus_CopyFromMainSv = new StateVarsSwitch(0);
-            SvMap.Add(LayerCtlSvIds.MultiBusCopyFromMainSv, MultiBus_CopyFromMainSv);
+            SvMap.Add(LayerCtlSvIds.MultiBus_CopyFromMainSw, MultiBus_CopyFromMainSv);
             // The copy from main, copy from bus, paste and solo follow switches each have their
             // own handler. Collapse, bus VCA and the three GEQ switches go through LayerProcessor.
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.MultiBusCopyFromMainSv, MultiBusRow_CopyFromMain_Function);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.MultiBus_CopyFromMainSw, MultiBusRow_CopyFromMain_Function);
             MultiBus_CopyFromMainSwitch = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBus_FunctionsSw_Names[1]);
             MySurfaceDM.ObjectHandleMap.Add(MultiBus_CopyFromMainSwitch.Handle, MultiBus_CopyFromMainSwitch);
             MySurfaceDM.ObjectNameMap.Add(MultiBus_CopyFromMainSwitch.Name, MultiBus_CopyFromMainSwitch);
 
             MultiBus_CopyFromBusSv = new StateVarsSwitch(0);
-            SvMap.Add(LayerCtlSvIds.MultiBusCopyFromBusSv, MultiBus_CopyFromBusSv);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.MultiBusCopyFromBusSv, MultiBusRow_CopyFromBus_Function);
+            SvMap.Add(LayerCtlSvIds.MultiBus_CopyFromBusSw, MultiBus_CopyFromBusSv);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.MultiBus_CopyFromBusSw, MultiBusRow_CopyFromBus_Function);
             MultiBus_CopyFromBusSwitch = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBus_FunctionsSw_Names[2]);
             MySurfaceDM.ObjectHandleMap.Add(MultiBus_CopyFromBusSwitch.Handle, MultiBus_CopyFromBusSwitch);
             MySurfaceDM.ObjectNameMap.Add(MultiBus_CopyFromBusSwitch.Name, MultiBus_CopyFromBusSwitch);
 
             MultiBus_PasteSv = new StateVarsSwitch(0);
-            SvMap.Add(LayerCtlSvIds.MultiBusPasteSv, MultiBus_PasteSv);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.MultiBusPasteSv, MultiBusRow_Paste_Function);
+            SvMap.Add(LayerCtlSvIds.MultiBus_PasteSw, MultiBus_PasteSv);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.MultiBus_PasteSw, MultiBusRow_Paste_Function);
             MultiBus_PasteSwitch = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBus_FunctionsSw_Names[3]);
             MySurfaceDM.ObjectHandleMap.Add(MultiBus_PasteSwitch.Handle, MultiBus_PasteSwitch);
             MySurfaceDM.ObjectNameMap.Add(MultiBus_PasteSwitch.Name, MultiBus_PasteSwitch);
 
             
             MultiBus_SoloFollowSv = new StateVarsSwitch(0);
-            SvMap.Add(LayerCtlSvIds.MultiBusSoloFollowSv, MultiBus_SoloFollowSv);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.MultiBusSoloFollowSv, MultiBusRow_SoloFollow_Function);
+            SvMap.Add(LayerCtlSvIds.MultiBus_SoloFollowSw, MultiBus_SoloFollowSv);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.MultiBus_SoloFollowSw, MultiBusRow_SoloFollow_Function);
             MultiBus_SoloFollowSwitch = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBus_FunctionsSw_Names[4]);
             MySurfaceDM.ObjectHandleMap.Add(MultiBus_SoloFollowSwitch.Handle, MultiBus_SoloFollowSwitch);
             MySurfaceDM.ObjectNameMap.Add(MultiBus_SoloFollowSwitch.Name, MultiBus_SoloFollowSwitch);
 
             MultiBus_BusVCASv = new StateVarsSwitch(0);
-            SvMap.Add(LayerCtlSvIds.MultiBusBusVCASv, MultiBus_BusVCASv);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.MultiBusBusVCASv, LayerProcessor);
+            SvMap.Add(LayerCtlSvIds.MultiBus_BusVCASw, MultiBus_BusVCASv);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.MultiBus_BusVCASw, LayerProcessor);
             MultiBus_BusVCASwitch = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBus_FunctionsSw_Names[5]);
             MySurfaceDM.ObjectHandleMap.Add(MultiBus_BusVCASwitch.Handle, MultiBus_BusVCASwitch);
             MySurfaceDM.ObjectNameMap.Add(MultiBus_BusVCASwitch.Name, MultiBus_BusVCASwitch);
@@ -613,22 +613,22 @@ namespace Galritra.Objects
          
 
             MultiBus_BusGEQSv = new StateVarsSwitch(0);
-            SvMap.Add(LayerCtlSvIds.MultiBusBusGEQSv, MultiBus_BusGEQSv);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.MultiBusBusGEQSv, LayerProcessor );
+            SvMap.Add(LayerCtlSvIds.MultiBus_BusGEQSw, MultiBus_BusGEQSv);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.MultiBus_BusGEQSw, LayerProcessor );
             MultiBus_BusGEQSwitch = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBus_FunctionsSw_Names[6]);
             MySurfaceDM.ObjectHandleMap.Add(MultiBus_BusGEQSwitch.Handle, MultiBus_BusGEQSwitch);
             MySurfaceDM.ObjectNameMap.Add(MultiBus_BusGEQSwitch.Name, MultiBus_BusGEQSwitch);
 
             MultiBus_FreqGEQSv = new StateVarsSwitch(0);
-            SvMap.Add(LayerCtlSvIds.MultiBusFreqGEQSv, MultiBus_FreqGEQSv);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.MultiBusFreqGEQSv, LayerProcessor);
+            SvMap.Add(LayerCtlSvIds.MultiBus_FreqGEQSw, MultiBus_FreqGEQSv);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.MultiBus_FreqGEQSw, LayerProcessor);
             MultiBus_FreqGEQSwitch = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBus_FunctionsSw_Names[7]);
             MySurfaceDM.ObjectHandleMap.Add(MultiBus_FreqGEQSwitch.Handle, MultiBus_FreqGEQSwitch);
             MySurfaceDM.ObjectNameMap.Add(MultiBus_FreqGEQSwitch.Name, MultiBus_FreqGEQSwitch);
 
             MultiBus_DoneGEQSv = new StateVarsSwitch(0);
-            SvMap.Add(LayerCtlSvIds.MultiBusDoneGEQSv, MultiBus_DoneGEQSv);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.MultiBusDoneGEQSv, LayerProcessor);
+            SvMap.Add(LayerCtlSvIds.MultiBus_DoneGEQSw, MultiBus_DoneGEQSv);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.MultiBus_DoneGEQSw, LayerProcessor);
             MultiBus_DoneGEQSwitch = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBus_FunctionsSw_Names[8]);
             MySurfaceDM.ObjectHandleMap.Add(MultiBus_DoneGEQSwitch.Handle, MultiBus_DoneGEQSwitch);
             MySurfaceDM.ObjectNameMap.Add(MultiBus_DoneGEQSwitch.Name, MultiBus_DoneGEQSwitch);
@@ -783,7 +783,7 @@ namespace Galritra.Objects
 
             // Every channel open group from 1_16 to 241_256 points to the whole debug window
             // object, not to a single control on it.
-            WindObjMap.Add(LayerCtlSvIds.ChannelOpenSw_1_16, MySurfaceDM.MyDebugWindows);
+            WindObjMap.Add(LayerCtlSvIds.ChannelOpen01, MySurfaceDM.MyDebugWindows);
             WindObjMap.Add(LayerCtlSvIds.ChannelOpenSw_17_32, MySurfaceDM.MyDebugWindows);
             WindObjMap.Add(LayerCtlSvIds.ChannelOpenSw_33_48, MySurfaceDM.MyDebugWindows);
             WindObjMap.Add(LayerCtlSvIds.ChannelOpenSw_49_64, MySurfaceDM.MyDebugWindows);

@@ -186,8 +186,8 @@ namespace Galritra.Objects
                     {
                         // A blank strip has its switches turned off in both states, so it shows no
                         // lit state whatever the value.
-                        OnSwitchArray[StripIndex].SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off);
-                        SoloSwitchArray[StripIndex].SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off);
+                        OnSwitchArray[StripIndex].SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF);
+                        SoloSwitchArray[StripIndex].SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF);
 
                         // A blank strip uses 65535 as the fader target in place of the usual 1.
                         HardwareSet.AddAssignment(LayerFaderNames[StripIndex], CustomSet.AudioChannelName, CustomSet.ConnectionIds[0], (ushort)65535, (ushort)2, Message.eConnectionControlCodes.in_flt, Message.eEventMode.Nothing);

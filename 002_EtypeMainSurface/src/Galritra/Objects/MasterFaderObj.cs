@@ -396,22 +396,22 @@ namespace Galritra.Objects
             FaderAss.Add(FaderAss3);
             FaderAss.Add(FaderAss4);
 
-            UserBtn1Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroupUserOptions1), false, false);
-            UserBtn2Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroupUserOptions2), false, false);
-            UserBtn3Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroupUserOptions3), false, false);
-            UserBtn4Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroupUserOptions4), false, false);
-            UserBtn5Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroupUserOptions5), false, false);
-            UserBtn6Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroupUserOptions6), false, false);
-            UserBtn7Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroupUserOptions7), false, false);
-            UserBtn8Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroupUserOptions8), false, false);
-            UserBtn9Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroupUserOptions1), false, false);
-            UserBtn10Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroupUserOptions2), false, false);
-            UserBtn11Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroupUserOptions3), false, false);
-            UserBtn12Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroupUserOptions4), false, false);
-            UserBtn13Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroupUserOptions5), false, false);
-            UserBtn14Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroupUserOptions6), false, false);
-            UserBtn15Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroupUserOptions7), false, false);
-            UserBtn16Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroupUserOptions8), false, false);
+            UserBtn1Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroup1_UserOption), false, false);
+            UserBtn2Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroup2_UserOption), false, false);
+            UserBtn3Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroup3_UserOption), false, false);
+            UserBtn4Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroup4_UserOption), false, false);
+            UserBtn5Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroup5_UserOption), false, false);
+            UserBtn6Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroup6_UserOption), false, false);
+            UserBtn7Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroup7_UserOption), false, false);
+            UserBtn8Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroup8_UserOption), false, false);
+            UserBtn9Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroup1_UserOption), false, false);
+            UserBtn10Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroup2_UserOption), false, false);
+            UserBtn11Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroup3_UserOption), false, false);
+            UserBtn12Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroup4_UserOption), false, false);
+            UserBtn13Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroup5_UserOption), false, false);
+            UserBtn14Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroup6_UserOption), false, false);
+            UserBtn15Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroup7_UserOption), false, false);
+            UserBtn16Sv = new StateVarsString(UserOptionDataObj.GetNameFromSvid(StateVariableIDs.MuteGroupUserOptions.MuteGroup8_UserOption), false, false);
             ButtonFlipSv = new StateVarsSwitch(0, false, false);
 
             SelectList = new List<StateVarsSwitch>();
@@ -545,23 +545,23 @@ namespace Galritra.Objects
             // channels when the surface connects.
             ActiveLayerStart();
 
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.Btn1, UserBtn1Sv);
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.Btn2, UserBtn2Sv);
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.Btn3, UserBtn3Sv);
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.Btn4, UserBtn4Sv);
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.Btn5, UserBtn5Sv);
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.Btn6, UserBtn6Sv);
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.Btn7, UserBtn7Sv);
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.Btn8, UserBtn8Sv);
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.Btn9, UserBtn9Sv);
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.Btn10, UserBtn10Sv);
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.Btn11, UserBtn11Sv);
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.Btn12, UserBtn12Sv);
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.Btn13, UserBtn13Sv);
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.Btn14, UserBtn14Sv);
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.Btn15, UserBtn15Sv);
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.Btn16, UserBtn16Sv);
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.ButtonFlip, ButtonFlipSv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.UserOption_MuteGroup1, UserBtn1Sv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.UserOption_MuteGroup2, UserBtn2Sv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.UserOption_MuteGroup3, UserBtn3Sv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.UserOption_MuteGroup4, UserBtn4Sv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.UserOption_MuteGroup5, UserBtn5Sv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.UserOption_MuteGroup6, UserBtn6Sv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.UserOption_MuteGroup7, UserBtn7Sv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.UserOption_MuteGroup8, UserBtn8Sv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.UserOption_MuteGroup9, UserBtn9Sv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.UserOption_MuteGroup10, UserBtn10Sv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.UserOption_MuteGroup11, UserBtn11Sv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.UserOption_MuteGroup12, UserBtn12Sv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.UserOption_MuteGroup13, UserBtn13Sv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.UserOption_MuteGroup14, UserBtn14Sv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.UserOption_MuteGroup15, UserBtn15Sv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.UserOption_MuteGroup16, UserBtn16Sv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.ButtonFlip_UserButton, ButtonFlipSv);
 
             SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.SelectPressed1, SelectPressed1_SV);
             SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.SelectPressed2, SelectPressed2_SV);
@@ -573,13 +573,13 @@ namespace Galritra.Objects
             SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.SelectStatus3, SelectStatus3_SV);
             SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.SelectStatus4, SelectStatus4_SV);
 
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.Activate, ActivateSv);
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.RemoteActivate, RemoteActivateSv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.UserLayer_Activate, ActivateSv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.RemoteLayer_Activate, RemoteActivateSv);
 
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.Mode1, Mode1Sv);
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.Mode2, Mode2Sv);
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.Mode3, Mode3Sv);
-            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.Mode4, Mode4Sv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.InputChannel_ModeChange1, Mode1Sv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.InputChannel_ModeChange2, Mode2Sv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.InputChannel_ModeChange3, Mode3Sv);
+            SvMap.Add((MasterLayerCtrl)MasterLayerCtrl.InputChannel_ModeChange4, Mode4Sv);
 
             SelectList.Add(SelectStatus1_SV);
             SelectList.Add(SelectStatus2_SV);
@@ -587,40 +587,40 @@ namespace Galritra.Objects
             SelectList.Add(SelectStatus4_SV);
 
 
-            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.Btn9), UserOption_UpdateMuteGroupOptions);
-            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.Btn10), UserOption_UpdateMuteGroupOptions);
-            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.Btn11), UserOption_UpdateMuteGroupOptions);
-            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.Btn12), UserOption_UpdateMuteGroupOptions);
-            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.Btn13), UserOption_UpdateMuteGroupOptions);
-            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.Btn14), UserOption_UpdateMuteGroupOptions);
-            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.Btn15), UserOption_UpdateMuteGroupOptions);
-            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.Btn16), UserOption_UpdateMuteGroupOptions);
+            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.UserOption_MuteGroup9), UserOption_UpdateMuteGroupOptions);
+            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.UserOption_MuteGroup10), UserOption_UpdateMuteGroupOptions);
+            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.UserOption_MuteGroup11), UserOption_UpdateMuteGroupOptions);
+            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.UserOption_MuteGroup12), UserOption_UpdateMuteGroupOptions);
+            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.UserOption_MuteGroup13), UserOption_UpdateMuteGroupOptions);
+            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.UserOption_MuteGroup14), UserOption_UpdateMuteGroupOptions);
+            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.UserOption_MuteGroup15), UserOption_UpdateMuteGroupOptions);
+            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.UserOption_MuteGroup16), UserOption_UpdateMuteGroupOptions);
 
-            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.Btn1), UserOption_UpdateMuteGroupOptions);
-            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.Btn2), UserOption_UpdateMuteGroupOptions);
-            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.Btn3), UserOption_UpdateMuteGroupOptions);
-            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.Btn4), UserOption_UpdateMuteGroupOptions);
-            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.Btn5), UserOption_UpdateMuteGroupOptions);
-            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.Btn6), UserOption_UpdateMuteGroupOptions);
-            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.Btn7), UserOption_UpdateMuteGroupOptions);
-            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.Btn8), UserOption_UpdateMuteGroupOptions);
+            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.UserOption_MuteGroup1), UserOption_UpdateMuteGroupOptions);
+            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.UserOption_MuteGroup2), UserOption_UpdateMuteGroupOptions);
+            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.UserOption_MuteGroup3), UserOption_UpdateMuteGroupOptions);
+            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.UserOption_MuteGroup4), UserOption_UpdateMuteGroupOptions);
+            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.UserOption_MuteGroup5), UserOption_UpdateMuteGroupOptions);
+            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.UserOption_MuteGroup6), UserOption_UpdateMuteGroupOptions);
+            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.UserOption_MuteGroup7), UserOption_UpdateMuteGroupOptions);
+            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.UserOption_MuteGroup8), UserOption_UpdateMuteGroupOptions);
 
 
-            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.ButtonFlip), ButtonFlip_Update);
+            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.ButtonFlip_UserButton), ButtonFlip_Update);
 
             SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.SelectPressed1), SelectFunction);
             SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.SelectPressed2), SelectFunction);
             SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.SelectPressed3), SelectFunction);
             SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.SelectPressed4), SelectFunction);
 
-            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.Activate), ActivateLayerFunction);
+            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.UserLayer_Activate), ActivateLayerFunction);
 
-            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.Mode1), CheckModeChange);
+            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.InputChannel_ModeChange1), CheckModeChange);
 
-            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.Mode2), CheckModeChange);
+            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.InputChannel_ModeChange2), CheckModeChange);
 
-            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.Mode3), CheckModeChange);
-            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.Mode4), CheckModeChange);
+            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.InputChannel_ModeChange3), CheckModeChange);
+            SvFunctionMap.Add((ushort)(StateVariableIDs.MasterLayerCtrl.InputChannel_ModeChange4), CheckModeChange);
 
 
             // One activate value per physical user key. A press on a layer key arrives here
@@ -628,33 +628,33 @@ namespace Galritra.Objects
             for (var ctr = 0; ctr < MaxMuteGrps; ctr++)
             {
                 LayerActivates[ctr] = new StateVarsString("", false, false);
-                SvMap.Add((MasterLayerCtrl)((int)StateVariableIDs.MasterLayerCtrl.ActivateMute1 + ctr), LayerActivates[ctr]);
-                SvFunctionMap.Add((ushort)((int)StateVariableIDs.MasterLayerCtrl.ActivateMute1 + ctr), UserLayerActivateFunction);
+                SvMap.Add((MasterLayerCtrl)((int)StateVariableIDs.MasterLayerCtrl.LayerAct1 + ctr), LayerActivates[ctr]);
+                SvFunctionMap.Add((ushort)((int)StateVariableIDs.MasterLayerCtrl.LayerAct1 + ctr), UserLayerActivateFunction);
             }
 
             for (var ctr = 0; ctr < MaxUserButtons; ctr++)
             {
                 GoToSvs[ctr] = new StateVarsSwitch(0, false, false);
-                SvMap.Add((MasterLayerCtrl)((int)StateVariableIDs.MasterLayerCtrl.GoToButton1 + ctr), GoToSvs[ctr]);
+                SvMap.Add((MasterLayerCtrl)((int)StateVariableIDs.MasterLayerCtrl.GoTo1 + ctr), GoToSvs[ctr]);
             }
 
             //Add Fader and Switch Drivers
 
-            var dD = new SwitchDrv(dm, MasterSwitchRef.Fader1_On);
+            var dD = new SwitchDrv(dm, MasterSwitchRef.MasterFaderOn1);
             Generic_OnSWArray[0].AddDriverFunction((ushort)DriverIds.OConsole, dD);
-            dD = new SwitchDrv(dm, MasterSwitchRef.Fader2_On);
+            dD = new SwitchDrv(dm, MasterSwitchRef.MasterFaderOn2);
             Generic_OnSWArray[1].AddDriverFunction((ushort)DriverIds.OConsole, dD);
-            dD = new SwitchDrv(dm, MasterSwitchRef.Fader3_On);
+            dD = new SwitchDrv(dm, MasterSwitchRef.MasterFaderOn3);
             Generic_OnSWArray[2].AddDriverFunction((ushort)DriverIds.OConsole, dD);
-            dD = new SwitchDrv(dm, MasterSwitchRef.Fader4_On);
+            dD = new SwitchDrv(dm, MasterSwitchRef.MasterFaderOn4);
             Generic_OnSWArray[3].AddDriverFunction((ushort)DriverIds.OConsole, dD);
-            var dt = new SwitchDrv(dm, MasterSwitchRef.Fader1_Solo);
+            var dt = new SwitchDrv(dm, MasterSwitchRef.MasterFaderSolo1);
             Generic_SoloSwArray[0].AddDriverFunction((ushort)DriverIds.OConsole, dt);
-            dt = new SwitchDrv(dm, MasterSwitchRef.Fader2_Solo);
+            dt = new SwitchDrv(dm, MasterSwitchRef.MasterFaderSolo2);
             Generic_SoloSwArray[1].AddDriverFunction((ushort)DriverIds.OConsole, dt);
-            dt = new SwitchDrv(dm, MasterSwitchRef.Fader3_Solo);
+            dt = new SwitchDrv(dm, MasterSwitchRef.MasterFaderSolo3);
             Generic_SoloSwArray[2].AddDriverFunction((ushort)DriverIds.OConsole, dt);
-            dt = new SwitchDrv(dm, MasterSwitchRef.Fader4_Solo);
+            dt = new SwitchDrv(dm, MasterSwitchRef.MasterFaderSolo4);
             Generic_SoloSwArray[3].AddDriverFunction((ushort)DriverIds.OConsole, dt);
 
             var dt1 = new SwitchDrv(dm, MasterSwitchRef.User_1);
@@ -915,22 +915,22 @@ namespace Galritra.Objects
         {
             ButtonAssignment = new AssignmentSet("Button Assignments", MyDeviceManager);
             ButtonSurfaceAssignment = new AssignmentSet("Button Surface Assignments", MyDeviceManager);
-            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGrpSelPressed1, (ushort) MasterLayerCtrl.Btn9, (ushort) MasterLayerCtrl.Btn9);
-            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGrpSelPressed2, (ushort) MasterLayerCtrl.Btn10, (ushort) MasterLayerCtrl.Btn10);
-            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGrpSelPressed3, (ushort) MasterLayerCtrl.Btn11, (ushort) MasterLayerCtrl.Btn11);
-            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGrpSelPressed4, (ushort) MasterLayerCtrl.Btn12, (ushort) MasterLayerCtrl.Btn12);
-            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGrpSelPressed5, (ushort) MasterLayerCtrl.Btn13, (ushort) MasterLayerCtrl.Btn13);
-            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGrpSelPressed6, (ushort) MasterLayerCtrl.Btn14, (ushort) MasterLayerCtrl.Btn14);
-            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGrpSelPressed7, (ushort) MasterLayerCtrl.Btn15, (ushort) MasterLayerCtrl.Btn15);
-            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGrpSelPressed8, (ushort) MasterLayerCtrl.Btn16, (ushort) MasterLayerCtrl.Btn16);
-            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGroupOptions1, (ushort) MasterLayerCtrl.Btn1, (ushort) MasterLayerCtrl.Btn1);
-            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGroupOptions2, (ushort) MasterLayerCtrl.Btn2, (ushort) MasterLayerCtrl.Btn2);
-            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGroupOptions3, (ushort) MasterLayerCtrl.Btn3, (ushort) MasterLayerCtrl.Btn3);
-            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGroupOptions4, (ushort) MasterLayerCtrl.Btn4, (ushort) MasterLayerCtrl.Btn4);
-            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGroupOptions5, (ushort) MasterLayerCtrl.Btn5, (ushort) MasterLayerCtrl.Btn5);
-            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGroupOptions6, (ushort) MasterLayerCtrl.Btn6, (ushort) MasterLayerCtrl.Btn6);
-            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGroupOptions7, (ushort) MasterLayerCtrl.Btn7, (ushort) MasterLayerCtrl.Btn7);
-            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGroupOptions8, (ushort) MasterLayerCtrl.Btn8, (ushort) MasterLayerCtrl.Btn8);
+            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGrpSelPressed1, (ushort) MasterLayerCtrl.UserOption_MuteGroup9, (ushort) MasterLayerCtrl.UserOption_MuteGroup9);
+            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGrpSelPressed2, (ushort) MasterLayerCtrl.UserOption_MuteGroup10, (ushort) MasterLayerCtrl.UserOption_MuteGroup10);
+            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGrpSelPressed3, (ushort) MasterLayerCtrl.UserOption_MuteGroup11, (ushort) MasterLayerCtrl.UserOption_MuteGroup11);
+            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGrpSelPressed4, (ushort) MasterLayerCtrl.UserOption_MuteGroup12, (ushort) MasterLayerCtrl.UserOption_MuteGroup12);
+            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGrpSelPressed5, (ushort) MasterLayerCtrl.UserOption_MuteGroup13, (ushort) MasterLayerCtrl.UserOption_MuteGroup13);
+            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGrpSelPressed6, (ushort) MasterLayerCtrl.UserOption_MuteGroup14, (ushort) MasterLayerCtrl.UserOption_MuteGroup14);
+            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGrpSelPressed7, (ushort) MasterLayerCtrl.UserOption_MuteGroup15, (ushort) MasterLayerCtrl.UserOption_MuteGroup15);
+            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGrpSelPressed8, (ushort) MasterLayerCtrl.UserOption_MuteGroup16, (ushort) MasterLayerCtrl.UserOption_MuteGroup16);
+            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGroupOptions1, (ushort) MasterLayerCtrl.UserOption_MuteGroup1, (ushort) MasterLayerCtrl.UserOption_MuteGroup1);
+            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGroupOptions2, (ushort) MasterLayerCtrl.UserOption_MuteGroup2, (ushort) MasterLayerCtrl.UserOption_MuteGroup2);
+            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGroupOptions3, (ushort) MasterLayerCtrl.UserOption_MuteGroup3, (ushort) MasterLayerCtrl.UserOption_MuteGroup3);
+            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGroupOptions4, (ushort) MasterLayerCtrl.UserOption_MuteGroup4, (ushort) MasterLayerCtrl.UserOption_MuteGroup4);
+            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGroupOptions5, (ushort) MasterLayerCtrl.UserOption_MuteGroup5, (ushort) MasterLayerCtrl.UserOption_MuteGroup5);
+            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGroupOptions6, (ushort) MasterLayerCtrl.UserOption_MuteGroup6, (ushort) MasterLayerCtrl.UserOption_MuteGroup6);
+            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGroupOptions7, (ushort) MasterLayerCtrl.UserOption_MuteGroup7, (ushort) MasterLayerCtrl.UserOption_MuteGroup7);
+            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGroupOptions8, (ushort) MasterLayerCtrl.UserOption_MuteGroup8, (ushort) MasterLayerCtrl.UserOption_MuteGroup8);
 
 
             ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MutePressed1, (ushort) MasterLayerCtrl.SelectPressed1, (ushort) MasterLayerCtrl.SelectPressed1);
@@ -943,13 +943,13 @@ namespace Galritra.Objects
             ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGroupAssigns3, (ushort) MasterLayerCtrl.SelectStatus3, (ushort) MasterLayerCtrl.SelectStatus3);
             ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.MuteGroupAssigns4, (ushort) MasterLayerCtrl.SelectStatus4, (ushort) MasterLayerCtrl.SelectStatus4);
 
-            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.LayerActivate, (ushort) MasterLayerCtrl.Activate, (ushort) MasterLayerCtrl.Activate);
-            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.RemoteLayerActivate, (ushort) MasterLayerCtrl.RemoteActivate, (ushort) MasterLayerCtrl.RemoteActivate);
-            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.AdvanceFlipControlBtn, (ushort) MasterLayerCtrl.ButtonFlip, (ushort) MasterLayerCtrl.ButtonFlip);
+            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.LayerActivate, (ushort) MasterLayerCtrl.UserLayer_Activate, (ushort) MasterLayerCtrl.UserLayer_Activate);
+            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.RemoteLayerActivate, (ushort) MasterLayerCtrl.RemoteLayer_Activate, (ushort) MasterLayerCtrl.RemoteLayer_Activate);
+            ButtonAssignment.AddAssignment(Name, "AudioRack", (ushort) StateVariableIDs.CentralMeter.AdvanceFlipControlBtn, (ushort) MasterLayerCtrl.ButtonFlip_UserButton, (ushort) MasterLayerCtrl.ButtonFlip_UserButton);
 
             for (var ctr = 0; ctr < MaxUserButtons; ctr++)
             {
-                var temp = ctr + (ushort)StateVariableIDs.MasterLayerCtrl.GoToButton1;
+                var temp = ctr + (ushort)StateVariableIDs.MasterLayerCtrl.GoTo1;
                 ButtonAssignment.AddandActivateAssignment(Name, UserControlObjNames[ctr], (ushort)StateVariableIDs.ModeCtrl.StartModeCtrlSvGroups, (ushort)temp, (ushort)temp);
             }
 
@@ -1035,8 +1035,8 @@ namespace Galritra.Objects
                         FaderAss[Set].ConnectionIds[11], (ushort)StateVariableIDs.InputFader.FaderValue,
                         (ushort)StateVariableIDs.InputFader.FaderValue);
                     FaderSet[Set].AddAssignment(Name, FaderAss[Set].AudioChannelName,
-                        FaderAss[Set].ConnectionIds[12], (ushort)((ushort)StateVariableIDs.MasterLayerCtrl.Mode1 + Set),
-                        (ushort)((ushort)StateVariableIDs.MasterLayerCtrl.Mode1 + Set));
+                        FaderAss[Set].ConnectionIds[12], (ushort)((ushort)StateVariableIDs.MasterLayerCtrl.InputChannel_ModeChange1 + Set),
+                        (ushort)((ushort)StateVariableIDs.MasterLayerCtrl.InputChannel_ModeChange1 + Set));
                     // This marks that the next Mode notify comes from this rebuild and not from a
                     // user change.
                     LayerJustActivated[Set] = true;
@@ -1788,10 +1788,10 @@ namespace Galritra.Objects
             var ctrmode = ((StateVarsSwitch) Param).Data;
 
             ushort ctrl;
-            ctrl = (ushort) StateVariableIDs.MasterLayerCtrl.Btn1;
+            ctrl = (ushort) StateVariableIDs.MasterLayerCtrl.UserOption_MuteGroup1;
             if (ctrmode == 1)
             {
-                ctrl = (ushort) StateVariableIDs.MasterLayerCtrl.Btn9;
+                ctrl = (ushort) StateVariableIDs.MasterLayerCtrl.UserOption_MuteGroup9;
             }
 
             for (var ctr = 0; ctr < MaxMuteGrps; ctr++)
@@ -1923,7 +1923,7 @@ namespace Galritra.Objects
                         LayerActivatesStrings[tempof] = ButtonName;
                         ((SwitchObj)bb).SurfaceUnSubscription(((SwitchObj)bb).SvMap, (ushort)0, Parent.DeviceServerID);
                         ((SwitchObj)bb).SurfaceSubscriptionNoNotify(((SwitchObj)bb).SvMap, (ushort)0,
-                            (ushort)((int)StateVariableIDs.MasterLayerCtrl.ActivateMute1 + tempof), Handle, Parent.DeviceServerID);
+                            (ushort)((int)StateVariableIDs.MasterLayerCtrl.LayerAct1 + tempof), Handle, Parent.DeviceServerID);
                         ((SwitchObj)bb).SetupSwitchColours(SwColour[0], SwColour[1]);
                     }
                     else if (OptionSVID == (int)StateVariableIDs.UserOption.Scene) // Layer Monitor Control
@@ -1959,7 +1959,7 @@ namespace Galritra.Objects
                         ((SwitchObj)bb).SetupSwitchColours(SwColour[0], SwColour[1]);
 
                         StateVars temparg1;
-                        SvMap.TryGetValue((StateVariableIDs.MasterLayerCtrl)(int)((ushort)StateVariableIDs.MasterLayerCtrl.GoToButton1 + (ushort)buttonNum), out temparg1);
+                        SvMap.TryGetValue((StateVariableIDs.MasterLayerCtrl)(int)((ushort)StateVariableIDs.MasterLayerCtrl.GoTo1 + (ushort)buttonNum), out temparg1);
                         ((StateVarsSwitch)temparg1).Data = (byte) OptionArg1;
                         temparg1.NotifySubscriber();
                     }
@@ -2177,7 +2177,7 @@ namespace Galritra.Objects
                             // 2).
                             var RevOutNum = fader.ChannelIndex() - MaxMixChannels;
                             var MtrIndex = RevOutNum + MaxInputChannels + MaxMixChannels;
-                            if (output_output_mapping.GetStereoMode((ushort) ((ushort) RevOutNum / 2)) == StateVariableIDs.OutputChannelBusWidths.Stereo)
+                            if (output_output_mapping.GetStereoMode((ushort) ((ushort) RevOutNum / 2)) == StateVariableIDs.OutputChannelBusWidths.StereoBus)
                             {
                                 // An odd output is the right leg of its pair, so the pair starts
                                 // one meter earlier.

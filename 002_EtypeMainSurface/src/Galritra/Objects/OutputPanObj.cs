@@ -189,7 +189,7 @@ namespace Galritra.Objects
         {
             try
             {
-                if (message.MessageType == Message.eMsgType.SV_Change)
+                if (message.MessageType == Message.eMsgType.SVChange)
                 {
                     ushort SvID = message.SvParamID;
                     StateVars SV = null;

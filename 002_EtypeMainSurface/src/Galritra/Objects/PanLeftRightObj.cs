@@ -242,29 +242,29 @@ namespace Galritra.Objects
                                                    (UInt16) PanBaseObj.PanLeftRightIds.ChannelName,
                                                    (UInt16) PanLeftRightSvIds.ChannelName,
                                                    (UInt16) PanLeftRightSvIds.ChannelName,
-                                                   Message.eConnectionControlCodes.bidirectional,
-                                                   Message.eEventMode.OnChange);
+                                                   Message.eConnectionControlCodes.Bidirectional,
+                                                   Message.eEventMode.ON_CHANGE);
             AssChannelIpPanLeftRight.AddAssignment(objname,
                                                    "Input_CH001",
                                                    (UInt16) PanBaseObj.PanLeftRightIds.Width,
                                                    (UInt16) PanLeftRightSvIds.Width_Changed,
                                                    (UInt16) PanLeftRightSvIds.Width_Status,
-                                                   Message.eConnectionControlCodes.bidirectional,
-                                                   Message.eEventMode.OnChange);
+                                                   Message.eConnectionControlCodes.Bidirectional,
+                                                   Message.eEventMode.ON_CHANGE);
             AssChannelIpPanLeftRight.AddAssignment(objname,
                                                    "Input_CH001",
                                                    (UInt16) PanBaseObj.PanLeftRightIds.LeftRight,
                                                    (UInt16) PanLeftRightSvIds.LeftRight_Changed,
                                                    (UInt16) PanLeftRightSvIds.LeftRight_Status,
-                                                   Message.eConnectionControlCodes.bidirectional,
-                                                   Message.eEventMode.OnChange);
+                                                   Message.eConnectionControlCodes.Bidirectional,
+                                                   Message.eEventMode.ON_CHANGE);
             AssChannelIpPanLeftRight.AddAssignment(objname,
                                                    "Input_CH001",
                                                    (UInt16) PanBaseObj.PanLeftRightIds.PanState,
                                                    (UInt16) PanLeftRightSvIds.Pan_State_Changed,
                                                    (UInt16) PanLeftRightSvIds.Pan_State_Status,
-                                                   Message.eConnectionControlCodes.bidirectional,
-                                                   Message.eEventMode.OnChange);
+                                                   Message.eConnectionControlCodes.Bidirectional,
+                                                   Message.eEventMode.ON_CHANGE);
             return AssChannelIpPanLeftRight;
         }
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using MelriRa;
-using Galritra.SurfaceDevice;
 using Galritra.Messages;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using Galritra.Objects.StateVariablesIds;
@@ -49,21 +48,21 @@ namespace Galritra.Objects
 
         #region Dynamic SVs
         #region Assigned To Mixer SVs
-        private RackMapperSvIDs AssignedOutputsSvIndex = RackMapperSvIDs.AssignedOutputs1;
+        private RackMapperSvIDs AssignedOutputsSvIndex = RackMapperSvIDs.AssignedOutputs_1;
         private StateVarsSwitch[] OpAssignedToMixerArraySv;
         private StateVarsSwitch[] IpAssignedToMixerArraySv;
         #endregion
 
         #region Out Socket Names SVs
-        private RackMapperSvIDs InputsNamesSvIndex = RackMapperSvIDs.InputsNames1;
-        private RackMapperSvIDs OutputsNamesSvIndex = RackMapperSvIDs.OutputsNames1;
+        private RackMapperSvIDs InputsNamesSvIndex = RackMapperSvIDs.VirtNameIp_1;
+        private RackMapperSvIDs OutputsNamesSvIndex = RackMapperSvIDs.VirtNameOp_1;
         private StateVarsString[] OpRackCustomNamesArraySv;
         private StateVarsString[] IpRackCustomNamesArraySv;
         #endregion
 
         #region Out Socket Real Names SVs
-        private RackMapperSvIDs InputsRealNamesSvIndex = RackMapperSvIDs.InputsRealNames1;
-        private RackMapperSvIDs OutputsRealNamesSvIndex = RackMapperSvIDs.OutputsRealNames1;
+        private RackMapperSvIDs InputsRealNamesSvIndex = RackMapperSvIDs.RealNameIp_1;
+        private RackMapperSvIDs OutputsRealNamesSvIndex = RackMapperSvIDs.RealNameOp_1;
         private StateVarsString[] OpRackRealNamesArraySv;
         private StateVarsString[] IpRackRealNamesArraySv;
         #endregion
@@ -165,7 +164,7 @@ namespace Galritra.Objects
                         AudioRackname = RackControllerNames[(int)e_I_O_Racks.RackHotSurfaceStudio];
                         break;
                     }
-                case BaseObject.e_I_O_Racks.AuxRack:
+                case BaseObject.e_I_O_Racks.Aux_Rack:
                     {
                         // The aux rack takes its counts from AuxRackMaxInput and AuxRackMaxOutput,
                         // not a literal. The ushort casts keep only the low 16 bits of those
@@ -174,7 +173,7 @@ namespace Galritra.Objects
                         MaxOutputs = (ushort)AuxRackMaxOutput;
                         CurrentMaxInputs = MaxInputs;
                         CurrentMaxOutputs = MaxOutputs;
-                        AudioRackname = RackControllerNames[(int)e_I_O_Racks.AuxRack];
+                        AudioRackname = RackControllerNames[(int)e_I_O_Racks.Aux_Rack];
                         break;
                     }
             }
@@ -257,15 +256,15 @@ namespace Galritra.Objects
             for (ushort Index = 0; Index < InputSlotNameSv.Length; Index++)
             {
                 InputSlotNameSv[Index] = new StateVarsString("xxxxx " + (Index + 1).ToString(), false, false);
-                SvMap.Add((RackMapperSvIDs)(RackMapperSvIDs.InputSlotName1 + Index), InputSlotNameSv[Index]);
-                SvFunctionMap.Add((RackMapperSvIDs)(RackMapperSvIDs.InputSlotName1 + Index), process_IpSlotName);
+                SvMap.Add((RackMapperSvIDs)(RackMapperSvIDs.IpSlotName1 + Index), InputSlotNameSv[Index]);
+                SvFunctionMap.Add((RackMapperSvIDs)(RackMapperSvIDs.IpSlotName1 + Index), process_IpSlotName);
             }
 
             for (ushort Index = 0; Index < OutputSlotNameSv.Length; Index++)
             {
                 OutputSlotNameSv[Index] = new StateVarsString("xxxxx " + (Index + 1).ToString(), false, false);
-                SvMap.Add((RackMapperSvIDs)(RackMapperSvIDs.OutputSlotName1 + Index), OutputSlotNameSv[Index]);
-                SvFunctionMap.Add((RackMapperSvIDs)(RackMapperSvIDs.OutputSlotName1 + Index), process_OpSlotName);
+                SvMap.Add((RackMapperSvIDs)(RackMapperSvIDs.OpSlotName1 + Index), OutputSlotNameSv[Index]);
+                SvFunctionMap.Add((RackMapperSvIDs)(RackMapperSvIDs.OpSlotName1 + Index), process_OpSlotName);
             }
 
             // Parent is set in a final pass so that every state variable added above, including
@@ -300,7 +299,7 @@ namespace Galritra.Objects
                         {
                             // The output slot names occupy rack ids 18–25, and the input slot
                             // names occupy 10–17.
-                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(18 + Index), (ushort)(RackMapperSvIDs.OutputSlotName1 + Index), (ushort)(RackMapperSvIDs.OutputSlotName1 + Index));
+                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(18 + Index), (ushort)(RackMapperSvIDs.OpSlotName1 + Index), (ushort)(RackMapperSvIDs.OpSlotName1 + Index));
                         }
 
                         for (ushort SockNo = 0; SockNo < MaxOutputs; SockNo++)
@@ -310,8 +309,8 @@ namespace Galritra.Objects
                             // names at 474. With 64 sockets, output names fill 282–345, which ends
                             // just before 346, and 410–473 ends just before 474. A rack with more
                             // than 64 sockets would overlap the next band.
-                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(282 + SockNo), (ushort)(RackMapperSvIDs.OutputsNames1 + SockNo), (ushort)(RackMapperSvIDs.OutputsNames1 + SockNo));
-                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(410 + SockNo), (ushort)(RackMapperSvIDs.OutputsRealNames1 + SockNo), (ushort)(RackMapperSvIDs.OutputsRealNames1 + SockNo));
+                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(282 + SockNo), (ushort)(RackMapperSvIDs.VirtNameOp_1 + SockNo), (ushort)(RackMapperSvIDs.VirtNameOp_1 + SockNo));
+                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(410 + SockNo), (ushort)(RackMapperSvIDs.RealNameOp_1 + SockNo), (ushort)(RackMapperSvIDs.RealNameOp_1 + SockNo));
                         }
                         break;
                     }
@@ -324,13 +323,13 @@ namespace Galritra.Objects
 
                         for (ushort Index = 0; Index < 8; Index++)
                         {
-                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(10 + Index), (ushort)(RackMapperSvIDs.InputSlotName1 + Index), (ushort)(RackMapperSvIDs.InputSlotName1 + Index));
+                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(10 + Index), (ushort)(RackMapperSvIDs.IpSlotName1 + Index), (ushort)(RackMapperSvIDs.IpSlotName1 + Index));
                         }
 
                         for (ushort SockNo = 0; SockNo < MaxInputs; SockNo++)
                         {
-                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(346 + SockNo), (ushort)(RackMapperSvIDs.InputsNames1 + SockNo), (ushort)(RackMapperSvIDs.InputsNames1 + SockNo));
-                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(474 + SockNo), (ushort)(RackMapperSvIDs.InputsRealNames1 + SockNo), (ushort)(RackMapperSvIDs.InputsRealNames1 + SockNo));
+                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(346 + SockNo), (ushort)(RackMapperSvIDs.VirtNameIp_1 + SockNo), (ushort)(RackMapperSvIDs.VirtNameIp_1 + SockNo));
+                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(474 + SockNo), (ushort)(RackMapperSvIDs.RealNameIp_1 + SockNo), (ushort)(RackMapperSvIDs.RealNameIp_1 + SockNo));
                         }
                         break;
                     }
@@ -343,13 +342,13 @@ namespace Galritra.Objects
 
                         for (ushort Index = 0; Index < 8; Index++)
                         {
-                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(18 + Index), (ushort)(RackMapperSvIDs.OutputSlotName1 + Index), (ushort)(RackMapperSvIDs.OutputSlotName1 + Index));
+                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(18 + Index), (ushort)(RackMapperSvIDs.OpSlotName1 + Index), (ushort)(RackMapperSvIDs.OpSlotName1 + Index));
                         }
 
                         for (ushort SockNo = 0; SockNo < MaxOutputs; SockNo++)
                         {
-                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(282 + SockNo), (ushort)(RackMapperSvIDs.OutputsNames1 + SockNo), (ushort)(RackMapperSvIDs.OutputsNames1 + SockNo));
-                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(410 + SockNo), (ushort)(RackMapperSvIDs.OutputsRealNames1 + SockNo), (ushort)(RackMapperSvIDs.OutputsRealNames1 + SockNo));
+                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(282 + SockNo), (ushort)(RackMapperSvIDs.VirtNameOp_1 + SockNo), (ushort)(RackMapperSvIDs.VirtNameOp_1 + SockNo));
+                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(410 + SockNo), (ushort)(RackMapperSvIDs.RealNameOp_1 + SockNo), (ushort)(RackMapperSvIDs.RealNameOp_1 + SockNo));
                         }
                         break;
                     }
@@ -362,13 +361,13 @@ namespace Galritra.Objects
 
                         for (ushort Index = 0; Index < 8; Index++)
                         {
-                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(10 + Index), (ushort)(RackMapperSvIDs.InputSlotName1 + Index), (ushort)(RackMapperSvIDs.InputSlotName1 + Index));
+                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(10 + Index), (ushort)(RackMapperSvIDs.IpSlotName1 + Index), (ushort)(RackMapperSvIDs.IpSlotName1 + Index));
                         }
 
                         for (ushort SockNo = 0; SockNo < MaxInputs; SockNo++)
                         {
-                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(346 + SockNo), (ushort)(RackMapperSvIDs.InputsNames1 + SockNo), (ushort)(RackMapperSvIDs.InputsNames1 + SockNo));
-                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(474 + SockNo), (ushort)(RackMapperSvIDs.InputsRealNames1 + SockNo), (ushort)(RackMapperSvIDs.InputsRealNames1 + SockNo));
+                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(346 + SockNo), (ushort)(RackMapperSvIDs.VirtNameIp_1 + SockNo), (ushort)(RackMapperSvIDs.VirtNameIp_1 + SockNo));
+                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(474 + SockNo), (ushort)(RackMapperSvIDs.RealNameIp_1 + SockNo), (ushort)(RackMapperSvIDs.RealNameIp_1 + SockNo));
                         }
                         break;
                     }
@@ -381,13 +380,13 @@ namespace Galritra.Objects
 
                         for (ushort Index = 0; Index < 8; Index++)
                         {
-                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(18 + Index), (ushort)(RackMapperSvIDs.OutputSlotName1 + Index), (ushort)(RackMapperSvIDs.OutputSlotName1 + Index));
+                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(18 + Index), (ushort)(RackMapperSvIDs.OpSlotName1 + Index), (ushort)(RackMapperSvIDs.OpSlotName1 + Index));
                         }
 
                         for (ushort SockNo = 0; SockNo < MaxOutputs; SockNo++)
                         {
-                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(282 + SockNo), (ushort)(RackMapperSvIDs.OutputsNames1 + SockNo), (ushort)(RackMapperSvIDs.OutputsNames1 + SockNo));
-                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(410 + SockNo), (ushort)(RackMapperSvIDs.OutputsRealNames1 + SockNo), (ushort)(RackMapperSvIDs.OutputsRealNames1 + SockNo));
+                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(282 + SockNo), (ushort)(RackMapperSvIDs.VirtNameOp_1 + SockNo), (ushort)(RackMapperSvIDs.VirtNameOp_1 + SockNo));
+                            AssSetSRM.AddAssignment(this.Name, AudioRackname, (ushort)(410 + SockNo), (ushort)(RackMapperSvIDs.RealNameOp_1 + SockNo), (ushort)(RackMapperSvIDs.RealNameOp_1 + SockNo));
                         }
                         break;
                     }
@@ -531,7 +530,7 @@ namespace Galritra.Objects
         /// </summary>
         private void processCustomIP_Names(RackMapperSvIDs SvId)
         {
-            ushort SockNo = (ushort)(SvId - RackMapperSvIDs.InputsNames1);
+            ushort SockNo = (ushort)(SvId - RackMapperSvIDs.VirtNameIp_1);
             Console.WriteLine("processCustomIP_Names Socket No {0}", SockNo);
             StateVars sv;
             SvMap.TryGetValue(SvId, out sv);
@@ -541,7 +540,7 @@ namespace Galritra.Objects
 
         private void processCustomOP_Names(RackMapperSvIDs SvId)
         {
-            ushort SockNo = (ushort)(SvId - RackMapperSvIDs.OutputsNames1);
+            ushort SockNo = (ushort)(SvId - RackMapperSvIDs.VirtNameOp_1);
             Console.WriteLine("processCustomOP_Names Socket No {0}", SockNo);
             StateVars sv;
             SvMap.TryGetValue(SvId, out sv);
@@ -551,7 +550,7 @@ namespace Galritra.Objects
 
         private void processRealIP_Names(RackMapperSvIDs SvId)
         {
-            ushort SockNo = (ushort)(SvId - RackMapperSvIDs.InputsRealNames1);
+            ushort SockNo = (ushort)(SvId - RackMapperSvIDs.RealNameIp_1);
             Console.WriteLine("processRealIP_Names Socket No {0}", SockNo);
             StateVars sv;
             SvMap.TryGetValue(SvId, out sv);
@@ -561,7 +560,7 @@ namespace Galritra.Objects
 
         private void processRealOP_Names(RackMapperSvIDs SvId)
         {
-            ushort SockNo = (ushort)(SvId - RackMapperSvIDs.OutputsRealNames1);
+            ushort SockNo = (ushort)(SvId - RackMapperSvIDs.RealNameOp_1);
             Console.WriteLine("processRealOP_Names Socket No {0}", SockNo);
             StateVars sv;
             SvMap.TryGetValue(SvId, out sv);
@@ -665,7 +664,7 @@ namespace Galritra.Objects
             StateVars sv;
             SvMap.TryGetValue(SvId, out sv);
             if (SocketAssignWindows != null)
-                SocketAssignWindows.ProcessSlotName(((StateVarsString)sv).Data, (ushort)(SvId - RackMapperSvIDs.InputSlotName1));
+                SocketAssignWindows.ProcessSlotName(((StateVarsString)sv).Data, (ushort)(SvId - RackMapperSvIDs.IpSlotName1));
 
         }   // private void process_IpSlotName(RackMapperSvIDs SvId)
 
@@ -675,7 +674,7 @@ namespace Galritra.Objects
             StateVars sv;
             SvMap.TryGetValue(SvId, out sv);
             if (SocketAssignWindows != null)
-                SocketAssignWindows.ProcessSlotName(((StateVarsString)sv).Data, (ushort)(SvId - RackMapperSvIDs.OutputSlotName1));
+                SocketAssignWindows.ProcessSlotName(((StateVarsString)sv).Data, (ushort)(SvId - RackMapperSvIDs.OpSlotName1));
 
         }   // private void process_OpSlotName(RackMapperSvIDs SvId)
         #endregion

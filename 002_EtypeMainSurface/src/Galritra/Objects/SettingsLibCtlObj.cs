@@ -43,10 +43,10 @@ namespace Galritra.Objects
                this.Name = dm.Name;
 
                SettinglibCommand_Sv = new StateVarsString(null, false, false);
-               this.svMap.Add(StateVariableIDs.SettingsLibIDs.SETTINGSLIBCOMMAND_SV, SettinglibCommand_Sv);
+               this.svMap.Add(StateVariableIDs.SettingsLibIDs.XSettingsLibCmd, SettinglibCommand_Sv);
                // The handler is keyed by the same ID as the svMap entry, so EntryPointMessage
                // finds both the state variable and its handler from one SvParamID.
-               this.SvFunctionMap.Add((UInt16)StateVariableIDs.SettingsLibIDs.SETTINGSLIBCOMMAND_SV, SettingsLibCommandHandler);
+               this.SvFunctionMap.Add((UInt16)StateVariableIDs.SettingsLibIDs.XSettingsLibCmd, SettingsLibCommandHandler);
 
                this.SettinglibCommand_Sv.Parent = this;
           }

@@ -961,27 +961,27 @@ namespace Galritra.Objects
                 // value lies outside its range.
                 switch (Filternumber)
                 {
-                    case BaseObject.EQFilterTypes.High_Pass:
+                    case BaseObject.EQFilterTypes.EQ_HighPassFilter:
                         HPF_FreqChangedSV.Data = Data;
                         HPF_FreqChangedSV.NotifySubscriber();
                         break;
-                    case BaseObject.EQFilterTypes.Low:
+                    case BaseObject.EQFilterTypes.EQ_LowBandFilter:
                         LF_FreqChangedSV.Data = Data;
                         LF_FreqChangedSV.NotifySubscriber();
                         break;
-                    case BaseObject.EQFilterTypes.Low_Med:
+                    case BaseObject.EQFilterTypes.EQ_LowMidBandFilter:
                         LMF_FreqChangedSV.Data = Data;
                         LMF_FreqChangedSV.NotifySubscriber();
                         break;
-                    case BaseObject.EQFilterTypes.High_Med:
+                    case BaseObject.EQFilterTypes.EQ_HighMidBandFilter:
                         HMF_FreqChangedSV.Data = Data;
                         HMF_FreqChangedSV.NotifySubscriber();
                         break;
-                    case BaseObject.EQFilterTypes.High:
+                    case BaseObject.EQFilterTypes.EQ_HFBandFilter:
                         HF_FreqChangedSV.Data = Data;
                         HF_FreqChangedSV.NotifySubscriber();
                         break;
-                    case BaseObject.EQFilterTypes.Low_Pass:
+                    case BaseObject.EQFilterTypes.EQ_LowPassFilter:
                         LPF_FreqChangedSV.Data = Data;
                         LPF_FreqChangedSV.NotifySubscriber();
                         break;
@@ -993,19 +993,19 @@ namespace Galritra.Objects
                 // changes nothing and notifies no one.
                 switch (Filternumber)
                 {
-                    case BaseObject.EQFilterTypes.Low:
+                    case BaseObject.EQFilterTypes.EQ_LowBandFilter:
                         LF_GainChangedSV.Data = Data;
                         LF_GainChangedSV.NotifySubscriber();
                         break;
-                    case BaseObject.EQFilterTypes.Low_Med:
+                    case BaseObject.EQFilterTypes.EQ_LowMidBandFilter:
                         LMF_GainChangedSV.Data = Data;
                         LMF_GainChangedSV.NotifySubscriber();
                         break;
-                    case BaseObject.EQFilterTypes.High_Med:
+                    case BaseObject.EQFilterTypes.EQ_HighMidBandFilter:
                         HMF_GainChangedSV.Data = Data;
                         HMF_GainChangedSV.NotifySubscriber();
                         break;
-                    case BaseObject.EQFilterTypes.High:
+                    case BaseObject.EQFilterTypes.EQ_HFBandFilter:
                         HF_GainChangedSV.Data = Data;
                         HF_GainChangedSV.NotifySubscriber();
                         break;

@@ -66,7 +66,7 @@ namespace Galritra.Objects
         (dm as MainSurfaceDm).ObjectHandleMap.Add(EncoderArray[i].Handle, EncoderArray[i]);
         (dm as MainSurfaceDm).ObjectNameMap.Add(EncoderArray[i].Name, EncoderArray[i]);
         StateVars sv = null;
-        EncoderArray[i].SvMap.TryGetValue((ushort)SwitchObj.SwitchSvIds.SETSWITCHMODE, out sv);
+        EncoderArray[i].SvMap.TryGetValue((ushort)SwitchObj.SwitchSvIds.SwitchMode, out sv);
         (sv as StateVarsSwitch).Data = (byte)BaseObject.SwitchModes.Inifinite;
         EncoderArray[i].ChangeInterval(600);
       }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
 using Galritra.SoundingBoard;
-using Galritra.SurfaceDevice;
 using Galritra.SurfaceHardware;
 using MelriRa;
 using MelriRa.Properties;
@@ -93,7 +92,7 @@ namespace Galritra.Objects
         private StateVarsSwitch[] GoToSvs = new StateVarsSwitch[BaseObject.MaxUserButtons];
 
         // Misc
-        StateVariableIDs.UserDefButtonsCtrl WhichSet = StateVariableIDs.UserDefButtonsCtrl.UserDefButtonSet1;
+        StateVariableIDs.UserDefButtonsCtrl WhichSet = StateVariableIDs.UserDefButtonsCtrl.UserSet1;
         /// <summary>
         /// Stays false until Set 1 has been selected once. Until then a Set 2 request changes
         /// WhichSet but does not light the Set 2 switch or move StartButton to 10.
@@ -187,7 +186,7 @@ namespace Galritra.Objects
                 SvFunctionMap.Add((ushort)x, UserLayerButtonProcessor);
             }
             // Layer activations are republished through this variable as a layer name.
-            SvMap.Add(StateVariableIDs.UserDefButtonsCtrl.RemoteActivation, RemoteActivateSv);
+            SvMap.Add(StateVariableIDs.UserDefButtonsCtrl.RemoteLayer_Activate, RemoteActivateSv);
             for (int x = 0; x < BaseObject.MaxUserButtons / 2; x++)
             {
                 LayerActivates[x] = new StateVarsString("", false, false);
@@ -199,14 +198,14 @@ namespace Galritra.Objects
 
             // When we press the SET switch
             UserSetLeftSv = new StateVarsSwitch(1, false, false);
-            SvMap.Add(StateVariableIDs.UserDefButtonsCtrl.UserDefButtonSet1, UserSetLeftSv);
-            SvFunctionMap.Add((ushort)StateVariableIDs.UserDefButtonsCtrl.UserDefButtonSet1, UserSetFunction);
+            SvMap.Add(StateVariableIDs.UserDefButtonsCtrl.UserSet1, UserSetLeftSv);
+            SvFunctionMap.Add((ushort)StateVariableIDs.UserDefButtonsCtrl.UserSet1, UserSetFunction);
             UserSetRightSv = new StateVarsSwitch(0, false, false);
-            SvMap.Add(StateVariableIDs.UserDefButtonsCtrl.UserDefButtonSet2, UserSetRightSv);
-            SvFunctionMap.Add((ushort)StateVariableIDs.UserDefButtonsCtrl.UserDefButtonSet2, UserSetFunction);
+            SvMap.Add(StateVariableIDs.UserDefButtonsCtrl.UserSet2, UserSetRightSv);
+            SvFunctionMap.Add((ushort)StateVariableIDs.UserDefButtonsCtrl.UserSet2, UserSetFunction);
             UserOptionEditSV = new StateVarsSwitch(0, false, false);
-            SvMap.Add(StateVariableIDs.UserDefButtonsCtrl.UserDefButtonOptions, UserOptionEditSV);
-            SvFunctionMap.Add((ushort)StateVariableIDs.UserDefButtonsCtrl.UserDefButtonOptions, UserWindowFunction);
+            SvMap.Add(StateVariableIDs.UserDefButtonsCtrl.UserEditPage, UserOptionEditSV);
+            SvFunctionMap.Add((ushort)StateVariableIDs.UserDefButtonsCtrl.UserEditPage, UserWindowFunction);
 
             // One go-to variable per button across both sides, at keys 30 to 30 + MaxUserButtons -
             // 1. The left side writes the upper half (see UserButtonAssignments).
@@ -247,42 +246,42 @@ namespace Galritra.Objects
             }
 
             SwitchDrv SwitchDriver;
-            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer0, IsLeftSide);
+            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer_01, IsLeftSide);
             UserSw_Array[0].AddDriverFunction(2, SwitchDriver);
-            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer1, IsLeftSide);
+            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer_02, IsLeftSide);
             UserSw_Array[1].AddDriverFunction(2, SwitchDriver);
-            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer2, IsLeftSide);
+            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer_03, IsLeftSide);
             UserSw_Array[2].AddDriverFunction(2, SwitchDriver);
-            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer3, IsLeftSide);
+            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer_04, IsLeftSide);
             UserSw_Array[3].AddDriverFunction(2, SwitchDriver);
-            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer4, IsLeftSide);
+            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer_05, IsLeftSide);
             UserSw_Array[4].AddDriverFunction(2, SwitchDriver);
-            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer5, IsLeftSide);
+            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer_06, IsLeftSide);
             UserSw_Array[5].AddDriverFunction(2, SwitchDriver);
-            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer6, IsLeftSide);
+            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer_07, IsLeftSide);
             UserSw_Array[6].AddDriverFunction(2, SwitchDriver);
-            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer7, IsLeftSide);
+            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer_08, IsLeftSide);
             UserSw_Array[7].AddDriverFunction(2, SwitchDriver);
-            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer8, IsLeftSide);
+            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer_09, IsLeftSide);
             UserSw_Array[8].AddDriverFunction(2, SwitchDriver);
-            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer9, IsLeftSide);
+            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer_10, IsLeftSide);
             UserSw_Array[9].AddDriverFunction(2, SwitchDriver);
 
             // Set1Sw is driven by the UserSetButton1 reference and Set2Sw by UserSetButton0.
-            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserSetButton1, IsLeftSide);
+            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.Top_2, IsLeftSide);
             Set1Sw.AddDriverFunction(2, SwitchDriver);
-            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserSetButton0, IsLeftSide);
+            SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.Top_1, IsLeftSide);
             Set2Sw.AddDriverFunction(2, SwitchDriver);
             // Both sides bind the extra switch to UserSetButton2. Only the switch object differs
             // by side.
             if (!IsLeftSide)
             {
-                SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserSetButton2, IsLeftSide);
+                SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.Top_3, IsLeftSide);
                 OptionSw.AddDriverFunction(2, SwitchDriver);
             }
             else
             {
-                SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.UserSetButton2, IsLeftSide);
+                SwitchDriver = new SwitchDrv(MyDeviceManager, BaseObject.UserLayerSwitchRef.Top_3, IsLeftSide);
                 MuteGroupSw.AddDriverFunction(2, SwitchDriver);
             }
 
@@ -340,7 +339,7 @@ namespace Galritra.Objects
 
             ushort Sw = 3;
             // Set 1 owns buttons 0 to 9 and Set 2 owns buttons 10 to 19.
-            if ((button > 9 && WhichSet == StateVariableIDs.UserDefButtonsCtrl.UserDefButtonSet1) || (button < 10 && WhichSet == StateVariableIDs.UserDefButtonsCtrl.UserDefButtonSet2))
+            if ((button > 9 && WhichSet == StateVariableIDs.UserDefButtonsCtrl.UserSet1) || (button < 10 && WhichSet == StateVariableIDs.UserDefButtonsCtrl.UserSet2))
             {
                 // if we not use given set of buttons => exit
                 return;
@@ -729,12 +728,12 @@ namespace Galritra.Objects
 
             switch (((StateVariableIDs.UserDefButtonsCtrl)(byte)SwitchSvid))
             {
-                case StateVariableIDs.UserDefButtonsCtrl.UserDefButtonSet1:
+                case StateVariableIDs.UserDefButtonsCtrl.UserSet1:
                     Set1Sw.updateSwitchStatus(1);
                     Set2Sw.updateSwitchStatus(0);
                     startflag = true;
                     break;
-                case StateVariableIDs.UserDefButtonsCtrl.UserDefButtonSet2:
+                case StateVariableIDs.UserDefButtonsCtrl.UserSet2:
                     if (startflag)
                     {
                         Set2Sw.updateSwitchStatus(1);

@@ -5,8 +5,8 @@ using System.Windows;
 using MelriRa.GUIControls;
 using Galritra;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
-using static Galritra.BaseObject;
-using static Galritra.SurfaceObject;
+using static Galritra.Objects.BaseObject;
+using static Galritra.Objects.SurfaceObject;
 using MainSurface = Etype_MainSurface;
 
 namespace Galritra.Objects

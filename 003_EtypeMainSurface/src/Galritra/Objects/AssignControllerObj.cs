@@ -97,10 +97,10 @@ namespace Galritra.Objects
             if (BaseObject.DALRIVIK_Consoletype == BaseObject.eDALRIVIK_ConsoleType.MainNarrowConsole)
             {
                
-                SwitchDrv SwitchFunction2 = new SwitchDrv(dm, BaseObject.DALRIVIK5EncoderSwitchRef.Assign);
+                SwitchDrv SwitchFunction2 = new SwitchDrv(dm, BaseObject.CDC5EncoderSwitchRef.ASSIGN);
                 AssignCopySW.AddDriverFunction(((ushort)SwitchDrv.SwitchCommands.Switch1), SwitchFunction2);
 
-                SwitchDrv SwitchFunction3 = new SwitchDrv(dm, BaseObject.DALRIVIK5EncoderSwitchRef.Safe);
+                SwitchDrv SwitchFunction3 = new SwitchDrv(dm, BaseObject.CDC5EncoderSwitchRef.SAFE);
                 AssignSafeSW.AddDriverFunction(((ushort)SwitchDrv.SwitchCommands.Switch1), SwitchFunction3);
             }
             else

@@ -50,10 +50,10 @@ namespace Galritra.Objects
             BusOnSv = new StateVarsSwitch((byte)0, false, false);
 
             //Map State Variables to SV map
-            SvMap.Add(PanBusObjSvIds.PanLeftRight_Changed, LeftRight_ChangedSV);
-            SvMap.Add(PanBusObjSvIds.PanLeftRight_Status, LeftRight_StatusSV);
+            SvMap.Add(PanBusObjSvIds.LeftRight_Changed, LeftRight_ChangedSV);
+            SvMap.Add(PanBusObjSvIds.LeftRight_Status, LeftRight_StatusSV);
             SvMap.Add(PanBusObjSvIds.BusFaderPosition, BusFaderPositionSv);
-            SvMap.Add(PanBusObjSvIds.IsBusOn, BusOnSv);
+            SvMap.Add(PanBusObjSvIds.BusOn, BusOnSv);
 
             //Set the parent object for the state variables foreing keys to be set.
             foreach (var item in SvMap)
@@ -165,9 +165,9 @@ namespace Galritra.Objects
 
             WindObjMap.Clear();
 
-            WindObjMap.Add(PanBusObjSvIds.PanLeftRight_Status, PopWnd.BusPanArray[Index]); //Bus Pan LeftRight
+            WindObjMap.Add(PanBusObjSvIds.LeftRight_Status, PopWnd.BusPanArray[Index]); //Bus Pan LeftRight
             WindObjMap.Add(PanBusObjSvIds.BusFaderPosition, PopWnd.BusPanArray[Index]); //Bus Fader Position
-            WindObjMap.Add(PanBusObjSvIds.IsBusOn, PopWnd.BusPanArray[Index]); //Bus On
+            WindObjMap.Add(PanBusObjSvIds.BusOn, PopWnd.BusPanArray[Index]); //Bus On
         }
 
         public override void HardwareEvent(byte[] DataBlock, HardwareEventIds HardwareEvent)
@@ -183,8 +183,8 @@ namespace Galritra.Objects
             PanBusObjSvIds nWhere = SvID;
             switch (nWhere)
             {
-                case PanBusObjSvIds.IsBusOn: ((BusPanControl)r).BusOn_Value = BusOnSv.Data; break;
-                case PanBusObjSvIds.PanLeftRight_Status: ((BusPanControl)r).LeftRightValue = LeftRight_StatusSV.Data; break;
+                case PanBusObjSvIds.BusOn: ((BusPanControl)r).BusOn_Value = BusOnSv.Data; break;
+                case PanBusObjSvIds.LeftRight_Status: ((BusPanControl)r).LeftRightValue = LeftRight_StatusSV.Data; break;
                 case PanBusObjSvIds.BusFaderPosition: ((BusPanControl)r).Fader_Value = BusFaderPositionSv.Data; break;
             }
         }

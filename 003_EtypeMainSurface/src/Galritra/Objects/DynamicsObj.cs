@@ -381,7 +381,7 @@ namespace Galritra.Objects
                 // The order of steps matters here. DecodeMessage must store the new value before
                 // the handler runs, since processSwitchReturn reads the freshly decoded Status
                 // value to derive the next toggle.
-                if (message.MessageType == Message.eMsgType.ChangedSV)
+                if (message.MessageType == Message.eMsgType.CHANGED)
                 {
                     
                     ushort svNumber = message.SvParamID;
@@ -412,7 +412,7 @@ namespace Galritra.Objects
                     // value.
                     if (UController != null) UController.Dispatcher.BeginInvoke((Delegate)(new UpdateSingleDynamicsStatus(UpdateSingleDynamicsControl)), UController, y, (DynamicsSvIds)svNumber);
                 }
-                else if (message.MessageType == Message.eMsgType.UpdateSV)
+                else if (message.MessageType == Message.eMsgType.Update)
                 {
 
                     ushort svNumber = message.SvParamID;
@@ -462,7 +462,7 @@ namespace Galritra.Objects
         {
             switch (HardwareEvent)
             {
-                case HardwareEventIds.DYNAMICS_GATE_RMS:
+                case HardwareEventIds.Dynamics_Gate_RMS:
                     {
                         StateVars svtc;
                         SvMap.TryGetValue((DynamicsSvIds)DynamicsSvIds.Dynamics_Gate_RMSChangedSV, out svtc);
@@ -501,7 +501,7 @@ namespace Galritra.Objects
                         svtc.NotifySubscriber();
                     }
                     break;
-                case HardwareEventIds.DYNAMICS_GATE_INOUT:
+                case HardwareEventIds.Dynamics_Gate_InOut:
                     {
                         StateVars svtc;
                         SvMap.TryGetValue((DynamicsSvIds)DynamicsSvIds.Dynamics_Gate_InOutChangedSV, out svtc);
@@ -510,7 +510,7 @@ namespace Galritra.Objects
                         svtc.NotifySubscriber();
                     }
                     break;
-                case HardwareEventIds.DYNAMICS_SIDECHAIN_INOUT:
+                case HardwareEventIds.Dynamics_SideChain_InOut:
                     {
                         StateVars svtc;
                         SvMap.TryGetValue((DynamicsSvIds)DynamicsSvIds.Dynamics_SideChain_InOutChangedSV, out svtc);
@@ -519,7 +519,7 @@ namespace Galritra.Objects
                         svtc.NotifySubscriber();
                     }
                     break;
-                case HardwareEventIds.DYNAMICS_SIDECHAIN_SHELF:
+                case HardwareEventIds.Dynamics_SideChain_Shelf:
                     {
                         StateVars svtc;
                         SvMap.TryGetValue((DynamicsSvIds)DynamicsSvIds.Dynamics_SideChain_ShelfChangedSV, out svtc);

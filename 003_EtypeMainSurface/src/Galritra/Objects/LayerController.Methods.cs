@@ -58,8 +58,8 @@ namespace Galritra.Objects
                         // The && chain short-circuits, so InputChangelayerExtracted() runs only
                         // for IDs other than the three listed here.
                         if (layerOffset != (ushort)LayerCtlSvIds.DEACTIVATE_LAYER
-                            && layerOffset != (ushort)LayerCtlSvIds.SCROLLLEFT
-                            && layerOffset != (ushort)LayerCtlSvIds.SCROLLRIGHT
+                            && layerOffset != (ushort)LayerCtlSvIds.ScrollLeft
+                            && layerOffset != (ushort)LayerCtlSvIds.ScrollRight
                             && !InputChangelayerExtracted())
                         {
                             return;
@@ -1380,7 +1380,7 @@ namespace Galritra.Objects
                                         for (int index = left; index < NumberOfMultiChannelSlots - right; index++)
                                         {
                                             OnSwitchArray[index].SetupSwitchColours(
-                                                SwitchDrv.SwitchColours.HALFWHITE, SwitchDrv.SwitchColours.BLACK);
+                                                SwitchDrv.SwitchColours.HALFWHITE, SwitchDrv.SwitchColours.Black);
                                             OnSwitchArray[index].putSwitchStatus(0);
                                         }
 
@@ -1454,7 +1454,7 @@ namespace Galritra.Objects
                                             index++)
                                         {
                                             OnSwitchArray[index].SetupSwitchColours(
-                                                SwitchDrv.SwitchColours.HALFWHITE, SwitchDrv.SwitchColours.BLACK);
+                                                SwitchDrv.SwitchColours.HALFWHITE, SwitchDrv.SwitchColours.Black);
 
                                             OnSwitchArray[index].putSwitchStatus(0);
                                         }
@@ -1568,7 +1568,7 @@ namespace Galritra.Objects
                         processInputIndexChange(ScreenSwipeSv.Data, false, true);
                         break;
                     #region Move Display
-                    case LayerCtlSvIds.SCROLLLEFT: /// Move console faders & meters one strip to the left
+                    case LayerCtlSvIds.ScrollLeft: /// Move console faders & meters one strip to the left
                         if (!VcaLayerActive)
                         {
                             // The scroll span is 8 strips, or 1 with shift, multiplied by
@@ -1644,7 +1644,7 @@ namespace Galritra.Objects
                         }
 
                         break;
-                    case LayerCtlSvIds.SCROLLRIGHT: /// Move console faders & meters one strip to the right
+                    case LayerCtlSvIds.ScrollRight: /// Move console faders & meters one strip to the right
 
                         if (!VcaLayerActive)
                         {

@@ -264,7 +264,7 @@ namespace Galritra.Objects
                 int index = MySurfaceDM.GEQExtendedWnd.IndexToUpdateFaders;
                 if (index < CurrentOutputStripIndex) return;
                 if (index > CurrentOutputStripIndex + 15) return;
-                ushort svdex = (ushort)(index - CurrentOutputStripIndex + (ushort)LayerCtlSvIds.sw_GEQLayer);
+                ushort svdex = (ushort)(index - CurrentOutputStripIndex + (ushort)LayerCtlSvIds.swGEQLayer);
                 if (GEQLayerActive)
                 {
                     SelectFunction(svdex);

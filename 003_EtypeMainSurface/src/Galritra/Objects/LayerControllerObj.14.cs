@@ -205,7 +205,7 @@ namespace Galritra.Objects {
          {
             for (int x = 0; x < SelectSwitchArray.Length; x++)
             {
-               SelectSwitchArray[x].SetupSwitchColours(SwitchDrv.SwitchColours.Red, SwitchDrv.SwitchColours.Off);
+               SelectSwitchArray[x].SetupSwitchColours(SwitchDrv.SwitchColours.RED, SwitchDrv.SwitchColours.OFF);
                SelectSwitchArray[x].updateSwitchStatus(0);
             }
             ClearSelectedSwitch();

@@ -546,7 +546,7 @@ namespace Galritra.Objects
                         // only update the status.
                         if (SelectSwitchArray[listIndex].SwitchOnColour != OnRippleSelectColour)
                         {
-                            SelectSwitchArray[listIndex].SetupSwitchColours(OnRippleSelectColour, SwitchDrv.SwitchColours.Off);
+                            SelectSwitchArray[listIndex].SetupSwitchColours(OnRippleSelectColour, SwitchDrv.SwitchColours.OFF);
                         }
                         SelectSwitchArray[listIndex].updateSwitchStatus((byte)OnRippleSelectColour);
 
@@ -558,9 +558,9 @@ namespace Galritra.Objects
                         // select works after ripple mode.
                         if (SelectSwitchArray[listIndex].SwitchOnColour != SwitchDrv.SwitchColours.Lemon)
                         {
-                            SelectSwitchArray[listIndex].SetupSwitchColours(SwitchDrv.SwitchColours.Lemon, SwitchDrv.SwitchColours.Off);
+                            SelectSwitchArray[listIndex].SetupSwitchColours(SwitchDrv.SwitchColours.Lemon, SwitchDrv.SwitchColours.OFF);
                         }
-                        SelectSwitchArray[listIndex].updateSwitchStatus((byte)SwitchDrv.SwitchColours.Off);
+                        SelectSwitchArray[listIndex].updateSwitchStatus((byte)SwitchDrv.SwitchColours.OFF);
                     }
                 }
             }

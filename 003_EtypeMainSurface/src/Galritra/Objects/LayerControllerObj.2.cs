@@ -50,7 +50,7 @@ namespace Galritra.Objects
                 // depends on the order of creation in this method. Moving any Factory call
                 // renumbers every object created after it.
                 OnSwitchArray[i] = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, LayerOnSwNames[i]);
-                OnSwitchArray[i].SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off_marg);
+                OnSwitchArray[i].SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.Off_marg);
 
                 OnSwitchArray[i].ChangeInterval(500);
 
@@ -77,7 +77,7 @@ namespace Galritra.Objects
                 ((StateVarsSwitch)SSwsv).Data = 2;
 
                 SoloSwitchArray[i].ColourStatusMode = false;
-                SoloSwitchArray[i].SetOffOnColours(SwitchDrv.SwitchColours.Red, SwitchDrv.SwitchColours.Off);
+                SoloSwitchArray[i].SetOffOnColours(SwitchDrv.SwitchColours.RED, SwitchDrv.SwitchColours.OFF);
                 //Add Driver function
                 SwitchDrv SoloSwitchDriverFunction = new SwitchDrv(dm, SoloSwitchDriverArray[i, 0], (BaseObject.FaderSwitchRef)SoloSwitchDriverArray[i, 1]);
                 SoloSwitchArray[i].AddDriverFunction(2, SoloSwitchDriverFunction);
@@ -99,7 +99,7 @@ namespace Galritra.Objects
                 ((StateVarsSwitch)selectdm).Data = 2;
   
                 SelectSwitchArray[i].ColourStatusMode = true;
-                SelectSwitchArray[i].SetOffOnColours( SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.chan_fadr_sw_marg);
+                SelectSwitchArray[i].SetOffOnColours( SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.chan_fadr_sw_marg);
                 SwitchDrv SelectDrv;
                 // CDC5 counts refs up from 18 and other models count down from 27. Switch 0 gets
                 // 18 or 27; switch 3 gets 21 or 24.
@@ -369,102 +369,102 @@ namespace Galritra.Objects
             }
 
             InputLayerSw1_16 = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++,IpLayerNames[0]);
-            InputLayerSw1_16.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Yellow);
+            InputLayerSw1_16.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.YELLOW);
             ((MainSurfaceDm)dm).ObjectHandleMap.Add(InputLayerSw1_16.Handle, InputLayerSw1_16);
             ((MainSurfaceDm)dm).ObjectNameMap.Add(InputLayerSw1_16.Name, InputLayerSw1_16);
             InputLayerSw1_16.ColourStatusMode = true;
 
             InputLayerSw17_32 = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, IpLayerNames[1]);
-            InputLayerSw17_32.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Yellow);
+            InputLayerSw17_32.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.YELLOW);
             ((MainSurfaceDm)dm).ObjectHandleMap.Add(InputLayerSw17_32.Handle, InputLayerSw17_32);
             ((MainSurfaceDm)dm).ObjectNameMap.Add(InputLayerSw17_32.Name, InputLayerSw17_32);
             InputLayerSw17_32.ColourStatusMode = true;
 
             InputLayerSw33_48 = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, IpLayerNames[2]);
-            InputLayerSw33_48.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Yellow);
+            InputLayerSw33_48.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.YELLOW);
             ((MainSurfaceDm)dm).ObjectHandleMap.Add(InputLayerSw33_48.Handle, InputLayerSw33_48);
             ((MainSurfaceDm)dm).ObjectNameMap.Add(InputLayerSw33_48.Name, InputLayerSw33_48);
             InputLayerSw33_48.ColourStatusMode = true;
 
             InputLayerSw49_64 = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, IpLayerNames[3]);
-            InputLayerSw49_64.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Yellow);
+            InputLayerSw49_64.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.YELLOW);
             ((MainSurfaceDm)dm).ObjectHandleMap.Add(InputLayerSw49_64.Handle, InputLayerSw49_64);
             ((MainSurfaceDm)dm).ObjectNameMap.Add(InputLayerSw49_64.Name, InputLayerSw49_64);
             InputLayerSw49_64.ColourStatusMode = true;
 
             InputLayerSw65_80 = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, IpLayerNames[4]);
-            InputLayerSw65_80.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Yellow);
+            InputLayerSw65_80.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.YELLOW);
             ((MainSurfaceDm)dm).ObjectHandleMap.Add(InputLayerSw65_80.Handle, InputLayerSw65_80);
             ((MainSurfaceDm)dm).ObjectNameMap.Add(InputLayerSw65_80.Name, InputLayerSw65_80);
             InputLayerSw65_80.ColourStatusMode = true;
 
             InputLayerSw81_96 = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++,  IpLayerNames[5]);
-            InputLayerSw81_96.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Yellow);
+            InputLayerSw81_96.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.YELLOW);
             ((MainSurfaceDm)dm).ObjectHandleMap.Add(InputLayerSw81_96.Handle, InputLayerSw81_96);
             ((MainSurfaceDm)dm).ObjectNameMap.Add(InputLayerSw81_96.Name, InputLayerSw81_96);
             InputLayerSw81_96.ColourStatusMode = true;
 
             InputLayerSw97_112 = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, IpLayerNames[6]);
-            InputLayerSw97_112.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Yellow);
+            InputLayerSw97_112.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.YELLOW);
             ((MainSurfaceDm)dm).ObjectHandleMap.Add(InputLayerSw97_112.Handle, InputLayerSw97_112);
             ((MainSurfaceDm)dm).ObjectNameMap.Add(InputLayerSw97_112.Name, InputLayerSw97_112);
             InputLayerSw97_112.ColourStatusMode = true;
 
             InputLayerSw113_128 = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, IpLayerNames[7]);
-            InputLayerSw113_128.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Yellow);
+            InputLayerSw113_128.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.YELLOW);
             ((MainSurfaceDm)dm).ObjectHandleMap.Add(InputLayerSw113_128.Handle, InputLayerSw113_128);
             ((MainSurfaceDm)dm).ObjectNameMap.Add(InputLayerSw113_128.Name, InputLayerSw113_128);
             InputLayerSw113_128.ColourStatusMode = true;
 
             OutputLayerSw1_16 = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, OpLayerNames[0]);
-            OutputLayerSw1_16.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Yellow);
+            OutputLayerSw1_16.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.YELLOW);
             ((MainSurfaceDm)dm).ObjectHandleMap.Add(OutputLayerSw1_16.Handle, OutputLayerSw1_16);
             ((MainSurfaceDm)dm).ObjectNameMap.Add(OutputLayerSw1_16.Name, OutputLayerSw1_16);
             OutputLayerSw1_16.ColourStatusMode = true;
 
             OutputLayerSw17_32 = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, OpLayerNames[1]);
-            OutputLayerSw17_32.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Yellow);
+            OutputLayerSw17_32.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.YELLOW);
             ((MainSurfaceDm)dm).ObjectHandleMap.Add(OutputLayerSw17_32.Handle, OutputLayerSw17_32);
             ((MainSurfaceDm)dm).ObjectNameMap.Add(OutputLayerSw17_32.Name, OutputLayerSw17_32);
             OutputLayerSw17_32.ColourStatusMode = true;
 
             OutputLayerSw33_48 = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, OpLayerNames[2]);
-            OutputLayerSw33_48.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Yellow);
+            OutputLayerSw33_48.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.YELLOW);
             ((MainSurfaceDm)dm).ObjectHandleMap.Add(OutputLayerSw33_48.Handle, OutputLayerSw33_48);
             ((MainSurfaceDm)dm).ObjectNameMap.Add(OutputLayerSw33_48.Name, OutputLayerSw33_48);
             OutputLayerSw33_48.ColourStatusMode = true;
 
             VcaLayerSw = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, OpLayerNames[3]);
-            VcaLayerSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Yellow);
+            VcaLayerSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.YELLOW);
             ((MainSurfaceDm)dm).ObjectHandleMap.Add(VcaLayerSw.Handle, VcaLayerSw);
             ((MainSurfaceDm)dm).ObjectNameMap.Add(VcaLayerSw.Name, VcaLayerSw);
             VcaLayerSw.ColourStatusMode = true;
 
 
             ScrollLeftSw = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, ScrollNames[0]);
-            ScrollLeftSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Yellow);
+            ScrollLeftSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.YELLOW);
             ((MainSurfaceDm)dm).ObjectHandleMap.Add(ScrollLeftSw.Handle, ScrollLeftSw);
             ((MainSurfaceDm)dm).ObjectNameMap.Add(ScrollLeftSw.Name, ScrollLeftSw);
             ScrollLeftSw.ColourStatusMode = true;
 
             ScrollRightSw = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, ScrollNames[1]);
-            ScrollRightSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Yellow);
+            ScrollRightSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.YELLOW);
             ((MainSurfaceDm)dm).ObjectHandleMap.Add(ScrollRightSw.Handle, ScrollRightSw);
             ((MainSurfaceDm)dm).ObjectNameMap.Add(ScrollRightSw.Name, ScrollRightSw);
             ScrollRightSw.ColourStatusMode = true;
 
             GEQSw = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, ScrollNames[2]);
-            GEQSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.chan_fadr_sw_marg);
+            GEQSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.chan_fadr_sw_marg);
             ((MainSurfaceDm)dm).ObjectHandleMap.Add(GEQSw.Handle, GEQSw);
             ((MainSurfaceDm)dm).ObjectNameMap.Add(GEQSw.Name, GEQSw);
 
             FollowSw = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, ScrollNames[3]);
-            FollowSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Mid_marg);
+            FollowSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.Mid_marg);
             ((MainSurfaceDm)dm).ObjectHandleMap.Add(FollowSw.Handle, FollowSw);
             ((MainSurfaceDm)dm).ObjectNameMap.Add(FollowSw.Name, FollowSw);
 
             SwapSw = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, ScrollNames[4]);
-            SwapSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Mid_marg);
+            SwapSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.Mid_marg);
             ((MainSurfaceDm)dm).ObjectHandleMap.Add(SwapSw.Handle, SwapSw);
             ((MainSurfaceDm)dm).ObjectNameMap.Add(SwapSw.Name, SwapSw);
 
@@ -473,38 +473,38 @@ namespace Galritra.Objects
             if (CDC_Consoletype == BaseObject.eCDC_ConsoleType.CDC5)
             {
                 MenuSw = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, AutomationControlNames[0]);
-                MenuSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off_marg);
+                MenuSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.Off_marg);
                 ((MainSurfaceDm)dm).ObjectHandleMap.Add(MenuSw.Handle, MenuSw);
                 ((MainSurfaceDm)dm).ObjectNameMap.Add(MenuSw.Name, MenuSw);
 
                 BackSw = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, AutomationControlNames[1]);
-                BackSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.On_marg);
+                BackSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.On_marg);
                 ((MainSurfaceDm)dm).ObjectHandleMap.Add(BackSw.Handle, BackSw);
                 ((MainSurfaceDm)dm).ObjectNameMap.Add(BackSw.Name, BackSw);
 
                 CueSw = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, AutomationControlNames[2]);
-                CueSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.go_marg);
+                CueSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.go_marg);
                 ((MainSurfaceDm)dm).ObjectHandleMap.Add(CueSw.Handle, CueSw);
                 ((MainSurfaceDm)dm).ObjectNameMap.Add(CueSw.Name, CueSw);
                 CueSw.setSwitchMode(3);
 
                 MuteAllSw = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, "Mute_All");
-                MuteAllSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.On_marg);
+                MuteAllSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.On_marg);
                 ((MainSurfaceDm)dm).ObjectHandleMap.Add(MuteAllSw.Handle, MuteAllSw);
                 ((MainSurfaceDm)dm).ObjectNameMap.Add(MuteAllSw.Name, MuteAllSw);
 
                 SoloClearSw = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, AutomationControlNames[8]);
-                SoloClearSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.On_marg);
+                SoloClearSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.On_marg);
                 ((MainSurfaceDm)dm).ObjectHandleMap.Add(SoloClearSw.Handle, SoloClearSw);
                 ((MainSurfaceDm)dm).ObjectNameMap.Add(SoloClearSw.Name, SoloClearSw);
 
                 TB_OnSw = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, "Talkback_On");
-                TB_OnSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Group_marg);
+                TB_OnSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.Group_marg);
                 ((MainSurfaceDm)dm).ObjectHandleMap.Add(TB_OnSw.Handle, TB_OnSw);
                 ((MainSurfaceDm)dm).ObjectNameMap.Add(TB_OnSw.Name, TB_OnSw);
 
                 ShiftSw = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, ScrollNames[5]);
-                ShiftSw.SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Yellow);
+                ShiftSw.SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.YELLOW);
                 ((MainSurfaceDm)dm).ObjectHandleMap.Add(ShiftSw.Handle, ShiftSw);
                 ((MainSurfaceDm)dm).ObjectNameMap.Add(ShiftSw.Name, ShiftSw);
 

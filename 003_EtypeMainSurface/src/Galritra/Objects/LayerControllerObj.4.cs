@@ -36,23 +36,23 @@ namespace Galritra.Objects
                     if (GetBusMode(BusNumber) == OutputChannelBusModes.VCA)
                     {
                         // Over-ride to Channel Mode
-                        FaderLayerAssignment.AddAssignment(LayerFaderNames[i], SystemInputChannelNames[i + StartingChannelNumber], 646, 65535, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                        FaderLayerAssignment.AddAssignment(LayerFaderNames[i], SystemInputChannelNames[i + StartingChannelNumber], 646, 65535, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
                     }
                     else
                     {
-                        FaderLayerAssignment.AddAssignment(LayerFaderNames[i], SystemInputChannelNames[Mapping.getMappedInputChannel((ushort)(StartingChannelNumber + i))], (ushort)BusGainSvArray[BusNumber], 1, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                        FaderLayerAssignment.AddAssignment(LayerFaderNames[i], SystemInputChannelNames[Mapping.getMappedInputChannel((ushort)(StartingChannelNumber + i))], (ushort)BusGainSvArray[BusNumber], 1, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
                         // Pan state is indexed by bus pair, not by bus. BusNumber 4 and 5 both use
                         // BusPanSvArray[2], so the two buses of a pair share one pan assignment.
-                        FaderLayerAssignment.AddAssignment(PanToBusNames[i], SystemInputChannelNames[Mapping.getMappedInputChannel((ushort)(StartingChannelNumber + i))], (ushort)BusPanSvArray[BusNumber >> 1], 0, 1, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
-                        FaderLayerAssignment.AddAssignment(PanToBusNames[i], SystemInputChannelNames[Mapping.getMappedInputChannel((ushort)(StartingChannelNumber + i))], (ushort)BusOnSvArray[BusNumber], 65535, 3, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                        FaderLayerAssignment.AddAssignment(PanToBusNames[i], SystemInputChannelNames[Mapping.getMappedInputChannel((ushort)(StartingChannelNumber + i))], (ushort)BusPanSvArray[BusNumber >> 1], 0, 1, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
+                        FaderLayerAssignment.AddAssignment(PanToBusNames[i], SystemInputChannelNames[Mapping.getMappedInputChannel((ushort)(StartingChannelNumber + i))], (ushort)BusOnSvArray[BusNumber], 65535, 3, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
 
-                        FaderLayerAssignment.AddAssignment(PanToBusNames[i], SystemInputChannelNames[Mapping.getMappedInputChannel((ushort)(StartingChannelNumber + i))], (ushort)BusGainSvArray[BusNumber], 65535, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                        FaderLayerAssignment.AddAssignment(PanToBusNames[i], SystemInputChannelNames[Mapping.getMappedInputChannel((ushort)(StartingChannelNumber + i))], (ushort)BusGainSvArray[BusNumber], 65535, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
                     }
                 }
                 else
                 {
                     // Channel Disabled - Map to the channels
-                    FaderLayerAssignment.AddAssignment(LayerFaderNames[i], SystemInputChannelNames[i + StartingChannelNumber], 646, 65535, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                    FaderLayerAssignment.AddAssignment(LayerFaderNames[i], SystemInputChannelNames[i + StartingChannelNumber], 646, 65535, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
                 }
             }
 
@@ -64,21 +64,21 @@ namespace Galritra.Objects
                     // Each fader's text goes to slot 291 + i, so fader 0 uses 291 and fader 3 uses
                     // 294, and every slot takes the same bus name. The bus is looked up in the
                     // output mapping at MaxMixChannels + BusNumber.
-                    FaderLayerAssignment.AddAssignment(this.Name, getScrollOrderOutputChannelNames(OpMapping.getMappedOutputChannel((ushort)(BusNumber + MaxMixChannels))), 596, 65535, (ushort)(291 + i), Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                    FaderLayerAssignment.AddAssignment(this.Name, getScrollOrderOutputChannelNames(OpMapping.getMappedOutputChannel((ushort)(BusNumber + MaxMixChannels))), 596, 65535, (ushort)(291 + i), Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
 
                     // Map the On Switches on the little faders.
-                    FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], getScrollOrderOutputChannelNames(OpMapping.getMappedOutputChannel((ushort)(BusNumber + MaxMixChannels))), 429, 5, 5, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
-                    FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], getSystemOutputChannelNames(OpMapping.getMappedOutputChannel((ushort)(BusNumber + MaxMixChannels))), 432, 6, 6, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
-                    FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], SystemInputChannelNames[Mapping.getMappedInputChannel((ushort)(StartingChannelNumber + i))], (ushort)BusOnSvArray[BusNumber], 7, 7, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
-                    FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], SystemInputChannelNames[Mapping.getMappedInputChannel((ushort)(StartingChannelNumber + i))], (ushort)BusOnSvArray[BusNumber], 0, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                    FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], getScrollOrderOutputChannelNames(OpMapping.getMappedOutputChannel((ushort)(BusNumber + MaxMixChannels))), 429, 5, 5, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
+                    FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], getSystemOutputChannelNames(OpMapping.getMappedOutputChannel((ushort)(BusNumber + MaxMixChannels))), 432, 6, 6, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
+                    FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], SystemInputChannelNames[Mapping.getMappedInputChannel((ushort)(StartingChannelNumber + i))], (ushort)BusOnSvArray[BusNumber], 7, 7, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
+                    FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], SystemInputChannelNames[Mapping.getMappedInputChannel((ushort)(StartingChannelNumber + i))], (ushort)BusOnSvArray[BusNumber], 0, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
                     
                     // Solo Switches
-                    FaderLayerAssignment.AddAssignment(LayerSoloSwNames[i], SystemInputChannelNames[Mapping.getMappedInputChannel((ushort)(StartingChannelNumber + i))], 647, 5, 5, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                    FaderLayerAssignment.AddAssignment(LayerSoloSwNames[i], SystemInputChannelNames[Mapping.getMappedInputChannel((ushort)(StartingChannelNumber + i))], 647, 5, 5, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
                 }
                 else
                 {
                     // Disabled Channel - redirect the On Switch to show the same as channel.
-                    FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], SystemInputChannelNames[i + StartingChannelNumber], 647, 5, 5, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                    FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], SystemInputChannelNames[i + StartingChannelNumber], 647, 5, 5, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
                 }
             }
 
@@ -108,8 +108,8 @@ namespace Galritra.Objects
             {
                 if (Mapping.getMappedInputChannelFlag((ushort)(BaseOleds + StartingChannelNumber)) != ChannelModeTypeFlags.DoNotMap)
                 {
-                    FaderLayerAssignment.AddAssignment(OledArray[BaseOleds].Name, SystemInputChannelNames[Mapping.getMappedInputChannel((ushort)(BaseOleds + StartingChannelNumber))], 1, 15, 15, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
-                    FaderLayerAssignment.AddAssignment(OledArray[BaseOleds].Name, SystemInputChannelNames[Mapping.getMappedInputChannel((ushort)(BaseOleds + StartingChannelNumber))], 0, 2, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                    FaderLayerAssignment.AddAssignment(OledArray[BaseOleds].Name, SystemInputChannelNames[Mapping.getMappedInputChannel((ushort)(BaseOleds + StartingChannelNumber))], 1, 15, 15, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
+                    FaderLayerAssignment.AddAssignment(OledArray[BaseOleds].Name, SystemInputChannelNames[Mapping.getMappedInputChannel((ushort)(BaseOleds + StartingChannelNumber))], 0, 2, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
 
                     // In multi-bus follow mode the side OLED shows the monitor mode controller.
                     // Otherwise it shows audio device slot 133 + BusNumber, for example 135 for
@@ -119,17 +119,17 @@ namespace Galritra.Objects
                     {
                         // Map the side monitoring Oled
                         if (MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_LeftMasterSurfaceName || MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_LeftSlaveSurfaceName)
-                            FaderLayerAssignment.AddAssignment(OledArray[BaseOleds].Name, LeftMonitorModeControllerName, 1, 3, 3, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                            FaderLayerAssignment.AddAssignment(OledArray[BaseOleds].Name, LeftMonitorModeControllerName, 1, 3, 3, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
                         else if (MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_RightMasterSurfaceName || MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_RightSlaveSurfaceName)
-                            FaderLayerAssignment.AddAssignment(OledArray[BaseOleds].Name, RightMonitorModeControllerName, 1, 3, 3, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                            FaderLayerAssignment.AddAssignment(OledArray[BaseOleds].Name, RightMonitorModeControllerName, 1, 3, 3, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
                     }
                     else
                     {
                         // Map the side monitoring Oled
                         if (MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_LeftMasterSurfaceName || MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_LeftSlaveSurfaceName)
-                            FaderLayerAssignment.AddAssignment(OledArray[BaseOleds].Name, Globals.STR_AudioDeviceName, (ushort)(133 + BusNumber), 3, 3, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                            FaderLayerAssignment.AddAssignment(OledArray[BaseOleds].Name, Globals.STR_AudioDeviceName, (ushort)(133 + BusNumber), 3, 3, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
                         else if (MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_RightMasterSurfaceName || MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_RightSlaveSurfaceName)
-                            FaderLayerAssignment.AddAssignment(OledArray[BaseOleds].Name, Globals.STR_AudioDeviceName, (ushort)(133 + BusNumber), 3, 3, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                            FaderLayerAssignment.AddAssignment(OledArray[BaseOleds].Name, Globals.STR_AudioDeviceName, (ushort)(133 + BusNumber), 3, 3, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
                     }
 
                     // Bus colours are applied only to mapped channels. Disabled channels get the
@@ -138,7 +138,7 @@ namespace Galritra.Objects
                 }
                 else
                 {
-                    FaderLayerAssignment.AddAssignment(OledArray[BaseOleds].Name, SystemInputChannelNames[BaseOleds + StartingChannelNumber], 649, 2, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                    FaderLayerAssignment.AddAssignment(OledArray[BaseOleds].Name, SystemInputChannelNames[BaseOleds + StartingChannelNumber], 649, 2, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
                     OledArray[BaseOleds].updateTextColours(6, 11);
                 }
             }
@@ -157,28 +157,28 @@ namespace Galritra.Objects
             {
                 // Controller names are indexed from 1. Slot i uses VcaControllerNames[i + 1], and
                 // entry 0 is not used in this layout.
-                FaderLayerAssignment.AddAssignment(LayerFaderNames[i], VcaControllerNames[1+i], 3, 1, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                FaderLayerAssignment.AddAssignment(LayerFaderNames[i], VcaControllerNames[1+i], 3, 1, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
             }
 
             // Grab Text Line 3 from Buses, enable VCA select switches and map onoff controls
             for (ushort i = 0; i < BaseObject.NumberOfMultiChannelSlots; i++)
             {
-                FaderLayerAssignment.AddAssignment(this.Name, VcaControllerNames[1+i], 17, 65535, (ushort)(291 + i), Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                FaderLayerAssignment.AddAssignment(this.Name, VcaControllerNames[1+i], 17, 65535, (ushort)(291 + i), Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
 
                 // Map the On Switches on the little faders.
-                FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], VcaControllerNames[1+i], 2, 0, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
-                FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], VcaControllerNames[1+i], 8, 0, 4, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
-                FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], VcaControllerNames[1+i], 9, 0, 7, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], VcaControllerNames[1+i], 2, 0, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
+                FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], VcaControllerNames[1+i], 8, 0, 4, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
+                FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], VcaControllerNames[1+i], 9, 0, 7, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
                 
-                FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], VcaControllerNames[1+i], 12, 5, 5, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
-                FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], VcaControllerNames[1+i], 16, 6, 6, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], VcaControllerNames[1+i], 12, 5, 5, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
+                FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], VcaControllerNames[1+i], 16, 6, 6, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
 
                 // Solo Switches
-                FaderLayerAssignment.AddAssignment(LayerSoloSwNames[i], VcaControllerNames[1+i], 4, 2, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
-                FaderLayerAssignment.AddAssignment(LayerSoloSwNames[i], VcaControllerNames[1+i], 10, 5, 5, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
-                FaderLayerAssignment.AddAssignment(LayerSoloSwNames[i], VcaControllerNames[1+i], 7, 4, 4, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
-                FaderLayerAssignment.AddAssignment(LayerSoloSwNames[i], VcaControllerNames[1+i], 5, 0, 0, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
-                FaderLayerAssignment.AddAssignment(LayerSoloSwNames[i], VcaControllerNames[1+i], 6, 1, 1, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                FaderLayerAssignment.AddAssignment(LayerSoloSwNames[i], VcaControllerNames[1+i], 4, 2, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
+                FaderLayerAssignment.AddAssignment(LayerSoloSwNames[i], VcaControllerNames[1+i], 10, 5, 5, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
+                FaderLayerAssignment.AddAssignment(LayerSoloSwNames[i], VcaControllerNames[1+i], 7, 4, 4, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
+                FaderLayerAssignment.AddAssignment(LayerSoloSwNames[i], VcaControllerNames[1+i], 5, 0, 0, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
+                FaderLayerAssignment.AddAssignment(LayerSoloSwNames[i], VcaControllerNames[1+i], 6, 1, 1, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
             }
 
             // Grab VCA Text name lines and Update the name line on the layer, to match colour of the vca.
@@ -199,12 +199,12 @@ namespace Galritra.Objects
                     {
                         OledArray[i].updateVCATextColours(6, 3, VCANoColour[i], VCATextNoColour[i], Brushes.Black);
                     }
-                    FaderLayerAssignment.AddAssignment(OledArray[i].Name, VcaControllerNames[1+i], 0, 2, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                    FaderLayerAssignment.AddAssignment(OledArray[i].Name, VcaControllerNames[1+i], 0, 2, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
                 }
                 else
                 {
                     OledArray[i].updateVCATextColours(6, 3, Brushes.Black, Brushes.Black, Brushes.Black);
-                    FaderLayerAssignment.AddAssignment(OledArray[i].Name, VcaControllerNames[1+i], 0, 2, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                    FaderLayerAssignment.AddAssignment(OledArray[i].Name, VcaControllerNames[1+i], 0, 2, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
                 }
             }
 
@@ -223,21 +223,21 @@ namespace Galritra.Objects
             {
                 // The SV id is offset by the selected bus. With SelectedBusProperty 3 the fader
                 // follows id 23 and the on switch below follows id 93.
-                FaderLayerAssignment.AddAssignment(LayerFaderNames[i], VcaControllerNames[1+i], (ushort)(20 + MySurfaceDM.BusBarMultiInfo.SelectedBusProperty), 1, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                FaderLayerAssignment.AddAssignment(LayerFaderNames[i], VcaControllerNames[1+i], (ushort)(20 + MySurfaceDM.BusBarMultiInfo.SelectedBusProperty), 1, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
             }
 
             // Grab Text Line 3 from Buses, enable VCA select switches and map onoff controls
             for (ushort i = 0; i < BaseObject.NumberOfMultiChannelSlots; i++)
             {
-                FaderLayerAssignment.AddAssignment(this.Name, VcaControllerNames[1+i], 17, 65535, (ushort)(291 + i), Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                FaderLayerAssignment.AddAssignment(this.Name, VcaControllerNames[1+i], 17, 65535, (ushort)(291 + i), Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
 
                 // Map the On Switches on the little faders.
-                FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], VcaControllerNames[1+i], (ushort)(90 + MySurfaceDM.BusBarMultiInfo.SelectedBusProperty), 0, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
-                FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], VcaControllerNames[1+i], 8, 0, 4, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
-                FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], VcaControllerNames[1+i], 9, 0, 7, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
-                FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], VcaControllerNames[1+i], 12, 5, 5, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], VcaControllerNames[1+i], (ushort)(90 + MySurfaceDM.BusBarMultiInfo.SelectedBusProperty), 0, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
+                FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], VcaControllerNames[1+i], 8, 0, 4, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
+                FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], VcaControllerNames[1+i], 9, 0, 7, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
+                FaderLayerAssignment.AddAssignment(LayerOnSwNames[i], VcaControllerNames[1+i], 12, 5, 5, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
                 // Solo Switches
-                FaderLayerAssignment.AddAssignment(LayerSoloSwNames[i], VcaControllerNames[1+i], 18, 2, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                FaderLayerAssignment.AddAssignment(LayerSoloSwNames[i], VcaControllerNames[1+i], 18, 2, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
             }
 
             // Grab VCA Text name lines and Update the name line on the layer, to match colour of the vca.
@@ -272,18 +272,18 @@ namespace Galritra.Objects
                     // UserOption_VCAColour says. It passes the bus colour as the third brush where
                     // the plain VCA layout passes black.
                     OledArray[i].updateVCATextColours(6, 14, BaseObject.VCAColour[i], BaseObject.VCATextColour[i], BusColor);
-                    FaderLayerAssignment.AddAssignment(OledArray[i].Name, BaseObject.VcaControllerNames[1+i], 0, 2, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                    FaderLayerAssignment.AddAssignment(OledArray[i].Name, BaseObject.VcaControllerNames[1+i], 0, 2, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
 
                     // Map the side monitoring Oled
                     if (MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_LeftMasterSurfaceName || MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_LeftSlaveSurfaceName)
-                        FaderLayerAssignment.AddAssignment(OledArray[i].Name, LeftMonitorModeControllerName, 1, 3, 3, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                        FaderLayerAssignment.AddAssignment(OledArray[i].Name, LeftMonitorModeControllerName, 1, 3, 3, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
                     else if (MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_RightMasterSurfaceName || MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_RightSlaveSurfaceName)
-                        FaderLayerAssignment.AddAssignment(OledArray[i].Name, RightMonitorModeControllerName, 1, 3, 3, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                        FaderLayerAssignment.AddAssignment(OledArray[i].Name, RightMonitorModeControllerName, 1, 3, 3, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
                 }
                 else
                 {
                     OledArray[i].updateVCATextColours(6, 14, Brushes.Black, Brushes.Black, Brushes.Black);
-                    FaderLayerAssignment.AddAssignment(OledArray[i].Name, BaseObject.VcaControllerNames[1+i], 0, 2, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.None);
+                    FaderLayerAssignment.AddAssignment(OledArray[i].Name, BaseObject.VcaControllerNames[1+i], 0, 2, 2, Message.eConnectionControlCodes.Assignment, Message.eEventMode.NONE);
                 }
             }
 

@@ -264,8 +264,8 @@ namespace Galritra.Objects
                 case CustomHardware.LayerType.BLANK:
                     // A blank strip has its switch lights forced off and its OLED cleared to a
                     // space. The fader is given parameter 65535 so that it receives no updates.
-                    OnSwitchArray[Index].SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off);
-                    SoloSwitchArray[Index].SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off);
+                    OnSwitchArray[Index].SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF);
+                    SoloSwitchArray[Index].SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF);
                     MasterAssigmentSet.AddAssignment(LayerFaderNames[Index], CustomSet.AudioChannelName,
                         CustomSet.ConnectionIds[0], 65535/*invalid asignment should get no updates */, 2,
                         (Message.eConnectionControlCodes) 6, Message.eEventMode.Switch);

@@ -274,8 +274,8 @@ namespace Galritra.Objects
             SvFunctionMap.Add((ushort)LayerCtlSvIds.CopyActivate, CopyActivateFunction);
             SvMap.Add(LayerCtlSvIds.CopyData, CopyDataSV);
             SvFunctionMap.Add((ushort)LayerCtlSvIds.CopyData, CopyDataFunction);
-            SvMap.Add(LayerCtlSvIds.CopyAssignOn, CopyAssignOnSV);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.CopyAssignOn, CopyAssignFunction);
+            SvMap.Add(LayerCtlSvIds.CopyAssignOnSw, CopyAssignOnSV);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.CopyAssignOnSw, CopyAssignFunction);
             /* Safe Functions */
             SvMap.Add(LayerCtlSvIds.SafeAssignOn, SafeAssignOnSV);
             SvFunctionMap.Add((ushort)LayerCtlSvIds.SafeAssignOn, SafeAssignFunction);
@@ -290,8 +290,8 @@ namespace Galritra.Objects
             SvFunctionMap.Add((ushort)LayerCtlSvIds.CueRippleData4Channel, CueRippleData4ChannelFunction);
             SvMap.Add(LayerCtlSvIds.CueRippleSelectedChannels, CueRippleSelectedChannelsSV);
             SvFunctionMap.Add((ushort)LayerCtlSvIds.CueRippleSelectedChannels, CueRippleSelectedChannelsFunction);
-            SvMap.Add(LayerCtlSvIds.CueRippleAssignOn, CueRippleAssignOnSV);
-            SvFunctionMap.Add((ushort)LayerCtlSvIds.CueRippleAssignOn, CueRippleAssignFunction);
+            SvMap.Add(LayerCtlSvIds.CueRippleAssignOnSw, CueRippleAssignOnSV);
+            SvFunctionMap.Add((ushort)LayerCtlSvIds.CueRippleAssignOnSw, CueRippleAssignFunction);
             /* handle safe functions here */
             SvMap.Add(LayerCtlSvIds.SafeActivate, SafeActivateSV);
             SvFunctionMap.Add((ushort)LayerCtlSvIds.SafeActivate, SafeActivateFunction);
@@ -315,11 +315,11 @@ namespace Galritra.Objects
             for (int i = 0; i < SoloSwitchArray.Length; i++)
             {
                 SoloSwitchSvArray[i] = new StateVarsSwitch(0, false, false);
-                SvMap.Add((LayerCtlSvIds.SoloSw1 + i), SoloSwitchSvArray[i]);
+                SvMap.Add((LayerCtlSvIds.ChannelSoloSw01 + i), SoloSwitchSvArray[i]);
                 ChannelOpenSvArray[i] = new StateVarsSwitch(0, false, false);
-                SvMap.Add((LayerCtlSvIds.ChannelOpenSw1 + i), ChannelOpenSvArray[i]);
+                SvMap.Add((LayerCtlSvIds.ChannelOpen01 + i), ChannelOpenSvArray[i]);
 
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.ChannelOpenSw1 + i), ChannelOpen_Function);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.ChannelOpen01 + i), ChannelOpen_Function);
             }
 
             // Besides select, this loop builds the display, info, VCA info, user group and all
@@ -328,15 +328,15 @@ namespace Galritra.Objects
             for (int i = 0; i < SelectSwitchSvArray.Length; i++)
             {
                 SelectSwitchSvArray[i] = new StateVarsSwitch(0, false, false);
-                SvMap.Add((LayerCtlSvIds.SelectSw1 + i), SelectSwitchSvArray[i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.SelectSw1 + i), SelectFunction);
+                SvMap.Add((LayerCtlSvIds.ChannelSelectSw01 + i), SelectSwitchSvArray[i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.ChannelSelectSw01 + i), SelectFunction);
                 // Each display status block starts as a single zero byte.
                 DisplayStatusBlockSv[i] = new StateVarsBlock(new byte[1],false,false);
-                SvMap.Add((LayerCtlSvIds.DisplayChannelStatus1 + i), DisplayStatusBlockSv[i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.DisplayChannelStatus1 + i), DisplayDataBlockFunction);
+                SvMap.Add((LayerCtlSvIds.DisplayDataBlock_01 + i), DisplayStatusBlockSv[i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.DisplayDataBlock_01 + i), DisplayDataBlockFunction);
                 InfoSwitchSvArray[i] = new StateVarsSwitch(0, false, false);
-                SvMap.Add((LayerCtlSvIds.InfoSw1 + i), InfoSwitchSvArray[i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.InfoSw1 + i), InfoSelectFunction);
+                SvMap.Add((LayerCtlSvIds.InfoSelect01 + i), InfoSwitchSvArray[i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.InfoSelect01 + i), InfoSelectFunction);
 
                 // Each Factory call takes the next value of currentHandle, so creation order fixes
                 // the handle numbers. Both maps use Dictionary.Add, which throws on a repeated
@@ -346,59 +346,59 @@ namespace Galritra.Objects
                 MySurfaceDM.ObjectNameMap.Add(InfoSwitchArray[i].Name, InfoSwitchArray[i]);
 
                 VcaInfoSwitchSvArray[i] = new StateVarsSwitch(0, false, false);
-                SvMap.Add((LayerCtlSvIds.VcaInfoSw1 + i), VcaInfoSwitchSvArray[i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.VcaInfoSw1 + i), VcaInfoSelectFunction);
+                SvMap.Add((LayerCtlSvIds.VcaInfoSelect01 + i), VcaInfoSwitchSvArray[i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.VcaInfoSelect01 + i), VcaInfoSelectFunction);
 
                 VcaInfoSwitchArray[i] = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.VcaInfoSwNames[i]);
                 MySurfaceDM.ObjectHandleMap.Add(VcaInfoSwitchArray[i].Handle, VcaInfoSwitchArray[i]);
                 MySurfaceDM.ObjectNameMap.Add(VcaInfoSwitchArray[i].Name, VcaInfoSwitchArray[i]);
 
                 UserGroupSwitchSvArray[i] = new StateVarsSwitch(0, false, false);
-                // Strip i is mapped to UserGroupSw9 + i, so strip 0 uses UserGroupSw9.
-                SvMap.Add(LayerCtlSvIds.UserGroupSw9 + i, UserGroupSwitchSvArray[i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.UserGroupSw9 + i), UsergroupFunction);
+                // Strip i is mapped to UserGroup_Sw01 + i.
+                SvMap.Add(LayerCtlSvIds.UserGroup_Sw01 + i, UserGroupSwitchSvArray[i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.UserGroup_Sw01 + i), UsergroupFunction);
 
                 UserGroupSwitchArray[i] = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.UserGroupsSwNames[i]);
                 MySurfaceDM.ObjectHandleMap.Add(UserGroupSwitchArray[i].Handle, UserGroupSwitchArray[i]);
                 MySurfaceDM.ObjectNameMap.Add(UserGroupSwitchArray[i].Name, UserGroupSwitchArray[i]);
 
                 MultiBusRowA_SwitchSvArray[i] = new StateVarsSwitch(0, false, false);
-                SvMap.Add(LayerCtlSvIds.MultiBus_Sw_A1 + i, MultiBusRowA_SwitchSvArray[i]);
+                SvMap.Add(LayerCtlSvIds.MultiBusRowA_Sw01 + i, MultiBusRowA_SwitchSvArray[i]);
                 // All four multi-bus row switches are routed to LayerProcessor, not to routines of
                 // their own.
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBus_Sw_A1 + i), LayerProcessor);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBusRowA_Sw01 + i), LayerProcessor);
 
                 MultiBusRowA_SwitchArray[i] = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBusSw_A_Names[i]);
                 MySurfaceDM.ObjectHandleMap.Add(MultiBusRowA_SwitchArray[i].Handle, MultiBusRowA_SwitchArray[i]);
                 MySurfaceDM.ObjectNameMap.Add(MultiBusRowA_SwitchArray[i].Name, MultiBusRowA_SwitchArray[i]);
 
                 MultiBusRowB_SwitchSvArray[i] = new StateVarsSwitch(0, false, false);
-                SvMap.Add(LayerCtlSvIds.MultiBus_Sw_B1 + i, MultiBusRowB_SwitchSvArray[i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBus_Sw_B1 + i), LayerProcessor);
+                SvMap.Add(LayerCtlSvIds.MultiBusRowB_Sw01 + i, MultiBusRowB_SwitchSvArray[i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBusRowB_Sw01 + i), LayerProcessor);
 
                 MultiBusRowB_SwitchArray[i] = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBusSw_B_Names[i]);
                 MySurfaceDM.ObjectHandleMap.Add(MultiBusRowB_SwitchArray[i].Handle, MultiBusRowB_SwitchArray[i]);
                 MySurfaceDM.ObjectNameMap.Add(MultiBusRowB_SwitchArray[i].Name, MultiBusRowB_SwitchArray[i]);
 
                 MultiBusRowC_SwitchSvArray[i] = new StateVarsSwitch(0, false, false);
-                SvMap.Add(LayerCtlSvIds.MultiBus_Sw_C1 + i, MultiBusRowC_SwitchSvArray[i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBus_Sw_C1 + i), LayerProcessor);
+                SvMap.Add(LayerCtlSvIds.MultiBusRowC_Sw01 + i, MultiBusRowC_SwitchSvArray[i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBusRowC_Sw01 + i), LayerProcessor);
 
                 MultiBusRowC_SwitchArray[i] = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBusSw_C_Names[i]);
                 MySurfaceDM.ObjectHandleMap.Add(MultiBusRowC_SwitchArray[i].Handle, MultiBusRowC_SwitchArray[i]);
                 MySurfaceDM.ObjectNameMap.Add(MultiBusRowC_SwitchArray[i].Name, MultiBusRowC_SwitchArray[i]);
 
                 MultiBusRowD_SwitchSvArray[i] = new StateVarsSwitch(0, false, false);
-                SvMap.Add(LayerCtlSvIds.MultiBus_Sw_D1 + i, MultiBusRowD_SwitchSvArray[i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBus_Sw_D1 + i), LayerProcessor);
+                SvMap.Add(LayerCtlSvIds.MultiBusRowD_Sw01 + i, MultiBusRowD_SwitchSvArray[i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBusRowD_Sw01 + i), LayerProcessor);
 
                 MultiBusRowD_SwitchArray[i] = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBusSw_D_Names[i]);
                 MySurfaceDM.ObjectHandleMap.Add(MultiBusRowD_SwitchArray[i].Handle, MultiBusRowD_SwitchArray[i]);
                 MySurfaceDM.ObjectNameMap.Add(MultiBusRowD_SwitchArray[i].Name, MultiBusRowD_SwitchArray[i]);
             }
             MultiBus_CollaspedSwitchSv = new StateVarsSwitch(0, false, false);
-            SvMap.Add(LayerCtlSvIds.MultiBus_Collapsed, MultiBus_CollaspedSwitchSv);
-            SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBus_Collapsed), LayerProcessor);
+            SvMap.Add(LayerCtlSvIds.MultiBus_CollaspedSw, MultiBus_CollaspedSwitchSv);
+            SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBus_CollaspedSw), LayerProcessor);
             // The collapsed switch uses name 0 and offset +0. The copy, paste, solo-follow and bus
             // VCA switches use matching name indices 1 to 5.
             MultiBus_CollaspedSwitch = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBus_FunctionsSw_Names[0]);
@@ -408,36 +408,36 @@ namespace Galritra.Objects
             MultiBus_CopyFromMainSv = new StateVarsSwitch(0, false, false);
             // The multi-bus function keys are addressed as fixed offsets from MultiBus_Collapsed,
             // so the LayerCtlSvIds values that follow it must stay in this order.
-            SvMap.Add(LayerCtlSvIds.MultiBus_Collapsed+1, MultiBus_CopyFromMainSv);
-            SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBus_Collapsed+1), MultiBusRow_CopyFromMain_Function);
+            SvMap.Add(LayerCtlSvIds.MultiBus_CollaspedSw+1, MultiBus_CopyFromMainSv);
+            SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBus_CollaspedSw+1), MultiBusRow_CopyFromMain_Function);
             MultiBus_CopyFromMainSwitch = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBus_FunctionsSw_Names[1]);
             MySurfaceDM.ObjectHandleMap.Add(MultiBus_CopyFromMainSwitch.Handle, MultiBus_CopyFromMainSwitch);
             MySurfaceDM.ObjectNameMap.Add(MultiBus_CopyFromMainSwitch.Name, MultiBus_CopyFromMainSwitch);
 
             MultiBus_CopyFromBusSv = new StateVarsSwitch(0, false, false);
-            SvMap.Add(LayerCtlSvIds.MultiBus_Collapsed+2, MultiBus_CopyFromBusSv);
-            SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBus_Collapsed + 2), MultiBusRow_CopyFromBus_Function);
+            SvMap.Add(LayerCtlSvIds.MultiBus_CollaspedSw+2, MultiBus_CopyFromBusSv);
+            SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBus_CollaspedSw + 2), MultiBusRow_CopyFromBus_Function);
             MultiBus_CopyFromBusSwitch = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBus_FunctionsSw_Names[2]);
             MySurfaceDM.ObjectHandleMap.Add(MultiBus_CopyFromBusSwitch.Handle, MultiBus_CopyFromBusSwitch);
             MySurfaceDM.ObjectNameMap.Add(MultiBus_CopyFromBusSwitch.Name, MultiBus_CopyFromBusSwitch);
 
             MultiBus_PasteSv = new StateVarsSwitch(0, false, false);
-            SvMap.Add(LayerCtlSvIds.MultiBus_Collapsed + 3, MultiBus_PasteSv);
-            SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBus_Collapsed + 3), MultiBusRow_Paste_Function);
+            SvMap.Add(LayerCtlSvIds.MultiBus_CollaspedSw + 3, MultiBus_PasteSv);
+            SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBus_CollaspedSw + 3), MultiBusRow_Paste_Function);
             MultiBus_PasteSwitch = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBus_FunctionsSw_Names[3]);
             MySurfaceDM.ObjectHandleMap.Add(MultiBus_PasteSwitch.Handle, MultiBus_PasteSwitch);
             MySurfaceDM.ObjectNameMap.Add(MultiBus_PasteSwitch.Name, MultiBus_PasteSwitch);
 
             MultiBus_SoloFollowSv = new StateVarsSwitch(0, false, false);
-            SvMap.Add(LayerCtlSvIds.MultiBus_Collapsed + 4, MultiBus_SoloFollowSv);
-            SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBus_Collapsed + 4), MultiBusRow_SoloFollow_Function);
+            SvMap.Add(LayerCtlSvIds.MultiBus_CollaspedSw + 4, MultiBus_SoloFollowSv);
+            SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBus_CollaspedSw + 4), MultiBusRow_SoloFollow_Function);
             MultiBus_SoloFollowSwitch = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBus_FunctionsSw_Names[4]);
             MySurfaceDM.ObjectHandleMap.Add(MultiBus_SoloFollowSwitch.Handle, MultiBus_SoloFollowSwitch);
             MySurfaceDM.ObjectNameMap.Add(MultiBus_SoloFollowSwitch.Name, MultiBus_SoloFollowSwitch);
 
             MultiBus_BusVCASv = new StateVarsSwitch(0, false, false);
-            SvMap.Add(LayerCtlSvIds.MultiBus_Collapsed + 5, MultiBus_BusVCASv);
-            SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBus_Collapsed + 5), LayerProcessor);
+            SvMap.Add(LayerCtlSvIds.MultiBus_CollaspedSw + 5, MultiBus_BusVCASv);
+            SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBus_CollaspedSw + 5), LayerProcessor);
             MultiBus_BusVCASwitch = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBus_FunctionsSw_Names[5]);
             MySurfaceDM.ObjectHandleMap.Add(MultiBus_BusVCASwitch.Handle, MultiBus_BusVCASwitch);
             MySurfaceDM.ObjectNameMap.Add(MultiBus_BusVCASwitch.Name, MultiBus_BusVCASwitch);
@@ -445,22 +445,22 @@ namespace Galritra.Objects
             // Offset +6 from MultiBus_Collapsed is never registered. From here on the id offset is
             // one more than the index into MultiBus_FunctionsSw_Names: +7 uses name 6, +8 uses
             // name 7 and +9 uses name 8.
-            SvMap.Add(LayerCtlSvIds.MultiBus_Collapsed + 7, MultiBus_BusGEQSv);
-            SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBus_Collapsed + 7), LayerProcessor);
+            SvMap.Add(LayerCtlSvIds.MultiBus_CollaspedSw + 7, MultiBus_BusGEQSv);
+            SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBus_CollaspedSw + 7), LayerProcessor);
             MultiBus_BusGEQSwitch = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBus_FunctionsSw_Names[6]);
             MySurfaceDM.ObjectHandleMap.Add(MultiBus_BusGEQSwitch.Handle, MultiBus_BusGEQSwitch);
             MySurfaceDM.ObjectNameMap.Add(MultiBus_BusGEQSwitch.Name, MultiBus_BusGEQSwitch);
 
             MultiBus_FreqGEQSv = new StateVarsSwitch(0, false, false);
-            SvMap.Add(LayerCtlSvIds.MultiBus_Collapsed + 8, MultiBus_FreqGEQSv);
-            SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBus_Collapsed + 8), LayerProcessor);
+            SvMap.Add(LayerCtlSvIds.MultiBus_CollaspedSw + 8, MultiBus_FreqGEQSv);
+            SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBus_CollaspedSw + 8), LayerProcessor);
             MultiBus_FreqGEQSwitch = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBus_FunctionsSw_Names[7]);
             MySurfaceDM.ObjectHandleMap.Add(MultiBus_FreqGEQSwitch.Handle, MultiBus_FreqGEQSwitch);
             MySurfaceDM.ObjectNameMap.Add(MultiBus_FreqGEQSwitch.Name, MultiBus_FreqGEQSwitch);
 
             MultiBus_DoneGEQSv = new StateVarsSwitch(0, false, false);
-            SvMap.Add(LayerCtlSvIds.MultiBus_Collapsed + 9, MultiBus_DoneGEQSv);
-            SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBus_Collapsed + 9), LayerProcessor);
+            SvMap.Add(LayerCtlSvIds.MultiBus_CollaspedSw + 9, MultiBus_DoneGEQSv);
+            SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBus_CollaspedSw + 9), LayerProcessor);
             MultiBus_DoneGEQSwitch = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBus_FunctionsSw_Names[8]);
             MySurfaceDM.ObjectHandleMap.Add(MultiBus_DoneGEQSwitch.Handle, MultiBus_DoneGEQSwitch);
             MySurfaceDM.ObjectNameMap.Add(MultiBus_DoneGEQSwitch.Name, MultiBus_DoneGEQSwitch);

@@ -404,7 +404,7 @@ namespace Galritra.Objects
             for (int i = 0; i < Generic_OnSWArray.Length; i++)
             {
                 Generic_OnSWArray[i] = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, BaseObject.MasterFaderNames[i]);
-                Generic_OnSWArray[i].SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Red);
+                Generic_OnSWArray[i].SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.RED);
                 Generic_OnSWArray[i].ChangeInterval(500);
                 StateVars SWMON;
                 Generic_OnSWArray[i].SvMap.TryGetValue((UInt16)3, out SWMON);
@@ -422,7 +422,7 @@ namespace Galritra.Objects
                 Generic_SoloSwArray[i].SvMap.TryGetValue((UInt16)3, out SOLO);
                 ((StateVarsSwitch)SOLO).Data = (Byte)2;
                 Generic_SoloSwArray[i].ColourStatusMode = false;
-                Generic_SoloSwArray[i].SetOffOnColours(SwitchDrv.SwitchColours.YellowDim, SwitchDrv.SwitchColours.Off);
+                Generic_SoloSwArray[i].SetOffOnColours(SwitchDrv.SwitchColours.YellowDim, SwitchDrv.SwitchColours.OFF);
             }
             // The tables are loaded before the faders are created, because CalibrateFader reads
             // them.
@@ -440,7 +440,7 @@ namespace Galritra.Objects
             for (int i = 0; i < UserSw_Array.Length; i++)
             {
                 UserSw_Array[i] = SwitchObj.Factory(dm, ((MainSurfaceDm)dm).currentHandle++, BaseObject.MuteControllerNames[i + 2]);
-                UserSw_Array[i].SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Green);
+                UserSw_Array[i].SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.GREEN);
 
                 ((MainSurfaceDm)dm).ObjectHandleMap.Add(UserSw_Array[i].Handle, UserSw_Array[i]);
                 ((MainSurfaceDm)dm).ObjectNameMap.Add(UserSw_Array[i].Name, UserSw_Array[i]);
@@ -500,7 +500,7 @@ namespace Galritra.Objects
             SvMap.Add(StateVariablesIds.StateVariableIDs.MasterLayerCtrl.UserButton15, UserBtn15Sv);
             SvMap.Add(StateVariablesIds.StateVariableIDs.MasterLayerCtrl.UserButton16, UserBtn16Sv);
 
-            SvMap.Add(StateVariablesIds.StateVariableIDs.MasterLayerCtrl.ButtonFlip, ButtonFlipSv);
+            SvMap.Add(StateVariablesIds.StateVariableIDs.MasterLayerCtrl.ButtonFlip_UserButton, ButtonFlipSv);
 
             SvMap.Add(StateVariablesIds.StateVariableIDs.MasterLayerCtrl.SelectPressed1, SelectPressed1_SV);
             SvMap.Add(StateVariablesIds.StateVariableIDs.MasterLayerCtrl.SelectPressed2, SelectPressed2_SV);
@@ -511,7 +511,7 @@ namespace Galritra.Objects
             SvMap.Add(StateVariablesIds.StateVariableIDs.MasterLayerCtrl.SelectStatus3, SelectStatus3_SV);
             SvMap.Add(StateVariablesIds.StateVariableIDs.MasterLayerCtrl.SelectStatus4, SelectStatus4_SV);
             SvMap.Add(StateVariablesIds.StateVariableIDs.MasterLayerCtrl.LayerActivate, ActivateSv);
-            SvMap.Add(StateVariablesIds.StateVariableIDs.MasterLayerCtrl.RemoteLayerActivate, RemoteActivateSv);
+            SvMap.Add(StateVariablesIds.StateVariableIDs.MasterLayerCtrl.RemoteLayer_Activate, RemoteActivateSv);
 
             SvMap.Add(StateVariablesIds.StateVariableIDs.MasterLayerCtrl.Mode1Struct, Mode1Sv);
             SvMap.Add(StateVariablesIds.StateVariableIDs.MasterLayerCtrl.Mode2Struct, Mode2Sv);
@@ -540,7 +540,7 @@ namespace Galritra.Objects
             SvFunctionMap.Add((UInt16)StateVariablesIds.StateVariableIDs.MasterLayerCtrl.UserButton7, UserOption_UpdateMuteGroupOptions);
             SvFunctionMap.Add((UInt16)StateVariablesIds.StateVariableIDs.MasterLayerCtrl.UserButton8, UserOption_UpdateMuteGroupOptions);
 
-            SvFunctionMap.Add((UInt16)StateVariablesIds.StateVariableIDs.MasterLayerCtrl.ButtonFlip, ButtonFlip_Update);
+            SvFunctionMap.Add((UInt16)StateVariablesIds.StateVariableIDs.MasterLayerCtrl.ButtonFlip_UserButton, ButtonFlip_Update);
 
             SvFunctionMap.Add((UInt16)StateVariablesIds.StateVariableIDs.MasterLayerCtrl.SelectPressed1, SelectFunction);
             SvFunctionMap.Add((UInt16)StateVariablesIds.StateVariableIDs.MasterLayerCtrl.SelectPressed2, SelectFunction);
@@ -871,8 +871,8 @@ namespace Galritra.Objects
             ButtonAssignment.AddAssignment(Name, "AudioRack", 0x27d, (ushort)StateVariablesIds.StateVariableIDs.MasterLayerCtrl.SelectStatus4, (ushort)StateVariablesIds.StateVariableIDs.MasterLayerCtrl.SelectStatus4, Message.eConnectionControlCodes.Add, Message.eEventMode.OnEvent);
 
             ButtonAssignment.AddAssignment(Name, "AudioRack", 0x4d, (ushort)StateVariablesIds.StateVariableIDs.MasterLayerCtrl.LayerActivate, (ushort)StateVariablesIds.StateVariableIDs.MasterLayerCtrl.LayerActivate, Message.eConnectionControlCodes.Add, Message.eEventMode.OnEvent);
-            ButtonAssignment.AddAssignment(Name, "AudioRack", 0x4c, (ushort)StateVariablesIds.StateVariableIDs.MasterLayerCtrl.RemoteLayerActivate, (ushort)StateVariablesIds.StateVariableIDs.MasterLayerCtrl.RemoteLayerActivate, Message.eConnectionControlCodes.Add, Message.eEventMode.OnEvent);
-            ButtonAssignment.AddAssignment(Name, "AudioRack", 0x268, (ushort)StateVariablesIds.StateVariableIDs.MasterLayerCtrl.ButtonFlip, (ushort)StateVariablesIds.StateVariableIDs.MasterLayerCtrl.ButtonFlip, Message.eConnectionControlCodes.Add, Message.eEventMode.OnEvent);
+            ButtonAssignment.AddAssignment(Name, "AudioRack", 0x4c, (ushort)StateVariablesIds.StateVariableIDs.MasterLayerCtrl.RemoteLayer_Activate, (ushort)StateVariablesIds.StateVariableIDs.MasterLayerCtrl.RemoteLayer_Activate, Message.eConnectionControlCodes.Add, Message.eEventMode.OnEvent);
+            ButtonAssignment.AddAssignment(Name, "AudioRack", 0x268, (ushort)StateVariablesIds.StateVariableIDs.MasterLayerCtrl.ButtonFlip_UserButton, (ushort)StateVariablesIds.StateVariableIDs.MasterLayerCtrl.ButtonFlip_UserButton, Message.eConnectionControlCodes.Add, Message.eEventMode.OnEvent);
 
             // Id 0x29 of each user control object is paired with this object's GoTo id 0xa4 + i.
             for (int i = 0; i < BaseObject.MaxUserButtons; i++)
@@ -1003,10 +1003,10 @@ namespace Galritra.Objects
                             {
                                 // Without mix channels, the on and solo lamps are forced off and
                                 // cleared, and only the fader, on and solo routes are added.
-                                Generic_OnSWArray[Set].SetupSwitchColours(SwitchDrv.SwitchColours.Off,SwitchDrv.SwitchColours.Off);
-                                Generic_SoloSwArray[Set].SetupSwitchColours(SwitchDrv.SwitchColours.Off,SwitchDrv.SwitchColours.Off);
-                                Generic_OnSWArray[Set].SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off);
-                                Generic_SoloSwArray[Set].SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off);
+                                Generic_OnSWArray[Set].SetupSwitchColours(SwitchDrv.SwitchColours.OFF,SwitchDrv.SwitchColours.OFF);
+                                Generic_SoloSwArray[Set].SetupSwitchColours(SwitchDrv.SwitchColours.OFF,SwitchDrv.SwitchColours.OFF);
+                                Generic_OnSWArray[Set].SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF);
+                                Generic_SoloSwArray[Set].SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF);
                                 Generic_OnSWArray[Set].updateSwitchStatus(0);
                                 Generic_SoloSwArray[Set].updateSwitchStatus(0);
                                 FaderSet[Set].AddAssignment(BaseObject.MasterFaderNames[Set + 8], FaderAss[Set].AudioChannelName, FaderAss[Set].ConnectionIds[0], 65535, 2, Message.eConnectionControlCodes.Add, Message.eEventMode.OnEvent);
@@ -1022,10 +1022,10 @@ namespace Galritra.Objects
                             // output numbered 3 or higher.
                             if ((BaseObject.MaxMixChannels == 0) && ((!FaderAss[Set].AssignmentName.Contains("Phones")) || (FaderAss[Set].AssignmentNumber < 3)))
                             {
-                                Generic_OnSWArray[Set].SetupSwitchColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off);
-                                Generic_SoloSwArray[Set].SetupSwitchColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off);
-                                Generic_OnSWArray[Set].SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off);
-                                Generic_SoloSwArray[Set].SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off);
+                                Generic_OnSWArray[Set].SetupSwitchColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF);
+                                Generic_SoloSwArray[Set].SetupSwitchColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF);
+                                Generic_OnSWArray[Set].SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF);
+                                Generic_SoloSwArray[Set].SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF);
                                 Generic_OnSWArray[Set].updateSwitchStatus(0);
                                 Generic_SoloSwArray[Set].updateSwitchStatus(0);
                                 FaderSet[Set].AddAssignment(BaseObject.MasterFaderNames[Set + 8], FaderAss[Set].AudioChannelName, FaderAss[Set].ConnectionIds[0], 65535, 2, Message.eConnectionControlCodes.Add, Message.eEventMode.OnEvent);
@@ -1068,10 +1068,10 @@ namespace Galritra.Objects
                     }
                     break;
                 case MasterFaderAssignment.LayerType.BLANK:
-                    Generic_OnSWArray[Set].SetupSwitchColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off);
-                    Generic_SoloSwArray[Set].SetupSwitchColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off);
-                    Generic_OnSWArray[Set].SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off);
-                    Generic_SoloSwArray[Set].SetOffOnColours(SwitchDrv.SwitchColours.Off, SwitchDrv.SwitchColours.Off);
+                    Generic_OnSWArray[Set].SetupSwitchColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF);
+                    Generic_SoloSwArray[Set].SetupSwitchColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF);
+                    Generic_OnSWArray[Set].SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF);
+                    Generic_SoloSwArray[Set].SetOffOnColours(SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF);
                     Generic_OnSWArray[Set].updateSwitchStatus(0);
                     Generic_SoloSwArray[Set].updateSwitchStatus(0);
                     FaderDrv driver;

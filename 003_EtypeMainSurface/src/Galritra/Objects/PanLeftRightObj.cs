@@ -227,7 +227,7 @@ namespace Galritra.Objects
             switch (HardwareEvent)
             {
                 #region encoders
-                case HardwareEventIds.PAN_LEFTRIGHT_LEFT:
+                case HardwareEventIds.panleftright_left:
                     // The new mode comes from PanStateTable. The row is the current Status value
                     // and the column is fixed per button. Only the Changed variable is written, so
                     // Status keeps the engine's reported mode until a message from the engine
@@ -238,7 +238,7 @@ namespace Galritra.Objects
                     Pan_State_ChangedSV.NotifySubscriber();
 
                     break;
-                case HardwareEventIds.PAN_LEFTRIGHT_RIGHT:
+                case HardwareEventIds.panleftright_right:
                     Pan_State_ChangedSV.Data = (byte)PanStateTable[Pan_State_StatusSV.Data, 8];
                     Console.WriteLine("Current {0} new {1}", (Pan_States)Pan_State_StatusSV.Data, (Pan_States)Pan_State_ChangedSV.Data);
                     Pan_State_ChangedSV.NotifySubscriber();

@@ -44,7 +44,7 @@ namespace Galritra.Objects
             //Create State Variables and instance settings
 
             SettinglibCommand_Sv = new StateVarsString();
-            svMap.Add(SettingsLibIDs.kID_SETTINGSLIB_COMMAND, SettinglibCommand_Sv);
+            svMap.Add(SettingsLibIDs.XSettingsLibCmd, SettinglibCommand_Sv);
             // Handlers are keyed by the raw SvParamID. Only messages with id 0 run
             // SettingsLibCommandHandler.
             SvFunctionMap.Add(0, new CommandHandler(SettingsLibCommandHandler));
@@ -69,7 +69,7 @@ namespace Galritra.Objects
             AssignmentSet aSet = new AssignmentSet("SettingsLibAsgnSet", _myDeviceManager);
             aSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)563,
                                                                 (ushort)0, (ushort)0,
-                                                                Message.eConnectionControlCodes.CONNECT_AND_SUBSCRIBE, Message.eEventMode.OnChange);
+                                                                Message.eConnectionControlCodes.CONNECT_AND_SUBSCRIBE, Message.eEventMode.ON_CHANGE);
 
             aSet.ActivateSet();
         }

@@ -607,32 +607,32 @@ namespace Galritra.Objects
             {
                 switch (Filternumber)
                 {
-                    case EQFilterTypes.HPF:
+                    case EQFilterTypes.EQ_HighPassFilter:
                         HPF_FreqChangedSV.Data = Data;
                         HPF_FreqChangedSV.NotifySubscriber();
                         break;
 
-                    case EQFilterTypes.LF:
+                    case EQFilterTypes.EQ_LowBandFilter:
                         LF_FreqChangedSV.Data = Data;
                         LF_FreqChangedSV.NotifySubscriber();
                         break;
 
-                    case EQFilterTypes.LMF:
+                    case EQFilterTypes.EQ_LowMidBandFilter:
                         LMF_FreqChangedSV.Data = Data;
                         LMF_FreqChangedSV.NotifySubscriber();
                         break;
 
-                    case EQFilterTypes.HMF:
+                    case EQFilterTypes.EQ_HighMidBandFilter:
                         HMF_FreqChangedSV.Data = Data;
                         HMF_FreqChangedSV.NotifySubscriber();
                         break;
 
-                    case EQFilterTypes.HF:
+                    case EQFilterTypes.EQ_HFBandFilter:
                         HF_FreqChangedSV.Data = Data;
                         HF_FreqChangedSV.NotifySubscriber();
                         break;
 
-                    case EQFilterTypes.LPF:
+                    case EQFilterTypes.EQ_LowPassFilter:
                         LPF_FreqChangedSV.Data = Data;
                         LPF_FreqChangedSV.NotifySubscriber();
 
@@ -645,22 +645,22 @@ namespace Galritra.Objects
                 // any type not listed, sends nothing.
                 switch (Filternumber)
                 {
-                    case EQFilterTypes.LF:
+                    case EQFilterTypes.EQ_LowBandFilter:
                         LF_GainChangedSV.Data = Data;
                         LF_GainChangedSV.NotifySubscriber();
                         break;
 
-                    case EQFilterTypes.LMF:
+                    case EQFilterTypes.EQ_LowMidBandFilter:
                         LMF_GainChangedSV.Data = Data;
                         LMF_GainChangedSV.NotifySubscriber();
                         break;
 
-                    case EQFilterTypes.HMF:
+                    case EQFilterTypes.EQ_HighMidBandFilter:
                         HMF_GainChangedSV.Data = Data;
                         HMF_GainChangedSV.NotifySubscriber();
                         break;
 
-                    case EQFilterTypes.HF:
+                    case EQFilterTypes.EQ_HFBandFilter:
                         HF_GainChangedSV.Data = Data;
                         HF_GainChangedSV.NotifySubscriber();
                         break;

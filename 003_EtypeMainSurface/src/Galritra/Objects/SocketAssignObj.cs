@@ -8,7 +8,7 @@ using System.Windows.Media.Animation;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using MelriRa.Properties;
 using SharedUserControls;
-using SurfaceObject = Galritra.BaseObject;
+using SurfaceObject = Galritra.Objects.SurfaceObject;
 using static Etype_MainSurface.SocketAssignWindow;
 
 
@@ -157,7 +157,7 @@ namespace Galritra.Objects
         {
             try
             {
-                if (message.MessageType == Message.eMsgType.StateVariableMessage)
+                if (message.MessageType == Message.eMsgType.StateVariable)
                 {
                     // What should we do if there is  not an allocated SV for this
                     // message?
@@ -326,7 +326,7 @@ namespace Galritra.Objects
                         SocketAssignWnd.ReProcessOutputs((ushort)AdjustedPatch);
                         break;
 
-                    case SocketSourceType.Insert_Return:
+                    case SocketSourceType.InsertReturn:
                         if (IsLeftPartOfStereo)
                         {
                             PatchNumber = LeftReturnPatch;
@@ -367,7 +367,7 @@ namespace Galritra.Objects
 
                         break;
 
-                    case SocketSourceType.Insert_Send:
+                    case SocketSourceType.InsertSend:
                         if (IsLeftPartOfStereo)
                         {
                             PatchNumber = LeftSendPatch;
@@ -417,7 +417,7 @@ namespace Galritra.Objects
                         SocketAssignWnd.ReProcessOutputs((ushort)AdjustedPatch);
                         break;
 
-                    case SocketSourceType.Insert_Return:
+                    case SocketSourceType.InsertReturn:
                         if (IsLeftPartOfStereo)
                         {
                             PatchNumber = LeftReturnPatch;
@@ -456,7 +456,7 @@ namespace Galritra.Objects
                         SocketAssignWnd.ReProcessOutputs((ushort)AdjustedPatch);
                         break;
 
-                    case SocketSourceType.Insert_Send:
+                    case SocketSourceType.InsertSend:
                         if (IsLeftPartOfStereo)
                         {
                             PatchNumber = LeftSendPatch;
@@ -546,7 +546,7 @@ namespace Galritra.Objects
         /// </summary>
         private void ShowSocketAssignExtracted(SocketSourceType SocketType, ushort CurrentPatch)
         {
-            if ((SocketType == SocketSourceType.Line_Mic) || (SocketType == SocketSourceType.Insert_Return))
+            if ((SocketType == SocketSourceType.Line_Mic) || (SocketType == SocketSourceType.InsertReturn))
             {
                 if ((CurrentPatch >= 1) && (CurrentPatch <= 64))
                 {
@@ -575,7 +575,7 @@ namespace Galritra.Objects
             }
             else if ((SocketType == SocketSourceType.DirectOut) ||
                (SocketType == SocketSourceType.Insert_InPut) ||
-               (SocketType == SocketSourceType.Insert_Send))
+               (SocketType == SocketSourceType.InsertSend))
             {
                 if ((CurrentPatch >= 1) && (CurrentPatch <= 64))
                 {
@@ -634,8 +634,8 @@ namespace Galritra.Objects
                     // Assignments from this object to the rack controllers named
                     // RackControllerNames[2] and [3] are built and activated once, together with
                     // the window.
-                    AssSetSRM.AddAssignment(this.Name, RackControllerNames[2], 1, 1, 1, Message.eConnectionControlCodes.CA, Message.eEventMode.SET);
-                    AssSetSRM.AddAssignment(this.Name, RackControllerNames[3], 1, 2, 2, Message.eConnectionControlCodes.CA, Message.eEventMode.SET);
+                    AssSetSRM.AddAssignment(this.Name, RackControllerNames[2], 1, 1, 1, Message.eConnectionControlCodes.CA, Message.eEventMode.Set);
+                    AssSetSRM.AddAssignment(this.Name, RackControllerNames[3], 1, 2, 2, Message.eConnectionControlCodes.CA, Message.eEventMode.Set);
 
                     AssSetSRM.ActivateSet();
 
@@ -744,7 +744,7 @@ namespace Galritra.Objects
                         }
                         break;
 
-                    case SocketSourceType.Insert_Send:
+                    case SocketSourceType.InsertSend:
                         if ((DirectPatch != 0) && (MainOutPatch != 0))
                         {
                             
@@ -1252,7 +1252,7 @@ namespace Galritra.Objects
                         ShowSocketAssignExtracted(CurentSocketType_Property, PatchNumber);
 
                         // In Dan Dugan mode we need to directly paint the assignments
-                        if ((CurentSocketType_Property == SocketSourceType.Insert_Send) 
+                        if ((CurentSocketType_Property == SocketSourceType.InsertSend) 
                             && (CurrentSelectedRack_Property == TabMode.DanteInputSelect)
                             && (DanDuganSelect == true))
                         {
@@ -1343,7 +1343,7 @@ namespace Galritra.Objects
                                         MyDm.ClearAssignmentsFromRacks(CurrentSelectedRack_Property, IsThisFromInputChannel, false);
                                         break;
 
-                                    case SocketSourceType.Insert_Return:
+                                    case SocketSourceType.InsertReturn:
                                         MyDm.ClearAssignmentsFromRacks(CurrentSelectedRack_Property, IsThisFromInputChannel, false);
                                         break;
 
@@ -1355,7 +1355,7 @@ namespace Galritra.Objects
                                         MyDm.ClearAssignmentsToRacks(CurrentSelectedRack_Property, IsThisFromInputChannel, false);
                                         break;
 
-                                    case SocketSourceType.Insert_Send:
+                                    case SocketSourceType.InsertSend:
                                         MyDm.ClearAssignmentsToRacks(CurrentSelectedRack_Property, IsThisFromInputChannel, false);
                                         break;
                                 }
@@ -1381,7 +1381,7 @@ namespace Galritra.Objects
                                         MyDm.ClearAssignmentsFromRacks(CurrentSelectedRack_Property, IsThisFromInputChannel, true);
                                         break;
 
-                                    case SocketSourceType.Insert_Return:
+                                    case SocketSourceType.InsertReturn:
                                         MyDm.ClearAssignmentsFromRacks(CurrentSelectedRack_Property, IsThisFromInputChannel, true);
                                         break;
 
@@ -1393,7 +1393,7 @@ namespace Galritra.Objects
                                         MyDm.ClearAssignmentsToRacks(CurrentSelectedRack_Property, IsThisFromInputChannel, true);
                                         break;
 
-                                    case SocketSourceType.Insert_Send:
+                                    case SocketSourceType.InsertSend:
                                         MyDm.ClearAssignmentsToRacks(CurrentSelectedRack_Property, IsThisFromInputChannel, true);
                                         break;
                                 }
@@ -1431,7 +1431,7 @@ namespace Galritra.Objects
 
                                         break;
 
-                                    case SocketSourceType.Insert_Return:
+                                    case SocketSourceType.InsertReturn:
                                         Count = (ushort)(RackMappingArray[RevRackLookup[(ushort)CurrentSelectedRack_Property]].CurrentMaxInputs - CurrentChannelPatch);
                                         MyDm.CreateAssignmentsFromRacks(AssignChannelNo,
                                            RackMappingArray[RevRackLookup[(ushort)CurrentSelectedRack_Property]].CurrentMaxInputs, Count,
@@ -1453,7 +1453,7 @@ namespace Galritra.Objects
                                            CurentSocketType_Property, CurrentSelectedRack_Property, IsThisFromInputChannel, CurrentChannelPatch, false);
                                         break;
 
-                                    case SocketSourceType.Insert_Send:
+                                    case SocketSourceType.InsertSend:
 
                                         Count = (ushort)(RackMappingArray[RevRackLookup[(ushort)CurrentSelectedRack_Property]].CurrentMaxOutputs - CurrentChannelPatch);
 
@@ -1512,7 +1512,7 @@ namespace Galritra.Objects
                     SocketAssignWnd.Function_002.DisplayTextA.Text = string.Format("Clear {0}", CurrentRackName);
 
                     break;
-                case SocketSourceType.Insert_Return:
+                case SocketSourceType.InsertReturn:
                     SocketAssignWnd.Function_001.DisplayTextA.Text = string.Format("Clear {0}", CurrentRackName);
                     SocketAssignWnd.Function_002.DisplayTextA.Text = string.Format("Clear {0}", CurrentRackName);
                     break;
@@ -1524,7 +1524,7 @@ namespace Galritra.Objects
                     SocketAssignWnd.Function_001.DisplayTextA.Text = string.Format("Clear {0}", CurrentRackName);
                     SocketAssignWnd.Function_002.DisplayTextA.Text = string.Format("Clear {0}", CurrentRackName);
                     break;
-                case SocketSourceType.Insert_Send:
+                case SocketSourceType.InsertSend:
                     SocketAssignWnd.Function_001.DisplayTextA.Text = string.Format("Clear {0}", CurrentRackName);
                     SocketAssignWnd.Function_002.DisplayTextA.Text = string.Format("Clear {0}", CurrentRackName);
                     break;
@@ -1703,7 +1703,7 @@ namespace Galritra.Objects
 
                     SocketAssignWnd.Function_003.Visibility = Visibility.Visible;
 
-                    if (SocketType == SocketSourceType.Insert_Send)
+                    if (SocketType == SocketSourceType.InsertSend)
                     {
                         SocketAssignWnd.DanDuganSelects.Visibility = Visibility.Visible;
                         SocketAssignWnd.Function_004.Visibility = Visibility.Visible;

@@ -145,9 +145,9 @@ namespace Galritra.Objects
             StateVariableIDs.SocketMapperSvIDs AssignedMapSvNumber;
             StateVariableIDs.SocketMapperSvIDs CustomNameSvNumber;
 
-            OpMapSvNumber = StateVariableIDs.SocketMapperSvIDs.OpRack1MapStart;
-            AssignedMapSvNumber = StateVariableIDs.SocketMapperSvIDs.AssignedToMixerArrayStart;
-            CustomNameSvNumber = StateVariableIDs.SocketMapperSvIDs.VirtualOpRackCustomNamesArrayStart;
+            OpMapSvNumber = StateVariableIDs.SocketMapperSvIDs.AssignedOutputsRack1_0;
+            AssignedMapSvNumber = StateVariableIDs.SocketMapperSvIDs.VirtualAssignmentToMixer_0;
+            CustomNameSvNumber = StateVariableIDs.SocketMapperSvIDs.VirtualNameOpRackArray_0;
 
             // Each of the 128 virtual sockets gets three state variables: its output map, its
             // assigned flag and its name. Maps start as {0xFF}, the unassigned marker that every
@@ -222,7 +222,7 @@ namespace Galritra.Objects
 
             switch (MyDm.Rack1Present)
             {
-                case BaseObject.eMegCommsRackTypes.Madi:
+                case BaseObject.eMegCommsRackTypes.MADI:
                     InputStringsRack1 = BaseObject.SystemInputMadiSocketNames;
                     OutputStringsRack1 = BaseObject.SystemOutPutMadiSocketNames;
                     break;
@@ -230,7 +230,7 @@ namespace Galritra.Objects
                     InputStringsRack1 = BaseObject.SystemInputDanteSocketNames;
                     OutputStringsRack1 = BaseObject.SystemOutPutDanteSocketNames;
                     break;
-                case BaseObject.eMegCommsRackTypes.Aes:
+                case BaseObject.eMegCommsRackTypes.AES:
                     InputStringsRack1 = BaseObject.SystemInputAesSocketNames;
                     OutputStringsRack1 = BaseObject.SystemOutPutAesSocketNames;
                     break;
@@ -242,7 +242,7 @@ namespace Galritra.Objects
 
             switch (MyDm.Rack2Present)
             {
-                case BaseObject.eMegCommsRackTypes.Madi:
+                case BaseObject.eMegCommsRackTypes.MADI:
                     InputStringsRack2 = BaseObject.SystemInputMadiSocketNames;
                     OutputStringsRack2 = BaseObject.SystemOutPutMadiSocketNames;
                     break;
@@ -250,7 +250,7 @@ namespace Galritra.Objects
                     InputStringsRack2 = BaseObject.SystemInputDanteSocketNames;
                     OutputStringsRack2 = BaseObject.SystemOutPutDanteSocketNames;
                     break;
-                case BaseObject.eMegCommsRackTypes.Aes:
+                case BaseObject.eMegCommsRackTypes.AES:
                     InputStringsRack2 = BaseObject.SystemInputAesSocketNames;
                     OutputStringsRack2 = BaseObject.SystemOutPutAesSocketNames;
                     break;
@@ -312,7 +312,7 @@ namespace Galritra.Objects
 
             // Gives the virtual socket index. The constructor assigns IDs from OpRack1MapStart
             // upward to the first MaxNumberOfOutputsPerRack sockets.
-            ushort SocketNo = (ushort)(SvID - StateVariableIDs.SocketMapperSvIDs.OpRack1MapStart);
+            ushort SocketNo = (ushort)(SvID - StateVariableIDs.SocketMapperSvIDs.AssignedOutputsRack1_0);
 
 
 
@@ -378,7 +378,7 @@ namespace Galritra.Objects
 
             // This is the offset from OpRack2MapStart. Adding 64 below turns it into the virtual
             // socket index, because rack 2 sockets occupy array entries 64 upward.
-            ushort SocketNo = (ushort)( SvID - StateVariableIDs.SocketMapperSvIDs.OpRack2MapStart );
+            ushort SocketNo = (ushort)( SvID - StateVariableIDs.SocketMapperSvIDs.AssignedOutputsRack2_0 );
 
 
             StateVars SvTemp;
@@ -434,7 +434,7 @@ namespace Galritra.Objects
         {
             System.Console.WriteLine("VirtualNameOpRackArray_Function");
 
-            ushort SocketNo = (ushort)( SvID - StateVariableIDs.SocketMapperSvIDs.VirtualOpRackCustomNamesArrayStart );
+            ushort SocketNo = (ushort)( SvID - StateVariableIDs.SocketMapperSvIDs.VirtualNameOpRackArray_0 );
 
             StateVars SvTemp;
 
@@ -452,7 +452,7 @@ namespace Galritra.Objects
         {
             System.Console.WriteLine("VirtualAssignedOpRackArray_Function");
 
-            ushort SocketNo = (ushort)( SvID - StateVariableIDs.SocketMapperSvIDs.AssignedToMixerArrayStart );
+            ushort SocketNo = (ushort)( SvID - StateVariableIDs.SocketMapperSvIDs.VirtualAssignmentToMixer_0 );
 
             StateVars SvTemp;
 
@@ -528,8 +528,8 @@ namespace Galritra.Objects
             {
                 AssSetSRM.AddAssignment(Name, BaseObject.RackControllerNames[2],
                     (ushort)( 282 + Index ),
-                    (ushort)(StateVariableIDs.SocketMapperSvIDs.VirtualOpRackCustomNamesArrayStart + Index),
-                    (ushort)(StateVariableIDs.SocketMapperSvIDs.VirtualOpRackCustomNamesArrayStart + Index),
+                    (ushort)(StateVariableIDs.SocketMapperSvIDs.VirtualNameOpRackArray_0 + Index),
+                    (ushort)(StateVariableIDs.SocketMapperSvIDs.VirtualNameOpRackArray_0 + Index),
                  Message.eConnectionControlCodes.GenericConnection, Message.eEventMode.ImmediateMsg);
             }
 
@@ -537,8 +537,8 @@ namespace Galritra.Objects
             {
                 AssSetSRM.AddAssignment(Name, BaseObject.RackControllerNames[3],
                     (ushort)(282 + Index),
-                    (ushort)(StateVariableIDs.SocketMapperSvIDs.VirtualOpRackCustomNamesArrayStart + 64 + Index),
-                    (ushort)(StateVariableIDs.SocketMapperSvIDs.VirtualOpRackCustomNamesArrayStart + 64 + Index),
+                    (ushort)(StateVariableIDs.SocketMapperSvIDs.VirtualNameOpRackArray_0 + 64 + Index),
+                    (ushort)(StateVariableIDs.SocketMapperSvIDs.VirtualNameOpRackArray_0 + 64 + Index),
                  Message.eConnectionControlCodes.GenericConnection, Message.eEventMode.ImmediateMsg);
             }
 
@@ -546,8 +546,8 @@ namespace Galritra.Objects
             {
                 AssSetSRM.AddAssignment(Name, BaseObject.RackControllerNames[2],
                     (ushort)(218 + Index),
-                    (ushort)(StateVariableIDs.SocketMapperSvIDs.OpRack1MapStart + Index),
-                    (ushort)(StateVariableIDs.SocketMapperSvIDs.OpRack1MapStart + Index),
+                    (ushort)(StateVariableIDs.SocketMapperSvIDs.AssignedOutputsRack1_0 + Index),
+                    (ushort)(StateVariableIDs.SocketMapperSvIDs.AssignedOutputsRack1_0 + Index),
                  Message.eConnectionControlCodes.GenericConnection, Message.eEventMode.ImmediateMsg);
             }
 
@@ -555,8 +555,8 @@ namespace Galritra.Objects
             {
                 AssSetSRM.AddAssignment(Name, BaseObject.RackControllerNames[3],
                     (ushort)(218 + Index),
-                    (ushort)(StateVariableIDs.SocketMapperSvIDs.OpRack2MapStart + Index),
-                    (ushort)(StateVariableIDs.SocketMapperSvIDs.OpRack2MapStart + Index),
+                    (ushort)(StateVariableIDs.SocketMapperSvIDs.AssignedOutputsRack2_0 + Index),
+                    (ushort)(StateVariableIDs.SocketMapperSvIDs.AssignedOutputsRack2_0 + Index),
                  Message.eConnectionControlCodes.GenericConnection, Message.eEventMode.ImmediateMsg);
             }
 
@@ -564,8 +564,8 @@ namespace Galritra.Objects
             {
                 AssSetSRM.AddAssignment(Name, BaseObject.RackControllerNames[2],
                     (ushort)(90 + Index),
-                    (ushort)(StateVariableIDs.SocketMapperSvIDs.AssignedToMixerArrayStart + Index),
-                    (ushort)(StateVariableIDs.SocketMapperSvIDs.AssignedToMixerArrayStart + Index),
+                    (ushort)(StateVariableIDs.SocketMapperSvIDs.VirtualAssignmentToMixer_0 + Index),
+                    (ushort)(StateVariableIDs.SocketMapperSvIDs.VirtualAssignmentToMixer_0 + Index),
                  Message.eConnectionControlCodes.GenericConnection, Message.eEventMode.ImmediateMsg);
             }
 
@@ -573,8 +573,8 @@ namespace Galritra.Objects
             {
                 AssSetSRM.AddAssignment(Name, BaseObject.RackControllerNames[3],
                     (ushort)(90 + Index),
-                    (ushort)(StateVariableIDs.SocketMapperSvIDs.AssignedToMixerArrayStart + 64 + Index),
-                    (ushort)(StateVariableIDs.SocketMapperSvIDs.AssignedToMixerArrayStart + 64 + Index),
+                    (ushort)(StateVariableIDs.SocketMapperSvIDs.VirtualAssignmentToMixer_0 + 64 + Index),
+                    (ushort)(StateVariableIDs.SocketMapperSvIDs.VirtualAssignmentToMixer_0 + 64 + Index),
                  Message.eConnectionControlCodes.GenericConnection, Message.eEventMode.ImmediateMsg);
             }
             return AssSetSRM;

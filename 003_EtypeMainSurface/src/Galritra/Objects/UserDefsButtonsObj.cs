@@ -62,7 +62,7 @@ namespace Galritra.Objects
 
     private bool startflag;
 
-    private UserDefButtonsCtrl WhichSet = UserDefButtonsCtrl.UserButtonSetL;
+    private UserDefButtonsCtrl WhichSet = UserDefButtonsCtrl.UserSet1;
 
     private List<LayerLibItem> layertolist = new List<LayerLibItem>();
 
@@ -107,7 +107,7 @@ namespace Galritra.Objects
         this.UserSw_Array[i] =
           SwitchObj.Factory(
             this.MyDeviceManager, ((MainSurfaceDm)this.MyDeviceManager).currentHandle++, BaseObject.UserDefButtonsNames[i + this.OffsetAddress]);
-        this.UserSw_Array[i].SetOffOnColours(0, SwitchDrv.SwitchColours.Green);
+        this.UserSw_Array[i].SetOffOnColours(0, SwitchDrv.SwitchColours.GREEN);
         ((MainSurfaceDm)this.MyDeviceManager).ObjectHandleMap.Add(this.UserSw_Array[i].Handle, this.UserSw_Array[i]);
         ((MainSurfaceDm)this.MyDeviceManager).ObjectNameMap.Add(this.UserSw_Array[i].Name, this.UserSw_Array[i]);
         this.UserSwData_Array[i] = 0;
@@ -124,7 +124,7 @@ namespace Galritra.Objects
         this.Set1Sw =
           SwitchObj.Factory(
             this.MyDeviceManager, ((MainSurfaceDm)this.MyDeviceManager).currentHandle++, BaseObject.UserDefButtonsNames[(BaseObject.MaxUserDefButtons * 2) + id++]);
-        this.Set1Sw.SetOffOnColours(0, SwitchDrv.SwitchColours.White);
+        this.Set1Sw.SetOffOnColours(0, SwitchDrv.SwitchColours.WHITE);
         ((MainSurfaceDm)this.MyDeviceManager).ObjectHandleMap.Add(this.Set1Sw.Handle, this.Set1Sw);
         ((MainSurfaceDm)this.MyDeviceManager).ObjectNameMap.Add(this.Set1Sw.Name, this.Set1Sw);
 
@@ -132,7 +132,7 @@ namespace Galritra.Objects
         this.Set2Sw =
           SwitchObj.Factory(
             this.MyDeviceManager, ((MainSurfaceDm)this.MyDeviceManager).currentHandle++, BaseObject.UserDefButtonsNames[(BaseObject.MaxUserDefButtons * 2) + id++]);
-        this.Set2Sw.SetOffOnColours(0, SwitchDrv.SwitchColours.White);
+        this.Set2Sw.SetOffOnColours(0, SwitchDrv.SwitchColours.WHITE);
         ((MainSurfaceDm)this.MyDeviceManager).ObjectHandleMap.Add(this.Set2Sw.Handle, this.Set2Sw);
         ((MainSurfaceDm)this.MyDeviceManager).ObjectNameMap.Add(this.Set2Sw.Name, this.Set2Sw);
 
@@ -140,7 +140,7 @@ namespace Galritra.Objects
         this.MuteGroupSw =
           SwitchObj.Factory(
             this.MyDeviceManager, ((MainSurfaceDm)this.MyDeviceManager).currentHandle++, BaseObject.MuteControllerNames[1]);
-        this.MuteGroupSw.SetOffOnColours(0, SwitchDrv.SwitchColours.Red);
+        this.MuteGroupSw.SetOffOnColours(0, SwitchDrv.SwitchColours.RED);
         ((MainSurfaceDm)this.MyDeviceManager).ObjectHandleMap.Add(this.MuteGroupSw.Handle, this.MuteGroupSw);
         ((MainSurfaceDm)this.MyDeviceManager).ObjectNameMap.Add(this.MuteGroupSw.Name, this.MuteGroupSw);
       }
@@ -151,7 +151,7 @@ namespace Galritra.Objects
         this.Set1Sw =
           SwitchObj.Factory(
             this.MyDeviceManager, ((MainSurfaceDm)this.MyDeviceManager).currentHandle++, BaseObject.UserDefButtonsNames[(BaseObject.MaxUserDefButtons * 2) + id++]);
-        this.Set1Sw.SetOffOnColours(0, SwitchDrv.SwitchColours.White);
+        this.Set1Sw.SetOffOnColours(0, SwitchDrv.SwitchColours.WHITE);
         ((MainSurfaceDm)this.MyDeviceManager).ObjectHandleMap.Add(this.Set1Sw.Handle, this.Set1Sw);
         ((MainSurfaceDm)this.MyDeviceManager).ObjectNameMap.Add(this.Set1Sw.Name, this.Set1Sw);
 
@@ -159,7 +159,7 @@ namespace Galritra.Objects
         this.Set2Sw =
           SwitchObj.Factory(
             this.MyDeviceManager, ((MainSurfaceDm)this.MyDeviceManager).currentHandle++, BaseObject.UserDefButtonsNames[(BaseObject.MaxUserDefButtons * 2) + id++]);
-        this.Set2Sw.SetOffOnColours(0, SwitchDrv.SwitchColours.White);
+        this.Set2Sw.SetOffOnColours(0, SwitchDrv.SwitchColours.WHITE);
         ((MainSurfaceDm)this.MyDeviceManager).ObjectHandleMap.Add(this.Set2Sw.Handle, this.Set2Sw);
         ((MainSurfaceDm)this.MyDeviceManager).ObjectNameMap.Add(this.Set2Sw.Name, this.Set2Sw);
 
@@ -185,7 +185,7 @@ namespace Galritra.Objects
         this.SvFunctionMap.Add((ushort)i, this.UserLayerButtonProcessor);
       }
 
-      this.SvMap.Add(UserDefButtonsCtrl.LayerRemote, this.RemoteActivateSv);
+      this.SvMap.Add(UserDefButtonsCtrl.RemoteLayer_Activate, this.RemoteActivateSv);
 
       for (int i = 0; i < BaseObject.MaxUserButtons / 2; i++)
       {
@@ -196,16 +196,16 @@ namespace Galritra.Objects
 
       // Set L starts selected, matching the WhichSet default.
       this.UserSetLeftSv = new StateVarsSwitch((byte)1, false, false);
-      this.SvMap.Add(UserDefButtonsCtrl.UserButtonSetL, this.UserSetLeftSv);
-      this.SvFunctionMap.Add((ushort)UserDefButtonsCtrl.UserButtonSetL, this.UserSetFunction);
+      this.SvMap.Add(UserDefButtonsCtrl.UserSet1, this.UserSetLeftSv);
+      this.SvFunctionMap.Add((ushort)UserDefButtonsCtrl.UserSet1, this.UserSetFunction);
 
       this.UserSetRightSv = new StateVarsSwitch((byte)0, false, false);
-      this.SvMap.Add(UserDefButtonsCtrl.UserButtonSetR, this.UserSetRightSv);
-      this.SvFunctionMap.Add((ushort)UserDefButtonsCtrl.UserButtonSetR, this.UserSetFunction);
+      this.SvMap.Add(UserDefButtonsCtrl.UserSet2, this.UserSetRightSv);
+      this.SvFunctionMap.Add((ushort)UserDefButtonsCtrl.UserSet2, this.UserSetFunction);
 
       this.UserOptionEditSV = new StateVarsSwitch((byte)0, false, false);
-      this.SvMap.Add(UserDefButtonsCtrl.UserButtonEdit, this.UserOptionEditSV);
-      this.SvFunctionMap.Add((ushort)UserDefButtonsCtrl.UserButtonEdit, this.UserWindowFunction);
+      this.SvMap.Add(UserDefButtonsCtrl.UserEditPage, this.UserOptionEditSV);
+      this.SvFunctionMap.Add((ushort)UserDefButtonsCtrl.UserEditPage, this.UserWindowFunction);
 
       for (int i = 0; i < BaseObject.MaxUserButtons; i++)
       {
@@ -247,48 +247,48 @@ namespace Galritra.Objects
       }
 
       // One LED driver per button, so UserSw_Array needs at least ten entries.
-      var driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.ButtonOneLEDRef, this.IsLeftSide);
+      var driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer_01, this.IsLeftSide);
       this.UserSw_Array[0].AddDriverFunction((ushort)SwitchDrv.SwitchCtrl.LedRef, driverSwitch);
 
-      driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.ButtonTwoLEDRef, this.IsLeftSide);
+      driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer_02, this.IsLeftSide);
       this.UserSw_Array[1].AddDriverFunction((ushort)SwitchDrv.SwitchCtrl.LedRef, driverSwitch);
 
-      driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.ButtonThreeLEDRef, this.IsLeftSide);
+      driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer_03, this.IsLeftSide);
       this.UserSw_Array[2].AddDriverFunction((ushort)SwitchDrv.SwitchCtrl.LedRef, driverSwitch);
 
-      driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.ButtonFourLEDRef, this.IsLeftSide);
+      driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer_04, this.IsLeftSide);
       this.UserSw_Array[3].AddDriverFunction((ushort)SwitchDrv.SwitchCtrl.LedRef, driverSwitch);
 
-      driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.ButtonFiveLEDRef, this.IsLeftSide);
+      driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer_05, this.IsLeftSide);
       this.UserSw_Array[4].AddDriverFunction((ushort)SwitchDrv.SwitchCtrl.LedRef, driverSwitch);
 
-      driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.ButtonSixLEDRef, this.IsLeftSide);
+      driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer_06, this.IsLeftSide);
       this.UserSw_Array[5].AddDriverFunction((ushort)SwitchDrv.SwitchCtrl.LedRef, driverSwitch);
 
-      driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.ButtonSevenLEDRef, this.IsLeftSide);
+      driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer_07, this.IsLeftSide);
       this.UserSw_Array[6].AddDriverFunction((ushort)SwitchDrv.SwitchCtrl.LedRef, driverSwitch);
 
-      driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.ButtonEightLEDRef, this.IsLeftSide);
+      driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer_08, this.IsLeftSide);
       this.UserSw_Array[7].AddDriverFunction((ushort)SwitchDrv.SwitchCtrl.LedRef, driverSwitch);
 
-      driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.ButtonNineLEDRef, this.IsLeftSide);
+      driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer_09, this.IsLeftSide);
       this.UserSw_Array[8].AddDriverFunction((ushort)SwitchDrv.SwitchCtrl.LedRef, driverSwitch);
 
-      driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.ButtonTenLEDRef, this.IsLeftSide);
+      driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.UserLayer_10, this.IsLeftSide);
       this.UserSw_Array[9].AddDriverFunction((ushort)SwitchDrv.SwitchCtrl.LedRef, driverSwitch);
 
-      driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.Set1, this.IsLeftSide);
+      driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.Top_1, this.IsLeftSide);
       this.Set1Sw.AddDriverFunction((ushort)SwitchDrv.SwitchCtrl.LedRef, driverSwitch);
-      driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.Set2, this.IsLeftSide);
+      driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.Top_2, this.IsLeftSide);
       this.Set2Sw.AddDriverFunction((ushort)SwitchDrv.SwitchCtrl.LedRef, driverSwitch);
       if (!this.IsLeftSide)
       {
-        driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.OptionLayer, this.IsLeftSide);
+        driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.Top_3, this.IsLeftSide);
         this.OptionSw.AddDriverFunction((ushort)SwitchDrv.SwitchCtrl.LedRef, driverSwitch);
       }
       else
       {
-        driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.MGUserButtonsLeft, this.IsLeftSide);
+        driverSwitch = new SwitchDrv(this.MyDeviceManager, BaseObject.UserLayerSwitchRef.Top_3, this.IsLeftSide);
         this.MuteGroupSw.AddDriverFunction((ushort)SwitchDrv.SwitchCtrl.LedRef, driverSwitch);
       }
 
@@ -308,7 +308,7 @@ namespace Galritra.Objects
       // Set L handles button SVs up to 9 and set R those from 10. Presses for the inactive set are
       // dropped here, so WhichSet must already name the new set before UserSetFunction replays the
       // buttons.
-      if ((temp > 9 && this.WhichSet == UserDefButtonsCtrl.UserButtonSetL) || (temp < 10 && this.WhichSet == UserDefButtonsCtrl.UserButtonSetR))
+      if ((temp > 9 && this.WhichSet == UserDefButtonsCtrl.UserSet1) || (temp < 10 && this.WhichSet == UserDefButtonsCtrl.UserSet2))
       {
         return;
       }
@@ -767,8 +767,8 @@ namespace Galritra.Objects
         this.ButtonAssignment.AddAssignment(this.Set2Sw.Name, "AudioRack", (ushort)73, (ushort)0, 0);
         // The AudioRack value tied to the Set switch is also tied to this object's set SV, so the
         // two share one value.
-        this.ButtonAssignment.AddAssignment(this.Name, "AudioRack", (ushort)73, (ushort)UserDefButtonsCtrl.UserButtonSetR, (ushort)UserDefButtonsCtrl.UserButtonSetR);
-        this.ButtonAssignment.AddAssignment(this.Name, "AudioRack", (ushort)72, (ushort)UserDefButtonsCtrl.UserButtonSetL, (ushort)UserDefButtonsCtrl.UserButtonSetL);
+        this.ButtonAssignment.AddAssignment(this.Name, "AudioRack", (ushort)73, (ushort)UserDefButtonsCtrl.UserSet2, (ushort)UserDefButtonsCtrl.UserSet2);
+        this.ButtonAssignment.AddAssignment(this.Name, "AudioRack", (ushort)72, (ushort)UserDefButtonsCtrl.UserSet1, (ushort)UserDefButtonsCtrl.UserSet1);
       }
       else
       {
@@ -795,17 +795,17 @@ namespace Galritra.Objects
         this.ButtonAssignment.AddAssignment(this.MuteGroupSw.Name, BaseObject.MuteControllerNames[0], (ushort)1, (ushort)0, 2);
         this.ButtonAssignment.AddAssignment(this.Set1Sw.Name, "AudioRack", (ushort)74, (ushort)0, 0);
         this.ButtonAssignment.AddAssignment(this.Set2Sw.Name, "AudioRack", (ushort)75, (ushort)0, 0);
-        this.ButtonAssignment.AddAssignment(this.Name, "AudioRack", (ushort)75, (ushort)UserDefButtonsCtrl.UserButtonSetR, (ushort)UserDefButtonsCtrl.UserButtonSetR);
-        this.ButtonAssignment.AddAssignment(this.Name, "AudioRack", (ushort)74, (ushort)UserDefButtonsCtrl.UserButtonSetL, (ushort)UserDefButtonsCtrl.UserButtonSetL);
+        this.ButtonAssignment.AddAssignment(this.Name, "AudioRack", (ushort)75, (ushort)UserDefButtonsCtrl.UserSet2, (ushort)UserDefButtonsCtrl.UserSet2);
+        this.ButtonAssignment.AddAssignment(this.Name, "AudioRack", (ushort)74, (ushort)UserDefButtonsCtrl.UserSet1, (ushort)UserDefButtonsCtrl.UserSet1);
       }
 
       for (int i = 0; i < BaseObject.MaxUserButtons; i++)
       {
         this.ButtonAssignment.AddandActivateAssignment(
-          this.Name, BaseObject.UserControlObjNames[i], (ushort)41, (ushort)((byte)UserDefButtonsCtrl.GoToChanRef + (byte)i), (ushort)((byte)UserDefButtonsCtrl.GoToChanRef + (byte)i));
+          this.Name, BaseObject.UserControlObjNames[i], (ushort)41, (ushort)((byte)UserDefButtonsCtrl.GoTo1 + (byte)i), (ushort)((byte)UserDefButtonsCtrl.GoTo1 + (byte)i));
       }
 
-      this.ButtonAssignment.AddAssignment(this.Name, "AudioRack", (ushort)76, (ushort)UserDefButtonsCtrl.LayerRemote, (ushort)UserDefButtonsCtrl.LayerRemote);
+      this.ButtonAssignment.AddAssignment(this.Name, "AudioRack", (ushort)76, (ushort)UserDefButtonsCtrl.RemoteLayer_Activate, (ushort)UserDefButtonsCtrl.RemoteLayer_Activate);
 
       this.ButtonAssignment.ActivateSet();
       this.RunningFlag = true;
@@ -891,12 +891,12 @@ namespace Galritra.Objects
       var temp = (UserDefButtonsCtrl)((byte)SwitchSvid);
       switch (temp)
       {
-        case UserDefButtonsCtrl.UserButtonSetL:
+        case UserDefButtonsCtrl.UserSet1:
           this.Set1Sw.updateSwitchStatus(1);
           this.Set2Sw.updateSwitchStatus(0);
           this.startflag = true;
           break;
-        case UserDefButtonsCtrl.UserButtonSetR:
+        case UserDefButtonsCtrl.UserSet2:
           // Set R only takes effect once set L has been chosen. Before that the offset stays 0
           // while WhichSet is already SetR, so every replayed SV below 10 is dropped and nothing
           // is redrawn.

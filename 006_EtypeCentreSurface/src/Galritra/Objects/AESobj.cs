@@ -112,7 +112,7 @@ namespace Galritra.Objects
                 // UpdateAesSampleRate, UpdateAesClockSource and MyUpdateHandler compute IDs
                 // themselves. They use 0–3 for the port 1–4 sample rates and 4–7 for the port 1–4
                 // clock sources, and the AESControlIDs values must keep that layout.
-                SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.Port_One_Sample_Freq_Sv, AES_Port1_SampleRate_Sv);
+                SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.AES_1_SampleRate, AES_Port1_SampleRate_Sv);
 
 
                 /* This step adds a SV id entry to the SvFunctionMap.
@@ -120,7 +120,7 @@ namespace Galritra.Objects
                  * The keys are looked up when a message is received for the specific SV, and the user-defined 
                  * handler method is invoked.
                  */
-                SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_One_Sample_Freq_Sv, MyUpdateHandler);
+                SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_1_SampleRate, MyUpdateHandler);
 
 
 
@@ -129,7 +129,7 @@ namespace Galritra.Objects
                 AES_Port2_SampleRate_Sv = new StateVarsByte((byte)2, false, false);
 
 
-                SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Two_Sample_Freq_Sv, AES_Port2_SampleRate_Sv);
+                SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.AES_2_SampleRate, AES_Port2_SampleRate_Sv);
 
 
                 /* This step adds a SV id entry to the SvFunctionMap.
@@ -137,7 +137,7 @@ namespace Galritra.Objects
                  * The keys are looked up when a message is received for the specific SV, and the user-defined 
                  * handler method is invoked.
                  */
-                SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Two_Sample_Freq_Sv, MyUpdateHandler);
+                SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_2_SampleRate, MyUpdateHandler);
 
 
 
@@ -146,7 +146,7 @@ namespace Galritra.Objects
                 AES_Port3_SampleRate_Sv = new StateVarsByte((byte)2, false, false);
 
 
-                SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Three_Sample_Freq_Sv, AES_Port3_SampleRate_Sv);
+                SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.AES_3_SampleRate, AES_Port3_SampleRate_Sv);
 
 
                 /* This step adds a SV id entry to the SvFunctionMap.
@@ -154,7 +154,7 @@ namespace Galritra.Objects
                  * The keys are looked up when a message is received for the specific SV, and the user-defined 
                  * handler method is invoked.
                  */
-                SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Three_Sample_Freq_Sv, MyUpdateHandler);
+                SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_3_SampleRate, MyUpdateHandler);
 
 
                 /*==================Port_Four_Sample_Freq..................................*/
@@ -162,7 +162,7 @@ namespace Galritra.Objects
                 AES_Port4_SampleRate_Sv = new StateVarsByte((byte)2, false, false);
 
 
-                SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Four_Sample_Freq_Sv, AES_Port4_SampleRate_Sv);
+                SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.AES_4_SampleRate, AES_Port4_SampleRate_Sv);
 
 
                 /* This step adds a SV id entry to the SvFunctionMap.
@@ -170,7 +170,7 @@ namespace Galritra.Objects
                  * The keys are looked up when a message is received for the specific SV, and the user-defined 
                  * handler method is invoked.
                  */
-                SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Four_Sample_Freq_Sv, MyUpdateHandler);
+                SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_4_SampleRate, MyUpdateHandler);
 
 
                 /*==================Port_One_ClockSource..................................*/
@@ -178,7 +178,7 @@ namespace Galritra.Objects
                 AES_Port1_ClockSource_Sv = new StateVarsByte((byte)1, false, false);
 
 
-                SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.Port_One_ClockSource_Sv, AES_Port1_ClockSource_Sv);
+                SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.AES_1_ClockSource, AES_Port1_ClockSource_Sv);
 
 
                 /* This step adds a SV id entry to the SvFunctionMap.
@@ -186,7 +186,7 @@ namespace Galritra.Objects
                  * The keys are looked up when a message is received for the specific SV, and the user-defined 
                  * handler method is invoked.
                  */
-                SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_One_ClockSource_Sv, MyUpdateHandler);
+                SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_1_ClockSource, MyUpdateHandler);
 
 
                 /*==================Port_Two_ClockSource..................................*/
@@ -194,7 +194,7 @@ namespace Galritra.Objects
                 AES_Port2_ClockSource_Sv = new StateVarsByte((byte)1, false, false);
 
 
-                SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Two_ClockSource_Sv, AES_Port2_ClockSource_Sv);
+                SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.AES_2_ClockSource, AES_Port2_ClockSource_Sv);
 
 
                 /* This step adds a SV id entry to the SvFunctionMap.
@@ -202,7 +202,7 @@ namespace Galritra.Objects
                  * The keys are looked up when a message is received for the specific SV, and the user-defined 
                  * handler method is invoked.
                  */
-                SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Two_ClockSource_Sv, MyUpdateHandler);
+                SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_2_ClockSource, MyUpdateHandler);
 
 
                 /*==================Port_Three_ClockSource..................................*/
@@ -210,7 +210,7 @@ namespace Galritra.Objects
                 AES_Port3_ClockSource_Sv = new StateVarsByte((byte)1, false, false);
 
 
-                SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Three_ClockSource_Sv, AES_Port3_ClockSource_Sv);
+                SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.AES_3_ClockSource, AES_Port3_ClockSource_Sv);
 
 
                 /* This step adds a SV id entry to the SvFunctionMap.
@@ -218,7 +218,7 @@ namespace Galritra.Objects
                  * The keys are looked up when a message is received for the specific SV, and the user-defined 
                  * handler method is invoked.
                  */
-                SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Three_ClockSource_Sv, MyUpdateHandler);
+                SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_3_ClockSource, MyUpdateHandler);
 
 
                 /*==================Port_Four_ClockSource..................................*/
@@ -226,7 +226,7 @@ namespace Galritra.Objects
                 AES_Port4_ClockSource_Sv = new StateVarsByte((byte)1, false, false);
 
 
-                SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Four_ClockSource_Sv, AES_Port4_ClockSource_Sv);
+                SvMap.Add(StateVariablesIds.StateVariableIDs.AESControlIDs.AES_4_ClockSource, AES_Port4_ClockSource_Sv);
 
 
                 /* This step adds a SV id entry to the SvFunctionMap.
@@ -234,7 +234,7 @@ namespace Galritra.Objects
                  * The keys are looked up when a message is received for the specific SV, and the user-defined 
                  * handler method is invoked.
                  */
-                SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Four_ClockSource_Sv, MyUpdateHandler);
+                SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_4_ClockSource, MyUpdateHandler);
                 /*..Add parents to all SVs......................................*/
                 foreach (KeyValuePair<StateVariablesIds.StateVariableIDs.AESControlIDs, StateVars> sv in SvMap)
                 {
@@ -276,51 +276,51 @@ namespace Galritra.Objects
                 // Create the Surface Input Module assignment set.
                 AESAssignmentSet = new AssignmentSet("AES_Assignments", (SurfaceDevice)MyDeviceManager);
                 /*================================================Port_One_Sample_Freq=============================*/
-                AESAssignmentSet.AddAssignment(STR_AESObj, STR_AESController, (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_One_Sample_Freq_Sv,
-                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_One_Sample_Freq_Sv,
-                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_One_Sample_Freq_Sv,
+                AESAssignmentSet.AddAssignment(STR_AESObj, STR_AESController, (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_1_SampleRate,
+                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_1_SampleRate,
+                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_1_SampleRate,
                 Message.eConnectionControlCodes.SVR_ECOC_CDC2IN_SERVICES, Message.eEventMode.ON_CHANGE);
 
                 /*================================================Port_Two_Sample_Freq=============================*/
-                AESAssignmentSet.AddAssignment(STR_AESObj, STR_AESController, (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Two_Sample_Freq_Sv,
-                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Two_Sample_Freq_Sv,
-                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Two_Sample_Freq_Sv,
+                AESAssignmentSet.AddAssignment(STR_AESObj, STR_AESController, (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_2_SampleRate,
+                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_2_SampleRate,
+                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_2_SampleRate,
                 Message.eConnectionControlCodes.SVR_ECOC_CDC2IN_SERVICES, Message.eEventMode.ON_CHANGE);
                 /*================================================Port_Three_Sample_Freq=============================*/
-                AESAssignmentSet.AddAssignment(STR_AESObj, STR_AESController, (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Three_Sample_Freq_Sv,
-                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Three_Sample_Freq_Sv,
-                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Three_Sample_Freq_Sv,
+                AESAssignmentSet.AddAssignment(STR_AESObj, STR_AESController, (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_3_SampleRate,
+                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_3_SampleRate,
+                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_3_SampleRate,
                 Message.eConnectionControlCodes.SVR_ECOC_CDC2IN_SERVICES, Message.eEventMode.ON_CHANGE);
 
                 /*================================================Port_Four_Sample_Freq=============================*/
-                AESAssignmentSet.AddAssignment(STR_AESObj, STR_AESController, (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Four_Sample_Freq_Sv,
-                 (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Four_Sample_Freq_Sv,
-                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Four_Sample_Freq_Sv,
+                AESAssignmentSet.AddAssignment(STR_AESObj, STR_AESController, (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_4_SampleRate,
+                 (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_4_SampleRate,
+                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_4_SampleRate,
                Message.eConnectionControlCodes.SVR_ECOC_CDC2IN_SERVICES, Message.eEventMode.ON_CHANGE);
 
 
                 /*================================================Port_One_ClockSource=============================*/
-                AESAssignmentSet.AddAssignment(STR_AESObj, STR_AESController, (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_One_ClockSource_Sv,
-                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_One_ClockSource_Sv,
-                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_One_ClockSource_Sv,
+                AESAssignmentSet.AddAssignment(STR_AESObj, STR_AESController, (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_1_ClockSource,
+                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_1_ClockSource,
+                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_1_ClockSource,
                 Message.eConnectionControlCodes.SVR_ECOC_CDC2IN_SERVICES, Message.eEventMode.ON_CHANGE);
 
                 /*================================================Port_Two_ClockSource=============================*/
-                AESAssignmentSet.AddAssignment(STR_AESObj, STR_AESController, (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Two_ClockSource_Sv,
-                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Two_ClockSource_Sv,
-                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Two_ClockSource_Sv,
+                AESAssignmentSet.AddAssignment(STR_AESObj, STR_AESController, (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_2_ClockSource,
+                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_2_ClockSource,
+                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_2_ClockSource,
                 Message.eConnectionControlCodes.SVR_ECOC_CDC2IN_SERVICES, Message.eEventMode.ON_CHANGE);
 
                 /*================================================Port_Three_ClockSource=============================*/
-                AESAssignmentSet.AddAssignment(STR_AESObj, STR_AESController, (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Three_ClockSource_Sv,
-                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Three_ClockSource_Sv,
-                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Three_ClockSource_Sv,
+                AESAssignmentSet.AddAssignment(STR_AESObj, STR_AESController, (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_3_ClockSource,
+                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_3_ClockSource,
+                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_3_ClockSource,
                 Message.eConnectionControlCodes.SVR_ECOC_CDC2IN_SERVICES, Message.eEventMode.ON_CHANGE);
 
                 /*================================================Port_Four_ClockSource=============================*/
-                AESAssignmentSet.AddAssignment(STR_AESObj, STR_AESController, (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Four_ClockSource_Sv,
-                 (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Four_ClockSource_Sv,
-                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.Port_Four_ClockSource_Sv,
+                AESAssignmentSet.AddAssignment(STR_AESObj, STR_AESController, (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_4_ClockSource,
+                 (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_4_ClockSource,
+                (ushort)StateVariablesIds.StateVariableIDs.AESControlIDs.AES_4_ClockSource,
                Message.eConnectionControlCodes.SVR_ECOC_CDC2IN_SERVICES, Message.eEventMode.ON_CHANGE);
 
                 // Activated only after all eight assignments are added. An exception partway skips
@@ -350,7 +350,7 @@ namespace Galritra.Objects
             {
                 switch (message.MessageType)
                 {
-                    case Message.eMsgType.AUDIO_SUBSCRIPTION:
+                    case Message.eMsgType.AudioSubscription:
                         {
                             base.EntryPointMessage(message);
                             break;
@@ -392,7 +392,7 @@ namespace Galritra.Objects
                             }
                             break;
                         }
-                    case Message.eMsgType.SURFACE_SUBSCRIPTION:
+                    case Message.eMsgType.SurfaceSubscription:
                         {
 
                             Galritra.Messages.SurfaceSubscriptionMsg SurfaceSub = (Galritra.Messages.SurfaceSubscriptionMsg)message;

@@ -40,8 +40,8 @@ namespace Galritra.Objects
             // same ID. EntryPointMessage looks up both with the message's SvParamID, so the two
             // keys must match. Dictionary.Add throws if an ID is registered twice.
             SelectCueRippleParams_Sv = new StateVarsSwitch(0);
-            SvMap.Add(StateVariableIDs.CueRippleSurfaceCtrlIDs.SelectCueRippleParameters, SelectCueRippleParams_Sv);
-            SvFunctionMap.Add((ushort)StateVariableIDs.CueRippleSurfaceCtrlIDs.SelectCueRippleParameters, SelectCueRippleParametersHandler);
+            SvMap.Add(StateVariableIDs.CueRippleSurfaceCtrlIDs.SelectCueRippleParametersSw, SelectCueRippleParams_Sv);
+            SvFunctionMap.Add((ushort)StateVariableIDs.CueRippleSurfaceCtrlIDs.SelectCueRippleParametersSw, SelectCueRippleParametersHandler);
             SelectCueRippleParams_Sv.Parent = this;
 
             SelectCueRippleCues_Sv = new StateVarsSwitch(0);

@@ -47,7 +47,7 @@ namespace Galritra.Objects
             DG_GrpSetupSw = SwitchObj.Factory(dm, ((CentreSurfaceDm)dm).CurrentHandle++, "DelaygroupSetup");
             ((CentreSurfaceDm)dm).ObjectHandleMap.Add(DG_GrpSetupSw.Handle, DG_GrpSetupSw);
             ((CentreSurfaceDm)dm).ObjectNameMap.Add(DG_GrpSetupSw.Name, DG_GrpSetupSw);
-            DG_GrpSetupSw.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.White);
+            DG_GrpSetupSw.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.WHITE);
 
             // The setup window is attached to the switch under key 2.
             DG_GrpSetupSw.WindObjMap.Add((ushort)2, ((CentreSurfaceDm)dm).MyMainWindows.DelaygroupSetup);

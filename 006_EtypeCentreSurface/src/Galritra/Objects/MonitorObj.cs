@@ -617,7 +617,7 @@ namespace Galritra.Objects
             // creation order. addHardwareEventsIn maps hardware events to these same name strings,
             // and AudioRackRunnin refers to the objects through their Name.
             this.MonitorSourceLR_SW = SwitchObj.Factory(this.MyDeviceManager, this.MyDeviceManager.CurrentHandle++, "Monitor_Source_LR");
-            this.MonitorSourceLR_SW.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.Red);
+            this.MonitorSourceLR_SW.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.RED);
             this.MyDeviceManager.ObjectHandleMap.Add(this.MonitorSourceLR_SW.Handle, this.MonitorSourceLR_SW);
             // Adding a second object under an existing name fails at this point, so each name must
             // be unique on the device manager.
@@ -629,7 +629,7 @@ namespace Galritra.Objects
             #region Monitor_Source_COject
 
             this.MonitorSourceC_SW = SwitchObj.Factory(this.MyDeviceManager, this.MyDeviceManager.CurrentHandle++, "Monitor_Source_C");
-            this.MonitorSourceC_SW.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.Red);
+            this.MonitorSourceC_SW.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.RED);
             this.MyDeviceManager.ObjectHandleMap.Add(this.MonitorSourceC_SW.Handle, this.MonitorSourceC_SW);
             this.MyDeviceManager.ObjectNameMap.Add(this.MonitorSourceC_SW.Name, this.MonitorSourceC_SW);
             this.MonitorSourceC_SW.WindObjMap.Add((ushort)BaseObject.ButtonPressTypes.Click, mw.SelectC_Sw);
@@ -689,7 +689,7 @@ namespace Galritra.Objects
             #region MonitorDimObject
 
             this.MonitorDim_SW = SwitchObj.Factory(this.MyDeviceManager, this.MyDeviceManager.CurrentHandle++, "MonitorDim");
-            this.MonitorDim_SW.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.Yellow);
+            this.MonitorDim_SW.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.YELLOW);
             this.MyDeviceManager.ObjectHandleMap.Add(this.MonitorDim_SW.Handle, this.MonitorDim_SW);
             this.MyDeviceManager.ObjectNameMap.Add(this.MonitorDim_SW.Name, this.MonitorDim_SW);
             this.MonitorDim_SW.WindObjMap.Add((ushort)BaseObject.ButtonPressTypes.Click, mw.MonitorDimSw);
@@ -702,7 +702,7 @@ namespace Galritra.Objects
             // Set after the factory call, so the mono check switch runs as CcMomentaryToggle
             // instead of the factory's mode.
             this.MonitorMonoChk_SW.SwitchModeSV.Data = (byte)SwitchObj.SwitchModes.CcMomentaryToggle;
-            this.MonitorMonoChk_SW.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.Yellow);
+            this.MonitorMonoChk_SW.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.YELLOW);
             this.MyDeviceManager.ObjectHandleMap.Add(this.MonitorMonoChk_SW.Handle, this.MonitorMonoChk_SW);
             this.MyDeviceManager.ObjectNameMap.Add(this.MonitorMonoChk_SW.Name, this.MonitorMonoChk_SW);
             this.MonitorMonoChk_SW.WindObjMap.Add((ushort)BaseObject.ButtonPressTypes.Click, mw.MonoChkSw);
@@ -722,7 +722,7 @@ namespace Galritra.Objects
             #region LCR_SelObject
 
             this.LCR_Sel_SW = SwitchObj.Factory(this.MyDeviceManager, this.MyDeviceManager.CurrentHandle++, "LCR_Sel");
-            this.LCR_Sel_SW.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.Green);
+            this.LCR_Sel_SW.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.GREEN);
             this.MyDeviceManager.ObjectHandleMap.Add(this.LCR_Sel_SW.Handle, this.LCR_Sel_SW);
             this.MyDeviceManager.ObjectNameMap.Add(this.LCR_Sel_SW.Name, this.LCR_Sel_SW);
             this.LCR_Sel_SW.WindObjMap.Add((ushort)BaseObject.ButtonPressTypes.Click, mw.SelectSwLCR);
@@ -844,7 +844,7 @@ namespace Galritra.Objects
 			startupAssignmentSet.AddAssignment(LCR_Fader.Name, MonitorControllerName, (ushort)MonitorSwitchRef.LEVELLER_C, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.MonitorSeln, (ushort)ButtonPressTypes.Click, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
 			startupAssignmentSet.AddAssignment(Talk_To_Bus_SW.Name, MonitorControllerName, (ushort)MonitorSwitchRef.TALK_TO_BUS, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.MonitorSourceNo, (ushort)ButtonPressTypes.Click, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
 			startupAssignmentSet.AddAssignment(Talk_To_Buses_SW.Name, MonitorControllerName, (ushort)MonitorSwitchRef.TALK_TO_BUSES, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.MonitorSourceNo, (ushort)ButtonPressTypes.Click, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
-			startupAssignmentSet.AddAssignment(Talkback_On_SW.Name, MonitorControllerName, (ushort)MonitorSwitchRef.TALKBACK_ON, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.MonitorSourceNo, (ushort)ButtonPressTypes.Click, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
+			startupAssignmentSet.AddAssignment(Talkback_On_SW.Name, MonitorControllerName, (ushort)MonitorSwitchRef.Talkback_On, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.MonitorSourceNo, (ushort)ButtonPressTypes.Click, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
 			startupAssignmentSet.AddAssignment(Talkback_level.Name, MonitorControllerName, (ushort)MonitorSwitchRef.TALKBACK_LEVEL, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.MonitorSeln, (ushort)ButtonPressTypes.Click, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
             startupAssignmentSet.AddAssignment(Ext_TB_To_Monitor_SW.Name, MonitorControllerName, (ushort)MonitorSwitchRef.EXT_TB_TO_MONITOR, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.MonitorSourceNo, (ushort)ButtonPressTypes.Click, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
 			startupAssignmentSet.AddAssignment(Ext_TB_To_Phones_SW.Name, MonitorControllerName, (ushort)MonitorSwitchRef.EXT_TB_TO_PHONES, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.MonitorSourceNo, (ushort)ButtonPressTypes.Click, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
@@ -872,26 +872,26 @@ namespace Galritra.Objects
 			// the other end. Most use the same ID in both slots. The bus group entry pairs
 			// TalkBackBusGroupChanged with TalkBackGroupStatus.
 			startupAssignmentSet.AddAssignment(Name, MonitorControllerName, (ushort)MonitorSwitchRef.TALKBACK_BUS_GROUP, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalkBackBusGroupChanged, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalkBackGroupStatus, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
-			startupAssignmentSet.AddAssignment(Name, MonitorControllerName, (ushort)MonitorSwitchRef.TALKBACK_ON, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalkbackOnOff, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalkbackOnOff, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
+			startupAssignmentSet.AddAssignment(Name, MonitorControllerName, (ushort)MonitorSwitchRef.Talkback_On, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalkbackOnOff, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalkbackOnOff, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
 			startupAssignmentSet.AddAssignment(Name, MonitorControllerName, (ushort)MonitorSwitchRef.TALK_TO_BUS, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TB_Bus_Src, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TB_Bus_Src, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
 			startupAssignmentSet.AddAssignment(Name, MonitorControllerName, (ushort)MonitorSwitchRef.TALK_TO_BUSES, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TB_Buses_Src, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TB_Buses_Src, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
 			startupAssignmentSet.AddAssignment(Name, MonitorControllerName, (ushort)MonitorSwitchRef.EXT_TB_TO_MONITOR, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.ExtTBtoMonSw, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.ExtTBtoMonSw, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
-			startupAssignmentSet.AddAssignment(Name, MonitorControllerName, (ushort)MonitorSwitchRef.EXT_TB_TO_PHONES, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.ExtTBtoPhonesSw, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.ExtTBtoPhonesSw, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
-			startupAssignmentSet.AddAssignment(Name, MonitorControllerName, (ushort)MonitorSwitchRef.INT_TB_TO_PHONES, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.IntTBtoPhonesSw, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.IntTBtoPhonesSw, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
+			startupAssignmentSet.AddAssignment(Name, MonitorControllerName, (ushort)MonitorSwitchRef.EXT_TB_TO_PHONES, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.Ext_TB_To_Phones_SW, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.Ext_TB_To_Phones_SW, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
+			startupAssignmentSet.AddAssignment(Name, MonitorControllerName, (ushort)MonitorSwitchRef.INT_TB_TO_PHONES, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.Int_TB_To_Phones_SW, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.Int_TB_To_Phones_SW, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
 			startupAssignmentSet.AddAssignment(Name, MonitorControllerName, (ushort)MonitorSwitchRef.EXT_TB_TRIM, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.ExtTB_level, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.ExtTB_level, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
 			startupAssignmentSet.AddAssignment(Name, MonitorControllerName, (ushort)MonitorSwitchRef.TALKBACK_LEVEL, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.Talkback_level, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.Talkback_level, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
 			startupAssignmentSet.AddAssignment(Name, MonitorControllerName, (ushort)MonitorSwitchRef.MON_TB_TO_P_TRIM, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.PhonesTB_level, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.PhonesTB_level, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
 			// The user-option and menu key state variables are exchanged with "Audio Rack". The
 			// colour entries carry the values written by UpdateMenuButtonColours.
-			startupAssignmentSet.AddAssignment(Name, "Audio Rack", (ushort)LcdObj.LcdCommands.TB_bus_UserOption, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TB_bus_UserOption, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TB_bus_UserOption, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
-			startupAssignmentSet.AddAssignment(Name, "Audio Rack", (ushort)LcdObj.LcdCommands.TB_buses_UserOption, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TB_buses_UserOption, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TB_buses_UserOption, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
+			startupAssignmentSet.AddAssignment(Name, "Audio Rack", (ushort)LcdObj.LcdCommands.TB_bus_UserOption, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalktoBusUserOption, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalktoBusUserOption, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
+			startupAssignmentSet.AddAssignment(Name, "Audio Rack", (ushort)LcdObj.LcdCommands.TB_buses_UserOption, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalktoBusesUserOption, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalktoBusesUserOption, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
 			startupAssignmentSet.AddAssignment(Name, "Audio Rack", (ushort)LcdObj.LcdCommands.MenuSwitch, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.MenuSwitch, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.MenuSwitch, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
 			startupAssignmentSet.AddAssignment(Name, "Audio Rack", (ushort)LcdObj.LcdCommands.BackSwitch, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.BackSwitch, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.BackSwitch, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
-			startupAssignmentSet.AddAssignment(Name, "Audio Rack", (ushort)LcdObj.LcdCommands.CueSwitch, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueSwitch, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueSwitch, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
-			startupAssignmentSet.AddAssignment(Name, "Audio Rack", (ushort)LcdObj.LcdCommands.CueSwitchPressandHold, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueSwitchPressandHold, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueSwitchPressandHold, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
+			startupAssignmentSet.AddAssignment(Name, "Audio Rack", (ushort)LcdObj.LcdCommands.CueSwitch, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueListSwitch, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueListSwitch, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
+			startupAssignmentSet.AddAssignment(Name, "Audio Rack", (ushort)LcdObj.LcdCommands.CueSwitchPressandHold, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueListSwitchPressandHold, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueListSwitchPressandHold, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
 			startupAssignmentSet.AddAssignment(Name, "Audio Rack", (ushort)LcdObj.LcdCommands.MenuSwitchColour, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.MenuSwitchColour, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.MenuSwitchColour, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
 			startupAssignmentSet.AddAssignment(Name, "Audio Rack", (ushort)LcdObj.LcdCommands.BackSwitchColour, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.BackSwitchColour, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.BackSwitchColour, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
-			startupAssignmentSet.AddAssignment(Name, "Audio Rack", (ushort)LcdObj.LcdCommands.CueSwitchColour, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueSwitchColour, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueSwitchColour, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
+			startupAssignmentSet.AddAssignment(Name, "Audio Rack", (ushort)LcdObj.LcdCommands.CueSwitchColour, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueListSwitchColour, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueListSwitchColour, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
 			// The set is activated only after every assignment is added. RunningFlag is raised
 			// last, so it reads true only once the assignments are active.
 			startupAssignmentSet.ActivateSet();
@@ -909,7 +909,7 @@ namespace Galritra.Objects
         {
             SwitchDrv switchDriver;
             // These two colours are used only for the Mute All switch below.
-            SwitchDrv.SwitchColours onColour = SwitchDrv.SwitchColours.Yellow;
+            SwitchDrv.SwitchColours onColour = SwitchDrv.SwitchColours.YELLOW;
             SwitchDrv.SwitchColours offColour = SwitchDrv.SwitchColours.Black;
             var mw = this.MyDeviceManager.MyMainWindows;
 
@@ -918,7 +918,7 @@ namespace Galritra.Objects
             switchDriver = new SwitchDrv(this.MyDeviceManager, MonitorSwitchRef.SOLO_CLEAR_LED);
             this.SoloClearSwitch.AddDriverFunction((ushort)BaseObject.ButtonPressTypes.Click, switchDriver);
 
-            this.Talkback_On_SW = this.MyDeviceManager.CreateSurfaceButton("Talkback_On", SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.Green, MonitorSwitchRef.TALKBACK_ON_LED, mw.Talkback_On, SwitchObj.SwitchModes.CcToggle);
+            this.Talkback_On_SW = this.MyDeviceManager.CreateSurfaceButton("Talkback_On", SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.GREEN, MonitorSwitchRef.TALKBACK_ON_LED, mw.Talkback_On, SwitchObj.SwitchModes.CcToggle);
             // The mode is overwritten right after creation, so the CcToggle passed to
             // CreateSurfaceButton does not stay in effect; the switch runs as CcMomentaryToggle.
             this.Talkback_On_SW.SwitchModeSV.Data = (byte)SwitchObj.SwitchModes.CcMomentaryToggle;
@@ -926,14 +926,14 @@ namespace Galritra.Objects
             this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalkbackOnOff, this.TB_OnSv);
             this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TB_Bus_Src, this.TB_busSv);
             this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TB_Buses_Src, this.TB_busesSv);
-            this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.IntTBtoPhonesSw, this.TB_PhonesSv);
+            this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.Int_TB_To_Phones_SW, this.TB_PhonesSv);
             this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.ExtTBtoMonSw, this.ExtTB_MonSv);
-            this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.ExtTBtoPhonesSw, this.ExtTB_PhonesSv);
+            this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.Ext_TB_To_Phones_SW, this.ExtTB_PhonesSv);
             this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.ExtTB_level, this.ExtTB_levelSV);
             this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.Talkback_level, this.TB_levelSV);
             this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.PhonesTB_level, this.PhonesTB_levelSV);
-            this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TB_bus_UserOption, this.TB_busUserOptionSv);
-            this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TB_buses_UserOption, this.TB_busesUserOptionSv);
+            this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalktoBusUserOption, this.TB_busUserOptionSv);
+            this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalktoBusesUserOption, this.TB_busesUserOptionSv);
 
             // The colour state variables start at 32, 16 and 96. None of these equals MenuOn (34),
             // BackOn (17), CueOn (102) or LedOff (0). So the first UpdateMenuButtonColours call
@@ -944,11 +944,11 @@ namespace Galritra.Objects
 
             this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.MenuSwitchColour, this.MenuSwitchColourSV);
             this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.BackSwitchColour, this.BackSwitchColourSV);
-            this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueSwitchColour, this.CueSwitchColourSV);
+            this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueListSwitchColour, this.CueSwitchColourSV);
             this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.MenuSwitch, this.MenuSwitchSV);
             this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.BackSwitch, this.BackSwitchSV);
-            this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueSwitch, this.CueSwitchSV);
-            this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueSwitchPressandHold, this.CueSwitchPressandHoldSv);
+            this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueListSwitch, this.CueSwitchSV);
+            this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueListSwitchPressandHold, this.CueSwitchPressandHoldSv);
 
             // Six switch IDs share updateTalkbackButtons, which tells them apart by the ID passed
             // in. The three level IDs share updateTalkbackStrings. Each incoming value is decoded
@@ -956,28 +956,28 @@ namespace Galritra.Objects
             this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalkbackOnOff, this.updateTalkbackButtons);
             this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TB_Bus_Src, this.updateTalkbackButtons);
             this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TB_Buses_Src, this.updateTalkbackButtons);
-            this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.IntTBtoPhonesSw, this.updateTalkbackButtons);
+            this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.Int_TB_To_Phones_SW, this.updateTalkbackButtons);
             this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.ExtTBtoMonSw, this.updateTalkbackButtons);
-            this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.ExtTBtoPhonesSw, this.updateTalkbackButtons);
+            this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.Ext_TB_To_Phones_SW, this.updateTalkbackButtons);
             this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.PhonesTB_level, this.updateTalkbackStrings);
             this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.Talkback_level, this.updateTalkbackStrings);
             this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.ExtTB_level, this.updateTalkbackStrings);
             this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.MenuSwitchColour, this.UpdateMenuButtonColoursSvs);
             this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.BackSwitchColour, this.UpdateMenuButtonColoursSvs);
-            this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueSwitchColour, this.UpdateMenuButtonColoursSvs);
+            this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueListSwitchColour, this.UpdateMenuButtonColoursSvs);
             // The four menu keys all go to SendButtonPress, which chooses the target parameter
             // from the ID.
             this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.MenuSwitch, this.SendButtonPress);
             this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.BackSwitch, this.SendButtonPress);
-            this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueSwitch, this.SendButtonPress);
-            this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueSwitchPressandHold, this.SendButtonPress);
+            this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueListSwitch, this.SendButtonPress);
+            this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueListSwitchPressandHold, this.SendButtonPress);
 
             // Mute All is the only switch in this method given flash settings.
             this.MUTE_ALL_SW = this.MyDeviceManager.CreateSurfaceButton("Mute_All", offColour, onColour, MonitorSwitchRef.MUTE_ALL_LED, mw.Mute_All, SwitchObj.SwitchModes.CcToggle);
             this.MUTE_ALL_SW.SetupFlashOnOff(SwitchDrv.SwitchFlash.FlashFast, SwitchDrv.SwitchFlash.NoFlash);
 
             this.Talk_To_Bus_SW = SwitchObj.Factory(this.MyDeviceManager, this.MyDeviceManager.CurrentHandle++, "Talk_To_Bus");
-            this.Talk_To_Bus_SW.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.Green);
+            this.Talk_To_Bus_SW.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.GREEN);
             this.MyDeviceManager.ObjectHandleMap.Add(this.Talk_To_Bus_SW.Handle, this.Talk_To_Bus_SW);
             this.MyDeviceManager.ObjectNameMap.Add(this.Talk_To_Bus_SW.Name, this.Talk_To_Bus_SW);
             // All five talkback routing switches run as CcMomentaryToggle, set after the factory
@@ -985,25 +985,25 @@ namespace Galritra.Objects
             this.Talk_To_Bus_SW.SwitchModeSV.Data = (byte)SwitchObj.SwitchModes.CcMomentaryToggle;
 
             this.Talk_To_Buses_SW = SwitchObj.Factory(this.MyDeviceManager, this.MyDeviceManager.CurrentHandle++, "Talk_To_Buses");
-            this.Talk_To_Buses_SW.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.Green);
+            this.Talk_To_Buses_SW.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.GREEN);
             this.MyDeviceManager.ObjectHandleMap.Add(this.Talk_To_Buses_SW.Handle, this.Talk_To_Buses_SW);
             this.MyDeviceManager.ObjectNameMap.Add(this.Talk_To_Buses_SW.Name, this.Talk_To_Buses_SW);
             this.Talk_To_Buses_SW.SwitchModeSV.Data = (byte)SwitchObj.SwitchModes.CcMomentaryToggle;
 
             this.Ext_TB_To_Monitor_SW = SwitchObj.Factory(this.MyDeviceManager, this.MyDeviceManager.CurrentHandle++, "Ext_TB_To_Monitor");
-            this.Ext_TB_To_Monitor_SW.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.Green);
+            this.Ext_TB_To_Monitor_SW.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.GREEN);
             this.MyDeviceManager.ObjectHandleMap.Add(this.Ext_TB_To_Monitor_SW.Handle, this.Ext_TB_To_Monitor_SW);
             this.MyDeviceManager.ObjectNameMap.Add(this.Ext_TB_To_Monitor_SW.Name, this.Ext_TB_To_Monitor_SW);
             this.Ext_TB_To_Monitor_SW.SwitchModeSV.Data = (byte)SwitchObj.SwitchModes.CcMomentaryToggle;
 
             this.Ext_TB_To_Phones_SW = SwitchObj.Factory(this.MyDeviceManager, this.MyDeviceManager.CurrentHandle++, "Ext_TB_To_Phones");
-            this.Ext_TB_To_Phones_SW.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.Green);
+            this.Ext_TB_To_Phones_SW.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.GREEN);
             this.MyDeviceManager.ObjectHandleMap.Add(this.Ext_TB_To_Phones_SW.Handle, this.Ext_TB_To_Phones_SW);
             this.MyDeviceManager.ObjectNameMap.Add(this.Ext_TB_To_Phones_SW.Name, this.Ext_TB_To_Phones_SW);
             this.Ext_TB_To_Phones_SW.SwitchModeSV.Data = (byte)SwitchObj.SwitchModes.CcMomentaryToggle;
 
             this.Int_TB_To_Phones_SW = SwitchObj.Factory(this.MyDeviceManager, this.MyDeviceManager.CurrentHandle++, "Int_TB_To_Phones");
-            this.Int_TB_To_Phones_SW.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.Green);
+            this.Int_TB_To_Phones_SW.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.GREEN);
             this.MyDeviceManager.ObjectHandleMap.Add(this.Int_TB_To_Phones_SW.Handle, this.Int_TB_To_Phones_SW);
             this.MyDeviceManager.ObjectNameMap.Add(this.Int_TB_To_Phones_SW.Name, this.Int_TB_To_Phones_SW);
             this.Int_TB_To_Phones_SW.SwitchModeSV.Data = (byte)SwitchObj.SwitchModes.CcMomentaryToggle;
@@ -1011,22 +1011,22 @@ namespace Galritra.Objects
             // The master select switches keep the factory's switch mode; only their colours, LED
             // drivers and window buttons are set.
             this.MasterSel1 = SwitchObj.Factory(this.MyDeviceManager, this.MyDeviceManager.CurrentHandle++, "Master_Sel1");
-            this.MasterSel1.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.Blue);
+            this.MasterSel1.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.BLUE);
             this.MyDeviceManager.ObjectHandleMap.Add(this.MasterSel1.Handle, this.MasterSel1);
             this.MyDeviceManager.ObjectNameMap.Add(this.MasterSel1.Name, this.MasterSel1);
 
             this.MasterSel2 = SwitchObj.Factory(this.MyDeviceManager, this.MyDeviceManager.CurrentHandle++, "Master_Sel2");
-            this.MasterSel2.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.Blue);
+            this.MasterSel2.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.BLUE);
             this.MyDeviceManager.ObjectHandleMap.Add(this.MasterSel2.Handle, this.MasterSel2);
             this.MyDeviceManager.ObjectNameMap.Add(this.MasterSel2.Name, this.MasterSel2);
 
             this.MasterSel3 = SwitchObj.Factory(this.MyDeviceManager, this.MyDeviceManager.CurrentHandle++, "Master_Sel3");
-            this.MasterSel3.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.Blue);
+            this.MasterSel3.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.BLUE);
             this.MyDeviceManager.ObjectHandleMap.Add(this.MasterSel3.Handle, this.MasterSel3);
             this.MyDeviceManager.ObjectNameMap.Add(this.MasterSel3.Name, this.MasterSel3);
 
             this.MasterSel4 = SwitchObj.Factory(this.MyDeviceManager, this.MyDeviceManager.CurrentHandle++, "Master_Sel4");
-            this.MasterSel4.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.Blue);
+            this.MasterSel4.SetOffOnColours(SwitchDrv.SwitchColours.Black, SwitchDrv.SwitchColours.BLUE);
             this.MyDeviceManager.ObjectHandleMap.Add(this.MasterSel4.Handle, this.MasterSel4);
             this.MyDeviceManager.ObjectNameMap.Add(this.MasterSel4.Name, this.MasterSel4);
 
@@ -1152,11 +1152,11 @@ namespace Galritra.Objects
                     sp.SvParamID = 1;
                     break;
 
-                case (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueSwitch:
+                case (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueListSwitch:
                     sp.SvParamID = 2;
                     break;
 
-                case (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueSwitchPressandHold:
+                case (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.CueListSwitchPressandHold:
                     sp.SvParamID = 3;
                     break;
 

@@ -9,7 +9,6 @@ namespace Galritra.Objects
 
     using Galritra.Messages;
     using Galritra.Objects.StateVariablesIds;
-    using CDC;
 
     using Etype_CentreSurface;
 
@@ -111,7 +110,7 @@ namespace Galritra.Objects
             ((CentreSurfaceDm)dm).ObjectNameMap.Add(this.MuteGrpSetupSw.Name, this.MuteGrpSetupSw);
             // Only the setup switch gets a hardware driver here. Its driver key 2 matches the
             // WindObjMap key added below.
-            SwitchDrv Sw63Drv = new SwitchDrv(dm, BaseObject.MonitorSwitchRef.MuteGrp_Setup);
+            SwitchDrv Sw63Drv = new SwitchDrv(dm, BaseObject.MonitorSwitchRef.MuteGrpSetup);
             this.MuteGrpSetupSw.AddDriverFunction(2, Sw63Drv);
             this.MuteGrpSetupSw.WindObjMap.Add(2, ((CentreSurfaceDm)dm).MyMainWindows.MuteGrpSetup);
 

@@ -44,8 +44,8 @@ namespace Galritra.Objects
             SettinglibCommand_Sv = new StateVarsString(null, false, false);
             // The same id is registered in both maps. getSV finds the variable and SvFunctionMap
             // finds its handler, and both must stay in step.
-            SvMap.Add(StateVariableIDs.SettingsLibSurfaceCtrlIDs.SetLibraryCommand, SettinglibCommand_Sv);
-            SvFunctionMap.Add((ushort)StateVariableIDs.SettingsLibSurfaceCtrlIDs.SetLibraryCommand, SettingsLibCommandHandler);
+            SvMap.Add(StateVariableIDs.SettingsLibSurfaceCtrlIDs.XSettingsLibCmd, SettinglibCommand_Sv);
+            SvFunctionMap.Add((ushort)StateVariableIDs.SettingsLibSurfaceCtrlIDs.XSettingsLibCmd, SettingsLibCommandHandler);
             SettinglibCommand_Sv.Parent = this;
         }
 
@@ -53,7 +53,7 @@ namespace Galritra.Objects
         {
             SettingsLibAssignmentSet = new AssignmentSet("SetngsLib_Assignments", this.MyDeviceManager);
             SettingsLibAssignmentSet.AddAssignment(this.Name, Globals.STR_AudioRackName, 563, 1, 1, 
-                Message.eConnectionControlCodes.SVConnection, Message.eEventMode.onChange);
+                Message.eConnectionControlCodes.SVConnection, Message.eEventMode.ON_CHANGE);
             SettingsLibAssignmentSet.ActivateSet();
         }
 

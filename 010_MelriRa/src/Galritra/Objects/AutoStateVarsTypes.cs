@@ -16,6 +16,12 @@ namespace Galritra.Objects
         AutoSvPercentage,
         AutoSvRatio,
         AutoSvBlock,
-        AutoSvDegree
+        AutoSvDegree,
+        /// <summary>
+        /// Mute group counters and group levels: built as gain state variables, but told apart
+        /// from plain gains in the same table.
+        /// </summary>
+        AutoSvCounter,
+        AutoSvGroupLevel
     }
 }

@@ -13,7 +13,6 @@ using System.Windows;
 using System.Diagnostics;
 using System.Reflection;
 using Galritra;
-using Galritra.Objects.AudioServers;
 using Galritra.Messages;
 using MelriRa.Properties;
 using Galritra.Data;
@@ -404,7 +403,7 @@ namespace Galritra.Objects
                                 // A false return from ReadCueValue marks the cue data as
                                 // unreadable and stops the loop at the next SV. A true return with
                                 // an empty string leaves the SV untouched.
-                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, ref dataStr))
+                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, out dataStr))
                                 {
                                     if (!String.IsNullOrEmpty(dataStr))
                                     {
@@ -422,7 +421,7 @@ namespace Galritra.Objects
                                     xmlError = true;
                                 break;
                             case STR_AutoStateVarsDegree:
-                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, ref dataStr))
+                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, out dataStr))
                                 {
                                     if (!String.IsNullOrEmpty(dataStr))
                                     {
@@ -437,7 +436,7 @@ namespace Galritra.Objects
                                     xmlError = true;
                                 break;
                             case STR_AutoStateVarsBlock:
-                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, ref dataStr))
+                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, out dataStr))
                                 {
                                     if (!String.IsNullOrEmpty(dataStr))
                                     {
@@ -471,7 +470,7 @@ namespace Galritra.Objects
                                     xmlError = true;
                                 break;
                             case STR_AutoStateVarsByte:
-                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, ref dataStr))
+                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, out dataStr))
                                 {
                                     if (!String.IsNullOrEmpty(dataStr))
                                     {
@@ -488,7 +487,7 @@ namespace Galritra.Objects
 
 
                             case STR_AutoStateVarsFloat:
-                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, ref dataStr))
+                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, out dataStr))
                                 {
                                     if (!String.IsNullOrEmpty(dataStr))
                                     {
@@ -503,7 +502,7 @@ namespace Galritra.Objects
                                     xmlError = true;
                                 break;
                             case STR_AutoStateVarsFreq:
-                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, ref dataStr))
+                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, out dataStr))
                                 {
                                     if (!String.IsNullOrEmpty(dataStr))
                                     {
@@ -518,7 +517,7 @@ namespace Galritra.Objects
                                     xmlError = true;
                                 break;
                             case STR_AutoStateVarsGain:
-                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, ref dataStr))
+                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, out dataStr))
                                 {
                                     if (!String.IsNullOrEmpty(dataStr))
                                     {
@@ -533,7 +532,7 @@ namespace Galritra.Objects
                                     xmlError = true;
                                 break;
                             case STR_AutoStateVarsRatio:
-                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, ref dataStr))
+                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, out dataStr))
                                 {
                                     if (!String.IsNullOrEmpty(dataStr))
                                     {
@@ -548,7 +547,7 @@ namespace Galritra.Objects
                                     xmlError = true;
                                 break;
                             case STR_AutoStateVarsQ:
-                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, ref dataStr))
+                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, out dataStr))
                                 {
                                     if (!String.IsNullOrEmpty(dataStr))
                                     {
@@ -563,7 +562,7 @@ namespace Galritra.Objects
                                     xmlError = true;
                                 break;
                             case STR_AutoStateVarsString:
-                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, ref dataStr))
+                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, out dataStr))
                                 {
                                     ((AutoStateVarsString)autoSV).DataToAudio = dataStr;
                                     if (((AutoStateVarsString)autoSV).DataToAudio != ((AutoStateVarsString)autoSV).DataFromAudio || !reportOnDiff)
@@ -575,7 +574,7 @@ namespace Galritra.Objects
                                     xmlError = true;
                                 break;
                             case STR_AutoStateVarsSwitch:
-                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, ref dataStr))
+                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, out dataStr))
                                 {
                                     if (!String.IsNullOrEmpty(dataStr))
                                     {
@@ -590,7 +589,7 @@ namespace Galritra.Objects
                                     xmlError = true;
                                 break;
                             case STR_AutoStateVarsSwitch16:
-                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, ref dataStr))
+                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, out dataStr))
                                 {
                                     if (!String.IsNullOrEmpty(dataStr))
                                     {
@@ -605,7 +604,7 @@ namespace Galritra.Objects
                                     xmlError = true;
                                 break;
                             case STR_AutoStateVarsTime:
-                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, ref dataStr))
+                                if (CueMaster.ReadCueValue(cueNumber, sequenceNumber, libCue, ownerTag, xTagName, out dataStr))
                                 {
                                     if (!String.IsNullOrEmpty(dataStr))
                                     {
@@ -662,7 +661,7 @@ namespace Galritra.Objects
         protected void StoreLibraryItem<Tkey>(Dictionary<Tkey, AutoStateVars> SvMap,
             StaticCueData.ChannelType channelType, string fileLocation, string fileNameStem, string fxElementName = null)
         {
-            StaticCueData.CueSaveType saveType = StaticCueData.CueSaveType.Library;
+            StaticCueData.CueSaveType saveType = StaticCueData.CueSaveType.SaveLibrary;
             // Get the correct Cue master for the user action or auto save
             CueMaster myCueMaster = GetThreadLocalCueMaster(saveType);
             myCueMaster.EType.CurrentCueLocation = fileLocation;
@@ -706,13 +705,13 @@ namespace Galritra.Objects
 
                         // For library saves all SVs go to the single given stem. For all other
                         // saves each SV goes to the file named after its own channel.
-                        fileNameStem = (saveType == StaticCueData.CueSaveType.Library) ? fileNameStem : sv.ChannelName;
+                        fileNameStem = (saveType == StaticCueData.CueSaveType.SaveLibrary) ? fileNameStem : sv.ChannelName;
                         string xTagName = sv.XmlTag;
                         string dataStr = string.Empty;
                         // The owner tag must stay in step with RecallCueData. Library entries are
                         // keyed under "LIB_Sequence", and all others under the parent object's
                         // XmlAutoObjTag.
-                        string ownerTag = (saveType == StaticCueData.CueSaveType.Library)
+                        string ownerTag = (saveType == StaticCueData.CueSaveType.SaveLibrary)
                             ? "LIB_Sequence" : ((AutomationSurfaceObject)sv.Parent).XmlAutoObjTag;
                         // This is null for an SV kind that GetAudioDataFromSV does not handle.
                         dataStr = GetAudioDataFromSV(sv);
@@ -764,7 +763,7 @@ namespace Galritra.Objects
                             StaticCueData.ChannelType channelType = pair.MyChannelType;
                             string xTagName = sv.XmlTag;
                             string ownerTag = ((AutomationSurfaceObject)sv.Parent).XmlAutoObjTag;
-                            myCueMaster.SaveCueData(StaticCueData.CueSaveType.Ripple, sv.ChannelName, null, ownerTag, xTagName, 
+                            myCueMaster.SaveCueData(StaticCueData.CueSaveType.SaveRipple, sv.ChannelName, null, ownerTag, xTagName, 
                                 dataStr, channelType);
                         }
                     }
@@ -867,7 +866,7 @@ namespace Galritra.Objects
         /// Returns the cue master for auto saves or the one shared by all other save types,
         /// creating both on first use.
         /// </summary>
-        protected CueMaster GetThreadLocalCueMaster(StaticCueData.CueSaveType saveType)
+        protected CueMaster GetThreadLocalCueMaster(StaticCueData.CueSaveType saveType = StaticCueData.CueSaveType.SaveCurrent)
         {
             // The lock is held across creation and lookup, so two threads cannot each create a
             // CueMaster for the same slot.
@@ -882,9 +881,9 @@ namespace Galritra.Objects
                 }
 
                 CueMaster myCueMaster;
-                // Only AutoSave gets the separate instance. Library, Ripple and user saves all
+                // Only the periodic auto-save snapshot gets the separate instance. Library, Ripple and user saves all
                 // share the user-action instance.
-                if (saveType == StaticCueData.CueSaveType.AutoSave)
+                if (saveType == StaticCueData.CueSaveType.SnapShot)
                     myCueMaster = _CuemasterList[(int)CueMasterInstance.AutoSaveSlot];
                 else
                     myCueMaster = _CuemasterList[(int)CueMasterInstance.UserActionSlot];

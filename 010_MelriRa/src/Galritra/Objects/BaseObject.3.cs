@@ -149,6 +149,7 @@ namespace Galritra.Objects
         /// that value.
         /// </summary>
         public static eCDC_ConsoleType CDC_Consoletype = eCDC_ConsoleType.CDC_TYPE_NOT_SET;
+        public static eDALRIVIK_ConsoleType DALRIVIK_Consoletype;
 
         public static int Max_Safe_data = 26;
 
@@ -158,6 +159,8 @@ namespace Galritra.Objects
         public static int MainScrenHeight = 1080;
         public static int CentralScreenWidth = 640;
         public static int CentralScrenHeight = 480;
+        public static int PrimaryScreenWidth = 1920;
+        public static int PrimaryScreenHeight = 1080;
         public static int NotificationbarHeight = 23;
 
         //********************************** Shutdown state
@@ -828,6 +831,7 @@ namespace Galritra.Objects
         // Monitor Controller
 
         public static string MonitorControllerName = "MonitorController";                                                    // Monitoring controller
+        public static string[] MonitorControllerNames = { "Phones", "Monitor LR", "Wedge", "LCR" };
 
         // Left and Right Monitor Mode Controllers
         public static string LeftMonitorModeControllerName = "LeftMonitorModeController";                                   // Left monitor controller name

@@ -84,7 +84,9 @@ namespace Galritra.Objects
             CDC6_SIDECAR_B = 13,
             CDC5_SIDECAR_A = 14,
             CDC5_SIDECAR_B = 15,
-            CDC8_DUFF = 16
+            CDC8_DUFF = 16,
+            x51,
+            AlphaLite
         }
 
         /// <summary>
@@ -597,7 +599,11 @@ namespace Galritra.Objects
             EQ_LowMidBandFilter = 2,
             EQ_HighMidBandFilter = 3,
             EQ_HFBandFilter = 4,
-            EQ_LowPassFilter = 5
+            EQ_LowPassFilter = 5,
+            LOW_CUT,
+            HIGH_CUT,
+            EQ_LowShelfFilter,
+            EQ_HighShelfFilter
         }
 
         /// <summary>
@@ -767,7 +773,20 @@ namespace Galritra.Objects
             Input_Layer5 = 057,
             Input_Layer6 = 058,
             Input_Layer7 = 059,
-            Input_Layer8 = 060
+            Input_Layer8 = 060,
+            G_PROT,
+            SAFE,
+            LAYER_SWITCH_1_16,
+            LAYER_SWITCH_17_32,
+            InputLayer_UtilityMode,
+            OutputLayer_UtilityMode,
+            Swap_UtilityMode,
+            VCALayer,
+            LAYER_SWITCH_A,
+            LAYER_SWITCH_B,
+            LAYER_SWITCH_C,
+            Swap_Copy_Asgn,
+            Release_Safe_Asgn
         }
 
         /// <summary>
@@ -801,7 +820,13 @@ namespace Galritra.Objects
             AssignBottom = 034,
             AssignTop = 035,
             MoveRight = 036,
-            MoveLeft = 037
+            MoveLeft = 037,
+            ASSIGN,
+            SAFE,
+            Scroll_Left,
+            Scroll_Right,
+            CutUtilityMode,
+            Shift_MenuMode
         }
 
         /// <summary>
@@ -821,7 +846,13 @@ namespace Galritra.Objects
             Talkback_On = 021,
             VCA = 022,
             GEQ = 023,
-            Fader_Follow = 024
+            Fader_Follow = 024,
+            Menu_UtilityMode,
+            Back_UtilityMode,
+            Cue_UtilityMode,
+            EQ,
+            Follow_Layer,
+            VCA_Layer
         }
 
         /// <summary>
@@ -995,6 +1026,65 @@ namespace Galritra.Objects
             PreEqSource = 2,
             PreFaderSource = 3,
             PerFaderPostMute = 4
+        }
+        public enum AudioRackHardwareEvents
+        {
+            queryMaster,
+            MonitorSelect1_Hw,
+            MonitorSelect2_Hw,
+            MonitorSelect3_Hw,
+            MonitorSelect4_Hw,
+            TalkToBusUserOption,
+            TalkToBusesUserOption,
+            MenuBtn,
+            BackBtn,
+            CueBtn,
+            CueBtnPressandHold,
+            MenuBtnColour,
+            BackBtnColour,
+            CueBtnColour
+        }
+        public enum BusModeSelectorOptions
+        {
+        }
+        public enum ButtonDownUp
+        {
+            buttondown
+        }
+        public enum ButtonPressTypes
+        {
+            Click
+        }
+        public enum CentSurfHardwareEvents
+        {
+            Monitorsource_LR_Sw,
+            MonitorsourceC_Sw,
+            Phones_On_Sw,
+            MonitorOn_Sw,
+            Phones_Fader,
+            MonitorLR_Fader,
+            MonitorWedge_Fader,
+            MonitorDim_Sw,
+            MonitorMonoChk_Sw,
+            LCR_On_Sw,
+            LCR_Sel_Sw,
+            LCR_Fader,
+            TalkToBus_Sw,
+            TalkToBuses_Sw,
+            Talkback_On_Sw,
+            Talkback_level,
+            Ext_TB_To_Monitor_Sw,
+            Ext_TB_To_Phones_Sw,
+            Int_TB_To_Phones_Sw,
+            TalkbackClearAll,
+            Ext_TB_Trim,
+            TB_to_Phones_Trim
+        }
+        public enum ControlVariableIds
+        {
+        }
+        public enum CueSvIds : ushort
+        {
         }
     }
 }

@@ -2,10 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Threading;
-using Galritra.Properties;
-using Galritra.AudioItems;
-using Galritra.InputMeters;
-using Galritra.OutputMeters;
 
 namespace Galritra.Objects
 {
@@ -428,7 +424,16 @@ namespace Galritra.Objects
             /// <summary>
             /// 0xF8000000 is the mask covering the whole delay group field, bits 27 to 31.
             /// </summary>
-            DelayGroup_ALL = 0xF8000000
+            DelayGroup_ALL = 0xF8000000,
+            AllDelayFlags = DelayGroup_ALL,
+            AuxSend_DirectOut = Direct_Out,
+            AuxSend_Manual = Send,
+            FXSend_Unit = FX_Send,
+            WAVESSend_Unit = Waves_Send,
+            AuxReturn_Manual = Return,
+            FXReturn_Unit = FX_return,
+            WAVESReturn_Unit = Waves_return,
+            InputAB = Select_AB
             }
 
         /// <summary>
@@ -456,7 +461,31 @@ namespace Galritra.Objects
             MuteGrp5,
             MuteGrp6,
             MuteGrp7,
-            MuteGrp8
+            MuteGrp8,
+            User_1,
+            User_2,
+            User_3,
+            User_4,
+            User_5,
+            User_6,
+            User_7,
+            User_8,
+            Mon1OnSw,
+            Mon2OnSw,
+            Mon3OnSw,
+            Mon4OnSw,
+            Mon1SoloSw,
+            Mon2SoloSw,
+            Mon3SoloSw,
+            Mon4SoloSw,
+            Fader1User,
+            Fader2User,
+            Fader3User,
+            Fader4User,
+            Encoder1User,
+            Encoder2User,
+            Encoder3User,
+            Encoder4User
             };
 
         /// <summary>
@@ -505,6 +534,67 @@ namespace Galritra.Objects
 
             BusFollow_Mode_PREFADER, // used for master section ON switches
             BusFollow_Mode_POSTFADER, // used for master section SOLO switches
+            NormalAuto8,
+            NormalAuto16,
+            GRAuto8,
+            GRAuto16,
+            InputPrePan,
+            InputPreTrim,
+            InputPostPan,
+            InputPostTrim,
+            InputPrePanRight,
+            InputPreTrimRight,
+            InputPostPanRight,
+            InputPostTrimRight,
+            PreFader,
+            PostFader,
+            PreFaderRight,
+            PostFaderRight,
+            ScribbleStripInput,
+            ScribbleStripOutput,
+            ScribbleStripInputRight,
+            ScribbleStripOutputRight,
+            Lower4In41,
+            Lower8In8,
+            Lower8In41,
+            Lower4InS,
+            Follow41,
+            FollowSc,
+            Upper8In8,
+            Upper8In41,
+            Mid8In8,
+            Mid8In41,
+            Mid8Out8,
+            Mid8Out41,
+            Out1Out8,
+            Out2Out8,
+            Out1Out,
+            Out2Out,
+            FollowPr,
+            FollowBu,
+            PreInputA,
+            FaderPreLeft,
+            FaderPostLeft,
+            BusFollowMeterPreLeft,
+            BusFollowMeterPostLeft,
+            AutoMetersLeft,
+            AutoMetersRight,
+            AutoMetersLeftPreFader,
+            AutoMetersRightPreFader,
+            InputMetersLeft,
+            InputMetersLeft33to64,
+            InputMetersLeft65to96,
+            InputMetersLeft97to128,
+            InputMetersLeftPreFader,
+            InputMetersLeft33to64PreFader,
+            InputMetersLeft65to96PreFader,
+            InputMetersLeft97to128PreFader,
+            OutputMetersLeft,
+            OutputMetersLeft33to56,
+            OutputMetersLeftPreFader,
+            OutputMetersLeft33to56PreFader,
+            FaderPostRight,
+            FaderPreRight
             };
 
         public enum MixChannelNumbers : ushort
@@ -581,7 +671,92 @@ namespace Galritra.Objects
             ExtraBottom_03 = 44,
             ExtraLeft_01 = 45,
             ExtraLeft_02 = 46,
-            ExtraLeft_03 = 47
+            ExtraLeft_03 = 47,
+            MonitorSw_1,
+            MonitorSw_2,
+            MonitorSw_4,
+            MonitorSw_5,
+            MonitorSw_7,
+            MonitorSw_9,
+            MonitorSw_11,
+            MonitorSw_12,
+            Update_btn,
+            Numpad0_btn,
+            Numpad1_btn,
+            Numpad2_btn,
+            Numpad3_btn,
+            Numpad4_btn,
+            Numpad5_btn,
+            Numpad6_btn,
+            Numpad7_btn,
+            Numpad8_btn,
+            Numpad9_btn,
+            Back_btn,
+            TalkbackClearAll,
+            Master_Mute,
+            MasterSel1,
+            MasterSel2,
+            MasterSel3,
+            MasterSel4,
+            TouchScreen,
+            MENU_SWITCH,
+            BACK_SWITCH,
+            CUE_SWITCH,
+            STORE_SWITCH,
+            PREV,
+            NEXT,
+            UP,
+            VIEW,
+            Nav1Flash,
+            GP_ContextBorder_R1_C1_Surface,
+            GP_ContextBorder_R1_C2_Surface,
+            GP_ContextBorder_R1_C3_Surface,
+            GP_ContextBorder_R1_C4_Surface,
+            GP_ContextBorder_R1_C5_Surface,
+            GP_ContextBorder_R1_C6_Surface,
+            GP_ContextBorder_R1_C7_Surface,
+            GP_ContextBorder_R1_C8_Surface,
+            GP_ContextBorder_R1_C9_Surface,
+            GP_ContextBorder_R1_C10_Surface,
+            GP_ContextBorder_R1_C11_Surface,
+            Nav2,
+            Custom7_COL1_LowerButton,
+            ThumbPage2,
+            ThumbBank_A,
+            ThumbBank_B,
+            ThumbBank_Blank,
+            MONITOR_LR,
+            MONITOR_C,
+            PHONES_ON,
+            MONITORMODULE_ONOFF,
+            LEVELLER_PHONES,
+            LEVELLER_MONITOR_LR,
+            LEVELLER_MONITOR_WEDGE,
+            MONITOR_DIM,
+            MONITOR_MONITOR_BUSSING,
+            LCR_ON,
+            MON_LCR_BUSSING_CHANGE,
+            LCR_FADER_CHANGE,
+            LEVELLER_C,
+            TALK_TO_BUS,
+            TALK_TO_BUSES,
+            TALKBACK_LEVEL,
+            EXT_TB_TO_MONITOR,
+            EXT_TB_TO_PHONES,
+            MON_TB,
+            INT_TB_TO_PHONES,
+            SOLOLED_RESET_SWITCH,
+            SOLOLED_RESET_LED,
+            EXT_TB_TRIM,
+            MON_TB_TO_P_TRIM,
+            TALKBACK_BUS_GROUP,
+            SOLO_CLEAR_LED,
+            TALKBACK_ON_LED,
+            MUTE_ALL_LED,
+            MASTER_SEL1_LED,
+            MASTER_SEL2_LED,
+            MASTER_SEL3_LED,
+            MASTER_SEL4_LED
             };
 
         /// <summary>
@@ -1026,7 +1201,13 @@ namespace Galritra.Objects
             Route_LR_and_C,
             Route_LCR,
             Route_LR_LR,
-            Route_LR_LR_and_C
+            Route_LR_LR_and_C,
+            PVW,
+            PGM,
+            SHIFT,
+            AUTO,
+            TRIM,
+            RESET
             }
 
         /// <summary>
@@ -1055,6 +1236,39 @@ namespace Galritra.Objects
         #endregion
 
 
+        public enum IOVariableIds
+        {
+        }
+        public enum MenuButtonOffsets
+        {
+            MenuBtnPress,
+            BackBtnPress,
+            CueListBtnPress,
+            CueListBtnPressandHold
+        }
+        public enum MixTypes
+        {
+            MIX_TYPE_LEFT,
+            MIX_TYPE_RIGHT,
+            MIX_TYPE_CENTER
+        }
+        public enum MonitorTypes
+        {
+            MON_TYPE_MAIN_LEFT,
+            MON_TYPE_MAIN_RIGHT,
+            MON_TYPE_CENTER,
+            MON_TYPE_PHONE_LEFT,
+            MON_TYPE_PHONE_RIGHT
+        }
+        public enum OutputBusModes
+        {
+            MonoBus,
+            GControlMono,
+            SBusMono,
+            MBusMono,
+            StereoBus,
+            GControlStereo
+        }
         }
 
     #endregion

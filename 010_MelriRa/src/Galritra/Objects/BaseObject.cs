@@ -3,10 +3,7 @@ using System.Collections;
 using System.Diagnostics;
 using System.Threading;
 using System.IO;
-using Galritra.Router;
 using Galritra.Messages;
-using Galritra.Strings;
-using Galritra.Types;
 using Microsoft.Win32;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using CDC_Globals;
@@ -54,6 +51,11 @@ namespace Galritra.Objects
         /// SendData -This is used to record button status or Full On - Full On is  DBL_FULL_BUTTON_VALUE
         /// </summary>
         public const double DBL_FULL_BUTTON_VALUE = 1.000;
+
+        /// <summary>
+        /// Driver function and window map index of a push button: its Status SV.
+        /// </summary>
+        public const ushort DRV_PushButton = (ushort)StateVariablesIds.StateVariableIDs.SwitchSvIds.Status;
 
         // used to lookup console output objects
         public static UInt16[] OutputControlLookup;

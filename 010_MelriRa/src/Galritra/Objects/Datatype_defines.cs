@@ -23,6 +23,20 @@ namespace Galritra.Objects
             LocalFx,
             Mic_Slave_p5dbs,
             Internal_OSC,
+            NotConnected,
+            XLR_Microphone_P48,
+            XLR_Microphone_20dBI_P48,
+            None,
+            Male,
+            Female,
+            Unkwnown,
+            HAN,
+            Combi,
+            XLR,
+            Jack,
+            HanIn,
+            Special,
+            Last
         };
 
         #endregion
@@ -435,6 +449,7 @@ namespace Galritra.Objects
             AFL_Mode,
             SIP_Mode,
             SoloSafe_Mode,
+            SoleSolo
         };
         #endregion
         #region Solo Name offset enumeration
@@ -477,6 +492,27 @@ namespace Galritra.Objects
             VirtualSocketDown_Event = 4,	 	//!< Event: VirtualSocketDown_Event.
             Rack1SocketDown_Event = 5,		  	//!< Event: Rack1SocketDown_Event.
             Rack2SocketDown_Event = 6,		  	//!< Event: Rack2SocketDown_Event.
+            ChangeIpSlotSelection,
+            EditCustomInputSocketName,
+            EditCustomOutputSocketName,
+            EditRealInputSocketName,
+            EditRealOutputSocketName,
+            TakeInput,
+            TakeOutput,
+            DefaultMapRack1,
+            DefaultMapRack2,
+            ClearMapRack1,
+            ClearMapRack2,
+            VirtualSockPress,
+            Rack1SockPress,
+            Rack2SockPress,
+            SptVirtualDown,
+            Rack1SocketsDown,
+            Rack2SocketsDown,
+            DefMap1LineDown,
+            DefMap2LineDown,
+            Clear1LineDown,
+            Clear2LineDown
         };
         #endregion
         #region Mapping, source types
@@ -488,6 +524,34 @@ namespace Galritra.Objects
             DirectOut = 3,
             InsertSend = 4,
             MainOutputSend = 5,
+            NotUsed,
+            None,
+            OutputBus,
+            DirectOutSend,
+            Returns,
+            Console_32Fader,
+            Weldon_Small,
+            Rack_32Fader,
+            Rack_Strip,
+            RackPlayer_Strip,
+            NotConnected,
+            DirectOutput,
+            DirectInput,
+            AuxSend,
+            SRC_NONE,
+            SRC_INPUT,
+            SRC_UNKNOWN,
+            SRC_FLEXIAUX_PRE,
+            SRC_FLEXIAUX_POST,
+            Input,
+            NotAssigned,
+            InputEngineOut,
+            InputDirect,
+            InputSend,
+            InputReturn,
+            nothingSelected,
+            Line_Mic,
+            Insert_InPut
         };
         #endregion
 
@@ -607,6 +671,7 @@ namespace Galritra.Objects
             AES_OP_8_XLR_CDC6 = 12,         //! < AES_OP_8_XLR_CDC6
             MIC_IP_8_XLR_CDC6 = 13,         //! < MIC_IP_8_XLR_CDC6
             LINE_OUT_XLR_8_Way_CDC6 = 14,   //! < LINE_OUT_XLR_8_Way_CDC6
+            Off
         };
         #endregion
         #region CDC Type
@@ -632,6 +697,128 @@ namespace Galritra.Objects
             Console_Type_CDC8 = 10,     //!< CDC Console type 8.
             Console_Type_CDC9 = 11,     //!< CDC Console type 9.
             Console_Type_CDC10 = 12,     //!< CDC Console type 10.
+            cdc_six_s,
+            cdc_seven,
+            cdc_seven_s,
+            cdc_eight,
+            Hills,
+            SurfaceStudio,
+            NG_C54DESKU,
+            CDC5,
+            CDC6,
+            CDC7,
+            CDC8,
+            CDC9,
+            CDC16,
+            CDC32,
+            CDC64,
+            CDC_SURFACE_16x2,
+            x31PMaster,
+            ECO5,
+            ECO6,
+            ECO7,
+            ECO8,
+            ECO6S,
+            ECO7S,
+            EC24Master,
+            EC32Master,
+            EC24Slave,
+            EC32Slave,
+            CDC_Surface,
+            CDC_Silver,
+            CDC4_SIX,
+            CDC5_SIX,
+            CDC6_SIXS,
+            CDC7_SEVEN,
+            CDC7s_SEVEN,
+            CDC8_EIGHT,
+            eTouch5,
+            eTouch6,
+            eTouch7,
+            eTouch8,
+            eTouch6S,
+            eTouch7S,
+            CDC7_3840x1080_SinglePC,
+            CDC8_3840x1080_SinglePC,
+            STU24,
+            CDC16R_1PC,
+            CDC32R_2PC,
+            CDC64R_1PC,
+            CDC64R_2PC,
+            CDC8_12_1PC,
+            CDC8_16_1PC,
+            layer5,
+            CDCTC_STD,
+            CDCTC_BASIC,
+            CDCTC_EX,
+            CDCTC_LX,
+            CDC6s,
+            CDC7s,
+            Apollo_Elo,
+            CDC_Large,
+            CDC_5d_V03,
+            OneToOne,
+            MB,
+            CDC16S,
+            L_Etype,
+            M_Etype,
+            S_Etype,
+            XI_Etype,
+            MLX_Etype,
+            Etype64O48,
+            Etype96O24,
+            caEtype800M,
+            CableControl,
+            OC_Sub,
+            Console_Tef_8,
+            Console_Tef_10,
+            Console_Tef_12,
+            Console_Tef_14,
+            Console_CDC5_12,
+            eCDC_SURFACE_40,
+            CDC_Six,
+            Nano,
+            CDC_Console66iX32,
+            CDC_Console66iX32XT,
+            CDC_Console66iX32Host,
+            CDC_Console66iX32RX32HX,
+            CDC_iX8,
+            CS1003,
+            FortyEight,
+            SixtyFour,
+            SixtyFourFOH,
+            CC64,
+            cdcSFC,
+            CDC_SCHAKT,
+            GalritraOne,
+            NodeTest,
+            eCDC_ConsoleType_Wysiwyg,
+            CM192,
+            TP_C5,
+            CDC_FIVE,
+            CDC_SEVEN_PLUS,
+            CDC_SEVEN_PLUS_S,
+            MC2Digital,
+            MC2Centre,
+            DuelRemote8,
+            GalritraGig,
+            Naiad,
+            Type_E_FCC_SOTLAMP_CONSOLE,
+            Five,
+            Six,
+            SixS,
+            Seven,
+            Virtual7,
+            Eight,
+            MULTI_CONT,
+            CDC10s_CONT,
+            Pridetec_BottomSurface,
+            Pridetec_TopSurface,
+            Pridetec_Meter,
+            CDC_Consoletype_5,
+            CDC_Consoletype_6,
+            eCDC_InvalidType,
+            ACP_MTR02
         }
         #endregion
         #region Local and External rack enumeration
@@ -650,6 +837,24 @@ namespace Galritra.Objects
             /// NoOFRacks is the count of the rack entries above, 6.
             /// </summary>
             NoOFRacks = 6,          //!< NoOFRacks enum
+            None,
+            RackStandard,
+            MixRem32,
+            StudioIo64,
+            RackStudioIo,
+            RackHotSurfaceStudio,
+            MAIN_Rack,
+            LOCAL_Rack,
+            BOX_Rack,
+            BOXIN_Rack,
+            Megacomms_Rack,
+            Megacomms_In_Rack,
+            RackController_0,
+            RackController_1,
+            RackController_2,
+            RackController_3,
+            RackController_4,
+            RackController_5
         };
         #endregion
         #region Local and External tab mode enumeration.
@@ -676,6 +881,30 @@ namespace Galritra.Objects
             /// This evaluates to 7, one past NoOfRacks.
             /// </summary>
             Not_Selected = e_I_O_Racks.NoOFRacks + 1,//!< Not_Selected - Tab mode for not selected
+            Out_Rack_0,
+            Out_Rack_1,
+            Out_Rack_2,
+            Out_Rack_3,
+            Out_Rack_4,
+            Out_Rack_5,
+            LOCAL_TAB,
+            BOXIN_TAB,
+            MAIN_TAB,
+            MADI_TAB,
+            MEGACOMMS_IN_TAB,
+            AUX_TAB,
+            Ctype_ModSlots_00,
+            Ctype_ModSlots_01,
+            Ctype_ModSlots_02,
+            Ctype_ModSlots_03,
+            Ctype_ModSlots_04,
+            Ctype_ModSlots_05,
+            OmniMicSelect,
+            MainInputSelect,
+            AmpInputSelect,
+            AesInputSelect,
+            DanteInputSelect,
+            AuxInputSelect
         }
         #endregion
         #region Meg Comms (HiQnet Scoket ModP ) connected rack types
@@ -703,6 +932,59 @@ namespace Galritra.Objects
             /// This is kept well apart from the numbered rack types 4 to 9.
             /// </summary>
             CustomRack = 128,
+            GalritraDsp32x16,
+            GalritraDsp64x48,
+            GalritraMadi,
+            GalritraDspAes432x32intf,
+            GalritraDante32x32,
+            NOT_CONNECTED,
+            kDalrivik_32x16,
+            kDalrivik_64x48,
+            kMadi,
+            kDalrivik_Aes,
+            Dalrivik_Dante,
+            RACK_CDC_32r,
+            RACK_CDC_MADI,
+            RACK_CDC_64x48,
+            RACK_CDC_AES,
+            RACK_CDC_DANTE,
+            RACK_NOT_PRESENT,
+            Modwave28,
+            OutboardWhite,
+            MADI,
+            RevetIO,
+            AES,
+            Dante,
+            NotPresent,
+            Custom,
+            eNotFitted,
+            eAnalogue,
+            eAes,
+            eMadi,
+            eDante,
+            eMadi512,
+            eSlot8,
+            eAes16,
+            eDante64,
+            Rack_032x016,
+            Rack_040x016,
+            Rack_064x048,
+            Rack_MADI,
+            Rack_AES,
+            Rack_Dante,
+            NoRackPresent,
+            CDC_MEGCOMMS_32x16,
+            CDC_MEGCOMMS_64x48,
+            CDC_MEGCOMMS_MADI,
+            CDC_MEGCOMMS_AES,
+            CDC_MEGCOMMS_DANTE,
+            CAE_MEGCOMMS_NONE,
+            RT_DALRIVIK_32x16_2RU,
+            RT_DALRIVIK_64x48_3RU,
+            RT_DALRIVIK_MADI,
+            RT_DALRIVIK_AES,
+            RT_DALRIVIK_DANTE,
+            RT_None
         };
         #endregion
         #region Rack types
@@ -728,6 +1010,64 @@ namespace Galritra.Objects
         }
         #endregion
 
+        public enum SorceDeviceRackIndex
+        {
+            Rack1,
+            Rack2
+        }
+        public enum eDALRIVIK_ConsoleType
+        {
+            empora_pod,
+            EIW,
+            DALRIVIK5,
+            Surface,
+            Tablet,
+            Icon,
+            FaderLess,
+            Matrix,
+            D,
+            Mixsurface_1218_R,
+            DALRIVIK_five,
+            DALRIVIK_six,
+            DALRIVIK_sixs,
+            DALRIVIK_seven,
+            DALRIVIK_sevens,
+            DALRIVIK_eight,
+            Alice_Cabernet_72,
+            Alice_Merlot_72,
+            Alice_72_Conca_FirstGen,
+            AliceFontana,
+            Tango,
+            FareastSplit,
+            FOH_PM10,
+            DALRIVIK_MD4,
+            Five,
+            Six,
+            SixS,
+            Seven,
+            SevenS,
+            Eight,
+            MainNarrowConsole,
+            C_Type_5,
+            CT1,
+            Wix48,
+            DALRIVIK_NEWAGE,
+            Kiosk,
+            EcoEngine5,
+            INDEPENDENT_20IN,
+            eDALRIVIK_T2v3P,
+            CT_DA21,
+            CONSOLE_SURFACEDUO,
+            Core_250Surface,
+            DP48,
+            CS_PreMaster,
+            Mixing,
+            HiQ
+        }
+        public enum eGroupWindow
+        {
+            Empty_Group
+        }
     };
 
     #region AutoStateVars Class
@@ -820,6 +1160,64 @@ namespace Galritra.Objects
             InputBussAssignments = 4194304,
             DelayGroups = 8388608,
             InputAssignments = 16777216,
+            CentreSurfacePersistent,
+            TRIGGER_SCENE_RECALL,
+            TRIGGER_GUI_CHANGE,
+            TRIGGER_LIVE,
+            RecallTypeNotRecallable,
+            NotReplayable,
+            PrestoreCues,
+            State,
+            PhantomPower,
+            IoRacks,
+            A1_Fader,
+            A2_Mute,
+            None,
+            Block,
+            MixerContexts,
+            BaseData,
+            USER_CUE,
+            Momentary,
+            eVolumeEnable,
+            eVolumeDynChain,
+            ButtonsGroup5,
+            RESPOND,
+            specialCopyCue,
+            gainTrimOpDelay,
+            activeCopyCue,
+            ReplayPan,
+            ReplaySurround,
+            RecallWithCue,
+            AutomationReplayBive,
+            AUDIO_PHANTOM_POWERON,
+            AUDIO_MICINPUT_GAINSEND,
+            LocalCue,
+            normalReplayable,
+            busNAme,
+            busMatrix,
+            REPLAY_TYPE_INSTANT,
+            Console,
+            CueReplay,
+            Global,
+            SnapshotReplay_On,
+            Mic_Line_Replay_On,
+            SelectedChannels,
+            Input_GainTopBar,
+            OverRideSingle,
+            Min,
+            SNAPSHOT_FUNC,
+            ALL_FUNC,
+            Crosfade,
+            brdc,
+            opDyn,
+            deltaEngineSetups,
+            T_SV_autoreplay,
+            SV_REPLAY_AUDIO_ROUTING_PARAM,
+            SV_REPLAY_OUTPUT_LEVEL,
+            SV_REPLAY_AUDIO_PARAM,
+            FADER,
+            MUTE,
+            ReplayAlways
             //!< Reset - no replay
             //!< InputFaders - replay input faders
             //!< InputMuteButtons - replay input mute manual (last changeable) buttons
@@ -992,6 +1390,10 @@ namespace Galritra.Objects
         }
 
         #endregion
+        public enum eAutomationdatatypes
+        {
+            Gain10
+        }
     }
 
     #endregion

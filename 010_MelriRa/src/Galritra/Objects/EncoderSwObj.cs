@@ -7,7 +7,7 @@ using SharedResources;
 using Galritra.Messages;
 using System.Windows.Threading;
 using System.Threading;
-using Galritra.States;
+using Galritra.Objects.StateVariablesIds;
 
 
 namespace Galritra.Objects
@@ -124,10 +124,10 @@ namespace Galritra.Objects
             MyDm = dm;
 
             // Add EncoderType to SvMap
-            SvMap.Add((ushort)StateVarParamId.Position, PositionSv);
-            SvMap.Add((ushort)StateVarParamId.Changed, ChangedSv);
-            SvMap.Add((ushort)StateVarParamId.EncoderType, EncoderTypeSv);
-            SvMap.Add((ushort)StateVarParamId.RollSwitch, RollSwitchSv);
+            SvMap.Add((ushort)StateVariableIDs.EncoderSvIds.Position, PositionSv);
+            SvMap.Add((ushort)StateVariableIDs.EncoderSvIds.Changed, ChangedSv);
+            SvMap.Add((ushort)StateVariableIDs.EncoderSvIds.EncoderType, EncoderTypeSv);
+            SvMap.Add((ushort)StateVariableIDs.EncoderSvIds.RollSwitch, RollSwitchSv);
 
             // Default speed band for encoders.
             SpeedBand = new short[] { 0, 300, 600, 800, 1000 };
@@ -150,8 +150,8 @@ namespace Galritra.Objects
             }
 
             //Add value changed SS funciton to the Sv Function map.
-            SvFunctionMap.Add((ushort)StateVarParamId.Position, UpdatePositionFunction);
-            SvFunctionMap.Add((ushort)StateVarParamId.RollSwitch, UpdateRollSwitch);
+            SvFunctionMap.Add((ushort)StateVariableIDs.EncoderSvIds.Position, UpdatePositionFunction);
+            SvFunctionMap.Add((ushort)StateVariableIDs.EncoderSvIds.RollSwitch, UpdateRollSwitch);
 
 
             // Add Encoder Timer for the roll switch to know when its expired
@@ -373,7 +373,7 @@ namespace Galritra.Objects
         /// <param name="NumberofOptions">Desired number of options to allow switch to roll over.</param>
         public void SetEncoderRollSwitch(int NumberofOptions)
         {
-            SwitchModeSV.Data = (byte)SwitchTypes.SwitchRoll;
+            SwitchModeSV.Data = (byte)SwitchModes.EncoderRoll;
             MaxRoll = NumberofOptions;
             // When the option count shrinks below the current roll value, the value resets to zero
             // and subscribers are told.
@@ -485,7 +485,7 @@ namespace Galritra.Objects
                     {
                         switch (SwitchModeSV.Data)
                         {
-                            case (byte)SwitchTypes.SwitchRoll:
+                            case (byte)SwitchModes.EncoderRoll:
                                 {
                                     // A first data byte of 1 means pressed. Any other value is
                                     // treated as a release.
@@ -497,7 +497,7 @@ namespace Galritra.Objects
                                         CanMove = false;
                                         Console.WriteLine("Switch {0} Pressed", Name);
                                         StateVars pressed;
-                                        SvMap.TryGetValue((ushort)StateVarParamId.Pressed, out pressed);
+                                        SvMap.TryGetValue((ushort)StateVariableIDs.SwitchSvIds.Pressed, out pressed);
                                         pressed.NotifySubscriber();
                                         PressAndHoldTimer.Start();
                                         // The roll value wraps around. With MaxRoll 3, presses
@@ -517,7 +517,7 @@ namespace Galritra.Objects
                                     {
                                         Console.WriteLine("Switch {0} released", Name);
                                         StateVars released;
-                                        SvMap.TryGetValue((ushort)StateVarParamId.Released, out released);
+                                        SvMap.TryGetValue((ushort)StateVariableIDs.SwitchSvIds.Released, out released);
                                         released.NotifySubscriber();
                                         PressAndHoldTimer.Stop();
                                         CanMove = true;

@@ -544,7 +544,7 @@ namespace Galritra.Objects
                 foreach (var sub in SubscriberList)
                 {
                     // The DataFloat message type must agree with the DataFloat field set below.
-                    DataMsg t = new DataMsg(Message.eMsgType.DataFloat)
+                    DataMsg t = new DataMsg(Message.eMsgType.DataFloatMsg)
                     {
                         DestServerID = sub.SubscriberServerID,
                         DestHandle = sub.SubscriberHandle,
@@ -571,7 +571,7 @@ namespace Galritra.Objects
                     //--- Make sure subscriber still subscribed --------------------     
                     if ((NewSub.SubscriberSvID == sub.SubscriberSvID) && (NewSub.SubscriberHandle == sub.SubscriberHandle) && (NewSub.SubscriberServerID == sub.SubscriberServerID))
                     {
-                        DataMsg t = new DataMsg(Message.eMsgType.DataFloat)
+                        DataMsg t = new DataMsg(Message.eMsgType.DataFloatMsg)
                         {
                             DestServerID = sub.SubscriberServerID,
                             DestHandle = sub.SubscriberHandle,
@@ -616,7 +616,7 @@ namespace Galritra.Objects
                     //--- Make sure subscriber still subscribed --------------------     
                     if ((NewSub.SubscriberSvID == sub.SubscriberSvID) && (NewSub.SubscriberHandle == sub.SubscriberHandle) && (NewSub.SubscriberServerID == sub.SubscriberServerID))
                     {
-                        DataMsg t = new DataMsg(Message.eMsgType.DataFloat)
+                        DataMsg t = new DataMsg(Message.eMsgType.DataFloatMsg)
                         {
                             DestServerID = sub.SubscriberServerID,
                             DestHandle = sub.SubscriberHandle,
@@ -661,7 +661,7 @@ namespace Galritra.Objects
             {
                 foreach (var sub in SubscriberList)
                 {
-                    DataMsg t = new DataMsg(Message.eMsgType.DataFloat)
+                    DataMsg t = new DataMsg(Message.eMsgType.DataFloatMsg)
                     {
                         DestServerID = sub.SubscriberServerID,
                         DestHandle = sub.SubscriberHandle,
@@ -688,7 +688,7 @@ namespace Galritra.Objects
                     //--- Make sure subscriber still subscribed --------------------     
                     if ((NewSub.SubscriberSvID == sub.SubscriberSvID) && (NewSub.SubscriberHandle == sub.SubscriberHandle) && (NewSub.SubscriberServerID == sub.SubscriberServerID))
                     {
-                        DataMsg t = new DataMsg(Message.eMsgType.DataFloat)
+                        DataMsg t = new DataMsg(Message.eMsgType.DataFloatMsg)
                         {
                             DestServerID = sub.SubscriberServerID,
                             DestHandle = sub.SubscriberHandle,
@@ -732,7 +732,7 @@ namespace Galritra.Objects
                     //--- Make sure subscriber still subscribed --------------------     
                     if ((NewSub.SubscriberSvID == sub.SubscriberSvID) && (NewSub.SubscriberHandle == sub.SubscriberHandle) && (NewSub.SubscriberServerID == sub.SubscriberServerID))
                     {
-                        DataMsg t = new DataMsg(Message.eMsgType.DataFloat)
+                        DataMsg t = new DataMsg(Message.eMsgType.DataFloatMsg)
                         {
                             DestServerID = sub.SubscriberServerID,
                             DestHandle = sub.SubscriberHandle,
@@ -793,7 +793,7 @@ namespace Galritra.Objects
             {
                 foreach (var sub in SubscriberList)
                 {
-                    DataMsg t = new DataMsg(Message.eMsgType.DataFloat)
+                    DataMsg t = new DataMsg(Message.eMsgType.DataFloatMsg)
                     {
                         DestServerID = sub.SubscriberServerID,
                         DestHandle = sub.SubscriberHandle,
@@ -820,7 +820,7 @@ namespace Galritra.Objects
                     //--- Make sure subscriber still subscribed --------------------     
                     if ((NewSub.SubscriberSvID == sub.SubscriberSvID) && (NewSub.SubscriberHandle == sub.SubscriberHandle) && (NewSub.SubscriberServerID == sub.SubscriberServerID))
                     {
-                        DataMsg t = new DataMsg(Message.eMsgType.DataFloat)
+                        DataMsg t = new DataMsg(Message.eMsgType.DataFloatMsg)
                         {
                             DestServerID = sub.SubscriberServerID,
                             DestHandle = sub.SubscriberHandle,
@@ -848,7 +848,7 @@ namespace Galritra.Objects
                     //--- Make sure subscriber still subscribed --------------------     
                     if ((NewSub.SubscriberSvID == sub.SubscriberSvID) && (NewSub.SubscriberHandle == sub.SubscriberHandle) && (NewSub.SubscriberServerID == sub.SubscriberServerID))
                     {
-                        DataMsg t = new DataMsg(Message.eMsgType.DataFloat)
+                        DataMsg t = new DataMsg(Message.eMsgType.DataFloatMsg)
                         {
                             DestServerID = sub.SubscriberServerID,
                             DestHandle = sub.SubscriberHandle,
@@ -910,7 +910,7 @@ namespace Galritra.Objects
             {
                 foreach (var sub in SubscriberList)
                 {
-                    DataMsg t = new DataMsg(Message.eMsgType.DataFloat)
+                    DataMsg t = new DataMsg(Message.eMsgType.DataFloatMsg)
                     {
                         DestServerID = sub.SubscriberServerID,
                         DestHandle = sub.SubscriberHandle,
@@ -937,7 +937,7 @@ namespace Galritra.Objects
                     //--- Make sure subscriber still subscribed --------------------     
                     if ((NewSub.SubscriberSvID == sub.SubscriberSvID) && (NewSub.SubscriberHandle == sub.SubscriberHandle) && (NewSub.SubscriberServerID == sub.SubscriberServerID))
                     {
-                        DataMsg t = new DataMsg(Message.eMsgType.DataFloat)
+                        DataMsg t = new DataMsg(Message.eMsgType.DataFloatMsg)
                         {
                             DestServerID = sub.SubscriberServerID,
                             DestHandle = sub.SubscriberHandle,
@@ -965,7 +965,7 @@ namespace Galritra.Objects
                     //--- Make sure subscriber still subscribed --------------------  
                     if ((NewSub.SubscriberSvID == sub.SubscriberSvID) && (NewSub.SubscriberHandle == sub.SubscriberHandle) && (NewSub.SubscriberServerID == sub.SubscriberServerID))
                     {
-                        DataMsg t = new DataMsg(Message.eMsgType.DataFloat)
+                        DataMsg t = new DataMsg(Message.eMsgType.DataFloatMsg)
                         {
                             DestServerID = sub.SubscriberServerID,
                             DestHandle = sub.SubscriberHandle,
@@ -1027,7 +1027,7 @@ namespace Galritra.Objects
             {
                 foreach (var sub in SubscriberList)
                 {
-                    DataMsg t = new DataMsg(Message.eMsgType.DataFloat)
+                    DataMsg t = new DataMsg(Message.eMsgType.DataFloatMsg)
                     {
                         DestServerID = sub.SubscriberServerID,
                         DestHandle = sub.SubscriberHandle,
@@ -1054,7 +1054,7 @@ namespace Galritra.Objects
                     //--- Make sure subscriber still subscribed --------------------     
                     if ((NewSub.SubscriberSvID == sub.SubscriberSvID) && (NewSub.SubscriberHandle == sub.SubscriberHandle) && (NewSub.SubscriberServerID == sub.SubscriberServerID))
                     {
-                        DataMsg t = new DataMsg(Message.eMsgType.DataFloat)
+                        DataMsg t = new DataMsg(Message.eMsgType.DataFloatMsg)
                         {
                             DestServerID = sub.SubscriberServerID,
                             DestHandle = sub.SubscriberHandle,
@@ -1082,7 +1082,7 @@ namespace Galritra.Objects
                     //--- Make sure subscriber still subscribed --------------------     
                     if ((NewSub.SubscriberSvID == sub.SubscriberSvID) && (NewSub.SubscriberHandle == sub.SubscriberHandle) && (NewSub.SubscriberServerID == sub.SubscriberServerID))
                     {
-                        DataMsg t = new DataMsg(Message.eMsgType.DataFloat)
+                        DataMsg t = new DataMsg(Message.eMsgType.DataFloatMsg)
                         {
                             DestServerID = sub.SubscriberServerID,
                             DestHandle = sub.SubscriberHandle,
@@ -1139,7 +1139,7 @@ namespace Galritra.Objects
             {
                 foreach (var sub in SubscriberList)
                 {
-                    DataMsg t = new DataMsg(Message.eMsgType.DataFloat)
+                    DataMsg t = new DataMsg(Message.eMsgType.DataFloatMsg)
                     {
                         DestServerID = sub.SubscriberServerID,
                         DestHandle = sub.SubscriberHandle,
@@ -1166,7 +1166,7 @@ namespace Galritra.Objects
                     //--- Make sure subscriber still subscribed --------------------     
                     if ((NewSub.SubscriberSvID == sub.SubscriberSvID) && (NewSub.SubscriberHandle == sub.SubscriberHandle) && (NewSub.SubscriberServerID == sub.SubscriberServerID))
                     {
-                        DataMsg t = new DataMsg(Message.eMsgType.DataFloat)
+                        DataMsg t = new DataMsg(Message.eMsgType.DataFloatMsg)
                         {
                             DestServerID = sub.SubscriberServerID,
                             DestHandle = sub.SubscriberHandle,
@@ -1210,7 +1210,7 @@ namespace Galritra.Objects
                     //--- Make sure subscriber still subscribed --------------------     
                     if ((NewSub.SubscriberSvID == sub.SubscriberSvID) && (NewSub.SubscriberHandle == sub.SubscriberHandle) && (NewSub.SubscriberServerID == sub.SubscriberServerID))
                     {
-                        DataMsg t = new DataMsg(Message.eMsgType.DataFloat)
+                        DataMsg t = new DataMsg(Message.eMsgType.DataFloatMsg)
                         {
                             DestServerID = sub.SubscriberServerID,
                             DestHandle = sub.SubscriberHandle,
@@ -1271,7 +1271,7 @@ namespace Galritra.Objects
             {
                 foreach (var sub in SubscriberList)
                 {
-                    DataMsg t = new DataMsg(Message.eMsgType.DataFloat)
+                    DataMsg t = new DataMsg(Message.eMsgType.DataFloatMsg)
                     {
                         DestServerID = sub.SubscriberServerID,
                         DestHandle = sub.SubscriberHandle,
@@ -1298,7 +1298,7 @@ namespace Galritra.Objects
                     //--- Make sure subscriber still subscribed --------------------     
                     if ((NewSub.SubscriberSvID == sub.SubscriberSvID) && (NewSub.SubscriberHandle == sub.SubscriberHandle) && (NewSub.SubscriberServerID == sub.SubscriberServerID))
                     {
-                        DataMsg t = new DataMsg(Message.eMsgType.DataFloat)
+                        DataMsg t = new DataMsg(Message.eMsgType.DataFloatMsg)
                         {
                             DestServerID = sub.SubscriberServerID,
                             DestHandle = sub.SubscriberHandle,
@@ -1326,7 +1326,7 @@ namespace Galritra.Objects
                     //--- Make sure subscriber still subscribed --------------------     
                     if ((NewSub.SubscriberSvID == sub.SubscriberSvID) && (NewSub.SubscriberHandle == sub.SubscriberHandle) && (NewSub.SubscriberServerID == sub.SubscriberServerID))
                     {
-                        DataMsg t = new DataMsg(Message.eMsgType.DataFloat)
+                        DataMsg t = new DataMsg(Message.eMsgType.DataFloatMsg)
                         {
                             DestServerID = sub.SubscriberServerID,
                             DestHandle = sub.SubscriberHandle,

@@ -81,13 +81,13 @@ namespace Galritra.Objects
         {
             //add SV we support to our map, since we have to do it once anyway so no reflection!
             //the list is private and can not be added to outside this class!!!!
-            svMap.Add((ushort) StateVariableIDs.SwitchSvIds.ButtonPress, PressedSV);
-            svMap.Add((ushort) StateVariableIDs.SwitchSvIds.ButtonRelease, ReleaseSV);
+            svMap.Add((ushort) StateVariableIDs.SwitchSvIds.Pressed, PressedSV);
+            svMap.Add((ushort) StateVariableIDs.SwitchSvIds.Released, ReleaseSV);
             svMap.Add((ushort) StateVariableIDs.SwitchSvIds.Status, StatusSV);
             svMap.Add((ushort) StateVariableIDs.SwitchSvIds.SwitchMode, SwitchModeSV);
-            svMap.Add((ushort) StateVariableIDs.SwitchSvIds.ButtonPressAndHold, PressedAndHoldSV);
-            svMap.Add((ushort) StateVariableIDs.SwitchSvIds.SwitchColour, SwitchOnOffColourSV);
-            SvMap.Add((ushort) StateVariableIDs.SwitchSvIds.SwitchFlash, FLashStateOnOffSV);
+            svMap.Add((ushort) StateVariableIDs.SwitchSvIds.PressedAndHold, PressedAndHoldSV);
+            svMap.Add((ushort) StateVariableIDs.SwitchSvIds.SwitchOnOffColour, SwitchOnOffColourSV);
+            SvMap.Add((ushort) StateVariableIDs.SwitchSvIds.FlashStateOnOff, FLashStateOnOffSV);
             svMap.Add((ushort) StateVariableIDs.SwitchSvIds.PressAndHoldStatus, PressAndHoldStatusSv);
 
 
@@ -103,8 +103,8 @@ namespace Galritra.Objects
             //so basically all SV sent from editor have to be placed here?
             //They are automatically padded in as function parameter for easier code modification.
             svFunctionMap.Add((ushort) StateVariableIDs.SwitchSvIds.Status, UpdateStatusFunction);
-            svFunctionMap.Add((ushort)StateVariableIDs.SwitchSvIds.SwitchColour, UpdateSwitchColourFunction);
-            SvFunctionMap.Add((ushort) StateVariableIDs.SwitchSvIds.SwitchFlash, UpdateFlashFunction);
+            svFunctionMap.Add((ushort)StateVariableIDs.SwitchSvIds.SwitchOnOffColour, UpdateSwitchColourFunction);
+            SvFunctionMap.Add((ushort) StateVariableIDs.SwitchSvIds.FlashStateOnOff, UpdateFlashFunction);
             svFunctionMap.Add((ushort) StateVariableIDs.SwitchSvIds.PressAndHoldStatus, UpdatePandHStatus);
             
             // Both start at 1 so the first press or release notifies subscribers with 1.
@@ -287,7 +287,7 @@ namespace Galritra.Objects
                             {
                                 Console.WriteLine("Switch {0} Pressed", Name);
                                 StateVars sv;
-                                svMap.TryGetValue((ushort) StateVariableIDs.SwitchSvIds.ButtonPress, out sv);
+                                svMap.TryGetValue((ushort) StateVariableIDs.SwitchSvIds.Pressed, out sv);
                                 sv.NotifySubscriber();
                                 // StandardToggle never arms the hold timer, and stopping it here
                                 // clears any run left over from a previous mode.
@@ -297,7 +297,7 @@ namespace Galritra.Objects
                             {
                                 Console.WriteLine("Switch {0} released", Name);
                                 StateVars sv;
-                                svMap.TryGetValue((ushort) StateVariableIDs.SwitchSvIds.ButtonRelease, out sv);
+                                svMap.TryGetValue((ushort) StateVariableIDs.SwitchSvIds.Released, out sv);
                                 sv.NotifySubscriber();
                                 PressAndHoldTimer.Stop();
 
@@ -310,7 +310,7 @@ namespace Galritra.Objects
                                 {
                                     Console.WriteLine("Switch {0} Pressed", Name);
                                     StateVars sv;
-                                    SvMap.TryGetValue((ushort) StateVariableIDs.SwitchSvIds.ButtonPress, out sv);
+                                    SvMap.TryGetValue((ushort) StateVariableIDs.SwitchSvIds.Pressed, out sv);
                                     sv.NotifySubscriber();
                                     // Arms the 300 ms press-and-hold detection.
                                     PressAndHoldTimer.Start();
@@ -321,7 +321,7 @@ namespace Galritra.Objects
                                 {
                                     Console.WriteLine("Switch {0} released", Name);
                                     StateVars sv;
-                                    SvMap.TryGetValue((ushort) StateVariableIDs.SwitchSvIds.ButtonRelease, out sv);
+                                    SvMap.TryGetValue((ushort) StateVariableIDs.SwitchSvIds.Released, out sv);
                                     sv.NotifySubscriber();
                                     PressAndHoldTimer.Stop();
                                     updateSwitchStatus(0);
@@ -368,7 +368,7 @@ namespace Galritra.Objects
                             {
                                 Console.WriteLine("Switch {0} Pressed", Name);
                                 StateVars sv;
-                                SvMap.TryGetValue((ushort) StateVariableIDs.SwitchSvIds.ButtonPress, out sv);
+                                SvMap.TryGetValue((ushort) StateVariableIDs.SwitchSvIds.Pressed, out sv);
                                 sv.NotifySubscriber();
                                 PressAndHoldTimer.Start();
                             }
@@ -376,7 +376,7 @@ namespace Galritra.Objects
                             {
                                 Console.WriteLine("Switch {0} released", Name);
                                 StateVars sv;
-                                SvMap.TryGetValue((ushort) StateVariableIDs.SwitchSvIds.ButtonRelease, out sv);
+                                SvMap.TryGetValue((ushort) StateVariableIDs.SwitchSvIds.Released, out sv);
                                 sv.NotifySubscriber();
                                 PressAndHoldTimer.Stop();
                             }
@@ -655,10 +655,10 @@ namespace Galritra.Objects
         {
             switch (SVID)
             {
-                case (ushort)StateVariableIDs.SwitchSvIds.SwitchFlash:
+                case (ushort)StateVariableIDs.SwitchSvIds.FlashStateOnOff:
 
                     break;
-                case (ushort)StateVariableIDs.SwitchSvIds.SwitchColour:
+                case (ushort)StateVariableIDs.SwitchSvIds.SwitchOnOffColour:
                     SwitchOnOffColourSV.Data = 0;
                     UpdateSwitchColourFunction(0);
                     break;

@@ -1,6 +1,4 @@
-using MelriRa.Converters;
 using CDC_Globals;
-using CDC_Globals.Classes;
 using MelriRa.Properties;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using System;

@@ -12,13 +12,8 @@ using System.Windows.Ink;
 using System.Windows.Threading;
 using Galritra;
 using Galritra.Data;
-using Galritra.Base;
-using Galritra.Properties;
-using Galritra.InterfaceLib.Views;
 using Galritra.Objects;
-using Galritra.UserControls;
 using System.Runtime.CompilerServices;
-using Microsoft.Surface.Presentation.Input;
 using static Galritra.Objects.BaseObject;
 
 namespace MelriRa.GUIControls

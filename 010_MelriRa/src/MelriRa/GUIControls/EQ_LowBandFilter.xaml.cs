@@ -1,4 +1,3 @@
-using Galritra.BasicTypes;
 using Galritra.Objects;
 using System;
 using System.ComponentModel;

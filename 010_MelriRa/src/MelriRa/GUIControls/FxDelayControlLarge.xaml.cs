@@ -6,7 +6,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Ink;
 using Microsoft.Surface;
 using Microsoft.Surface.Presentation.Controls;
-using Microsoft.Surface.Presentation.Input;
 using LorroFen;
 using MelriRa;
 using System.Timers;

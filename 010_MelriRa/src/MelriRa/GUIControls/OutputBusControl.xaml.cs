@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using Galritra.Objects;
-using Galritra.Properties;
 
 using System.Windows.Markup;
 

@@ -47,7 +47,59 @@ namespace Galritra.Objects.StateVariableAuto
             /// is 29. Moving either one changes both numbers.
             /// </summary>
             ExtraBottom_03,
-            ExtraBtm_02_btnFlip
+            ExtraBtm_02_btnFlip,
+            EXTRAS_LEFT_01,
+            EXTRAS_LEFT_02,
+            EXTRAS_LEFT_03,
+            EXTRAS_BOTTOM_01,
+            EXTRAS_BOTTOM_03,
+            SWITCH_PACK_LEDS_ALL_OFF_BUTTON,
+            NUMBER_PAD_AC_NUMBER_0,
+            NUMBER_PAD_AC_NUMBER_1,
+            NUMBER_PAD_AC_NUMBER_2,
+            NUMBER_PAD_AC_NUMBER_3,
+            NUMBER_PAD_AC_NUMBER_4,
+            NUMBER_PAD_AC_NUMBER_5,
+            NUMBER_PAD_AC_NUMBER_6,
+            NUMBER_PAD_AC_NUMBER_7,
+            NUMBER_PAD_AC_NUMBER_8,
+            NUMBER_PAD_AC_NUMBER_9,
+            NUMBER_PAD_AC_NUMBER_DOT,
+            NUMBER_PAD_AC_ENTER_BUTTON,
+            Menu,
+            Back,
+            Cue,
+            CuePressHold,
+            Store,
+            Last,
+            Next,
+            Up,
+            Down,
+            ScreenButtons,
+            ExtraBtm_Flip02,
+            SC_ExtraLeft_02,
+            SC_ExtraLeft_03,
+            NumberPad_Zero,
+            NumberPad_One,
+            NumberPad_Two,
+            NumberPad_Three,
+            NumberPad_Four,
+            NumberPad_Five,
+            NumberPad_Six,
+            NumberPad_Seven,
+            NumberPad_Eight,
+            NumberPad_Nine,
+            NumberPad_DecimalPoint,
+            SC_Scene_Clear_En,
+            MENU_SWITCH_STATE,
+            BACK_SWITCH_STATE,
+            CUE_SWITCH_STATE,
+            CUE_PRESS_N_HOLD_SWITCH_STATE,
+            STORE_SWITCH_STATE,
+            LAST_SWITCH_STATE,
+            NEXT_SWITCH_STATE,
+            UP_SWITCH_STATE,
+            DOWN_SWITCH_STATE
 
         };
 
@@ -766,7 +818,8 @@ namespace Galritra.Objects.StateVariableAuto
             DelayTime,
             OnSwSV,
             SoloSwSV,
-            ChannelAssignInd
+            ChannelAssignInd,
+            DGOutputMode
         }
         
         /// <summary>
@@ -1248,7 +1301,22 @@ namespace Galritra.Objects.StateVariableAuto
             HF_Shelf,
             LPF_Bypass,
             LPF_Freq,
-            EQ_FreqRange
+            EQ_FreqRange,
+            GATE_INOUT,
+            COMPRESSOR_ATTACK,
+            Compressor_ThresholdLevel,
+            COMPRESSOR_RELEASE,
+            StateVarChainEngage,
+            ChainFrequency,
+            ChainGain,
+            inputDRE_Gate_InOut,
+            inputDRE_Freq1,
+            inputDRE_CutBoost1,
+            inputDRE_Q1,
+            Chain_InOut,
+            Chain_Freq,
+            Chain_CutBoost,
+            Chain_Q
         
         }
 
@@ -1305,6 +1373,28 @@ namespace Galritra.Objects.StateVariableAuto
             OutputDelaySV,
             OutputDelaySwSV,
             OutputDelayUnitsSV,
+            InsertFaderInput,
+            MainFaderInput,
+            DirectFaderInput,
+            GainTrim,
+            DirectOutput,
+            InsertFaderOutput,
+            MainDetails,
+            InsertDetails,
+            InsertDetailsReturn,
+            DirectDetails,
+            InsertDynamicsSW,
+            AutoOutputSourceAudioLevelIn,
+            AutoOutputSourceAudioLevelOut,
+            AutoOutputSourceAudioLevelStereoPostFader,
+            AutoGainTrimValue,
+            AutoDirectOut,
+            AutoReturnTrim,
+            AutoOutputPortInput,
+            AutoInsertSendOutput,
+            AutoInsertReturnInput,
+            AutoDirectOutputOutput,
+            AutoInsert,
         }
 
         /// <summary>
@@ -1334,7 +1424,9 @@ namespace Galritra.Objects.StateVariableAuto
             Fader,
             Mute,
             HardMuteStatus,
-            OutputMutePressandHold
+            OutputMutePressandHold,
+            AutoOutputFaderMuteSwitchStatus,
+            AUTO_OP_UNMUTE,
         }
 
         /// <summary>
@@ -1345,7 +1437,9 @@ namespace Galritra.Objects.StateVariableAuto
             Fader,
             Mute,
             HardMuteStatus,
-            ChannelMutePressandHold
+            ChannelMutePressandHold,
+            CHANNEL_MUTE_VAL,
+            STEREO_MUTE
         }
 
         /// <summary>
@@ -1918,7 +2012,20 @@ namespace Galritra.Objects.StateVariableAuto
             AES_1_ClockSource,
             AES_2_ClockSource,
             AES_3_ClockSource,
-            AES_4_ClockSource
+            AES_4_ClockSource,
+            Aes_1_SampleRateDependancy,
+            Aes_3_SampleRateDependancy,
+            Aes_4_SampleRateDependancy,
+            Aes_2A_SampleRateDependancy,
+            Aes_1_ClockAutoDetectSourceIdx,
+            Aes_3_ClockAutoDetectSourceIdx,
+            Aes_4_ClockAutoDetectSourceIdx,
+            Aes_2A_ClockAutoDetectSourceIdx
+        }
+        public enum autoPanelSwitchMode
+        {
+            SWITCH_MODE_TOGGLE,
+            SWITCH_MODE_LED
         }
 }
 }

@@ -1,7 +1,7 @@
 namespace Galritra.Objects.StateVariablesIds
 {
     // Vca Group State Variable
-    public class StateVariableIDs
+    public partial class StateVariableIDs
     {
         // all state variables related to vca groups only
         public enum VcaGroupIDs : byte
@@ -188,6 +188,19 @@ namespace Galritra.Objects.StateVariablesIds
             /// The only member, so it equals 0.
             /// </summary>
             VcaGrpSetup
+        }
+        public enum VcaControllerSvIds : ushort
+        {
+            VcaThisMeterFaderLevel,
+            VcaShiftAssertStatus,
+            VcaSelectorAssertStatus,
+            VcaMainSoloStatus,
+            VcaSoloStatsAndFlashCue,
+            VcaChannelTouchAndAss_SC_SOLO,
+            VcaChSelectorsForceOffState,
+            VcaSoloRecArmWorldStatus,
+            VcaBusMeterFaderLevel,
+            VcaBusButtonPanOn
         }
     }
 }

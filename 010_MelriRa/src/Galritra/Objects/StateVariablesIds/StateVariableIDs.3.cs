@@ -954,5 +954,16 @@ namespace Galritra.Objects.StateVariablesIds
             LinkedChannel,
             StereoChannel,
         }
+        public enum InputChannelSocketTypes
+        {
+            NotConnected,
+            XLR_Microphone_P48,
+            XLR_Microphone_20dBI_P48
+        }
+        public enum InputFader
+        {
+            FaderTouch,
+            FaderValue
+        }
     }
 }

@@ -26,6 +26,11 @@ namespace Galritra.Objects.StateVariablesIds
             GEQ,
             BusVCA,
             PopOutBus,
+            MODE_B_FORMAT_Z,
+            SINGLE_AS_TRACK_B,
+            DisabledCrosspoint,
+            Mcc3,
+            RightChInLink
 
         }
 
@@ -344,6 +349,43 @@ namespace Galritra.Objects.StateVariablesIds
             /// </summary>
             MeterLeft,
             MeterRight,
+            InputSocketType,
+            InputSocketModeControl,
+            StereoSwitchStatus,
+            PanSwitchStatus,
+            InputStatus,
+            ChannelNameStatus,
+            SafeStateStatus,
+            InputGainControlModeRightStatus,
+            DelayValue,
+            FilterOn,
+            Gate_InOutStatus,
+            Gate_StateStatus,
+            Compressor_InOutStatus,
+            Compressor_GainReductionStatus,
+            Gate_HoldTimeStatus,
+            Gate_ReleaseTimeStatus,
+            TrimSVStatus,
+            TrimSVRightStatus,
+            StereoSwitchChangedStatus,
+            StereoBalanceSwStatus,
+            PanLeftRightStatus,
+            PanLeftRightChanged,
+            SubPanLeftRightStatus,
+            SubPanLeftRightChanged,
+            PanWidthStatus,
+            PanWidthChanged,
+            PanToGroupActiveStatus,
+            PanRightChannelStatus,
+            PanRightChannelChanged,
+            LeftRightControlStatus,
+            SignalType,
+            Feed,
+            Ip1Pan,
+            Ip1LeftOnSwitch,
+            Ip1LeftGain,
+            Ip1RightOnSwitch,
+            Ip1RightGain
         }
 
     }

@@ -991,6 +991,18 @@ namespace Galritra.Objects.StateVariablesIds
             /// position must go before it to keep that relation.
             /// </summary>
             No_More_Positions,
+            Column_5,
+            Column_6,
+            Column_7,
+            Focus_Row,
+            UP,
+            DOWN,
+            LowerMiddle,
+            MiddleLeft,
+            MiddleRight,
+            MiddleMiddle,
+            Middle,
+            Lower
         }
 
 
@@ -1018,6 +1030,69 @@ namespace Galritra.Objects.StateVariablesIds
             Dummy,
             Rack1Present,
             Rack2Present,
+            RackType_Select_001,
+            RackType_Select_002
+        }
+        public enum SmallDeviceIds
+        {
+            Small_AudioRackDevice,
+            HW_NVDeviceId,
+            Small_CentreSurfaceDevice,
+            Small_AutomationSurfaceDevice,
+            Small_MainSurfaceDevice,
+            Small_BridgeServerDevice
+        }
+        public enum SocketMapperSvIDs : ushort
+        {
+            Rack1Present, Rack2Present,
+            AssignedOutputsRack1_0, AssignedOutputsRack1_1, AssignedOutputsRack1_2, AssignedOutputsRack1_3, AssignedOutputsRack1_4, AssignedOutputsRack1_5, AssignedOutputsRack1_6, AssignedOutputsRack1_7,
+            AssignedOutputsRack1_8, AssignedOutputsRack1_9, AssignedOutputsRack1_10, AssignedOutputsRack1_11, AssignedOutputsRack1_12, AssignedOutputsRack1_13, AssignedOutputsRack1_14, AssignedOutputsRack1_15,
+            AssignedOutputsRack1_16, AssignedOutputsRack1_17, AssignedOutputsRack1_18, AssignedOutputsRack1_19, AssignedOutputsRack1_20, AssignedOutputsRack1_21, AssignedOutputsRack1_22, AssignedOutputsRack1_23,
+            AssignedOutputsRack1_24, AssignedOutputsRack1_25, AssignedOutputsRack1_26, AssignedOutputsRack1_27, AssignedOutputsRack1_28, AssignedOutputsRack1_29, AssignedOutputsRack1_30, AssignedOutputsRack1_31,
+            AssignedOutputsRack1_32, AssignedOutputsRack1_33, AssignedOutputsRack1_34, AssignedOutputsRack1_35, AssignedOutputsRack1_36, AssignedOutputsRack1_37, AssignedOutputsRack1_38, AssignedOutputsRack1_39,
+            AssignedOutputsRack1_40, AssignedOutputsRack1_41, AssignedOutputsRack1_42, AssignedOutputsRack1_43, AssignedOutputsRack1_44, AssignedOutputsRack1_45, AssignedOutputsRack1_46, AssignedOutputsRack1_47,
+            AssignedOutputsRack1_48, AssignedOutputsRack1_49, AssignedOutputsRack1_50, AssignedOutputsRack1_51, AssignedOutputsRack1_52, AssignedOutputsRack1_53, AssignedOutputsRack1_54, AssignedOutputsRack1_55,
+            AssignedOutputsRack1_56, AssignedOutputsRack1_57, AssignedOutputsRack1_58, AssignedOutputsRack1_59, AssignedOutputsRack1_60, AssignedOutputsRack1_61, AssignedOutputsRack1_62, AssignedOutputsRack1_63,
+            AssignedOutputsRack2_0, AssignedOutputsRack2_1, AssignedOutputsRack2_2, AssignedOutputsRack2_3, AssignedOutputsRack2_4, AssignedOutputsRack2_5, AssignedOutputsRack2_6, AssignedOutputsRack2_7,
+            AssignedOutputsRack2_8, AssignedOutputsRack2_9, AssignedOutputsRack2_10, AssignedOutputsRack2_11, AssignedOutputsRack2_12, AssignedOutputsRack2_13, AssignedOutputsRack2_14, AssignedOutputsRack2_15,
+            AssignedOutputsRack2_16, AssignedOutputsRack2_17, AssignedOutputsRack2_18, AssignedOutputsRack2_19, AssignedOutputsRack2_20, AssignedOutputsRack2_21, AssignedOutputsRack2_22, AssignedOutputsRack2_23,
+            AssignedOutputsRack2_24, AssignedOutputsRack2_25, AssignedOutputsRack2_26, AssignedOutputsRack2_27, AssignedOutputsRack2_28, AssignedOutputsRack2_29, AssignedOutputsRack2_30, AssignedOutputsRack2_31,
+            AssignedOutputsRack2_32, AssignedOutputsRack2_33, AssignedOutputsRack2_34, AssignedOutputsRack2_35, AssignedOutputsRack2_36, AssignedOutputsRack2_37, AssignedOutputsRack2_38, AssignedOutputsRack2_39,
+            AssignedOutputsRack2_40, AssignedOutputsRack2_41, AssignedOutputsRack2_42, AssignedOutputsRack2_43, AssignedOutputsRack2_44, AssignedOutputsRack2_45, AssignedOutputsRack2_46, AssignedOutputsRack2_47,
+            AssignedOutputsRack2_48, AssignedOutputsRack2_49, AssignedOutputsRack2_50, AssignedOutputsRack2_51, AssignedOutputsRack2_52, AssignedOutputsRack2_53, AssignedOutputsRack2_54, AssignedOutputsRack2_55,
+            AssignedOutputsRack2_56, AssignedOutputsRack2_57, AssignedOutputsRack2_58, AssignedOutputsRack2_59, AssignedOutputsRack2_60, AssignedOutputsRack2_61, AssignedOutputsRack2_62, AssignedOutputsRack2_63,
+            VirtualAssignmentToMixer_0, VirtualAssignmentToMixer_1, VirtualAssignmentToMixer_2, VirtualAssignmentToMixer_3, VirtualAssignmentToMixer_4, VirtualAssignmentToMixer_5, VirtualAssignmentToMixer_6, VirtualAssignmentToMixer_7,
+            VirtualAssignmentToMixer_8, VirtualAssignmentToMixer_9, VirtualAssignmentToMixer_10, VirtualAssignmentToMixer_11, VirtualAssignmentToMixer_12, VirtualAssignmentToMixer_13, VirtualAssignmentToMixer_14, VirtualAssignmentToMixer_15,
+            VirtualAssignmentToMixer_16, VirtualAssignmentToMixer_17, VirtualAssignmentToMixer_18, VirtualAssignmentToMixer_19, VirtualAssignmentToMixer_20, VirtualAssignmentToMixer_21, VirtualAssignmentToMixer_22, VirtualAssignmentToMixer_23,
+            VirtualAssignmentToMixer_24, VirtualAssignmentToMixer_25, VirtualAssignmentToMixer_26, VirtualAssignmentToMixer_27, VirtualAssignmentToMixer_28, VirtualAssignmentToMixer_29, VirtualAssignmentToMixer_30, VirtualAssignmentToMixer_31,
+            VirtualAssignmentToMixer_32, VirtualAssignmentToMixer_33, VirtualAssignmentToMixer_34, VirtualAssignmentToMixer_35, VirtualAssignmentToMixer_36, VirtualAssignmentToMixer_37, VirtualAssignmentToMixer_38, VirtualAssignmentToMixer_39,
+            VirtualAssignmentToMixer_40, VirtualAssignmentToMixer_41, VirtualAssignmentToMixer_42, VirtualAssignmentToMixer_43, VirtualAssignmentToMixer_44, VirtualAssignmentToMixer_45, VirtualAssignmentToMixer_46, VirtualAssignmentToMixer_47,
+            VirtualAssignmentToMixer_48, VirtualAssignmentToMixer_49, VirtualAssignmentToMixer_50, VirtualAssignmentToMixer_51, VirtualAssignmentToMixer_52, VirtualAssignmentToMixer_53, VirtualAssignmentToMixer_54, VirtualAssignmentToMixer_55,
+            VirtualAssignmentToMixer_56, VirtualAssignmentToMixer_57, VirtualAssignmentToMixer_58, VirtualAssignmentToMixer_59, VirtualAssignmentToMixer_60, VirtualAssignmentToMixer_61, VirtualAssignmentToMixer_62, VirtualAssignmentToMixer_63,
+            VirtualAssignmentToMixer_64, VirtualAssignmentToMixer_65, VirtualAssignmentToMixer_66, VirtualAssignmentToMixer_67, VirtualAssignmentToMixer_68, VirtualAssignmentToMixer_69, VirtualAssignmentToMixer_70, VirtualAssignmentToMixer_71,
+            VirtualAssignmentToMixer_72, VirtualAssignmentToMixer_73, VirtualAssignmentToMixer_74, VirtualAssignmentToMixer_75, VirtualAssignmentToMixer_76, VirtualAssignmentToMixer_77, VirtualAssignmentToMixer_78, VirtualAssignmentToMixer_79,
+            VirtualAssignmentToMixer_80, VirtualAssignmentToMixer_81, VirtualAssignmentToMixer_82, VirtualAssignmentToMixer_83, VirtualAssignmentToMixer_84, VirtualAssignmentToMixer_85, VirtualAssignmentToMixer_86, VirtualAssignmentToMixer_87,
+            VirtualAssignmentToMixer_88, VirtualAssignmentToMixer_89, VirtualAssignmentToMixer_90, VirtualAssignmentToMixer_91, VirtualAssignmentToMixer_92, VirtualAssignmentToMixer_93, VirtualAssignmentToMixer_94, VirtualAssignmentToMixer_95,
+            VirtualAssignmentToMixer_96, VirtualAssignmentToMixer_97, VirtualAssignmentToMixer_98, VirtualAssignmentToMixer_99, VirtualAssignmentToMixer_100, VirtualAssignmentToMixer_101, VirtualAssignmentToMixer_102, VirtualAssignmentToMixer_103,
+            VirtualAssignmentToMixer_104, VirtualAssignmentToMixer_105, VirtualAssignmentToMixer_106, VirtualAssignmentToMixer_107, VirtualAssignmentToMixer_108, VirtualAssignmentToMixer_109, VirtualAssignmentToMixer_110, VirtualAssignmentToMixer_111,
+            VirtualAssignmentToMixer_112, VirtualAssignmentToMixer_113, VirtualAssignmentToMixer_114, VirtualAssignmentToMixer_115, VirtualAssignmentToMixer_116, VirtualAssignmentToMixer_117, VirtualAssignmentToMixer_118, VirtualAssignmentToMixer_119,
+            VirtualAssignmentToMixer_120, VirtualAssignmentToMixer_121, VirtualAssignmentToMixer_122, VirtualAssignmentToMixer_123, VirtualAssignmentToMixer_124, VirtualAssignmentToMixer_125, VirtualAssignmentToMixer_126, VirtualAssignmentToMixer_127,
+            VirtualNameOpRackArray_0, VirtualNameOpRackArray_1, VirtualNameOpRackArray_2, VirtualNameOpRackArray_3, VirtualNameOpRackArray_4, VirtualNameOpRackArray_5, VirtualNameOpRackArray_6, VirtualNameOpRackArray_7,
+            VirtualNameOpRackArray_8, VirtualNameOpRackArray_9, VirtualNameOpRackArray_10, VirtualNameOpRackArray_11, VirtualNameOpRackArray_12, VirtualNameOpRackArray_13, VirtualNameOpRackArray_14, VirtualNameOpRackArray_15,
+            VirtualNameOpRackArray_16, VirtualNameOpRackArray_17, VirtualNameOpRackArray_18, VirtualNameOpRackArray_19, VirtualNameOpRackArray_20, VirtualNameOpRackArray_21, VirtualNameOpRackArray_22, VirtualNameOpRackArray_23,
+            VirtualNameOpRackArray_24, VirtualNameOpRackArray_25, VirtualNameOpRackArray_26, VirtualNameOpRackArray_27, VirtualNameOpRackArray_28, VirtualNameOpRackArray_29, VirtualNameOpRackArray_30, VirtualNameOpRackArray_31,
+            VirtualNameOpRackArray_32, VirtualNameOpRackArray_33, VirtualNameOpRackArray_34, VirtualNameOpRackArray_35, VirtualNameOpRackArray_36, VirtualNameOpRackArray_37, VirtualNameOpRackArray_38, VirtualNameOpRackArray_39,
+            VirtualNameOpRackArray_40, VirtualNameOpRackArray_41, VirtualNameOpRackArray_42, VirtualNameOpRackArray_43, VirtualNameOpRackArray_44, VirtualNameOpRackArray_45, VirtualNameOpRackArray_46, VirtualNameOpRackArray_47,
+            VirtualNameOpRackArray_48, VirtualNameOpRackArray_49, VirtualNameOpRackArray_50, VirtualNameOpRackArray_51, VirtualNameOpRackArray_52, VirtualNameOpRackArray_53, VirtualNameOpRackArray_54, VirtualNameOpRackArray_55,
+            VirtualNameOpRackArray_56, VirtualNameOpRackArray_57, VirtualNameOpRackArray_58, VirtualNameOpRackArray_59, VirtualNameOpRackArray_60, VirtualNameOpRackArray_61, VirtualNameOpRackArray_62, VirtualNameOpRackArray_63,
+            VirtualNameOpRackArray_64, VirtualNameOpRackArray_65, VirtualNameOpRackArray_66, VirtualNameOpRackArray_67, VirtualNameOpRackArray_68, VirtualNameOpRackArray_69, VirtualNameOpRackArray_70, VirtualNameOpRackArray_71,
+            VirtualNameOpRackArray_72, VirtualNameOpRackArray_73, VirtualNameOpRackArray_74, VirtualNameOpRackArray_75, VirtualNameOpRackArray_76, VirtualNameOpRackArray_77, VirtualNameOpRackArray_78, VirtualNameOpRackArray_79,
+            VirtualNameOpRackArray_80, VirtualNameOpRackArray_81, VirtualNameOpRackArray_82, VirtualNameOpRackArray_83, VirtualNameOpRackArray_84, VirtualNameOpRackArray_85, VirtualNameOpRackArray_86, VirtualNameOpRackArray_87,
+            VirtualNameOpRackArray_88, VirtualNameOpRackArray_89, VirtualNameOpRackArray_90, VirtualNameOpRackArray_91, VirtualNameOpRackArray_92, VirtualNameOpRackArray_93, VirtualNameOpRackArray_94, VirtualNameOpRackArray_95,
+            VirtualNameOpRackArray_96, VirtualNameOpRackArray_97, VirtualNameOpRackArray_98, VirtualNameOpRackArray_99, VirtualNameOpRackArray_100, VirtualNameOpRackArray_101, VirtualNameOpRackArray_102, VirtualNameOpRackArray_103,
+            VirtualNameOpRackArray_104, VirtualNameOpRackArray_105, VirtualNameOpRackArray_106, VirtualNameOpRackArray_107, VirtualNameOpRackArray_108, VirtualNameOpRackArray_109, VirtualNameOpRackArray_110, VirtualNameOpRackArray_111,
+            VirtualNameOpRackArray_112, VirtualNameOpRackArray_113, VirtualNameOpRackArray_114, VirtualNameOpRackArray_115, VirtualNameOpRackArray_116, VirtualNameOpRackArray_117, VirtualNameOpRackArray_118, VirtualNameOpRackArray_119,
+            VirtualNameOpRackArray_120, VirtualNameOpRackArray_121, VirtualNameOpRackArray_122, VirtualNameOpRackArray_123, VirtualNameOpRackArray_124, VirtualNameOpRackArray_125, VirtualNameOpRackArray_126, VirtualNameOpRackArray_127
         }
     }
 }

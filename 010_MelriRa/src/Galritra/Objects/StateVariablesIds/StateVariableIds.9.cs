@@ -67,7 +67,10 @@ namespace Galritra.Objects.StateVariablesIds
 			/// Highest value in this enum; a new member should start at 29 to avoid reusing an
 			/// existing identifier.
 			/// </summary>
-			CueSelectionChangedCall = 28
+			CueSelectionChangedCall = 28,
+			GoNext,
+			GoLast,
+			CueListIndex
 		}
 
 		/// <summary>
@@ -731,6 +734,24 @@ namespace Galritra.Objects.StateVariablesIds
             /// Last assigned value in SurfaceDeviceIDs.
             /// </summary>
             DelayGroup_P_Block = 560,
+            ChannelSettingsActiveWnd,
+            RIGHT_TOP_ROW_CONTROL,
+            RecallSafeSetupButton,
+            ChannelModeBlockStatus,
+            EcoServerVersion,
+            LayerStripIndex,
+            MetTopMidControl,
+            surfaceIntMasterPanPoints1,
+            surfaceIntMasterPanPoints2,
+            surfaceIntMasterAssignPointMono,
+            VCA_WND_MAIN_CLOSING,
+            VCA_WND_MAIN_SHOWING,
+            SurfaceTalkBackPhones,
+            TouchScreenToUse,
+            MasterModeSurface,
+            TopCanvasDown,
+            IsShowingSideCarScreenIfTrue,
+            IsLeftScreenIfTrue
 
 
 		}
@@ -858,6 +879,29 @@ namespace Galritra.Objects.StateVariablesIds
 		}
 
 
+		public enum StateVariableFadCtrolIDs : ushort
+		{
+		}
+		public enum SwitchCtrl
+		{
+			InitialStatus,
+			ButtonLit,
+			Illumination,
+			StatusSrv,
+			LayerSelect
+		}
+		public enum UserControlSurfaceCtrlIDs : ushort
+		{
+			UserBank,
+			ButtonNo,
+			StatusIND
+		}
+		public enum UserOption
+		{
+			MaxUserOptions_NoNA,
+			NA,
+			Scene
+		}
 	}
 
 }

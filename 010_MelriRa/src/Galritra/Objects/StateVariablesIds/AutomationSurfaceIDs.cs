@@ -1,0 +1,55 @@
+namespace Galritra.Objects
+{
+    // Automation surface state variable IDs
+    public class AutomationSurfaceIDs
+    {
+        public enum AutomationSurfaceSvIDs : ushort
+        {
+            EQPROCOut_ON,
+            EQPROCOut_BAND_1,
+            EQPROCOut_BAND_2,
+            EQPROCOut_BAND_3,
+            EQPROCOut_BAND_4,
+            EQPROCOut_BAND_5,
+            EQPROCOut_BAND_6,
+            EQPROCOut_BAND_7,
+            EQPROCOut_BAND_8,
+            EQPROCOut_BAND_9,
+            EQPROCOut_BAND_10,
+            EQPROCOut_BAND_11,
+            EQPROCOut_BAND_12,
+            EQPROCOut_BAND_13,
+            EQPROCOut_BAND_14,
+            EQPROCOut_BAND_15,
+            EQPROCOut_BAND_16,
+            EQPROCOut_BAND_17,
+            EQPROCOut_BAND_18,
+            EQPROCOut_BAND_19,
+            EQPROCOut_BAND_20,
+            EQPROCOut_BAND_21,
+            EQPROCOut_BAND_22,
+            EQPROCOut_BAND_23,
+            EQPROCOut_BAND_24,
+            EQPROCOut_BAND_25,
+            EQPROCOut_BAND_26,
+            EQPROCOut_BAND_27,
+            EQPROCOut_BAND_28,
+            EQPROCOut_BAND_29,
+            EQPROCOut_BAND_30,
+            EQPROCOut_BAND_31,
+            FX_UNIT_NAME,
+            FX_UNIT_CONFIGURATION,
+            FX_FEED1_GAIN,
+            FX_FEED2_GAIN,
+            FX_INPUT_LEFTLEVEL,
+            FX_INPUT_RIGHTLEVEL,
+            FX_OUTPUT_PAN,
+            FX_PERCENTAGE_WET,
+            FX_OUTPUT_LEVEL,
+            FX_OUTPUT_MUTE,
+            FX_REVERB_MIXLEVEL,
+            FX_DELAY_MIXLEVEL,
+            FX_MODULATION_MIXLEVEL
+        }
+    }
+}
