@@ -57,7 +57,7 @@ namespace Etype_CentreSurface
                 // is skipped, so that control is never added to SvMap.
                 for (int variableIdx = 0; variableIdx < numOfStateVars; variableIdx++)
                 {
-                    switch (SvIdInitTable[variableIdx].AutoSvType)
+                    switch ((AutoStateVarsTypes)SvIdInitTable[variableIdx].AutoSvType)
                     {
                         case AutoStateVarsTypes.AutoSvBlock:
                             // Block controls start with two-byte buffers in both directions. A
@@ -335,7 +335,7 @@ namespace Etype_CentreSurface
                                 // A false return marks a parsing error. A true return with an
                                 // empty value leaves the control unchanged and sends no
                                 // notification.
-                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, ref CueValue))
+                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, out CueValue))
                                 {
                                     if (!String.IsNullOrEmpty(CueValue))
                                     {
@@ -355,7 +355,7 @@ namespace Etype_CentreSurface
                                 }
                                 break;
                             case "AutoStateVarsDegree":
-                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, ref CueValue))
+                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, out CueValue))
                                 {
                                     if (!String.IsNullOrEmpty(CueValue))
                                     {
@@ -372,7 +372,7 @@ namespace Etype_CentreSurface
                                 }
                                 break;
                             case "AutoStateVarsBlock":
-                                if (!CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, ref CueValue))
+                                if (!CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, out CueValue))
                                 {
                                     ParsingError = true;
                                     break;
@@ -412,7 +412,7 @@ namespace Etype_CentreSurface
                                 }
                                 break;
                             case "AutoStateVarsByte":
-                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, ref CueValue))
+                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, out CueValue))
                                 {
                                     if (!String.IsNullOrEmpty(CueValue))
                                     {
@@ -429,7 +429,7 @@ namespace Etype_CentreSurface
                                 }
                                 break;
                             case "AutoStateVarsFloat":
-                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, ref CueValue))
+                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, out CueValue))
                                 {
                                     if (!String.IsNullOrEmpty(CueValue))
                                     {
@@ -446,7 +446,7 @@ namespace Etype_CentreSurface
                                 }
                                 break;
                             case "AutoStateVarsFreq":
-                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, ref CueValue))
+                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, out CueValue))
                                 {
                                     if (!String.IsNullOrEmpty(CueValue))
                                     {
@@ -463,7 +463,7 @@ namespace Etype_CentreSurface
                                 }
                                 break;
                             case "AutoStateVarsGain":
-                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, ref CueValue))
+                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, out CueValue))
                                 {
                                     if (!String.IsNullOrEmpty(CueValue))
                                     {
@@ -480,7 +480,7 @@ namespace Etype_CentreSurface
                                 }
                                 break;
                             case "AutoStateVarsRatio":
-                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, ref CueValue))
+                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, out CueValue))
                                 {
                                     if (!String.IsNullOrEmpty(CueValue))
                                     {
@@ -497,7 +497,7 @@ namespace Etype_CentreSurface
                                 }
                                 break;
                             case "AutoStateVarsQ":
-                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, ref CueValue))
+                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, out CueValue))
                                 {
                                     if (!String.IsNullOrEmpty(CueValue))
                                     {
@@ -514,7 +514,7 @@ namespace Etype_CentreSurface
                                 }
                                 break;
                             case "AutoStateVarsString":
-                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, ref CueValue))
+                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, out CueValue))
                                 {
                                     if (!String.IsNullOrEmpty(CueValue))
                                     {
@@ -531,7 +531,7 @@ namespace Etype_CentreSurface
                                 }
                                 break;
                             case "AutoStateVarsSwitch":
-                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, ref CueValue))
+                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, out CueValue))
                                 {
                                     if (!String.IsNullOrEmpty(CueValue))
                                     {
@@ -548,7 +548,7 @@ namespace Etype_CentreSurface
                                 }
                                 break;
                             case "AutoStateVarsSwitch16":
-                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, ref CueValue))
+                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, out CueValue))
                                 {
                                     if (!String.IsNullOrEmpty(CueValue))
                                     {
@@ -565,7 +565,7 @@ namespace Etype_CentreSurface
                                 }
                                 break;
                             case "AutoStateVarsTime":
-                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, ref CueValue))
+                                if (CueMaster.ReadCueValue(CueFileName, FilterTagName, ReadfromChannelName, SequenceRoot, xTagName, out CueValue))
                                 {
                                     if (!String.IsNullOrEmpty(CueValue))
                                     {

@@ -336,7 +336,7 @@ namespace Etype_CentreSurface
                             FaderGainSv = (AutoStateVarsGain) av;
                             var auto = (AutomationSurfaceObject) av.Parent;
                             string autoTag = auto.XmlAutoObjTag;                            
-                            CueMaster.ReadCueValue(OptParams[0].ToString(), null, av.ChannelName, autoTag, FaderGainSv.XmlTag, ref Value);
+                            CueMaster.ReadCueValue(OptParams[0].ToString(), null, av.ChannelName, autoTag, FaderGainSv.XmlTag, out Value);
                             if (string.IsNullOrEmpty(Value))
                                 break;
 
@@ -414,7 +414,7 @@ namespace Etype_CentreSurface
 
                             var ha = (AutomationSurfaceObject)av.Parent;
                             string hb = ha.XmlAutoObjTag;
-                            CueMaster.ReadCueValue(OptParams[0].ToString(), null, av.ChannelName, hb, faderMuteSv.XmlTag, ref Value);                            
+                            CueMaster.ReadCueValue(OptParams[0].ToString(), null, av.ChannelName, hb, faderMuteSv.XmlTag, out Value);                            
                             if (String.IsNullOrEmpty(Value))
                                 break;
                             // The mute value is parsed as a float and then cut to a byte, so "1.0"

@@ -49,7 +49,7 @@ namespace Etype_CentreSurface
 
                     switch (SvIdInitTable[i].AutoSvType)
                     {
-                        case StateVariableAuto.AutoTypeBlock:
+                        case AutoType.AutoTypeBlock:
                             {
                                 // Block variables get fixed two-byte buffers in both directions.
                                 // Code that reads these buffers assumes that length.
@@ -61,7 +61,7 @@ namespace Etype_CentreSurface
                                 SVrec.Parent = this;
                                 break;
                             }
-                        case StateVariableAuto.AutoTypeString:
+                        case AutoType.AutoTypeString:
                             {
                                 var SVrec = new AutoStateVarsByte(SvIdInitTable[i].AutoXmlTag, ref BaseObject.AutoVcaGroup[ind_index]);
                                 var id = (ushort)SvIdInitTable[i].AutoSvID;
@@ -69,7 +69,7 @@ namespace Etype_CentreSurface
                                 SVrec.Parent = this;
                                 break;
                             }
-                        case StateVariableAuto.AutoTypeFrequency:
+                        case AutoType.AutoTypeFrequency:
                             {
                                 var SVrec = new AutoStateVarsFreq(SvIdInitTable[i].AutoXmlTag, ref BaseObject.AutoVcaGroup[ind_index]);
                                 var id = (ushort)SvIdInitTable[i].AutoSvID;
@@ -77,7 +77,7 @@ namespace Etype_CentreSurface
                                 SVrec.Parent = this;
                                 break;
                             }
-                        case StateVariableAuto.AutoTypeGain:
+                        case AutoType.AutoTypeGain:
                             {
                                 var SVrec = new AutoStateVarsGain(SvIdInitTable[i].AutoXmlTag, ref BaseObject.AutoVcaGroup[ind_index]);
                                 var id = (ushort)SvIdInitTable[i].AutoSvID;
@@ -87,7 +87,7 @@ namespace Etype_CentreSurface
                             }
                         // Gain16 entries use the same class as ordinary gains, so both types
                         // behave identically here.
-                        case StateVariableAuto.AutoTypeGain16:
+                        case AutoType.AutoTypeGain16:
                             {
                                 var SVrec = new AutoStateVarsGain(SvIdInitTable[i].AutoXmlTag, ref BaseObject.AutoVcaGroup[ind_index]);
                                 var id = (ushort)SvIdInitTable[i].AutoSvID;
@@ -95,7 +95,7 @@ namespace Etype_CentreSurface
                                 SVrec.Parent = this;
                                 break;
                             }
-                        case StateVariableAuto.AutoTypeSwitch:
+                        case AutoType.AutoTypeSwitch:
                             {
                                 var SVrec = new AutoStateVarsSwitch(SvIdInitTable[i].AutoXmlTag, ref BaseObject.AutoVcaGroup[ind_index]);
                                 var id = (ushort)SvIdInitTable[i].AutoSvID;
@@ -103,7 +103,7 @@ namespace Etype_CentreSurface
                                 SVrec.Parent = this;
                                 break;
                             }
-                        case StateVariableAuto.AutoTypeWideString:
+                        case AutoType.AutoTypeWideString:
                             {
                                 var SVrec = new AutoStateVarsString(SvIdInitTable[i].AutoXmlTag, ref BaseObject.AutoVcaGroup[ind_index]);
                                 var id = (ushort)SvIdInitTable[i].AutoSvID;
@@ -112,7 +112,7 @@ namespace Etype_CentreSurface
                                 break;
                             }
 
-                        case StateVariableAuto.AutoTypeTime:
+                        case AutoType.AutoTypeTime:
                             {
                                 var SVrec =
                                     new AutoStateVarsTime(SvIdInitTable[i].AutoXmlTag, ref BaseObject.AutoVcaGroup[ind_index]);
@@ -319,7 +319,7 @@ namespace Etype_CentreSurface
         /// </summary>
         public void StoreCue(StaticCueData.CueSaveType saveType)
         {
-            StoreCueItem(saveType, SvMap, (StaticCueData.ChannelType)StaticCueData.Controllers.VcaControllers);
+            StoreCueItem(saveType, SvMap, StaticCueData.ChannelType.VcaGroupCtrl);
         }
         #endregion
                                                                               

@@ -42,7 +42,7 @@ namespace Etype_CentreSurface
                     // Standard Callback, no messing...
                     switch (SvID)
                     {
-                        case (ushort)StateVariableAutoIDs.AutomationCtrIds.EXTRAS_LEFT_01:
+                        case (ushort)StateVariableAutoIDs.AutomationCtrIds.ExtraLeft_01:
                             
                             // Master Wet/Dry
                             Galritra.Objects.StateVars svmstr;
@@ -66,7 +66,7 @@ namespace Etype_CentreSurface
                             }
                             break;
 
-                        case (ushort)StateVariableAutoIDs.AutomationCtrIds.EXTRAS_LEFT_02:
+                        case (ushort)StateVariableAutoIDs.AutomationCtrIds.ExtraLeft_02:
                             // Up Get & Update Switch..
                             tmp = ExtraLeft_02.getSwitchStatus();
                             // Any non-zero status counts as on and is switched to 0.
@@ -80,7 +80,7 @@ namespace Etype_CentreSurface
                             }
                             break;
 
-                        case (ushort)StateVariableAutoIDs.AutomationCtrIds.EXTRAS_LEFT_03:
+                        case (ushort)StateVariableAutoIDs.AutomationCtrIds.ExtraLeft_03:
                             // Up Get & Update Switch..
                             tmp = ExtraLeft_03.getSwitchStatus();
                             if (tmp == 0)
@@ -93,7 +93,7 @@ namespace Etype_CentreSurface
                             }
                             break;
 
-                        case (ushort)StateVariableAutoIDs.AutomationCtrIds.EXTRAS_BOTTOM_01:
+                        case (ushort)StateVariableAutoIDs.AutomationCtrIds.ExtraBottom_01:
                             // Get currently selected....
                             var sl = DM.MainMenu.UserLayerPage.LeftActiveLayer;
 
@@ -130,7 +130,7 @@ namespace Etype_CentreSurface
                             }
                             break;
 
-                        case (ushort)StateVariableAutoIDs.AutomationCtrIds.EXTRAS_BOTTOM_03:
+                        case (ushort)StateVariableAutoIDs.AutomationCtrIds.ExtraBottom_03:
                             // Get currently selected....
                             var sr = DM.MainMenu.UserLayerPage.RightActiveLayer;
 
@@ -189,34 +189,34 @@ namespace Etype_CentreSurface
                 char tmp = '-';
                 switch (SvID)
                 {
-                    case (ushort)StateVariableAutoIDs.AutomationCtrIds.NUMBER_PAD_AC_NUMBER_0:
+                    case (ushort)StateVariableAutoIDs.AutomationCtrIds.NumberPad0:
                         tmp = '0';
                         break;
-                    case (ushort)StateVariableAutoIDs.AutomationCtrIds.NUMBER_PAD_AC_NUMBER_1:
+                    case (ushort)StateVariableAutoIDs.AutomationCtrIds.NumberPad1:
                         tmp = '1';
                         break;
-                    case (ushort)StateVariableAutoIDs.AutomationCtrIds.NUMBER_PAD_AC_NUMBER_2:
+                    case (ushort)StateVariableAutoIDs.AutomationCtrIds.NumberPad2:
                         tmp = '2';
                         break;
-                    case (ushort)StateVariableAutoIDs.AutomationCtrIds.NUMBER_PAD_AC_NUMBER_3:
+                    case (ushort)StateVariableAutoIDs.AutomationCtrIds.NumberPad3:
                         tmp = '3';
                         break;
-                    case (ushort)StateVariableAutoIDs.AutomationCtrIds.NUMBER_PAD_AC_NUMBER_4:
+                    case (ushort)StateVariableAutoIDs.AutomationCtrIds.NumberPad4:
                         tmp = '4';
                         break;
-                    case (ushort)StateVariableAutoIDs.AutomationCtrIds.NUMBER_PAD_AC_NUMBER_5:
+                    case (ushort)StateVariableAutoIDs.AutomationCtrIds.NumberPad5:
                         tmp = '5';
                         break;
-                    case (ushort)StateVariableAutoIDs.AutomationCtrIds.NUMBER_PAD_AC_NUMBER_6:
+                    case (ushort)StateVariableAutoIDs.AutomationCtrIds.NumberPad6:
                         tmp = '6';
                         break;
-                    case (ushort)StateVariableAutoIDs.AutomationCtrIds.NUMBER_PAD_AC_NUMBER_7:
+                    case (ushort)StateVariableAutoIDs.AutomationCtrIds.NumberPad7:
                         tmp = '7';
                         break;
-                    case (ushort)StateVariableAutoIDs.AutomationCtrIds.NUMBER_PAD_AC_NUMBER_8:
+                    case (ushort)StateVariableAutoIDs.AutomationCtrIds.NumberPad8:
                         tmp = '8';
                         break;
-                    case (ushort)StateVariableAutoIDs.AutomationCtrIds.NUMBER_PAD_AC_NUMBER_9:
+                    case (ushort)StateVariableAutoIDs.AutomationCtrIds.NumberPad9:
                         tmp = '9';
                         break;
 					case (ushort)StateVariableAutoIDs.AutomationCtrIds.NUMBER_PAD_AC_NUMBER_DOT:

@@ -49,7 +49,7 @@ namespace Etype_CentreSurface
             //
             MenuSwitchSV = new StateVarsSwitch(0, false, false);
             {
-                svMap.Add(AutomationCtrIds.Menu, MenuSwitchSV);
+                svMap.Add(AutomationCtrIds.MenuSwitch, MenuSwitchSV);
                 svFunctionMap.Add(0, MenuSwitchFunction);
 
             }
@@ -59,7 +59,7 @@ namespace Etype_CentreSurface
             //
             BackSwitchSV = new StateVarsSwitch(0, false, false);
             {
-                svMap.Add(AutomationCtrIds.Back, BackSwitchSV);
+                svMap.Add(AutomationCtrIds.BackSwitch, BackSwitchSV);
                 svFunctionMap.Add(1, BackSwitchFunction);
             }
 
@@ -68,7 +68,7 @@ namespace Etype_CentreSurface
             //
             CueListSwitchSV = new StateVarsSwitch(0, false, false);
             {
-                svMap.Add(AutomationCtrIds.Cue, CueListSwitchSV);
+                svMap.Add(AutomationCtrIds.CueListSwitch, CueListSwitchSV);
                 svFunctionMap.Add(2, CueSwitchFunction);
             }
 
@@ -77,7 +77,7 @@ namespace Etype_CentreSurface
             //
             CueListPressHoldSV = new StateVarsSwitch(0, false, false);
             {
-                svMap.Add(AutomationCtrIds.CuePressHold, CueListPressHoldSV);
+                svMap.Add(AutomationCtrIds.CueListPressandHoldSwitch, CueListPressHoldSV);
                 svFunctionMap.Add(3, CuePressandHoldSwitchFunction);
             }
 
@@ -86,7 +86,7 @@ namespace Etype_CentreSurface
             //
             StoreSwitchSV = new StateVarsSwitch(0, false, false);
             {
-                svMap.Add(AutomationCtrIds.Store, StoreSwitchSV);
+                svMap.Add(AutomationCtrIds.StoreSwitch, StoreSwitchSV);
                 svFunctionMap.Add(4, StoreSwitchFunction);
             }
 
@@ -95,7 +95,7 @@ namespace Etype_CentreSurface
             //
             LastSwitchSV = new StateVarsSwitch(0, false, false);
             {
-                svMap.Add(AutomationCtrIds.Last, LastSwitchSV);
+                svMap.Add(AutomationCtrIds.LastSwitch, LastSwitchSV);
                 svFunctionMap.Add(5, LastSwitchFunction);
             }
 
@@ -104,7 +104,7 @@ namespace Etype_CentreSurface
             //
             NextSwitchSV = new StateVarsSwitch(0, false, false);
             {
-                svMap.Add(AutomationCtrIds.Next, NextSwitchSV);
+                svMap.Add(AutomationCtrIds.NextSwitch, NextSwitchSV);
                 svFunctionMap.Add(6, NextSwitchFunction);
             }
 
@@ -113,7 +113,7 @@ namespace Etype_CentreSurface
             //
             UpSwitchSV = new StateVarsSwitch(0, false, false);
             {
-                svMap.Add(AutomationCtrIds.Up, UpSwitchSV);
+                svMap.Add(AutomationCtrIds.UpSwitch, UpSwitchSV);
                 svFunctionMap.Add(7, UpSwitchFunction);
             }
 
@@ -122,7 +122,7 @@ namespace Etype_CentreSurface
             //
             DownSwitchSV = new StateVarsSwitch(0, false, false);
             {
-                svMap.Add(AutomationCtrIds.Down, DownSwitchSV);
+                svMap.Add(AutomationCtrIds.DownSwitch, DownSwitchSV);
                 svFunctionMap.Add(8, DownSwitchFunction);
             }
 

@@ -128,14 +128,14 @@ namespace Etype_CentreSurface
         {
             // Each event id is paired with a fixed position in AutomationControlNames. That
             // array's order must stay Cue, Down, Last, Back, Menu, Next, Store, Up.
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.AutomationButtonEventIds_Cue, BaseObject.AutomationControlNames[0]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.AutomationButtonEventIds_Down, BaseObject.AutomationControlNames[1]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.AutomationButtonEventIds_Last, BaseObject.AutomationControlNames[2]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.AutomationButtonEventIds_Back, BaseObject.AutomationControlNames[3]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.AutomationButtonEventIds_Menu, BaseObject.AutomationControlNames[4]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.AutomationButtonEventIds_Next, BaseObject.AutomationControlNames[5]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.AutomationButtonEventIds_Store, BaseObject.AutomationControlNames[6]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.AutomationButtonEventIds_Up, BaseObject.AutomationControlNames[7]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoCue, BaseObject.AutomationControlNames[0]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoDown, BaseObject.AutomationControlNames[1]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoLast, BaseObject.AutomationControlNames[2]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoBack, BaseObject.AutomationControlNames[3]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoMenu, BaseObject.AutomationControlNames[4]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoNext, BaseObject.AutomationControlNames[5]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoStore, BaseObject.AutomationControlNames[6]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoUp, BaseObject.AutomationControlNames[7]);
             AddNumberPadSwitches();
             AddExtraHardwareSwitches();
         }

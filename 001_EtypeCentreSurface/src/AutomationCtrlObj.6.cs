@@ -278,7 +278,7 @@ namespace Etype_CentreSurface
                             thisCue.EType.EtypeLoadFlag = true;
 
                             // Read the current cue data from this file
-                            Galritra.Data.CueMaster.ReadCueValue(locationToUse, null, ChannelName, XmlParentNodeTag, XmlElementTag, ref cueData);
+                            Galritra.Data.CueMaster.ReadCueValue(locationToUse, null, ChannelName, XmlParentNodeTag, XmlElementTag, out cueData);
 
                             // Each cue stores the whole mode array as one base64 value. It is
                             // decoded, patched only at the selected slots, and re-encoded below,
@@ -356,24 +356,24 @@ namespace Etype_CentreSurface
 
                                     // Add the output mode ripple object
                                     allPassed &= AddRippleParameter(
-                                        nodeArrayOffset: 197u + AudioDeviceNodeOutputOffset,
-                                        nodeType: StaticCueData.ChannelType.MAIN_INPUT,
-                                        autoMgr: AutoAudioDeviceManager,
-                                        paramList: dataList);
+                                        197u + AudioDeviceNodeOutputOffset,
+                                        StaticCueData.ChannelType.MAIN_INPUT,
+                                        AutoAudioDeviceManager,
+                                        dataList);
 
                                     // Add dynamic output mode ripple object
                                     allPassed &= AddRippleParameter(
-                                        nodeArrayOffset: 71u + AudioDeviceNodeOutputOffset * 2,
-                                        nodeType: StaticCueData.ChannelType.MAIN_INPUT,
-                                        autoMgr: AutoAudioDeviceManager,
-                                        paramList: dataList);
+                                        71u + AudioDeviceNodeOutputOffset * 2,
+                                        StaticCueData.ChannelType.MAIN_INPUT,
+                                        AutoAudioDeviceManager,
+                                        dataList);
 
                                     // Add graphic EQ output mode ripple object which will be at next node offset
                                     allPassed &= AddRippleParameter(
-                                        nodeArrayOffset: 72u + AudioDeviceNodeOutputOffset * 2,
-                                        nodeType: StaticCueData.ChannelType.MAIN_INPUT,
-                                        autoMgr: AutoAudioDeviceManager,
-                                        paramList: dataList);
+                                        72u + AudioDeviceNodeOutputOffset * 2,
+                                        StaticCueData.ChannelType.MAIN_INPUT,
+                                        AutoAudioDeviceManager,
+                                        dataList);
                                 }
                             }
                         }

@@ -215,8 +215,8 @@ namespace Etype_CentreSurface
             // The state variable for the bottom flip key is keyed by ExtraBtm_Flip02, not
             // ExtraBottom_02. The subscription in ExtraSwitchSubscriptions uses the same id.
             ExtraBtm_Flip02SV = new StateVarsSwitch();
-            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.ExtraBtm_Flip02, ExtraBtm_Flip02SV);
-            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.ExtraBtm_Flip02), ExtraKeysFunction);
+            svMap.Add(StateVariableAutoIDs.AutomationCtrIds.ExtraBtm_02_btnFlip, ExtraBtm_Flip02SV);
+            svFunctionMap.Add((ushort)(StateVariableAutoIDs.AutomationCtrIds.ExtraBtm_02_btnFlip), ExtraKeysFunction);
             
             ExtraBottom_03SV = new StateVarsSwitch();
             svMap.Add(StateVariableAutoIDs.AutomationCtrIds.ExtraBottom_03, ExtraBottom_03SV);
@@ -316,20 +316,20 @@ namespace Etype_CentreSurface
         private void CreateNumberPadButtons()
         {
             // Update uses Colour3 as its second colour, while the pad keys use Colour1 for both.
-            UpdateSwitch = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[22], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour3, BaseObject.MonitorSwitchRef.Update_btn, DM.MyMainWindows.Update_Button, SwitchObj.SwitchModes.Pulse);
+            UpdateSwitch = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[22], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour3, BaseObject.MonitorSwitchRef.HardwareUPDATE, DM.MyMainWindows.Update_Button, SwitchObj.SwitchModes.Pulse);
 
-            NumberPad0 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[10], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.Numpad0_btn, DM.MyMainWindows.NumberPad.Numpad0, SwitchObj.SwitchModes.Pulse);
-            NummberPad1 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[11], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.Numpad1_btn, DM.MyMainWindows.NumberPad.Numpad1, SwitchObj.SwitchModes.Pulse);
-            NumberPad2 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[12], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.Numpad2_btn, DM.MyMainWindows.NumberPad.Numpad2, SwitchObj.SwitchModes.Pulse);
-            NumberPad3 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[13], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.Numpad3_btn, DM.MyMainWindows.NumberPad.Numpad3, SwitchObj.SwitchModes.Pulse);
-            NumberPad4 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[14], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.Numpad4_btn, DM.MyMainWindows.NumberPad.Numpad4, SwitchObj.SwitchModes.Pulse);
-            NumberPad5 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[15], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.Numpad5_btn, DM.MyMainWindows.NumberPad.Numpad5, SwitchObj.SwitchModes.Pulse);
-            NumberPad6 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[16], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.Numpad6_btn, DM.MyMainWindows.NumberPad.Numpad6, SwitchObj.SwitchModes.Pulse);
-            NumberPad7 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[17], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.Numpad7_btn, DM.MyMainWindows.NumberPad.Numpad7, SwitchObj.SwitchModes.Pulse);
-            NumberPad8 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[18], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.Numpad8_btn, DM.MyMainWindows.NumberPad.Numpad8, SwitchObj.SwitchModes.Pulse);
-            NumberPad9 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[19], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.Numpad9_btn, DM.MyMainWindows.NumberPad.Numpad9, SwitchObj.SwitchModes.Pulse);
+            NumberPad0 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[10], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad0, DM.MyMainWindows.NumberPad.Numpad0, SwitchObj.SwitchModes.Pulse);
+            NummberPad1 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[11], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad1, DM.MyMainWindows.NumberPad.Numpad1, SwitchObj.SwitchModes.Pulse);
+            NumberPad2 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[12], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad2, DM.MyMainWindows.NumberPad.Numpad2, SwitchObj.SwitchModes.Pulse);
+            NumberPad3 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[13], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad3, DM.MyMainWindows.NumberPad.Numpad3, SwitchObj.SwitchModes.Pulse);
+            NumberPad4 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[14], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad4, DM.MyMainWindows.NumberPad.Numpad4, SwitchObj.SwitchModes.Pulse);
+            NumberPad5 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[15], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad5, DM.MyMainWindows.NumberPad.Numpad5, SwitchObj.SwitchModes.Pulse);
+            NumberPad6 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[16], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad6, DM.MyMainWindows.NumberPad.Numpad6, SwitchObj.SwitchModes.Pulse);
+            NumberPad7 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[17], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad7, DM.MyMainWindows.NumberPad.Numpad7, SwitchObj.SwitchModes.Pulse);
+            NumberPad8 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[18], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad8, DM.MyMainWindows.NumberPad.Numpad8, SwitchObj.SwitchModes.Pulse);
+            NumberPad9 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[19], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad9, DM.MyMainWindows.NumberPad.Numpad9, SwitchObj.SwitchModes.Pulse);
 
-            NumberPadEX1 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[20], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.Numpad8_btn, DM.MyMainWindows.NumberPad.Numpad8, SwitchObj.SwitchModes.Pulse);
+            NumberPadEX1 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[20], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad8, DM.MyMainWindows.NumberPad.Numpad8, SwitchObj.SwitchModes.Pulse);
             NumberPadEX2 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[21], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.Back_btn, DM.MyMainWindows.NumberPad.NumpadEX2, SwitchObj.SwitchModes.Pulse);
         }
         /// <summary>
@@ -357,20 +357,20 @@ namespace Etype_CentreSurface
         /// </summary>
         private void AddNumberPadSwitches()
         {
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.UpdateSwitch, BaseObject.AutomationControlNames[22]);   //UpdateSwitch
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUPDATE, BaseObject.AutomationControlNames[22]);   //UpdateSwitch
 
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.Numberpad0, BaseObject.AutomationControlNames[10]);      //NumberPad0
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.NumberPad1, BaseObject.AutomationControlNames[11]);      //NummberPad1
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.NumberPad2, BaseObject.AutomationControlNames[12]);      //NumberPad2
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.NumberPad3, BaseObject.AutomationControlNames[13]);      //NumberPad3
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.NumberPad4, BaseObject.AutomationControlNames[14]);      //NumberPad4
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.NumberPad5, BaseObject.AutomationControlNames[15]);      //NumberPad5
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.NumberPad6, BaseObject.AutomationControlNames[16]);      //NumberPad6
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.NumberPad7, BaseObject.AutomationControlNames[17]);      //NumberPad7
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.NumberPad8, BaseObject.AutomationControlNames[18]);      //NumberPad8
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.NumberPad9, BaseObject.AutomationControlNames[19]);      //NumberPad9
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.NumberPadEx1, BaseObject.AutomationControlNames[20]);    //NumberPadEX1
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.NumberPadEx2, BaseObject.AutomationControlNames[21]);    //NumberPadEX2
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpad0, BaseObject.AutomationControlNames[10]);      //NumberPad0
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpad1, BaseObject.AutomationControlNames[11]);      //NummberPad1
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpad2, BaseObject.AutomationControlNames[12]);      //NumberPad2
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpad3, BaseObject.AutomationControlNames[13]);      //NumberPad3
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpad4, BaseObject.AutomationControlNames[14]);      //NumberPad4
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpad5, BaseObject.AutomationControlNames[15]);      //NumberPad5
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpad6, BaseObject.AutomationControlNames[16]);      //NumberPad6
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpad7, BaseObject.AutomationControlNames[17]);      //NumberPad7
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpad8, BaseObject.AutomationControlNames[18]);      //NumberPad8
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpad9, BaseObject.AutomationControlNames[19]);      //NumberPad9
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpadEX1, BaseObject.AutomationControlNames[20]);    //NumberPadEX1
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpadEX2, BaseObject.AutomationControlNames[21]);    //NumberPadEX2
         }
 
         /// <summary>
@@ -432,7 +432,7 @@ namespace Etype_CentreSurface
                 ExtraBottom_03.SurfaceSubscription(ExtraBottom_03.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.ExtraBottom_03, Handle, Parent.DeviceServerID);
                 // The flip key subscribes with ExtraBtm_Flip02, the same id used as its key in
                 // svMap.
-                ExtraBtm_02_btnFlip.SurfaceSubscription(ExtraBtm_02_btnFlip.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.ExtraBtm_Flip02, Handle, Parent.DeviceServerID);
+                ExtraBtm_02_btnFlip.SurfaceSubscription(ExtraBtm_02_btnFlip.SvMap, (UInt16)StateVariableAutoIDs.AutomationCtrIds.ExtraBtm_02_btnFlip, Handle, Parent.DeviceServerID);
             }
         }
         #endregion

@@ -253,7 +253,7 @@ namespace Etype_CentreSurface
             // Decode The Message to Its SV ID
             DecodeMessage(message, GetSV(svID));
 
-            if (svID == StateVariableIDs.CentreSurfaceDeviceIDs.CommandLockSurface)
+            if (svID == StateVariableIDs.CentreSurfaceDeviceIDs.CmdLockSurface)
             {
               Logger.Write($"CommandLockSurface = '{SurfaceLocked}'");
             }
@@ -516,8 +516,8 @@ namespace Etype_CentreSurface
     /// <summary>
     /// Get the values for all the controls and pass the setting to the DSP device.
     /// </summary>
-    public void RecallCue(string cueLocation, ulong replayScopeMask, float UpFadeTime, float DownFadeTime,
-        byte[] AutoFadeSelectedChannels, List<CueFilterSelection> FilterSelection)
+    public void RecallCue(string cueLocation, ulong replayScopeMask, float UpFadeTime = 0f, float DownFadeTime = 0f,
+        byte[] AutoFadeSelectedChannels = null, List<CueFilterSelection> FilterSelection = null)
     {
       // The cue window is refreshed after recall so SelectedCue reflects the recalled cue before
       // its name is read.

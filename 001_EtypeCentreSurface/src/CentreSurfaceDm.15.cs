@@ -238,7 +238,7 @@ namespace Etype_CentreSurface
                 if (File.Exists(showPath))
                 {
                     // persist the selected show name
-                    SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.SHOW_ACTIVATE, showName, true);
+                    SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.CmdShowActivate, showName, true);
 
                     CueWindow win = CueController.GetCueWindow(showPath);
                     win.UpdateDefaultsAndSettings(showPath);

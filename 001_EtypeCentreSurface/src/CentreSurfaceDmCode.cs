@@ -147,8 +147,8 @@ namespace Etype_CentreSurface
             // The preview and default automation buttons are two separate state values with
             // separate handlers. Any choice between the two modes is made in those handlers, not
             // in this map.
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.AutoMationPreviewModeButton, AutoMationPreviewModeSv);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.AutoMationDefaultModeButton, AutoMationDefaultModeSv);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.AutoMationPreviewMode, AutoMationPreviewModeSv);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.AutoMationDefaultMode, AutoMationDefaultModeSv);
 
 
             // VCA block values for slots 1 to 16. These get no handler link in this method.
@@ -231,8 +231,8 @@ namespace Etype_CentreSurface
             // has a key with no state value behind it. These lines use indexer assignment rather
             // than Add, so linking the same id twice keeps only the last handler.
             svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetupMode] = VcaSetup_Function;
-            svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.AutoMationPreviewModeButton] = AutoMationPreviewMode_Function;
-            svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.AutoMationDefaultModeButton] = AutoMationDefaultMode_Function;
+            svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.AutoMationPreviewMode] = AutoMationPreviewMode_Function;
+            svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.AutoMationDefaultMode] = AutoMationDefaultMode_Function;
             svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.DcaSetupMode] = DelayGroupSetup_Function;
 
             // One handler serves all sixteen delay-group block slots. Anything specific to a slot

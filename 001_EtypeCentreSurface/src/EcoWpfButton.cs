@@ -197,150 +197,150 @@ namespace Etype_CentreSurface
             // Main/Normal Panels*************************************************************
             // Store, Menu, Back, Cue, Last, Next Buttons
             if (this.Name == STR_Store_Button) // "Store_Button"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_STORE;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareAutoStore;
             else if (this.Name == STR_Menu_Button) // "Menu_Button"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_MENU;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareAutoMenu;
             else if (this.Name == STR_Back_Button) // "Back_Button"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_BACK;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareAutoBack;
             else if (this.Name == STR_Cue_Button) // "Cue_Button"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_CUE;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareAutoCue;
             else if (this.Name == STR_Last_Button) // "Last_Button"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_LAST;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareAutoLast;
             else if (this.Name == STR_Next_Button) // "Next_Button"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_NEXT;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareAutoNext;
             else if (this.Name == STR_Up_Button) // "Up_Button"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_UP;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareAutoUp;
             else if (this.Name == STR_Down_Button) // "Down_Button"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_DOWN;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareAutoDown;
             else if (this.Name == STR_Update_Button) // "Update_Button"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_UPDATE;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareUPDATE;
 
             // NumberPad panel panel.
             else if (this.Name == STR_Numpad0) // "Numpad0"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_NUMPAD_0;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareNumpad0;
             else if (this.Name == STR_Numpad1) // "Numpad1"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_NUMPAD_1;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareNumpad1;
             else if (this.Name == STR_Numpad2) // "Numpad2"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_NUMPAD_2;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareNumpad2;
             else if (this.Name == STR_Numpad3) // "Numpad3"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_NUMPAD_3;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareNumpad3;
             else if (this.Name == STR_Numpad4) // "Numpad4"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_NUMPAD_4;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareNumpad4;
             else if (this.Name == STR_Numpad5) // "Numpad5"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_NUMPAD_5;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareNumpad5;
             else if (this.Name == STR_Numpad6) // "Numpad6"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_NUMPAD_6;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareNumpad6;
             else if (this.Name == STR_Numpad7) // "Numpad7"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_NUMPAD_7;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareNumpad7;
             else if (this.Name == STR_Numpad8) // "Numpad8"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_NUMPAD_8;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareNumpad8;
             else if (this.Name == STR_Numpad9) // "Numpad9"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_NUMPAD_9;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareNumpad9;
             else if (this.Name == STR_NumpadEX1) // "NumpadEX1"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_NUM_EX_1;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareNumpadEX1;
             else if (this.Name == STR_NumpadEX2) // "NumpadEX2"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_NUM_EX_2;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareNumpadEX2;
 
             // MasterSel1-4 switch.
             else if (this.Name == STR_MasterSel1) // "MasterSel1"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_MASTER_SEL1;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.Hardware_MasterSel1;
             else if (this.Name == STR_MasterSel2) // "MasterSel2"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_MASTER_SEL2;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.Hardware_MasterSel2;
             else if (this.Name == STR_MasterSel3) // "MasterSel3"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_MASTER_SEL3;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.Hardware_MasterSel3;
             else if (this.Name == STR_MasterSel4) // "MasterSel4"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_MASTER_SEL4;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.Hardware_MasterSel4;
 
 
             // Lower 3rd panel Left.
             else if (this.Name == STR_ExtraLeft_01) // "ExtraLeft_01"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_EXTRA_BUT_01;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.ExtraLeft_01;
             else if (this.Name == STR_ExtraLeft_02) // "ExtraLeft_02"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_EXTRA_BUT_02;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.ExtraLeft_02;
             else if (this.Name == STR_ExtraLeft_03) // "ExtraLeft_03"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_EXTRA_BUT_03;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.ExtraLeft_03;
 
             // Lower 4th panel
             else if (this.Name == STR_ExtraBottom_01) // "ExtraBottom_01"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_EXTRA_BUT_04;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.ExtraBottom_01;
             else if (this.Name == STR_ExtraBottom_02) // "ExtraBottom_02"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_EXTRA_BUT_05;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.ExtraBottom_02;
             else if (this.Name == STR_ExtraBottom_03) // "ExtraBottom_03"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_EXTRA_BUT_06;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.ExtraBottom_03;
 
             // Mue Group panel switches
             else if (this.Name == STR_MuteGrpSetup) // "MuteGrpSetup"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_MUTEGRP_SETUP;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareMuteGrpSetup;
             else if (this.Name == STR_MuteGrp_01) //"MuteGrp_01"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_MUTEGRP_1;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareMuteGrp01;
             else if (this.Name == STR_MuteGrp_02) //"MuteGrp_02"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_MUTEGRP_2;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareMuteGrp02;
             else if (this.Name == STR_MuteGrp_03) //"MuteGrp_03"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_MUTEGRP_3;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareMuteGrp03;
             else if (this.Name == STR_MuteGrp_04) //"MuteGrp_04"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_MUTEGRP_4;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareMuteGrp04;
             else if (this.Name == STR_MuteGrp_05) //"MuteGrp_05"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_MUTEGRP_5;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareMuteGrp05;
             else if (this.Name == STR_MuteGrp_06) //"MuteGrp_06"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_MUTEGRP_6;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareMuteGrp06;
             else if (this.Name == STR_MuteGrp_07) //"MuteGrp_07"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_MUTEGRP_7;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareMuteGrp07;
             else if (this.Name == STR_MuteGrp_08) //"MuteGrp_08"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_MUTEGRP_8;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareMuteGrp08;
 
 
             // VCA panel switches.
             else if (this.Name == STR_VcaSetup) // "VcaSetup"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_NEW_BUTTON_VCA_SETUP;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareVcaGrpSetup;
             // DG panel switches.
             else if (this.Name == STR_DG_Setup) // "DelaygroupSetup"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_NEW_BUTTON_DG1_4_SETUP;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareDelayGrpSetup;
 
             // Monitor & Talkback panel switches.
             else if (this.Name == STR_MonitorSourceLR) //STR_MonitorSourceLR
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_MONITOR_SOURCE_LR;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.Hardware_MonitorSourceLR_SW;
             else if (this.Name == STR_OnSwLCR) // "OnSwLCR"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_LCR_ON_OFF;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.Hardware_LCR_On_SW;
             else if (this.Name == STR_SelectSwLCR) // "SelectSwLCR"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_LCR_SELECT;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.Hardware_LCR_Sel_SW;
 
             // Monitor & Source LR/C monitoring panel.
             else if (this.Name == STR_Mon_Src_LR) // "Mon_Src_LR"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_MONITOR_SOURCE_LR;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.Hardware_MonitorSourceLR_SW;
             else if (this.Name == STR_Mon_Src_C) // "SelectC_Sw"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_MONITOR_SOURCE_C;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.Hardware_MonitorSourceC_SW;
             // Monitoring ON/OFF.
             else if (this.Name == STR_Mono_Chk) // "MonoChkSw"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_MONITOR_MONO;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.Hardware_MonitorMonoChk_SW;
             else if (this.Name == STR_Phones_On) // "PhonesOnSw"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_PHONES_ONOFF;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.Hardware_PhonesOn_SW;
             else if (this.Name == STR_Monitor_On) // "MonitorOnSw"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_MONITOR_ONOFF;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.Hardware_MonitorOn_SW;
             else if (this.Name == STR_Monitor_Dim) // "MonitorDimSw"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_MONITOR_DIM;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.Hardware_MonitorDim_SW;
 
             // "SoloClearSwitch"
             else if (this.Name == STR_Solo_Clear)
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_SOLO_CLEAR;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HardwareSoloClear;
 
             // Talk_To_Bus 
             else if (this.Name == STR_TalkToBus) // "Talk_To_Bus"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_TALK_TO_BUS;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.Hardware_Talk_To_Bus_SW;
             else if (this.Name == STR_TalkToBuses) // "Talk_To_Buses"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_TALK_TO_GROUP;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.Hardware_Talk_To_Buses_SW;
             else if (this.Name == STR_Talkback_On) // "Talkback_On"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_TALKBACK_ONOFF;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.Hardware_Talkback_On_SW;
             else if (this.Name == STR_Ext_TB_To_Monitor) // "Ext_TB_To_Monitor"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_TALK_TO_MONITOR;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.Hardware_Ext_TB_To_Monitor_SW;
             else if (this.Name == STR_Ext_TB_To_Phones) // "Ext_TB_To_Phones"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_EXT_TB_TO_PHONES;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.Hardware_Ext_TB_To_Phones_SW;
             else if (this.Name == STR_Int_TB_To_Phones) // "Int_TB_To_Phones"
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_INT_TB_TO_PHONES;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.Hardware_Int_TB_To_Phones_SW;
 
             else if (this.Name == STR_Mute_All) // STR_Mute_All
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_MUTE_ALL;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.Hardware_MUTE_ALL_SW;
             else if (this.Name == STR_SIP) // STR_SIP
-                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.HWSW_BUTTON_SIP;
+                EncoderHardwareID = Galritra.Objects.BaseObject.HardwareEventIds.Hardware_S_I_P_SW;
 
             // This is always called, even when no name matched. In that case EncoderHardwareID is
             // whatever the caller passed in, which is 0 from both mouse handlers.

@@ -141,11 +141,11 @@ namespace Etype_CentreSurface
             }
             else if (ButtonName == "ExtTBMon")
             {
-                EncoderHardwareID = BaseObject.HardwareEventIds.Ext_TB_To_Monitor;
+                EncoderHardwareID = BaseObject.HardwareEventIds.Hardware_Ext_TB_To_Monitor_SW;
             }
             else if (ButtonName == "ExtTBPhones")
             {
-                EncoderHardwareID = BaseObject.HardwareEventIds.Ext_TB_To_Phones;
+                EncoderHardwareID = BaseObject.HardwareEventIds.Hardware_Ext_TB_To_Phones_SW;
             }
             else if (ButtonName == "TBtoPhones")
             {
@@ -195,7 +195,7 @@ namespace Etype_CentreSurface
         private void TBLevel_Changed(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             Slider Sld = (Slider)sender;
-            BaseObject.HardwareEventIds EncoderHardwareID = BaseObject.HardwareEventIds.Talkback_level;
+            BaseObject.HardwareEventIds EncoderHardwareID = BaseObject.HardwareEventIds.Hardware_Talkback_level;
 
             try
             {

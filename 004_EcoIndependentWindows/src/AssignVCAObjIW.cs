@@ -1,5 +1,6 @@
 using Galritra;
 using Galritra.Objects;
+using StateVariablesIds = Galritra.Objects.StateVariablesIds;
 using MelriRa.Properties;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using System;

@@ -280,7 +280,21 @@ namespace EcoIndependentWindows
             BusAF_LeftSource = 222,
             BusAF_RightSource = 223,
 
-            ProjectLocation = 224
+            ProjectLocation = 224,
+
+            // The block starts under the names the setup objects and window use.
+            BUS_1_NAME = BusA_LeftName,
+            BUS_1_CONTROL_MODE = BusA_LeftMode,
+            BUS_1_STEREO_MODE = BusA_WidthMode,
+            BUS_1_POST_PRE = BusA_LeftSource,
+            BusControlName = BusA_LeftName,
+            BusControlMode = BusA_LeftMode,
+            BusStereoMode = BusA_WidthMode,
+            BusPostPreMode = BusA_LeftSource,
+            UserSettingsPath = ProjectLocation,
+
+            // No state variable is kept for it, so its updates are logged as unknown.
+            BusesSetup_Channel_Selected = 225
         }
         /// <summary>
         /// For keys absent from the map, TryGetValue here and in the subclass yields null.

@@ -10,8 +10,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using Galritra.Data;
-using Galritra.EventHandlers;
-using Galritra.GbxControlClasses;
 using SharedResources;
 using Galritra;
 using Galritra.Objects;

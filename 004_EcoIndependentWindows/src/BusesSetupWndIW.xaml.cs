@@ -20,7 +20,6 @@ using System.Xml;
 using System.Xml.Linq;
 using System.Xml.XPath;
 
-using Galritra.Properties;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using Microsoft.Surface.Presentation.Controls;
 using System.Windows.Media.Animation;
@@ -144,6 +143,9 @@ namespace EcoIndependentWindows
 
         private Galritra.Objects.DeviceManager myDm;
         private BusesSetupObjIW busesSetupControl;
+        // The key list provider named in the window's resources (the XAML compiler makes no field
+        // for a resource).
+        private System.Windows.Data.XmlDataProvider ShowKeys { get { return (System.Windows.Data.XmlDataProvider)this.Resources["ShowKeys"]; } }
 
         /// <summary>
         /// Create a path just in case...

@@ -270,6 +270,9 @@ namespace EcoIndependentWindows
             CustomLayerLeftOffsett = 199,
             CustomLayerRightOffsett = 200,
 
+            // The names the window reads these under.
+            SV_CS_MULTI_CHANNEL_INDEX = CurrentStripIndex,
+            SV_CS_CHANNEL_NAME_STORAGE_PATH = ProjectLocation
         }
 
         private StateVarsString strCH1Name = new StateVarsString("chan 1", false, false);

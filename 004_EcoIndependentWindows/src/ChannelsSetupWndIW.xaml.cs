@@ -3,7 +3,6 @@ using Galritra.Objects;
 using MelriRa.Properties;
 using LorroFen;
 using CDC_Globals;
-using EcoIndependentWindows_Obj.EcoIndependentWindows;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using Microsoft.Surface.Presentation.Controls;
 using SharedUserControls;
@@ -62,6 +61,9 @@ namespace EcoIndependentWindows
             }
         }
 
+        // The key list provider named in the window's resources (the XAML compiler makes no field
+        // for a resource).
+        private System.Windows.Data.XmlDataProvider ShowKeys { get { return (System.Windows.Data.XmlDataProvider)this.Resources["ShowKeys"]; } }
         List<ChannelControl> MoveSelectedList = new List<ChannelControl>();
         List<ChannelControl> DeleteSelectedList = new List<ChannelControl>();
         Array DefaultList = Array.CreateInstance(typeof(ChannelControl), BaseObject.MaxInputChannels);

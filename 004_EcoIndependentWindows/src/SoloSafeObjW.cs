@@ -6,6 +6,7 @@ using System.Windows;
 using Galritra;
 using Galritra.Objects;
 using Galritra.Messages;
+using StateVarIDs = Galritra.Objects.StateVariablesIds.StateVariableIDs.AudioDeviceIDs;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 
 using MelriRa.Properties;
@@ -381,7 +382,7 @@ namespace EcoIndependentWindows
                 // Each channel name comes from that system input channel's name variable.
                 // SystemInputChannelNames needs at least MaxInputChannels entries, or the index
                 // throws.
-                AssChannelSoloChannels.AddAssignment(objname, BaseObject.SystemInputChannelNames[i], (ushort)StatevarRadioDestination.IpChannel1Name, (ushort)(ChannelsSvIds.Channel1Name + i), (ushort)(ChannelsSvIds.Channel1Name + i));
+                AssChannelSoloChannels.AddAssignment(objname, BaseObject.SystemInputChannelNames[i], (ushort)Galritra.Objects.StateVariablesIds.StateVariableIDs.InputChannelSvIds.ChannelName, (ushort)(ChannelsSvIds.Channel1Name + i), (ushort)(ChannelsSvIds.Channel1Name + i));
             }
             for (ushort i = 0; i < BaseObject.MaxInputChannels / 2; i++)
             {

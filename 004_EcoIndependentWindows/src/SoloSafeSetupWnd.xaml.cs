@@ -11,7 +11,6 @@ using System.Windows.Media.Animation;
 using Galritra;
 using Galritra.Objects;
 using Galritra.Messages;
-using Galritra.Events;
 
 namespace EcoIndependentWindows
 {

@@ -72,7 +72,10 @@ namespace EcoIndependentWindows
             LSet1,
             LSet2,
             RSet1,
-            RSet2
+            RSet2,
+
+            // The switch of the user button window.
+            SV_ID_USR_BT_WIN = UserOptionPage
         }; 
 
         public delegate void CommandHandler(ButtonSvIds SvID);
@@ -103,7 +106,7 @@ namespace EcoIndependentWindows
                 // The enum names only 8 mute slots. If MaxMuteGrps is above 8, the UserOption Add
                 // below throws ArgumentException on a duplicate key. Likewise, a MaxUserButtons
                 // above 40 collides with UserOptionPage (48).
-                var muteNameIndex = (ushort)(ButtonSvIds.MuteName1 + i);
+                var muteNameIndex = (ushort)((ushort)ButtonSvIds.MuteName1 + i);
                 SvMap.Add((ButtonSvIds)(muteNameIndex), muteNameSv);
                 muteNameSv.Parent = this;
             }
@@ -112,7 +115,7 @@ namespace EcoIndependentWindows
             for (int i = 0; i < MaxUserButtons; i++)
             {
                 var userButtonSv = new StateVarsString("UserOp", false, false);
-                var userButtonIndex = (ushort)(ButtonSvIds.UserOption1 + i);
+                var userButtonIndex = (ushort)((ushort)ButtonSvIds.UserOption1 + i);
                 SvMap.Add((ButtonSvIds)userButtonIndex, userButtonSv);
                 userButtonSv.Parent = this;
             }

@@ -233,7 +233,7 @@ namespace EcoIndependentWindows
             if (MsgBox.Result == MessageBoxResult.OK)
             {
 
-                // DefaultStartupDALRIVIK5 needs at least MaxUserButtons entries. Both the
+                // DefaultStartupCDC5 needs at least MaxUserButtons entries. Both the
                 // on-screen box and ButtonSetupControl are updated for each button.
                 for (int Count = 0; Count < BaseObject.MaxUserButtons; Count++)
                 {
@@ -241,9 +241,9 @@ namespace EcoIndependentWindows
 
                     if (ButtonBo == null) return;
 
-                    UpdateUserOptionBoxes(Count, UserOptionDataObj.DefaultStartupDALRIVIK5[Count]);
+                    UpdateUserOptionBoxes(Count, UserOptionDataObj.DefaultStartupCDC5[Count]);
 
-                    ButtonSetupControl.UpdateUserOption(Count, UserOptionDataObj.DefaultStartupDALRIVIK5[Count]);
+                    ButtonSetupControl.UpdateUserOption(Count, UserOptionDataObj.DefaultStartupCDC5[Count]);
                     // Drops any pending option, so the next button tap assigns nothing.
                     if (SelectedOption != null)
                     {

@@ -140,8 +140,8 @@ namespace Etype_AutoSurface
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.USBKeyName, SetUSBKeyName);
 
             // Command for Switch state variables
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowExport, OldCommandShowExport);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowImport, OldCommandShowImport);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowExport, OldCommandShowExport);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowImport, OldCommandShowImport);
             AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdPreLoadWindows, CommandPreLoadWindows);
             AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShutdownConfirm, CommandShutdownConfirm);
             // This is a string variable, not a switch. A non-empty value is the snapshot file name
@@ -208,13 +208,55 @@ namespace Etype_AutoSurface
 
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.VersionAuto);
 
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjDelete);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjActivate);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjRename);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjDelete);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjActivate);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjRename);
 
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowDelete);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowDelete);
             AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_NAME_SELECT_CMD);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowRename);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowRename);
+            // Variables the view models read and write (project, show, USB and cue-list commands).
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveCueList);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueListProject);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueListShow);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjExport);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjImport);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjNew);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjSave);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProject);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProject_CueShow);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowActivate);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowNew);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowSave);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdUsbFileDelete);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdUsbFileRename);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.Cmd_AutoManual);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CueListProject);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CueListProjectCmd);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CueListProjectListResponse);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CueListProjects);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CueListShow);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CueLoadStrCmd);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CurrentProject);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CurrentShow);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectCueList);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.RemoteCueCommandProject);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.AutoSurfaceToolsMode);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.ChangeEngineeDesk);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CueFilterListShowInstanceSW);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.DevEcoSwAuto);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.DeviceUI);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.In_ProjectAutoButtonPressed);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.NewProjectCode);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.NumberOfFx);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.NumberOfGroup);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.NumberOfMatrix);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.Out_ProjectAutoButtonPressed);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.PO_Visible);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.ResetAudio);
+            AttachBlockSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueListData);
+            AttachBlockSv(StateVariableIDs.AutoSurfaceDeviceIDs.RemoteCueCommandCueList);
+            AttachBlockSv(StateVariableIDs.AutoSurfaceDeviceIDs.VfxCueListCmd);
             // Runs after every variable is attached, so the parent link covers the whole map.
             SvMap.SetParent(this);
         }
@@ -714,7 +756,7 @@ namespace Etype_AutoSurface
         /// it does not exist yet. Identity comparison means passing a view model not held here
         /// exits all four.
         /// </summary>
-        private void ExitAnyOtherVMsExcept(Etype_AutoSurface.ViewModel.ViewModelBase myVM)
+        private void ExitAnyOtherVMsExcept(SharedUserControls.ViewModelBase myVM)
         {
             // "false" for discard/exit does not call back
             if (CueFiltersettingsVM != null && CueFiltersettingsVM != myVM)
@@ -1095,11 +1137,11 @@ namespace Etype_AutoSurface
                     MessageBoxWnd msgBox = null;
                     switch(result)
                     {
-                        case Utils.FileOperationResult.Failure:
+                        case Utils.FileOperationResult.Failed:
                             msgBox = MessageBoxWnd.GetMessagWnd(200, 0, 2);
                             msgBox.MessageBoxWind(App.ScreenIndex, STR_ActivateProject, STR_CouldNotActivateProject, MessageBoxButton.OK, MessageBoxWnd.MessageType.Warning, false);
                             break;
-                        case Utils.FileOperationResult.IntendedDestinationContainsNoFiles:
+                        case Utils.FileOperationResult.CannotActivateAProjectWithNoShows:
                             msgBox = MessageBoxWnd.GetMessagWnd(200, 0, 2);
                             msgBox.MessageBoxWind(App.ScreenIndex, STR_ActivateProject, STR_CannotActivateAProjectWithNoShows, MessageBoxButton.OK, MessageBoxWnd.MessageType.Warning, false);
                             break;
@@ -1135,11 +1177,11 @@ namespace Etype_AutoSurface
                     MessageBoxWnd msgBox = null;
                     switch(result)
                     {
-                        case Utils.FileOperationResult.Failure:
+                        case Utils.FileOperationResult.Failed:
                             msgBox = MessageBoxWnd.GetMessagWnd(200, 0, 2);
                             msgBox.MessageBoxWind(App.ScreenIndex, STR_DeleteProject, STR_CouldNotDeleteProject, MessageBoxButton.OK, MessageBoxWnd.MessageType.Warning, false);
                             break;
-                        case Utils.FileOperationResult.IntendedDestinationContainsFiles:
+                        case Utils.FileOperationResult.CannotDeleteAProjectThatContainsShows:
                             msgBox = MessageBoxWnd.GetMessagWnd(200, 0, 2);
                             msgBox.MessageBoxWind(App.ScreenIndex, STR_DeleteProject, STR_CannotDeleteAProjectThatContainsShows, MessageBoxButton.OK, MessageBoxWnd.MessageType.Warning, false);
                             break;
@@ -1175,11 +1217,11 @@ namespace Etype_AutoSurface
                     MessageBoxWnd msgBox = null;
                     switch(result)
                     {
-                        case Utils.FileOperationResult.FileNameAlreadyExists:
+                        case Utils.FileOperationResult.ProjectAlreadyExists:
                             msgBox = MessageBoxWnd.GetMessagWnd(200, 0, 2);
                             msgBox.MessageBoxWind(App.ScreenIndex, STR_Project, STR_ProjectAlreadyExists, MessageBoxButton.OK, MessageBoxWnd.MessageType.Warning, false);
                             break;
-                        case Utils.FileOperationResult.Failure:
+                        case Utils.FileOperationResult.Failed:
                             msgBox = MessageBoxWnd.GetMessagWnd(200, 0, 2);
                             msgBox.MessageBoxWind(App.ScreenIndex, STR_Project, STR_CouldNotCreateNewProject, MessageBoxButton.OK, MessageBoxWnd.MessageType.Warning, false);
                             break;
@@ -1209,11 +1251,11 @@ namespace Etype_AutoSurface
                     MessageBoxWnd msgBox = null;
                     switch(result)
                     {
-                        case Utils.FileOperationResult.FileNameAlreadyExists:
+                        case Utils.FileOperationResult.ProjectAlreadyExists:
                             msgBox = MessageBoxWnd.GetMessagWnd(200, 0, 2);
                             msgBox.MessageBoxWind(App.ScreenIndex, STR_RenameProject, STR_ProjectAlreadyExists, MessageBoxButton.OK, MessageBoxWnd.MessageType.Warning, false);
                             break;
-                        case Utils.FileOperationResult.Failure:
+                        case Utils.FileOperationResult.Failed:
                             msgBox = MessageBoxWnd.GetMessagWnd(200, 0, 2);
                             msgBox.MessageBoxWind(App.ScreenIndex, STR_RenameProject, STR_CouldNotRenameProject, MessageBoxButton.OK, MessageBoxWnd.MessageType.Warning, false);
                             break;
@@ -1252,7 +1294,7 @@ namespace Etype_AutoSurface
                             msgBox = MessageBoxWnd.GetMessagWnd(200, 0, 2);
                             msgBox.MessageBoxWind(App.ScreenIndex, STR_DeleteShow, STR_CannotDeleteTheOnlyShow, MessageBoxButton.OK, MessageBoxWnd.MessageType.Warning, false);
                             break;
-                        case Utils.FileOperationResult.Failure:
+                        case Utils.FileOperationResult.Failed:
                             msgBox = MessageBoxWnd.GetMessagWnd(200, 0, 2);
                             msgBox.MessageBoxWind(App.ScreenIndex, STR_DeleteShow, STR_CouldNotDeleteShow, MessageBoxButton.OK, MessageBoxWnd.MessageType.Warning, false);
                             break;
@@ -1287,15 +1329,15 @@ namespace Etype_AutoSurface
                     MessageBoxWnd msgBox = null;
                     switch(result)
                     {
-                        case Utils.FileOperationResult.InvalidFileVersion:
+                        case Utils.FileOperationResult.FileVersionIncompatible:
                             msgBox = MessageBoxWnd.GetMessagWnd(200, 0, 2);
                             msgBox.MessageBoxWind(App.ScreenIndex, STR_Import, STR_FileVersionIncompatible, MessageBoxButton.OK, MessageBoxWnd.MessageType.Error, false);
                             break;
-                        case Utils.FileOperationResult.CouldNotReadFile:
+                        case Utils.FileOperationResult.USBDevReadError:
                             msgBox = MessageBoxWnd.GetMessagWnd(200, 0, 2);
                             msgBox.MessageBoxWind(App.ScreenIndex, STR_Import, STR_USBDevReadError, MessageBoxButton.OK, MessageBoxWnd.MessageType.Error, false);
                             break;
-                        case Utils.FileOperationResult.Failure:
+                        case Utils.FileOperationResult.Failed:
                             msgBox = MessageBoxWnd.GetMessagWnd(200, 0, 2);
                             msgBox.MessageBoxWind(App.ScreenIndex, STR_Import, STR_CouldNotImportFile, MessageBoxButton.OK, MessageBoxWnd.MessageType.Error, false);
                             break;
@@ -1332,19 +1374,19 @@ namespace Etype_AutoSurface
 
                     switch(result)
                     {
-                        case Utils.FileOperationResult.Failure:
+                        case Utils.FileOperationResult.Failed:
                             msgBox = MessageBoxWnd.GetMessagWnd(200, 0, 2);
                             msgBox.MessageBoxWind(App.ScreenIndex, STR_Export, STR_CouldNotExport, MessageBoxButton.OK, MessageBoxWnd.MessageType.Warning, false);
                             break;
-                        case Utils.FileOperationResult.IntendedDestinationDoesNotExist:
+                        case Utils.FileOperationResult.NoDestinationDevice:
                             msgBox = MessageBoxWnd.GetMessagWnd(200, 0, 2);
                             msgBox.MessageBoxWind(App.ScreenIndex, STR_Export, STR_NoDestinationDevice, MessageBoxButton.OK, MessageBoxWnd.MessageType.Warning, false);
                             break;
-                        case Utils.FileOperationResult.DeviceIsWriteProtected:
+                        case Utils.FileOperationResult.DeviceWriteProtected:
                             msgBox = MessageBoxWnd.GetMessagWnd(200, 0, 2);
                             msgBox.MessageBoxWind(App.ScreenIndex, STR_Export, STR_DeviceWriteProtected, MessageBoxButton.OK, MessageBoxWnd.MessageType.Warning, false);
                             break;
-                        case Utils.FileOperationResult.DeviceIsFull:
+                        case Utils.FileOperationResult.DeviceFull:
                             msgBox = MessageBoxWnd.GetMessagWnd(200, 0, 2);
                             msgBox.MessageBoxWind(App.ScreenIndex, STR_Export, STR_DeviceFull, MessageBoxButton.OK, MessageBoxWnd.MessageType.Warning, false);
                             break;
@@ -1415,11 +1457,11 @@ namespace Etype_AutoSurface
                     MessageBoxWnd msgBox = null;
                     switch(result)
                     {
-                        case Utils.FileOperationResult.Failure:
+                        case Utils.FileOperationResult.Failed:
                             msgBox = MessageBoxWnd.GetMessagWnd(200, 0, 2);
                             msgBox.MessageBoxWind(App.ScreenIndex, STR_Show, STR_CouldNotCreateNewShow, MessageBoxButton.OK, MessageBoxWnd.MessageType.Warning, false);
                             break;
-                        case Utils.FileOperationResult.ShowNameAlreadyExists:
+                        case Utils.FileOperationResult.ShowAlreadyExists:
                             msgBox = MessageBoxWnd.GetMessagWnd(200, 0, 2);
                             msgBox.MessageBoxWind(App.ScreenIndex, STR_Show, STR_ShowNameAlreadyExists, MessageBoxButton.OK, MessageBoxWnd.MessageType.Warning, false);
                             break;
@@ -1449,11 +1491,11 @@ namespace Etype_AutoSurface
                     MessageBoxWnd msgBox = null;
                     switch (result)
                     {
-                        case Utils.FileOperationResult.ShowNameAlreadyExists:
+                        case Utils.FileOperationResult.ShowAlreadyExists:
                             msgBox = MessageBoxWnd.GetMessagWnd(200, 0, 2);
                             msgBox.MessageBoxWind(App.ScreenIndex, STR_Show, STR_ShowNameAlreadyExists, MessageBoxButton.OK, MessageBoxWnd.MessageType.Warning, false);
                             break;
-                        case Utils.FileOperationResult.Failure:
+                        case Utils.FileOperationResult.Failed:
                             msgBox = MessageBoxWnd.GetMessagWnd(200, 0, 2);
                             msgBox.MessageBoxWind(App.ScreenIndex, STR_Show, STR_CouldNotRenameShow, MessageBoxButton.OK, MessageBoxWnd.MessageType.Warning, false);
                             break;
@@ -1598,8 +1640,8 @@ namespace Etype_AutoSurface
                         // Reads the command and target flags from the header. Only a PutCues
                         // command is passed to the view models. Any other command still completes
                         // and discards the assembled message.
-                        CueRepository.GetXCueListHeaderInfo(xCueList, ref rCueCmd, ref isForThisPc, ref versionNo, ref isForMaster);
-                        if (rCueCmd == ConstStrings.RemoteCueCommand.PutCues)
+                        CueRepository.GetXCueListHeaderInfo(xCueList, out rCueCmd, out isForThisPc, out versionNo, out isForMaster);
+                        if (rCueCmd == ConstStrings.RemoteCueCommand.CueDisplay)
                         {
                             // These properties create their view models if needed, so all four
                             // receive the cues even if a panel was never opened.

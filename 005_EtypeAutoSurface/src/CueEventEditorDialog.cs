@@ -6,10 +6,8 @@ using System.Windows.Input;
 using Galritra.Data;
 using Galritra.Objects;
 using Etype_AutoSurface;
-using Etype_AutoSurface.Model;
 using Etype_AutoSurface.ViewModel;
 using SharedResources;
-using DALRIVIK_Globals;
 using System.Collections.Generic;
 
 namespace Etype_AutoSurface

@@ -9,11 +9,9 @@ using Galritra.Data;
 using Galritra.Objects;
 
 using Etype_AutoSurface;
-using Etype_AutoSurface.Model;
 using Etype_AutoSurface.ViewModel;
 
 using SharedResources;
-using Etype_AutoSurface.HelperClasses;
 using SharedUserControls;
 using System.Windows.Controls.Primitives;
 using Microsoft.Windows.Shell;

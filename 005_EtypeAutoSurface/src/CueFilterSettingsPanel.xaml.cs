@@ -10,7 +10,6 @@ using System.Windows.Shapes;
 using System.Windows.Threading;
 using Microsoft.Windows.Shell;
 using Etype_AutoSurface;
-using Etype_AutoSurface.Commands;
 using Etype_AutoSurface.ViewModel;
 using CueControls;
 using Galritra.Data;
@@ -214,7 +213,7 @@ namespace Etype_AutoSurface
                 //  If normal editing and item has been selected and clicked upon again, then clear all selections on CueList.
                 //  The 'selectedindex' is only tested because of possible error message below, but seems only to be 
                 //  possible for selectmode=multi anyway.
-                if ((myVM.EditCopyMode == CueFilterSettingsVM.EditCopyModes.NORMAL) && (CueListCtl.CueList.SelectedIndex == _DoubleClickedIndex))
+                if ((myVM.EditCopyMode == CueFilterSettingsVM.EditCopyModes.EDIT) && (CueListCtl.CueList.SelectedIndex == _DoubleClickedIndex))
                 {
                     CueListCtl.CueList.UnselectAll();
                     myVM.UnCheckAllFilterButtons();

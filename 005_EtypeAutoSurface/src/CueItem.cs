@@ -1,7 +1,7 @@
 using Galritra.Objects;
 using LorroFen;
 using LorroFen.DataAccess;
-using DALRIVIK_Globals;
+using LorroFen.Model;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using SharedResources;
 using System;
@@ -21,7 +21,7 @@ namespace Etype_AutoSurface
 	/// also define DependencyProperty ColourList that reflects the Mask property.
 	/// ColourList is defined to list the colours associated with the bits in the Mask.
 	/// </summary>
-	public class CueItem : Etype_AutoSurface.ViewModel.ViewModelBase, ListDragDrop.IDragDropListItem
+	public class CueItem : SharedUserControls.ViewModelBase, ListDragDrop.IDragDropListItem
 	{
 		// DependencyProperty
 		public static readonly DependencyProperty ColourListProperty =

@@ -7,7 +7,6 @@ using System.Xml.Linq;
 using Galritra.Objects;
 using LorroFen.DataAccess;
 using LorroFen.Model;
-using Galritra.Enums;
 using SharedResources;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 // ReSharper disable CheckNamespace
@@ -131,13 +130,13 @@ namespace Etype_AutoSurface
                 string cmd = "Undefined";
                 switch (Command)
                 {
-                    case ConstStrings.RemoteCueCommand.Remote_CueSeqChange:
+                    case ConstStrings.RemoteCueCommand.CueListSeqUpdate:
                         cmd = "CueListSeqUpdate";
                         break;
-                    case ConstStrings.RemoteCueCommand.Remote_SeqFilterUpdate:
+                    case ConstStrings.RemoteCueCommand.CueListFilterUpdate:
                         cmd = "CueListFilterUpdate";
                         break;
-                    case ConstStrings.RemoteCueCommand.Remote_CueEventUpdate:
+                    case ConstStrings.RemoteCueCommand.CueListEventsUpdate:
                         cmd = "CueEventsUpdate";
                         break;
                 }

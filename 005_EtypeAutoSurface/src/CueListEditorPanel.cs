@@ -8,14 +8,12 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Input;
 
-using Etype_AutoSurface.Model;
 using Etype_AutoSurface.ViewModel;
 using Microsoft.Windows.Shell;
 using Microsoft.Surface.Presentation.Controls;       // SurfaceListBox
 
 using Galritra;
 using Galritra.Data;
-using Galritra.Events;
 using Galritra.Objects;
 
 using SharedUserControls;

@@ -44,31 +44,31 @@ namespace Etype_AutoSurface
         {
             // Create a list of filters
             // Input Filters
-            Add(new Filter((ulong)StaticCueData.DataBitMask.Ip_IpAssignment, STR_InputAssignments, STR_InputCat, Colors.White, BaseObject.MaxInputChannels));
-            Add(new Filter((ulong)StaticCueData.DataBitMask.Ip_Phantom, STR_Phantom, STR_InputCat, Colors.Red, BaseObject.MaxInputChannels));
-            Add(new Filter((ulong)StaticCueData.DataBitMask.Ip_Gain, STR_IpGains, STR_InputCat, Colors.Green, BaseObject.MaxInputChannels));
-            Add(new Filter((ulong)StaticCueData.DataBitMask.Ip_EQ, STR_EQ, STR_InputCat, Colors.Cyan, BaseObject.MaxInputChannels));
-            Add(new Filter((ulong)StaticCueData.DataBitMask.Ip_Comp, STR_Compressor, STR_InputCat, Colors.Pink, BaseObject.MaxInputChannels));
-            Add(new Filter((ulong)StaticCueData.DataBitMask.Ip_Send, STR_SendReturnFilter, STR_InputCat, Colors.Yellow, BaseObject.MaxInputChannels));
-            Add(new Filter((ulong)StaticCueData.DataBitMask.Ip_AB, STR_ABToggle, STR_InputCat, Colors.DarkOrange, BaseObject.MaxInputChannels));
-            Add(new Filter((ulong)StaticCueData.DataBitMask.Ip_Inserts, STR_Inserts, STR_InputCat, Colors.SlateBlue, BaseObject.MaxInputChannels));
-            Add(new Filter((ulong)StaticCueData.DataBitMask.Ip_Mutes, STR_Mutes, STR_InputCat, Colors.Purple, BaseObject.MaxInputChannels));
+            Add(new Filter((ulong)AutoStateVars.eAutomationReplaytypes.InputAssignments, STR_InputAssignments, STR_InputCat, Colors.White, BaseObject.MaxInputChannels));
+            Add(new Filter((ulong)AutoStateVars.eAutomationReplaytypes.Phantom, STR_Phantom, STR_InputCat, Colors.Red, BaseObject.MaxInputChannels));
+            Add(new Filter((ulong)AutoStateVars.eAutomationReplaytypes.InputGains, STR_IpGains, STR_InputCat, Colors.Green, BaseObject.MaxInputChannels));
+            Add(new Filter((ulong)AutoStateVars.eAutomationReplaytypes.InputEQ, STR_EQ, STR_InputCat, Colors.Cyan, BaseObject.MaxInputChannels));
+            Add(new Filter((ulong)AutoStateVars.eAutomationReplaytypes.InputDynamicResponse, STR_Compressor, STR_InputCat, Colors.Pink, BaseObject.MaxInputChannels));
+            Add(new Filter((ulong)AutoStateVars.eAutomationReplaytypes.InputSends, STR_SendReturnFilter, STR_InputCat, Colors.Yellow, BaseObject.MaxInputChannels));
+            Add(new Filter((ulong)AutoStateVars.eAutomationReplaytypes.ABToggle, STR_ABToggle, STR_InputCat, Colors.DarkOrange, BaseObject.MaxInputChannels));
+            Add(new Filter((ulong)AutoStateVars.eAutomationReplaytypes.Inserts, STR_Inserts, STR_InputCat, Colors.SlateBlue, BaseObject.MaxInputChannels));
+            Add(new Filter((ulong)AutoStateVars.eAutomationReplaytypes.InputMuteButtons, STR_Mutes, STR_InputCat, Colors.Purple, BaseObject.MaxInputChannels));
             // Channel names belong to the Input group even though the flag carries a Crc prefix;
             // bus names below go under Output in the same way.
-            Add(new Filter((ulong)StaticCueData.DataBitMask.Crc_ChannelLabel, STR_ChannelNames, STR_InputCat, Colors.CornflowerBlue, BaseObject.MaxInputChannels));
-            Add(new Filter((ulong)StaticCueData.DataBitMask.Ip_BusAssignments, STR_BussAssignments, STR_InputCat, Colors.Crimson, BaseObject.MaxInputChannels));
-            Add(new Filter((ulong)StaticCueData.DataBitMask.Ip_DelayGroupAssignment, STR_DelayGroups, STR_InputCat, Colors.BlueViolet, BaseObject.MaxInputChannels));
-            Add(new Filter((ulong)StaticCueData.DataBitMask.Ip_Fader, STR_Faders, STR_InputCat, Colors.LawnGreen, BaseObject.MaxInputChannels));
-            Add(new Filter((ulong)StaticCueData.DataBitMask.Ip_AutoFader, STR_AutoFader, STR_InputCat, Colors.IndianRed, BaseObject.MaxInputChannels));
+            Add(new Filter((ulong)AutoStateVars.eAutomationReplaytypes.InputChannelNames, STR_ChannelNames, STR_InputCat, Colors.CornflowerBlue, BaseObject.MaxInputChannels));
+            Add(new Filter((ulong)AutoStateVars.eAutomationReplaytypes.InputBussAssignments, STR_BussAssignments, STR_InputCat, Colors.Crimson, BaseObject.MaxInputChannels));
+            Add(new Filter((ulong)AutoStateVars.eAutomationReplaytypes.DelayGroups, STR_DelayGroups, STR_InputCat, Colors.BlueViolet, BaseObject.MaxInputChannels));
+            Add(new Filter((ulong)AutoStateVars.eAutomationReplaytypes.InputFaders, STR_Faders, STR_InputCat, Colors.LawnGreen, BaseObject.MaxInputChannels));
+            Add(new Filter((ulong)AutoStateVars.eAutomationReplaytypes.InputFadersXfade, STR_AutoFader, STR_InputCat, Colors.IndianRed, BaseObject.MaxInputChannels));
             
             // Output Filters
-            Add(new Filter((ulong)StaticCueData.DataBitMask.Op_Trim, STR_OutputTrim, STR_OutputCat, Colors.Gray, BaseObject.MaxOutputChannels));
-            Add(new Filter((ulong)StaticCueData.DataBitMask.Op_EQ, STR_EQ, STR_OutputCat, Colors.Fuchsia, BaseObject.MaxOutputChannels));
-            Add(new Filter((ulong)StaticCueData.DataBitMask.Op_Comp, STR_Compressor, STR_OutputCat, Colors.DarkSlateBlue, BaseObject.MaxOutputChannels));
-            Add(new Filter((ulong)StaticCueData.DataBitMask.Op_Send, STR_SendReturnFilter, STR_OutputCat, Colors.NavajoWhite, BaseObject.MaxOutputChannels));
-            Add(new Filter((ulong)StaticCueData.DataBitMask.Op_Mute, STR_Mutes, STR_OutputCat, Colors.Tomato, BaseObject.MaxOutputChannels));
-            Add(new Filter((ulong)StaticCueData.DataBitMask.Crc_BusLabel, STR_BusNames, STR_OutputCat, Colors.DarkSlateGray, BaseObject.MaxOutputChannels));
-            Add(new Filter((ulong)StaticCueData.DataBitMask.Op_Fader, STR_Faders, STR_OutputCat, Colors.Orange, BaseObject.MaxOutputChannels));
+            Add(new Filter((ulong)AutoStateVars.eAutomationReplaytypes.OutputGains, STR_OutputTrim, STR_OutputCat, Colors.Gray, BaseObject.MaxOutputChannels));
+            Add(new Filter((ulong)AutoStateVars.eAutomationReplaytypes.OutputEQ, STR_EQ, STR_OutputCat, Colors.Fuchsia, BaseObject.MaxOutputChannels));
+            Add(new Filter((ulong)AutoStateVars.eAutomationReplaytypes.OutputDynamicResponse, STR_Compressor, STR_OutputCat, Colors.DarkSlateBlue, BaseObject.MaxOutputChannels));
+            Add(new Filter((ulong)AutoStateVars.eAutomationReplaytypes.OutputSends, STR_SendReturnFilter, STR_OutputCat, Colors.NavajoWhite, BaseObject.MaxOutputChannels));
+            Add(new Filter((ulong)AutoStateVars.eAutomationReplaytypes.OutputMuteButtons, STR_Mutes, STR_OutputCat, Colors.Tomato, BaseObject.MaxOutputChannels));
+            Add(new Filter((ulong)AutoStateVars.eAutomationReplaytypes.OutputChanNames, STR_BusNames, STR_OutputCat, Colors.DarkSlateGray, BaseObject.MaxOutputChannels));
+            Add(new Filter((ulong)AutoStateVars.eAutomationReplaytypes.OutputFaders, STR_Faders, STR_OutputCat, Colors.Orange, BaseObject.MaxOutputChannels));
         }
 
         /// <summary>

@@ -6,7 +6,6 @@ using System.Windows.Media;
 using System.Windows.Markup;
 using System.Xml;
 using MelriRa;
-using Galritra.Enums;
 using Galritra.Objects;
 using System.Globalization;
 using System.Threading;

@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using Etype_AutoSurface.ViewModel;
+using SharedUserControls;
 
 namespace Etype_AutoSurface{
     /// <summary>

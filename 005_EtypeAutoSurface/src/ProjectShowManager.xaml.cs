@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
 using Etype_AutoSurface.ViewModel;
+using SharedUserControls;
 using Microsoft.Windows.Shell;
 
 namespace Etype_AutoSurface {

@@ -71,7 +71,7 @@ namespace Etype_CentreSurface
                 for (int i = 0; i < SvCount; i++)
                 {
                     // A table type with no case here is skipped and its ID never enters SvMap.
-                    switch (SvIdInitTable[i].AutoSvType)
+                    switch ((AutoStateVarsTypes)SvIdInitTable[i].AutoSvType)
                     {
 
                         case AutoStateVarsTypes.AutoSvByte:

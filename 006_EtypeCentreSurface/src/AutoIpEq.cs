@@ -82,7 +82,7 @@ namespace Etype_CentreSurface
             {
                 for (var i = 0; i < BuilderCount; i++)
                 {
-                    UInt16 typ = SvIdInitTable[i].AutoSvType;
+                    uint typ = SvIdInitTable[i].AutoSvType;
                     // Only type codes 0 to 4, 6 and 7 build a variable. A row with any other code
                     // adds no entry, so getAutoSV and the other lookups return null for that id.
                     // The table here uses only 1 to 4.
@@ -459,13 +459,27 @@ namespace Etype_CentreSurface
     public class cSvDataTable
     {
 
+        /// <summary>
+        /// The state variable type of a row, for the tables that name it by this enum.
+        /// </summary>
+        public enum SV_Type
+        {
+            cBoolSv = 1,
+            cFloatSv,
+            cGainSv,
+            cQSv,
+            cStringSv,
+            cSwitchSv,
+            cTimeSv,
+        }
+
         public ushort AutoSvID { get; set; }
-        public ushort AutoSvType { get; set; }
+        public uint AutoSvType { get; set; }
         public string AutoXmlTag { get; set; }
         public Galritra.Objects.AutoStateVars.eAutomationReplaytypes ReplayScope { get; set; }
         public bool SaveInCueFile { get; set; }
 
-        public cSvDataTable(ushort pAutoSvID, ushort pAutoSvType, string pAutoXmlTag, Galritra.Objects.AutoStateVars.eAutomationReplaytypes pReplayScope = Galritra.Objects.AutoStateVars.eAutomationReplaytypes.ALL_FUNC
+        public cSvDataTable(ushort pAutoSvID, uint pAutoSvType, string pAutoXmlTag, Galritra.Objects.AutoStateVars.eAutomationReplaytypes pReplayScope = Galritra.Objects.AutoStateVars.eAutomationReplaytypes.ALL_FUNC
             , bool pSaveInCue = true)
         {
             this.AutoSvID = pAutoSvID;
@@ -473,6 +487,18 @@ namespace Etype_CentreSurface
             this.AutoXmlTag = pAutoXmlTag;
             this.ReplayScope = pReplayScope;
             this.SaveInCueFile = pSaveInCue;
+        }
+
+        public cSvDataTable(ushort pAutoSvID, SV_Type pAutoSvType, string pAutoXmlTag, Galritra.Objects.AutoStateVars.eAutomationReplaytypes pReplayScope = Galritra.Objects.AutoStateVars.eAutomationReplaytypes.ALL_FUNC
+            , bool pSaveInCue = true)
+            : this(pAutoSvID, (uint)pAutoSvType, pAutoXmlTag, pReplayScope, pSaveInCue)
+        {
+        }
+
+        public cSvDataTable(ushort pAutoSvID, AutoStateVarsTypes pAutoSvType, string pAutoXmlTag, Galritra.Objects.AutoStateVars.eAutomationReplaytypes pReplayScope = Galritra.Objects.AutoStateVars.eAutomationReplaytypes.ALL_FUNC
+            , bool pSaveInCue = true)
+            : this(pAutoSvID, (uint)pAutoSvType, pAutoXmlTag, pReplayScope, pSaveInCue)
+        {
         }
     }
 }

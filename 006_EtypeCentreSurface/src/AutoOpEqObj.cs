@@ -232,7 +232,7 @@ namespace Etype_CentreSurface
                 // later lookups for the rest return null.
                 for (int svIndex = 0; svIndex < tableSize; svIndex++)
                 {
-                    ushort svType = SvIdInitTable[svIndex].AutoSvType;
+                    uint svType = SvIdInitTable[svIndex].AutoSvType;
                     // A row whose type has no case here is skipped silently, so SvMap gets no
                     // entry for that ID.
                     switch (svType)

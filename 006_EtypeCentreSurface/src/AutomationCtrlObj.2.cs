@@ -56,7 +56,7 @@ namespace Etype_CentreSurface
                             ExtraLeft_01.updateSwitchStatus(0);
                         }
                         break;
-                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.SC_ExtraLeft_02:
+                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.ExtraLeft_02:
                         // These two keys keep no state variable; the switch status itself is the
                         // stored on/off value.
                         if (ExtraLeft_02.getSwitchStatus() == 0)
@@ -68,7 +68,7 @@ namespace Etype_CentreSurface
                             ExtraLeft_02.updateSwitchStatus(0);
                         }
                         break;
-                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.SC_ExtraLeft_03:
+                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.ExtraLeft_03:
                         if (ExtraLeft_03.getSwitchStatus() == 0)
                         {
                             ExtraLeft_03.updateSwitchStatus(1);
@@ -165,34 +165,34 @@ namespace Etype_CentreSurface
                 char ch = '-';
                 switch (SvID)
                 {
-                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NumberPad_Zero:
+                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NumberPad0:
                         ch = '0';
                         break;
-                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NumberPad_One:
+                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NumberPad1:
                         ch = '1';
                         break;
-                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NumberPad_Two:
+                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NumberPad2:
                         ch = '2';
                         break;
-                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NumberPad_Three:
+                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NumberPad3:
                         ch = '3';
                         break;
-                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NumberPad_Four:
+                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NumberPad4:
                         ch = '4';
                         break;
-                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NumberPad_Five:
+                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NumberPad5:
                         ch = '5';
                         break;
-                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NumberPad_Six:
+                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NumberPad6:
                         ch = '6';
                         break;
-                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NumberPad_Seven:
+                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NumberPad7:
                         ch = '7';
                         break;
-                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NumberPad_Eight:
+                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NumberPad8:
                         ch = '8';
                         break;
-                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NumberPad_Nine:
+                    case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NumberPad9:
                         ch = '9';
                         break;
                     case (int)StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NumberPad_DecimalPoint:

@@ -57,44 +57,44 @@ namespace Etype_CentreSurface
             // Each switch state variable starts at 0 and is entered into both maps under one ID.
             // This way the handler found for an ID belongs to the state variable stored under that
             // ID.
-            svMap.Add(Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.MENU_SWITCH_STATE, MenuSwitchSV);
+            svMap.Add(Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.MenuSwitch, MenuSwitchSV);
             // The handler map is keyed by the ID cast to ushort, while svMap uses the enum itself,
             // so each pair of calls must pass the same ID. The cast is unchecked, so an enum value
             // above 65535 would wrap onto another key. Dictionary.Add throws ArgumentException if
             // the same ID is added twice to either map.
-            svFunctionMap.Add((ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.MENU_SWITCH_STATE, MenuSwitchFunction);
+            svFunctionMap.Add((ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.MenuSwitch, MenuSwitchFunction);
 
             BackSwitchSV = new Galritra.Objects.StateVarsSwitch(0);
-            svMap.Add(Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.BACK_SWITCH_STATE, BackSwitchSV);
-            svFunctionMap.Add((ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.BACK_SWITCH_STATE, BackSwitchFunction);
+            svMap.Add(Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.BackSwitch, BackSwitchSV);
+            svFunctionMap.Add((ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.BackSwitch, BackSwitchFunction);
 
             CueListSwitchSV = new Galritra.Objects.StateVarsSwitch(0);
-            svMap.Add(Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.CUE_SWITCH_STATE, CueListSwitchSV);
-            svFunctionMap.Add((ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.CUE_SWITCH_STATE, CueSwitchFunction);
+            svMap.Add(Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.CueListSwitch, CueListSwitchSV);
+            svFunctionMap.Add((ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.CueListSwitch, CueSwitchFunction);
 
             CueListPressHoldSV = new Galritra.Objects.StateVarsSwitch(0);
-            svMap.Add(Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.CUE_PRESS_N_HOLD_SWITCH_STATE, CueListPressHoldSV);
-            svFunctionMap.Add((ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.CUE_PRESS_N_HOLD_SWITCH_STATE, CuePressandHoldSwitchFunction);
+            svMap.Add(Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.CueListPressandHoldSwitch, CueListPressHoldSV);
+            svFunctionMap.Add((ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.CueListPressandHoldSwitch, CuePressandHoldSwitchFunction);
 
             StoreSwitchSV = new Galritra.Objects.StateVarsSwitch(0);
-            svMap.Add(Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.STORE_SWITCH_STATE, StoreSwitchSV);
-            svFunctionMap.Add((ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.STORE_SWITCH_STATE, StoreSwitchFunction);
+            svMap.Add(Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.StoreSwitch, StoreSwitchSV);
+            svFunctionMap.Add((ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.StoreSwitch, StoreSwitchFunction);
 
             LastSwitchSV = new Galritra.Objects.StateVarsSwitch(0);
-            svMap.Add(Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.LAST_SWITCH_STATE, LastSwitchSV);
-            svFunctionMap.Add((ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.LAST_SWITCH_STATE, LastSwitchFunction);
+            svMap.Add(Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.LastSwitch, LastSwitchSV);
+            svFunctionMap.Add((ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.LastSwitch, LastSwitchFunction);
 
             NextSwitchSV = new Galritra.Objects.StateVarsSwitch(0);
-            svMap.Add(Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NEXT_SWITCH_STATE,NextSwitchSV);
-            svFunctionMap.Add((ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NEXT_SWITCH_STATE, NextSwitchFunction);
+            svMap.Add(Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NextSwitch,NextSwitchSV);
+            svFunctionMap.Add((ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.NextSwitch, NextSwitchFunction);
 
             UpSwitchSV = new Galritra.Objects.StateVarsSwitch(0);
-            svMap.Add(Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.UP_SWITCH_STATE, UpSwitchSV);
-            svFunctionMap.Add((ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.UP_SWITCH_STATE, UpSwitchFunction);
+            svMap.Add(Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.UpSwitch, UpSwitchSV);
+            svFunctionMap.Add((ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.UpSwitch, UpSwitchFunction);
 
             DownSwitchSV = new Galritra.Objects.StateVarsSwitch(0);
-            svMap.Add(Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.DOWN_SWITCH_STATE, DownSwitchSV);
-            svFunctionMap.Add((ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.DOWN_SWITCH_STATE, DownSwitchFunction);
+            svMap.Add(Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.DownSwitch, DownSwitchSV);
+            svFunctionMap.Add((ushort)Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutomationCtrIds.DownSwitch, DownSwitchFunction);
 
 
             // num pad special state variables
@@ -136,7 +136,7 @@ namespace Etype_CentreSurface
                 Galritra.Objects.BaseObject.AutomationControlNames[0],
                 Galritra.Objects.SwitchDrv.SwitchColours.SWITCH_COLOUR_GREEN,
                 Galritra.Objects.SwitchDrv.SwitchColours.SWITCH_COLOUR_MAGENTA,
-                Galritra.Objects.BaseObject.MonitorSwitchRef.MENU_SWITCH,
+                Galritra.Objects.BaseObject.MonitorSwitchRef.AutoMenu,
                 DM.MyMainWindows.Menu_Button
                 , Galritra.Objects.SwitchObj.SwitchModes.REPEATING_SWITCH
                 );
@@ -148,7 +148,7 @@ namespace Etype_CentreSurface
                Galritra.Objects.BaseObject.AutomationControlNames[1],
                Galritra.Objects.SwitchDrv.SwitchColours.SWITCH_COLOUR_GREEN,
                Galritra.Objects.SwitchDrv.SwitchColours.SWITCH_COLOUR_YELLOW,
-               Galritra.Objects.BaseObject.MonitorSwitchRef.BACK_SWITCH,
+               Galritra.Objects.BaseObject.MonitorSwitchRef.AutoBack,
                DM.MyMainWindows.Back_Button
                 , Galritra.Objects.SwitchObj.SwitchModes.REPEATING_SWITCH
                );
@@ -157,7 +157,7 @@ namespace Etype_CentreSurface
               Galritra.Objects.BaseObject.AutomationControlNames[2],
               Galritra.Objects.SwitchDrv.SwitchColours.SWITCH_COLOUR_GREEN,
               Galritra.Objects.SwitchDrv.SwitchColours.SWITCH_COLOUR_CYAN,
-              Galritra.Objects.BaseObject.MonitorSwitchRef.CUE_SWITCH,
+              Galritra.Objects.BaseObject.MonitorSwitchRef.AutoCue,
               DM.MyMainWindows.Cue_Button
                , Galritra.Objects.SwitchObj.SwitchModes.REPEATING_SWITCH
               );
@@ -169,7 +169,7 @@ namespace Etype_CentreSurface
                 Galritra.Objects.BaseObject.AutomationControlNames[3],
                 Galritra.Objects.SwitchDrv.SwitchColours.SWITCH_COLOUR_GREEN,
                 Galritra.Objects.SwitchDrv.SwitchColours.SWITCH_COLOUR_MAGENTA,
-                Galritra.Objects.BaseObject.MonitorSwitchRef.STORE_SWITCH,
+                Galritra.Objects.BaseObject.MonitorSwitchRef.AutoStore,
                 DM.MyMainWindows.Store_Button
                 , Galritra.Objects.SwitchObj.SwitchModes.REPEATING_SWITCH
                 );
@@ -179,7 +179,7 @@ namespace Etype_CentreSurface
                Galritra.Objects.BaseObject.AutomationControlNames[4],
                Galritra.Objects.SwitchDrv.SwitchColours.SWITCH_COLOUR_GREEN,
                Galritra.Objects.SwitchDrv.SwitchColours.SWITCH_COLOUR_YELLOW,
-               Galritra.Objects.BaseObject.MonitorSwitchRef.PREV,
+               Galritra.Objects.BaseObject.MonitorSwitchRef.AutoLast,
                DM.MyMainWindows.Last_Button
                 , Galritra.Objects.SwitchObj.SwitchModes.REPEATING_SWITCH
                );
@@ -188,7 +188,7 @@ namespace Etype_CentreSurface
                Galritra.Objects.BaseObject.AutomationControlNames[5],
                Galritra.Objects.SwitchDrv.SwitchColours.SWITCH_COLOUR_GREEN,
                Galritra.Objects.SwitchDrv.SwitchColours.SWITCH_COLOUR_MAGENTA,
-               Galritra.Objects.BaseObject.MonitorSwitchRef.NEXT,
+               Galritra.Objects.BaseObject.MonitorSwitchRef.AutoNext,
                DM.MyMainWindows.Next_Button
                 , Galritra.Objects.SwitchObj.SwitchModes.REPEATING_SWITCH
                );
@@ -199,7 +199,7 @@ namespace Etype_CentreSurface
                 Galritra.Objects.BaseObject.AutomationControlNames[6],
                Galritra.Objects.SwitchDrv.SwitchColours.SWITCH_COLOUR_GREEN,
                Galritra.Objects.SwitchDrv.SwitchColours.SWITCH_COLOUR_RED,
-               Galritra.Objects.BaseObject.MonitorSwitchRef.UP,
+               Galritra.Objects.BaseObject.MonitorSwitchRef.AutoUp,
                DM.MyMainWindows.Up_Button
                 , Galritra.Objects.SwitchObj.SwitchModes.REPEATING_SWITCH
                );

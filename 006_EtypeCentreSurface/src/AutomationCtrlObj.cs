@@ -191,8 +191,8 @@ namespace Etype_CentreSurface
             svFunctionMap.Add((ushort)AutomationCtrIds.ExtraBottom_01, ExtraKeysFunction); 
 
             ExtraBtm_Flip02SV = new StateVarsSwitch(0, false, false);
-            svMap.Add(AutomationCtrIds.ExtraBtm_Flip02, ExtraBtm_Flip02SV);
-            svFunctionMap.Add((ushort)AutomationCtrIds.ExtraBtm_Flip02, ExtraKeysFunction); 
+            svMap.Add(AutomationCtrIds.ExtraBtm_02_btnFlip, ExtraBtm_Flip02SV);
+            svFunctionMap.Add((ushort)AutomationCtrIds.ExtraBtm_02_btnFlip, ExtraKeysFunction); 
 
             ExtraBottom_03SV = new StateVarsSwitch(0, false, false);
             svMap.Add(AutomationCtrIds.ExtraBottom_03, ExtraBottom_03SV);
@@ -417,19 +417,19 @@ namespace Etype_CentreSurface
         /// </summary>
         void AddNumberPadSwitches()
         {
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.Update, AutomationControlNames[(int)ControlNameIndex.UpdateSwitch]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.Numpad0, AutomationControlNames[(int)ControlNameIndex.NumberPad0]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.Numpad1, AutomationControlNames[(int)ControlNameIndex.NumberPad1]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.Numpad2, AutomationControlNames[(int)ControlNameIndex.NumberPad2]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.Numpad3, AutomationControlNames[(int)ControlNameIndex.NumberPad3]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.Numpad4, AutomationControlNames[(int)ControlNameIndex.NumberPad4]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.Numpad5, AutomationControlNames[(int)ControlNameIndex.NumberPad5]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.Numpad6, AutomationControlNames[(int)ControlNameIndex.NumberPad6]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.Numpad7, AutomationControlNames[(int)ControlNameIndex.NumberPad7]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.Numpad8, AutomationControlNames[(int)ControlNameIndex.NumberPad8]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.Numpad9, AutomationControlNames[(int)ControlNameIndex.NumberPad9]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.NumpadEX1, AutomationControlNames[(int)ControlNameIndex.NumberPadEX1]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.NumpadEX2, AutomationControlNames[(int)ControlNameIndex.NumberPadEX2]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUPDATE, AutomationControlNames[(int)ControlNameIndex.UpdateSwitch]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpad0, AutomationControlNames[(int)ControlNameIndex.NumberPad0]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpad1, AutomationControlNames[(int)ControlNameIndex.NumberPad1]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpad2, AutomationControlNames[(int)ControlNameIndex.NumberPad2]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpad3, AutomationControlNames[(int)ControlNameIndex.NumberPad3]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpad4, AutomationControlNames[(int)ControlNameIndex.NumberPad4]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpad5, AutomationControlNames[(int)ControlNameIndex.NumberPad5]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpad6, AutomationControlNames[(int)ControlNameIndex.NumberPad6]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpad7, AutomationControlNames[(int)ControlNameIndex.NumberPad7]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpad8, AutomationControlNames[(int)ControlNameIndex.NumberPad8]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpad9, AutomationControlNames[(int)ControlNameIndex.NumberPad9]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpadEX1, AutomationControlNames[(int)ControlNameIndex.NumberPadEX1]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareNumpadEX2, AutomationControlNames[(int)ControlNameIndex.NumberPadEX2]);
         }
 
         /// <summary>
@@ -439,12 +439,12 @@ namespace Etype_CentreSurface
         /// </summary>
         void AddExtraHardwareSwitches()
         {
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.XtraLeft01, AutomationControlNames[(int)ControlNameIndex.ExtraLeft_01]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.XtraLeft02, AutomationControlNames[(int)ControlNameIndex.ExtraLeft_02]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.XtraLeft03, AutomationControlNames[(int)ControlNameIndex.ExtraLeft_03]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.XtraBtm01, AutomationControlNames[(int)ControlNameIndex.ExtraBottom_01]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.XtraBtmFlip02, AutomationControlNames[(int)ControlNameIndex.ExtraBtm_Flip02]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.XtraBtm03, AutomationControlNames[(int)ControlNameIndex.ExtraBottom_03]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.ExtraLeft_01, AutomationControlNames[(int)ControlNameIndex.ExtraLeft_01]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.ExtraLeft_02, AutomationControlNames[(int)ControlNameIndex.ExtraLeft_02]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.ExtraLeft_03, AutomationControlNames[(int)ControlNameIndex.ExtraLeft_03]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.ExtraBottom_01, AutomationControlNames[(int)ControlNameIndex.ExtraBottom_01]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.ExtraBottom_02, AutomationControlNames[(int)ControlNameIndex.ExtraBtm_Flip02]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.ExtraBottom_03, AutomationControlNames[(int)ControlNameIndex.ExtraBottom_03]);
         }
 
         /// <summary>
@@ -489,7 +489,7 @@ namespace Etype_CentreSurface
                 ExtraBottom_03.SurfaceSubscription(ExtraBottom_03.SvMap, (ushort)TabIds.NA_AllAutomationControllerObjects, (ushort)AutomationCtrIds.ExtraBottom_03, this.Handle, Parent.DeviceServerID);
                 // The flip button's switch field, ExtraBtm_02_btnFlip, is named differently from
                 // its id and state variable, ExtraBtm_Flip02. Both refer to the same control.
-                ExtraBtm_02_btnFlip.SurfaceSubscription(ExtraBtm_02_btnFlip.SvMap, (ushort)TabIds.NA_AllAutomationControllerObjects, (ushort)AutomationCtrIds.ExtraBtm_Flip02, this.Handle, Parent.DeviceServerID); 
+                ExtraBtm_02_btnFlip.SurfaceSubscription(ExtraBtm_02_btnFlip.SvMap, (ushort)TabIds.NA_AllAutomationControllerObjects, (ushort)AutomationCtrIds.ExtraBtm_02_btnFlip, this.Handle, Parent.DeviceServerID); 
             }
         }
     }

@@ -224,7 +224,7 @@ namespace Etype_CentreSurface
                         DecodeMessage(message, GetSV(svID));
                         // Logged after DecodeMessage, so the log shows the lock state the message
                         // has just set.
-                        if (svID == StateVariableIDs.CentreSurfaceDeviceIDs.CommandLockSurface)
+                        if (svID == StateVariableIDs.CentreSurfaceDeviceIDs.CmdLockSurface)
                             Logger.Write($"CommandLockSurface = '{SurfaceLocked}'");
 
                         if (svID == StateVariableIDs.CentreSurfaceDeviceIDs.ModifierKeys)

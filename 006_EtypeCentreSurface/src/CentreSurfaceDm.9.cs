@@ -53,11 +53,11 @@ namespace Etype_CentreSurface
         {
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.SelectedRename, null, " ");
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.SelectedDelete, null, " ");
-            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ShowRename, null, " ");
-            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ShowDelete, null, " ");
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.CmdShowRename, null, " ");
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.CmdShowDelete, null, " ");
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProjectRename, null, " ");
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProjectDelete, null, " ");
-            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ShowNew, null, " ");
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.CmdShowNew, null, " ");
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProjectNew, null, " ");
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.LoadedShowDetails, null, " ");
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.LoadedProjectDetails, null, " ");
@@ -85,7 +85,7 @@ namespace Etype_CentreSurface
             // CueListCuesUpdated.
             AttachBlockSv(StateVariableIDs.CentreSurfaceDeviceIDs.ShowsListing, null, null);
             AttachBlockSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProjectsListing, new EventHandler<SvEventArgs>(CueListCuesUpdated), null);
-            AttachStringSv(CentreSurfaceDeviceIDs.CommandCueListProject, new EventHandler<SvEventArgs>(CommandCueListProject), " ");
+            AttachStringSv(CentreSurfaceDeviceIDs.CmdCueListProject, new EventHandler<SvEventArgs>(CommandCueListProject), " ");
             AttachStringSv(CentreSurfaceDeviceIDs.CommandCueListCues, new EventHandler<SvEventArgs>(CommandCueListCues), " ");
             AttachStringSv(CentreSurfaceDeviceIDs.CommandProjNew, new EventHandler<SvEventArgs>(CommandProjNew), " ");
             AttachStringSv(CentreSurfaceDeviceIDs.CommandProjActivate, new EventHandler<SvEventArgs>(CommandProjActivate), " ");
@@ -95,15 +95,15 @@ namespace Etype_CentreSurface
             AttachStringSv(CentreSurfaceDeviceIDs.CommandProjExport, new EventHandler<SvEventArgs>(CommandProjExport), " ");
             AttachStringSv(CentreSurfaceDeviceIDs.CommandProjDelete, new EventHandler<SvEventArgs>(CommandProjDelete), " ");
             AttachStringSv(CentreSurfaceDeviceIDs.CommandProjSelect, new EventHandler<SvEventArgs>(CommandProjSelect), " ");
-            AttachStringSv(CentreSurfaceDeviceIDs.CommandShowNew, new EventHandler<SvEventArgs>(CommandShowNew), " ");
-            AttachStringSv(CentreSurfaceDeviceIDs.CommandShowActivate, new EventHandler<SvEventArgs>(CommandShowActivate), " ");
-            AttachStringSv(CentreSurfaceDeviceIDs.CommandShowRename, new EventHandler<SvEventArgs>(CommandShowRename), " ");
-            AttachStringSv(CentreSurfaceDeviceIDs.CommandShowSave, new EventHandler<SvEventArgs>(CommandShowSave), " ");
-            AttachStringSv(CentreSurfaceDeviceIDs.CommandShowImport, new EventHandler<SvEventArgs>(CommandShowImport), " ");
-            AttachStringSv(CentreSurfaceDeviceIDs.CommandShowExport, new EventHandler<SvEventArgs>(CommandShowExport), " ");
-            AttachStringSv(CentreSurfaceDeviceIDs.CommandShowDelete, new EventHandler<SvEventArgs>(CommandShowDelete), " ");
-            AttachStringSv(CentreSurfaceDeviceIDs.CommandUsbFileRename, new EventHandler<SvEventArgs>(CommandUsbFileRename), " ");
-            AttachStringSv(CentreSurfaceDeviceIDs.CommandUsbFileDelete, new EventHandler<SvEventArgs>(CommandUsbFileDelete), " ");
+            AttachStringSv(CentreSurfaceDeviceIDs.CmdShowNew, new EventHandler<SvEventArgs>(CommandShowNew), " ");
+            AttachStringSv(CentreSurfaceDeviceIDs.CmdShowActivate, new EventHandler<SvEventArgs>(CommandShowActivate), " ");
+            AttachStringSv(CentreSurfaceDeviceIDs.CmdShowRename, new EventHandler<SvEventArgs>(CommandShowRename), " ");
+            AttachStringSv(CentreSurfaceDeviceIDs.CmdShowSave, new EventHandler<SvEventArgs>(CommandShowSave), " ");
+            AttachStringSv(CentreSurfaceDeviceIDs.CmdShowImport, new EventHandler<SvEventArgs>(CommandShowImport), " ");
+            AttachStringSv(CentreSurfaceDeviceIDs.CmdShowExport, new EventHandler<SvEventArgs>(CommandShowExport), " ");
+            AttachStringSv(CentreSurfaceDeviceIDs.CmdShowDelete, new EventHandler<SvEventArgs>(CommandShowDelete), " ");
+            AttachStringSv(CentreSurfaceDeviceIDs.CmdUsbFileRename, new EventHandler<SvEventArgs>(CommandUsbFileRename), " ");
+            AttachStringSv(CentreSurfaceDeviceIDs.CmdUsbFileDelete, new EventHandler<SvEventArgs>(CommandUsbFileDelete), " ");
             // Changes to USBMonitor are routed to CommandPowerButton.
             AttachSwitchSv(CentreSurfaceDeviceIDs.USBMonitor, new EventHandler<SvEventArgs>(CommandPowerButton), 0);
 
@@ -113,11 +113,11 @@ namespace Etype_CentreSurface
 
             // SnapUnchanged is filled with the snapshot creation time by ReProcessPowerUpSnapshot.
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.SnapUnchanged, null, " ");
-            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.CommandShutdownReply, new EventHandler<SvEventArgs>(CommandShutdownReply), " ");
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.CmdShutdownReply, new EventHandler<SvEventArgs>(CommandShutdownReply), " ");
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.CommandLoadSnapshotReply, new EventHandler<SvEventArgs>(CommandLoadSnapShotReply), " ");
 
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.LockSurface, new EventHandler<SvEventArgs>(CommandLockSurface), 0);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.AutoDataReady, new EventHandler<SvEventArgs>(CommandAutoDataReady), 0);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.CmdLockSurface, new EventHandler<SvEventArgs>(CommandLockSurface), 0);
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.CmdAutoDataReady, new EventHandler<SvEventArgs>(CommandAutoDataReady), 0);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.System48V20DB, null, 0);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.EmulationAnalog, null, 0);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.EmulationYamaha, null, 0);
@@ -138,10 +138,10 @@ namespace Etype_CentreSurface
             AttachPercentageSv(StateVariableIDs.CentreSurfaceDeviceIDs.LampBrightness, 50.0f, new EventHandler<SvEventArgs>(CommandLampBrightness));
 
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.AudioRackVersion, new EventHandler<SvEventArgs>(CommandVersionAudio), " ");
-            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.VersionFwMain, new EventHandler<SvEventArgs>(CommandVersionMain), " ");
-            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.VersionFwAuto, new EventHandler<SvEventArgs>(CommandVersionAuto), " ");
-            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.VersionFwCentre, new EventHandler<SvEventArgs>(CommandVersionCentre), " ");
-            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.VersionFwBridge, new EventHandler<SvEventArgs>(CommandVersionBridge), " ");
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.VersionMain, new EventHandler<SvEventArgs>(CommandVersionMain), " ");
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.VersionAuto, new EventHandler<SvEventArgs>(CommandVersionAuto), " ");
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.VersionCentre, new EventHandler<SvEventArgs>(CommandVersionCentre), " ");
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.VersionBridge, new EventHandler<SvEventArgs>(CommandVersionBridge), " ");
 
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.IpSoloMode, new EventHandler<SvEventArgs>(CommandIpSoloMode), 0);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.OpSoloMode, new EventHandler<SvEventArgs>(CommandOpSoloMode), 0);

@@ -13,6 +13,7 @@ using MelriRa;
 using MelriRa.GUIControls;
 using LorroFen;
 using System.Windows.Threading;
+using StateVariablesIds = Galritra.Objects.StateVariablesIds;
 
 namespace Etype_MainSurface
 {
@@ -246,7 +247,7 @@ namespace Etype_MainSurface
                     int slotPos = BaseObject.NumberOfMultiChannelSlots - z;
                     if (this.BottomCtrlCl.CustomStrip)
                     {
-                        List<LayerLibItem.Libitem> ss_ = this.myMainSurfaceDm.CurrentCustSurface.FindAll(x => x.Type == LayerLibItem.Libitem.Types.MIX);
+                        List<LayerLibItem.Libitem> ss_ = this.myMainSurfaceDm.CurrentCustSurface.FindAll(x => x.Type == LayerLibItem.Libitem.Types.MasterChannel);
                         // slij is this strip's position in the whole custom surface list, not
                         // among MIX items only. It is -1 if no MIX item has a matching Number.
                         int slij = this.myMainSurfaceDm.CurrentCustSurface.IndexOf(ss_.Find(x => x.Number == BottomCtrlCl.StripIndex));

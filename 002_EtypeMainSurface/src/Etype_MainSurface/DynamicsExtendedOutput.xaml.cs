@@ -4,15 +4,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-using Galritra.Properties;
 using Galritra.Objects;
 using System.Windows.Media.Animation;
 using MelriRa.GUIControls;
 using Microsoft.Expression.Media;
 using Microsoft.Surface.Presentation.Controls;
 using LorroFen;
-using GalritraResources;
-using Microsoft.Surface.Presentation.Input;
 
 namespace Etype_MainSurface
 {
@@ -95,7 +92,7 @@ namespace Etype_MainSurface
 
             // Any open settings library is collapsed before the encoders are switched, so it is
             // not left pointing at the previous channel.
-            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.APPROACH_ALL_CHANNELS, null);
+            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.Dynamics, null);
 
             //set up the encoder mode for fadersleft
             myHorizEncoderCtrlObj.setEncoderModes(SurfaceObject.EncoderControllerModes.DYNAMICSMODE, this, channel, true, "");
@@ -159,7 +156,7 @@ namespace Etype_MainSurface
         
         private void OnDoneDynamics(object sender, RoutedEventArgs e)
         {
-            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.APPROACH_ALL_CHANNELS, null);
+            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.Dynamics, null);
 
             OnDoneDynamicsExtracted();
         }
@@ -168,7 +165,7 @@ namespace Etype_MainSurface
 
         private void OnOneLeft(object sender, MouseButtonEventArgs e)
         {
-            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.APPROACH_ALL_CHANNELS, null);
+            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.Dynamics, null);
 
             // Index 0 is the first strip, so stepping left stops here and the label is left as it
             // is.
@@ -193,7 +190,7 @@ namespace Etype_MainSurface
 
         private void OnOneRight(object sender, MouseButtonEventArgs e)
         {
-            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.APPROACH_ALL_CHANNELS, null);
+            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.Dynamics, null);
 
             // Stops on the last slot; the count is outputs plus mixes plus extra slots, so with 8,
             // 16 and 2 the last index is 25.
@@ -219,7 +216,7 @@ namespace Etype_MainSurface
         private void OnbtnSettingsLibClick(object sender, RoutedEventArgs e)
         {
             // The offsets place the library panel relative to this window.
-            SettingsLibVM settingsLibVm = SettingsLibVM.Factory(m_DeviceManager, SettingsLibItem.Types.APPROACH_ALL_CHANNELS);
+            SettingsLibVM settingsLibVm = SettingsLibVM.Factory(m_DeviceManager, SettingsLibItem.Types.Dynamics);
 
             settingsLibVm.MyOffsetX = 651;
             settingsLibVm.MyOffsetY = 213;
@@ -229,15 +226,15 @@ namespace Etype_MainSurface
             // The first three indices from MinOutputChannels are Aux, stereo left and stereo
             // right; every other channel is opened as a Group.
             if (ChannelNum == BaseObject.MinOutputChannels)
-                settingsLibVm.CurrentChannelType = SettingsLibManager.ChannelType.Aux;
+                settingsLibVm.CurrentChannelType = SettingsLibManager.ChannelType.FRONT_FILL_OUTPUT;
             else
                 if (ChannelNum == BaseObject.MinOutputChannels + 1)
-                    settingsLibVm.CurrentChannelType = SettingsLibManager.ChannelType.StereoLeft;
+                    settingsLibVm.CurrentChannelType = SettingsLibManager.ChannelType.SIDE_OUTPUT;
                 else
                     if (ChannelNum == BaseObject.MinOutputChannels + 2)
-                        settingsLibVm.CurrentChannelType = SettingsLibManager.ChannelType.StereoRight;
+                        settingsLibVm.CurrentChannelType = SettingsLibManager.ChannelType.REAR_OUTPUT;
                     else
-                        settingsLibVm.CurrentChannelType = SettingsLibManager.ChannelType.Group;
+                        settingsLibVm.CurrentChannelType = SettingsLibManager.ChannelType.FRONT_OUTPUT;
 
             settingsLibVm.CurrentChannelNo = ChannelNum;
 

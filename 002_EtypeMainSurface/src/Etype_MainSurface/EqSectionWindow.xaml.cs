@@ -308,7 +308,7 @@ namespace Etype_MainSurface
 
         private void OnbtnSettingsLibClick(object sender, RoutedEventArgs e)
         {
-            SettingsLibVM settingsLibVM = SettingsLibVM.Factory(MyDM, SettingsLibItem.Types.EQ);
+            SettingsLibVM settingsLibVM = SettingsLibVM.Factory(MyDM, SettingsLibItem.Types.AudioItemEq);
             MoveSettingsLibDialog(settingsLibVM);
 
             // Throws a NullReferenceException if MyDM is not a MainSurfaceDm.
@@ -319,17 +319,17 @@ namespace Etype_MainSurface
                 // The first three output channels after MinOutputChannels are MC, ST and AUX;
                 // every other output is treated as LCR.
                 if (curr_ch_no == BaseObject.MinOutputChannels)
-                    settingsLibVM.CurrentChannelType = SettingsLibManager.ChannelType.MC;
+                    settingsLibVM.CurrentChannelType = SettingsLibManager.ChannelType.FRONT_FILL_OUTPUT;
                 else if (curr_ch_no == BaseObject.MinOutputChannels + 1)
-                    settingsLibVM.CurrentChannelType = SettingsLibManager.ChannelType.ST;
+                    settingsLibVM.CurrentChannelType = SettingsLibManager.ChannelType.SIDE_OUTPUT;
                 else if (curr_ch_no == BaseObject.MinOutputChannels + 2)
-                    settingsLibVM.CurrentChannelType = SettingsLibManager.ChannelType.AUX;
+                    settingsLibVM.CurrentChannelType = SettingsLibManager.ChannelType.REAR_OUTPUT;
                 else
-                    settingsLibVM.CurrentChannelType = SettingsLibManager.ChannelType.LCR;
+                    settingsLibVM.CurrentChannelType = SettingsLibManager.ChannelType.FRONT_OUTPUT;
             }
             else
             {
-                settingsLibVM.CurrentChannelType = SettingsLibManager.ChannelType.INPUT;
+                settingsLibVM.CurrentChannelType = SettingsLibManager.ChannelType.InputChannel;
                 // Each earlier input mapped as CHANNELMODE_END_S raises the channel number by one,
                 // so the library sees the index counted with those stereo halves included.
                 for (ushort Ch = 0; Ch < current_index; Ch++)
@@ -345,7 +345,7 @@ namespace Etype_MainSurface
         private void MoveSettingsLibDialog(SettingsLibVM settingsLibVM = null)
         {
             if (settingsLibVM == null)
-                settingsLibVM = SettingsLibVM.Factory(MyDM, SettingsLibItem.Types.EQ);
+                settingsLibVM = SettingsLibVM.Factory(MyDM, SettingsLibItem.Types.AudioItemEq);
 
             int offset_X = 0, offset_Y = 0;
             GetSettingsLibDialogPos((StateVariableIDs.ScreenPositions)PositionOnScreen, out offset_X, out offset_Y);

@@ -8,9 +8,7 @@ namespace Etype_MainSurface
     using Microsoft.Surface.Presentation.Controls;
     using System.Windows.Markup;
     using SharedUserControls;
-    using CDCGlobals;
     using System;
-    using CDCContracts;
 
     /// <summary>
     /// Interaction logic for FxUnitExtendedWnd.xaml
@@ -104,13 +102,13 @@ namespace Etype_MainSurface
 
         public void OnbtnSettingsLibClick(object sender, RoutedEventArgs e)
         {
-            SettingsLibVM vm = SettingsLibVM.Factory(sDm, SettingsLibItem.Types.Fx64x30);
+            SettingsLibVM vm = SettingsLibVM.Factory(sDm, SettingsLibItem.Types.MultiFxItem);
             // This centres the 500 by 570 settings dialog in the window's nominal size. With the
             // defaults 1920 by 1080, the offsets are 710 and 255.
             vm.MyOffsetX = (this.FxUnitExtendedWndCtl.FxUnixWidth - 500) / 2;
             vm.MyOffsetY = (this.FxUnitExtendedWndCtl.FxUnixHeight - 570) / 2;
             vm.CurrentChannelNo = this.FxUnit.NewFxNumber;
-            vm.CurrentChannelType = SettingsLibManager.ChannelType.FX;
+            vm.CurrentChannelType = SettingsLibManager.ChannelType.FxReturn;
             vm.ShowSettingsDialog();
         }
 
@@ -118,7 +116,7 @@ namespace Etype_MainSurface
         {
             // The settings library is collapsed and IsShown cleared before the unit is told to
             // hide the window.
-            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.Fx64x30, null);
+            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.MultiFxItem, null);
             IsShown = false;
             this.FxUnit.ShowFxWindow(false);
         }
@@ -246,7 +244,7 @@ namespace Etype_MainSurface
             // before the new value is passed on.
             if (this.FxUnit.NewFxNumber < 15)
             {
-                SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.Fx64x30, null);
+                SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.MultiFxItem, null);
                 this.FxUnit.UpdateFxWindow(this.FxUnit.NewFxNumber += 1);
             }
         }
@@ -257,7 +255,7 @@ namespace Etype_MainSurface
             // the unit changes.
             if (this.FxUnit.NewFxNumber > 0)
             {
-                SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.Fx64x30, null);
+                SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.MultiFxItem, null);
                 this.FxUnit.UpdateFxWindow(this.FxUnit.NewFxNumber -= 1);
             }
         }
@@ -391,7 +389,7 @@ namespace Etype_MainSurface
         {
             // The library is collapsed on any left press in the window. Handled stays false so the
             // press still reaches the control underneath.
-            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.Fx64x30, null);
+            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.MultiFxItem, null);
             e.Handled = false;
         }
 

@@ -177,7 +177,7 @@ namespace Etype_MainSurface
         private void OnOneRight(object sender, RoutedEventArgs e)
         {
             // Closes any open EQ settings library before the channel changes.
-            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.SettingsLib_EQ, this.Dispatcher);
+            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.GRAPHIC_EQUALIZER, this.Dispatcher);
 
             int NewCurrentGEQ = topctrls.myMainSurfaceDm.GEQobj.SingleGEQAssignementSet.StripIndex + 1;  // Current GEQ + 1
 
@@ -210,7 +210,7 @@ namespace Etype_MainSurface
 
         private void OnOneLeft(object sender, RoutedEventArgs e)
         {
-            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.SettingsLib_EQ, this.Dispatcher);
+            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.GRAPHIC_EQUALIZER, this.Dispatcher);
 
             int NewCurrentGEQ = topctrls.myMainSurfaceDm.GEQobj.SingleGEQAssignementSet.StripIndex - 1;  // Current GEQ - 1
 
@@ -244,21 +244,21 @@ namespace Etype_MainSurface
             // A negative strip index means no channel is assigned, so no library opens.
             if (channum < 0) return;
 
-            SettingsLibVM SettingsVM = SettingsLibVM.Factory(topctrls.myMainSurfaceDm, SettingsLibItem.Types.SettingsLib_EQ);
+            SettingsLibVM SettingsVM = SettingsLibVM.Factory(topctrls.myMainSurfaceDm, SettingsLibItem.Types.GRAPHIC_EQUALIZER);
 
             // The first three indices from MinOutputChannels map to Monitor, Surround and LFE;
             // every other index opens the Output library.
             if (channum == Galritra.Objects.BaseObject.MinOutputChannels)
-                SettingsVM.CurrentChannelType = SettingsLibManager.ChannelType.Monitor;
+                SettingsVM.CurrentChannelType = SettingsLibManager.ChannelType.FRONT_FILL_OUTPUT;
 
             else if (channum == Galritra.Objects.BaseObject.MinOutputChannels + 1)
-                SettingsVM.CurrentChannelType = SettingsLibManager.ChannelType.Surround;
+                SettingsVM.CurrentChannelType = SettingsLibManager.ChannelType.SIDE_OUTPUT;
 
             else if (channum == Galritra.Objects.BaseObject.MinOutputChannels+2)
-                SettingsVM.CurrentChannelType = SettingsLibManager.ChannelType.LFE;
+                SettingsVM.CurrentChannelType = SettingsLibManager.ChannelType.REAR_OUTPUT;
 
             else
-                SettingsVM.CurrentChannelType = SettingsLibManager.ChannelType.Output;
+                SettingsVM.CurrentChannelType = SettingsLibManager.ChannelType.FRONT_OUTPUT;
 
 
             SettingsVM.MyOffsetX = (int)Math.Truncate(710.0f);

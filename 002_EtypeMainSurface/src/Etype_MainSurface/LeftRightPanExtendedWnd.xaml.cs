@@ -11,8 +11,6 @@ using Galritra;
 using Galritra.Objects;
 using MelriRa.GUIControls;
 using Galritra.Data;
-using Galritra.Data.DataTypes;
-using DALRIVIK.Globals;
 
 namespace Etype_MainSurface
 {

@@ -6,7 +6,6 @@ using Microsoft.Practices.EnterpriseLibrary.Logging;
 
 using System.Windows.Threading;
 using System.Threading;
-using CdcDbServer.DbObjects;
 using static Galritra.MainScreen;
 using System.Windows;
 using Galritra.Objects;

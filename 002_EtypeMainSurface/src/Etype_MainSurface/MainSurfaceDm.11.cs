@@ -12,18 +12,13 @@ using System.Windows.Media.Animation;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using Etype_MainSurface;
-using Galritra.Logging;
 using System.Linq.Expressions;
-using SharedUserControls.Helpers;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using static Galritra.Objects.BaseObject;
 using Galritra.Objects;
 using System.Windows.Media.Effects;
-using Etype_MainSurface.GuiElements;
 using System.Threading;
-using Etype_MainSurface.UC;
-using Galritra.GlobalDataContainer;
 using MelriRa.GUIControls;
 
 namespace Etype_MainSurface

@@ -10,23 +10,16 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using Galritra.Objects;
 using System.Windows.Threading;
-using Buttons = Galritra.Buttons;
 
-using Galritra.Interfaces;
-using Galritra.GUserControlExtentions;
 using System.Windows.Controls.Primitives;
 
 using MelriRa;
 using System.IO.Ports;
-using Galritra.Properties;
 using Microsoft.Surface.Presentation.Controls;
 
-using Galritra.Operations;
 using System.Net.Sockets;
 using MelriRa.GUIControls;
 using Galritra.Objects.StateVariablesIds;
-using CDCclassLib;
-using Galritra.Globals;
 using Microsoft.Expression.Shapes;
 using OutputChannelCtlSvIds = Galritra.Objects.StateVariablesIds.StateVariableIDs.OutputChannelCtlSvIds;
 
@@ -351,7 +344,7 @@ namespace Etype_MainSurface
                 {
                     switch (item.Type)
                     {
-                        case LayerLibItem.Libitem.Types.Input:
+                        case LayerLibItem.Libitem.Types.InputChannel:
                             {
                                 
                                 
@@ -363,7 +356,7 @@ namespace Etype_MainSurface
 
                             }
                             break;
-                        case LayerLibItem.Libitem.Types.Output:
+                        case LayerLibItem.Libitem.Types.OutputChannel:
                             {
                                 // Only the matching output strip gets its title changed, but the
                                 // bus row name below is written on every output strip.
@@ -502,12 +495,12 @@ namespace Etype_MainSurface
 
                 switch (item.Type)
                 {
-                    case LayerLibItem.Libitem.Types.Input:
+                    case LayerLibItem.Libitem.Types.InputChannel:
                         {
                             continue;
                         }
 
-                    case LayerLibItem.Libitem.Types.Output:
+                    case LayerLibItem.Libitem.Types.OutputChannel:
                         {
                             
                             MiddleControls med = MyMultiChannelWindow.myStripController.SingleMiddleControl(item.Number);
@@ -625,7 +618,7 @@ namespace Etype_MainSurface
 
                                     break;
 
-                                case LayerLibItem.Libitem.Types.Output:
+                                case LayerLibItem.Libitem.Types.OutputChannel:
                                     {
 
                                         sv1 = MyMultiChannelWindow.CustomStripController.SingleMiddleControlOutputCUSTOM(j);
@@ -841,7 +834,7 @@ namespace Etype_MainSurface
 
                 switch (item.Type)
                 {
-                    case LayerLibItem.Libitem.Types.Input:
+                    case LayerLibItem.Libitem.Types.InputChannel:
                         {
                             MiddleControls s = MyMultiChannelWindow.CustomStripController.SingleMiddleControl(indx);
                             if (leftname)
@@ -852,7 +845,7 @@ namespace Etype_MainSurface
 
                         }
                         break;
-                    case LayerLibItem.Libitem.Types.Output:
+                    case LayerLibItem.Libitem.Types.OutputChannel:
                         break;
 
                 }

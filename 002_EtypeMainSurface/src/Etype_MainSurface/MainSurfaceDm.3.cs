@@ -8,19 +8,15 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using System.ComponentModel;
 using Galritra;
-using Galritra.Properties;
-using Galritra.States;
 using System.Windows.Controls;
 using Microsoft.Surface.Presentation.Controls;
-using Galritra.Commands;
 using Microsoft.Win32;
 using CDC_Globals;
 using LorroFen;
 using System.Diagnostics.Eventing.Reader;
 using System.Threading;
-using Galritra.CanvasPoints;
 using System.Windows.Media;
-using LorroFen.LayerLibItem;
+using static LorroFen.LayerLibItem;
 using System.Collections.Specialized;
 
 namespace Etype_MainSurface
@@ -177,7 +173,7 @@ namespace Etype_MainSurface
                 {
                     switch (item.Type)
                     {
-                        case Libitem.Types.Input:
+                        case Libitem.Types.InputChannel:
                             count = (ushort)item.Number;
 
                             // The talkback flag is looked up by the mapped index, while the mode
@@ -557,7 +553,7 @@ namespace Etype_MainSurface
                     {
                         switch (CurrentCustSurface[iterationNum].Type)
                         {
-                            case Libitem.Types.Input:
+                            case Libitem.Types.InputChannel:
                                 mononum = I_O_MappingObj.getMappedInputIndex((ushort)CurrentCustSurface[iterationNum].Number);
                                 // Talkback inputs read two adjacent raw meters, Number and Number
                                 // + 1; every other input shows one meter.
@@ -572,11 +568,11 @@ namespace Etype_MainSurface
                                     USBMeterBuffer[idx + 1] = (byte)MIDBLUE;
                                 }
                                 break;
-                            case Libitem.Types.Line:
+                            case Libitem.Types.OutputChannel:
                                 USBMeterBuffer[idx + 0] = RawMeterData[CurrentCustSurface[iterationNum].Number + BaseObject.MaxInputChannels];
                                 USBMeterBuffer[idx + 1] = (byte)MIDBLUE;
                                 break;
-                            case Libitem.Types.Mix:
+                            case Libitem.Types.MasterChannel:
                                 switch (CurrentCustSurface[iterationNum].Name)
                                 {
                                     case "LCR":

@@ -11,17 +11,9 @@ using Microsoft.Surface.Presentation;
 
 using Galritra;
 using Galritra.Messages;
-using Galritra.Chassis;
-using Galritra.Commissioning;
-using Galritra.SVID;
-using Galritra.PC;
-using Galritra.Properties;
 
 using SharedUserControls;
 using Galritra.Objects;
-using Galritra.Utilities;
-using Galritra.Event_Logger;
-using Galritra.AudioCore;
 using Microsoft.Win32;
 using MelriRa.Properties;
 using Galritra.Objects.StateVariablesIds;

@@ -1,4 +1,3 @@
-using Galritra.Surfaces.BasicTypes;
 using System.ComponentModel;
 
 

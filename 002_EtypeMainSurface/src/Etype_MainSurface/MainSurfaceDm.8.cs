@@ -6,7 +6,6 @@ using System.Windows;
 using Galritra;
 using Galritra.Messages;
 using Galritra.Objects;
-using Galritra.Objects.SharcEdit;
 using Galritra.Objects.StateVariablesIds;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using SharedResources;

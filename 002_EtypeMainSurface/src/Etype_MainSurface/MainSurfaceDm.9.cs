@@ -1,10 +1,4 @@
-using MelriRa.Base;
-using MelriRa.Channel;
 using MelriRa.GUIControls;
-using MelriRa.Util;
-using LorroFen.STRINGS_SV;
-using LorroFen.STRUCTS;
-using LorroFen.UTILITIES;
 using CDC_Globals;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using Microsoft.Win32;
@@ -14,6 +8,7 @@ using System.ComponentModel;
 using System.Windows;
 using Galritra;
 using Galritra.Objects;
+using StateVariablesIds = Galritra.Objects.StateVariablesIds;
 using System.Collections.Concurrent;
 
 namespace Etype_MainSurface

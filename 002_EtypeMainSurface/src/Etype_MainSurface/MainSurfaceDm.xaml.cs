@@ -21,25 +21,16 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using System.Xml.Linq;
 using Galritra;
-using Galritra.Events;
-using Galritra.Events.ButtonIndexes;
-using Galritra.Events.EventHandler;
 using Galritra.Objects;
-using Galritra.Properties;
 using MelriRa.Objects;
-using Etype_MainSurface.EtypePatchPanelPopup;
 using EcoIndependentWindows;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using Microsoft.Practices.EnterpriseLibrary.Logging.Formatters;
 using Microsoft.Surface.Presentation.Controls;
 using SharedResources;
 using SharedUserControls;
-using UIE;
-using UIE.Touch;
 using Galritra.Objects.StateVariablesIds;
-using Galritra.Objects.XmlOnOff;
 using System.Windows.Shapes;
-using Galritra.LibMegContols;
 
 namespace Etype_MainSurface
 {

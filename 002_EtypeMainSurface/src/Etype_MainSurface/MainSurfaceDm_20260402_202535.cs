@@ -3,7 +3,6 @@ namespace Etype_MainSurface
 	using Galritra;
 	using Galritra.Objects;
 	using Galritra.Objects.StateVariablesIds;
-	using Etype_MainSurface.MVVM;
 	using Microsoft.Practices.EnterpriseLibrary.Logging;
 	using System.Collections.Generic;
 	using System.ComponentModel;

@@ -514,7 +514,7 @@ namespace Etype_MainSurface {
       // must hold at least that many items. With no custom layer the loop does not run.
       for (var ii = 0; ii < (this.AddedStripOffsett / Galritra.Objects.BaseObject.ChannelSlotWidth); ii++) {
         switch (this.CurrentCustomLayer[ii].Type) {
-          case LorroFen.LayerLibItem.Libitem.Types.MonoInput:
+          case LorroFen.LayerLibItem.Libitem.Types.InputChannel:
             if (this.CustomStripController.SingleTopControl(ii).EQSectionWndExists)
               this.CustomStripController.SingleTopControl(ii).CloseSingleEQWnd();
             if (this.CustomStripController.SingleTopControl(ii).DynamicsWndExists)
@@ -522,7 +522,7 @@ namespace Etype_MainSurface {
             if (this.CustomStripController.SingleBottomControl(ii).PanLeftRightWndExists)
               this.CustomStripController.SingleBottomControl(ii).ClosePanLeftRightWnd();
             break;
-          case LorroFen.LayerLibItem.Libitem.Types.MonoOutput:
+          case LorroFen.LayerLibItem.Libitem.Types.OutputChannel:
             if (this.CustomStripController.SingleTopControlOutputCUSTOM(ii).EQSectionWndExists)
               this.CustomStripController.SingleTopControlOutputCUSTOM(ii).CloseSingleEQWnd();
             if (this.myMainDmSurfaceWindow.LayerController.DynamicsIsShown_OutputChannels)
@@ -544,11 +544,11 @@ namespace Etype_MainSurface {
               });
             break;
           // Meter and module items have no side windows to close.
-          case LorroFen.LayerLibItem.Libitem.Types.Meter:
+          case LorroFen.LayerLibItem.Libitem.Types.VCASetup:
             break;
-          case LorroFen.LayerLibItem.Libitem.Types.Module:
+          case LorroFen.LayerLibItem.Libitem.Types.Monitor:
             break;
-          case LorroFen.LayerLibItem.Libitem.Types.ModuleDetail:
+          case LorroFen.LayerLibItem.Libitem.Types.Empty:
             break;
         }
       }

@@ -9,20 +9,14 @@ using System.Windows.Media.Animation;
 using System.Windows;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using System.Linq.Expressions;
-using CDCUSH_Dm;
 using Galritra;
-using Galritra.Panels;
 using Galritra.Messages;
-using Galritra.Messages.Surface;
 
 using Galritra.Objects;
 using MelriRa;
 using LorroFen;
 using MelriRa.GUIControls;
 using Microsoft.Surface.Presentation.Controls;
-using Microsoft.Surface.Presentation.Input;
-using Galritra.Related;
-using MelriRa.Objects.Hardware;
 using Galritra.Objects.StateVariablesIds;
 
 

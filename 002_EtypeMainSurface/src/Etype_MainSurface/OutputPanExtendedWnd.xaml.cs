@@ -173,7 +173,7 @@ namespace Etype_MainSurface
 
             if (this.IsCustomCtrl)
             {
-                List<LayerLibItem.Libitem> ss_ = ((MainSurfaceDm)this.MyDeviceManager).CurrentCustSurface.FindAll(x => x.Type != LayerLibItem.Libitem.Types.MIX);
+                List<LayerLibItem.Libitem> ss_ = ((MainSurfaceDm)this.MyDeviceManager).CurrentCustSurface.FindAll(x => x.Type != LayerLibItem.Libitem.Types.MasterChannel);
                 int slij = custLoc;
                 if (((MainSurfaceDm)this.MyDeviceManager).CustomScreenSideIsLeft)
                 {

@@ -435,7 +435,7 @@ namespace Etype_MainSurface
 
         private SettingsLibVM(SettingsLibItem.Types SettingsType)
         {
-            if ((SettingsType == SettingsLibItem.Types.Dynamics) || (SettingsType == SettingsLibItem.Types.Effects))
+            if ((SettingsType == SettingsLibItem.Types.Dynamics) || (SettingsType == SettingsLibItem.Types.MultiFxItem))
             {
                 _ButtonText = (SettingsType == SettingsLibItem.Types.Dynamics) ? _DynRecallFilterButtonText : _FxRecallFilterButtonText;
                 RecallButtonProperties = new ObservableCollection<MyButtonPropeties>();
@@ -470,7 +470,7 @@ namespace Etype_MainSurface
             // ResetRecallButtons right after this recomputes it from the filters.
             _CanRecall = true;
 
-            if ((CurrentSettingsLibType == SettingsLibItem.Types.Dynamics) || (CurrentSettingsLibType == SettingsLibItem.Types.Effects))
+            if ((CurrentSettingsLibType == SettingsLibItem.Types.Dynamics) || (CurrentSettingsLibType == SettingsLibItem.Types.MultiFxItem))
                 ResetRecallButtons();
 
         }
@@ -484,7 +484,7 @@ namespace Etype_MainSurface
             // CurrentChannelType is set by the caller before the dialog is shown, so the dynamics
             // filter area is decided here, not when the instance was built.
             if (CurrentSettingsLibType == SettingsLibItem.Types.Dynamics)
-                SetRecallOptionExtension = (CurrentChannelType == SettingsLibManager.ChannelType.Input) ? true : false;
+                SetRecallOptionExtension = (CurrentChannelType == SettingsLibManager.ChannelType.InputChannel) ? true : false;
 
             if (_myView != null)
                 _myView.Show();
@@ -572,7 +572,7 @@ namespace Etype_MainSurface
         //      
         //      Handle switch of current settings type.
         //
-        private SettingsLibManager.ChannelType _currentChannelType = SettingsLibManager.ChannelType.Input;
+        private SettingsLibManager.ChannelType _currentChannelType = SettingsLibManager.ChannelType.InputChannel;
 
         // Current channel type - this defines the context in which we are editing, which will tell us if an 
         // 'extended recall' is required.
@@ -606,7 +606,7 @@ namespace Etype_MainSurface
                 }
                 switch (value)
                 {
-                    case SettingsLibItem.Types.EQ:
+                    case SettingsLibItem.Types.AudioItemEq:
                         SetRecallOptionExtension = false;
                         SettingsLibType = STR_EQ;
                         break;
@@ -614,14 +614,14 @@ namespace Etype_MainSurface
                         // Dynamics filters (gate/compressor) are offered only for input channels.
                         // The same rule is applied again in ShowSettingsDialog because the channel
                         // type can change between displays of a cached instance.
-                        SetRecallOptionExtension = (CurrentChannelType == SettingsLibManager.ChannelType.Input) ? true : false;
+                        SetRecallOptionExtension = (CurrentChannelType == SettingsLibManager.ChannelType.InputChannel) ? true : false;
                         SettingsLibType = STR_Dynamics;
                         break;
-                    case SettingsLibItem.Types.Effects:
+                    case SettingsLibItem.Types.MultiFxItem:
                         SetRecallOptionExtension = true;
                         SettingsLibType = STR_FX;
                         break;
-                    case SettingsLibItem.Types.Geq:
+                    case SettingsLibItem.Types.GRAPHIC_EQUALIZER:
                         SetRecallOptionExtension = false;
                         SettingsLibType = STR_GEQ;
                         break;
@@ -826,7 +826,7 @@ namespace Etype_MainSurface
             {
                 // GetDirectory is sent when the instance is built and whenever the library type
                 // changes; the reply is handled in UpdateSettingsDirectoryList.
-                SettingsLibCommand lib = new SettingsLibCommand() { CommandType = SettingsLibCommand.SettingsCommand.GetDirectory, CommandDirection = SettingsLibCommand.Direction.ToIDSP, SettingsType = type };
+                SettingsLibCommand lib = new SettingsLibCommand() { CommandType = SettingsLibCommand.SettingsCommand.PRODUCE_DIRECTORY_LISTING, CommandDirection = SettingsLibCommand.Direction.REQUEST, SettingsType = type };
                 BusyFlagSwitch = true;
                 XElement xCommand = lib.GenerateXmlCommand();
                 SendMessage(xCommand.ToString());
@@ -887,21 +887,21 @@ namespace Etype_MainSurface
 
                 // Find out the ISp channel index for input and output channel types
 
-                if (CurrentChannelType == SettingsLibManager.ChannelType.Input)
+                if (CurrentChannelType == SettingsLibManager.ChannelType.InputChannel)
                     channelNo = mappingObj.getMappedInputIndex((ushort)CurrentChannelNo);
-                else if (CurrentChannelType == SettingsLibManager.ChannelType.Output)
+                else if (CurrentChannelType == SettingsLibManager.ChannelType.FRONT_OUTPUT)
                     channelNo = mappingObj.getOutputIndex((ushort)CurrentChannelNo);
                 // else Mate we just send the CurrentChannelNo out and hope for the best!
 
                 SettingsLibCommand lib = new SettingsLibCommand()
                 {
-                    CommandType = SettingsLibCommand.SettingsCommand.Recall,
+                    CommandType = SettingsLibCommand.SettingsCommand.RecallItem,
                     ItemNumber = SelectedItem.Number,
                     ChannelNumber = channelNo + 1,
                     ChannelType = CurrentChannelType,
                     SettingsType = CurrentSettingsLibType,
                     RecallFilter = RecallOptionsBitmap,
-                    CommandDirection = SettingsLibCommand.Direction.ToIDSP
+                    CommandDirection = SettingsLibCommand.Direction.REQUEST
                 };
                 BrieflyShowBusy();
                 XElement xCommand = lib.GenerateXmlCommand();
@@ -932,21 +932,21 @@ namespace Etype_MainSurface
 
                 // Find out the ISp channel index for input and output channel types
 
-                if (CurrentChannelType == SettingsLibManager.ChannelType.Input)
+                if (CurrentChannelType == SettingsLibManager.ChannelType.InputChannel)
                     channelNo = mappingObj.getMappedInputIndex((ushort)CurrentChannelNo);
-                else if (CurrentChannelType == SettingsLibManager.ChannelType.Output)
+                else if (CurrentChannelType == SettingsLibManager.ChannelType.FRONT_OUTPUT)
                     channelNo = mappingObj.getOutputIndex((ushort)CurrentChannelNo);
                 // else Mate we just send the CurrentChannelNo out and hope for the best!
 
 
                 SettingsLibCommand lib = new SettingsLibCommand()
                 {
-                    CommandType = SettingsLibCommand.SettingsCommand.Update,
+                    CommandType = SettingsLibCommand.SettingsCommand.OverWriteItem,
                     ItemNumber = SelectedItem.Number,
                     ChannelNumber = channelNo + 1,
                     ChannelType = CurrentChannelType,
                     SettingsType = CurrentSettingsLibType,
-                    CommandDirection = SettingsLibCommand.Direction.ToIDSP
+                    CommandDirection = SettingsLibCommand.Direction.REQUEST
                 };
                 BrieflyShowBusy();
                 XElement xCommand = lib.GenerateXmlCommand();
@@ -1006,7 +1006,7 @@ namespace Etype_MainSurface
 
                 if (promptBox.Result == MessageBoxResult.OK)
                 {
-                    SettingsLibCommand lib = new SettingsLibCommand() { CommandType = SettingsLibCommand.SettingsCommand.Delete, ItemNumber = SelectedItem.Number, SettingsType = CurrentSettingsLibType,  CommandDirection = SettingsLibCommand.Direction.ToIDSP  };
+                    SettingsLibCommand lib = new SettingsLibCommand() { CommandType = SettingsLibCommand.SettingsCommand.DeleteItem, ItemNumber = SelectedItem.Number, SettingsType = CurrentSettingsLibType,  CommandDirection = SettingsLibCommand.Direction.REQUEST  };
                     BusyFlagSwitch = true;
                     XElement xCommand = lib.GenerateXmlCommand();
                     // Delete and lock-toggle write the XML directly to the state variable without
@@ -1056,7 +1056,7 @@ namespace Etype_MainSurface
                     {
                         switch (CurrentSettingsLibType)
                         {
-                            case SettingsLibItem.Types.Effects:
+                            case SettingsLibItem.Types.MultiFxItem:
                                 SetRecallOptionButtonProperties((int)recallButtonIndices.FX_Modulation, false);
                                 SetRecallOptionButtonProperties((int)recallButtonIndices.FX_Delay, false);
                                 SetRecallOptionButtonProperties((int)recallButtonIndices.FX_Reverb, false);
@@ -1092,7 +1092,7 @@ namespace Etype_MainSurface
             {
                 uint recallOptions = 0;
 
-                if ((CurrentSettingsLibType == SettingsLibItem.Types.Effects) || (CurrentSettingsLibType == SettingsLibItem.Types.Dynamics))
+                if ((CurrentSettingsLibType == SettingsLibItem.Types.MultiFxItem) || (CurrentSettingsLibType == SettingsLibItem.Types.Dynamics))
                 {
                     // RecallButtonProperties exists only for FX and dynamics instances, so it is
                     // indexed only inside this type check.
@@ -1104,7 +1104,7 @@ namespace Etype_MainSurface
                     {
                         switch (CurrentSettingsLibType)
                         {
-                            case SettingsLibItem.Types.Effects:
+                            case SettingsLibItem.Types.MultiFxItem:
                                 if (RecallButtonProperties[(int)recallButtonIndices.FX_Modulation].IsFilterOn == true)
                                     recallOptions |= 0x01;
                                 if (RecallButtonProperties[(int)recallButtonIndices.FX_Delay].IsFilterOn == true)
@@ -1189,7 +1189,7 @@ namespace Etype_MainSurface
 
             // The command carries the inverted current lock state, so the processor is asked for
             // the opposite of what the list last showed.
-            lib = new SettingsLibCommand() { CommandType = SettingsLibCommand.SettingsCommand.ToggleLock, ItemNumber = selectedItem.Number, LockState = !selectedItem.LockedFlag, SettingsType = CurrentSettingsLibType,   CommandDirection = SettingsLibCommand.Direction.ToIDSP   };
+            lib = new SettingsLibCommand() { CommandType = SettingsLibCommand.SettingsCommand.LOCK_UNLOCK_ITEM, ItemNumber = selectedItem.Number, LockState = !selectedItem.LockedFlag, SettingsType = CurrentSettingsLibType,   CommandDirection = SettingsLibCommand.Direction.REQUEST   };
 
             if (lib != null)
             {
@@ -1215,7 +1215,7 @@ namespace Etype_MainSurface
                 SelectedItem = null;
 
             // Reset FX/Dyn selection buttons to the default of none being selected.
-            if ((CurrentSettingsLibType == SettingsLibItem.Types.Dynamics) || (CurrentSettingsLibType == SettingsLibItem.Types.Effects))
+            if ((CurrentSettingsLibType == SettingsLibItem.Types.Dynamics) || (CurrentSettingsLibType == SettingsLibItem.Types.MultiFxItem))
                 ResetRecallButtons();
         }
 
@@ -1230,7 +1230,7 @@ namespace Etype_MainSurface
             // SetUpOnDisplayInstance.
             switch (CurrentSettingsLibType)
             {
-                case SettingsLibItem.Types.Effects:
+                case SettingsLibItem.Types.MultiFxItem:
                     _CanRecall = ((   (RecallButtonProperties[(int)recallButtonIndices.FX_Modulation].IsFilterOn == false) 
                                     && (RecallButtonProperties[(int)recallButtonIndices.FX_Delay].IsFilterOn == false) 
                                     && (RecallButtonProperties[(int)recallButtonIndices.FX_Reverb].IsFilterOn == false) 
@@ -1297,7 +1297,7 @@ namespace Etype_MainSurface
                     // set it to null.
                     if (EditName.Length > 0)
                         // Only create the name string if we entered/updated a new name - otherwise we could re-instate the previous items name.
-                        lib = new SettingsLibCommand() { CommandType = SettingsLibCommand.SettingsCommand.Create, SettingsType = CurrentSettingsLibType, ChannelNumber = CurrentChannelNo + 1, Name = EditName, Description = EditDescription, CommandDirection = SettingsLibCommand.Direction.ToIDSP };
+                        lib = new SettingsLibCommand() { CommandType = SettingsLibCommand.SettingsCommand.CreateNewItem, SettingsType = CurrentSettingsLibType, ChannelNumber = CurrentChannelNo + 1, Name = EditName, Description = EditDescription, CommandDirection = SettingsLibCommand.Direction.REQUEST };
 
                     // Clear the selected item since we are going to add a new item (which will become selected) .. (this fixes a display error on the surface)
                     foreach (LibItem item in LibItemList)
@@ -1316,7 +1316,7 @@ namespace Etype_MainSurface
                             if (EditName.Length > 0)
                                 SelectedItem.Name = EditName;
                             SelectedItem.Description = EditDescription;
-                            lib = new SettingsLibCommand() { CommandType = SettingsLibCommand.SettingsCommand.Rename, ItemNumber = SelectedItem.Number, SettingsType = CurrentSettingsLibType, Name = SelectedItem.Name, Description = SelectedItem.Description, CommandDirection = SettingsLibCommand.Direction.ToIDSP };
+                            lib = new SettingsLibCommand() { CommandType = SettingsLibCommand.SettingsCommand.RenameItem, ItemNumber = SelectedItem.Number, SettingsType = CurrentSettingsLibType, Name = SelectedItem.Name, Description = SelectedItem.Description, CommandDirection = SettingsLibCommand.Direction.REQUEST };
                         }
                     }
                 }

@@ -4,9 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using Galritra;
-using Galritra.Properties;
 using Galritra.Objects;
-using Galritra.Input;
 
 using System.Timers;
 

@@ -7,9 +7,7 @@ using System.Linq;
 using System.Windows.Media.Imaging;
 
 using LorroFen;
-using Galritra.Log;
 using Galritra.Objects;
-using Galritra.Properties;
 using System.Diagnostics;
 
 using Microsoft.Practices.EnterpriseLibrary.Logging;
@@ -19,16 +17,9 @@ using MelriRa;
 using System.IO.MemoryMappedFiles;
 using System.Net.NetworkInformation;
 using System.Net;
-using Galritra.Network;
 using SharedResources;
 using System.Xml.Linq;
-using LorroFen.Streaming;
 using MelriRa.GUIControls;
-using MelriRa.SurfaceControlWindowClasses;
-using LorroFen.Services.Mixdown;
-using MelriRa.GUIControls.Meters;
-using LorroFen.Enums;
-using LorroFen.Services;
 using System.Windows.Controls;
 
 namespace Etype_MainSurface

@@ -135,9 +135,9 @@ namespace Etype_MainSurface
                    
                     // Trim strips have one part only, and it goes on the top canvas, so the middle
                     // and bottom canvases show a gap at this position.
-                    if (myitem.Type == LorroFen.LayerLibItem.Libitem.Types.VCAtrim)
+                    if (myitem.Type == LorroFen.LayerLibItem.Libitem.Types.VCASetup)
                     {
-                        singleStripArray[i] = new SingleStripControl(myitem.Number, LorroFen.LayerLibItem.Libitem.Types.VCAtrim,true,mainSurfDm, myitem.Name);
+                        singleStripArray[i] = new SingleStripControl(myitem.Number, LorroFen.LayerLibItem.Libitem.Types.VCASetup,true,mainSurfDm, myitem.Name);
                         SingleStripControl myStrip = singleStripArray[i];
                       
                         Canvas.SetTop(myStrip.VCACustomStrip, 0);

@@ -6,11 +6,9 @@ using System.Windows.Media;
 using Galritra.Data;
 using Galritra.Objects;
 using System.Windows.Input;
-using LorroFen.LayerLibItem;
+using static LorroFen.LayerLibItem;
 using MelriRa;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
-using MelriRa.ExecuteMaster;
-using DisplayAggregator;
 using CDC_Globals;
 
 namespace Etype_MainSurface

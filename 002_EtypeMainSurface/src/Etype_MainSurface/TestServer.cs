@@ -3,10 +3,7 @@ using System.Threading;
 using System.Collections.Concurrent;
 using System.Windows;
 using Galritra;
-using Galritra.Debug;
-using Galritra.Properties;
 using Galritra.Objects;
-using Galritra.ClassHelpers;
 
 namespace Etype_MainSurface
 {

@@ -74,12 +74,12 @@ namespace Etype_MainSurface
         {
             if (myMainSurfaceDm.dynextoutput != null)
             {
-                SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.Dynamic, null);
+                SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.Dynamics, null);
                 myMainSurfaceDm.dynextoutput.OnDoneDynamicsExtracted();
             }
             if (myMainSurfaceDm.dynext != null)
             {
-                SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.Dynamic, null);
+                SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.Dynamics, null);
                 myMainSurfaceDm.dynext.OnDoneDynamicsExtracted();
             }
         }
@@ -97,7 +97,7 @@ namespace Etype_MainSurface
                 myMainSurfaceDm.EQSectionDisplay.Close();
                 myMainSurfaceDm.EQSectionDisplay.IsShown = false;
                 myMainSurfaceDm.EQSectionDisplay = null;
-                SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.EQ, null);
+                SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.AudioItemEq, null);
             }
             // These flags are reset even when no window existed, so a stale EQSectionWndExists
             // cannot block the next EQSectionUp from creating a window.
@@ -326,7 +326,7 @@ namespace Etype_MainSurface
 
                     switch (myMainSurfaceDm.CurrentCustSurface[i].Type)
                     {
-                        case LorroFen.LayerLibItem.Libitem.Types.Input:
+                        case LorroFen.LayerLibItem.Libitem.Types.InputChannel:
                             topcontrols = myMainSurfaceDm.MyMultiChannelWindow.CustomStripController.SingleTopControl(i);
                             if (topcontrols?.EQSectionWndExists == true)
                             {
@@ -336,7 +336,7 @@ namespace Etype_MainSurface
                                 }
                             }
                             break;
-                        case LorroFen.LayerLibItem.Libitem.Types.Output:
+                        case LorroFen.LayerLibItem.Libitem.Types.OutputChannel:
                             topcontrolc2 = myMainSurfaceDm.MyMultiChannelWindow.CustomStripController.SingleTopControlOutputCUSTOM(i);
                             if (topcontrolc2?.EQSectionWndExists == true)
                             {
@@ -377,12 +377,12 @@ namespace Etype_MainSurface
 
                     switch (myMainSurfaceDm.CurrentCustSurface[i].Type)
                     {
-                        case LorroFen.LayerLibItem.Libitem.Types.Input:
+                        case LorroFen.LayerLibItem.Libitem.Types.InputChannel:
                             topcontrols = myMainSurfaceDm.MyMultiChannelWindow.CustomStripController.SingleTopControl(i);
                             if (topcontrols?.DynamicsWndExists == true)
                             {
                                 CloseDynamicsWnd();
-                                SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.Dynamic, null);
+                                SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.Dynamics, null);
                             }
 
                             bottomcontrols = myMainSurfaceDm.MyMultiChannelWindow.CustomStripController.SingleBottomControl(i);
@@ -391,7 +391,7 @@ namespace Etype_MainSurface
                                 bottomcontrols.ClosePanLeftRightWnd();
                             }
                             break;
-                        case LorroFen.LayerLibItem.Libitem.Types.Output:
+                        case LorroFen.LayerLibItem.Libitem.Types.OutputChannel:
                             outputbottom = myMainSurfaceDm.MyMultiChannelWindow.CustomStripController.SingleBottomControlOutputCUSTOM(i);
 
                             if (myMainSurfaceDm.OutPutExtWindow.Data != 255)
@@ -989,7 +989,7 @@ namespace Etype_MainSurface
             if (myMainSurfaceDm.EQSectionDisplay != null)
             {
                 // The EQ settings library is collapsed before the window moves to another channel.
-                SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.EQ, null);
+                SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.AudioItemEq, null);
                 myMainSurfaceDm.EQSectionDisplay.ShiftToSelectedIndex(channel, index);
             }
         }

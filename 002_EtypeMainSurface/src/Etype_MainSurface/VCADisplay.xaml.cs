@@ -12,7 +12,6 @@ using Microsoft.Win32;
 using CDC_Globals;
 using System.ComponentModel;
 using Galritra.Objects.StateVariablesIds;
-using Galritra.VariableTable;
 
 using Button = System.Windows.Controls.Button;
 using Binding = System.Windows.Data.Binding;

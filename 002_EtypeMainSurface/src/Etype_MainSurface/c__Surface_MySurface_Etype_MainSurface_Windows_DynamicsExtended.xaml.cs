@@ -7,8 +7,8 @@ using Galritra.Objects;
 using Microsoft.Expression.Media;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using MelriRa.GUIControls;
-using LorroFen.SettingsLibManager;
-using LorroFen.SettingsLibItem;
+using static LorroFen.SettingsLibManager;
+using static LorroFen.SettingsLibItem;
 
 namespace Etype_MainSurface
 {
@@ -96,7 +96,7 @@ namespace Etype_MainSurface
         private void OnDoneDynamics(object sender, RoutedEventArgs e)
         {
             // Collapse the library first so it is not left open after this window closes.
-            SettingsLibView.CollapseSettingsLib(Types.Eq, null );
+            SettingsLibView.CollapseSettingsLib(Types.Dynamics, null );
 
             OnDoneDynamicsExtracted();
         }
@@ -125,7 +125,7 @@ namespace Etype_MainSurface
         /// </summary>
         private void OnOneLeft(object sender, MouseButtonEventArgs e)
         {
-            SettingsLibView.CollapseSettingsLib(Types.Eq, null );
+            SettingsLibView.CollapseSettingsLib(Types.Dynamics, null );
 
             if (current_index == 0)
                 return;
@@ -162,7 +162,7 @@ namespace Etype_MainSurface
         /// </summary>
         private void OnOneRight(object sender, MouseButtonEventArgs e)
         {
-            SettingsLibView.CollapseSettingsLib(Types.Eq, null );
+            SettingsLibView.CollapseSettingsLib(Types.Dynamics, null );
 
 
             // MaxInputChannels - 1 is the last slot, so stepping right stops there.
@@ -203,7 +203,7 @@ namespace Etype_MainSurface
             int currcid = (int)current_index;
 
             // Objects
-            SettingsLibVM sm        = SettingsLibVM.Factory(MyDM, Types.Eq);
+            SettingsLibVM sm        = SettingsLibVM.Factory(MyDM, Types.Dynamics);
 
             sm.MyOffsetX            = 710;
             sm.MyOffsetY            = 163;
@@ -216,7 +216,7 @@ namespace Etype_MainSurface
                 if (x.getMappedInputChannelFlag(i) == ChannelModeTypeFlags.StereoLeft)
                     currcid++;
             }
-            sm.CurrentChannelType   = ChannelType.Input;
+            sm.CurrentChannelType   = ChannelType.InputChannel;
             sm.CurrentChannelNo     = currcid;
 
             sm.ShowSettingsDialog();

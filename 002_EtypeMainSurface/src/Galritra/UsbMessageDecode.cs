@@ -94,7 +94,7 @@ namespace Galritra
             BaseObject.HardwareEventIds.CDC5_LCD_Button_9,
             BaseObject.HardwareEventIds.CDC5_LCD_Button_10,
             BaseObject.HardwareEventIds.CDC5_LCD_Button_11,
-            BaseObject.HardwareEventIds.CDC5_LCDButton12,
+            BaseObject.HardwareEventIds.CDC5_LCD_Button_12,
             BaseObject.HardwareEventIds.CDC5_LCD_Button_13,
             BaseObject.HardwareEventIds.CDC5_LCD_Button_14,
             BaseObject.HardwareEventIds.CDC5_LCD_Button_15,

@@ -237,7 +237,7 @@ namespace Etype_MainSurface
                 
                 if (BottomCtrlCl.CustomStrip == true)
                 {
-                        var tempbottom = myMainSurfaceDm.CurrentCustSurface.FindAll(x => x.Type == Libitem.Types.CHANNEL);
+                        var tempbottom = myMainSurfaceDm.CurrentCustSurface.FindAll(x => x.Type == Libitem.Types.InputChannel);
                         // custindex counts every item on the custom surface, not only channels, so
                         // non-channel items ahead of it shift the pop-up right.
                         int custindex = myMainSurfaceDm.CurrentCustSurface.IndexOf(tempbottom.Find(x => x.Number == BottomCtrlCl.StripIndex));
@@ -464,7 +464,7 @@ namespace Etype_MainSurface
 
             if (IsCustomCtrl == true)
             {
-                var tempbottom = (MyDeviceManager as MainSurfaceDm).CurrentCustSurface.FindAll(x => x.Type != Libitem.Types.CHANNEL);
+                var tempbottom = (MyDeviceManager as MainSurfaceDm).CurrentCustSurface.FindAll(x => x.Type != Libitem.Types.InputChannel);
                 
                 int tempindex = customloc;
                 if ((MyDeviceManager as MainSurfaceDm).CustomScreenSideIsLeft)

@@ -11,8 +11,6 @@ using System.Windows.Input;
 using System.Xml.XPath;
 using MelriRa.GUIControls;
 using LorroFen;
-using LorroFen.ErrorGathering;
-using LorroFen.LayerLibItem;
 using Microsoft.Expression.Drawing;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using MelriRa.Properties;

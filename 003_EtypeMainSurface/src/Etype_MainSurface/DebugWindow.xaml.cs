@@ -7,8 +7,6 @@ using Microsoft.Practices.EnterpriseLibrary.Logging;
 using Panel = System.Windows.Controls.Panel;
 using System.Windows.Threading;
 using Button = System.Windows.Controls.Button;
-using MessageBox = EcoIndependentWindows.WPFMessageBoxCustom;
-using MessageBoxButton = EcoIndependentWindows.WPFMessageBoxCustom.MessageBoxButton;
 using static Galritra.Objects.BaseObject;
 using Microsoft.Surface.Presentation.Controls;
 using System.Windows.Input;

@@ -95,7 +95,7 @@ namespace Etype_MainSurface
         /// </summary>
         private void OnDoneDynamics(object sender, RoutedEventArgs e)
         {
-            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.StripChannel, null);
+            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.Dynamics, null);
             OnDoneDynamicsExtracted();
         }
 
@@ -110,7 +110,7 @@ namespace Etype_MainSurface
 
         private void OnOneLeft(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.StripChannel, null);
+            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.Dynamics, null);
 
             // Already at the first strip, so there is nothing to the left.
             if (current_index == 0)
@@ -152,7 +152,7 @@ namespace Etype_MainSurface
 
         private void OnOneRight(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.StripChannel, null);
+            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.Dynamics, null);
 
             // MaxInputChannels - 1 is the last strip index, so there is nothing to the right.
             if (current_index == BaseObject.MaxInputChannels - 1)
@@ -194,7 +194,7 @@ namespace Etype_MainSurface
             // current_index pushes the number up by one. Example: current_index 4 with channels 1
             // and 2 Failed gives ChannelNo 6.
             int ChannelNo = current_index;
-            SettingsLibVM vm = SettingsLibVM.Factory(MyDM,SettingsLibItem.Types.StripChannel);
+            SettingsLibVM vm = SettingsLibVM.Factory(MyDM,SettingsLibItem.Types.Dynamics);
             vm.MyOffsetX = 710;
             vm.MyOffsetY = 163;
 

@@ -79,7 +79,7 @@ namespace Etype_MainSurface
             this.Topmost = true;
             this.Show();
             IsShown = true;
-            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.CHANNEL, null);
+            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.Dynamics, null);
 
             myHorizEncoderCtrlObj.setEncoderModes(SurfaceObject.EncoderControllerModes.OUTPUT_DYNAMICS, this, channel, true, "");
             var _currentFontSize = 30;
@@ -120,13 +120,13 @@ namespace Etype_MainSurface
 
         private void OnDoneDynamics(object sender, RoutedEventArgs e)
         {
-            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.CHANNEL, null);
+            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.Dynamics, null);
             this.OnDoneDynamicsExtracted();
         }
 
         private void OnOneLeft(object sender, MouseButtonEventArgs e)
         {
-            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.CHANNEL, null);
+            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.Dynamics, null);
             if (ChannelNum == 0)
             {
                 return;
@@ -145,7 +145,7 @@ namespace Etype_MainSurface
 
         private void OnOneRight(object sender, MouseButtonEventArgs e)
         {
-            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.CHANNEL, null);
+            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.Dynamics, null);
             if (ChannelNum == BaseObject.MaxOutputChannels + BaseObject.MaxMixChannels + BaseObject.NumberOfExtraSlots - 1)
             {
                 return;
@@ -166,17 +166,17 @@ namespace Etype_MainSurface
         private void OnbtnSettingsLibClick(object sender, RoutedEventArgs e)
         {
             // Start Settings Library Popup.
-            var settinglibvm = SettingsLibVM.Factory(m_DeviceManager, SettingsLibItem.Types.CHANNEL);
+            var settinglibvm = SettingsLibVM.Factory(m_DeviceManager, SettingsLibItem.Types.Dynamics);
             settinglibvm.MyOffsetX = 651;
             settinglibvm.MyOffsetY = 213;
             if (ChannelNum == BaseObject.MinOutputChannels)
-                settinglibvm.CurrentChannelType = SettingsLibManager.ChannelType.LC;
+                settinglibvm.CurrentChannelType = SettingsLibManager.ChannelType.FRONT_FILL_OUTPUT;
             else if (ChannelNum == BaseObject.MinOutputChannels + 1)
-                settinglibvm.CurrentChannelType = SettingsLibManager.ChannelType.LR;
+                settinglibvm.CurrentChannelType = SettingsLibManager.ChannelType.SIDE_OUTPUT;
             else if (ChannelNum == BaseObject.MinOutputChannels + 2)
-                settinglibvm.CurrentChannelType = SettingsLibManager.ChannelType.RC;
+                settinglibvm.CurrentChannelType = SettingsLibManager.ChannelType.REAR_OUTPUT;
             else
-                settinglibvm.CurrentChannelType = SettingsLibManager.ChannelType.OUTPUT;
+                settinglibvm.CurrentChannelType = SettingsLibManager.ChannelType.FRONT_OUTPUT;
 
             settinglibvm.CurrentChannelNo = this.ChannelNum;
             settinglibvm.ShowSettingsDialog();

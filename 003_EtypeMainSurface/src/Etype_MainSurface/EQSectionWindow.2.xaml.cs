@@ -4,9 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using Galritra;
-using Galritra.Device;
 using Galritra.Objects;
-using Galritra.Properties;
 using MelriRa.GUIControls;
 using LorroFen;
 using Galritra.Objects.StateVariablesIds;
@@ -295,24 +293,24 @@ namespace Etype_MainSurface
             {
                 if (NewChannelNo == BaseObject.MinOutputChannels)
                 {
-                    VisModel.CurrentChannelType = SettingsLibManager.ChannelType.Main;
+                    VisModel.CurrentChannelType = SettingsLibManager.ChannelType.FRONT_FILL_OUTPUT;
                 }
                 else if (NewChannelNo == BaseObject.MinOutputChannels + 1)
                 {
-                    VisModel.CurrentChannelType = SettingsLibManager.ChannelType.Auxiliary;
+                    VisModel.CurrentChannelType = SettingsLibManager.ChannelType.SIDE_OUTPUT;
                 }
                 else if (NewChannelNo == BaseObject.MinOutputChannels + 2)
                 {
-                    VisModel.CurrentChannelType = SettingsLibManager.ChannelType.Cue;
+                    VisModel.CurrentChannelType = SettingsLibManager.ChannelType.REAR_OUTPUT;
                 }
                 else
                 {
-                    VisModel.CurrentChannelType = SettingsLibManager.ChannelType.Output;
+                    VisModel.CurrentChannelType = SettingsLibManager.ChannelType.FRONT_OUTPUT;
                 }
             }
             else
             {
-                VisModel.CurrentChannelType = SettingsLibManager.ChannelType.Input;
+                VisModel.CurrentChannelType = SettingsLibManager.ChannelType.InputChannel;
 
                 // Each lower-indexed input mapped as CONTROL_ROOM moves the number up by one. For
                 // example, index 5 with two such inputs among 0 to 4 becomes 7.

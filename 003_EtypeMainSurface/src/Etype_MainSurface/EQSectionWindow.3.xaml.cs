@@ -2,8 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using MelriRa;
 using LorroFen;
-using static DALRIVIKGlobalsLib.Universals;
-using static DALRIVIKGlobalsLib.CallBackFunctions;
 
 namespace Etype_MainSurface
 {
@@ -14,7 +12,7 @@ namespace Etype_MainSurface
     {
         public void EqDone()
         {
-            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.EQGainPanel);
+            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.AudioItemEq);
             Close();
             // Cleared right after Close so the window is no longer marked as existing.
             topctrls.EQSectionWndExists = false;

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using System;
 using System.Windows.Threading;
 using System.Windows.Media.Animation;
-using Etype_MainSurface.Common_GUI_Cls;
 using Galritra.Objects;
 
 namespace Etype_MainSurface
@@ -13,7 +12,7 @@ namespace Etype_MainSurface
 	{
 	    void OnOneLeft(object sender, MouseButtonEventArgs e)
 		{
-			Etype_MainSurface.SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.eSignal, null);
+			Etype_MainSurface.SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.AudioItemEq, null);
 			// Index 0 has no channel to its left.
 			if (current_index == 0)
 				return;

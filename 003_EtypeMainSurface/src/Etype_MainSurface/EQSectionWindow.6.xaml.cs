@@ -7,12 +7,9 @@ namespace Etype_MainSurface
     using System.Windows.Media;
     using System.Windows.Media.Animation;
     using LorroFen;
-    using EcoIndLib.SharedClasses;
-    using SharedPopups;
     using Galritra;
     using Galritra.Objects;
     using Microsoft.Surface;
-    using EcoIndependentWindows.Globals;
     using CDC_Globals;
 
     /// <summary>

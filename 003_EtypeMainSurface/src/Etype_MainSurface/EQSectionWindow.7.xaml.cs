@@ -7,13 +7,9 @@ using Galritra.Data;
 using Galritra.Objects;
 using MelriRa.GUIControls;
 using Microsoft.Surface.Presentation.Controls;
-using Microsoft.Surface.Presentation.Input;
-using Galritra.Enums;
 using MelriRa;
 using Galritra;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
-using Galritra.Base;
-using Etype_MainSurface.SurfaceApplication.Application.MainSurfaceSmart;
 
 #endregion //using
 

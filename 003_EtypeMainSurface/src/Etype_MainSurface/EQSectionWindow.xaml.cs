@@ -1,7 +1,6 @@
 using MelriRa;
 using MelriRa.GUIControls;
 using LorroFen;
-using Galritra.MyGlobals;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -71,8 +70,6 @@ namespace Etype_MainSurface
 
         public List<EQ_GenericFilter> EQFilters;
 
-        private static int BandMax = EQ_GenericFilter.BandMax;
-        private static int BandMin = EQ_GenericFilter.BandMin;
 
         #endregion
 

@@ -87,7 +87,7 @@ namespace Etype_MainSurface
 
         public void OnbtnSettingsLibClick(object sender, RoutedEventArgs e)
         {
-            SettingsLibVM settingsLibViewModel = SettingsLibVM.Factory(sDm, SettingsLibItem.Types.FxReturn);
+            SettingsLibVM settingsLibViewModel = SettingsLibVM.Factory(sDm, SettingsLibItem.Types.MultiFxItem);
 
             // This centres the 500x570 library dialog. At 1920x1080 it gives (710, 255), using
             // integer division.
@@ -100,7 +100,7 @@ namespace Etype_MainSurface
 
         private void OnClickDoneLargeFx(object sender, RoutedEventArgs e)
         {
-            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.FxReturn);
+            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.MultiFxItem);
             IsShown = false;
             FxUnit.ShowFxWindow(false);
         }
@@ -199,7 +199,7 @@ namespace Etype_MainSurface
                 {
                 // The open library is bound to the current unit's number, so it is collapsed
                 // before the number changes.
-                SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.FxReturn);
+                SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.MultiFxItem);
 
                 FxUnit.UpdateFxWindow(++FxUnit.NewFxNumber);
             }
@@ -209,7 +209,7 @@ namespace Etype_MainSurface
         {
             if (FxUnit.NewFxNumber > 0)
             {
-                SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.FxReturn);
+                SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.MultiFxItem);
                 FxUnit.UpdateFxWindow(--FxUnit.NewFxNumber);
             } 
         }
@@ -351,7 +351,7 @@ namespace Etype_MainSurface
 
         private void FxUnitExtendedWndCtl_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.FxReturn);
+            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.MultiFxItem);
             // The window's preview handler runs before any child handler. Leaving Handled false
             // lets the touch still reach the control underneath.
             e.Handled = false; // event will be passed only, for buttons defined to handle this

@@ -1,6 +1,5 @@
 using Galritra;
 using Galritra.Objects;
-using Galritra.Properties;
 using MelriRa.GUIControls;
 using LorroFen;
 using SharedResources;
@@ -136,7 +135,7 @@ namespace Etype_MainSurface
         private void OnOneRight(object sender, RoutedEventArgs e)
         {
             // Collapses the Mixes settings library even when the shift is then refused at an edge.
-            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.Mixes, Dispatcher);
+            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.GRAPHIC_EQUALIZER, Dispatcher);
             int currentIndexPlus = (this.topctrls.myMainSurfaceDm.GEQobj.SingleGEQAssignementSet.StripIndex + 1);
 
             if (currentIndexPlus > (MaxOutputChannels + MaxMixChannels - 1))
@@ -191,7 +190,7 @@ namespace Etype_MainSurface
         /// </summary>
         private void OnOneLeft(object sender, RoutedEventArgs e)
         {
-            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.Mixes, Dispatcher);
+            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.GRAPHIC_EQUALIZER, Dispatcher);
             int currentIndexMinus = (this.topctrls.myMainSurfaceDm.GEQobj.SingleGEQAssignementSet.StripIndex - 1);
 
             if (currentIndexMinus < 0)
@@ -220,23 +219,23 @@ namespace Etype_MainSurface
         {
             int channelNo = topctrls.myMainSurfaceDm.GEQobj.SingleGEQAssignementSet.StripIndex;
             if (channelNo < 0) return;
-            SettingsLibVM channelSettingsDialog = SettingsLibVM.Factory(topctrls.myMainSurfaceDm, SettingsLibItem.Types.Mixes);
+            SettingsLibVM channelSettingsDialog = SettingsLibVM.Factory(topctrls.myMainSurfaceDm, SettingsLibItem.Types.GRAPHIC_EQUALIZER);
             
             if (channelNo == MinOutputChannels)
             {
-                channelSettingsDialog.CurrentChannelType = SettingsLibManager.ChannelType.FirstMix;
+                channelSettingsDialog.CurrentChannelType = SettingsLibManager.ChannelType.FRONT_FILL_OUTPUT;
             }
             else if (channelNo == (MinOutputChannels + 1))
             {
-                channelSettingsDialog.CurrentChannelType = SettingsLibManager.ChannelType.LTM;
+                channelSettingsDialog.CurrentChannelType = SettingsLibManager.ChannelType.SIDE_OUTPUT;
             }
             else if (channelNo == (MinOutputChannels + 2))
             {
-                channelSettingsDialog.CurrentChannelType = SettingsLibManager.ChannelType.RTM;
+                channelSettingsDialog.CurrentChannelType = SettingsLibManager.ChannelType.REAR_OUTPUT;
             }
             else
             {
-                channelSettingsDialog.CurrentChannelType = SettingsLibManager.ChannelType.Mix;
+                channelSettingsDialog.CurrentChannelType = SettingsLibManager.ChannelType.FRONT_OUTPUT;
             }
             channelSettingsDialog.MyOffsetX = (int)Math.Truncate(710.0);
             channelSettingsDialog.MyOffsetY = MainScreen.GEQSettingsLibY;

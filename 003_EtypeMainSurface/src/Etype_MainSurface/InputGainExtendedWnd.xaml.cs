@@ -7,7 +7,6 @@ using System.Windows.Media;
 using Galritra;
 using Galritra.Objects;
 using MelriRa.GUIControls;
-using MelriRa.Control_Base;
 using System.Windows.Threading;
 using System.Windows.Controls.Primitives;
 using MelriRa;

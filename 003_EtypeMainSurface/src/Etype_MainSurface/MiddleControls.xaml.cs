@@ -7,7 +7,6 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
-using Galritra.Properties;
 using MelriRa.GUIControls;
 using Galritra.Objects;
 using System.Windows.Threading;

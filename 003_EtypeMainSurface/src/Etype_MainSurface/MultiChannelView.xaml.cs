@@ -836,7 +836,7 @@ namespace Etype_MainSurface
                 LayerLibItem.Libitem.Types currentControlType = CurrentCustomLayer[chan].Type;
                 switch (currentControlType)
                 {
-                    case LayerLibItem.Libitem.Types.Input:
+                    case LayerLibItem.Libitem.Types.InputChannel:
                         if (CustomStripController.SingleTopControl(chan).EQSectionWndExists)
                         {
                             CustomStripController.SingleTopControl(chan).CloseSingleEQWnd();
@@ -852,7 +852,7 @@ namespace Etype_MainSurface
                             CustomStripController.SingleBottomControl(chan).ClosePanLeftRightWnd();
                         }
                         break;
-                    case LayerLibItem.Libitem.Types.Output:
+                    case LayerLibItem.Libitem.Types.OutputChannel:
                         if (CustomStripController.SingleTopControlOutputCUSTOM(chan).EQSectionWndExists)
                         {
                             CustomStripController.SingleTopControlOutputCUSTOM(chan).CloseSingleEQWnd();

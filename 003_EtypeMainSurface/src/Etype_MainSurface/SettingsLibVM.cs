@@ -99,10 +99,10 @@ namespace Etype_MainSurface
         #region ctor
         private SettingsLibVM(SettingsLibItem.Types SettingsType)
 		{
-			if ((SettingsType == SettingsLibItem.Types.DYNAMICS) || (SettingsType == SettingsLibItem.Types.FX))
+			if ((SettingsType == SettingsLibItem.Types.Dynamics) || (SettingsType == SettingsLibItem.Types.MultiFxItem))
 			{
 				//----- Create the Filter button structures -------
-				_ButtonText = SettingsType == SettingsLibItem.Types.DYNAMICS ? _DynRecallFilterButtonText : _FxRecallFilterButtonText;
+				_ButtonText = SettingsType == SettingsLibItem.Types.Dynamics ? _DynRecallFilterButtonText : _FxRecallFilterButtonText;
 				// Only DYNAMICS and FX get filter buttons. For EQ and GEQ this collection stays
 				// null, so every use of it below sits behind a DYNAMICS/FX check.
 				RecallButtonProperties = new ObservableCollection<MyButtonPropeties>();
@@ -120,11 +120,11 @@ namespace Etype_MainSurface
 
 		public void ShowSettingsDialog()
 		{
-            if (CurrentSettingsLibType == SettingsLibItem.Types.DYNAMICS)
+            if (CurrentSettingsLibType == SettingsLibItem.Types.Dynamics)
 			{
                 // Recomputed on each show because the instance is reused and the channel type can
                 // change between openings.
-                SetRecallOptionExtension = (CurrentChannelType == SettingsLibManager.ChannelType.Input) ? true : false;
+                SetRecallOptionExtension = (CurrentChannelType == SettingsLibManager.ChannelType.InputChannel) ? true : false;
 			}
 
 			if (_myView != null)
@@ -172,7 +172,7 @@ namespace Etype_MainSurface
 			}
 
             _CanRecall = true;
-            if ((CurrentSettingsLibType == SettingsLibItem.Types.DYNAMICS) || (CurrentSettingsLibType == SettingsLibItem.Types.FX))
+            if ((CurrentSettingsLibType == SettingsLibItem.Types.Dynamics) || (CurrentSettingsLibType == SettingsLibItem.Types.MultiFxItem))
             {
                 ResetRecallButtons();
             }
@@ -509,20 +509,20 @@ namespace Etype_MainSurface
 
 				switch (value)
 				{
-					case SettingsLibItem.Types.EQ:
+					case SettingsLibItem.Types.AudioItemEq:
 						SetRecallOptionExtension = false;
 						SettingsLibType = STR_EQ;
 						break;
-					case SettingsLibItem.Types.DYNAMICS:
+					case SettingsLibItem.Types.Dynamics:
 						// Dynamics filters apply only to input channels.
-						SetRecallOptionExtension = (CurrentChannelType == SettingsLibManager.ChannelType.Input) ? true : false;
+						SetRecallOptionExtension = (CurrentChannelType == SettingsLibManager.ChannelType.InputChannel) ? true : false;
 						SettingsLibType = STR_Dynamics;
 						break;
-					case SettingsLibItem.Types.FX:
+					case SettingsLibItem.Types.MultiFxItem:
 						SetRecallOptionExtension = true;
 						SettingsLibType = STR_FX;
 						break;
-					case SettingsLibItem.Types.GEQ:
+					case SettingsLibItem.Types.GRAPHIC_EQUALIZER:
 						SetRecallOptionExtension = false;
 						SettingsLibType = STR_GEQ;
 						break;
@@ -547,7 +547,7 @@ namespace Etype_MainSurface
 			{
 				SettingsLibCommand Xcmd = new SettingsLibCommand
 				{
-					CommandType = SettingsLibCommand.SettingsCommand.GET_DIRECTORY,
+					CommandType = SettingsLibCommand.SettingsCommand.PRODUCE_DIRECTORY_LISTING,
 					CommandDirection = SettingsLibCommand.Direction.REQUEST,
 					SettingsType = type
 				};
@@ -594,11 +594,11 @@ namespace Etype_MainSurface
 
 				//-> need to translate channel no from mixer/output to physical no
 				InputOutputMappingObj ioObj = (MyDM as MainSurfaceDm).I_O_MappingObj;
-				if (CurrentChannelType == SettingsLibManager.ChannelType.Input)
+				if (CurrentChannelType == SettingsLibManager.ChannelType.InputChannel)
 				{
 					channelno = ioObj.getMappedInputIndex((ushort)CurrentChannelNo);
 				}
-				else if (CurrentChannelType == SettingsLibManager.ChannelType.Output)
+				else if (CurrentChannelType == SettingsLibManager.ChannelType.FRONT_OUTPUT)
 				{
 					channelno = ioObj.getOutputIndex((ushort)CurrentChannelNo);
 				}
@@ -606,7 +606,7 @@ namespace Etype_MainSurface
 				// If the mapping returns 4, the server receives channel 5.
 				SettingsLibCommand c = new SettingsLibCommand
 				{
-					CommandType = SettingsLibCommand.SettingsCommand.RECALL_ITEM,
+					CommandType = SettingsLibCommand.SettingsCommand.RecallItem,
 					ItemNumber = SelectedItem.Number,
 					ChannelNumber = channelno + 1,	//++ to account for 0 base
 					ChannelType = CurrentChannelType,
@@ -647,18 +647,18 @@ namespace Etype_MainSurface
 				int channelno = CurrentChannelNo;
 				//-> need to translate channel no from mixer/output to physical no
 				InputOutputMappingObj ioObj = (MyDM as MainSurfaceDm).I_O_MappingObj;
-				if (CurrentChannelType == SettingsLibManager.ChannelType.Input)
+				if (CurrentChannelType == SettingsLibManager.ChannelType.InputChannel)
 				{
 					channelno = ioObj.getMappedInputIndex((ushort)CurrentChannelNo);
 				}
-				else if (CurrentChannelType == SettingsLibManager.ChannelType.Output)
+				else if (CurrentChannelType == SettingsLibManager.ChannelType.FRONT_OUTPUT)
 				{
 					channelno = ioObj.getOutputIndex((ushort)CurrentChannelNo);
 				}
 
 				SettingsLibCommand c = new SettingsLibCommand
 				{
-					CommandType = SettingsLibCommand.SettingsCommand.UPDATE_ITEM,
+					CommandType = SettingsLibCommand.SettingsCommand.OverWriteItem,
 					ItemNumber = SelectedItem.Number,
 					ChannelNumber = channelno + 1,	//++ to account for 0 base
 					ChannelType = CurrentChannelType,
@@ -724,7 +724,7 @@ namespace Etype_MainSurface
 				{
 					SettingsLibCommand c = new SettingsLibCommand
 					{
-						CommandType = SettingsLibCommand.SettingsCommand.DELETE_ITEM,
+						CommandType = SettingsLibCommand.SettingsCommand.DeleteItem,
 						ItemNumber = SelectedItem.Number,
 						SettingsType = CurrentSettingsLibType,
 						CommandDirection = SettingsLibCommand.Direction.REQUEST
@@ -780,11 +780,11 @@ namespace Etype_MainSurface
 					{
 						switch (CurrentSettingsLibType)
 						{
-							case SettingsLibItem.Types.DYNAMICS:
+							case SettingsLibItem.Types.Dynamics:
 								SetRecallOptionButtonProperties((int)recallButtonIndices.DYN_Compressor, false);
 								SetRecallOptionButtonProperties((int)recallButtonIndices.DYN_Gate, false);
 								break;
-							case SettingsLibItem.Types.FX:
+							case SettingsLibItem.Types.MultiFxItem:
 								SetRecallOptionButtonProperties((int)recallButtonIndices.FX_Modulation, false);
 								SetRecallOptionButtonProperties((int)recallButtonIndices.FX_Delay, false);
 								SetRecallOptionButtonProperties((int)recallButtonIndices.FX_Reverb, false);
@@ -821,7 +821,7 @@ namespace Etype_MainSurface
 			{
 				uint Bitmap = 0;
 
-				if ((CurrentSettingsLibType == SettingsLibItem.Types.FX) || (CurrentSettingsLibType == SettingsLibItem.Types.DYNAMICS))
+				if ((CurrentSettingsLibType == SettingsLibItem.Types.MultiFxItem) || (CurrentSettingsLibType == SettingsLibItem.Types.Dynamics))
 				{
 					//-> modulation is bit 0, reverb is bit 1 and delay is bit 2
 					if (RecallButtonProperties[(int)recallButtonIndices.All].IsFilterOn)
@@ -833,7 +833,7 @@ namespace Etype_MainSurface
 					{
 						switch (CurrentSettingsLibType)
 						{
-							case SettingsLibItem.Types.DYNAMICS:
+							case SettingsLibItem.Types.Dynamics:
 								if (RecallButtonProperties[(int)recallButtonIndices.DYN_Compressor].IsFilterOn)
 								{
 									Bitmap |= 0x08;
@@ -843,7 +843,7 @@ namespace Etype_MainSurface
 									Bitmap |= 0x10;
                                 }
                                 break;
-							case SettingsLibItem.Types.FX:
+							case SettingsLibItem.Types.MultiFxItem:
 								if (RecallButtonProperties[(int)recallButtonIndices.FX_Modulation].IsFilterOn)
 								{
 									Bitmap |= 0x01;
@@ -974,7 +974,7 @@ namespace Etype_MainSurface
 				SelectedItem = null;
 			}
 
-			if ((CurrentSettingsLibType == SettingsLibItem.Types.DYNAMICS) || (CurrentSettingsLibType == SettingsLibItem.Types.FX))
+			if ((CurrentSettingsLibType == SettingsLibItem.Types.Dynamics) || (CurrentSettingsLibType == SettingsLibItem.Types.MultiFxItem))
 			{
 				ResetRecallButtons();
 			}
@@ -988,7 +988,7 @@ namespace Etype_MainSurface
 		{
 			switch (CurrentSettingsLibType)
 			{
-				case SettingsLibItem.Types.DYNAMICS:     //++ user can select 'none', gate or compression
+				case SettingsLibItem.Types.Dynamics:     //++ user can select 'none', gate or compression
 					if (SetRecallOptionExtension)
 					{
 						_CanRecall = (!RecallButtonProperties[(int)recallButtonIndices.DYN_Compressor].IsFilterOn && !RecallButtonProperties[(int)recallButtonIndices.DYN_Gate].IsFilterOn && !RecallButtonProperties[(int)recallButtonIndices.All].IsFilterOn) ? false : true;
@@ -998,7 +998,7 @@ namespace Etype_MainSurface
 						_CanRecall = true;
 					}
 					break;
-				case SettingsLibItem.Types.FX:			 //++ user must select at least one but could select 3
+				case SettingsLibItem.Types.MultiFxItem:			 //++ user must select at least one but could select 3
 					_CanRecall = (!RecallButtonProperties[(int)recallButtonIndices.FX_Reverb].IsFilterOn &&
 						!RecallButtonProperties[(int)recallButtonIndices.FX_Modulation].IsFilterOn && !RecallButtonProperties[(int)recallButtonIndices.FX_Delay].IsFilterOn && !RecallButtonProperties[(int)recallButtonIndices.All].IsFilterOn) ? false : true;
 					break;
@@ -1062,7 +1062,7 @@ namespace Etype_MainSurface
 						// through the I/O mapping.
 						c = new SettingsLibCommand
 						{
-							CommandType = SettingsLibCommand.SettingsCommand.NEW_ITEM,
+							CommandType = SettingsLibCommand.SettingsCommand.CreateNewItem,
 							SettingsType = CurrentSettingsLibType,
 							ChannelNumber = CurrentChannelNo + 1,   //++ because these indexes are '0' based
 							Name = EditName,
@@ -1100,7 +1100,7 @@ namespace Etype_MainSurface
 
 							c = new SettingsLibCommand
 							{
-								CommandType = SettingsLibCommand.SettingsCommand.UPDATE_ITEM_NAME,
+								CommandType = SettingsLibCommand.SettingsCommand.RenameItem,
 								ItemNumber = SelectedItem.Number,
 								SettingsType = CurrentSettingsLibType,
 								Name = SelectedItem.Name,

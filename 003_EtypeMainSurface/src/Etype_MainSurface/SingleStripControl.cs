@@ -1,4 +1,3 @@
-using Galritra.Properties;
 using MelriRa.GUIControls;
 using LorroFen;
 using System;
@@ -75,7 +74,7 @@ namespace Etype_MainSurface
             MyMainSurface = MyDm;
             switch (Type)
             {
-                case LayerLibItem.Libitem.Types.Input:
+                case LayerLibItem.Libitem.Types.InputChannel:
 
                     IsInputChannel = true;
                     IsVCAChannel = false;
@@ -114,7 +113,7 @@ namespace Etype_MainSurface
                     }
                     break;
 
-                case LayerLibItem.Libitem.Types.Mix:
+                case LayerLibItem.Libitem.Types.MasterChannel:
 
                     IsInputChannel = false;
                     IsVCAChannel = false;
@@ -135,7 +134,7 @@ namespace Etype_MainSurface
                         bottom_controls_outputitem.OutputPanCtrl.GUIDisplayMatrixMode_Value = false;
                     }
                     break;
-                case LayerLibItem.Libitem.Types.VCA:
+                case LayerLibItem.Libitem.Types.VCASetup:
 
                     IsInputChannel = false;
                     IsVCAChannel = true;
@@ -146,7 +145,7 @@ namespace Etype_MainSurface
                     CustomVCAStrip = new VCAstrip(number - 1); //VCA channels numbers start at 1, not 0
                     CustomVCAStrip.PropertyChanged += OnPressVCA;
                     break;
-                case LayerLibItem.Libitem.Types.FX:
+                case LayerLibItem.Libitem.Types.Empty:
 
                     break;
             }

@@ -14,11 +14,8 @@ using System.Xml.Linq;
 using System.Xml.XPath;
 using MelriRa.GUIControls;
 using LorroFen;
-using LorroFen.ErrorGathering;
-using LorroFen.LayerLibItem;
+using static LorroFen.LayerLibItem;
 using Microsoft.Expression.Drawing;
-using EventManager;
-using EventManager.IOEvents;
 
 
 namespace Etype_MainSurface
@@ -159,7 +156,7 @@ namespace Etype_MainSurface
                 
                 switch (item.Type)
                 {
-                    case Libitem.Types.INPUT:
+                    case Libitem.Types.InputChannel:
 
                         singleStripArray[displayIndex] = new SingleStripControl(item.Number, true, true);
                         var ssin = singleStripArray[displayIndex];
@@ -180,10 +177,10 @@ namespace Etype_MainSurface
                         bcanvas.Children.Add(ssin.SingleStripControl_InputBottom);
 
                         break;
-                    case Libitem.Types.OUTPUT:
+                    case Libitem.Types.OutputChannel:
                     // OUTPUT and MIX are both built as output strips. item.Type and item.Name are
                     // passed through to SingleStripControl.
-                    case Libitem.Types.MIX:
+                    case Libitem.Types.MasterChannel:
 
                         singleStripArray[displayIndex] = new SingleStripControl(item.Number, item.Type, true, mainSurfDm, item.Name);
 
@@ -207,7 +204,7 @@ namespace Etype_MainSurface
                         break;
                     // A VCA is placed on the top canvas only. It gets no middle or bottom part
                     // here.
-                    case Libitem.Types.VCA:
+                    case Libitem.Types.VCASetup:
 
                         singleStripArray[displayIndex] = new SingleStripControl(item.Number, item.Type, true, mainSurfDm, item.Name);
                         var ssVCA = singleStripArray[displayIndex];

@@ -253,7 +253,7 @@ namespace Etype_MainSurface
                     {
                         switch (item.Type)
                         {
-                            case Libitem.Types.INPUT:
+                            case Libitem.Types.InputChannel:
                                 #region Pan Left/Right
                                 if (controlType == (int)DisplaySwappedControlTypes.PanLeftRightcontrol)
                                 {
@@ -303,8 +303,8 @@ namespace Etype_MainSurface
                                 #endregion Input Gain
                                 ArrayPosition++;
                                 break;
-                            case Libitem.Types.OUTPUT:
-                            case Libitem.Types.MIX:
+                            case Libitem.Types.OutputChannel:
+                            case Libitem.Types.MasterChannel:
 
                                 // This is the same item as item, because ArrayPosition equals the
                                 // loop position.

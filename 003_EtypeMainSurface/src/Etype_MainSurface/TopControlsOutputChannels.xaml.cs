@@ -70,12 +70,12 @@ namespace Etype_MainSurface
         {
             if (this.myMainSurfaceDm.dynextoutput != null)
             {
-                SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.DynamicsFilter);
+                SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.Dynamics);
                 this.myMainSurfaceDm.dynextoutput.OnDoneDynamicsExtracted();
             }
             if (this.myMainSurfaceDm.dynext != null)
             {
-                SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.DynamicsFilter);
+                SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.Dynamics);
                 this.myMainSurfaceDm.dynext.OnDoneDynamicsExtracted();
             }
         }
@@ -89,7 +89,7 @@ namespace Etype_MainSurface
                 // Nulled after closing so every later null check treats the window as gone. The
                 // flag below is cleared even when no window was open.
                 myMainSurfaceDm.EQSectionDisplay = null;
-                SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.EQ);
+                SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.AudioItemEq);
             }
             this.EQSectionWndExists = false;
 
@@ -283,7 +283,7 @@ namespace Etype_MainSurface
                 {
                     switch (item.Type)
                     {
-                        case LayerLibItem.Libitem.Types.Inputpanel:
+                        case LayerLibItem.Libitem.Types.InputChannel:
                             TopControls temptop = myMainSurfaceDm.MyMultiChannelWindow.CustomStripController.SingleTopControl(index);
                             if (temptop?.EQSectionWndExists == true)
                             {
@@ -291,7 +291,7 @@ namespace Etype_MainSurface
                                     temptop.CloseSingleEQWnd();
                             }
                             break;
-                        case LayerLibItem.Libitem.Types.Outputpanel:
+                        case LayerLibItem.Libitem.Types.OutputChannel:
                             TopControlsOutputChannels temptop1 = myMainSurfaceDm.MyMultiChannelWindow.CustomStripController.SingleTopControlOutputCUSTOM(index);
                             if (temptop1?.EQSectionWndExists == true)
                             {
@@ -326,20 +326,20 @@ namespace Etype_MainSurface
                 {
                     switch (item.Type)
                     {
-                        case LayerLibItem.Libitem.Types.Inputpanel:
+                        case LayerLibItem.Libitem.Types.InputChannel:
                             // CloseDynamicsWnd closes both the shared input and output dynamics
                             // windows, not only this panel's.
                             if (myMainSurfaceDm.MyMultiChannelWindow.CustomStripController.SingleTopControl(index)?.DynamicsWndExists == true)
                             {
                                 CloseDynamicsWnd();
-                                SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.DynamicsFilter);
+                                SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.Dynamics);
                             }
                             BottomControls tempbottom1 = myMainSurfaceDm.MyMultiChannelWindow.CustomStripController.SingleBottomControl(index);
                             if (tempbottom1?.PanLeftRightWndExists == true)
                                 tempbottom1.ClosePanLeftRightWnd();
 
                             break;
-                        case LayerLibItem.Libitem.Types.Outputpanel:
+                        case LayerLibItem.Libitem.Types.OutputChannel:
                             BottomControlsOutputChannels tempbottom2 = myMainSurfaceDm.MyMultiChannelWindow.CustomStripController.SingleBottomControlOutputCUSTOM(index);
                             if (this.myMainSurfaceDm.OutPutExtWindow.Data != 255)
                                 tempbottom2.CloseOutputPanWnd();
@@ -828,7 +828,7 @@ namespace Etype_MainSurface
         {
             if (myMainSurfaceDm.EQSectionDisplay != null)
             {
-                SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.EQ);
+                SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.AudioItemEq);
                 myMainSurfaceDm.EQSectionDisplay.ShiftToSelectedIndex(channel, index);
             }
         }

@@ -8,6 +8,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
+using StateVariablesIds = Galritra.Objects.StateVariablesIds;
 
 namespace Etype_MainSurface
 {
@@ -100,7 +101,7 @@ namespace Etype_MainSurface
         {
             if (myMainSurfaceDm.dynextoutput != null)
             {
-                SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.Dyn, null);
+                SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.Dynamics, null);
                 myMainSurfaceDm.dynextoutput.OnDoneDynamicsExtracted();
             }
             if (myMainSurfaceDm.dynext != null)
@@ -111,7 +112,7 @@ namespace Etype_MainSurface
                 if(myMainSurfaceDm.dynext != null)
                     myMainSurfaceDm.dynext.OnDoneDynamicsExtracted();
 
-                SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.Dyn, null);
+                SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.Dynamics, null);
             }
         }
 
@@ -126,7 +127,7 @@ namespace Etype_MainSurface
             if (myMainSurfaceDm.EQSectionDisplay != null)
             {
                 var mode = myMainSurfaceDm.EQSectionDisplay.CurrentEncoderMode;
-                SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.EQ1, null);
+                SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.AudioItemEq, null);
                 myMainSurfaceDm.EQSectionDisplay.Close();
                 myMainSurfaceDm.EQSectionDisplay.IsShown = false;
                 myMainSurfaceDm.EQSectionDisplay = null;
@@ -206,7 +207,7 @@ namespace Etype_MainSurface
                     }
                     else
                     {
-                        SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.Dyn, null);
+                        SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.Dynamics, null);
                         myMainSurfaceDm.dynext.current_index = TopCtrlCl.StripIndex;
                         var selCh_dyn = myMainSurfaceDm.I_O_MappingObj.getMappedInputChannel((ushort)TopCtrlCl.StripIndex);
                         if (TopCtrlCl.CustomStrip)
@@ -426,7 +427,7 @@ namespace Etype_MainSurface
                 {
                     switch (A_Item.Type)
                     {
-                        case LorroFen.LayerLibItem.Libitem.Types.Input:
+                        case LorroFen.LayerLibItem.Libitem.Types.InputChannel:
                             {
                                 TopControls tpInCtrl = myMainSurfaceDm.MyMultiChannelWindow.CustomStripController.SingleTopControl(i);
                                 if (tpInCtrl?.EQSectionWndExists  == true)
@@ -434,7 +435,7 @@ namespace Etype_MainSurface
                                         tpInCtrl.CloseSingleEQWnd();
                             }
                             break;
-                        case LorroFen.LayerLibItem.Libitem.Types.Output:
+                        case LorroFen.LayerLibItem.Libitem.Types.OutputChannel:
                             {
                                 TopControlsOutputChannels tpOutCtrl = myMainSurfaceDm.MyMultiChannelWindow.CustomStripController.SingleTopControlOutputCUSTOM(i);
                                 if (tpOutCtrl?.EQSectionWndExists == true)
@@ -452,7 +453,7 @@ namespace Etype_MainSurface
                 }
             }
 
-            SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.EQ1, null);
+            SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.AudioItemEq, null);
         }
 
         public void CloseBottomControls()
@@ -464,7 +465,7 @@ namespace Etype_MainSurface
                     // CloseDynamicsWnd acts on the shared windows held by myMainSurfaceDm. Calling
                     // it from this strip closes the window whichever strip opened it.
                     CloseDynamicsWnd();
-                    SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.Dyn, null);
+                    SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.Dynamics, null);
 
                 }
                 BottomControls bCtrl = myMainSurfaceDm.MyMultiChannelWindow.myStripController.SingleBottomControl(ic);
@@ -483,12 +484,12 @@ namespace Etype_MainSurface
                 {
                     switch (A_Item.Type)
                     {
-                        case LorroFen.LayerLibItem.Libitem.Types.Input:
+                        case LorroFen.LayerLibItem.Libitem.Types.InputChannel:
                             {
                                 if (myMainSurfaceDm.MyMultiChannelWindow.CustomStripController.SingleTopControl(i)?.DynamicsWndExists == true)
                                 {
                                     CloseDynamicsWnd();
-                                    SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.Dyn, null);
+                                    SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.Dynamics, null);
 
                                 }
                                 BottomControls bInCtrl = myMainSurfaceDm.MyMultiChannelWindow.CustomStripController.SingleBottomControl(i);
@@ -499,7 +500,7 @@ namespace Etype_MainSurface
                             }
 
                             break;
-                        case LorroFen.LayerLibItem.Libitem.Types.Output:
+                        case LorroFen.LayerLibItem.Libitem.Types.OutputChannel:
                             {   
                                 BottomControlsOutputChannels bOutCtrl = myMainSurfaceDm.MyMultiChannelWindow.CustomStripController.SingleBottomControlOutputCUSTOM(i);
 
@@ -1041,7 +1042,7 @@ namespace Etype_MainSurface
         {
             if (myMainSurfaceDm.dynext != null)
             {
-                SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.Dyn, null);
+                SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.Dynamics, null);
                 myMainSurfaceDm.dynext.ShiftToSelectedIndex(channel, index);
             }
 
@@ -1051,7 +1052,7 @@ namespace Etype_MainSurface
         {
             if(myMainSurfaceDm.EQSectionDisplay != null)
             {
-                SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.EQ1, null);
+                SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.AudioItemEq, null);
                 myMainSurfaceDm.EQSectionDisplay.ShiftToSelectedIndex(channel, index);
             }
         }

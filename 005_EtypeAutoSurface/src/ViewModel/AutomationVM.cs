@@ -4,7 +4,6 @@ using System.IO;
 using System.Reflection;
 using System.Windows;
 using LorroFen;
-using Galritra.Objects.SharedDataItems;
 using Galritra.Objects.StateVariablesIds;
 using Galritra.Utils.Commands;
 using Etype_AutoSurface;
@@ -1674,7 +1673,7 @@ namespace Etype_AutoSurface.ViewModel
                     // Names are capped at 20 characters. The pattern requires the first character
                     // to be a letter that is not one of the listed characters; the rest may be
                     // letters, digits, whitespace, hyphen, period or parentheses.
-                    KeyB = TouchKeyboard.GetTouchKeyboard(App.ScreenIndex, STR_SAVEPROJECT, ProjectName, (uint)INT_MaxProjectNameLength,
+                    KeyB = TouchKeyboard.GetTouchKeyboard(App.ScreenIndex, STR_SAVEPROJECT, ProjectName, INT_MaxProjectNameLength,
                                                                                            @"^((?=\p{L})(?=[^零])(?=[^一])(?=[^二])(?=[^三])(?=[^四])(?=[^五])(?=[^六])(?=[^七])(?=[^八])(?=[^九])(?=[^壹])(?=[^贰])(?=[^叁])(?=[^肆])(?=[^伍])(?=[^陆])(?=[^柒])(?=[^捌])(?=[^玖]))[\p{L}\p{N}\s\-\.\(\)]*$", "", false);
 
                     KeyB.CloseWhenHidden = true;
@@ -1744,7 +1743,7 @@ namespace Etype_AutoSurface.ViewModel
             ProjectShowManager projectShowManager = null;
             try
                 {
-                KeyB = TouchKeyboard.GetTouchKeyboard(App.ScreenIndex, STR_NEWPROJECT, String.Empty, (uint)INT_MaxProjectNameLength,
+                KeyB = TouchKeyboard.GetTouchKeyboard(App.ScreenIndex, STR_NEWPROJECT, String.Empty, INT_MaxProjectNameLength,
                                                                                         @"^((?=\p{L})(?=[^零])(?=[^一])(?=[^二])(?=[^三])(?=[^四])(?=[^五])(?=[^六])(?=[^七])(?=[^八])(?=[^九])(?=[^壹])(?=[^贰])(?=[^叁])(?=[^肆])(?=[^伍])(?=[^陆])(?=[^柒])(?=[^捌])(?=[^玖]))[\p{L}\p{N}\s\-\.\(\)]*$", "", false);
                 KeyB.ShowArrows = false;
                 KeyB.CloseWhenHidden = true;
@@ -1784,7 +1783,7 @@ namespace Etype_AutoSurface.ViewModel
 
                             // The wait window is centred on the panel's screen, for example X 0,
                             // width 1920 and window width 400 give Left = 0 + 960 - 200 = 760.
-                            PleaseWait waiter = new PleaseWait(App.ScreenIndex);
+                            CommandControl.PleaseWaitProgress waiter = new CommandControl.PleaseWaitProgress(App.ScreenIndex);
 
                             //Sets pleasewait location
                             waiter.Left = ScreenData.X(waiter.screenNumber) + (ScreenData.W(waiter.screenNumber) / 2 -
@@ -1850,7 +1849,7 @@ namespace Etype_AutoSurface.ViewModel
                         }
 
                     string CurrentProjectName = project.ProjectName;
-                    KeyB = TouchKeyboard.GetTouchKeyboard(App.ScreenIndex, STR_RENAMEPROJECT, CurrentProjectName, (uint)INT_MaxProjectNameLength,
+                    KeyB = TouchKeyboard.GetTouchKeyboard(App.ScreenIndex, STR_RENAMEPROJECT, CurrentProjectName, INT_MaxProjectNameLength,
                                                                                            @"^((?=\p{L})(?=[^零])(?=[^一])(?=[^二])(?=[^三])(?=[^四])(?=[^五])(?=[^六])(?=[^七])(?=[^八])(?=[^九])(?=[^壹])(?=[^贰])(?=[^叁])(?=[^肆])(?=[^伍])(?=[^陆])(?=[^柒])(?=[^捌])(?=[^玖]))[\p{L}\p{N}\s\-\.\(\)]*$", "", false);
                     KeyB.CloseWhenHidden = true;
                     KeyB.ShowKbd(ProjectShowManager.Factory(this));
@@ -2619,7 +2618,7 @@ namespace Etype_AutoSurface.ViewModel
             if (show != null)
                 {
                 string currentShowName = show.ShowName;
-                KeyB = TouchKeyboard.GetTouchKeyboard(App.ScreenIndex, STR_SAVESHOW, currentShowName, (uint)INT_MaxShowNameLength,
+                KeyB = TouchKeyboard.GetTouchKeyboard(App.ScreenIndex, STR_SAVESHOW, currentShowName, INT_MaxShowNameLength,
                                                                                                @"^((?=\p{L})(?=[^零])(?=[^一])(?=[^二])(?=[^三])(?=[^四])(?=[^五])(?=[^六])(?=[^七])(?=[^八])(?=[^九])(?=[^壹])(?=[^贰])(?=[^叁])(?=[^肆])(?=[^伍])(?=[^陆])(?=[^柒])(?=[^捌])(?=[^玖]))[\p{L}\p{N}\s\-\.\(\)]*$", "", false);
 
                 KeyB.CloseWhenHidden = true;
@@ -2828,7 +2827,7 @@ namespace Etype_AutoSurface.ViewModel
                 {
                 string Currentname = file.ExportFileName;
 
-                KeyB = TouchKeyboard.GetTouchKeyboard(App.ScreenIndex, STR_RENAMEFILE, Currentname, (uint)INT_MaxShowNameLength,
+                KeyB = TouchKeyboard.GetTouchKeyboard(App.ScreenIndex, STR_RENAMEFILE, Currentname, INT_MaxShowNameLength,
                                                                                        @"^((?=\p{L})(?=[^零])(?=[^一])(?=[^二])(?=[^三])(?=[^四])(?=[^五])(?=[^六])(?=[^七])(?=[^八])(?=[^九])(?=[^壹])(?=[^贰])(?=[^叁])(?=[^肆])(?=[^伍])(?=[^陆])(?=[^柒])(?=[^捌])(?=[^玖]))[\p{L}\p{N}\s\-\.\(\)]*$", "", false);
                 KeyB.CloseWhenHidden = true;
                 KeyB.ShowKbd(ProjectShowManager.Factory(this));
@@ -2880,7 +2879,7 @@ namespace Etype_AutoSurface.ViewModel
                 string currentProjectName = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectSelectedName);
                 if (!string.IsNullOrEmpty(currentProjectName))
                     {
-                    KeyB = TouchKeyboard.GetTouchKeyboard(App.ScreenIndex, STR_NEWSHOWNAME, "", (uint)INT_MaxShowNameLength,
+                    KeyB = TouchKeyboard.GetTouchKeyboard(App.ScreenIndex, STR_NEWSHOWNAME, "", INT_MaxShowNameLength,
                                                                                            @"^((?=\p{L})(?=[^零])(?=[^一])(?=[^二])(?=[^三])(?=[^四])(?=[^五])(?=[^六])(?=[^七])(?=[^八])(?=[^九])(?=[^壹])(?=[^贰])(?=[^叁])(?=[^肆])(?=[^伍])(?=[^陆])(?=[^柒])(?=[^捌])(?=[^玖]))[\p{L}\p{N}\s\-\.\(\)]*$", "", false);
 
                     KeyB.ShowKbd(ProjectShowManager.Factory(this));
@@ -2938,7 +2937,7 @@ namespace Etype_AutoSurface.ViewModel
                     }
 
                 string currentShowName = show.ShowName;
-                KeyB = TouchKeyboard.GetTouchKeyboard(App.ScreenIndex, STR_RENAMESHOW, currentShowName, (uint)INT_MaxShowNameLength,
+                KeyB = TouchKeyboard.GetTouchKeyboard(App.ScreenIndex, STR_RENAMESHOW, currentShowName, INT_MaxShowNameLength,
                                                                                        @"^((?=\p{L})(?=[^零])(?=[^一])(?=[^二])(?=[^三])(?=[^四])(?=[^五])(?=[^六])(?=[^七])(?=[^八])(?=[^九])(?=[^壹])(?=[^贰])(?=[^叁])(?=[^肆])(?=[^伍])(?=[^陆])(?=[^柒])(?=[^捌])(?=[^玖]))[\p{L}\p{N}\s\-\.\(\)]*$", "", false);
                 KeyB.CloseWhenHidden = true;
                 KeyB.ShowKbd(ProjectShowManager.Factory(this));

@@ -265,7 +265,7 @@ namespace Etype_AutoSurface.ViewModel
                 _CueEventViewList.Clear();
                     // Loading replaces the list's contents; the first cue is then selected and its
                     // events shown. Colours are recomputed for every cue.
-                    myCueList.LoadCues(XCueList, StaticCueData.CueStatus.ENDOFLIST);
+                    myCueList.LoadCues(XCueList, StaticCueData.CueStatus.Active);
                 if (myCueList.Count > 0)
                 {
                     SelectedCueIndex = 0;
@@ -714,7 +714,7 @@ namespace Etype_AutoSurface.ViewModel
                         isRunning = true;
 
                     String cueString = myCueList.GetXCues(SelectedProject, SelectedShow, isRunning,
-                        ConstStrings.RemoteCueCommand.ALL, true);
+                        ConstStrings.RemoteCueCommand.CueListEventsUpdate, true);
                     // The XML is split into byte chunks and written to the block state variable
                     // one after another, so the chunks must stay in this order.
                     XmlByteSplitter xmlByteSplitter = new XmlByteSplitter();

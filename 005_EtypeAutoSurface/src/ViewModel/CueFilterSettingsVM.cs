@@ -1,6 +1,7 @@
 using Galritra.Objects;
-using Galritra.Objects.AutoStateVars;
+using static Galritra.Objects.AutoStateVars;
 using LorroFen;
+using LorroFen.Model;
 using MelriRa.Utils;
 using Galritra.Utils.Commands;
 using EcoIndependentWindows;
@@ -529,7 +530,7 @@ namespace Etype_AutoSurface.ViewModel
             }
             catch (Exception ex)
             {
-                Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, GetExceptionLine(ex), ex.ToString()));
+                Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, ex.GetExceptionLine(), ex.ToString()));
             }
         }
 
@@ -552,7 +553,7 @@ namespace Etype_AutoSurface.ViewModel
             }
             catch (Exception ex)
             {
-                Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, GetExceptionLine(ex), ex.ToString()));
+                Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, ex.GetExceptionLine(), ex.ToString()));
             }
         }
 
@@ -570,7 +571,7 @@ namespace Etype_AutoSurface.ViewModel
             }
             catch (Exception ex)
             {
-                Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, GetExceptionLine(ex), ex.ToString()));
+                Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, ex.GetExceptionLine(), ex.ToString()));
             }
         }
 
@@ -578,7 +579,7 @@ namespace Etype_AutoSurface.ViewModel
         {
             // Loaded cues arrive marked unchanged. IsChanged is cleared after the load so that
             // reloading does not trigger a resend in UpdateCues.
-            myCueList.LoadCues(XCueList, CueStatus.CUE_STATUS_ENABLED);
+            myCueList.LoadCues(XCueList, CueStatus.Active);
             CueList.IsChanged = false;
             myFilters.ResetFilters();
 
@@ -607,7 +608,7 @@ namespace Etype_AutoSurface.ViewModel
                         syncNeeded = true;
                     // The cue list is serialised with the selected project and show. syncNeeded is
                     // always true here, because the check above never sets it false.
-                    string XCue = myCueList.GetXCues(SelectedProject, SelectedShow, syncNeeded);
+                    string XCue = myCueList.GetXCues(SelectedProject, SelectedShow, syncNeeded, RemoteCueCommand.CueListFilterUpdate);
                     XmlByteSplitter xcueSplitter = new XmlByteSplitter();
                     // The XML is split into blocks that fit a single block value, and each block
                     // is sent in order on the same device id. The order of the blocks must be kept
@@ -624,7 +625,7 @@ namespace Etype_AutoSurface.ViewModel
                 }
                 catch (Exception ex)
                 {
-                    Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, GetExceptionLine(ex), ex.ToString()));
+                    Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, ex.GetExceptionLine(), ex.ToString()));
                 }
                 // The flag is cleared even when sending failed, so a failed send is not retried
                 // automatically.
@@ -651,7 +652,7 @@ namespace Etype_AutoSurface.ViewModel
             }
             catch (Exception ex)
             {
-                Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, GetExceptionLine(ex), ex.ToString()));
+                Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, ex.GetExceptionLine(), ex.ToString()));
             }
         }
         public void SetCueMask(int cueNum, ulong mask, bool IsSet)
@@ -708,7 +709,7 @@ namespace Etype_AutoSurface.ViewModel
             }
             catch (Exception ex)
             {
-                Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, GetExceptionLine(ex), ex.ToString()));
+                Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, ex.GetExceptionLine(), ex.ToString()));
             }
         }
 
@@ -751,7 +752,7 @@ namespace Etype_AutoSurface.ViewModel
             }
             catch (Exception ex)
             {
-                Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, GetExceptionLine(ex), ex.ToString()));
+                Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, ex.GetExceptionLine(), ex.ToString()));
             }
         }
 
@@ -877,7 +878,7 @@ namespace Etype_AutoSurface.ViewModel
                 }
                 catch (Exception ex)
                 {
-                    Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, GetExceptionLine(ex), ex.ToString()));
+                    Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, ex.GetExceptionLine(), ex.ToString()));
                 }
             }
             finally
@@ -903,7 +904,7 @@ namespace Etype_AutoSurface.ViewModel
                 }
                 catch (Exception ex)
                 {
-                    Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, GetExceptionLine(ex), ex.ToString()));
+                    Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, ex.GetExceptionLine(), ex.ToString()));
                 }
 
             }
@@ -1251,7 +1252,7 @@ namespace Etype_AutoSurface.ViewModel
             }
             catch (Exception ex)
             {
-                Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, GetExceptionLine(ex), ex.ToString()));
+                Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, ex.GetExceptionLine(), ex.ToString()));
             }
         }
 
@@ -1332,7 +1333,7 @@ namespace Etype_AutoSurface.ViewModel
             }
             catch (Exception ex)
             {
-                Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, GetExceptionLine(ex), ex.ToString()));
+                Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, ex.GetExceptionLine(), ex.ToString()));
             }
             // Runs even when opening the selector failed, so the cue list is treated as changed.
             CueList.IsChanged = true;
@@ -1372,7 +1373,7 @@ namespace Etype_AutoSurface.ViewModel
             }
             catch (Exception ex)
             {
-                Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, GetExceptionLine(ex), ex.ToString()));
+                Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, ex.GetExceptionLine(), ex.ToString()));
             }
         }
         /// <summary>
@@ -1401,7 +1402,7 @@ namespace Etype_AutoSurface.ViewModel
             }
             catch (Exception ex)
             {
-                Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, GetExceptionLine(ex), ex.ToString()));
+                Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodInfo.GetCurrentMethod().Name, ex.GetExceptionLine(), ex.ToString()));
             }
         }
 

@@ -1,5 +1,5 @@
 using Galritra.Objects.StateVariablesIds;
-using Galritra.Objects.StateVariablesIds.StateVariableIDs;
+using static Galritra.Objects.StateVariablesIds.StateVariableIDs;
 using Galritra.Utils.Commands;
 using MelriRa.Utils;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
@@ -472,13 +472,13 @@ namespace Etype_AutoSurface.ViewModel
                     string XCueList = myCueList.GetXCues(SelectedProject,
                                                          SelectedShow,
                                                          isLoaded,
-                                                         ConstStrings.RemoteCueCommand.Save,
+                                                         ConstStrings.RemoteCueCommand.CueListSeqUpdate,
                                                          false);
                     foreach (CueItem item in myTrayCueList) item.Status = StaticCueData.CueStatus.Inactive;
                     string XTrayList = myTrayCueList.GetXCues(SelectedProject,
                                                          SelectedShow,
                                                          isLoaded,
-                                                         ConstStrings.RemoteCueCommand.Save,
+                                                         ConstStrings.RemoteCueCommand.CueListSeqUpdate,
                                                          false);
 
                     // The active and inactive command strings are merged into one message, which

@@ -2,19 +2,16 @@ using System;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using AutoSurfaceDM;
 using Galritra.Objects;
 using Galritra.Objects.StateVariablesIds;
 using Galritra.Utils.Commands;
 using MelriRa.Utils;
-using DALRIVIK_Globals;
 using Etype_AutoSurface;
 using Etype_AutoSurface.ViewModel;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 
-using XsdDataContractClassLib;
-using SharedSchemaClassLib;
 using SharedResources;
+using SharedUserControls;
 using StateVariableIDs = Galritra.Objects.StateVariablesIds.StateVariableIDs;
 
 namespace Etype_AutoSurface.ViewModel
@@ -367,7 +364,7 @@ namespace Etype_AutoSurface.ViewModel
     /// <param name="XCueList">The cue list.</param>
     public void LoadCues(string XCueList)
     {
-        myCueList.LoadCues(XCueList, StaticCueData.CueStatus.Loaded);
+        myCueList.LoadCues(XCueList, StaticCueData.CueStatus.Active);
     }
     /// <summary>
     /// Sends the selected cues.

@@ -135,7 +135,7 @@ namespace Etype_AutoSurface.ViewModel {
 
                     // Only in the Projects view in normal mode does a press go to the device as a
                     // button press; in every other case it goes to the view model's edit handling.
-                    if (myViewModel.CurrentView == AutomationVM.View.Projects && myViewModel.CurrentMode == AutomationVM.FunctionMode.NORMAL) {
+                    if (myViewModel.CurrentView == AutomationVM.EditListView.VIEW_PROJECTS && myViewModel.CurrentMode == AutomationVM.FunctionMode.NORMAL) {
 						// Select the project;
 						AutoSurfaceDm.DM.SetSwitchValue(AutoSurfaceDeviceIDs.Out_ProjectAutoButtonPressed, 1);
 						// Out is set to 1 and In is cleared to 0 on the same press.

@@ -4,14 +4,9 @@ using System.Windows;
 using System.Windows.Input;
 using Galritra;
 using Galritra.Objects;
-using Galritra.Objects.AmpDrvModules;
-using Galritra.Objects.Sends.Custom;
-using Galritra.Objects.Sends.Globals;
 using Galritra.Utils.Commands;
-using MelriRa.PresenterUtils;
-using ChannelDataModel;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
-using XmlSchemaClassLibrary;
+using SharedUserControls;
 
 namespace Etype_AutoSurface.ViewModel
 {

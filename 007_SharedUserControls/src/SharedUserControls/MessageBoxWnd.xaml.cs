@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Threading;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
-using Galritra.Events;
 using SharedResources;
 using System.Windows.Input;
 

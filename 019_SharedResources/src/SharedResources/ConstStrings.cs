@@ -178,7 +178,10 @@ namespace SharedResources
             /// renumbered.
             /// </summary>
             InActive = 0,
-            Active = 1
+            Active = 1,
+            // Other spellings of the same two states, as callers write them.
+            Inactive = InActive,
+            Valid = Active
         }
     
         public enum ChannelType
@@ -197,7 +200,40 @@ namespace SharedResources
             SingleFxModulation,
             SingleFxDelay,
             AudioRack,
-            AesSettings
+            AesSettings,
+            // Other spellings of the members above, as the surface objects write them.
+            InputChannel = Input,
+            MAIN_INPUT = Input,
+            OutputChannel = Output,
+            MAIN_OUTPUT = Output,
+            BusMatrix = Audio,
+            eMUTE_GROUP_GLOBAL = MuteGroupCtrl,
+            eMUTE_GROUP = MuteGroup,
+            VcaGroupController = VcaGroupCtrl,
+            kCueDelayGroupController = DelayGroupCtrl,
+            FX_UNIT = SingleFxUnit,
+            FxReverbUnit = SingleFxReverb,
+            ModulationCue = SingleFxModulation,
+            DelayCue = SingleFxDelay,
+            D8XX = AudioRack,
+            // Further tags that surface objects store their cue and library items under.
+            BusChannel = AesSettings + 1,
+            DRE,
+            MONO,
+            OPAL_GEQ,
+            Midi,
+            GEQ,
+            Monitor,
+            None
+        }
+
+        /// <summary>
+        /// Controller kinds; each value is that controller's ChannelType, as callers cast one to
+        /// the other.
+        /// </summary>
+        public enum Controllers
+        {
+            VcaControllers = ChannelType.VcaGroupCtrl
         }
     
         public enum CueSaveType

@@ -65,7 +65,7 @@ namespace Galritra.Objects
             var map = MyDeviceManager.HardwareEventMap;
             // Throws if called twice, because Dictionary.Add rejects the duplicate DELAYGROUPSETUP
             // key.
-            map.Add(HardwareEventIds.DelaygroupSetup, "DelaygroupSetup");
+            map.Add(HardwareEventIds.HardwareDelayGrpSetup, "DelaygroupSetup");
         }
 
         /// <summary>

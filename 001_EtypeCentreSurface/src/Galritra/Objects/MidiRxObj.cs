@@ -24,14 +24,14 @@ namespace Galritra.Objects
             midi = new MidiInterface(MidiEvent);
 
             MidiHeaderMap = new Dictionary<MidiCommandCode, BaseObject.HardwareEventIds>();
-            MidiHeaderMap.Add(MidiCommandCode.NoteOff, BaseObject.HardwareEventIds.MIDI_NOTE_OFF);
-            MidiHeaderMap.Add(MidiCommandCode.NoteOn, BaseObject.HardwareEventIds.MIDI_NOTE_ON);
-            MidiHeaderMap.Add(MidiCommandCode.KeyAfterTouch, BaseObject.HardwareEventIds.MIDI_KEY_AFTERTOUCH);
-            MidiHeaderMap.Add(MidiCommandCode.ControlChange, BaseObject.HardwareEventIds.MIDI_CONTROL_CHANGE);
-            MidiHeaderMap.Add(MidiCommandCode.PatchChange, BaseObject.HardwareEventIds.MIDI_PATCH_CHANGE);
-            MidiHeaderMap.Add(MidiCommandCode.ChannelAfterTouch, BaseObject.HardwareEventIds.MIDI_CHANNEL_AFTERTOUCH);
-            MidiHeaderMap.Add(MidiCommandCode.PitchWheelChange, BaseObject.HardwareEventIds.MIDI_PITCH_WHEEL_CHANGE);
-            MidiHeaderMap.Add(MidiCommandCode.Sysex, BaseObject.HardwareEventIds.MIDI_SYSTEM_EXCLUSIVE);
+            MidiHeaderMap.Add(MidiCommandCode.NoteOff, BaseObject.HardwareEventIds.Hardware_MIDI_NoteOff);
+            MidiHeaderMap.Add(MidiCommandCode.NoteOn, BaseObject.HardwareEventIds.Hardware_MIDI_NoteOn);
+            MidiHeaderMap.Add(MidiCommandCode.KeyAfterTouch, BaseObject.HardwareEventIds.Hardware_MIDI_KeyAfterTouch);
+            MidiHeaderMap.Add(MidiCommandCode.ControlChange, BaseObject.HardwareEventIds.Hardware_MIDI_ControlChange);
+            MidiHeaderMap.Add(MidiCommandCode.PatchChange, BaseObject.HardwareEventIds.Hardware_MIDI_PatchChange);
+            MidiHeaderMap.Add(MidiCommandCode.ChannelAfterTouch, BaseObject.HardwareEventIds.Hardware_MIDI_ChannelAfterTouch);
+            MidiHeaderMap.Add(MidiCommandCode.PitchWheelChange, BaseObject.HardwareEventIds.Hardware_MIDI_PitchWheelChange);
+            MidiHeaderMap.Add(MidiCommandCode.Sysex, BaseObject.HardwareEventIds.Hardware_MIDI_SysEx);
         }
 
         private void MidiEvent(MidiEvent MidiMessage, byte[] RawMessage)

@@ -358,10 +358,10 @@ namespace Galritra.Objects
             MyDeviceManager.ObjectNameMap.Add(LCR_Fader.Name, LCR_Fader);
             
             // adding SVs to map
-            SvMap.Add(MonitorSurfaceCtrlIDs.TalkToBusGroupStatus, TalkToBusesGroupStatusSv);
-            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.TalkToBusGroupStatus, TalkToBusesGroupStatus_Function);
-            SvMap.Add(MonitorSurfaceCtrlIDs.TalkToBusGroupChanged, TalkToBusesGroupChangedSv);
-            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.TalkToBusGroupChanged, TalkToBusesGroupChanged_Function);
+            SvMap.Add(MonitorSurfaceCtrlIDs.TalkToBusesGroupStatus, TalkToBusesGroupStatusSv);
+            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.TalkToBusesGroupStatus, TalkToBusesGroupStatus_Function);
+            SvMap.Add(MonitorSurfaceCtrlIDs.TalkToBusesGroupChanged, TalkToBusesGroupChangedSv);
+            SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.TalkToBusesGroupChanged, TalkToBusesGroupChanged_Function);
 
             Ext_TB_Trim = FaderObj.Factory(dm, MyDeviceManager.CurrentHandle++, "Ext_TB_Trim");
             Ext_TB_Trim.CalibrateFader(FaderTableArray[0].Table_0dBs);
@@ -406,7 +406,7 @@ namespace Galritra.Objects
             // Mute All uses these as its off and on colours.
             var chydrn = SwitchDrv.SwitchColours.SclrAmb;
             var chorgn = SwitchDrv.SwitchColours.SclrOff;
-            driver = new SwitchDrv(MyDeviceManager, MonitorSwitchRef.TalkbackClearAll);
+            driver = new SwitchDrv(MyDeviceManager, MonitorSwitchRef.SoloClear);
             SoloClearSwitch.AddDriverFunction(2, driver);
             Talkback_On_SW = MyDeviceManager.CreateSurfaceButton("Talkback_On", SwitchDrv.SwitchColours.SclrOff, SwitchDrv.SwitchColours.SclrRed, MonitorSwitchRef.Talkback_On,
                 MyDeviceManager.MyMainWindows.Talkback_On, SwitchObj.SwitchModes.MODE_SWITCH_SELECT);
@@ -459,7 +459,7 @@ namespace Galritra.Objects
             SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.CueListSwitchPressandHold, SendButtonPress);
 
 
-            this.MUTE_ALL_SW = MyDeviceManager.CreateSurfaceButton("Mute_All", chorgn, chydrn, MonitorSwitchRef.Master_Mute,
+            this.MUTE_ALL_SW = MyDeviceManager.CreateSurfaceButton("Mute_All", chorgn, chydrn, MonitorSwitchRef.MUTE_ALL,
                 MyDeviceManager.MyMainWindows.Mute_All, SwitchObj.SwitchModes.MODE_SWITCH_SELECT);
             // Mute All flashes fast when on and does not flash when off.
             this.MUTE_ALL_SW.SetupFlashOnOff(SwitchDrv.SwitchFlash.SwflFlashFast, SwitchDrv.SwitchFlash.SwflOff);
@@ -512,19 +512,19 @@ namespace Galritra.Objects
             MyDeviceManager.ObjectHandleMap.Add(MasterSel4.Handle, MasterSel4);
             MyDeviceManager.ObjectNameMap.Add(MasterSel4.Name, MasterSel4);
 
-            driver = new SwitchDrv(MyDeviceManager, MonitorSwitchRef.MasterSel1);
+            driver = new SwitchDrv(MyDeviceManager, MonitorSwitchRef.MasterFaderSEL1);
             MasterSel1.AddDriverFunction(2, driver);
             MasterSel1.WindObjMap.Add(2, (Button)MyDeviceManager.MyMainWindows.MasterSel1);
 
-            driver = new SwitchDrv(MyDeviceManager, MonitorSwitchRef.MasterSel2);
+            driver = new SwitchDrv(MyDeviceManager, MonitorSwitchRef.MasterFaderSEL2);
             MasterSel2.AddDriverFunction(2, driver);
             MasterSel2.WindObjMap.Add(2, (Button)MyDeviceManager.MyMainWindows.MasterSel2);
 
-            driver = new SwitchDrv(MyDeviceManager, MonitorSwitchRef.MasterSel3);
+            driver = new SwitchDrv(MyDeviceManager, MonitorSwitchRef.MasterFaderSEL3);
             MasterSel3.AddDriverFunction(2, driver);
             MasterSel3.WindObjMap.Add(2, (Button)MyDeviceManager.MyMainWindows.MasterSel3);
 
-            driver = new SwitchDrv(MyDeviceManager, MonitorSwitchRef.MasterSel4);
+            driver = new SwitchDrv(MyDeviceManager, MonitorSwitchRef.MasterFaderSEL4);
             MasterSel4.AddDriverFunction(2, driver);
             MasterSel4.WindObjMap.Add(2, (Button)MyDeviceManager.MyMainWindows.MasterSel4);
         }
@@ -615,7 +615,7 @@ namespace Galritra.Objects
             // Assignments on this object use MonitorSurfaceCtrlIDs, so their values arrive in
             // EntryPointMessage and are dispatched through SvFunctionMap.
             AR.AddAssignment(this.Name, MonitorControllerName, (ushort)CentSurfSoftwareSVs.TalkToBusesGroup_St,
-               (ushort)MonitorSurfaceCtrlIDs.TalkToBusGroupChanged, (ushort)MonitorSurfaceCtrlIDs.TalkToBusGroupStatus,
+               (ushort)MonitorSurfaceCtrlIDs.TalkToBusesGroupChanged, (ushort)MonitorSurfaceCtrlIDs.TalkToBusesGroupStatus,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
             AR.AddAssignment(this.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.Talkback_On_Sw,
                (ushort)MonitorSurfaceCtrlIDs.Talkback_On_SW, (ushort)MonitorSurfaceCtrlIDs.Talkback_On_SW,
@@ -879,34 +879,34 @@ namespace Galritra.Objects
         public void addHardwareEventsIn()
         {
             Dictionary<HardwareEventIds, string> HardwareEventMap = MyDeviceManager.HardwareEventMap;
-            HardwareEventMap.Add(HardwareEventIds.Monitor_Source_LR, "Monitor_Source_LR");
-            HardwareEventMap.Add(HardwareEventIds.Monitor_Source_C, "Monitor_Source_C");
-            HardwareEventMap.Add(HardwareEventIds.PhonesOn, "PhonesOn");
-            HardwareEventMap.Add(HardwareEventIds.MonitorOn, "MonitorOn");
-            HardwareEventMap.Add(HardwareEventIds.Phones_Fader, "Phones_Fader");
-            HardwareEventMap.Add(HardwareEventIds.MonitorLR_Fader, "MonitorLR_Fader");
-            HardwareEventMap.Add(HardwareEventIds.MonitorWedge_Fader, "MonitorWedge_Fader");
-            HardwareEventMap.Add(HardwareEventIds.MonitorDim, "MonitorDim");
-            HardwareEventMap.Add(HardwareEventIds.MonitorMonoChk, "MonitorMonoChk");
-            HardwareEventMap.Add(HardwareEventIds.LCR_On, "LCR_On");
-            HardwareEventMap.Add(HardwareEventIds.LCR_Sel, "LCR_Sel");
-            HardwareEventMap.Add(HardwareEventIds.LCR_Fader, "LCR_Fader");
-            HardwareEventMap.Add(HardwareEventIds.Talk_To_Bus, "Talk_To_Bus");
-            HardwareEventMap.Add(HardwareEventIds.Talk_To_Buses, "Talk_To_Buses");
-            HardwareEventMap.Add(HardwareEventIds.Talkback_On, "Talkback_On");
-            HardwareEventMap.Add(HardwareEventIds.Talkback_level, "Talkback_level");
-            HardwareEventMap.Add(HardwareEventIds.Ext_TB_To_Monitor, "Ext_TB_To_Monitor");
-            HardwareEventMap.Add(HardwareEventIds.Ext_TB_To_Phones, "Ext_TB_To_Phones");
-            HardwareEventMap.Add(HardwareEventIds.Int_TB_To_Phones, "Int_TB_To_Phones");
-            HardwareEventMap.Add(HardwareEventIds.S_I_P, "S_I_P");
-            HardwareEventMap.Add(HardwareEventIds.Mute_All, "Mute_All");
-            HardwareEventMap.Add(HardwareEventIds.Ext_TB_Trim, "Ext_TB_Trim");
-            HardwareEventMap.Add(HardwareEventIds.TB_to_Phones_Trim, "TB_to_Phones_Trim");
-            HardwareEventMap.Add(HardwareEventIds.TalkbackClearAll, "SoloClearSwitch");
-            HardwareEventMap.Add(HardwareEventIds.MonitorSelect1_Hw, "Master_Sel1");
-            HardwareEventMap.Add(HardwareEventIds.MonitorSelect2_Hw, "Master_Sel2");
-            HardwareEventMap.Add(HardwareEventIds.MonitorSelect3_Hw, "Master_Sel3");
-            HardwareEventMap.Add(HardwareEventIds.MonitorSelect4_Hw, "Master_Sel4");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_MonitorSourceLR_SW, "Monitor_Source_LR");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_MonitorSourceC_SW, "Monitor_Source_C");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_PhonesOn_SW, "PhonesOn");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_MonitorOn_SW, "MonitorOn");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_Phones_Fader, "Phones_Fader");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_MonitorLR_Fader, "MonitorLR_Fader");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_MonitorWedge_Fader, "MonitorWedge_Fader");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_MonitorDim_SW, "MonitorDim");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_MonitorMonoChk_SW, "MonitorMonoChk");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_LCR_On_SW, "LCR_On");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_LCR_Sel_SW, "LCR_Sel");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_LCR_Fader, "LCR_Fader");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_Talk_To_Bus_SW, "Talk_To_Bus");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_Talk_To_Buses_SW, "Talk_To_Buses");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_Talkback_On_SW, "Talkback_On");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_Talkback_level, "Talkback_level");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_Ext_TB_To_Monitor_SW, "Ext_TB_To_Monitor");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_Ext_TB_To_Phones_SW, "Ext_TB_To_Phones");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_Int_TB_To_Phones_SW, "Int_TB_To_Phones");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_S_I_P_SW, "S_I_P");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_MUTE_ALL_SW, "Mute_All");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_Ext_TB_Trim, "Ext_TB_Trim");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_TB_to_Phones_Trim, "TB_to_Phones_Trim");
+            HardwareEventMap.Add(HardwareEventIds.HardwareSoloClear, "SoloClearSwitch");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_MasterSel1, "Master_Sel1");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_MasterSel2, "Master_Sel2");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_MasterSel3, "Master_Sel3");
+            HardwareEventMap.Add(HardwareEventIds.Hardware_MasterSel4, "Master_Sel4");
         }
         public void DummyFunction(ushort data)
         {

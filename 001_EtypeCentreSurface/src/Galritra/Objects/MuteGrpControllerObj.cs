@@ -168,15 +168,15 @@ namespace Galritra.Objects
         public void addHardwareEventsIn()
         {
             var inmap = MyDeviceManager.HardwareEventMap;
-            inmap.Add(BaseObject.HardwareEventIds.MuteGrpSetup, "MuteGrpSetup");
-            inmap.Add(BaseObject.HardwareEventIds.MuteGrp1, BaseObject.MuteControllerNames[2]);
-            inmap.Add(BaseObject.HardwareEventIds.MuteGrp2, BaseObject.MuteControllerNames[3]);
-            inmap.Add(BaseObject.HardwareEventIds.MuteGrp3, BaseObject.MuteControllerNames[4]);
-            inmap.Add(BaseObject.HardwareEventIds.MuteGrp4, BaseObject.MuteControllerNames[5]);
-            inmap.Add(BaseObject.HardwareEventIds.MuteGrp5, BaseObject.MuteControllerNames[6]);
-            inmap.Add(BaseObject.HardwareEventIds.MuteGrp6, BaseObject.MuteControllerNames[7]);
-            inmap.Add(BaseObject.HardwareEventIds.MuteGrp7, BaseObject.MuteControllerNames[8]);
-            inmap.Add(BaseObject.HardwareEventIds.MuteGrp8, BaseObject.MuteControllerNames[9]);
+            inmap.Add(BaseObject.HardwareEventIds.HardwareMuteGrpSetup, "MuteGrpSetup");
+            inmap.Add(BaseObject.HardwareEventIds.HardwareMuteGrp01, BaseObject.MuteControllerNames[2]);
+            inmap.Add(BaseObject.HardwareEventIds.HardwareMuteGrp02, BaseObject.MuteControllerNames[3]);
+            inmap.Add(BaseObject.HardwareEventIds.HardwareMuteGrp03, BaseObject.MuteControllerNames[4]);
+            inmap.Add(BaseObject.HardwareEventIds.HardwareMuteGrp04, BaseObject.MuteControllerNames[5]);
+            inmap.Add(BaseObject.HardwareEventIds.HardwareMuteGrp05, BaseObject.MuteControllerNames[6]);
+            inmap.Add(BaseObject.HardwareEventIds.HardwareMuteGrp06, BaseObject.MuteControllerNames[7]);
+            inmap.Add(BaseObject.HardwareEventIds.HardwareMuteGrp07, BaseObject.MuteControllerNames[8]);
+            inmap.Add(BaseObject.HardwareEventIds.HardwareMuteGrp08, BaseObject.MuteControllerNames[9]);
         }
 
         /// <summary>

@@ -63,7 +63,7 @@ namespace Galritra.Objects
         {
             // Adding VcaSetup twice throws, so call this once per device manager.
             var inmap = MyDeviceManager.HardwareEventMap;
-            inmap.Add(BaseObject.HardwareEventIds.VcaSetup, "VcaSetup");
+            inmap.Add(BaseObject.HardwareEventIds.HardwareVcaGrpSetup, "VcaSetup");
         }
 
         public void AudioRackRunnin()

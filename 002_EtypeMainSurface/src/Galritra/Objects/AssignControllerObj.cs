@@ -82,9 +82,9 @@ namespace Galritra.Objects
             }
             else
             {
-                var copyswdriver = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.G_PROT);
+                var copyswdriver = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Swap_Copy_Asgn);
                 AssignCopySW.AddDriverFunction(0x0002, copyswdriver);
-                var safeswdriver = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.SAFE);
+                var safeswdriver = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Release_Safe_Asgn);
                 AssignSafeSW.AddDriverFunction(0x0002, safeswdriver);
             }
         }

@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using Galritra.Messages;
 using Galritra.Objects.StateVariablesIds;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
-using EcoResources = DALRIVIK.Globals.Abstracts.Resources;
-using Environment = DALRIVIK.Globals.Environments.Environment;
 using System.Windows;
 using System.Windows.Controls;
-using R = EcoIndependentWindows.Resources.AbstractResources;
 using System.Windows.Media.Animation;
 using Etype_MainSurface;
 

@@ -7,7 +7,6 @@ using System.Windows;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using MelriRa.Properties;
 
-using MelriRa.SURFACE;
 using Galritra.Messages;
 using Galritra.Objects;
 using Etype_MainSurface;

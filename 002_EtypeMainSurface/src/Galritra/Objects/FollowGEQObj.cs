@@ -4,11 +4,7 @@ using System.Windows;
 using EcoIndependentWindows;
 using Galritra.Messages;
 using Etype_MainSurface;
-using Galritra.Priorities;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
-using Galritra.Servers.Hardware.Protocols;
-using CDC;
-using Galritra.Dictionaries;
 using MelriRa.Properties;
 
 namespace Galritra.Objects
@@ -581,7 +577,7 @@ namespace Galritra.Objects
         /// notification carries the value most recently set by processSwitchReturn, not a newly
         /// toggled one. Other hardware events are ignored.
         /// </summary>
-        public override void HardwareEvent(byte[] DataBlock, Etype_MainSurface.BaseObject.HardwareEventIds HardwareEvent)
+        public override void HardwareEvent(byte[] DataBlock, BaseObject.HardwareEventIds HardwareEvent)
         {
             HardwareEventIds hwevt = (HardwareEventIds)HardwareEvent;
             switch (hwevt)

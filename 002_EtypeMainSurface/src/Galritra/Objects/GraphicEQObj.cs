@@ -574,7 +574,7 @@ namespace Galritra.Objects
     {
       switch (HardwareEvent)
       {
-        case HardwareEventIds.GEQ_BYPASS:
+        case HardwareEventIds.Hardware_GEQ_BYPASS:
           {
             StateVars SV;
 
@@ -585,7 +585,7 @@ namespace Galritra.Objects
 
             break;
           }
-        case HardwareEventIds.GEQ_FLAT:
+        case HardwareEventIds.Hardware_GEQ_FLAT:
           {
             StateVars SV;
 

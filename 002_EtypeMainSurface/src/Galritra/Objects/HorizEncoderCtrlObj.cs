@@ -5,7 +5,6 @@ using System.Linq;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using System.Windows;
 using MelriRa.Properties;
-using EcoIndependentWindows.UserMessage;
 
 
 namespace Galritra.Objects

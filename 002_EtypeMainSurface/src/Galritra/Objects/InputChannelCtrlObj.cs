@@ -360,8 +360,8 @@ namespace Galritra.Objects
                 sv.Parent = this;
             }
 
-            SvFunctionMap.Add(InputChannelCtlSvIds.StereoSwitchStatus, UpdateStereoSwitch);
-            SvFunctionMap.Add(InputChannelCtlSvIds.PanSwitchStatus, UpdatePanSwitch);
+            SvFunctionMap.Add(InputChannelCtlSvIds.StereoSwitch, UpdateStereoSwitch);
+            SvFunctionMap.Add(InputChannelCtlSvIds.PanSwitch, UpdatePanSwitch);
             LockStateStereoFlag = false;
         }
             
@@ -403,7 +403,7 @@ namespace Galritra.Objects
             MapforSV.Add(InputChannelCtlSvIds.InputStatus, InputStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.RightInputStatus, RightInputStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.DanDuganSwStatus, DanDuganSwSV);
-            MapforSV.Add(InputChannelCtlSvIds.ChannelNameStatus, ChannelNameStatusSV);
+            MapforSV.Add(InputChannelCtlSvIds.ChannelName, ChannelNameStatusSV);
             MapforSV.Add(InputChannelCtlSvIds.SafeStateStatus, SafeIndicatorSv);
 
             MapforSV.Add(InputChannelCtlSvIds.MicGainChanged, MicGainChangedSV);
@@ -415,7 +415,7 @@ namespace Galritra.Objects
             MapforSV.Add(InputChannelCtlSvIds.MainInputTypeRight, MainInputTypeRight);
 
             MapforSV.Add(InputChannelCtlSvIds.InputGainControlModeRightChanged, InputGainControlModeRightChanged);
-            MapforSV.Add(InputChannelCtlSvIds.InputGainControlModeRightStatus, InputGainControlModeRight);
+            MapforSV.Add(InputChannelCtlSvIds.InputGainControlModeRight, InputGainControlModeRight);
             
             MapforSV.Add(InputChannelCtlSvIds.MicGainStereoOffsetChanged, MicGainStereoOffsetChangedSV);
             MapforSV.Add(InputChannelCtlSvIds.MicGainStereoOffsetStatus, MicGainStereoOffsetStatusSV);
@@ -432,17 +432,17 @@ namespace Galritra.Objects
             MapforSV.Add(InputChannelCtlSvIds.FilterFrequency, FilterFrequencySwStatusSV);
 
             // Dynamic State Vars
-            MapforSV.Add(InputChannelCtlSvIds.Gate_InOutStatus, Gate_InOutSV);
-            MapforSV.Add(InputChannelCtlSvIds.Gate_StateStatus, Gate_StateSV);
+            MapforSV.Add(InputChannelCtlSvIds.Gate_InOut, Gate_InOutSV);
+            MapforSV.Add(InputChannelCtlSvIds.GateState, Gate_StateSV);
 
-            MapforSV.Add(InputChannelCtlSvIds.Compressor_InOutStatus, Compressor_InOutSV);
-            MapforSV.Add(InputChannelCtlSvIds.Compressor_GainReductionStatus, Compressor_GainReductionSV);
+            MapforSV.Add(InputChannelCtlSvIds.Compressor_InOut, Compressor_InOutSV);
+            MapforSV.Add(InputChannelCtlSvIds.Compressor_GainReduction, Compressor_GainReductionSV);
 
-            MapforSV.Add(InputChannelCtlSvIds.Gate_HoldTimeStatus, Gate_HoldTimeSV);
-            MapforSV.Add(InputChannelCtlSvIds.Gate_ReleaseTimeStatus, Gate_ReleaseTimeSV);
+            MapforSV.Add(InputChannelCtlSvIds.Gate_HoldTime, Gate_HoldTimeSV);
+            MapforSV.Add(InputChannelCtlSvIds.Gate_ReleaseTime, Gate_ReleaseTimeSV);
 
             // Trims
-            MapforSV.Add(InputChannelCtlSvIds.TrimSVStatus, TrimStatusValue);
+            MapforSV.Add(InputChannelCtlSvIds.TrimStatus, TrimStatusValue);
             MapforSV.Add(InputChannelCtlSvIds.TrimSVRightStatus, TrimStatusRightValue);
 
             MapforSV.Add(InputChannelCtlSvIds.Mix_Routing_Status, Mix_Routing_StatusSV);
@@ -499,8 +499,8 @@ namespace Galritra.Objects
             MapforSV.Add(InputChannelCtlSvIds.LPF_FreqStatus, LPF_FreqStatusSV);
             
             //Encoders Entrys
-            MapforSV.Add(InputChannelCtlSvIds.StereoSwitchStatus, StereoSwitchSv);
-            MapforSV.Add(InputChannelCtlSvIds.PanSwitchStatus, PanSwitchSv);
+            MapforSV.Add(InputChannelCtlSvIds.StereoSwitch, StereoSwitchSv);
+            MapforSV.Add(InputChannelCtlSvIds.PanSwitch, PanSwitchSv);
 
         }
         //
@@ -981,9 +981,9 @@ namespace Galritra.Objects
             {
                 WindObjMap.TryGetValue(InputChannelCtlSvIds.LeftRightControlStatus, out windObj);
                 CurrentBottomGuiObj = (Etype_MainSurface.BottomControls)windObj;
-                WindObjMap.TryGetValue(InputChannelCtlSvIds.Compressor_GainReductionStatus, out windObj);
+                WindObjMap.TryGetValue(InputChannelCtlSvIds.Compressor_GainReduction, out windObj);
                 CurrentTopGuiObj = (Etype_MainSurface.TopControls)windObj;
-                WindObjMap.TryGetValue(InputChannelCtlSvIds.Gate_StateStatus, out windObj);
+                WindObjMap.TryGetValue(InputChannelCtlSvIds.GateState, out windObj);
                 CurrentTopGuiObj = (Etype_MainSurface.TopControls)windObj;
             }
             else
@@ -1256,7 +1256,7 @@ namespace Galritra.Objects
             switch (SvID)
             {
                     //general
-                case InputChannelCtlSvIds.ChannelNameStatus:
+                case InputChannelCtlSvIds.ChannelName:
                     ((Etype_MainSurface.BottomControls)r).StripeChannelName.TextValue_Value = ChannelNameStatusSV.Data;
 
                     if (((Etype_MainSurface.BottomControls)r).ChannelMode == (int)Enums.ControllerChannelMode.Mono)               //In Mono Mode
@@ -1428,7 +1428,7 @@ namespace Galritra.Objects
                 case InputChannelCtlSvIds.MicGainRightStatus:
                     ((Etype_MainSurface.TopControls)r).TopControls_InputGainControl.MicGainRight_Value = MicGainRightStatusSV.Data;
                     break;
-                case InputChannelCtlSvIds.TrimSVStatus:
+                case InputChannelCtlSvIds.TrimStatus:
                     ((Etype_MainSurface.TopControls)r).TopControls_InputGainControl.TrimSV_Value = TrimStatusValue.Data;                    
                     break;
                 case InputChannelCtlSvIds.TrimSVRightStatus:
@@ -1458,7 +1458,7 @@ namespace Galritra.Objects
                     break;
                 case InputChannelCtlSvIds.InputGainControlMode:
                     break;
-                case InputChannelCtlSvIds.InputGainControlModeRightStatus:
+                case InputChannelCtlSvIds.InputGainControlModeRight:
                     break;
 
                 //Input DElays and Fitlers
@@ -1470,11 +1470,11 @@ namespace Galritra.Objects
                     break;
 
                 //Dynamics
-                    case InputChannelCtlSvIds.Gate_InOutStatus:
+                    case InputChannelCtlSvIds.Gate_InOut:
                         ((Etype_MainSurface.TopControls)r).TopControls_DynamicsControl.Gate_InOut_Value = (int)Gate_InOutSV.Data;               
                         break;
                         
-                    case InputChannelCtlSvIds.Compressor_InOutStatus:
+                    case InputChannelCtlSvIds.Compressor_InOut:
                         ((Etype_MainSurface.TopControls)r).TopControls_DynamicsControl.Compressor_InOut_Value = (int)Compressor_InOutSV.Data;
                         break;
                         
@@ -1587,10 +1587,10 @@ namespace Galritra.Objects
                         break;
 
                     //Encoder Entry
-                    case InputChannelCtlSvIds.StereoSwitchStatus:
+                    case InputChannelCtlSvIds.StereoSwitch:
                         break;
 
-                    case InputChannelCtlSvIds.PanSwitchStatus:
+                    case InputChannelCtlSvIds.PanSwitch:
                         break;
 
                 default:

@@ -403,7 +403,7 @@ namespace Galritra.Objects
         /// </summary>
         public void ShiftGEQWindowPosition(Double newpos, bool isShownval, int channel)
         {
-            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.GEQ, MySurfaceDM.GEQExtendedWnd.Dispatcher);
+            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.GRAPHIC_EQUALIZER, MySurfaceDM.GEQExtendedWnd.Dispatcher);
             // The GEQ window is centred 960 units to the right of the multichannel window's left
             // edge. For example, a width of 600 gives Left = window.Left + 660.
             MySurfaceDM.GEQExtendedWnd.Left = MySurfaceDM.MyMultiChannelWindow.Left + 960 - MySurfaceDM.GEQExtendedWnd.Width / 2;

@@ -460,7 +460,7 @@ namespace Galritra.Objects {
         }));
         //Use the input channel custom mapping to update the indications in those channel strips
         if (MySurfaceDM.ScreenOffsett > 0) {
-            List<LorroFen.LayerLibItem.Libitem> FilteredInputs = CurrentCustomLayer.FindAll(x => x.Type == LorroFen.LayerLibItem.Libitem.Types.Input);
+            List<LorroFen.LayerLibItem.Libitem> FilteredInputs = CurrentCustomLayer.FindAll(x => x.Type == LorroFen.LayerLibItem.Libitem.Types.InputChannel);
             bool FilterInputPresent = FilteredInputs.Exists(x => x.RealNumber == inChan);
             if (FilterInputPresent == true) {
                 int StripIndex = MySurfaceDM.MyMultiChannelWindow.CustomStripController.GetStripChannelIndex(inChan, true);
@@ -505,7 +505,7 @@ namespace Galritra.Objects {
             }));
             //Use the output channel custom mapping to update the indications in those channel strips
             if (MySurfaceDM.ScreenOffsett > 0) {
-                List<LorroFen.LayerLibItem.Libitem> FilteredInputs = CurrentCustomLayer.FindAll(x => x.Type == LorroFen.LayerLibItem.Libitem.Types.Output);
+                List<LorroFen.LayerLibItem.Libitem> FilteredInputs = CurrentCustomLayer.FindAll(x => x.Type == LorroFen.LayerLibItem.Libitem.Types.OutputChannel);
                 // Output entries are matched on Number, while input entries are matched on
                 // RealNumber against the mapped channel.
                 bool FilterInputPresent = FilteredInputs.Exists(x => x.Number == busnumber);

@@ -628,13 +628,13 @@ namespace Galritra.Objects
 			//
 			if (CDC_Consoletype == BaseObject.eCDC_ConsoleType.CDC5)
 			{
-				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.Menu_UtilityMode);
+				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.AutoMenu);
 				MenuSw.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
-				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.Back_UtilityMode);
+				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.AutoBack);
 				BackSw.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
-				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.Cue_UtilityMode);
+				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.AutoCue);
 				CueSw.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
 				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.SoloClear);
@@ -643,28 +643,28 @@ namespace Galritra.Objects
 				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.Talkback_On);
 				TB_OnSw.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
-				o = new SwitchDrv(dm, BaseObject.CDC5EncoderSwitchRef.Scroll_Left);
+				o = new SwitchDrv(dm, BaseObject.CDC5EncoderSwitchRef.MoveLeft);
 				ScrollLeftSw.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
-				o = new SwitchDrv(dm, BaseObject.CDC5EncoderSwitchRef.Scroll_Right);
+				o = new SwitchDrv(dm, BaseObject.CDC5EncoderSwitchRef.MoveRight);
 				ScrollRightSw.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
-				o = new SwitchDrv(dm, BaseObject.CDC5EncoderSwitchRef.CutUtilityMode);
+				o = new SwitchDrv(dm, BaseObject.CDC5EncoderSwitchRef.EncoderSwap);
 				SwapSw.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
-				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.EQ);
+				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.GEQ);
 				GEQSw.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
-				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.Follow_Layer);
+				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.Fader_Follow);
 				FollowSw.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
-				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.VCA_Layer);
+				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.VCA);
 				VcaLayerSw.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
 				o = new SwitchDrv(dm, BaseObject.CDC5SideSwitchRef.MUTE_ALL);
 				MuteAllSw.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
-				o = new SwitchDrv(dm, BaseObject.CDC5EncoderSwitchRef.Shift_MenuMode);
+				o = new SwitchDrv(dm, BaseObject.CDC5EncoderSwitchRef.Shift);
 				ShiftSw.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 			}
 			else
@@ -675,27 +675,27 @@ namespace Galritra.Objects
 				o = new SwitchDrv(dm, 0, (BaseObject.FaderSwitchRef)26);
 				ScrollRightSw.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
-				o = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.InputLayer_UtilityMode); //GEQ
+				o = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.GEQ); //GEQ
 				GEQSw.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
-				o = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.OutputLayer_UtilityMode); //Follower
+				o = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Fader_Follow); //Follower
 				FollowSw.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
-				o = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Swap_UtilityMode);
+				o = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.EncoderSwap);
 				SwapSw.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
-				o = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.VCALayer);
+				o = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.VCA);
 				VcaLayerSw.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 			}
 
 			// The output layer switches are wired the same way on every model.
-			o = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.LAYER_SWITCH_A);
+			o = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Output_Layer1);
 			OutputLayerSw1_16.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
-			o = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.LAYER_SWITCH_B);
+			o = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Output_Layer2);
 			OutputLayerSw17_32.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
-			o = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.LAYER_SWITCH_C);
+			o = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Output_Layer3);
 			OutputLayerSw33_48.AddDriverFunction((byte)eDriverFuncIndex.PRIMARY, o);
 
 			// The shift state variable is registered after all the switches exist. SHIFT is routed

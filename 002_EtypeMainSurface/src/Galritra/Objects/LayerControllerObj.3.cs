@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using CDCTables;
-using CstCommClass;
 
 namespace Galritra.Objects
 {
@@ -8,12 +6,8 @@ namespace Galritra.Objects
   /// This is the layer controller panel. It wires the panel's hardware events to control names and
   /// can clear its small colour displays.
   /// </summary>
-  public class LayerControllerObj : SurfaceObject
+  public partial class LayerControllerObj : SurfaceObject
   {
-    public Etype_MainSurface.MainSurfaceDm MySurfaceDM { get; set; }
-    private bool startup;
-
-    private ColourOled96_96Obj[] OledArray;
 
     /// <summary>
     /// This fills the surface-wide map from hardware event id to control name. Dictionary.Add

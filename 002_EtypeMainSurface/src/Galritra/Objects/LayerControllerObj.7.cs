@@ -716,7 +716,7 @@ namespace Galritra.Objects
             this.updateSelectSwitches(selectnum, true);
 
             //check on VCa popout requests.
-            if ((VCA_PopoutActive) && (selecteditem.Type != Libitem.Types.VCA))
+            if ((VCA_PopoutActive) && (selecteditem.Type != Libitem.Types.VCASetup))
             {
                 processVcaPopouRequest(255);
             }
@@ -724,7 +724,7 @@ namespace Galritra.Objects
 
             switch (selecteditem.Type)
             {
-                case Libitem.Types.INPUT:
+                case Libitem.Types.InputChannel:
                     TopControls topController = MySurfaceDM.MyMultiChannelWindow.CustomStripController.SingleTopControl( MySurfaceDM.MyMultiChannelWindow.CustomStripController.GetStripChannelIndex(inputnumber, true));
 
                     //parts below update any open windows with auto select
@@ -799,15 +799,15 @@ namespace Galritra.Objects
                         this.createAssFollowBusRunFaderSet(BusFollowIndex, BUS_PopoutChannelSelectedIndex);
                     }
                     break;
-                case Libitem.Types.OUTPUT:
-                case Libitem.Types.GEQ:
+                case Libitem.Types.OutputChannel:
+                case Libitem.Types.MasterChannel:
                     // The value is computed but never read.
                     ushort localSelectNum = (ushort)(BaseObject.MaxInputChannels + BaseObject.MaxMixChannels);
                     // GEQExtendedWnd and OutPutExtWindow are dereferenced without null checks,
                     // unlike the other windows here.
                     if (MySurfaceDM.GEQExtendedWnd.IsShown)
                     {
-                        Etype_MainSurface.SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.GEQ, MySurfaceDM.GEQExtendedWnd.Dispatcher);
+                        Etype_MainSurface.SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.GRAPHIC_EQUALIZER, MySurfaceDM.GEQExtendedWnd.Dispatcher);
                         MySurfaceDM.GEQExtendedWnd.SetToSelectedIndex(inputnumber);
 
                         Console.WriteLine("Move GEQ");
@@ -853,7 +853,7 @@ namespace Galritra.Objects
                     }
 
                     break;
-                case Libitem.Types.VCA:
+                case Libitem.Types.VCASetup:
                     // VCA library numbers start at 1, so they are made zero-based before they are
                     // compared with the popout channel.
                     inputnumber -= 1; //its passed in from 1 for some reason
@@ -931,7 +931,7 @@ namespace Galritra.Objects
                         }
                     }
                     break;
-                case Libitem.Types.MONITOR:
+                case Libitem.Types.Monitor:
                     break;
                 default:
                     break;

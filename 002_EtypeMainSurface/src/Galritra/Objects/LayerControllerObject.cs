@@ -309,7 +309,7 @@ namespace Galritra.Objects
 
                         switch (layerType)
                         {
-                            case LayerLibItem.LayerType.MainLayer:
+                            case LayerLibItem.LayerType.MASTER_LAYER:
                                 {
                                     // Only a main layer whose screen side matches this surface is
                                     // activated. The last matching file in the cache wins.
@@ -394,7 +394,7 @@ namespace Galritra.Objects
                                 isOn = Convert.ToBoolean(item.Root.Attribute("IsonLeftScreen").Value);
                                 if (!MySurfaceDM.ConsolehasTWOScreens) isOn = true;
                             }
-                            if (layerType == LayerLibItem.LayerType.MainLayer)
+                            if (layerType == LayerLibItem.LayerType.MASTER_LAYER)
                             {
                                 if (layername1 == name)
                                 {

@@ -23,7 +23,7 @@ namespace Galritra.Objects
 {
     using static BaseObject;
     using static SwitchDrv;
-    using static FaderCalData;
+    using FaderCalData;
 
     public class MasterFaderObj : SurfaceObject
     {
@@ -884,18 +884,18 @@ namespace Galritra.Objects
         public void addHardwareEventsIn()
         {
             var h = ((MainSurfaceDm)MyDeviceManager).HardwareEventMap;
-            h.Add(HardwareEventIds.MasterFader1_On, "MasterFader1_On");
-            h.Add(HardwareEventIds.MasterFader2_On, "MasterFader2_On");
-            h.Add(HardwareEventIds.MasterFader3_On, "MasterFader3_On");
-            h.Add(HardwareEventIds.MasterFader4_On, "MasterFader4_On");
-            h.Add(HardwareEventIds.MasterFader1_Solo, "MasterFader1_Solo");
-            h.Add(HardwareEventIds.MasterFader2_Solo, "MasterFader2_Solo");
-            h.Add(HardwareEventIds.MasterFader3_Solo, "MasterFader3_Solo");
-            h.Add(HardwareEventIds.MasterFader4_Solo, "MasterFader4_Solo");
-            h.Add(HardwareEventIds.MasterFader1, "MasterFader1");
-            h.Add(HardwareEventIds.MasterFader2, "MasterFader2");
-            h.Add(HardwareEventIds.MasterFader3, "MasterFader3");
-            h.Add(HardwareEventIds.MasterFader4, "MasterFader4");
+            h.Add(HardwareEventIds.Hardware_MasterFaderOn1, "MasterFader1_On");
+            h.Add(HardwareEventIds.Hardware_MasterFaderOn2, "MasterFader2_On");
+            h.Add(HardwareEventIds.Hardware_MasterFaderOn3, "MasterFader3_On");
+            h.Add(HardwareEventIds.Hardware_MasterFaderOn4, "MasterFader4_On");
+            h.Add(HardwareEventIds.Hardware_MasterFaderSolo1, "MasterFader1_Solo");
+            h.Add(HardwareEventIds.Hardware_MasterFaderSolo2, "MasterFader2_Solo");
+            h.Add(HardwareEventIds.Hardware_MasterFaderSolo3, "MasterFader3_Solo");
+            h.Add(HardwareEventIds.Hardware_MasterFaderSolo4, "MasterFader4_Solo");
+            h.Add(HardwareEventIds.Hardware_MasterFader1, "MasterFader1");
+            h.Add(HardwareEventIds.Hardware_MasterFader2, "MasterFader2");
+            h.Add(HardwareEventIds.Hardware_MasterFader3, "MasterFader3");
+            h.Add(HardwareEventIds.Hardware_MasterFader4, "MasterFader4");
             h.Add(HardwareEventIds.MuteGroupOptions1, MuteControllerNames[2]);
             h.Add(HardwareEventIds.MuteGroupOptions2, MuteControllerNames[3]);
             h.Add(HardwareEventIds.MuteGroupOptions3, MuteControllerNames[4]);
@@ -1419,7 +1419,7 @@ namespace Galritra.Objects
                         {
                             var type = (LayerLibItem.LayerType) Convert.ToInt16(l.Root.Attribute("Type").Value);
 
-                            if (type == LayerLibItem.LayerType.Control)
+                            if (type == LayerLibItem.LayerType.COM_LAYER)
                             {
                                 var eltctr = 0;
                                 foreach (var elt in l.Root.Elements())
@@ -1500,7 +1500,7 @@ namespace Galritra.Objects
                     {
                         var type = (LayerLibItem.LayerType) Convert.ToInt16(l.Root.Attribute("Type").Value);
 
-                        if (type == LayerLibItem.LayerType.Control)
+                        if (type == LayerLibItem.LayerType.COM_LAYER)
                         {
                             Active = true;
                             var eltctr = 0;
@@ -2400,7 +2400,7 @@ namespace Galritra.Objects
                     if (actc)
                     {
                         var type = (LayerLibItem.LayerType) Convert.ToInt16(l.Root.Attribute("Type").Value);
-                        if (type == LayerLibItem.LayerType.Control)
+                        if (type == LayerLibItem.LayerType.COM_LAYER)
                         {
                             foreach (var elt in l.Root.Elements())
                             {

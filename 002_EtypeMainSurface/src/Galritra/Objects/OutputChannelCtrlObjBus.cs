@@ -3,6 +3,7 @@ using MelriRa;
 using MelriRa.GUIControls;
 using MelriRa.Properties;
 using Galritra.Objects.StateVariablesIds;
+using static Galritra.Objects.StateVariablesIds.StateVariableIDs;
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;

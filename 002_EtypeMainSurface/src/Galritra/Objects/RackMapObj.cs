@@ -7,7 +7,7 @@ using MelriRa;
 using Galritra.Messages;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using Galritra.Objects.StateVariablesIds;
-using Galritra.Objects.StateVariablesIds.StateVariableIDs;
+using static Galritra.Objects.StateVariablesIds.StateVariableIDs;
 
 
 

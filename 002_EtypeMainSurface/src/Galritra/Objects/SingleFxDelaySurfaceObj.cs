@@ -6,10 +6,7 @@ using Galritra.Messages;
 using MelriRa.GUIControls;
 using MelriRa.Properties;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
-using Galritra.SVPairs;
 using Galritra;
-using GalritraStateVarsLib;
-using GalritraAudioPacketsLib.IOPackets;
 using Etype_MainSurface;
 
 namespace Galritra.Objects

@@ -6,8 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using MelriRa.Controls;
-using MelriRa.Classes.StateVars;
 using Etype_MainSurface;
 
 namespace Galritra.Objects

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Galritra;
 using Galritra.Messages;
-using GalritraGlobals;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using MelriRa.Properties;
 using MelriRa.GUIControls;

@@ -789,7 +789,7 @@ namespace Galritra.Objects
             {
                 // The source list is collapsed before the window is moved off-screen, so that it
                 // is not left open over the hidden window.
-                SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.SourceList, Dispatcher);
+                SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.MultiFxItem, Dispatcher);
                 Dispatcher.Invoke(new Action(() =>
                 {
                     baseWindow.Left = HiddenleftPosition;

@@ -175,12 +175,12 @@ namespace Galritra.Objects
 
               switch (item.Type)
                 {
-                  case Libitem.Types.Channel:
+                  case Libitem.Types.InputChannel:
                     CurrentSet = CreateSingleMicGainAssignment(CurrentSet, (ushort)item.Number, false, ei, slot, this.EncoderArray[ei], UpperEncoderNames[ei], true);
                     break;
                   // Function and Floaters will share same encoder  
-                  case Libitem.Types.Function:
-                  case Libitem.Types.Floater:
+                  case Libitem.Types.OutputChannel:
+                  case Libitem.Types.MasterChannel:
                 // Looks the name up by slot index in CurrentCustSurface, which is the collection
                 // being enumerated. Slot therefore has to keep step with the foreach, which is why
                 // it is incremented for every item type.
@@ -209,7 +209,7 @@ namespace Galritra.Objects
                   case Libitem.Types.Empty:
 
                     break;
-                  case Libitem.Types.Position:
+                  case Libitem.Types.VCASetup:
 
 
                     break;
@@ -238,12 +238,12 @@ namespace Galritra.Objects
               }
               switch (item.Type)
               {
-                case Libitem.Types.Channel:
+                case Libitem.Types.InputChannel:
                   CurrentSet = createSinglePanAssignmentSet(CurrentSet, (ushort)item.Number, false, ei, slot2, this.EncoderArray[ei], UpperEncoderNames[ei], true);
                   break;
                 // Function and Floaters will share same encoder  
-                case Libitem.Types.Function:
-                case Libitem.Types.Floater:
+                case Libitem.Types.OutputChannel:
+                case Libitem.Types.MasterChannel:
                 switch (((MyDeviceManager as MainSurfaceDm).CurrentCustSurface)[slot2].Name)
                 {
                   // These named items get no pan encoder either, matching the mic gain loop.
@@ -265,7 +265,7 @@ namespace Galritra.Objects
                 case Libitem.Types.Empty:
 
                   break;
-                case Libitem.Types.Position:
+                case Libitem.Types.VCASetup:
 
 
                   break;

@@ -2,23 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
-using Galritra.SoundingBoard;
-using Galritra.SurfaceHardware;
 using MelriRa;
 using MelriRa.Properties;
 using Galritra.Messages;
 using System.Threading;
 using System.Windows.Media;
 using SharedUserControls;
-using SharedUserControls.ObjectHandling;
 using LorroFen;
 using CDC_Globals;
 using Galritra.Objects.StateVariablesIds;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
-using EcoFader;
 using System.Xml.Linq;
 using System.IO;
-using GalritraShowConfig.ObjectHandling;
+using Etype_MainSurface;
 
 
 namespace Galritra.Objects
@@ -124,7 +120,7 @@ namespace Galritra.Objects
             {
                 // BaseAddress picks the block of names. With 10 buttons, BaseAddress 1 uses names
                 // 10 to 19.
-                UserSw_Array[x] = SwitchObj.Factory(MyDeviceManager, MyDeviceManager.currentHandle++, BaseObject.UserDefButtonsNames[x + OffsetAddress]);
+                UserSw_Array[x] = SwitchObj.Factory(MyDeviceManager, ((MainSurfaceDm)MyDeviceManager).currentHandle++, BaseObject.UserDefButtonsNames[x + OffsetAddress]);
                 UserSw_Array[x].SetOffOnColours(SwitchDrv.SwitchColours.SWITCH_OFF, SwitchDrv.SwitchColours.SWITCH_GREEN);
                 MyDeviceManager.ObjectHandleMap.Add(UserSw_Array[x].Handle, UserSw_Array[x]);
                 MyDeviceManager.ObjectNameMap.Add(UserSw_Array[x].Name, UserSw_Array[x]);
@@ -138,12 +134,12 @@ namespace Galritra.Objects
                 // and + 5. These must match the names registered in addHardwareEventsIn.
                 count = 0;
                 Set1Sw = new SwitchObj(MyDeviceManager);
-                Set1Sw = SwitchObj.Factory(MyDeviceManager, MyDeviceManager.currentHandle++, BaseObject.UserDefButtonsNames[BaseObject.MaxUserDefButtons * 2 + count++]);
+                Set1Sw = SwitchObj.Factory(MyDeviceManager, ((MainSurfaceDm)MyDeviceManager).currentHandle++, BaseObject.UserDefButtonsNames[BaseObject.MaxUserDefButtons * 2 + count++]);
                 Set1Sw.SetOffOnColours(SwitchDrv.SwitchColours.SWITCH_OFF, SwitchDrv.SwitchColours.SWITCH_AMBER);
                 MyDeviceManager.ObjectHandleMap.Add(Set1Sw.Handle, Set1Sw);
                 MyDeviceManager.ObjectNameMap.Add(Set1Sw.Name, Set1Sw);
                 Set2Sw = new SwitchObj(MyDeviceManager);
-                Set2Sw = SwitchObj.Factory(MyDeviceManager, MyDeviceManager.currentHandle++, BaseObject.UserDefButtonsNames[BaseObject.MaxUserDefButtons * 2 + count++]);
+                Set2Sw = SwitchObj.Factory(MyDeviceManager, ((MainSurfaceDm)MyDeviceManager).currentHandle++, BaseObject.UserDefButtonsNames[BaseObject.MaxUserDefButtons * 2 + count++]);
                 Set2Sw.SetOffOnColours(SwitchDrv.SwitchColours.SWITCH_OFF, SwitchDrv.SwitchColours.SWITCH_AMBER);
                 MyDeviceManager.ObjectHandleMap.Add(Set2Sw.Handle, Set2Sw);
                 MyDeviceManager.ObjectNameMap.Add(Set2Sw.Name, Set2Sw);
@@ -151,7 +147,7 @@ namespace Galritra.Objects
                 MuteGroupSw = new SwitchObj(MyDeviceManager);
                 // The left side's extra switch is named from the mute controller list, not from
                 // the user button names.
-                MuteGroupSw = SwitchObj.Factory(MyDeviceManager, MyDeviceManager.currentHandle++, BaseObject.MuteControllerNames[1]);
+                MuteGroupSw = SwitchObj.Factory(MyDeviceManager, ((MainSurfaceDm)MyDeviceManager).currentHandle++, BaseObject.MuteControllerNames[1]);
                 MuteGroupSw.SetOffOnColours(SwitchDrv.SwitchColours.SWITCH_OFF, SwitchDrv.SwitchColours.SWITCH_RED);
                 MyDeviceManager.ObjectHandleMap.Add(MuteGroupSw.Handle, MuteGroupSw);
                 MyDeviceManager.ObjectNameMap.Add(MuteGroupSw.Name, MuteGroupSw);
@@ -160,17 +156,17 @@ namespace Galritra.Objects
             {
                 count = 3;
                 Set1Sw = new SwitchObj(MyDeviceManager);
-                Set1Sw = SwitchObj.Factory(MyDeviceManager, MyDeviceManager.currentHandle++, BaseObject.UserDefButtonsNames[BaseObject.MaxUserDefButtons * 2 + count++]);
+                Set1Sw = SwitchObj.Factory(MyDeviceManager, ((MainSurfaceDm)MyDeviceManager).currentHandle++, BaseObject.UserDefButtonsNames[BaseObject.MaxUserDefButtons * 2 + count++]);
                 Set1Sw.SetOffOnColours(SwitchDrv.SwitchColours.SWITCH_OFF, SwitchDrv.SwitchColours.SWITCH_AMBER);
                 MyDeviceManager.ObjectHandleMap.Add(Set1Sw.Handle, Set1Sw);
                 MyDeviceManager.ObjectNameMap.Add(Set1Sw.Name, Set1Sw);
                 Set2Sw = new SwitchObj(MyDeviceManager);
-                Set2Sw = SwitchObj.Factory(MyDeviceManager, MyDeviceManager.currentHandle++, BaseObject.UserDefButtonsNames[BaseObject.MaxUserDefButtons * 2 + count++]);
+                Set2Sw = SwitchObj.Factory(MyDeviceManager, ((MainSurfaceDm)MyDeviceManager).currentHandle++, BaseObject.UserDefButtonsNames[BaseObject.MaxUserDefButtons * 2 + count++]);
                 Set2Sw.SetOffOnColours(SwitchDrv.SwitchColours.SWITCH_OFF, SwitchDrv.SwitchColours.SWITCH_AMBER);
                 MyDeviceManager.ObjectHandleMap.Add(Set2Sw.Handle, Set2Sw);
                 MyDeviceManager.ObjectNameMap.Add(Set2Sw.Name, Set2Sw);
                 OptionSw = new SwitchObj(MyDeviceManager);
-                OptionSw = SwitchObj.Factory(MyDeviceManager, MyDeviceManager.currentHandle++, BaseObject.UserDefButtonsNames[BaseObject.MaxUserDefButtons * 2 + count++]);
+                OptionSw = SwitchObj.Factory(MyDeviceManager, ((MainSurfaceDm)MyDeviceManager).currentHandle++, BaseObject.UserDefButtonsNames[BaseObject.MaxUserDefButtons * 2 + count++]);
                 OptionSw.SetOffOnColours(SwitchDrv.SwitchColours.SWITCH_OFF, SwitchDrv.SwitchColours.SWITCH_GREEN);
                 MyDeviceManager.ObjectHandleMap.Add(OptionSw.Handle, OptionSw);
                 MyDeviceManager.ObjectNameMap.Add(OptionSw.Name, OptionSw);
@@ -220,7 +216,7 @@ namespace Galritra.Objects
             OffsetAddress = BaseObject.MaxUserDefOleds * BaseAddress;
             for (int x = 0; x < OledArray.Length; x++)
             {
-                OledArray[x] = ColourOled96_96Obj.Factory(MyDeviceManager, MyDeviceManager.currentHandle++, BaseObject.UserDefButtonsOledNames[OffsetAddress+x], ref MyDeviceManager.UserOledDisplay.getDisplay(OffsetAddress + x));
+                OledArray[x] = ColourOled96_96Obj.Factory(MyDeviceManager, ((MainSurfaceDm)MyDeviceManager).currentHandle++, BaseObject.UserDefButtonsOledNames[OffsetAddress+x], ref ((MainSurfaceDm)MyDeviceManager).UserOledDisplay.getDisplay(OffsetAddress + x));
                 MyDeviceManager.ObjectHandleMap.Add(OledArray[x].Handle, OledArray[x]);
                 MyDeviceManager.ObjectNameMap.Add(OledArray[x].Name, OledArray[x]);
                 StateVars SvTmp = OledArray[x].getSV((ushort)StateVariableIDs.OLedSvIds.USE_NEW_COLOUR);
@@ -287,35 +283,35 @@ namespace Galritra.Objects
 
             if (IsLeftSide)
             {
-                UserSw_Array[0].WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Userbtn1_L);
-                UserSw_Array[1].WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Userbtn2_L);
-                UserSw_Array[2].WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Userbtn3_L);
-                UserSw_Array[3].WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Userbtn4_L);
-                UserSw_Array[4].WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Userbtn5_L);
-                UserSw_Array[5].WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Userbtn6_L);
-                UserSw_Array[6].WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Userbtn7_L);
-                UserSw_Array[7].WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Userbtn8_L);
-                UserSw_Array[8].WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Userbtn9_L);
-                UserSw_Array[9].WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Userbtn10_L);
-                Set1Sw.WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Lbtn1);
-                Set2Sw.WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Lbtn2);
-                MuteGroupSw.WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Mutegrpbtn);
+                UserSw_Array[0].WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Userbtn1_L);
+                UserSw_Array[1].WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Userbtn2_L);
+                UserSw_Array[2].WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Userbtn3_L);
+                UserSw_Array[3].WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Userbtn4_L);
+                UserSw_Array[4].WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Userbtn5_L);
+                UserSw_Array[5].WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Userbtn6_L);
+                UserSw_Array[6].WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Userbtn7_L);
+                UserSw_Array[7].WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Userbtn8_L);
+                UserSw_Array[8].WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Userbtn9_L);
+                UserSw_Array[9].WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Userbtn10_L);
+                Set1Sw.WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Lbtn1);
+                Set2Sw.WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Lbtn2);
+                MuteGroupSw.WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Mutegrpbtn);
             }
             else
             {
-                UserSw_Array[0].WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Userbtn1_R);
-                UserSw_Array[1].WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Userbtn2_R);
-                UserSw_Array[2].WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Userbtn3_R);
-                UserSw_Array[3].WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Userbtn4_R);
-                UserSw_Array[4].WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Userbtn5_R);
-                UserSw_Array[5].WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Userbtn6_R);
-                UserSw_Array[6].WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Userbtn7_R);
-                UserSw_Array[7].WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Userbtn8_R);
-                UserSw_Array[8].WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Userbtn9_R);
-                UserSw_Array[9].WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Userbtn10_R);
-                Set1Sw.WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Rbtn1);
-                Set2Sw.WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Rbtn2);
-                OptionSw.WindObjMap.Add(2, MyDeviceManager.MyDebugWindows.Usergrpbtn);
+                UserSw_Array[0].WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Userbtn1_R);
+                UserSw_Array[1].WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Userbtn2_R);
+                UserSw_Array[2].WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Userbtn3_R);
+                UserSw_Array[3].WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Userbtn4_R);
+                UserSw_Array[4].WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Userbtn5_R);
+                UserSw_Array[5].WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Userbtn6_R);
+                UserSw_Array[6].WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Userbtn7_R);
+                UserSw_Array[7].WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Userbtn8_R);
+                UserSw_Array[8].WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Userbtn9_R);
+                UserSw_Array[9].WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Userbtn10_R);
+                Set1Sw.WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Rbtn1);
+                Set2Sw.WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Rbtn2);
+                OptionSw.WindObjMap.Add(2, ((MainSurfaceDm)MyDeviceManager).MyDebugWindows.Usergrpbtn);
             }
 
             // Must run after every SvMap entry has been added, so that each variable, including

@@ -6,18 +6,14 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 using MelriRa;
-using MelriRa.SVControls;
 using MelriRa.GUIControls;
 using MelriRa;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
-using MelriRa.Configuration;
 using MelriRa.Properties;
 
-using Galritra.Enums;
 
 
 using System.Media;
-using Galritra.Events;
 using Galritra;
 using Etype_MainSurface;
 
@@ -186,7 +182,7 @@ namespace Galritra.Objects
                     // Only bus-send mode forwards raw events to the right bus object. The other
                     // modes ignore them here. Every event is logged, whatever the mode.
                     case SurfaceObject.EncoderControllerModes.KNOBMODE_VBUS_SEND:
-                        MyDeviceManager.BusRight.HardwareEvent(DataBlock, HardwareID);
+                        ((MainSurfaceDm)MyDeviceManager).BusRight.HardwareEvent(DataBlock, HardwareID);
                         break;
                     case SurfaceObject.EncoderControllerModes.KNOBMODE_INPUT_TRIM:
                         break;
@@ -255,7 +251,7 @@ namespace Galritra.Objects
                             }
 
                             // Force release of wnd combinations
-                            MyDeviceManager.InputGainRight.WindObjMap.Clear();
+                            ((MainSurfaceDm)MyDeviceManager).InputGainRight.WindObjMap.Clear();
                             // OFF returns to the shared blank set rather than to a new one, so
                             // later modes start from a known empty set.
                             CurrentSet = AssBlank;
@@ -269,9 +265,9 @@ namespace Galritra.Objects
                             if (isoutput)
                             {
                                 outputtrimwnd = wnd;
-                                MyDeviceManager.inputTrimObjRight.MapSVIdsToWndObjMap(wnd);
-                                ((OutputTrimExtendedWnd)wnd).OutputTrimLargeCtrl.OutputTrim_SurfaceObjectSV_Value = MyDeviceManager.inputTrimObjRight;
-                                bool stereomode1 = MyDeviceManager.inputTrimObjRight.stereovalue;
+                                ((MainSurfaceDm)MyDeviceManager).inputTrimObjRight.MapSVIdsToWndObjMap(wnd);
+                                ((OutputTrimExtendedWnd)wnd).OutputTrimLargeCtrl.OutputTrim_SurfaceObjectSV_Value = ((MainSurfaceDm)MyDeviceManager).inputTrimObjRight;
+                                bool stereomode1 = ((MainSurfaceDm)MyDeviceManager).inputTrimObjRight.stereovalue;
 
                                 // When stereo, an odd strip index is rounded down to the even one
                                 // that starts the pair. For example, 7 becomes 6.
@@ -288,18 +284,18 @@ namespace Galritra.Objects
                                             if ((stripindex % 2) == 0) stripindex--;
                                     }
                                 }
-                                MyDeviceManager.inputTrimObjRight.CurrentStripIndex = (UInt16)stripindex;
+                                ((MainSurfaceDm)MyDeviceManager).inputTrimObjRight.CurrentStripIndex = (UInt16)stripindex;
                                 ((OutputTrimExtendedWnd)wnd).SelectedChannel = stripindex;
                                 // Add output trim control
                                 MicGainCtrlAss =
-                                    createAssignmentSetInputGainTrimCtrl(MicGainCtrlAss, MyDeviceManager.inputTrimObjRight.Name,
+                                    createAssignmentSetInputGainTrimCtrl(MicGainCtrlAss, ((MainSurfaceDm)MyDeviceManager).inputTrimObjRight.Name,
                                                                 (UInt16)stripindex, stereomode1, isoutput,
                                                                 EncoderArray, RightEncoderNames,"Right");
                                 // The control set is built and activated before the main gain or
                                 // trim set replaces CurrentSet.
                                 MicGainCtrlAss.ActivateSet();
                                 // Create assignment set
-                                CurrentSet = createAssignmentSetInputGainTrim(CurrentSet, MyDeviceManager.inputTrimObjRight.Name,
+                                CurrentSet = createAssignmentSetInputGainTrim(CurrentSet, ((MainSurfaceDm)MyDeviceManager).inputTrimObjRight.Name,
                                                                 (UInt16)stripindex, stereomode1, isoutput,
                                                                 EncoderArray, RightEncoderNames, "Right");
                                 CurrentSet.ActivateSet();
@@ -307,18 +303,18 @@ namespace Galritra.Objects
                             else
                             {
                                 localinputgainwnd = wnd;
-                                MyDeviceManager.InputGainRight.MapSVIdsToWndObjMap(wnd);
-                                ((InputGainExtendedWnd)wnd).InputGainLarge.InputGain_SurfaceObjectSV_Value = MyDeviceManager.InputGainRight;
-                                bool stereomode1 = MyDeviceManager.InputGainRight.stereovalue;
-                                MyDeviceManager.InputGainRight.CurrentStripIndex = (UInt16)stripindex;
+                                ((MainSurfaceDm)MyDeviceManager).InputGainRight.MapSVIdsToWndObjMap(wnd);
+                                ((InputGainExtendedWnd)wnd).InputGainLarge.InputGain_SurfaceObjectSV_Value = ((MainSurfaceDm)MyDeviceManager).InputGainRight;
+                                bool stereomode1 = ((MainSurfaceDm)MyDeviceManager).InputGainRight.stereovalue;
+                                ((MainSurfaceDm)MyDeviceManager).InputGainRight.CurrentStripIndex = (UInt16)stripindex;
                                 // Add icon control
                                 MicGainCtrlAss =
-                                    createAssignmentSetInputGainTrimCtrl(MicGainCtrlAss, MyDeviceManager.InputGainRight.Name,
+                                    createAssignmentSetInputGainTrimCtrl(MicGainCtrlAss, ((MainSurfaceDm)MyDeviceManager).InputGainRight.Name,
                                                                 (UInt16)stripindex, stereomode1, isoutput,
                                                                 EncoderArray, RightEncoderNames, "Right");
                                 MicGainCtrlAss.ActivateSet();
                                 // Create assignment set
-                                CurrentSet = createAssignmentSetInputGainTrim(CurrentSet, MyDeviceManager.InputGainRight.Name,
+                                CurrentSet = createAssignmentSetInputGainTrim(CurrentSet, ((MainSurfaceDm)MyDeviceManager).InputGainRight.Name,
                                                                 (UInt16)stripindex, stereomode1, isoutput,
                                                                 EncoderArray, RightEncoderNames, "Right");
                                 CurrentSet.ActivateSet();
@@ -329,24 +325,24 @@ namespace Galritra.Objects
                             if (isoutput)
                             {
                                 buseswndOut = wnd;
-                                MyDeviceManager.BusRightOutput.MapSVIdsToWndObjMap(wnd);
+                                ((MainSurfaceDm)MyDeviceManager).BusRightOutput.MapSVIdsToWndObjMap(wnd);
                                 // Assign BusControls to be assocated with a SVSurfaceObject
                                 foreach (BusControlOutput bWnd in ((BusExtendedWndOutput)wnd).BusList)
                                 {
-                                    bWnd.Bus_SurfaceObjectSV_Value = MyDeviceManager.BusRightOutput;
+                                    bWnd.Bus_SurfaceObjectSV_Value = ((MainSurfaceDm)MyDeviceManager).BusRightOutput;
                                 }
                                 // Create bus assignments
                                 CurrentSet = createAssignmentSetBusEncoders(CurrentSet, getSystemOutputChannelNames((UInt16)stripindex),
-                                                                               (UInt16)MyDeviceManager.BusRightOutput.Offset, true, EncoderArray,
-                                                                               RightEncoderNames, MyDeviceManager.BusRightOutput.MapOffsetToIndex);
+                                                                               (UInt16)((MainSurfaceDm)MyDeviceManager).BusRightOutput.Offset, true, EncoderArray,
+                                                                               RightEncoderNames, ((MainSurfaceDm)MyDeviceManager).BusRightOutput.MapOffsetToIndex);
                                 CurrentSet.ActivateSet();
                                 // Create assignment set for buses
-                                MyDeviceManager.BusRightOutput.CreateAssignementSetForBuses(MyDeviceManager.BusRightOutput.Name,
+                                ((MainSurfaceDm)MyDeviceManager).BusRightOutput.CreateAssignementSetForBuses(((MainSurfaceDm)MyDeviceManager).BusRightOutput.Name,
                                                                                            getSystemOutputChannelNames((UInt16)stripindex), wnd);
                                 // Same rule for outputs. The buses set is activated after the
                                 // encoder set.
-                                MyDeviceManager.BusRightOutput.BusesAssignementSet.StripIndex = stripindex;
-                                MyDeviceManager.BusRightOutput.BusesAssignementSet.ActivateSet();
+                                ((MainSurfaceDm)MyDeviceManager).BusRightOutput.BusesAssignementSet.StripIndex = stripindex;
+                                ((MainSurfaceDm)MyDeviceManager).BusRightOutput.BusesAssignementSet.ActivateSet();
                             }
                             else
                             {
@@ -354,25 +350,25 @@ namespace Galritra.Objects
                                 // Assign BusControls to be assocated with a SVSurfaceObject
                                 foreach (BusControl bWnd in ((BusExtendedWnd)wnd).BusList)
                                 {
-                                    bWnd.Bus_SurfaceObjectSV_Value = MyDeviceManager.BusRight;
+                                    bWnd.Bus_SurfaceObjectSV_Value = ((MainSurfaceDm)MyDeviceManager).BusRight;
                                 }
                                 // For inputs, the window is mapped after the bus controls are
                                 // bound. For outputs, it is mapped before.
-                                MyDeviceManager.BusRight.MapSVIdsToWndObjMap(wnd);
+                                ((MainSurfaceDm)MyDeviceManager).BusRight.MapSVIdsToWndObjMap(wnd);
                                 // Create assignment set for buses
-                                MyDeviceManager.BusRight.CreateAssignementSetForBuses(MyDeviceManager.BusRight.Name,
+                                ((MainSurfaceDm)MyDeviceManager).BusRight.CreateAssignementSetForBuses(((MainSurfaceDm)MyDeviceManager).BusRight.Name,
                                                                                         SystemInputChannelNames[stripindex], wnd);
                                 // The strip index is stored before the sets are activated, so
                                 // activation sees the new strip.
-                                MyDeviceManager.BusRight.BusesAssignementSet.StripIndex = stripindex;
+                                ((MainSurfaceDm)MyDeviceManager).BusRight.BusesAssignementSet.StripIndex = stripindex;
                                 // Create assignment set
                                 CurrentSet = createAssignmentSetBusEncoders(CurrentSet, (SystemInputChannelNames[stripindex]),
-                                                                               (UInt16)MyDeviceManager.BusRight.Offset, false, EncoderArray,
+                                                                               (UInt16)((MainSurfaceDm)MyDeviceManager).BusRight.Offset, false, EncoderArray,
                                                                                RightEncoderNames, null);
 
 
                                 CurrentSet.ActivateSet();
-                                MyDeviceManager.BusRight.BusesAssignementSet.ActivateSet();
+                                ((MainSurfaceDm)MyDeviceManager).BusRight.BusesAssignementSet.ActivateSet();
                             }
                             break;
                         case SurfaceObject.EncoderControllerModes.KNOBMODE_SINGLE_OUTPUT_EQ:
@@ -385,39 +381,39 @@ namespace Galritra.Objects
                             if (isoutput)
                             {
                                 //set output per eq output
-                                MyDeviceManager.SingleEqOutput.MapSVIdsToWndObjMap(wnd);
+                                ((MainSurfaceDm)MyDeviceManager).SingleEqOutput.MapSVIdsToWndObjMap(wnd);
                                 foreach (EQ_GenericFilter eqWnd in ((EQSectionWindow)wnd).EQFilters)
                                 {
                                     // Register filters with SVSurfaceObject
-                                    eqWnd.SurfaceObjectSV_Value = MyDeviceManager.SingleEqOutput;
+                                    eqWnd.SurfaceObjectSV_Value = ((MainSurfaceDm)MyDeviceManager).SingleEqOutput;
                                 }
                                 // create output assignments
-                                CurrentSet = createAssignmentSetEQOutput(CurrentSet, MyDeviceManager.SingleEqOutput.Name,
+                                CurrentSet = createAssignmentSetEQOutput(CurrentSet, ((MainSurfaceDm)MyDeviceManager).SingleEqOutput.Name,
                                                                            getSystemOutputChannelNames((UInt16)stripindex),
-                                                                           MyDeviceManager.SingleEqOutput.EncoderOffset,
-                                                                           EncoderArray, RightEncoderNames, "Right", true, MyDeviceManager.SingleEqOutput.EQ_FREQUENCYRANGE_Value);
+                                                                           ((MainSurfaceDm)MyDeviceManager).SingleEqOutput.EncoderOffset,
+                                                                           EncoderArray, RightEncoderNames, "Right", true, ((MainSurfaceDm)MyDeviceManager).SingleEqOutput.EQ_FREQUENCYRANGE_Value);
                                 // The strip index is stored after the set is built but before it
                                 // is activated.
-                                MyDeviceManager.SingleEqOutput.EQStripIndex = stripindex;
+                                ((MainSurfaceDm)MyDeviceManager).SingleEqOutput.EQStripIndex = stripindex;
 
                                 CurrentSet.ActivateSet();
 
                             }
                             else
                             {
-                                MyDeviceManager.SingleEq.MapSVIdsToWndObjMap(wnd);
+                                ((MainSurfaceDm)MyDeviceManager).SingleEq.MapSVIdsToWndObjMap(wnd);
                                 foreach (EQ_GenericFilter eqWnd in ((EQSectionWindow)wnd).EQFilters)
                                 {
                                     // Register filters with SVSurfaceObject
-                                    eqWnd.SurfaceObjectSV_Value = MyDeviceManager.SingleEq;
+                                    eqWnd.SurfaceObjectSV_Value = ((MainSurfaceDm)MyDeviceManager).SingleEq;
                                 }
                                 // create input assignments
-                                CurrentSet = createAssignmentSetEQInput(CurrentSet, MyDeviceManager.SingleEq.Name,
+                                CurrentSet = createAssignmentSetEQInput(CurrentSet, ((MainSurfaceDm)MyDeviceManager).SingleEq.Name,
                                                                           SystemInputChannelNames[stripindex],
-                                                                          MyDeviceManager.SingleEq.EncoderOffset,
+                                                                          ((MainSurfaceDm)MyDeviceManager).SingleEq.EncoderOffset,
                                                                           EncoderArray, RightEncoderNames, "Right", true,
-                                                                          MyDeviceManager.SingleEqOutput.EQ_FREQUENCYRANGE_Value);
-                                MyDeviceManager.SingleEq.EQStripIndex = stripindex;
+                                                                          ((MainSurfaceDm)MyDeviceManager).SingleEqOutput.EQ_FREQUENCYRANGE_Value);
+                                ((MainSurfaceDm)MyDeviceManager).SingleEq.EQStripIndex = stripindex;
 
                                 CurrentSet.ActivateSet();
                             }
@@ -458,11 +454,11 @@ namespace Galritra.Objects
         {
             bool isoutput = false;
             // Strip indexes at or above MaxInputChannels count as outputs.
-            if (MyDeviceManager.LayerController.CurrentStripIndex >= MaxInputChannels)
+            if (((MainSurfaceDm)MyDeviceManager).LayerController.CurrentStripIndex >= MaxInputChannels)
                 isoutput = true;
-            Tuple<bool, int, Window> eqitem = MyDeviceManager.IsEQChannelInPosition(1, isoutput);
-            Tuple<bool, int, Window> miciIem = MyDeviceManager.IsMicGainInPosition(1, isoutput);
-            Tuple<bool, int, Window> busitem = MyDeviceManager.IsBusSendInPosition(1, isoutput);
+            Tuple<bool, int, Window> eqitem = ((MainSurfaceDm)MyDeviceManager).IsEQChannelInPosition(1, isoutput);
+            Tuple<bool, int, Window> miciIem = ((MainSurfaceDm)MyDeviceManager).IsMicGainInPosition(1, isoutput);
+            Tuple<bool, int, Window> busitem = ((MainSurfaceDm)MyDeviceManager).IsBusSendInPosition(1, isoutput);
 
 
 
@@ -491,7 +487,7 @@ namespace Galritra.Objects
                 return;
             }
             // Default is blank
-            setEncoderModes(SurfaceObject.EncoderControllerModes.KNOBMODE_INPUT_TRIM, null, MyDeviceManager.LayerController.CurrentStripIndex, isoutput);
+            setEncoderModes(SurfaceObject.EncoderControllerModes.KNOBMODE_INPUT_TRIM, null, ((MainSurfaceDm)MyDeviceManager).LayerController.CurrentStripIndex, isoutput);
        }
 
 
@@ -528,7 +524,7 @@ namespace Galritra.Objects
         {
             if (Isoutput)
             {
-                MyDeviceManager.BusRightOutput.Offset = offs;
+                ((MainSurfaceDm)MyDeviceManager).BusRightOutput.Offset = offs;
                 // When the current set is a gain or trim set, only the offset is stored and the
                 // encoders keep their assignment. On the output side the bus mode is also
                 // reapplied only when a window is passed.
@@ -542,11 +538,11 @@ namespace Galritra.Objects
             }
             else
             {
-                MyDeviceManager.BusRight.Offset = offs;
+                ((MainSurfaceDm)MyDeviceManager).BusRight.Offset = offs;
                 // On the input side a gain or trim set triggers a full mode search instead of
                 // forcing bus sends. CurrentSet must be non-null here.
                 if (!CurrentSet.Name.Contains("Input Gain"))
-                    setEncoderModes(SurfaceObject.EncoderControllerModes.KNOBMODE_VBUS_SEND, MyDeviceManager.busextendwnd_right, Index, false);
+                    setEncoderModes(SurfaceObject.EncoderControllerModes.KNOBMODE_VBUS_SEND, ((MainSurfaceDm)MyDeviceManager).busextendwnd_right, Index, false);
                 else
                     FindEncoderMode();
             }
@@ -609,23 +605,23 @@ namespace Galritra.Objects
 
 
 
-                                bool stereomode1 = MyDeviceManager.inputTrimObjRight.stereovalue;
+                                bool stereomode1 = ((MainSurfaceDm)MyDeviceManager).inputTrimObjRight.stereovalue;
                                 // When stereo, an even strip index is moved down by one here. For
                                 // example, 6 becomes 5. The cast below is unchecked, so an index
                                 // of 0 would become 65535.
                                 if (stereomode1)
                                     if ((stripindex % 2) == 0) stripindex--;
-                                MyDeviceManager.inputTrimObjRight.CurrentStripIndex = (UInt16)stripindex;
+                                ((MainSurfaceDm)MyDeviceManager).inputTrimObjRight.CurrentStripIndex = (UInt16)stripindex;
                                 // Add output trim control
                                 MicGainCtrlAss =
-                                    createAssignmentSetInputGainTrimCtrl(MicGainCtrlAss, MyDeviceManager.inputTrimObjRight.Name,
+                                    createAssignmentSetInputGainTrimCtrl(MicGainCtrlAss, ((MainSurfaceDm)MyDeviceManager).inputTrimObjRight.Name,
                                                                 (UInt16)stripindex, stereomode1, output,
                                                                 EncoderArray, RightEncoderNames,"Right");
                                 MicGainCtrlAss.ActivateSet();
                                 // Create assignment set
-                                if (!MyDeviceManager.AllowBusEncodersRight)
+                                if (!((MainSurfaceDm)MyDeviceManager).AllowBusEncodersRight)
                                 {
-                                    CurrentSet = createAssignmentSetInputGainTrim(CurrentSet, MyDeviceManager.inputTrimObjRight.Name,
+                                    CurrentSet = createAssignmentSetInputGainTrim(CurrentSet, ((MainSurfaceDm)MyDeviceManager).inputTrimObjRight.Name,
                                                                     (UInt16)stripindex, stereomode1, output,
                                                                     EncoderArray, RightEncoderNames, "Right");
                                     CurrentSet.ActivateSet();
@@ -637,18 +633,18 @@ namespace Galritra.Objects
                                 // input-gain setEncoderModes call. If that window was never set,
                                 // the cast fails and the outer catch drops the shift.
                                 bool stereomode1 = ((InputGainExtendedWnd)localinputgainwnd).InputGainLarge.StereoChannelModeValue;
-                                MyDeviceManager.InputGainRight.CurrentStripIndex = (UInt16)stripindex;
+                                ((MainSurfaceDm)MyDeviceManager).InputGainRight.CurrentStripIndex = (UInt16)stripindex;
 
                                 // Add icon control
                                 MicGainCtrlAss =
-                                    createAssignmentSetInputGainTrimCtrl(MicGainCtrlAss, MyDeviceManager.InputGainRight.Name,
+                                    createAssignmentSetInputGainTrimCtrl(MicGainCtrlAss, ((MainSurfaceDm)MyDeviceManager).InputGainRight.Name,
                                                                 (UInt16)stripindex, stereomode1, output,
                                                                 EncoderArray, RightEncoderNames ,"Right");
                                 MicGainCtrlAss.ActivateSet();
                                 // Create assignment set
-                                if (!MyDeviceManager.AllowBusEncodersRight)
+                                if (!((MainSurfaceDm)MyDeviceManager).AllowBusEncodersRight)
                                 {
-                                    CurrentSet = createAssignmentSetInputGainTrim(CurrentSet, MyDeviceManager.InputGainRight.Name,
+                                    CurrentSet = createAssignmentSetInputGainTrim(CurrentSet, ((MainSurfaceDm)MyDeviceManager).InputGainRight.Name,
                                                                     (UInt16)stripindex, stereomode1, output,
                                                                     EncoderArray, RightEncoderNames,"Right");
                                     CurrentSet.ActivateSet();
@@ -665,11 +661,11 @@ namespace Galritra.Objects
                             {
                                 //set output per eq output
                                 // create output assignments
-                                CurrentSet = createAssignmentSetEQOutput(CurrentSet, MyDeviceManager.SingleEqOutput.Name,
+                                CurrentSet = createAssignmentSetEQOutput(CurrentSet, ((MainSurfaceDm)MyDeviceManager).SingleEqOutput.Name,
                                                                            getSystemOutputChannelNames((UInt16)stripindex),
-                                                                           MyDeviceManager.SingleEqOutput.EncoderOffset,
-                                                                           EncoderArray, RightEncoderNames, "Right", true, MyDeviceManager.SingleEqOutput.EQ_FREQUENCYRANGE_Value);
-                                MyDeviceManager.SingleEqOutput.EQStripIndex = stripindex;
+                                                                           ((MainSurfaceDm)MyDeviceManager).SingleEqOutput.EncoderOffset,
+                                                                           EncoderArray, RightEncoderNames, "Right", true, ((MainSurfaceDm)MyDeviceManager).SingleEqOutput.EQ_FREQUENCYRANGE_Value);
+                                ((MainSurfaceDm)MyDeviceManager).SingleEqOutput.EQStripIndex = stripindex;
 
                                 CurrentSet.ActivateSet();
 
@@ -677,11 +673,11 @@ namespace Galritra.Objects
                             else
                             {
                                 // create input assignments
-                                CurrentSet = createAssignmentSetEQInput(CurrentSet, MyDeviceManager.SingleEq.Name,
+                                CurrentSet = createAssignmentSetEQInput(CurrentSet, ((MainSurfaceDm)MyDeviceManager).SingleEq.Name,
                                                                           SystemInputChannelNames[stripindex],
-                                                                          MyDeviceManager.SingleEq.EncoderOffset,
-                                                                          EncoderArray, RightEncoderNames, "Right", true, MyDeviceManager.SingleEqOutput.EQ_FREQUENCYRANGE_Value);
-                                MyDeviceManager.SingleEq.EQStripIndex = stripindex;
+                                                                          ((MainSurfaceDm)MyDeviceManager).SingleEq.EncoderOffset,
+                                                                          EncoderArray, RightEncoderNames, "Right", true, ((MainSurfaceDm)MyDeviceManager).SingleEqOutput.EQ_FREQUENCYRANGE_Value);
+                                ((MainSurfaceDm)MyDeviceManager).SingleEq.EQStripIndex = stripindex;
 
                                 CurrentSet.ActivateSet();
                             }
@@ -692,28 +688,28 @@ namespace Galritra.Objects
                             {
                                 // Reuses the output bus window saved by the last output VBUS_SEND
                                 // call, so that call must have run before.
-                                MyDeviceManager.BusRightOutput.MapSVIdsToWndObjMap(buseswndOut);
+                                ((MainSurfaceDm)MyDeviceManager).BusRightOutput.MapSVIdsToWndObjMap(buseswndOut);
                                 // Assign BusControls to be assocated with a SVSurfaceObject
                                 foreach (BusControlOutput bWnd in ((BusExtendedWndOutput)buseswndOut).BusList)
                                 {
-                                    bWnd.Bus_SurfaceObjectSV_Value = MyDeviceManager.BusRightOutput;
+                                    bWnd.Bus_SurfaceObjectSV_Value = ((MainSurfaceDm)MyDeviceManager).BusRightOutput;
                                 }
                                 // Create assignment set for buses
-                                MyDeviceManager.BusRightOutput.CreateAssignementSetForBuses(MyDeviceManager.BusRightOutput.Name,
+                                ((MainSurfaceDm)MyDeviceManager).BusRightOutput.CreateAssignementSetForBuses(((MainSurfaceDm)MyDeviceManager).BusRightOutput.Name,
                                                                                           getSystemOutputChannelNames((UInt16)stripindex),
                                                                                            buseswndOut);
-                                MyDeviceManager.BusRightOutput.BusesAssignementSet.StripIndex = stripindex;
+                                ((MainSurfaceDm)MyDeviceManager).BusRightOutput.BusesAssignementSet.StripIndex = stripindex;
 
                                 // Create bus assignments
-                                if (MyDeviceManager.AllowBusEncodersRight)
+                                if (((MainSurfaceDm)MyDeviceManager).AllowBusEncodersRight)
                                 {
                                     CurrentSet = createAssignmentSetBusEncoders(CurrentSet, getSystemOutputChannelNames((UInt16)stripindex),
-                                                                                  (UInt16)MyDeviceManager.BusRightOutput.Offset, true, EncoderArray,
-                                                                                  RightEncoderNames, MyDeviceManager.BusRightOutput.MapOffsetToIndex);
+                                                                                  (UInt16)((MainSurfaceDm)MyDeviceManager).BusRightOutput.Offset, true, EncoderArray,
+                                                                                  RightEncoderNames, ((MainSurfaceDm)MyDeviceManager).BusRightOutput.MapOffsetToIndex);
 
                                     CurrentSet.ActivateSet();
                                 }
-                                MyDeviceManager.BusRightOutput.BusesAssignementSet.ActivateSet();
+                                ((MainSurfaceDm)MyDeviceManager).BusRightOutput.BusesAssignementSet.ActivateSet();
 
                             }
                             else
@@ -721,22 +717,22 @@ namespace Galritra.Objects
                                 // Assign BusControls to be assocated with a SVSurfaceObject
                                 foreach (BusControl bWnd in ((BusExtendedWnd)buseswnd).BusList)
                                 {
-                                    bWnd.Bus_SurfaceObjectSV_Value = MyDeviceManager.BusRight;
+                                    bWnd.Bus_SurfaceObjectSV_Value = ((MainSurfaceDm)MyDeviceManager).BusRight;
                                 }
                                 // Create assignment set for buses
-                                MyDeviceManager.BusRight.CreateAssignementSetForBuses(MyDeviceManager.BusRight.Name,
+                                ((MainSurfaceDm)MyDeviceManager).BusRight.CreateAssignementSetForBuses(((MainSurfaceDm)MyDeviceManager).BusRight.Name,
                                                                                         SystemInputChannelNames[stripindex], buseswnd);
-                                MyDeviceManager.BusRight.BusesAssignementSet.StripIndex = stripindex;
+                                ((MainSurfaceDm)MyDeviceManager).BusRight.BusesAssignementSet.StripIndex = stripindex;
                                 // Create bus assignments
-                                if (MyDeviceManager.AllowBusEncodersRight)
+                                if (((MainSurfaceDm)MyDeviceManager).AllowBusEncodersRight)
                                 {
                                     CurrentSet = createAssignmentSetBusEncoders(CurrentSet, (SystemInputChannelNames[stripindex]),
-                                                                                  (UInt16)MyDeviceManager.BusRight.Offset, false, EncoderArray,
+                                                                                  (UInt16)((MainSurfaceDm)MyDeviceManager).BusRight.Offset, false, EncoderArray,
                                                                                   RightEncoderNames, null);
 
                                     CurrentSet.ActivateSet();
                                 }
-                                MyDeviceManager.BusRight.BusesAssignementSet.ActivateSet();
+                                ((MainSurfaceDm)MyDeviceManager).BusRight.BusesAssignementSet.ActivateSet();
                             }
                             break;
                     }

@@ -5,7 +5,6 @@ using System.Windows.Resources;
 using Microsoft.Surface.Presentation.Controls;
 using Galritra.Messages;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
-using Galritra.Objects.SoundDefsNSPFarm;
 using Galritra.Objects.StateVariablesIds;
 using MelriRa.Properties;
 using MelriRa;

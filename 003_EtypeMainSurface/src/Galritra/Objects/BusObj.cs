@@ -5,10 +5,10 @@ namespace Galritra.Objects
     using System.Windows;
     using System.Windows.Controls;
     using MelriRa.GUIControls;
-    using Mixer;
     using Etype_MainSurface;
     using Microsoft.Practices.EnterpriseLibrary.Logging;
     using Galritra;
+    using Galritra.Messages;
 
     /// <summary>
     /// class for a bus object on the mainsurface level

@@ -5,11 +5,10 @@ namespace Galritra.Objects
     using System.Windows;
     using System.Windows.Controls;
     using MelriRa.GUIControls;
-    using Mixer;
     using Etype_MainSurface;
     using Microsoft.Practices.EnterpriseLibrary.Logging;
     using Galritra;
-    using Galritra.Properties;
+    using Galritra.Messages;
 
     /// <summary>
     /// class for an output bus object on the mainsurface level

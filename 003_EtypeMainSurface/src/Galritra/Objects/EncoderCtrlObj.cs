@@ -10,6 +10,7 @@ using System.Timers;
 using EcoIndependentWindows;
 using SharedResources;
 using System.Windows.Controls;
+using Etype_MainSurface;
 using static Galritra.Objects.StateVariablesIds.StateVariableIDs;
 
 namespace Galritra.Objects
@@ -1261,17 +1262,17 @@ namespace Galritra.Objects
                         var number = 0;
                         if (IsOutput)
                         {
-                            OutputOutputMappingObj o_o_map = Parent.O_O_MappingObj;
+                            OutputOutputMappingObj o_o_map = ((MainSurfaceDm)Parent).O_O_MappingObj;
                             // There is one encoder per visible regular strip, and ScreenOffsett
                             // encoders are left for custom strips. With 16 slots and an offset of
                             // 4, strips 0-11 go to encoders 4-15 when the custom strips sit on the
                             // left, otherwise to encoders 0-11.
-                            for (int i = 0; i < (BaseObject.NumberOfMultiChannelSlots - Parent.ScreenOffsett); i++)
+                            for (int i = 0; i < (BaseObject.NumberOfMultiChannelSlots - ((MainSurfaceDm)Parent).ScreenOffsett); i++)
                             {
                                 number = i;
-                                if (Parent.CustomScreenSideIsLeft)
+                                if (((MainSurfaceDm)Parent).CustomScreenSideIsLeft)
                                 {
-                                    number = i + Parent.ScreenOffsett;
+                                    number = i + ((MainSurfaceDm)Parent).ScreenOffsett;
                                 }
                                 // Output strips drive the mapped channel's FaderLevel on the 9/8
                                 // pair, and the same encoder binds GainDefault on the 4/4 pair.
@@ -1289,16 +1290,16 @@ namespace Galritra.Objects
                         }
                         else
                         {
-                            InputOutputMappingObj i_o_map = Parent.I_O_MappingObj;
+                            InputOutputMappingObj i_o_map = ((MainSurfaceDm)Parent).I_O_MappingObj;
                             ushort strip = 0;
-                            for (int i = 0; i < (BaseObject.NumberOfMultiChannelSlots - Parent.ScreenOffsett); i++)
+                            for (int i = 0; i < (BaseObject.NumberOfMultiChannelSlots - ((MainSurfaceDm)Parent).ScreenOffsett); i++)
                             {
                                 //We need the last rows to start on the left screen as opposed to the right.
                                 //check if we're acting on the surface's default **EncoderArray** or the new **LowerEncoderArray**
                                 number = i;
-                                if (Parent.CustomScreenSideIsLeft == true)
+                                if (((MainSurfaceDm)Parent).CustomScreenSideIsLeft == true)
                                 {
-                                    number = i + Parent.ScreenOffsett;
+                                    number = i + ((MainSurfaceDm)Parent).ScreenOffsett;
                                 }
                                 //The number was used to find the strip number in the EncoderArray, but strip is used to continue future fetches of the strip number for the op since that actually uses strip numbers and not numbers in the EncoderArray
                                 strip = (ushort)(i + LeftIndexChannel);
@@ -1379,7 +1380,7 @@ namespace Galritra.Objects
 
                     if (IsOutput)
                         {
-                            OutputOutputMappingObj o_o_map = Parent.O_O_MappingObj;
+                            OutputOutputMappingObj o_o_map = ((MainSurfaceDm)Parent).O_O_MappingObj;
                             CurrentSet.AddandActivateAssignment(EncoderName,                               //name of encoderobject
                                 getScrollOrderOutputChannelNames(o_o_map.getMappedOutputChannel(ChannelNumber)),  //object name
                                     (ushort)OutputChannelSvIds.FaderLevel,                      //state var id
@@ -1391,7 +1392,7 @@ namespace Galritra.Objects
                         }
                         else
                         {
-                            InputOutputMappingObj i_o_map = Parent.I_O_MappingObj;
+                            InputOutputMappingObj i_o_map = ((MainSurfaceDm)Parent).I_O_MappingObj;
                             ushort strip = ChannelNumber;
                             // Regular strips resolve their channel through the input mapping.
                             var channelname = BaseObject.SystemInputChannelNames[i_o_map.getMappedInputChannel(strip)];
@@ -1435,7 +1436,7 @@ namespace Galritra.Objects
         public ushort FindInputMicGainType(ushort index, int striplocation = 0, bool Iscustom = false)
         {
             ushort encoderassignmentinput = (ushort)InputChannelSvIds.PadGain; //  Mono Mic
-            var om_map = Parent.I_O_MappingObj;
+            var om_map = ((MainSurfaceDm)Parent).I_O_MappingObj;
             StateVars sv;
             var isstereo = false;
             // This is the slot of the strip on the encoders: index minus the first visible strip,
@@ -1444,8 +1445,8 @@ namespace Galritra.Objects
             // strips on the left. The subtraction is done in int, so a strip left of the window
             // would give a negative slot. Callers filter those out before calling.
             int NEWindex = index - LeftChannelIndex;
-            if (Parent.CustomScreenSideIsLeft == true)
-                NEWindex = (index - LeftChannelIndex) + Parent.ScreenOffsett;
+            if (((MainSurfaceDm)Parent).CustomScreenSideIsLeft == true)
+                NEWindex = (index - LeftChannelIndex) + ((MainSurfaceDm)Parent).ScreenOffsett;
 
             // IpCtlObjArray is read before the custom branch, so index must lie inside that array
             // even for a custom strip, whose object is then replaced.
@@ -1455,10 +1456,10 @@ namespace Galritra.Objects
                 // Custom strips take their slot from striplocation. On the left side they sit at
                 // the start. Otherwise they follow the regular strips: with 16 slots and an offset
                 // of 4, striplocation 1 gives slot 13.
-                if (Parent.CustomScreenSideIsLeft == true)
+                if (((MainSurfaceDm)Parent).CustomScreenSideIsLeft == true)
                     NEWindex = striplocation;
                 else
-                    NEWindex = striplocation + (BaseObject.NumberOfMultiChannelSlots - MyDeviceManager.ScreenOffsett);
+                    NEWindex = striplocation + (BaseObject.NumberOfMultiChannelSlots - ((MainSurfaceDm)MyDeviceManager).ScreenOffsett);
                 BaseObject of;
                 string key = "Custom Input" + striplocation.ToString();
                 // This needs a "Custom Input" entry for striplocation. On a miss TryGetValue
@@ -1612,7 +1613,7 @@ namespace Galritra.Objects
             {
                 // Strips on output layers are skipped before the mutex is taken, so this return
                 // needs no release.
-                if ((MyDeviceManager.LayerController.CurrentStripIndex >= BaseObject.MaxInputChannels) && !Iscustom) return;
+                if ((((MainSurfaceDm)MyDeviceManager).LayerController.CurrentStripIndex >= BaseObject.MaxInputChannels) && !Iscustom) return;
                 if (!MicGainEncoderAssignmentMutex.WaitOne(TimeSpan.FromSeconds(5)))
                 {
                     throw new TimeoutException("MicGainEncoderAssignmentMutex Mutex timed out.");
@@ -1626,26 +1627,26 @@ namespace Galritra.Objects
                     // SwapIsShown. The pan updates use the opposite rows. Each row skips the
                     // update while IsAnyWindowOpen reports a window for it.
                     string[] enames = BaseObject.UpperEncoderNames;
-                    if (MyDeviceManager.SwapIsShown == true)
+                    if (((MainSurfaceDm)MyDeviceManager).SwapIsShown == true)
                     {
                         enames = BaseObject.LowerEncoderNames;
-                        if (MyDeviceManager.IsAnyWindowOpen(0, false)) return;
+                        if (((MainSurfaceDm)MyDeviceManager).IsAnyWindowOpen(0, false)) return;
                     }
                     else
                     {
-                        if (MyDeviceManager.IsAnyWindowOpen(3, false)) return;
+                        if (((MainSurfaceDm)MyDeviceManager).IsAnyWindowOpen(3, false)) return;
                     }
-                    int offset = Parent.ScreenOffsett;
+                    int offset = ((MainSurfaceDm)Parent).ScreenOffsett;
                     int ofs = Index - LeftChannelIndex;
-                    if (Parent.CustomScreenSideIsLeft == true) ofs = (Index - LeftChannelIndex) + offset;
+                    if (((MainSurfaceDm)Parent).CustomScreenSideIsLeft == true) ofs = (Index - LeftChannelIndex) + offset;
                     if (Iscustom)
                     {
-                        if (Parent.CustomScreenSideIsLeft == true)
+                        if (((MainSurfaceDm)Parent).CustomScreenSideIsLeft == true)
                             ofs = customstripno;
                         else
-                            ofs = customstripno + (BaseObject.NumberOfMultiChannelSlots - MyDeviceManager.ScreenOffsett);
+                            ofs = customstripno + (BaseObject.NumberOfMultiChannelSlots - ((MainSurfaceDm)MyDeviceManager).ScreenOffsett);
                     }
-                    InputOutputMappingObj i_o_map = Parent.I_O_MappingObj;
+                    InputOutputMappingObj i_o_map = ((MainSurfaceDm)Parent).I_O_MappingObj;
                     int status = 1;
                     // Every assignment on this encoder name is removed before the new pair is
                     // added, so a trim reset from the old socket type cannot stay bound beside a
@@ -1695,18 +1696,18 @@ namespace Galritra.Objects
                 {
                     if (Index < LeftChannelIndex && !Iscustom) return;
                     string[] enames = BaseObject.UpperEncoderNames;
-                    if (MyDeviceManager.SwapIsShown == true) enames = BaseObject.LowerEncoderNames;
-                    int offset = Parent.ScreenOffsett;
+                    if (((MainSurfaceDm)MyDeviceManager).SwapIsShown == true) enames = BaseObject.LowerEncoderNames;
+                    int offset = ((MainSurfaceDm)Parent).ScreenOffsett;
                     int ofs = Index - LeftChannelIndex;
-                    if (Parent.CustomScreenSideIsLeft == true) ofs = (Index - LeftChannelIndex) + offset;
+                    if (((MainSurfaceDm)Parent).CustomScreenSideIsLeft == true) ofs = (Index - LeftChannelIndex) + offset;
                     if (Iscustom)
                     {
-                        if (Parent.CustomScreenSideIsLeft == true)
+                        if (((MainSurfaceDm)Parent).CustomScreenSideIsLeft == true)
                             ofs = customstripno;
                         else
-                            ofs = customstripno + (BaseObject.NumberOfMultiChannelSlots - MyDeviceManager.ScreenOffsett);
+                            ofs = customstripno + (BaseObject.NumberOfMultiChannelSlots - ((MainSurfaceDm)MyDeviceManager).ScreenOffsett);
                     }
-                    InputOutputMappingObj i_o_map = Parent.I_O_MappingObj;
+                    InputOutputMappingObj i_o_map = ((MainSurfaceDm)Parent).I_O_MappingObj;
                     int status = 1;
                     while (status == 1) { status = CurrentSetCtl.RemoveandDeactivateAssignment(enames[ofs]); } //remove one or fail
                     CurrentSetCtl.AddandActivateAssignment(enames[ofs],	                                     //name of encoderobject     // Impliment context sensative pan/trim knobs (post 2014)
@@ -1778,12 +1779,12 @@ namespace Galritra.Objects
                         // The loop bound uses MyDeviceManager.ScreenOffsett while the assignment
                         // loop uses Parent.ScreenOffsett. The two must agree, or the subscriptions
                         // and the assignments cover different encoders.
-                        for (int i = 0; i < (BaseObject.NumberOfMultiChannelSlots - MyDeviceManager.ScreenOffsett); i++)
+                        for (int i = 0; i < (BaseObject.NumberOfMultiChannelSlots - ((MainSurfaceDm)MyDeviceManager).ScreenOffsett); i++)
                         {
                             number = i;
-                            if (Parent.CustomScreenSideIsLeft == true)
+                            if (((MainSurfaceDm)Parent).CustomScreenSideIsLeft == true)
                             {
-                                number = i + Parent.ScreenOffsett;
+                                number = i + ((MainSurfaceDm)Parent).ScreenOffsett;
                             }
                             // The control object is looked up by the unmapped strip number, while
                             // the assignments address the channel through the input mapping. A
@@ -1923,7 +1924,7 @@ namespace Galritra.Objects
             }
             if (IsOutput)
             {
-                OutputOutputMappingObj O_O_MappingObj = Parent.O_O_MappingObj;
+                OutputOutputMappingObj O_O_MappingObj = ((MainSurfaceDm)Parent).O_O_MappingObj;
                 // A stereo output starts on an even index counted from the first output after the
                 // mix channels. Relative index 7 becomes 6, so obj is relative 6 and obj2 is
                 // relative 7. MaxMixChannels is added back before the mapping lookup.
@@ -2084,7 +2085,7 @@ namespace Galritra.Objects
             }
             if (IsOutput)
             {
-                OutputOutputMappingObj O_O_MappingObj = Parent.O_O_MappingObj;
+                OutputOutputMappingObj O_O_MappingObj = ((MainSurfaceDm)Parent).O_O_MappingObj;
                 int index = Stripindex - BaseObject.MaxMixChannels;
                 if (stereo)
                 {
@@ -2254,15 +2255,15 @@ namespace Galritra.Objects
                 // tables must all hold at least NumberOfMultiChannelSlots entries.
                 for (int i = 0; i < BaseObject.NumberOfMultiChannelSlots; i++) //Changed the encoder array and encodernames to specific index
                 {
-                    EncoderArray[i].EncoderMode = MyDeviceManager.DynamicsOutput.DynamicEncoderModes[i];
-                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (ushort)MyDeviceManager.DynamicsOutput.DynamicsEncoder[i], (ushort)9, (ushort)8, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
+                    EncoderArray[i].EncoderMode = ((MainSurfaceDm)MyDeviceManager).DynamicsOutput.DynamicEncoderModes[i];
+                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (ushort)((MainSurfaceDm)MyDeviceManager).DynamicsOutput.DynamicsEncoder[i], (ushort)9, (ushort)8, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                     // A value of -255 in the minimum column leaves that encoder's range as it was.
                     // Every other slot takes its minimum and maximum from the table.
-                    if (MyDeviceManager.DynamicsOutput.DynamicMinMax[i, 0] != -255)
+                    if (((MainSurfaceDm)MyDeviceManager).DynamicsOutput.DynamicMinMax[i, 0] != -255)
                     {
-                        EncoderArray[i].SetMinMaxValues(MyDeviceManager.DynamicsOutput.DynamicMinMax[i, 0], MyDeviceManager.DynamicsOutput.DynamicMinMax[i, 1]);
+                        EncoderArray[i].SetMinMaxValues(((MainSurfaceDm)MyDeviceManager).DynamicsOutput.DynamicMinMax[i, 0], ((MainSurfaceDm)MyDeviceManager).DynamicsOutput.DynamicMinMax[i, 1]);
                     }
-                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (ushort)MyDeviceManager.DynamicsOutput.DynamicsEncoder_Reset[i], (ushort)4, (ushort)4, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
+                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (ushort)((MainSurfaceDm)MyDeviceManager).DynamicsOutput.DynamicsEncoder_Reset[i], (ushort)4, (ushort)4, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                 }
             }
             else
@@ -2296,13 +2297,13 @@ namespace Galritra.Objects
                 // DynamicsEncoderReset rather than DynamicsEncoder_Reset.
                 for (int i = 0; i < BaseObject.NumberOfMultiChannelSlots; i++) //Changed the encoder array and encodernames to specific index //assume equal size
                 {
-                    EncoderArray[i].EncoderMode = MyDeviceManager.Dynamics.DynamicEncoderModes[i];
-                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (ushort)MyDeviceManager.Dynamics.DynamicsEncoder[i], (ushort)9, (ushort)8, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
-                    if (MyDeviceManager.Dynamics.DynamicMinMax[i, 0] != -255)
+                    EncoderArray[i].EncoderMode = ((MainSurfaceDm)MyDeviceManager).Dynamics.DynamicEncoderModes[i];
+                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (ushort)((MainSurfaceDm)MyDeviceManager).Dynamics.DynamicsEncoder[i], (ushort)9, (ushort)8, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
+                    if (((MainSurfaceDm)MyDeviceManager).Dynamics.DynamicMinMax[i, 0] != -255)
                     {
-                        EncoderArray[i].SetMinMaxValues(MyDeviceManager.Dynamics.DynamicMinMax[i, 0], MyDeviceManager.Dynamics.DynamicMinMax[i, 1]);
+                        EncoderArray[i].SetMinMaxValues(((MainSurfaceDm)MyDeviceManager).Dynamics.DynamicMinMax[i, 0], ((MainSurfaceDm)MyDeviceManager).Dynamics.DynamicMinMax[i, 1]);
                     }
-                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (ushort)MyDeviceManager.Dynamics.DynamicsEncoderReset[i], (ushort)4, (ushort)4, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
+                    CurrentSet.AddAssignment(EncoderNames[i], AudioChannelName, (ushort)((MainSurfaceDm)MyDeviceManager).Dynamics.DynamicsEncoderReset[i], (ushort)4, (ushort)4, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                 }
             }
             CurrentSetCtl = CurrentSet;
@@ -2390,15 +2391,15 @@ namespace Galritra.Objects
                     var number = 0;
                     if (IsOutput)
                     {
-                        OutputOutputMappingObj o_o_map = Parent.O_O_MappingObj;
+                        OutputOutputMappingObj o_o_map = ((MainSurfaceDm)Parent).O_O_MappingObj;
                         ushort strip = 0;
                         var counter = 0;
-                        for (int i = 0; i < (BaseObject.NumberOfMultiChannelSlots - Parent.ScreenOffsett); i++)
+                        for (int i = 0; i < (BaseObject.NumberOfMultiChannelSlots - ((MainSurfaceDm)Parent).ScreenOffsett); i++)
                         {
                             number = i;
-                            if (Parent.CustomScreenSideIsLeft == true)
+                            if (((MainSurfaceDm)Parent).CustomScreenSideIsLeft == true)
                             {
-                                number = i + Parent.ScreenOffsett;
+                                number = i + ((MainSurfaceDm)Parent).ScreenOffsett;
                             }
                             strip = (ushort)(counter + LeftIndexChannel);
                             // FindOutputPanType picks the id and also sets the encoder's mode and
@@ -2413,15 +2414,15 @@ namespace Galritra.Objects
                     }
                     else
                     {
-                        InputOutputMappingObj i_o_map = Parent.I_O_MappingObj;
+                        InputOutputMappingObj i_o_map = ((MainSurfaceDm)Parent).I_O_MappingObj;
                         ushort strip = 0;
                         var counter = 0;
-                        for (int i = 0; i < (BaseObject.NumberOfMultiChannelSlots - Parent.ScreenOffsett); i++)
+                        for (int i = 0; i < (BaseObject.NumberOfMultiChannelSlots - ((MainSurfaceDm)Parent).ScreenOffsett); i++)
                         {
                             number = i;
-                            if (Parent.CustomScreenSideIsLeft == true)
+                            if (((MainSurfaceDm)Parent).CustomScreenSideIsLeft == true)
                             {
-                                number = i + Parent.ScreenOffsett;
+                                number = i + ((MainSurfaceDm)Parent).ScreenOffsett;
                             }
                             strip = (ushort)(counter + LeftIndexChannel);
                             CurrentSet.AddAssignment(EncoderNames[number], BaseObject.SystemInputChannelNames[i_o_map.getMappedInputChannel(strip)],
@@ -2485,7 +2486,7 @@ namespace Galritra.Objects
 
                     if (IsOutput)
                     {
-                        OutputOutputMappingObj o_o_map = Parent.O_O_MappingObj;
+                        OutputOutputMappingObj o_o_map = ((MainSurfaceDm)Parent).O_O_MappingObj;
                         ushort strip = 0;
                         var counter = 0;
 
@@ -2497,7 +2498,7 @@ namespace Galritra.Objects
                     }
                     else
                     {
-                        InputOutputMappingObj i_o_map = Parent.I_O_MappingObj;
+                        InputOutputMappingObj i_o_map = ((MainSurfaceDm)Parent).I_O_MappingObj;
                         ushort strip = ChannelNum;
                         var counter = 0;
                         var channelname = BaseObject.SystemInputChannelNames[i_o_map.getMappedInputChannel(strip)];
@@ -2547,14 +2548,14 @@ namespace Galritra.Objects
             // IpCtlObjArray is read before the custom branch, so index must lie inside it even
             // when the custom object replaces it.
             InputChannelCtrlObj ipctl = ((Etype_MainSurface.MainSurfaceDm)MyDeviceManager).IpCtlObjArray[(int)index];
-            var offSet = Parent.ScreenOffsett;
+            var offSet = ((MainSurfaceDm)Parent).ScreenOffsett;
             int ofs = index - LeftChannelIndex;
             if (Iscustom)
             {
-                if (Parent.CustomScreenSideIsLeft == true)
+                if (((MainSurfaceDm)Parent).CustomScreenSideIsLeft == true)
                     ofs = striplocation;
                 else
-                    ofs = striplocation + (BaseObject.NumberOfMultiChannelSlots - MyDeviceManager.ScreenOffsett);
+                    ofs = striplocation + (BaseObject.NumberOfMultiChannelSlots - ((MainSurfaceDm)MyDeviceManager).ScreenOffsett);
                 BaseObject of;
                 string key = "Custom Input" + striplocation.ToString();
                 MyDeviceManager.ObjectNameMap.TryGetValue(key, out of);
@@ -2565,7 +2566,7 @@ namespace Galritra.Objects
             }
             else
             {
-                if (Parent.CustomScreenSideIsLeft == true)
+                if (((MainSurfaceDm)Parent).CustomScreenSideIsLeft == true)
                 {
                     ofs = (index - LeftChannelIndex) + offSet;
                     // With custom strips on the left, the shifted slot is checked again against
@@ -2643,15 +2644,15 @@ namespace Galritra.Objects
                 if (index - LeftChannelIndex > BaseObject.LowerEncoderNames.Length - 1) return encoderassignmentinput;
             }
             StateVars sv, sv1;
-            var offSet = Parent.ScreenOffsett;
+            var offSet = ((MainSurfaceDm)Parent).ScreenOffsett;
             OutputChannelCtrlObj opctl = ((Etype_MainSurface.MainSurfaceDm)MyDeviceManager).OpCtlObjArray[(int)index];
             int ofs = index - LeftChannelIndex;
             if (Iscustom)
             {
-                if (Parent.CustomScreenSideIsLeft == true)
+                if (((MainSurfaceDm)Parent).CustomScreenSideIsLeft == true)
                     ofs = striplocation;
                 else
-                    ofs = striplocation + (BaseObject.NumberOfMultiChannelSlots - MyDeviceManager.ScreenOffsett);
+                    ofs = striplocation + (BaseObject.NumberOfMultiChannelSlots - ((MainSurfaceDm)MyDeviceManager).ScreenOffsett);
                 BaseObject of;
                 string key = "Custom Output" + striplocation.ToString();
                 MyDeviceManager.ObjectNameMap.TryGetValue(key, out of);
@@ -2660,7 +2661,7 @@ namespace Galritra.Objects
             }
             else
             {
-                if (Parent.CustomScreenSideIsLeft == true)
+                if (((MainSurfaceDm)Parent).CustomScreenSideIsLeft == true)
                     ofs = (index - LeftChannelIndex) + offSet;
             }
 
@@ -2673,7 +2674,7 @@ namespace Galritra.Objects
 
             opctl.SvMap.TryGetValue(OutputChannelCtlSvIds.SignalRoutingSource, out sv);
             opctl.SvMap.TryGetValue(OutputChannelCtlSvIds.Feed, out sv1);
-            var busmode = (BaseObject.BusModeSelectorOptions)MyDeviceManager.GetBusMode(index);
+            var busmode = (BaseObject.BusModeSelectorOptions)((MainSurfaceDm)MyDeviceManager).GetBusMode(index);
             // Feed 1, or a routing source of 8, 9 or 10, selects a control, and anything else
             // returns Dummy. With Feed 1, the strip open in OutPutExtWindow gets WidthControl with
             // WrapIncrement. Otherwise routing 10 gets BalancePan with MaxRoll 2, routing 8 or 9
@@ -2682,7 +2683,7 @@ namespace Galritra.Objects
             {
                 if (((StateVarsSwitch)sv1).Data == 1)
                 {
-                    if (MyDeviceManager.OutPutExtWindow.Data == index)
+                    if (((MainSurfaceDm)MyDeviceManager).OutPutExtWindow.Data == index)
                     {
                         encoderassignmentinput = (ushort)OutputChannelSvIds.WidthControl;
                         EncoderArrayCtl[ofs].EncoderMode = EncoderSwObj.EncoderModes.WrapIncrement;
@@ -2740,7 +2741,7 @@ namespace Galritra.Objects
                 if (index - LeftChannelIndex > BaseObject.LowerEncoderNames.Length - 1) return;
             }
             StateVars sv, sv1;
-            var offSet = Parent.ScreenOffsett;
+            var offSet = ((MainSurfaceDm)Parent).ScreenOffsett;
             // This guards OpCtlObjArray. In this method, indexes from MaxOutputChannels +
             // MaxMixChannels + NumberOfExtraSlots upward are refused.
             if (index >= BaseObject.MaxOutputChannels + BaseObject.MaxMixChannels + BaseObject.NumberOfExtraSlots)
@@ -2751,14 +2752,14 @@ namespace Galritra.Objects
             OutputChannelCtrlObj opctl = ((Etype_MainSurface.MainSurfaceDm)MyDeviceManager).OpCtlObjArray[(int)index];
             int ofs = index - LeftChannelIndex;
             // The left-side shift is applied first. The custom branch then replaces ofs outright.
-            if (Parent.CustomScreenSideIsLeft == true)
+            if (((MainSurfaceDm)Parent).CustomScreenSideIsLeft == true)
                 ofs = (index - LeftChannelIndex) + offSet;
             if (Iscustom)
             {
-                if (Parent.CustomScreenSideIsLeft == true)
+                if (((MainSurfaceDm)Parent).CustomScreenSideIsLeft == true)
                     ofs = striplocation;
                 else
-                    ofs = striplocation + (BaseObject.NumberOfMultiChannelSlots - MyDeviceManager.ScreenOffsett);
+                    ofs = striplocation + (BaseObject.NumberOfMultiChannelSlots - ((MainSurfaceDm)MyDeviceManager).ScreenOffsett);
                 BaseObject of;
                 string key = "Custom Output" + striplocation.ToString();
                 MyDeviceManager.ObjectNameMap.TryGetValue(key, out of);
@@ -2782,14 +2783,14 @@ namespace Galritra.Objects
             }
             opctl.SvMap.TryGetValue(OutputChannelCtlSvIds.SignalRoutingSource, out sv);
             opctl.SvMap.TryGetValue(OutputChannelCtlSvIds.Feed, out sv1);
-            var busmode = (BaseObject.BusModeSelectorOptions)MyDeviceManager.GetBusMode(index);
+            var busmode = (BaseObject.BusModeSelectorOptions)((MainSurfaceDm)MyDeviceManager).GetBusMode(index);
             // This is the same decision as FindOutputPanType. Width comes back as DelayControl
             // only for the strip shown in OutPutExtWindow; every other case keeps PanControl.
             if ((((StateVarsSwitch)sv1).Data == 1) || (((StateVarsSwitch)sv).Data == 10) || (((StateVarsSwitch)sv).Data == 9) || (((StateVarsSwitch)sv).Data == 8))
             {
                 if (((StateVarsSwitch)sv1).Data == 1)
                 {
-                    if (MyDeviceManager.OutPutExtWindow.Data == index)
+                    if (((MainSurfaceDm)MyDeviceManager).OutPutExtWindow.Data == index)
                     {
                         SubSv = (ushort)OutputChannelSvIds.WidthControl;
                         EncoderArrayCtl[ofs].EncoderMode = EncoderSwObj.EncoderModes.WrapIncrement;
@@ -2844,13 +2845,13 @@ namespace Galritra.Objects
             // isOutput only chooses which window check applies. The id comes from FindInputPanType
             // and UpdateAssignmentSetPan is called with isOutput false, so the strip is always
             // handled as an input.
-            if (MyDeviceManager.SwapIsShown == true)
+            if (((MainSurfaceDm)MyDeviceManager).SwapIsShown == true)
             {
-                if (MyDeviceManager.IsAnyWindowOpen(3, isOutput)) return;
+                if (((MainSurfaceDm)MyDeviceManager).IsAnyWindowOpen(3, isOutput)) return;
             }
             else
             {
-                if (MyDeviceManager.IsAnyWindowOpen(0, isOutput)) return;
+                if (((MainSurfaceDm)MyDeviceManager).IsAnyWindowOpen(0, isOutput)) return;
             }
             // This runs outside the pan mutex, so its writes to EncoderArrayCtl happen before
             // UpdateAssignmentSetPan takes the lock.
@@ -2880,18 +2881,18 @@ namespace Galritra.Objects
                     // Pan sits on the lower row normally and on the upper row when SwapIsShown,
                     // the reverse of the mic gain updates.
                     string[] enames = BaseObject.LowerEncoderNames;
-                    if (MyDeviceManager.SwapIsShown == true)
+                    if (((MainSurfaceDm)MyDeviceManager).SwapIsShown == true)
                     {
                         enames = BaseObject.UpperEncoderNames;
-                        if (MyDeviceManager.IsAnyWindowOpen(3, isOutput)) return;
+                        if (((MainSurfaceDm)MyDeviceManager).IsAnyWindowOpen(3, isOutput)) return;
                     }
                     else
                     {
-                        if (MyDeviceManager.IsAnyWindowOpen(0, isOutput)) return;
+                        if (((MainSurfaceDm)MyDeviceManager).IsAnyWindowOpen(0, isOutput)) return;
                     }
                     // No per-strip pan update is made while BusBarMultiInfo.ShowBusPans is set.
-                    if (MyDeviceManager.BusBarMultiInfo.ShowBusPans) return;
-                    int offset = Parent.ScreenOffsett;
+                    if (((MainSurfaceDm)MyDeviceManager).BusBarMultiInfo.ShowBusPans) return;
+                    int offset = ((MainSurfaceDm)Parent).ScreenOffsett;
                     int ofs = 0;
                     if (IsCustom == false)
                     {
@@ -2901,14 +2902,14 @@ namespace Galritra.Objects
                         // must agree.
                         if ((Index - LeftChannelIndex + offset) > (enames.Length - 1) || (Index < LeftChannelIndex)) return;
                         ofs = Index - LeftChannelIndex;
-                        if (MyDeviceManager.CustomScreenSideIsLeft == true) ofs = (Index - LeftChannelIndex) + offset;
+                        if (((MainSurfaceDm)MyDeviceManager).CustomScreenSideIsLeft == true) ofs = (Index - LeftChannelIndex) + offset;
                     }
                     else
                     {
-                        if (Parent.CustomScreenSideIsLeft == true)
+                        if (((MainSurfaceDm)Parent).CustomScreenSideIsLeft == true)
                             ofs = stripLoc;
                         else
-                            ofs = stripLoc + (BaseObject.NumberOfMultiChannelSlots - MyDeviceManager.ScreenOffsett);
+                            ofs = stripLoc + (BaseObject.NumberOfMultiChannelSlots - ((MainSurfaceDm)MyDeviceManager).ScreenOffsett);
                         if (ofs >= BaseObject.NumberOfMultiChannelSlots) return;
                     }
                     if (isOutput)
@@ -2931,7 +2932,7 @@ namespace Galritra.Objects
                                 EncoderArrayCtl[ofs].EncoderMode = EncoderSwObj.EncoderModes.Frac;
                                 break;
                         }
-                        OutputOutputMappingObj O_O_MappingObj = Parent.O_O_MappingObj;
+                        OutputOutputMappingObj O_O_MappingObj = ((MainSurfaceDm)Parent).O_O_MappingObj;
                         int status = 1;
                         while (status == 1) { status = CurrentSetCtl.RemoveandDeactivateAssignment(enames[ofs]); } //remove one or success          
                         CurrentSetCtl.AddandActivateAssignment(enames[ofs],
@@ -2965,7 +2966,7 @@ namespace Galritra.Objects
                                     break;
                             }
                         }
-                        InputOutputMappingObj I_O_MappingObj = Parent.I_O_MappingObj;
+                        InputOutputMappingObj I_O_MappingObj = ((MainSurfaceDm)Parent).I_O_MappingObj;
                         int status = 1;
                         while (status == 1) { status = CurrentSetCtl.RemoveandDeactivateAssignment(enames[ofs]); } //remove one or failure
                         CurrentSetCtl.AddandActivateAssignment(enames[ofs], BaseObject.SystemInputChannelNames[I_O_MappingObj.getMappedInputChannel((ushort)Index)],            //object name
@@ -3011,12 +3012,12 @@ namespace Galritra.Objects
             BaseObject boj;
             if (IsOutput)
             {
-                for (int i = 0; i < (BaseObject.NumberOfMultiChannelSlots - MyDeviceManager.ScreenOffsett); i++)
+                for (int i = 0; i < (BaseObject.NumberOfMultiChannelSlots - ((MainSurfaceDm)MyDeviceManager).ScreenOffsett); i++)
                 {
                     number = i;
-                    if (Parent.CustomScreenSideIsLeft == true)
+                    if (((MainSurfaceDm)Parent).CustomScreenSideIsLeft == true)
                     {
-                        number = i + Parent.ScreenOffsett;
+                        number = i + ((MainSurfaceDm)Parent).ScreenOffsett;
                     }
                     MyDeviceManager.ObjectNameMap.TryGetValue(BaseObject.getOutputChannelCltrNames((ushort)(LeftIndexChannel + i)), out boj);
                     ((OutputChannelCtrlObj)boj).FromPanEncoder = false;
@@ -3038,12 +3039,12 @@ namespace Galritra.Objects
             else
             {
 
-                for (int i = 0; i < (BaseObject.NumberOfMultiChannelSlots - MyDeviceManager.ScreenOffsett); i++)
+                for (int i = 0; i < (BaseObject.NumberOfMultiChannelSlots - ((MainSurfaceDm)MyDeviceManager).ScreenOffsett); i++)
                 {
                     number = i;
-                    if (Parent.CustomScreenSideIsLeft == true)
+                    if (((MainSurfaceDm)Parent).CustomScreenSideIsLeft == true)
                     {
-                        number = i + Parent.ScreenOffsett;
+                        number = i + ((MainSurfaceDm)Parent).ScreenOffsett;
                     }
                     MyDeviceManager.ObjectNameMap.TryGetValue(BaseObject.InputChannelCltrNames[LeftIndexChannel + i], out boj);
                     ((InputChannelCtrlObj)boj).FromPanEncoder = false;
@@ -3218,7 +3219,7 @@ namespace Galritra.Objects
                         CurrentSet.ClearSet();
                     }
                     EncoderArrayCtl = EncoderArray;
-                    InputOutputMappingObj I_O_MappingObj = Parent.I_O_MappingObj;
+                    InputOutputMappingObj I_O_MappingObj = ((MainSurfaceDm)Parent).I_O_MappingObj;
                     ushort strip = 0;
                     // Bus pan ids step by 10 for each pair of buses, because busoffs = (BusNumber
                     // / 2) * 10 uses integer division. Buses 4 and 5 therefore both bind id 163 +
@@ -3344,9 +3345,9 @@ namespace Galritra.Objects
             // Each of the three lookups needs key index + 1. On a miss TryGetValue writes null
             // over the preset instance, so the Data reads below would throw. The preset objects
             // only matter as placeholders; they are never read.
-            MyDeviceManager.MapBusOffsetToStereoValue.TryGetValue(index + 1, out indexstereomode);
-            MyDeviceManager.MapBusOffsetToBusLeftMode.TryGetValue(index + 1, out indexleft);
-            MyDeviceManager.MapBusOffsetToBusRightMode.TryGetValue(index + 1, out indexright);
+            ((MainSurfaceDm)MyDeviceManager).MapBusOffsetToStereoValue.TryGetValue(index + 1, out indexstereomode);
+            ((MainSurfaceDm)MyDeviceManager).MapBusOffsetToBusLeftMode.TryGetValue(index + 1, out indexleft);
+            ((MainSurfaceDm)MyDeviceManager).MapBusOffsetToBusRightMode.TryGetValue(index + 1, out indexright);
             ushort svoffset = 10;
             int offs = 0;
 

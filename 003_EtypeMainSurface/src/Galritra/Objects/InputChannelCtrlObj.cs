@@ -5,7 +5,6 @@ namespace Galritra.Objects
   using System.Windows;
   using System.Windows.Controls;
   using System.Windows.Media;
-  using EcoIndependentLib;
   using Galritra.Messages;
   using Etype_MainSurface;
   using Microsoft.Practices.EnterpriseLibrary.Logging;

@@ -10,10 +10,12 @@ using System.Windows.Threading;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Timers;
-using CDC_Globals.RemoteDataObj;
 using Galritra;
 using Galritra.Objects;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
+using Etype_MainSurface;
+using Galritra.Objects.StateVariablesIds;
+using static Galritra.Objects.StateVariablesIds.StateVariableIDs;
 
 namespace Galritra.Objects
 {

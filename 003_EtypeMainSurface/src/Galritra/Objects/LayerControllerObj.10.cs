@@ -4,11 +4,8 @@ using Galritra;
 using Galritra.Data;
 using Galritra.Messages;
 using System.Windows.Threading;
-using Galritra.Properties;
 using Etype_MainSurface;
-using Etype_MainSurface.Splash;
 
-using Galritra.EventReporter;
 
 namespace Galritra.Objects
 {
@@ -197,7 +194,7 @@ namespace Galritra.Objects
             // ActivateSet further down includes them.
             if (BaseObject.DALRIVIK_Consoletype == BaseObject.eDALRIVIK_ConsoleType.C_Type_5)
             {
-                AddDALRIVIK5SwitchAssignements(switchAssignments);
+                AddCDC5SwitchAssignements(switchAssignments);
             }
 
 

@@ -1,15 +1,13 @@
 using System;
 using System.Windows.Media;
 using System.Windows.Threading;
-using Eco.SurfaceControls;
 using Etype_MainSurface;
-using Galritra.Layers;
 using System.Collections;
 using System.Windows;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using Galritra;
 using System.Collections.Generic;
-using Galritra.Objects.StateVariablesIds.StateVariableIDs;
+using static Galritra.Objects.StateVariablesIds.StateVariableIDs;
 
 
 namespace Galritra.Objects
@@ -198,7 +196,7 @@ namespace Galritra.Objects
         
         public void ShiftGEQWindowPosition(double newpos, bool isShownval, int channel)
         {
-            SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.ChannelView, MySurfaceDM.GEQExtendedWnd.Dispatcher);
+            SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.GRAPHIC_EQUALIZER, MySurfaceDM.GEQExtendedWnd.Dispatcher);
             // Centres the GEQ window on a point 960 px right of the multi-channel window's left
             // edge. For example, with Left = 0 and Width = 800, the window's Left becomes 960 -
             // 400 = 560.

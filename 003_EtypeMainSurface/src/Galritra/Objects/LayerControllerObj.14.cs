@@ -9,7 +9,6 @@ using CDC_Globals;
 using System.Threading.Tasks;
 using Galritra.Objects;
 using Galritra.Objects.StateVariablesIds;
-using Galritra.Properties;
 using Etype_MainSurface;
 using static System.Int16;
 using System.Linq;
@@ -497,7 +496,7 @@ namespace Galritra.Objects {
             // is this channel on custom layout?
             if (MySurfaceDM.ScreenOffsett > 0) {
                // get the input items that are assigned
-               var inputs = this.CurrentCustomLayer.FindAll(x => x.Type == LorroFen.LayerLibItem.Libitem.Types.Input);
+               var inputs = this.CurrentCustomLayer.FindAll(x => x.Type == LorroFen.LayerLibItem.Libitem.Types.InputChannel);
                // Inputs on the custom layer are matched by RealNumber against the mapped index.
                // Outputs below are matched by Number against the raw bus number.
                bool found = inputs.Exists(x => x.RealNumber == inChan);
@@ -553,7 +552,7 @@ namespace Galritra.Objects {
                // is this channel on custom layout?
                if (MySurfaceDM.ScreenOffsett > 0) {
                   // get the output items that are assigned
-                  var outputs = this.CurrentCustomLayer.FindAll(x => x.Type == LorroFen.LayerLibItem.Libitem.Types.Output);
+                  var outputs = this.CurrentCustomLayer.FindAll(x => x.Type == LorroFen.LayerLibItem.Libitem.Types.OutputChannel);
                   bool found = outputs.Exists(x => x.Number == busnumber);
                   if (found) {
                      var index = MySurfaceDM.MyMultiChannelWindow.CustomStripController.GetStripChannelIndex(busnumber, false);

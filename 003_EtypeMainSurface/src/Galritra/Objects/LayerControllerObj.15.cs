@@ -4,14 +4,11 @@ using System.Windows;
 using System.Timers;
 using System.Threading;
 using Galritra;
-using Galritra.Etype_MainSurface;
-using GalritraObjects;
 using Microsoft.Surface.Presentation.Controls;
-using Microsoft.Surface.Presentation.Input;
-using SWP;
 using LorroFen;
 using System.Threading.Tasks;
 using System.Windows.Threading;
+using Etype_MainSurface;
 
 namespace Galritra.Objects
 {
@@ -381,7 +378,7 @@ namespace Galritra.Objects
                             // The GEQ settings library is collapsed before the window moves to the
                             // new bus.
                             Galritra.Etype_MainSurface.SettingsLibView.CollapseSettingsLib(
-                               SettingsLibItem.Types.GEQ, MySurfaceDM.GEQExtendedWnd.Dispatcher);
+                               SettingsLibItem.Types.GRAPHIC_EQUALIZER, MySurfaceDM.GEQExtendedWnd.Dispatcher);
                             MySurfaceDM.GEQExtendedWnd.SetToSelectedIndex(SelectedChannel);
                         }
 

@@ -2,9 +2,6 @@ namespace Galritra.Objects
 {
     using System.Windows;
     using Messages;
-    using GUIControls;
-    using Properties;
-    using Mixer;
     using StateVariablesIds;
     using Microsoft.Practices.EnterpriseLibrary.Logging;
     using Galritra;

@@ -2,24 +2,16 @@ using Etype_MainSurface;
 using Microsoft.Surface;
 using Microsoft.Surface.Presentation;
 using Microsoft.Surface.Presentation.Controls;
-using SharedHelpersLibrary;
 using System;
 using System.Timers;
 using System.Windows;
 
-using Galritra.Config;
-using Galritra.Interoperability;
 using Galritra.Messages;
-using Galritra.Properties;
-using Galritra.Phobos;
-using Galritra.Gui;
 using Galritra.Objects;
-using Galritra.Settings;
-using Galritra.ToolBoxUpdate;
 using System.Windows.Controls;
 using Galritra.Data;
 
-using Galritra.Objects.StateVariablesIds.StateVariableIDs;
+using static Galritra.Objects.StateVariablesIds.StateVariableIDs;
 
 namespace Galritra.Objects
 {

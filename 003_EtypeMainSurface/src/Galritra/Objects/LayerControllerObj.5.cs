@@ -7,7 +7,6 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using System.Drawing.Drawing2D;
-using Galritra.Properties;
 using Galritra.Objects.StateVariablesIds;
 
 using Etype_MainSurface;

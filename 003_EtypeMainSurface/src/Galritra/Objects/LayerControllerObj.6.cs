@@ -510,7 +510,7 @@ namespace Galritra.Objects
                                     break;
 
                                 libitem = new LorroFen.LayerLibItem.Libitem();
-                                libitem.Type = CusmtomType;
+                                libitem.Type = (LorroFen.LayerLibItem.Libitem.Types)CusmtomType;
                                 var Alias = node.Attribute("Name").Value;
 
                                 libitem.Name = Alias;

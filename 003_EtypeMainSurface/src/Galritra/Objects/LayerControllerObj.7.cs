@@ -12,7 +12,6 @@ using Galritra;
 using Galritra.Data;
 using Galritra.Messages;
 using LorroFen;
-using Galritra.ScreenMessageBox;
 using Etype_MainSurface;
 
 namespace Galritra.Objects
@@ -49,7 +48,7 @@ namespace Galritra.Objects
 
                 string SelectedLayerName = layername;
                 string TempLayerName = string.Empty;
-                LayerLibItem.LayerType SelectedLayerType = LayerLibItem.LayerType.NORMAL;
+                LayerLibItem.LayerType SelectedLayerType = LayerLibItem.LayerType.MASTER_LAYER;
 
                 if (SelectedLayerName == "")
                 {
@@ -84,7 +83,7 @@ namespace Galritra.Objects
 
                         // Only NORMAL layers are torn down here. For other types the loop keeps
                         // going and only PreviousMainCustomLayer is updated below.
-                        if (SelectedLayerType == LayerLibItem.LayerType.NORMAL )
+                        if (SelectedLayerType == LayerLibItem.LayerType.MASTER_LAYER )
                         {
                             // We don't want to update if this layer is on screen 2. and we are screen 1
                             if (MySurfaceDM.IsThistheLefthandSurface != OnLeftScreen)
@@ -151,7 +150,7 @@ namespace Galritra.Objects
                 // were torn down.
                 PreviousMainCustomLayer = CurrentMainCustomLayer;
 
-                if (SelectedLayerType == LayerLibItem.LayerType.NORMAL) 
+                if (SelectedLayerType == LayerLibItem.LayerType.MASTER_LAYER) 
                 { 
                     CurrentMainCustomLayer = null;                
                 }                
@@ -719,7 +718,7 @@ namespace Galritra.Objects
             if (VCA_PopoutActive == true)
             {
                 // Selecting any non-VCA strip closes an open VCA popout first.
-                if (MyCustomLIBLayer.Type != LayerLibItem.Libitem.Types.vca)   // Not a VCA
+                if (MyCustomLIBLayer.Type != LayerLibItem.Libitem.Types.VCASetup)   // Not a VCA
                 {
                     processVcaPopouRequest(0xFF);   // To disable the VCA Popout Mode.
                 }
@@ -727,7 +726,7 @@ namespace Galritra.Objects
                       
             switch (MyCustomLIBLayer.Type)
             {
-                case LayerLibItem.Libitem.Types.input:     // Input Channels                                                         
+                case LayerLibItem.Libitem.Types.InputChannel:     // Input Channels                                                         
                     {
                         TopControls MyTopControl = MySurfaceDM.MyMultiChannelWindow.CustomStripController.SingleTopControl(MySurfaceDM.MyMultiChannelWindow.CustomStripController.GetStripChannelIndex(CH_NUMBER));
 
@@ -786,16 +785,16 @@ namespace Galritra.Objects
 
                         break;
                     }
-                case LayerLibItem.Libitem.Types.output:     // Output Channels                   
+                case LayerLibItem.Libitem.Types.OutputChannel:     // Output Channels                   
                 // Output and GEQ strips share this branch.
-                case LayerLibItem.Libitem.Types.geq:  // GEQ                    
+                case LayerLibItem.Libitem.Types.MasterChannel:  // GEQ                    
                     {
                         int MaxInputChannels = BaseObject.MaxInputChannels;
                         int MaxMixChannels = BaseObject.MaxMixChannels;
 
                         if (MySurfaceDM.GEQExtendedWnd.IsShown == true)
                         {
-                            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.OutPutPresetLibrary, MySurfaceDM.GEQExtendedWnd.Dispatcher); //remove libaray      
+                            SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.GRAPHIC_EQUALIZER, MySurfaceDM.GEQExtendedWnd.Dispatcher); //remove libaray      
                             MySurfaceDM.GEQExtendedWnd.SetToSelectedIndex(CH_NUMBER);  
                             Console.WriteLine("Move GEQ");                            
                         }
@@ -843,7 +842,7 @@ namespace Galritra.Objects
                         break;
                     }
 
-                case LayerLibItem.Libitem.Types.vca:        // VCA
+                case LayerLibItem.Libitem.Types.VCASetup:        // VCA
                     {
                         // Reset for custom VCA Functions                                              
                         CH_NUMBER--;        //Adjust from physical to ControllerObject array indexes                          

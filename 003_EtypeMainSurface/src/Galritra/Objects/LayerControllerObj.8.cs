@@ -11,8 +11,7 @@ using System.Threading;
 using System.Windows.Threading;
 using Etype_MainSurface;
 using static Galritra.Objects.StateVariablesIds.StateVariableIDs;
-using static SwitchDrv;
-using static Microsoft.Practices.EnterpriseLibrary.Logging.Formatters.TextFormatter;
+using static Galritra.Objects.SwitchDrv;
 using static System.Net.Mime.MediaTypeNames;
 
 namespace Galritra.Objects

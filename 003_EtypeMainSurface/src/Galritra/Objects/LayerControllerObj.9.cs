@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Markup;
 using System.Windows.Media.Animation;
 using Galritra.Data;
-using Galritra.Util;
 using CDC_Globals;
 using Etype_MainSurface;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
@@ -16,9 +15,8 @@ namespace Galritra.Objects
     /// Holds the active strip, output strip and layer flags, and shares the current strip with the
     /// rest of the surface.
     /// </summary>
-    public class LayerControllerObj: SurfaceObject
+    public partial class LayerControllerObj: SurfaceObject
     {
-        private ushort m_CurrentOutputStripIndex;
         public ushort CurrentOutputStripIndex 
         { 
             get 
@@ -41,7 +39,6 @@ namespace Galritra.Objects
             } 
         }
 
-        private ushort m_CurrentStripIndex;
 
 
         public ushort CurrentStripIndex 

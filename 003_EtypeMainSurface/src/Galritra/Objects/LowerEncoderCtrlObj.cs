@@ -7,7 +7,6 @@ using Galritra.Data;
 using MelriRa.GUIControls;
 using MelriRa;
 using LorroFen;
-using Galritra.Config;
 using Etype_MainSurface;
 using Galritra.Messages;
 
@@ -165,13 +164,13 @@ namespace Galritra.Objects
                         }
                         switch (item.Type)
                         {
-                            case LayerLibItem.Libitem.Types.Input:
+                            case LayerLibItem.Libitem.Types.InputChannel:
                                 {
                                     CurrentSet = CreateSingleMicGainAssignment(CurrentSet, (UInt16)item.Number, false, encindex, i, this.EncoderArray[encindex], BaseObject.LowerEncoderNames[encindex], true);
                                 }
                                 break;
-                            case LayerLibItem.Libitem.Types.System:
-                            case LayerLibItem.Libitem.Types.SubMix:
+                            case LayerLibItem.Libitem.Types.OutputChannel:
+                            case LayerLibItem.Libitem.Types.MasterChannel:
                          
                                 // These named outputs never get an encoder. This break only leaves
                                 // the switch, so i still advances and the encoder at that position
@@ -196,7 +195,7 @@ namespace Galritra.Objects
                                 }
                                 break;
                             // FxReturn items get no encoder but still use up a position.
-                            case LayerLibItem.Libitem.Types.FxReturn:
+                            case LayerLibItem.Libitem.Types.VCASetup:
                                 break;
                         }
                         // i counts every item, skipped ones included, so each item stays tied to
@@ -226,13 +225,13 @@ namespace Galritra.Objects
                         }
                         switch (item.Type)
                         {
-                            case LayerLibItem.Libitem.Types.Input:
+                            case LayerLibItem.Libitem.Types.InputChannel:
                                 {
                                     CurrentSet = createSinglePanAssignmentSet(CurrentSet, (UInt16)item.Number, false, encindex, i, this.EncoderArray[encindex], BaseObject.LowerEncoderNames[encindex], true);
                                 }
                                 break;
-                            case LayerLibItem.Libitem.Types.System:
-                            case LayerLibItem.Libitem.Types.SubMix:
+                            case LayerLibItem.Libitem.Types.OutputChannel:
+                            case LayerLibItem.Libitem.Types.MasterChannel:
                                 if (((MainSurfaceDm)MyDeviceManager).CurrentCustSurface[i].Name == "LCR" 
                                     || ((MainSurfaceDm)MyDeviceManager).CurrentCustSurface[i].Name == "Wedge" 
                                     || ((MainSurfaceDm)MyDeviceManager).CurrentCustSurface[i].Name == "Phones"
@@ -249,7 +248,7 @@ namespace Galritra.Objects
                                     CurrentSet = createSinglePanAssignmentSet(CurrentSet, (UInt16)stripindex, true, encindex, i, this.EncoderArray[encindex], BaseObject.LowerEncoderNames[encindex], true);
                                 }
                                 break;
-                            case LayerLibItem.Libitem.Types.FxReturn:
+                            case LayerLibItem.Libitem.Types.VCASetup:
                                 break;
                         }
                         i++;

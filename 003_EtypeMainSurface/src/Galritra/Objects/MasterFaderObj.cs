@@ -569,41 +569,41 @@ namespace Galritra.Objects
                 SvMap.Add((StateVariablesIds.StateVariableIDs.MasterLayerCtrl)(0xa4 + b), GoToSvs[b]);
             }
             SwitchDrv _onFaderdriver;
-            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.Mon1OnSw);
+            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.MasterFaderOn1);
             Generic_OnSWArray[0].AddDriverFunction((UInt16)StateVariablesIds.DriverFunctionsIds.IOdriver, _onFaderdriver);
-            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.Mon2OnSw);
+            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.MasterFaderOn2);
             Generic_OnSWArray[1].AddDriverFunction((UInt16)StateVariablesIds.DriverFunctionsIds.IOdriver, _onFaderdriver);
-            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.Mon3OnSw);
+            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.MasterFaderOn3);
             Generic_OnSWArray[2].AddDriverFunction((UInt16)StateVariablesIds.DriverFunctionsIds.IOdriver, _onFaderdriver);
-            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.Mon4OnSw);
+            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.MasterFaderOn4);
             Generic_OnSWArray[3].AddDriverFunction((UInt16)StateVariablesIds.DriverFunctionsIds.IOdriver, _onFaderdriver);
 
 
-            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.Mon1SoloSw);
+            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.MasterFaderSolo1);
             Generic_SoloSwArray[0].AddDriverFunction((UInt16)StateVariablesIds.DriverFunctionsIds.IOdriver, _onFaderdriver);
-            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.Mon2SoloSw);
+            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.MasterFaderSolo2);
             Generic_SoloSwArray[1].AddDriverFunction((UInt16)StateVariablesIds.DriverFunctionsIds.IOdriver, _onFaderdriver);
-            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.Mon3SoloSw);
+            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.MasterFaderSolo3);
             Generic_SoloSwArray[2].AddDriverFunction((UInt16)StateVariablesIds.DriverFunctionsIds.IOdriver, _onFaderdriver);
-            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.Mon4SoloSw);
+            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.MasterFaderSolo4);
             Generic_SoloSwArray[3].AddDriverFunction((UInt16)StateVariablesIds.DriverFunctionsIds.IOdriver, _onFaderdriver);
 
 
-            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.Fader1User);
+            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.User_1);
             UserSw_Array[0].AddDriverFunction((UInt16)StateVariablesIds.DriverFunctionsIds.IOdriver, _onFaderdriver);
-            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.Fader2User);
+            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.User_2);
             UserSw_Array[1].AddDriverFunction((UInt16)StateVariablesIds.DriverFunctionsIds.IOdriver, _onFaderdriver);
-            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.Fader3User);
+            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.User_3);
             UserSw_Array[2].AddDriverFunction((UInt16)StateVariablesIds.DriverFunctionsIds.IOdriver, _onFaderdriver);
-            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.Fader4User);
+            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.User_4);
             UserSw_Array[3].AddDriverFunction((UInt16)StateVariablesIds.DriverFunctionsIds.IOdriver, _onFaderdriver);
-            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.Encoder1User);
+            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.User_5);
             UserSw_Array[4].AddDriverFunction((UInt16)StateVariablesIds.DriverFunctionsIds.IOdriver, _onFaderdriver);
-            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.Encoder2User);
+            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.User_6);
             UserSw_Array[5].AddDriverFunction((UInt16)StateVariablesIds.DriverFunctionsIds.IOdriver, _onFaderdriver);
-            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.Encoder3User);
+            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.User_7);
             UserSw_Array[6].AddDriverFunction((UInt16)StateVariablesIds.DriverFunctionsIds.IOdriver, _onFaderdriver);
-            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.Encoder4User);
+            _onFaderdriver = new SwitchDrv(dm, BaseObject.MasterSwitchRef.User_8);
             UserSw_Array[7].AddDriverFunction((UInt16)StateVariablesIds.DriverFunctionsIds.IOdriver, _onFaderdriver);
 
 

@@ -164,7 +164,7 @@ namespace Galritra.Objects
 
                     // Only list responses for a library with a registered view model are acted on.
                     // Other parsed commands are discarded.
-                    if ((viewModel != null) && (dlCommand.CommandType == SettingsLibCommand.SettingsCommand.List) && (dlCommand.CommandDirection == SettingsLibCommand.Direction.Response))
+                    if ((viewModel != null) && (dlCommand.CommandType == SettingsLibCommand.SettingsCommand.PRODUCE_DIRECTORY_LISTING) && (dlCommand.CommandDirection == SettingsLibCommand.Direction.SERVER_TO_CLIENT))
                     {
                         // The view model is updated on the dispatcher thread. BeginInvoke queues
                         // the update without blocking the message loop.

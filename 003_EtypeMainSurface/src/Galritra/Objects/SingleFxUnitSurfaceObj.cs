@@ -1020,7 +1020,7 @@ namespace Galritra.Objects
             {
                 // The FX unit settings library panel is collapsed before the window moves
                 // off-screen.
-                SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.FxUnitSurface, Dispatcher);
+                SettingsLibView.CollapseSettingsLib(LorroFen.SettingsLibItem.Types.MultiFxItem, Dispatcher);
                 Dispatcher.Invoke(
                 (System.Action)(() =>
                 {

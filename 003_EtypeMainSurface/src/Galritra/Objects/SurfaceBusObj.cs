@@ -3,14 +3,8 @@ using System.Collections.Generic;
 using System.Windows.Controls;
 using MelriRa;
 using MelriRa.GUIControls;
-using Galritra.WebServices;
-using Galritra.DataSets;
-using Galritra.Helpers;
-using Galritra.Helpers.vb;
-using Galritra.Logging;
 using Galritra.Messages;
 using Galritra.Objects;
-using VB = Galritra.Helpers.vb.VBstropheHelpers;
 
 namespace Galritra.Objects
 {

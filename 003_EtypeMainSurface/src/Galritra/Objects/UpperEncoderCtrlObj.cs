@@ -4,13 +4,8 @@ using System.Windows;
 using System.Diagnostics;
 using System.Threading;
 using Galritra;
-using GalritraRdWrLib;
 using LorroFen;
 using Galritra.Messages;
-using Galritra.Effects;
-using Galritra.Properties;
-using Galritra.SurfaceObjects;
-using Galritra.Equipment;
 using Etype_MainSurface;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 
@@ -64,7 +59,7 @@ namespace Galritra.Objects
             {
                 // Each encoder takes the next device handle in slot order, so handles and
                 // UpperEncoderNames line up by index.
-                EncoderArray[i] = EncoderSwObj.Factory(dm, MyDeviceManager.currentHandle++, UpperEncoderNames[i]);
+                EncoderArray[i] = EncoderSwObj.Factory(dm, ((MainSurfaceDm)MyDeviceManager).currentHandle++, UpperEncoderNames[i]);
 
 				MyDeviceManager.ObjectHandleMap.Add(EncoderArray[i].Handle, EncoderArray[i]);
 				MyDeviceManager.ObjectNameMap.Add(EncoderArray[i].Name, EncoderArray[i]);
@@ -156,9 +151,9 @@ namespace Galritra.Objects
 					case SurfaceObject.EncoderControllerModes.GAINMODE:
 						{
 							int screenindex = 0;
-							foreach (var item in MyDeviceManager.CurrentCustSurface)
+							foreach (var item in ((MainSurfaceDm)MyDeviceManager).CurrentCustSurface)
 							{
-								if (MyDeviceManager.CustomScreenSideIsLeft)
+								if (((MainSurfaceDm)MyDeviceManager).CustomScreenSideIsLeft)
 								{
 									// Left side: the encoder slot equals the item's position in
 									// the custom layout.
@@ -171,23 +166,23 @@ namespace Galritra.Objects
 									// 0, the index is 12. The index must stay below
 									// NumberOfMultiChannelSlots. Otherwise EncoderArray throws,
 									// and the catch below skips the remaining items.
-									index = screenindex + NumberOfMultiChannelSlots - MyDeviceManager.ScreenOffsett;
+									index = screenindex + NumberOfMultiChannelSlots - ((MainSurfaceDm)MyDeviceManager).ScreenOffsett;
 								}
 
 								switch(item.Type)
 								{
-									case LayerLibItem.Libitem.Types.CROSSFADER:
+									case LayerLibItem.Libitem.Types.Empty:
 										break;
-									case LayerLibItem.Libitem.Types.USERBOX:
+									case LayerLibItem.Libitem.Types.InputChannel:
 										CurrentSet = CreateSingleMicGainAssignment(CurrentSet, (ushort)item.Number, false, index, screenindex, EncoderArray[index], UpperEncoderNames[index], true);
 										break;
-									case LayerLibItem.Libitem.Types.OUTPUTBOX:
-									case LayerLibItem.Libitem.Types.INPUTBOX:
+									case LayerLibItem.Libitem.Types.OutputChannel:
+									case LayerLibItem.Libitem.Types.MasterChannel:
 										// Items with these names get no gain encoder.
-										if (MyDeviceManager.CurrentCustSurface[screenindex].Name != "LCR" &&
-											MyDeviceManager.CurrentCustSurface[screenindex].Name != "Wedge" &&
-											MyDeviceManager.CurrentCustSurface[screenindex].Name != "Phones" &&
-												MyDeviceManager.CurrentCustSurface[screenindex].Name != "Monitor LR"
+										if (((MainSurfaceDm)MyDeviceManager).CurrentCustSurface[screenindex].Name != "LCR" &&
+											((MainSurfaceDm)MyDeviceManager).CurrentCustSurface[screenindex].Name != "Wedge" &&
+											((MainSurfaceDm)MyDeviceManager).CurrentCustSurface[screenindex].Name != "Phones" &&
+												((MainSurfaceDm)MyDeviceManager).CurrentCustSurface[screenindex].Name != "Monitor LR"
 											)
 										{
 											var strippn = item.Number;
@@ -216,30 +211,30 @@ namespace Galritra.Objects
 					case SurfaceObject.EncoderControllerModes.PANMODE:
 						{
 							int screenindex = 0;
-							foreach (var item in MyDeviceManager.CurrentCustSurface)
+							foreach (var item in ((MainSurfaceDm)MyDeviceManager).CurrentCustSurface)
 							{
-								if (MyDeviceManager.CustomScreenSideIsLeft)
+								if (((MainSurfaceDm)MyDeviceManager).CustomScreenSideIsLeft)
 								{
 									index = screenindex;
 								}
 								else
 								{
-									index = screenindex + NumberOfMultiChannelSlots - MyDeviceManager.ScreenOffsett;
+									index = screenindex + NumberOfMultiChannelSlots - ((MainSurfaceDm)MyDeviceManager).ScreenOffsett;
 								}
 
 								switch (item.Type)
 								{
-									case LayerLibItem.Libitem.Types.CROSSFADER:
+									case LayerLibItem.Libitem.Types.Empty:
 										break;
-									case LayerLibItem.Libitem.Types.USERBOX:
+									case LayerLibItem.Libitem.Types.InputChannel:
 										CurrentSet = createSinglePanAssignmentSet(CurrentSet, (ushort)item.Number, false, index, screenindex, EncoderArray[index], UpperEncoderNames[index], true);
 										break;
-									case LayerLibItem.Libitem.Types.OUTPUTBOX:
-									case LayerLibItem.Libitem.Types.INPUTBOX:
-										if (MyDeviceManager.CurrentCustSurface[screenindex].Name != "LCR" &&
-											MyDeviceManager.CurrentCustSurface[screenindex].Name != "Wedge" &&
-											MyDeviceManager.CurrentCustSurface[screenindex].Name != "Phones" &&
-												MyDeviceManager.CurrentCustSurface[screenindex].Name != "Monitor LR"
+									case LayerLibItem.Libitem.Types.OutputChannel:
+									case LayerLibItem.Libitem.Types.MasterChannel:
+										if (((MainSurfaceDm)MyDeviceManager).CurrentCustSurface[screenindex].Name != "LCR" &&
+											((MainSurfaceDm)MyDeviceManager).CurrentCustSurface[screenindex].Name != "Wedge" &&
+											((MainSurfaceDm)MyDeviceManager).CurrentCustSurface[screenindex].Name != "Phones" &&
+												((MainSurfaceDm)MyDeviceManager).CurrentCustSurface[screenindex].Name != "Monitor LR"
 											)
 										{
 											var strippn = item.Number;
@@ -280,7 +275,7 @@ namespace Galritra.Objects
 					// With the swap view shown, gain and pan trade places before
 					// CurrentEncoderMode is stored. CurrentEncoderMode therefore holds the swapped
 					// mode.
-					if (MyDeviceManager.SwapIsShown == true)
+					if (((MainSurfaceDm)MyDeviceManager).SwapIsShown == true)
 					{
 						switch (EncoderMode)
 						{
@@ -476,12 +471,12 @@ namespace Galritra.Objects
 			if (CurrentEncoderMode == SurfaceObject.EncoderControllerModes.GAINMODE || CurrentEncoderMode == SurfaceObject.EncoderControllerModes.PANMODE)
 			{
 				// A strip index at or above MaxInputChannels is an output strip.
-				if (MyDeviceManager.LayerController.CurrentStripIndex >= MaxInputChannels)
+				if (((MainSurfaceDm)MyDeviceManager).LayerController.CurrentStripIndex >= MaxInputChannels)
 				{
 					output = true;
 				}
 
-				setEncoderModes(EncoderMode, null, MyDeviceManager.LayerController.CurrentStripIndex, output);
+				setEncoderModes(EncoderMode, null, ((MainSurfaceDm)MyDeviceManager).LayerController.CurrentStripIndex, output);
 			}
 
 		}
@@ -490,12 +485,12 @@ namespace Galritra.Objects
 		{
 			bool output = false;
 
-			if (MyDeviceManager.LayerController.CurrentStripIndex >= MaxInputChannels)
+			if (((MainSurfaceDm)MyDeviceManager).LayerController.CurrentStripIndex >= MaxInputChannels)
 			{
 				output = true;
 			}
 
-			var res = MyDeviceManager.IsEQChannelInPosition(3, output);
+			var res = ((MainSurfaceDm)MyDeviceManager).IsEQChannelInPosition(3, output);
 			if (res.Item1)
 			{
 				// Item2 is used as the strip index and Item3 as the EQ window.
@@ -507,7 +502,7 @@ namespace Galritra.Objects
 
 				// Without a matching EQ channel, the encoders fall back to gain for the current
 				// strip.
-				setEncoderModes(SurfaceObject.EncoderControllerModes.GAINMODE, null, MyDeviceManager.LayerController.CurrentStripIndex, output);
+				setEncoderModes(SurfaceObject.EncoderControllerModes.GAINMODE, null, ((MainSurfaceDm)MyDeviceManager).LayerController.CurrentStripIndex, output);
 			}
 		}
 

@@ -72,7 +72,7 @@ namespace Galritra.Objects
         /**************************************************************************/
         public void addHardwareEventsIn()
         {
-            ((Galritra.SurfaceDevice)MyDeviceManager).HardwareEventMap.Add(BaseObject.HardwareEventIds.DelaygroupSetup, "DelaygroupSetup");
+            ((Galritra.SurfaceDevice)MyDeviceManager).HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareDelayGrpSetup, "DelaygroupSetup");
         }
 
         /**************************************************************************/

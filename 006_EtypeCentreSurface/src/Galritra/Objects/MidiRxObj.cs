@@ -29,14 +29,14 @@ namespace Galritra.Objects
             midi = new MidiInterface(MidiEvent);
 
             MidiHeaderMap = new Dictionary<MidiCommandCode, BaseObject.HardwareEventIds>();
-            MidiHeaderMap.Add(MidiCommandCode.NoteOff, BaseObject.HardwareEventIds.MIDIMsgNoteOff);
-            MidiHeaderMap.Add(MidiCommandCode.NoteOn, BaseObject.HardwareEventIds.MIDIMsgNoteOn);
-            MidiHeaderMap.Add(MidiCommandCode.KeyAfterTouch, BaseObject.HardwareEventIds.MIDIMsgKeyAfterTouch);
-            MidiHeaderMap.Add(MidiCommandCode.ControlChange, BaseObject.HardwareEventIds.MIDIMsgControlChange);
-            MidiHeaderMap.Add(MidiCommandCode.PatchChange, BaseObject.HardwareEventIds.MIDIMsgPatchChange);
-            MidiHeaderMap.Add(MidiCommandCode.ChannelAfterTouch, BaseObject.HardwareEventIds.MIDIMsgChannelAfterTouch);
-            MidiHeaderMap.Add(MidiCommandCode.PitchWheelChange, BaseObject.HardwareEventIds.MIDIMsgPitchWheel);
-            MidiHeaderMap.Add(MidiCommandCode.Sysex, BaseObject.HardwareEventIds.MIDIMsgSysex);
+            MidiHeaderMap.Add(MidiCommandCode.NoteOff, BaseObject.HardwareEventIds.Hardware_MIDI_NoteOff);
+            MidiHeaderMap.Add(MidiCommandCode.NoteOn, BaseObject.HardwareEventIds.Hardware_MIDI_NoteOn);
+            MidiHeaderMap.Add(MidiCommandCode.KeyAfterTouch, BaseObject.HardwareEventIds.Hardware_MIDI_KeyAfterTouch);
+            MidiHeaderMap.Add(MidiCommandCode.ControlChange, BaseObject.HardwareEventIds.Hardware_MIDI_ControlChange);
+            MidiHeaderMap.Add(MidiCommandCode.PatchChange, BaseObject.HardwareEventIds.Hardware_MIDI_PatchChange);
+            MidiHeaderMap.Add(MidiCommandCode.ChannelAfterTouch, BaseObject.HardwareEventIds.Hardware_MIDI_ChannelAfterTouch);
+            MidiHeaderMap.Add(MidiCommandCode.PitchWheelChange, BaseObject.HardwareEventIds.Hardware_MIDI_PitchWheelChange);
+            MidiHeaderMap.Add(MidiCommandCode.Sysex, BaseObject.HardwareEventIds.Hardware_MIDI_SysEx);
         }
 
         private void MidiEvent(MidiEvent MidiMessage, byte[] RawMessage)

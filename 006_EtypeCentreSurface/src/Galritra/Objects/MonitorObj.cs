@@ -743,13 +743,13 @@ namespace Galritra.Objects
             // The two talkback group state variables are registered here, not in AddButtonDrivers.
             // Like the rest, they must be in SvMap before the Parent loop at the end of the
             // constructor.
-            this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalkBackGroupStatus, this.TalkToBusesGroupStatusSv);
+            this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalkToBusesGroupStatus, this.TalkToBusesGroupStatusSv);
             // SvMap.Add throws ArgumentException on a repeated ID, so each state variable ID may
             // be registered only once across the constructor and AddButtonDrivers.
-            this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalkBackGroupStatus, this.TalkToBusesGroupStatus_Function);
+            this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalkToBusesGroupStatus, this.TalkToBusesGroupStatus_Function);
 
-            this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalkBackBusGroupChanged, this.TalkToBusesGroupChangedSv);
-            this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalkBackBusGroupChanged, this.TalkToBusesGroupChanged_Function);
+            this.SvMap.Add(StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalkToBusesGroupChanged, this.TalkToBusesGroupChangedSv);
+            this.SvFunctionMap.Add((ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalkToBusesGroupChanged, this.TalkToBusesGroupChanged_Function);
 
             #endregion Talk_To_Monitor
 
@@ -871,7 +871,7 @@ namespace Galritra.Objects
 			// The entries from here on use this object's own Name, linking its state variables to
 			// the other end. Most use the same ID in both slots. The bus group entry pairs
 			// TalkBackBusGroupChanged with TalkBackGroupStatus.
-			startupAssignmentSet.AddAssignment(Name, MonitorControllerName, (ushort)MonitorSwitchRef.TALKBACK_BUS_GROUP, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalkBackBusGroupChanged, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalkBackGroupStatus, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
+			startupAssignmentSet.AddAssignment(Name, MonitorControllerName, (ushort)MonitorSwitchRef.TALKBACK_BUS_GROUP, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalkToBusesGroupChanged, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalkToBusesGroupStatus, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
 			startupAssignmentSet.AddAssignment(Name, MonitorControllerName, (ushort)MonitorSwitchRef.Talkback_On, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalkbackOnOff, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TalkbackOnOff, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
 			startupAssignmentSet.AddAssignment(Name, MonitorControllerName, (ushort)MonitorSwitchRef.TALK_TO_BUS, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TB_Bus_Src, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TB_Bus_Src, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
 			startupAssignmentSet.AddAssignment(Name, MonitorControllerName, (ushort)MonitorSwitchRef.TALK_TO_BUSES, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TB_Buses_Src, (ushort)StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs.TB_Buses_Src, Message.eConnectionControlCodes.e_OnTransition, Message.eEventMode.Same);
@@ -1331,34 +1331,34 @@ namespace Galritra.Objects
             // HardwareMap is a Dictionary, so Add throws ArgumentException on a repeated event ID.
             // This method can run only once per device manager, and no other object may register
             // these IDs. Each string matches the name the object was created with.
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Monitor_Source_LR, "Monitor_Source_LR");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Monitor_Source_C, "Monitor_Source_C");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.PhonesOn, "PhonesOn");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.MonitorOn, "MonitorOn");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Phones_Fader, "Phones_Fader");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.MonitorLR_Fader, "MonitorLR_Fader");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.MonitorWedge_Fader, "MonitorWedge_Fader");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.MonitorDim, "MonitorDim");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.MonitorMonoChk, "MonitorMonoChk");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.LCR_On, "LCR_On");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.LCR_Sel, "LCR_Sel");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.LCR_Fader, "LCR_Fader"); 
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Talk_To_Bus, "Talk_To_Bus");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Talk_To_Buses, "Talk_To_Buses");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Talkback_On, "Talkback_On");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Talkback_level, "Talkback_level");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Ext_TB_To_Monitor, "Ext_TB_To_Monitor");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Ext_TB_To_Phones, "Ext_TB_To_Phones");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Int_TB_To_Phones, "Int_TB_To_Phones");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.S_I_P, "S_I_P");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Mute_All, "Mute_All");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Ext_TB_Trim, "Ext_TB_Trim");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.TB_to_Phones_Trim, "TB_to_Phones_Trim");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.SoloClearSwitch, "SoloClearSwitch");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Master_Sel1, "Master_Sel1");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Master_Sel2, "Master_Sel2");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Master_Sel3, "Master_Sel3");
-            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Master_Sel4, "Master_Sel4");           
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_MonitorSourceLR_SW, "Monitor_Source_LR");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_MonitorSourceC_SW, "Monitor_Source_C");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_PhonesOn_SW, "PhonesOn");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_MonitorOn_SW, "MonitorOn");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_Phones_Fader, "Phones_Fader");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_MonitorLR_Fader, "MonitorLR_Fader");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_MonitorWedge_Fader, "MonitorWedge_Fader");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_MonitorDim_SW, "MonitorDim");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_MonitorMonoChk_SW, "MonitorMonoChk");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_LCR_On_SW, "LCR_On");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_LCR_Sel_SW, "LCR_Sel");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_LCR_Fader, "LCR_Fader"); 
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_Talk_To_Bus_SW, "Talk_To_Bus");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_Talk_To_Buses_SW, "Talk_To_Buses");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_Talkback_On_SW, "Talkback_On");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_Talkback_level, "Talkback_level");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_Ext_TB_To_Monitor_SW, "Ext_TB_To_Monitor");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_Ext_TB_To_Phones_SW, "Ext_TB_To_Phones");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_Int_TB_To_Phones_SW, "Int_TB_To_Phones");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_S_I_P_SW, "S_I_P");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_MUTE_ALL_SW, "Mute_All");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_Ext_TB_Trim, "Ext_TB_Trim");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_TB_to_Phones_Trim, "TB_to_Phones_Trim");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.HardwareSoloClear, "SoloClearSwitch");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_MasterSel1, "Master_Sel1");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_MasterSel2, "Master_Sel2");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_MasterSel3, "Master_Sel3");
+            HardwareMap.Add((HardwareEventIds)(ushort)BaseObject.HardwareEventIds.Hardware_MasterSel4, "Master_Sel4");           
         }
 
         /// <summary>

@@ -774,17 +774,8 @@ namespace Galritra.Objects
             Input_Layer6 = 058,
             Input_Layer7 = 059,
             Input_Layer8 = 060,
-            G_PROT,
-            SAFE,
             LAYER_SWITCH_1_16,
             LAYER_SWITCH_17_32,
-            InputLayer_UtilityMode,
-            OutputLayer_UtilityMode,
-            Swap_UtilityMode,
-            VCALayer,
-            LAYER_SWITCH_A,
-            LAYER_SWITCH_B,
-            LAYER_SWITCH_C,
             Swap_Copy_Asgn,
             Release_Safe_Asgn
         }
@@ -822,11 +813,7 @@ namespace Galritra.Objects
             MoveRight = 036,
             MoveLeft = 037,
             ASSIGN,
-            SAFE,
-            Scroll_Left,
-            Scroll_Right,
-            CutUtilityMode,
-            Shift_MenuMode
+            SAFE
         }
 
         /// <summary>
@@ -846,13 +833,7 @@ namespace Galritra.Objects
             Talkback_On = 021,
             VCA = 022,
             GEQ = 023,
-            Fader_Follow = 024,
-            Menu_UtilityMode,
-            Back_UtilityMode,
-            Cue_UtilityMode,
-            EQ,
-            Follow_Layer,
-            VCA_Layer
+            Fader_Follow = 024
         }
 
         /// <summary>

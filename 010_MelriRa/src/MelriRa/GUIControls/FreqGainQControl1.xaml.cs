@@ -125,6 +125,7 @@ namespace MelriRa.GUIControls
         public FreqGainQControl1()
         {
             InitializeComponent();
+            IsControlVisible_Value = true;
             // FindResource throws if "polylineColor" cannot be found in the resource lookup chain.
             // The control then cannot be constructed.
             var temp = (Color)FindResource("polylineColor");

@@ -271,6 +271,7 @@ namespace MelriRa.GUIControls
         public InputGaincontrol()
         {
             InitializeComponent();
+            IsControlVisible_Value = true;
             SendSymbol.Opacity = 0;
             leftSend.Opacity = 0;
             rightSend.Opacity = 0;

@@ -296,6 +296,7 @@ namespace MelriRa.GUIControls
             : base()
         {
             InitializeComponent();
+            IsControlVisible_Value = true;
             // Draws a starting curve before any width or position has been set.
             DrawGraph(20, 10);
             // The delay, graphics and sub pan items start hidden until their setters show them.

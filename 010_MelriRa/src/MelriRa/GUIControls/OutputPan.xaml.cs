@@ -640,6 +640,7 @@ namespace MelriRa.GUIControls
         public OutputPan()
         {
             InitializeComponent();
+            IsControlVisible_Value = true;
         }
         Point aa;
         /// <summary>

@@ -48,58 +48,12 @@ namespace Galritra.Objects.StateVariableAuto
             /// </summary>
             ExtraBottom_03,
             ExtraBtm_02_btnFlip,
-            EXTRAS_LEFT_01,
-            EXTRAS_LEFT_02,
-            EXTRAS_LEFT_03,
-            EXTRAS_BOTTOM_01,
-            EXTRAS_BOTTOM_03,
             SWITCH_PACK_LEDS_ALL_OFF_BUTTON,
-            NUMBER_PAD_AC_NUMBER_0,
-            NUMBER_PAD_AC_NUMBER_1,
-            NUMBER_PAD_AC_NUMBER_2,
-            NUMBER_PAD_AC_NUMBER_3,
-            NUMBER_PAD_AC_NUMBER_4,
-            NUMBER_PAD_AC_NUMBER_5,
-            NUMBER_PAD_AC_NUMBER_6,
-            NUMBER_PAD_AC_NUMBER_7,
-            NUMBER_PAD_AC_NUMBER_8,
-            NUMBER_PAD_AC_NUMBER_9,
             NUMBER_PAD_AC_NUMBER_DOT,
             NUMBER_PAD_AC_ENTER_BUTTON,
-            Menu,
-            Back,
-            Cue,
-            CuePressHold,
-            Store,
-            Last,
-            Next,
-            Up,
-            Down,
             ScreenButtons,
-            ExtraBtm_Flip02,
-            SC_ExtraLeft_02,
-            SC_ExtraLeft_03,
-            NumberPad_Zero,
-            NumberPad_One,
-            NumberPad_Two,
-            NumberPad_Three,
-            NumberPad_Four,
-            NumberPad_Five,
-            NumberPad_Six,
-            NumberPad_Seven,
-            NumberPad_Eight,
-            NumberPad_Nine,
             NumberPad_DecimalPoint,
-            SC_Scene_Clear_En,
-            MENU_SWITCH_STATE,
-            BACK_SWITCH_STATE,
-            CUE_SWITCH_STATE,
-            CUE_PRESS_N_HOLD_SWITCH_STATE,
-            STORE_SWITCH_STATE,
-            LAST_SWITCH_STATE,
-            NEXT_SWITCH_STATE,
-            UP_SWITCH_STATE,
-            DOWN_SWITCH_STATE
+            SC_Scene_Clear_En
 
         };
 
@@ -1394,7 +1348,7 @@ namespace Galritra.Objects.StateVariableAuto
             AutoInsertSendOutput,
             AutoInsertReturnInput,
             AutoDirectOutputOutput,
-            AutoInsert,
+            AutoInsert
         }
 
         /// <summary>
@@ -1426,7 +1380,7 @@ namespace Galritra.Objects.StateVariableAuto
             HardMuteStatus,
             OutputMutePressandHold,
             AutoOutputFaderMuteSwitchStatus,
-            AUTO_OP_UNMUTE,
+            AUTO_OP_UNMUTE
         }
 
         /// <summary>

@@ -705,16 +705,12 @@ namespace Galritra.Objects.StateVariablesIds
             BackSwitch,
             CueListSwitch,
             CueListSwitchPressandHold,
-            TalkToBusGroupStatus,
-            TalkToBusGroupChanged,
             TalkbackOnPhones,
             TABLevel,
             TalkBackButton,
             TalktoPhones,
             ExtTB_TrimString,
             TalktoPhones_String,
-            TalkBackGroupStatus,
-            TalkBackBusGroupChanged,
             MonitorSourceNo,
             MonitorSeln,
             TalkbackOnOff,
@@ -722,7 +718,7 @@ namespace Galritra.Objects.StateVariablesIds
             TB_Buses_Src,
             ExtTBtoMonSw,
             ExtTB_level,
-            PhonesTB_level,
+            PhonesTB_level
         };
 
         /// <summary>
