@@ -59,9 +59,8 @@ namespace EcoIndependentWindows
 
             SelectedBusControl = null;
 
-            // STR_TouchText is not among this window's own resources, so it must come from
-            // application resources or FindResource throws. The static field is overwritten by
-            // every new window.
+            // STR_TouchText is among this window's own resources. The static field is overwritten
+            // by every new window.
             touchstyle = (Style)this.FindResource(STR_TouchText);
 
             int busindx = 1;

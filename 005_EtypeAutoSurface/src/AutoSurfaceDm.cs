@@ -132,7 +132,7 @@ namespace Etype_AutoSurface
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.ShowActiveName, SetShowNameActive);
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.ShowSelectedName, SetShowNameSelected);
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CueActiveLocation, SetCueActiveLocation);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.SHOWS_LIST_FOR_PROJECT, SetShowsListForProject);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CueListShows, SetShowsListForProject);
             AttachBlockSv(StateVariableIDs.AutoSurfaceDeviceIDs.XCueListData, SetCueDataForShow);
             AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.AUTOMATION_SHUTDOWN_CMD);
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.AutoTree, SetAutoTree);
@@ -216,31 +216,17 @@ namespace Etype_AutoSurface
             AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_NAME_SELECT_CMD);
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowRename);
             // Variables the view models read and write (project, show, USB and cue-list commands).
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveCueList);
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueListProject);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueListShow);
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjExport);
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjImport);
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjNew);
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjSave);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProject);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProject_CueShow);
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowActivate);
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowNew);
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowSave);
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdUsbFileDelete);
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdUsbFileRename);
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.Cmd_AutoManual);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CueListProject);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CueListProjectCmd);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CueListProjectListResponse);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CueListProjects);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CueListShow);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CueLoadStrCmd);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CurrentProject);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CurrentShow);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectCueList);
-            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.RemoteCueCommandProject);
             AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.AutoSurfaceToolsMode);
             AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.ChangeEngineeDesk);
             AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CueFilterListShowInstanceSW);
@@ -254,9 +240,6 @@ namespace Etype_AutoSurface
             AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.Out_ProjectAutoButtonPressed);
             AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.PO_Visible);
             AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.ResetAudio);
-            AttachBlockSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueListData);
-            AttachBlockSv(StateVariableIDs.AutoSurfaceDeviceIDs.RemoteCueCommandCueList);
-            AttachBlockSv(StateVariableIDs.AutoSurfaceDeviceIDs.VfxCueListCmd);
             // Runs after every variable is attached, so the parent link covers the whole map.
             SvMap.SetParent(this);
         }
@@ -1606,7 +1589,7 @@ namespace Etype_AutoSurface
         private void SetShowsListForProject(StateVariableIDs.AutoSurfaceDeviceIDs SvID)
         {
             Logger.Write(string.Format("SetShowsListForProject = '{0}'", ((StateVarsString)GetSV(SvID)).Data));
-            string showsList = DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.SHOWS_LIST_FOR_PROJECT);
+            string showsList = DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CueListShows);
             if (!String.IsNullOrEmpty(showsList))
             {
                 CueFiltersettingsVM.LoadShowNames(showsList);
@@ -1926,7 +1909,7 @@ namespace Etype_AutoSurface
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.VERSION_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.VERSION_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.VERSION_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_IMPORT_RESULT_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_IMPORT_RESULT_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_IMPORT_RESULT_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_LIST_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_LIST_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_LIST_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
-            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOWS_LIST_FOR_PROJECT, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOWS_LIST_FOR_PROJECT, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOWS_LIST_FOR_PROJECT, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOWS_LIST_FOR_PROJECT, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CueListShows, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CueListShows, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.CUE_DATA_FOR_SHOW, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.XCueListData, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.XCueListData, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.CUE_DATA_UPDATE, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.XCueListUpdateData, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.XCueListUpdateData, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.PROJECT_EDIT_SELECTED_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjSelect, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjSelect, Message.eConnectionControlCodes.DestinationPointToPoint);

@@ -81,14 +81,11 @@ namespace Etype_MainSurface
         }
 
         /// <summary>
-        /// A stereo bus shows its name only on the odd (first) box of the pair; the second box of
-        /// a stereo pair shows it too when the pair is split across rows, so only the right half
-        /// of a StereoBus pair is left blank.
+        /// Shows the name, marks a selected box with a yellow border and shows or hides the meters.
         /// </summary>
         private void UpdateDisplay()
         {
-            bool secondOfPair = Width_Mode == StateVariableIDs.OutputChannelBusWidths.StereoBus && OddBus;
-            DisplayText.Text = secondOfPair ? string.Empty : Displayed_String_Value;
+            DisplayText.Text = Displayed_String_Value;
             Display_Box.BorderBrush = Selected_Value != 0xFF ? Brushes.Yellow : Brushes.DimGray;
             Meters.Visibility = DisplayMetersProperty == 1 ? Visibility.Visible : Visibility.Collapsed;
         }

@@ -63,9 +63,9 @@ namespace Etype_MainSurface
 
         Thickness Verticalnamemargin = new Thickness(0, 40, 0, 0);
 
-        Galritra.Objects.SurfaceObject.EncoderControllerModes currentEncoderMode;
+        public Galritra.Objects.SurfaceObject.EncoderControllerModes CurrentEncoderMode;
 
-        object myHorizontalEncoderCtrlObj;
+        dynamic myHorizontalEncoderCtrlObj;
         Galritra.Objects.DeviceManager MyDM;
 
         public List<EQ_GenericFilter> EQFilters;

@@ -82,11 +82,11 @@ namespace Etype_AutoSurface.ViewModel
                 {
                     CueEventEditorPanel.Show();
                     // Load Project (Title) selections
-                    SelectedProject = AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.CurrentProject);
+                    SelectedProject = AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.ProjectActiveName);
                     if (SelectedProject != null)
                     {
                         LoadShows4Project(SelectedProject);
-                        SelectedShow = AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.CurrentShow);
+                        SelectedShow = AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.ShowActiveName);
                         // An empty show name makes LoadCues4Show reuse SelectedShow, which was
                         // just set from the host's current show. The cues themselves arrive later
                         // through LoadCues.
@@ -228,7 +228,7 @@ namespace Etype_AutoSurface.ViewModel
                 Cues.Clear();
                 // Writing the project name asks the host for that project's shows; the reply is
                 // expected through LoadShowNames.
-                AutoSurfaceDm.DM.SetStringValue(AutoSurfaceDeviceIDs.RemoteCueCommandProject, ProjectName);
+                AutoSurfaceDm.DM.SetStringValue(AutoSurfaceDeviceIDs.CmdCueListProject, ProjectName);
                 Logger.Write("Function " + System.Reflection.MethodBase.GetCurrentMethod().Name + " : CmdCueListProject, project:" + ProjectName + " ");
                 SelectedProject = ProjectName;
                 SelectedShow = STR_SelectShow;
@@ -294,7 +294,7 @@ namespace Etype_AutoSurface.ViewModel
                 // The request value is "project,show", e.g. "Tour,Night1". A comma inside either
                 // name would shift the split.
                 string projectName = string.Format("{0},{1}", SelectedProject, SelectedShow);
-                AutoSurfaceDm.DM.SetStringValue(AutoSurfaceDeviceIDs.ProjectCueList, projectName);
+                AutoSurfaceDm.DM.SetStringValue(AutoSurfaceDeviceIDs.CmdCueListProject, projectName);
                 Logger.Write("Function " + System.Reflection.MethodBase.GetCurrentMethod().Name + " : CmdCueListProject, project,show:" + projectName + " ");
             }
             catch (Exception E)
@@ -709,8 +709,8 @@ namespace Etype_AutoSurface.ViewModel
                     // The list counts as running only when the selected project and show both
                     // match the host's current ones. This flag goes into the XML sent with the
                     // cues.
-                    if (SelectedProject == (AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.CurrentProject))
-                        && SelectedShow == (AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.CurrentShow)))
+                    if (SelectedProject == (AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.ProjectActiveName))
+                        && SelectedShow == (AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.ShowActiveName)))
                         isRunning = true;
 
                     String cueString = myCueList.GetXCues(SelectedProject, SelectedShow, isRunning,
@@ -721,7 +721,7 @@ namespace Etype_AutoSurface.ViewModel
                     xmlByteSplitter.TxMessage(cueString);
                     foreach (byte[] chunk in xmlByteSplitter.MsgPartsToSend)
                     {
-                        AutoSurfaceDm.DM.SetBlockValue(AutoSurfaceDeviceIDs.RemoteCueCommandCueList, chunk);
+                        AutoSurfaceDm.DM.SetBlockValue(AutoSurfaceDeviceIDs.XCueListUpdateData, chunk);
                     }
                 }
                 catch (Exception E)

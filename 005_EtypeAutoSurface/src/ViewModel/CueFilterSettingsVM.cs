@@ -154,9 +154,9 @@ namespace Etype_AutoSurface.ViewModel
                 // The project must be set, and its shows requested, before the show is read back.
                 // LoadShows4Project resets SelectedShow to the placeholder text, so reading the
                 // show first would lose it.
-                SelectedProject = AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.CueListProject);
+                SelectedProject = AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.ProjectActiveName);
                 LoadShows4Project(SelectedProject);
-                SelectedShow = AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.CueListShow);
+                SelectedShow = AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.ShowActiveName);
                 LoadCues4Show();
 
                 // Mode switching is enabled only when filters exist. With an empty filter list the
@@ -518,7 +518,7 @@ namespace Etype_AutoSurface.ViewModel
                 // The list is cleared first, so a null or empty response leaves an empty project
                 // list, not stale names.
                 Projects.Clear();
-                string csvString = AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.CueListProjectListResponse);
+                string csvString = AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.ProjectsList);
                 if (!string.IsNullOrEmpty(csvString))
                 {
                     // Names are split on commas with no trimming or escaping, so a name that
@@ -603,8 +603,8 @@ namespace Etype_AutoSurface.ViewModel
                 bool syncNeeded = true;
                 try
                 {
-                    if (SelectedProject == AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.CueListProject) &&
-                        SelectedShow == AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.CueListShow))
+                    if (SelectedProject == AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.ProjectActiveName) &&
+                        SelectedShow == AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.ShowActiveName))
                         syncNeeded = true;
                     // The cue list is serialised with the selected project and show. syncNeeded is
                     // always true here, because the check above never sets it false.
@@ -620,7 +620,7 @@ namespace Etype_AutoSurface.ViewModel
 
                     for (int i = 0; i < xcueSplitter.MsgPartsToSend.Count; i++)
                     {
-                        AutoSurfaceDm.DM.SetBlockValue(AutoSurfaceDeviceIDs.CmdCueListData, xcueSplitter.MsgPartsToSend[i]);
+                        AutoSurfaceDm.DM.SetBlockValue(AutoSurfaceDeviceIDs.XCueListUpdateData, xcueSplitter.MsgPartsToSend[i]);
                     }
                 }
                 catch (Exception ex)
@@ -646,7 +646,7 @@ namespace Etype_AutoSurface.ViewModel
                 // The console expects "project,show" in one string, for example "Tour,Night1". The
                 // console parses a comma inside either name as a separator.
                 string project_show = string.Format("{0},{1}", SelectedProject, SelectedShow);
-                AutoSurfaceDm.DM.SetStringValue(AutoSurfaceDeviceIDs.CmdCueListShow, project_show);
+                AutoSurfaceDm.DM.SetStringValue(AutoSurfaceDeviceIDs.CmdCueListProject, project_show);
                 Logger.Write(string.Format("Function {0} : CmdCueListProject, project,show:{1} ",
                     MethodInfo.GetCurrentMethod().Name, project_show));
             }

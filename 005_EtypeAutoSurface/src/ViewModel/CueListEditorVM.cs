@@ -76,12 +76,12 @@ namespace Etype_AutoSurface.ViewModel
             else
             {
                 // Get active project from the device
-                SelectedProject = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CueListProject);
+                SelectedProject = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveName);
                 // Loading shows may save pending edits for the previous selection, so the changed
                 // flag is cleared only after the active show has been requested.
                 LoadShows4Project(SelectedProject);
                 // Get active show from the device
-                SelectedShow = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ActiveCueList);
+                SelectedShow = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ShowActiveName);
                 LoadCues4Show(SelectedShow);
                 CueList.IsChanged = false;
                 CueListEditorPanel.Show();
@@ -362,7 +362,7 @@ namespace Etype_AutoSurface.ViewModel
             try
             {
                 Projects.Clear();
-                string _projectsList = AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.CueListProjects);
+                string _projectsList = AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.ProjectsList);
                 if (!string.IsNullOrEmpty(_projectsList))
                 {
                     // The device sends names as one comma-separated string, for example "A,B"
@@ -391,7 +391,7 @@ namespace Etype_AutoSurface.ViewModel
                 if (CueList.IsChanged) UpdateCues();
                 CueListItems.Clear();
                 TrayItems.Clear();
-                AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CueListProjectCmd, ProjectName);
+                AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueListProject, ProjectName);
                 Logger.Write(string.Format("Function {0} : CmdCueListProject, project:{1} ", MethodBase.GetCurrentMethod().Name, ProjectName)); //Debug level 5.29.7027
                 SelectedProject = ProjectName;
                 // The show selection is reset because the show names now arrive for a different
@@ -463,8 +463,8 @@ namespace Etype_AutoSurface.ViewModel
                 try
                 {
                     //check wether the un- saved cue file has its sub- filters still loaded
-                    if ((SelectedProject == AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.CueListProject))
-                        && (SelectedShow == AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.ActiveCueList)))
+                    if ((SelectedProject == AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.ProjectActiveName))
+                        && (SelectedShow == AutoSurfaceDm.DM.GetStringValue(AutoSurfaceDeviceIDs.ShowActiveName)))
                             isLoaded = true;
 
                     //build the whole cue string again
@@ -489,7 +489,7 @@ namespace Etype_AutoSurface.ViewModel
                     cueSplitter.TxMessage(combList);
                     foreach (byte[] msgPart in cueSplitter.MsgPartsToSend)
                     {
-                        AutoSurfaceDm.DM.SetBlockValue(StateVariableIDs.AutoSurfaceDeviceIDs.VfxCueListCmd, msgPart);
+                        AutoSurfaceDm.DM.SetBlockValue(StateVariableIDs.AutoSurfaceDeviceIDs.XCueListUpdateData, msgPart);
                     }
                 }
                 catch (Exception ex)
@@ -519,7 +519,7 @@ namespace Etype_AutoSurface.ViewModel
             {
                 // The device expects "project,show" in one string, for example "Tour,Night1".
                 String strProjShow = $"{SelectedProject},{SelectedShow}";
-                AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CueLoadStrCmd, strProjShow);
+                AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueListProject, strProjShow);
                 Logger.Write(string.Format("Function {0} : CmdCueListProject, project,show:{1} ", MethodBase.GetCurrentMethod().Name, strProjShow)); //Debug level 5.29.7027
             }
             catch (Exception ex)

@@ -145,8 +145,8 @@ namespace Etype_AutoSurface.ViewModel
       // device state each time it opens.
       CueSelectorPanel = CueSelectorPanel.Factory(this);
 
-      _SelectedProject = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProject);
-      _SelectedShow = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProject_CueShow);
+      _SelectedProject = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ProjectActiveName);
+      _SelectedShow = AutoSurfaceDm.DM.GetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.ShowActiveName);
       // Passing the show just read means RequestCues4Show stores it again; an empty value falls
       // back to the previous _SelectedShow, which here is that same empty value.
       RequestCues4Show(_SelectedShow);

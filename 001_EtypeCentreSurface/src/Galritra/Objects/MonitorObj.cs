@@ -536,59 +536,59 @@ namespace Galritra.Objects
         {
             AssignmentSet AR = new AssignmentSet("Monitor Startup Set", MyDeviceManager);
             // set up to receive
-            AR.AddAssignment(MonitorSourceLR_SW.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.Monitorsource_LR_Sw,
+            AR.AddAssignment(MonitorSourceLR_SW.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.MonitorSourceLR_SW,
                 0, 2, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(MonitorSourceC_SW.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.MonitorsourceC_Sw,
+            AR.AddAssignment(MonitorSourceC_SW.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.MonitorSourceC_SW,
                 0, 2, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(PhonesOn_SW.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.Phones_On_Sw,
+            AR.AddAssignment(PhonesOn_SW.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.PhonesOn_SW,
                 0, 2, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(MonitorOn_SW.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.MonitorOn_Sw,
+            AR.AddAssignment(MonitorOn_SW.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.MonitorOn_SW,
                 0, 2, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(Phones_Fader.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.Phones_Fader,
+            AR.AddAssignment(Phones_Fader.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.Phones_Fader,
                 1, 2, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(MonitorLR_Fader.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.MonitorLR_Fader,
+            AR.AddAssignment(MonitorLR_Fader.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.MonitorLR_Fader,
                 1, 2, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(MonitorWedge_Fader.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.MonitorWedge_Fader,
+            AR.AddAssignment(MonitorWedge_Fader.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.MonitorWedge_Fader,
                 1, 2, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(MonitorDim_SW.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.MonitorDim_Sw,
+            AR.AddAssignment(MonitorDim_SW.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.MonitorDim_SW,
                 0, 2, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(MonitorMonoChk_SW.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.MonitorMonoChk_Sw,
+            AR.AddAssignment(MonitorMonoChk_SW.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.MonitorMonoChk_SW,
                 0, 2, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(LCR_On_SW.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.LCR_On_Sw,
+            AR.AddAssignment(LCR_On_SW.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.LCR_On_SW,
                 0, 2, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(LCR_Sel_SW.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.LCR_Sel_Sw,
+            AR.AddAssignment(LCR_Sel_SW.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.LCR_Sel_SW,
                 0, 0, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
             // A second assignment on the same switch carries the software status back, separate
             // from the hardware event above.
             AR.AddAssignment(LCR_Sel_SW.Name, MonitorControllerName, (ushort)CentSurfSoftwareSVs.LCR_Source_St,
                 5, 5, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(LCR_Fader.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.LCR_Fader,
+            AR.AddAssignment(LCR_Fader.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.LCR_Fader,
                 1, 2, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(Talk_To_Bus_SW.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.TalkToBus_Sw,
+            AR.AddAssignment(Talk_To_Bus_SW.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.Talk_To_Bus_SW,
                 0, 2, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(Talk_To_Buses_SW.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.TalkToBuses_Sw,
+            AR.AddAssignment(Talk_To_Buses_SW.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.Talk_To_Buses_SW,
                 0, 2, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(Talkback_On_SW.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.Talkback_On_Sw,
+            AR.AddAssignment(Talkback_On_SW.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.Talkback_On_SW,
                 0, 2, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(Talkback_level.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.Talkback_level,
+            AR.AddAssignment(Talkback_level.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.Talkback_level,
                 1, 2, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(Ext_TB_To_Monitor_SW.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.Ext_TB_To_Monitor_Sw,
+            AR.AddAssignment(Ext_TB_To_Monitor_SW.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.Ext_TB_To_Monitor_SW,
                 0, 2, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(Ext_TB_To_Phones_SW.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.Ext_TB_To_Phones_Sw,
+            AR.AddAssignment(Ext_TB_To_Phones_SW.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.Ext_TB_To_Phones_SW,
                 0, 2, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
             AR.AddAssignment(Ext_TB_To_Monitor_SW.Name, MonitorControllerName, (ushort)CentSurfSoftwareSVs.TalkbackSource,
                 5, 5, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
             AR.AddAssignment(Ext_TB_To_Phones_SW.Name, MonitorControllerName, (ushort)CentSurfSoftwareSVs.TalkbackSource,
                 5, 5, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(Int_TB_To_Phones_SW.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.Int_TB_To_Phones_Sw,
+            AR.AddAssignment(Int_TB_To_Phones_SW.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.Int_TB_To_Phones_SW,
                 0, 2, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(SoloClearSwitch.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.TalkbackClearAll,
+            AR.AddAssignment(SoloClearSwitch.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.SoloClearSwitch_SW,
                 0, 2, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
             AR.AddAssignment(SoloClearSwitch.Name, MonitorControllerName, (ushort)CentSurfSoftwareSVs.TalkbackClearAll_St,
                 5, 5, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(Ext_TB_Trim.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.Ext_TB_Trim,
+            AR.AddAssignment(Ext_TB_Trim.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.Ext_TB_Trim,
                 1, 2, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(TB_to_Phones_Trim.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.TB_to_Phones_Trim,
+            AR.AddAssignment(TB_to_Phones_Trim.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.TB_to_Phones_Trim,
                 1, 2, Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
             // Listen for Audio Processing hardware events
             AR.AddAssignment(MUTE_ALL_SW.Name, "Audio Rack", (ushort)AudioRackHardwareEvents.queryMaster, 
@@ -617,31 +617,31 @@ namespace Galritra.Objects
             AR.AddAssignment(this.Name, MonitorControllerName, (ushort)CentSurfSoftwareSVs.TalkToBusesGroup_St,
                (ushort)MonitorSurfaceCtrlIDs.TalkToBusesGroupChanged, (ushort)MonitorSurfaceCtrlIDs.TalkToBusesGroupStatus,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(this.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.Talkback_On_Sw,
+            AR.AddAssignment(this.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.Talkback_On_SW,
                (ushort)MonitorSurfaceCtrlIDs.Talkback_On_SW, (ushort)MonitorSurfaceCtrlIDs.Talkback_On_SW,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(this.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.TalkToBus_Sw,
+            AR.AddAssignment(this.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.Talk_To_Bus_SW,
                (ushort)MonitorSurfaceCtrlIDs.Talk_To_Bus_SW, (ushort)MonitorSurfaceCtrlIDs.Talk_To_Bus_SW,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(this.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.TalkToBuses_Sw,
+            AR.AddAssignment(this.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.Talk_To_Buses_SW,
                (ushort)MonitorSurfaceCtrlIDs.Talk_To_Buses_SW, (ushort)MonitorSurfaceCtrlIDs.Talk_To_Buses_SW,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(this.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.Ext_TB_To_Monitor_Sw,
+            AR.AddAssignment(this.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.Ext_TB_To_Monitor_SW,
                (ushort)MonitorSurfaceCtrlIDs.Ext_TB_To_Monitor_SW, (ushort)MonitorSurfaceCtrlIDs.Ext_TB_To_Monitor_SW,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(this.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.Ext_TB_To_Phones_Sw,
+            AR.AddAssignment(this.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.Ext_TB_To_Phones_SW,
                (ushort)MonitorSurfaceCtrlIDs.Ext_TB_To_Phones_SW, (ushort)MonitorSurfaceCtrlIDs.Ext_TB_To_Phones_SW,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(this.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.Int_TB_To_Phones_Sw,
+            AR.AddAssignment(this.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.Int_TB_To_Phones_SW,
                (ushort)MonitorSurfaceCtrlIDs.TalkbackOnPhones, (ushort)MonitorSurfaceCtrlIDs.TalkbackOnPhones,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(this.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.Ext_TB_Trim,
+            AR.AddAssignment(this.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.Ext_TB_Trim,
                (ushort)MonitorSurfaceCtrlIDs.TABLevel, (ushort)MonitorSurfaceCtrlIDs.TABLevel,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(this.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.Talkback_level,
+            AR.AddAssignment(this.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.Talkback_level,
                (ushort)MonitorSurfaceCtrlIDs.Talkback_level, (ushort)MonitorSurfaceCtrlIDs.Talkback_level,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
-            AR.AddAssignment(this.Name, MonitorControllerName, (ushort)CentSurfHardwareEvents.TB_to_Phones_Trim,
+            AR.AddAssignment(this.Name, MonitorControllerName, (ushort)MonitorSurfaceCtrlIDs.TB_to_Phones_Trim,
                (ushort)MonitorSurfaceCtrlIDs.PhonesTB_level, (ushort)MonitorSurfaceCtrlIDs.PhonesTB_level,
               Message.eConnectionControlCodes.MidiD2HCtrlChg, Message.eEventMode.HardwareChange);
             // talkback user options and remote menu buttons from the audio rack

@@ -1036,31 +1036,6 @@ namespace Galritra.Objects
         {
             Click
         }
-        public enum CentSurfHardwareEvents
-        {
-            Monitorsource_LR_Sw,
-            MonitorsourceC_Sw,
-            Phones_On_Sw,
-            MonitorOn_Sw,
-            Phones_Fader,
-            MonitorLR_Fader,
-            MonitorWedge_Fader,
-            MonitorDim_Sw,
-            MonitorMonoChk_Sw,
-            LCR_On_Sw,
-            LCR_Sel_Sw,
-            LCR_Fader,
-            TalkToBus_Sw,
-            TalkToBuses_Sw,
-            Talkback_On_Sw,
-            Talkback_level,
-            Ext_TB_To_Monitor_Sw,
-            Ext_TB_To_Phones_Sw,
-            Int_TB_To_Phones_Sw,
-            TalkbackClearAll,
-            Ext_TB_Trim,
-            TB_to_Phones_Trim
-        }
         public enum ControlVariableIds
         {
         }
