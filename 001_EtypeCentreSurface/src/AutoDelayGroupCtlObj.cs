@@ -28,7 +28,7 @@ namespace Etype_CentreSurface
         /// </summary>
         public static cSvDataTable[] SvIdInitTable = new cSvDataTable[] 
         {
-          new cSvDataTable((ushort)(StateVariableAuto.StateVariableAutoIDs.AutoDGCtrlGroupIDs.DG_Name), (ushort)(eAutoSVTypes.kSVsTypeString), "DG_Name", AutoStateVars.eAutomationReplaytypes.RecallTypeNotRecallable, true)
+          new cSvDataTable((ushort)(StateVariableAuto.StateVariableAutoIDs.AutoDGCtrlGroupIDs.DG_Name), (ushort)(AutoStateVarsTypes.AutoSvString), "DG_Name", AutoStateVars.eAutomationReplaytypes.RecallTypeNotRecallable, true)
         };
 
         public Dictionary<StateVariableAuto.StateVariableAutoIDs.AutoDGCtrlGroupIDs, AutoStateVars> SvMap;
@@ -51,7 +51,7 @@ namespace Etype_CentreSurface
                 {
                     switch (SvIdInitTable[i].AutoSvType)
                     {
-                        case (ushort)eAutoSVTypes.kSVsTypeByte:
+                        case (ushort)AutoStateVarsTypes.AutoSvByte:
                             {
                                 AutoStateVarsByte temp = new AutoStateVarsByte(SvIdInitTable[i].AutoXmlTag, ref BaseObject.DelayGroupCtrlDevice);
 
@@ -64,7 +64,7 @@ namespace Etype_CentreSurface
                                 temp.Parent = this;
                                 break;
                             }
-                        case (ushort)eAutoSVTypes.kSVsTypeFreq:
+                        case (ushort)AutoStateVarsTypes.AutoSvFreq:
                             {
                                 AutoStateVarsFreq temp = new AutoStateVarsFreq(SvIdInitTable[i].AutoXmlTag, ref BaseObject.DelayGroupCtrlDevice);
 
@@ -73,7 +73,7 @@ namespace Etype_CentreSurface
                                 temp.Parent = this;
                                 break;
                             }
-                        case (ushort)eAutoSVTypes.kSVsTypeDBVar:
+                        case (ushort)AutoStateVarsTypes.AutoSvGain:
                             {
                                 AutoStateVarsGain temp = new AutoStateVarsGain(SvIdInitTable[i].AutoXmlTag, ref BaseObject.DelayGroupCtrlDevice);
 
@@ -83,7 +83,7 @@ namespace Etype_CentreSurface
                                 break;
                             }
                         // This type is built as a gain variable, the same as kSVsTypeDBVar.
-                        case (ushort)eAutoSVTypes.kSVsTypeDBAyiVar:
+                        case (ushort)AutoStateVarsTypes.AutoSvGroupLevel:
                             {
                                 AutoStateVarsGain temp = new AutoStateVarsGain(SvIdInitTable[i].AutoXmlTag, ref BaseObject.DelayGroupCtrlDevice);
 
@@ -92,7 +92,7 @@ namespace Etype_CentreSurface
                                 temp.Parent = this;
                                 break;
                             }
-                        case (ushort)eAutoSVTypes.kSVsTypeBool:
+                        case (ushort)AutoStateVarsTypes.AutoSvSwitch:
                             {
                                 AutoStateVarsSwitch temp = new AutoStateVarsSwitch(SvIdInitTable[i].AutoXmlTag, ref BaseObject.DelayGroupCtrlDevice);
 
@@ -101,7 +101,7 @@ namespace Etype_CentreSurface
                                 temp.Parent = this;
                                 break;
                             }
-                        case (ushort)eAutoSVTypes.kSVsTypeString:
+                        case (ushort)AutoStateVarsTypes.AutoSvString:
                             {
                                 AutoStateVarsString temp = new AutoStateVarsString(SvIdInitTable[i].AutoXmlTag, ref BaseObject.DelayGroupCtrlDevice);
 
@@ -110,7 +110,7 @@ namespace Etype_CentreSurface
                                 temp.Parent = this;
                                 break;
                             }
-                        case (ushort)eAutoSVTypes.kSVsTypeTime:
+                        case (ushort)AutoStateVarsTypes.AutoSvTime:
                             {
                                 AutoStateVarsTime temp = new AutoStateVarsTime(SvIdInitTable[i].AutoXmlTag, ref BaseObject.DelayGroupCtrlDevice);
 

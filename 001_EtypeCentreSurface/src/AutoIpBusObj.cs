@@ -43,7 +43,7 @@ namespace Etype_CentreSurface
                                                        new cSvDataTable(
 
                                                                         0,
-			                                                            (ushort) (StateVariableAuto.AutoSvTypes.AUT_PERCENTAGE) ,
+			                                                            (ushort) (AutoStateVarsTypes.AutoSvPercentage) ,
                                                                         "Pan",
                                                                          Galritra.Objects.AutoStateVars.eAutomationReplaytypes.Block ,
                                                                         true //LEARNING STATE possible always
@@ -51,7 +51,7 @@ namespace Etype_CentreSurface
                                                         new cSvDataTable(
 
                                                                         1,
-                                                                        (ushort) (StateVariableAuto.AutoSvTypes.AUT_QUESTION) ,
+                                                                        (ushort) (AutoStateVarsTypes.AutoSvSwitch) ,
                                                                         "LeftOn",
                                                                          Galritra.Objects.AutoStateVars.eAutomationReplaytypes.Block ,
                                                                         true //LEARNING STATE possible always
@@ -59,7 +59,7 @@ namespace Etype_CentreSurface
                                                         new cSvDataTable(
 
                                                                         2,
-			                                                            (ushort) (StateVariableAuto.AutoSvTypes.AUT_QUESTION) ,
+			                                                            (ushort) (AutoStateVarsTypes.AutoSvSwitch) ,
                                                                         "LeftSource",
                                                                          Galritra.Objects.AutoStateVars.eAutomationReplaytypes.Block ,
                                                                         true //LEARNING STATE possible always
@@ -67,7 +67,7 @@ namespace Etype_CentreSurface
                                                         new cSvDataTable(
 
                                                                         3,
-			                                                            (ushort) (StateVariableAuto.AutoSvTypes.AUT_QUESTION) ,
+			                                                            (ushort) (AutoStateVarsTypes.AutoSvSwitch) ,
                                                                         "LeftVCA",
                                                                          Galritra.Objects.AutoStateVars.eAutomationReplaytypes.Block ,
                                                                         true //LEARNING STATE possible always
@@ -75,7 +75,7 @@ namespace Etype_CentreSurface
                                                         new cSvDataTable(
 
                                                                         4,
-			                                                            (ushort) (StateVariableAuto.AutoSvTypes.AUT_GAIN) ,
+			                                                            (ushort) (AutoStateVarsTypes.AutoSvGain) ,
                                                                         "LeftGain",
                                                                          Galritra.Objects.AutoStateVars.eAutomationReplaytypes.Block ,
                                                                         true //LEARNING STATE possible always
@@ -83,7 +83,7 @@ namespace Etype_CentreSurface
                                                         new cSvDataTable(
 
                                                                         5,
-			                                                            (ushort) (StateVariableAuto.AutoSvTypes.AUT_QUESTION) ,
+			                                                            (ushort) (AutoStateVarsTypes.AutoSvSwitch) ,
                                                                         "LeftPTG",
                                                                          Galritra.Objects.AutoStateVars.eAutomationReplaytypes.Block ,
                                                                         true //LEARNING STATE possible always
@@ -91,7 +91,7 @@ namespace Etype_CentreSurface
                                                         new cSvDataTable(
 
                                                                         6,
-			                                                            (ushort) (StateVariableAuto.AutoSvTypes.AUT_QUESTION) ,
+			                                                            (ushort) (AutoStateVarsTypes.AutoSvSwitch) ,
                                                                         "RightOn",
                                                                          Galritra.Objects.AutoStateVars.eAutomationReplaytypes.Block ,
                                                                         true //LEARNING STATE possible always
@@ -99,7 +99,7 @@ namespace Etype_CentreSurface
                                                         new cSvDataTable(
 
                                                                         7,
-			                                                            (ushort) (StateVariableAuto.AutoSvTypes.AUT_QUESTION) ,
+			                                                            (ushort) (AutoStateVarsTypes.AutoSvSwitch) ,
                                                                         "RightSource",
                                                                          Galritra.Objects.AutoStateVars.eAutomationReplaytypes.Block ,
                                                                         true //LEARNING STATE possible always
@@ -107,7 +107,7 @@ namespace Etype_CentreSurface
                                                         new cSvDataTable(
 
                                                                         8,
-			                                                            (ushort) (StateVariableAuto.AutoSvTypes.AUT_QUESTION) ,
+			                                                            (ushort) (AutoStateVarsTypes.AutoSvSwitch) ,
                                                                         "RightVCA",
                                                                          Galritra.Objects.AutoStateVars.eAutomationReplaytypes.Block ,
                                                                         true //LEARNING STATE possible always
@@ -115,7 +115,7 @@ namespace Etype_CentreSurface
                                                         new cSvDataTable(
 
                                                                         9,
-			                                                            (ushort) (StateVariableAuto.AutoSvTypes.AUT_GAIN) ,
+			                                                            (ushort) (AutoStateVarsTypes.AutoSvGain) ,
                                                                         "RightGain",
                                                                          Galritra.Objects.AutoStateVars.eAutomationReplaytypes.Block ,
                                                                         true //LEARNING STATE possible always
@@ -166,7 +166,7 @@ namespace Etype_CentreSurface
                         // are the same in all of them.
                         switch (SvIdInitTable[i].AutoSvType)
                         {
-                            case (ushort)(StateVariableAuto.AutoSvTypes.AUT_SWITCH):
+                            case (ushort)(AutoStateVarsTypes.AutoSvByte):
 
                                 // The AUT_SWITCH case builds AutoStateVarsByte, while AUT_QUESTION
                                 // further down builds AutoStateVarsSwitch. The two mappings are
@@ -185,7 +185,7 @@ namespace Etype_CentreSurface
 
                             // No row of SvIdInitTable uses this type at present. The case is
                             // reached only if a row with it is added.
-                            case (ushort)(StateVariableAuto.AutoSvTypes.AUT_FREQUENCY):
+                            case (ushort)(AutoStateVarsTypes.AutoSvFreq):
                                 AutoStateVarsFreq asvf = new AutoStateVarsFreq(busIndexeStrings[j] + SvIdInitTable[i].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
 
                                 // set the svid to its unique value ( offset by the counter to ensure each svid is unique across all channels)
@@ -195,7 +195,7 @@ namespace Etype_CentreSurface
                                 asvf.Parent = this;
                                 break;
 
-                            case (ushort)(StateVariableAuto.AutoSvTypes.AUT_GAIN):
+                            case (ushort)(AutoStateVarsTypes.AutoSvGain):
                                 AutoStateVarsGain asvg = new AutoStateVarsGain(busIndexeStrings[j] + SvIdInitTable[i].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
 
                                 // set the svid to its unique value ( offset by the counter to ensure each svid is unique across all channels)
@@ -205,7 +205,7 @@ namespace Etype_CentreSurface
                                 asvg.Parent = this;
                                 break;
 
-                            case (ushort)(StateVariableAuto.AutoSvTypes.AUT_PERCENTAGE):
+                            case (ushort)(AutoStateVarsTypes.AutoSvPercentage):
                                 AutoStateVarsPercentage asvp = new AutoStateVarsPercentage(busIndexeStrings[j] + SvIdInitTable[i].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
 
                                 // set the svid to its unique value ( offset by the counter to ensure each svid is unique across all channels)
@@ -215,7 +215,7 @@ namespace Etype_CentreSurface
                                 asvp.Parent = this;
                                 break;
 
-                            case (ushort)(StateVariableAuto.AutoSvTypes.AUT_Qfactor):
+                            case (ushort)(AutoStateVarsTypes.AutoSvQ):
                                 AutoStateVarsQ asvq = new AutoStateVarsQ(busIndexeStrings[j] + SvIdInitTable[i].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
 
                                 // set the svid to its unique value ( offset by the counter to ensure each svid is unique across all channels)
@@ -225,7 +225,7 @@ namespace Etype_CentreSurface
                                 asvq.Parent = this;
                                 break;
 
-                            case (ushort)(StateVariableAuto.AutoSvTypes.AUT_QUESTION):
+                            case (ushort)(AutoStateVarsTypes.AutoSvSwitch):
                                 AutoStateVarsSwitch asvsw = new AutoStateVarsSwitch(busIndexeStrings[j] + SvIdInitTable[i].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
 
                                 // set the svid to its unique value ( offset by the counter to ensure each svid is unique across all channels)
@@ -235,7 +235,7 @@ namespace Etype_CentreSurface
                                 asvsw.Parent = this;
                                 break;
 
-                            case (ushort)(StateVariableAuto.AutoSvTypes.AUT_STRING):
+                            case (ushort)(AutoStateVarsTypes.AutoSvString):
                                 AutoStateVarsString asvs = new AutoStateVarsString(busIndexeStrings[j] + SvIdInitTable[i].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
 
                                 // set the svid to its unique value ( offset by the counter to ensure each svid is unique across all channels)
@@ -245,7 +245,7 @@ namespace Etype_CentreSurface
                                 asvs.Parent = this;
                                 break;
 
-                            case (ushort)(StateVariableAuto.AutoSvTypes.AUT_TIME):
+                            case (ushort)(AutoStateVarsTypes.AutoSvTime):
                                 AutoStateVarsTime asvt = new AutoStateVarsTime(busIndexeStrings[j] + SvIdInitTable[i].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
 
                                 // set the svid to its unique value ( offset by the counter to ensure each svid is unique across all channels)

@@ -63,16 +63,16 @@ namespace Etype_CentreSurface
                 for (int i = 0; i < numSvs; i++)  // Do all state variables
 
                 {
-                    switch (SvIdInitTable[i].AutoSvType)
+                    switch ((AutoStateVarsTypes)SvIdInitTable[i].AutoSvType)
                     {
-                        case AutoStateVars.AUTOMATIONTYPE_BYTE:
+                        case AutoStateVarsTypes.AutoSvByte:
                             var ByteSv = new AutoStateVarsByte(SvIdInitTable[i].AutoXmlTag, ref BaseObject.MuteGroupCtrlDevice);
                             svAutoId = SvIdInitTable[i].AutoSvID;    // Save for debug debug
                                             SvMap.Add((AutoMuteCtrlGroupIDs)svAutoId, ByteSv);
 
                             ByteSv.Parent = this;    // Point SV to us for root
                             break;
-                        case AutoStateVars.AUTOMATIONTYPE_FREQUENCY:
+                        case AutoStateVarsTypes.AutoSvFreq:
                             var FreqSv = new AutoStateVarsFreq(SvIdInitTable[i].AutoXmlTag, ref BaseObject.MuteGroupCtrlDevice);
                             svAutoId = SvIdInitTable[i].AutoSvID;    // Save for debug debug
                                             SvMap.Add((AutoMuteCtrlGroupIDs)svAutoId, FreqSv);
@@ -80,7 +80,7 @@ namespace Etype_CentreSurface
                             FreqSv.Parent = this;    // Point SV to us for root
                             break;
 
-                        case AutoStateVars.AUTOMATIONTYPE_GAIN:
+                        case AutoStateVarsTypes.AutoSvGain:
                             var GainSv = new AutoStateVarsGain(SvIdInitTable[i].AutoXmlTag, ref BaseObject.MuteGroupCtrlDevice);
                             svAutoId = SvIdInitTable[i].AutoSvID;    // Save for debug debug
                                             SvMap.Add((AutoMuteCtrlGroupIDs)svAutoId, GainSv);
@@ -88,7 +88,7 @@ namespace Etype_CentreSurface
                             GainSv.Parent = this;    // Point SV to us for root
                             break;
 
-                        case AutoStateVars.AUTOMATIONTYPE_COUNTER:
+                        case AutoStateVarsTypes.AutoSvCounter:
                             // Counter entries are built as gain state variables, the same as the
                             // GAIN case.
                             var CounterSv = new AutoStateVarsGain( SvIdInitTable[i].AutoXmlTag, ref BaseObject.MuteGroupCtrlDevice);
@@ -97,19 +97,19 @@ namespace Etype_CentreSurface
 
                             CounterSv.Parent = this;    // Point SV to us for root
                         break;
-                        case AutoStateVars.AUTOMATIONTYPE_SWITCH:
+                        case AutoStateVarsTypes.AutoSvSwitch:
                             var SwitchSv = new AutoStateVarsSwitch(SvIdInitTable[i].AutoXmlTag, ref  BaseObject.MuteGroupCtrlDevice);
                             svAutoId = SvIdInitTable[i].AutoSvID;    // Save for debug debug
                                                 SvMap.Add((AutoMuteCtrlGroupIDs)svAutoId, SwitchSv);
                             SwitchSv.Parent = this;    // Point SV to us for root
                             break;
-                        case AutoStateVars.AUTOMATIONTYPE_STRING255:
+                        case AutoStateVarsTypes.AutoSvString:
                             var StringSv = new AutoStateVarsString(SvIdInitTable[i].AutoXmlTag, ref  BaseObject.MuteGroupCtrlDevice);
                             svAutoId = SvIdInitTable[i].AutoSvID;    // Save for debug debug
                                                 SvMap.Add((AutoMuteCtrlGroupIDs)svAutoId, StringSv);
                             StringSv.Parent = this;    // Point SV to us for root
                             break;
-                        case AutoStateVars.AUTOMATIONTYPE_TIME:
+                        case AutoStateVarsTypes.AutoSvTime:
                             var TIMESv = new AutoStateVarsTime(SvIdInitTable[i].AutoXmlTag, ref  BaseObject.MuteGroupCtrlDevice);
                             svAutoId = SvIdInitTable[i].AutoSvID;    // Save for debug debug
                                                 SvMap.Add((AutoMuteCtrlGroupIDs)svAutoId, TIMESv);

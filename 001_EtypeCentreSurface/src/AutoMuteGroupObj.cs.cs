@@ -59,9 +59,9 @@ namespace Etype_CentreSurface
                 for (int i = 0; i < numSvs; i++)  // Do all state variables
 
                 {
-                    switch (SvIdInitTable[i].AutoSvType)
+                    switch ((AutoStateVarsTypes)SvIdInitTable[i].AutoSvType)
                     {
-                        case AutoStateVars.AUTOMATIONTYPE_BLOCK:
+                        case AutoStateVarsTypes.AutoSvBlock:
                             var BlockSv = new AutoStateVarsBlock(SvIdInitTable[i].AutoXmlTag, ref BaseObject.AutoMuteGroup[muteindex]);
                             
                             // The block state variable gets 2-byte buffers in each direction.
@@ -72,14 +72,14 @@ namespace Etype_CentreSurface
 
                             BlockSv.Parent = this;    // Point SV to us for root
                             break;
-                        case AutoStateVars.AUTOMATIONTYPE_BYTE:
+                        case AutoStateVarsTypes.AutoSvByte:
                             var ByteSv = new AutoStateVarsByte(SvIdInitTable[i].AutoXmlTag, ref BaseObject.AutoMuteGroup[muteindex]);
                             svAutoId = SvIdInitTable[i].AutoSvID;    // Save for debug debug
                             SvMap.Add((AutoMuteGroupCtrlGroupIDs)svAutoId, ByteSv);
 
                             ByteSv.Parent = this;    // Point SV to us for root
                             break;
-                        case AutoStateVars.AUTOMATIONTYPE_FREQUENCY:
+                        case AutoStateVarsTypes.AutoSvFreq:
                             var FreqSv = new AutoStateVarsFreq(SvIdInitTable[i].AutoXmlTag, ref BaseObject.AutoMuteGroup[muteindex]);
                             svAutoId = SvIdInitTable[i].AutoSvID;    // Save for debug debug
                             SvMap.Add((AutoMuteGroupCtrlGroupIDs)svAutoId, FreqSv);
@@ -87,7 +87,7 @@ namespace Etype_CentreSurface
                             FreqSv.Parent = this;    // Point SV to us for root
                             break;
 
-                        case AutoStateVars.AUTOMATIONTYPE_GAIN:
+                        case AutoStateVarsTypes.AutoSvGain:
                             var GainSv = new AutoStateVarsGain(SvIdInitTable[i].AutoXmlTag, ref BaseObject.AutoMuteGroup[muteindex]);
                             svAutoId = SvIdInitTable[i].AutoSvID;    // Save for debug debug
                             SvMap.Add((AutoMuteGroupCtrlGroupIDs)svAutoId, GainSv);
@@ -95,7 +95,7 @@ namespace Etype_CentreSurface
                             GainSv.Parent = this;    // Point SV to us for root
                             break;
 
-                        case AutoStateVars.AUTOMATIONTYPE_COUNTER:
+                        case AutoStateVarsTypes.AutoSvCounter:
                             // Counter entries are built as gain state variables, as in the
                             // controller class.
                             var CounterSv = new AutoStateVarsGain( SvIdInitTable[i].AutoXmlTag, ref BaseObject.AutoMuteGroup[muteindex]);
@@ -104,19 +104,19 @@ namespace Etype_CentreSurface
 
                             CounterSv.Parent = this;    // Point SV to us for root
                             break;
-                        case AutoStateVars.AUTOMATIONTYPE_SWITCH:
+                        case AutoStateVarsTypes.AutoSvSwitch:
                             var SwitchSv = new AutoStateVarsSwitch(SvIdInitTable[i].AutoXmlTag, ref  BaseObject.AutoMuteGroup[muteindex]);
                             svAutoId = SvIdInitTable[i].AutoSvID;    // Save for debug debug
                             SvMap.Add((AutoMuteGroupCtrlGroupIDs)svAutoId, SwitchSv);
                             SwitchSv.Parent = this;    // Point SV to us for root
                             break;
-                        case AutoStateVars.AUTOMATIONTYPE_STRING255:
+                        case AutoStateVarsTypes.AutoSvString:
                             var StringSv = new AutoStateVarsString(SvIdInitTable[i].AutoXmlTag, ref  BaseObject.AutoMuteGroup[muteindex]);
                             svAutoId = SvIdInitTable[i].AutoSvID;    // Save for debug debug
                             SvMap.Add((AutoMuteGroupCtrlGroupIDs)svAutoId, StringSv);
                             StringSv.Parent = this;    // Point SV to us for root
                             break;
-                        case AutoStateVars.AUTOMATIONTYPE_TIME:
+                        case AutoStateVarsTypes.AutoSvTime:
                             var TIMESv = new AutoStateVarsTime(SvIdInitTable[i].AutoXmlTag, ref  BaseObject.AutoMuteGroup[muteindex]);
                             svAutoId = SvIdInitTable[i].AutoSvID;    // Save for debug debug
                             SvMap.Add((AutoMuteGroupCtrlGroupIDs)svAutoId, TIMESv);

@@ -145,9 +145,9 @@ namespace Etype_CentreSurface
             {
                 for (int i = 0; i < numSvsNeeded; i++)
                 {
-                    switch (SvIdInitTable[i].AutoSvType)
+                    switch ((AutoStateVarsTypes)SvIdInitTable[i].AutoSvType)
                     {
-                        case AutoStateVars.BYTE_TYPE:
+                        case AutoStateVarsTypes.AutoSvByte:
                             AutoStateVarsByte byteSv;
                             byteSv = new AutoStateVarsByte(SvIdInitTable[i].AutoXmlTag, ref CarObjectName);
                             UInt16 oPanID = (UInt16)SvIdInitTable[i].AutoSvID;
@@ -156,49 +156,49 @@ namespace Etype_CentreSurface
                             SvMap.Add((StateVariableAutoIDs.AutoOpGEQIDs)oPanID, byteSv as AutoStateVars);
                             byteSv.Parent = this;
                             break;
-                        case AutoStateVars.FREQ_TYPE:
+                        case AutoStateVarsTypes.AutoSvFreq:
                             AutoStateVarsFreq freqSv;
                             freqSv = new AutoStateVarsFreq(SvIdInitTable[i].AutoXmlTag, ref CarObjectName);
                             UInt16 pOffID = (UInt16)SvIdInitTable[i].AutoSvID;
                             SvMap.Add((StateVariableAutoIDs.AutoOpGEQIDs)pOffID, freqSv as AutoStateVars);
                             freqSv.Parent = this;
                             break;
-                        case AutoStateVars.ATTEN_TYPE:
+                        case AutoStateVarsTypes.AutoSvGain:
                             AutoStateVarsGain gainSv;
                             gainSv = new AutoStateVarsGain(SvIdInitTable[i].AutoXmlTag, ref CarObjectName);
                             UInt16 pWidID = (UInt16)SvIdInitTable[i].AutoSvID;
                             SvMap.Add((StateVariableAutoIDs.AutoOpGEQIDs)pWidID, gainSv as AutoStateVars);
                             gainSv.Parent = this;
                             break;
-                        case AutoStateVars.QFACTOR_TYPE:
+                        case AutoStateVarsTypes.AutoSvQ:
                             AutoStateVarsQ qSv;
                             qSv = new AutoStateVarsQ(SvIdInitTable[i].AutoXmlTag, ref CarObjectName);
                             UInt16 pInsID = (UInt16)SvIdInitTable[i].AutoSvID;
                             SvMap.Add((StateVariableAutoIDs.AutoOpGEQIDs)pInsID, qSv as AutoStateVars);
                             qSv.Parent = this;
                             break;
-                        case AutoStateVars.ON_OFF_TYPE:
+                        case AutoStateVarsTypes.AutoSvSwitch:
                             AutoStateVarsSwitch swSv;
                             swSv = new AutoStateVarsSwitch(SvIdInitTable[i].AutoXmlTag, ref CarObjectName);
                             UInt16 pTypeID = (UInt16)SvIdInitTable[i].AutoSvID;
                             SvMap.Add((StateVariableAutoIDs.AutoOpGEQIDs)pTypeID, swSv as AutoStateVars);
                             swSv.Parent = this;
                             break;
-                        case AutoStateVars.SVSTRING_TYPE:
+                        case AutoStateVarsTypes.AutoSvString:
                             AutoStateVarsString strSv;
                             strSv = new AutoStateVarsString(SvIdInitTable[i].AutoXmlTag, ref CarObjectName);
                             UInt16 geqpTypeID = (UInt16)SvIdInitTable[i].AutoSvID;
                             SvMap.Add((StateVariableAutoIDs.AutoOpGEQIDs)geqpTypeID, strSv as AutoStateVars);
                             strSv.Parent = this;
                             break;
-                        case AutoStateVars.TIME_TYPE:
+                        case AutoStateVarsTypes.AutoSvTime:
                             AutoStateVarsTime timSv;
                             timSv = new AutoStateVarsTime(SvIdInitTable[i].AutoXmlTag, ref CarObjectName);
                             UInt16 pTimID = (UInt16)SvIdInitTable[i].AutoSvID;
                             SvMap.Add((StateVariableAutoIDs.AutoOpGEQIDs)pTimID, timSv as AutoStateVars);
                             timSv.Parent = this;
                             break;
-                        case AutoStateVars.PERCENTAGE_TYPE:
+                        case AutoStateVarsTypes.AutoSvPercentage:
                             AutoStateVarsPercentage perSv;
                             perSv = new AutoStateVarsPercentage(SvIdInitTable[i].AutoXmlTag, ref CarObjectName);
                             UInt16 pPerID = (UInt16)SvIdInitTable[i].AutoSvID;

@@ -42,10 +42,10 @@ namespace Etype_CentreSurface
        {
             //  AutoSvID                                                                           SaveInCueFile
             //           SvType                                                                          ReplayScope
-            new cSvDataTable((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.Fader,       (int)(StateVariableGroup.SVtype.STypePercentageAndCmd), "Fader", AutoStateVars.eAutomationReplaytypes.ReplayPan, true),
-            new cSvDataTable((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.Mute,   (int)(StateVariableGroup.SVtype.STypeSwitch), "Mute", AutoStateVars.eAutomationReplaytypes.ReplaySurround, true),        
-            new cSvDataTable((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.HardMuteStatus,   (int)(StateVariableGroup.SVtype.STypeSwitch), "HardMute", AutoStateVars.eAutomationReplaytypes.None,  false),        
-            new cSvDataTable((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.AutoOutputFaderMuteSwitchStatus,   (int)(StateVariableGroup.SVtype.STypeSwitch),"OutputMutePressandHoldStatus" ,AutoStateVars.eAutomationReplaytypes.None,  false),        
+            new cSvDataTable((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.Fader,       (int)(AutoStateVarsTypes.AutoSvGain), "Fader", AutoStateVars.eAutomationReplaytypes.ReplayPan, true),
+            new cSvDataTable((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.Mute,   (int)(AutoStateVarsTypes.AutoSvSwitch), "Mute", AutoStateVars.eAutomationReplaytypes.ReplaySurround, true),        
+            new cSvDataTable((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.HardMuteStatus,   (int)(AutoStateVarsTypes.AutoSvSwitch), "HardMute", AutoStateVars.eAutomationReplaytypes.None,  false),        
+            new cSvDataTable((ushort)StateVariableAuto.StateVariableAutoIDs.AutoOpFaderIDs.AutoOutputFaderMuteSwitchStatus,   (int)(AutoStateVarsTypes.AutoSvSwitch),"OutputMutePressandHoldStatus" ,AutoStateVars.eAutomationReplaytypes.None,  false),        
         };
         #endregion
 
@@ -77,7 +77,7 @@ namespace Etype_CentreSurface
                     // the other cases let the table take further types without changing this loop.
                     switch (svIdInitTable[i].AutoSvType)
                     {
-                        case (int)StateVariableGroup.SVtype.STypeAudioGain:
+                        case (int)AutoStateVarsTypes.AutoSvByte:
                             AutoStateVarsByte SVb;
                             SVb = new AutoStateVarsByte(
                                 svIdInitTable[i].AutoXmlTag,
@@ -92,7 +92,7 @@ namespace Etype_CentreSurface
                             SVb.SaveInCueFile = SvIdInitTable[i].SaveInCueFile;
                             SVb.Parent = this;
                             break;
-                        case (int)StateVariableGroup.SVtype.STypeFrequency:
+                        case (int)AutoStateVarsTypes.AutoSvFreq:
                             AutoStateVarsFreq SVf;
                             SVf = new AutoStateVarsFreq(
                                 svIdInitTable[i].AutoXmlTag,
@@ -103,7 +103,7 @@ namespace Etype_CentreSurface
                             SVf.SaveInCueFile = SvIdInitTable[i].SaveInCueFile;
                             SVf.Parent = this;
                             break;
-                        case (int)StateVariableGroup.SVtype.STypePercentageAndCmd://Gain Type
+                        case (int)AutoStateVarsTypes.AutoSvGain://Gain Type
                             AutoStateVarsGain SVg;
                             SVg = new AutoStateVarsGain(
                                 svIdInitTable[i].AutoXmlTag,
@@ -114,7 +114,7 @@ namespace Etype_CentreSurface
                             SVg.SaveInCueFile = SvIdInitTable[i].SaveInCueFile;
                             SVg.Parent = this;
                             break;
-                        case (int)StateVariableGroup.SVtype.STypePercentage:
+                        case (int)AutoStateVarsTypes.AutoSvPercentage:
                             AutoStateVarsPercentage SVper;
                             SVper = new AutoStateVarsPercentage(
                                 svIdInitTable[i].AutoXmlTag,
@@ -125,7 +125,7 @@ namespace Etype_CentreSurface
                             SVper.SaveInCueFile = SvIdInitTable[i].SaveInCueFile;
                             SVper.Parent = this;
                             break;
-                        case (int)StateVariableGroup.SVtype.STypeQFactor:
+                        case (int)AutoStateVarsTypes.AutoSvQ:
                             AutoStateVarsQ SVq;
                             SVq = new AutoStateVarsQ(
                                 svIdInitTable[i].AutoXmlTag,
@@ -136,7 +136,7 @@ namespace Etype_CentreSurface
                             SVq.SaveInCueFile = SvIdInitTable[i].SaveInCueFile;
                             SVq.Parent = this;
                             break;
-                        case (int)StateVariableGroup.SVtype.STypeSwitch:
+                        case (int)AutoStateVarsTypes.AutoSvSwitch:
                             AutoStateVarsSwitch SVsw;
                             SVsw = new AutoStateVarsSwitch(
                                 svIdInitTable[i].AutoXmlTag,
@@ -147,7 +147,7 @@ namespace Etype_CentreSurface
                             SVsw.SaveInCueFile = SvIdInitTable[i].SaveInCueFile;
                             SVsw.Parent = this;
                             break;
-                        case (int)StateVariableGroup.SVtype.STypeString:
+                        case (int)AutoStateVarsTypes.AutoSvString:
                             AutoStateVarsString SVstr;
                             SVstr = new AutoStateVarsString(
                                 svIdInitTable[i].AutoXmlTag,
@@ -158,7 +158,7 @@ namespace Etype_CentreSurface
                             SVstr.SaveInCueFile = SvIdInitTable[i].SaveInCueFile;
                             SVstr.Parent = this;
                             break;
-                        case (int)StateVariableGroup.SVtype.STypeTime:
+                        case (int)AutoStateVarsTypes.AutoSvTime:
                             AutoStateVarsTime SVt;
                             SVt = new AutoStateVarsTime(
                                 svIdInitTable[i].AutoXmlTag,

@@ -59,19 +59,19 @@ namespace Etype_CentreSurface
         {
             // Each entry in the table is a single state variable or DSP variable that needs to be located inside
             // an object.
-                new cSvDataTable(0, AutoStateVars.SVSTRING_TYPE, "UnitName", AutoStateVars.eAutomationReplaytypes.RESPOND),
-                new cSvDataTable(1, AutoStateVars.ON_OFF_TYPE, "FxUnitConfiguration", AutoStateVars.eAutomationReplaytypes.RESPOND),
-                new cSvDataTable(2, AutoStateVars.ATTEN_TYPE, "InputLeftlevel", AutoStateVars.eAutomationReplaytypes.RESPOND),
-                new cSvDataTable(3, AutoStateVars.ATTEN_TYPE, "InputRightlevel", AutoStateVars.eAutomationReplaytypes.RESPOND),
-                new cSvDataTable(10, AutoStateVars.DEGREE_TYPE, "FxOutputPan", AutoStateVars.eAutomationReplaytypes.RESPOND),
-                new cSvDataTable(11, AutoStateVars.DEGREE_TYPE, "FxPercentageWet", AutoStateVars.eAutomationReplaytypes.RESPOND),
-                new cSvDataTable(12, AutoStateVars.ATTEN_TYPE, "FxOutputLevel", AutoStateVars.eAutomationReplaytypes.RESPOND),
-                new cSvDataTable(13, AutoStateVars.ON_OFF_TYPE, "FxOutputMute", AutoStateVars.eAutomationReplaytypes.RESPOND),
-                new cSvDataTable(15, AutoStateVars.ATTEN_TYPE, "FxReverbMixLevel", AutoStateVars.eAutomationReplaytypes.RESPOND),
-                new cSvDataTable(16, AutoStateVars.ATTEN_TYPE, "FxDelayMixLevel", AutoStateVars.eAutomationReplaytypes.RESPOND),
-                new cSvDataTable(17, AutoStateVars.ATTEN_TYPE, "FxModulationMixLevel", AutoStateVars.eAutomationReplaytypes.RESPOND),
-                new cSvDataTable(18, AutoStateVars.ATTEN_TYPE, "Feed1Gain", AutoStateVars.eAutomationReplaytypes.RESPOND),
-                new cSvDataTable(19, AutoStateVars.ATTEN_TYPE, "Feed2Gain", AutoStateVars.eAutomationReplaytypes.RESPOND)
+                new cSvDataTable(0, AutoStateVarsTypes.AutoSvString, "UnitName", AutoStateVars.eAutomationReplaytypes.RESPOND),
+                new cSvDataTable(1, AutoStateVarsTypes.AutoSvSwitch, "FxUnitConfiguration", AutoStateVars.eAutomationReplaytypes.RESPOND),
+                new cSvDataTable(2, AutoStateVarsTypes.AutoSvGain, "InputLeftlevel", AutoStateVars.eAutomationReplaytypes.RESPOND),
+                new cSvDataTable(3, AutoStateVarsTypes.AutoSvGain, "InputRightlevel", AutoStateVars.eAutomationReplaytypes.RESPOND),
+                new cSvDataTable(10, AutoStateVarsTypes.AutoSvDegree, "FxOutputPan", AutoStateVars.eAutomationReplaytypes.RESPOND),
+                new cSvDataTable(11, AutoStateVarsTypes.AutoSvDegree, "FxPercentageWet", AutoStateVars.eAutomationReplaytypes.RESPOND),
+                new cSvDataTable(12, AutoStateVarsTypes.AutoSvGain, "FxOutputLevel", AutoStateVars.eAutomationReplaytypes.RESPOND),
+                new cSvDataTable(13, AutoStateVarsTypes.AutoSvSwitch, "FxOutputMute", AutoStateVars.eAutomationReplaytypes.RESPOND),
+                new cSvDataTable(15, AutoStateVarsTypes.AutoSvGain, "FxReverbMixLevel", AutoStateVars.eAutomationReplaytypes.RESPOND),
+                new cSvDataTable(16, AutoStateVarsTypes.AutoSvGain, "FxDelayMixLevel", AutoStateVars.eAutomationReplaytypes.RESPOND),
+                new cSvDataTable(17, AutoStateVarsTypes.AutoSvGain, "FxModulationMixLevel", AutoStateVars.eAutomationReplaytypes.RESPOND),
+                new cSvDataTable(18, AutoStateVarsTypes.AutoSvGain, "Feed1Gain", AutoStateVars.eAutomationReplaytypes.RESPOND),
+                new cSvDataTable(19, AutoStateVarsTypes.AutoSvGain, "Feed2Gain", AutoStateVars.eAutomationReplaytypes.RESPOND)
         };
 
         #endregion
@@ -114,9 +114,9 @@ namespace Etype_CentreSurface
                 // SvMap. The error is only logged.
                 for (int i = 0; i < numSvsNeeded; i++)
                 {
-                    switch (SvIdInitTable[i].AutoSvType)
+                    switch ((AutoStateVarsTypes)SvIdInitTable[i].AutoSvType)
                     {
-                        case AutoStateVars.BYTE_TYPE:
+                        case AutoStateVarsTypes.AutoSvByte:
                             AutoStateVarsByte byteSv;
                             byteSv = new AutoStateVarsByte(SvIdInitTable[i].AutoXmlTag, ref CarObjectName);
                             ushort bID = SvIdInitTable[i].AutoSvID;
@@ -126,21 +126,21 @@ namespace Etype_CentreSurface
                         // DEGREE_TYPE is handled here, and that type is used by pan and wet
                         // percentage. PERCENTAGE_TYPE has no case in this class, so a row of that
                         // type would get no SV.
-                        case AutoStateVars.DEGREE_TYPE:
+                        case AutoStateVarsTypes.AutoSvDegree:
                             AutoStateVarsDegree degSv;
                             degSv = new AutoStateVarsDegree(SvIdInitTable[i].AutoXmlTag, ref CarObjectName);
                             UInt16 pPanID = SvIdInitTable[i].AutoSvID;
                             SvMap.Add((StateVariableAutoIDs.AutoSingleFxUnitIds)pPanID, degSv);
                             degSv.Parent = this;
                             break;
-                        case AutoStateVars.FREQ_TYPE:
+                        case AutoStateVarsTypes.AutoSvFreq:
                             AutoStateVarsFreq freqSv;
                             freqSv = new AutoStateVarsFreq(SvIdInitTable[i].AutoXmlTag, ref CarObjectName);
                             ushort pOffID = SvIdInitTable[i].AutoSvID;
                             SvMap.Add((StateVariableAutoIDs.AutoSingleFxUnitIds)pOffID, freqSv);
                             freqSv.Parent = this;
                             break;
-                        case AutoStateVars.ATTEN_TYPE:
+                        case AutoStateVarsTypes.AutoSvGain:
                             AutoStateVarsGain gainSv;
                             gainSv = new AutoStateVarsGain(SvIdInitTable[i].AutoXmlTag, ref CarObjectName);
                             ushort pWidID = SvIdInitTable[i].AutoSvID;
@@ -148,21 +148,21 @@ namespace Etype_CentreSurface
                             gainSv.Parent = this;
                             break;
                         // Q-factor rows build a gain SV in this class.
-                        case AutoStateVars.QFACTOR_TYPE:
+                        case AutoStateVarsTypes.AutoSvQ:
                             AutoStateVarsGain qSv;
                             qSv = new AutoStateVarsGain(SvIdInitTable[i].AutoXmlTag, ref CarObjectName);
                             ushort pInsID = SvIdInitTable[i].AutoSvID;
                             SvMap.Add((StateVariableAutoIDs.AutoSingleFxUnitIds)pInsID, qSv);
                             qSv.Parent = this;
                             break;
-                        case AutoStateVars.ON_OFF_TYPE:
+                        case AutoStateVarsTypes.AutoSvSwitch:
                             AutoStateVarsSwitch swSv;
                             swSv = new AutoStateVarsSwitch(SvIdInitTable[i].AutoXmlTag, ref CarObjectName);
                             ushort pTypeID = SvIdInitTable[i].AutoSvID;
                             SvMap.Add((StateVariableAutoIDs.AutoSingleFxUnitIds)pTypeID, swSv);
                             swSv.Parent = this;
                             break;
-                        case AutoStateVars.SVSTRING_TYPE:
+                        case AutoStateVarsTypes.AutoSvString:
                             AutoStateVarsString strSv;
                             strSv = new AutoStateVarsString(SvIdInitTable[i].AutoXmlTag, ref CarObjectName);
                             // Both string directions start out empty, so a store made before any
@@ -173,7 +173,7 @@ namespace Etype_CentreSurface
                             SvMap.Add((StateVariableAutoIDs.AutoSingleFxUnitIds)FxUnitID, strSv);
                             strSv.Parent = this;
                             break;
-                        case AutoStateVars.TIME_TYPE:
+                        case AutoStateVarsTypes.AutoSvTime:
                             AutoStateVarsTime timSv;
                             timSv = new AutoStateVarsTime(SvIdInitTable[i].AutoXmlTag, ref CarObjectName);
                             UInt16 pTimID = SvIdInitTable[i].AutoSvID;

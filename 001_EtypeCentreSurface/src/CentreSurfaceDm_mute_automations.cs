@@ -27,10 +27,7 @@ using Galritra.Objects;
 using Galritra.Objects.StateVariablesIds;
 using NetModule = Galritra.Objects.BaseObject;
 using CentreStateVarIds = Galritra.Objects.StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs;
-using CentreHudMessageVarIds = Galritra.Objects.StateVariablesIds.StateVariableIDs.HudMessageVarIds_01;
 using CentreHardwareEventIds = Galritra.Objects.BaseObject.HardwareEventIds;
-using CentreIoVariableIds = Galritra.Objects.BaseObject.IOVariableIds;
-using CentreControlVariableIds = Galritra.Objects.BaseObject.ControlVariableIds;
 using CentreSurfaceObject = Galritra.Objects.SurfaceObject;
 
 namespace Etype_CentreSurface

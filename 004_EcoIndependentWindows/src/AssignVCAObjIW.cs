@@ -1364,7 +1364,7 @@ namespace EcoIndependentWindows
         {
             try
             {
-                if (message.MessageType == Galritra.Messages.Message.eMsgType.SvData)
+                if (message.MessageType == Galritra.Messages.Message.eMsgType.DataMsg)
                 {
                     ushort svID = message.SvParamID;
                     StateVars svTemp;

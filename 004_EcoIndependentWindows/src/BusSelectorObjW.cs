@@ -473,7 +473,7 @@ namespace EcoIndependentWindows
         {
             try
             {
-                if (message.MessageType == Message.eMsgType.SV_SET)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     var id = message.SvParamID;
                     

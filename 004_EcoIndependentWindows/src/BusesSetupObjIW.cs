@@ -179,7 +179,7 @@ namespace EcoIndependentWindows
             try
             {
                 //Decode the message and handle each state var of the buses setup.
-                if (message.MessageType == Message.eMsgType.COMMON_OBJECT_REDUCED_STATE_ENTRY_POINT)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     ushort svIndex = message.SvParamID;
 

@@ -358,7 +358,7 @@ namespace EcoIndependentWindows
             try
             {
 
-                if (message.MessageType == Message.eMsgType.StateVarUpdate)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     ushort SvNum = message.SvParamID;
                     StateVars sv;

@@ -1012,7 +1012,7 @@ namespace EcoIndependentWindows
         {
             try
             {
-                if (message.MessageType == Message.eMsgType.Value_write)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     ushort SvEnum = message.SvParamID;
 

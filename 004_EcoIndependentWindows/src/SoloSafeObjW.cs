@@ -407,7 +407,7 @@ namespace EcoIndependentWindows
             {
                 // Only SvData messages are decoded here. Every other type goes to the base
                 // handler.
-                if (message.MessageType == Message.eMsgType.SvData)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     // Retrieve the SV identifier and find the SV in the svMap.
                     ushort SvID = message.SvParamID;

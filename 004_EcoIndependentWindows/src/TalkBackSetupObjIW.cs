@@ -120,7 +120,7 @@ namespace EcoIndependentWindows
             {
                 // Only value notifications are decoded here; every other message type goes to the
                 // base handler.
-                if (message.MessageType == Message.eMsgType.MsgTypeValueNotification)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     ushort svID = message.SvParamID;
                     StateVars sv;

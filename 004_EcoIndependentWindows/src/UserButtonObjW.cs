@@ -211,7 +211,7 @@ namespace EcoIndependentWindows
             try
             {
                 // Only update messages are decoded here; every other type goes to the base class.
-                if (message.MessageType == Message.eMsgType.SPASS_SEND_UPDATEMESSAGE)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     var svId = message.SvParamID;
 

@@ -627,7 +627,7 @@ namespace EcoIndependentWindows
                         Number = (int)Convert.ToInt16(LayerXml.Root.Attribute("Number").Value)
                     };
                 // Bus layers are left out, so they never appear as options.
-                if (TempItem.Type != LayerLibItem.LayerType.Bus)
+                if (TempItem.Type != LayerLibItem.LayerType.COM_LAYER)
                     {
                         layertolist.Add(TempItem);
                     }

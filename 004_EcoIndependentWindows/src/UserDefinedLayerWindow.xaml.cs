@@ -724,7 +724,7 @@ namespace EcoIndependentWindows
                     SetupBorder((Views)ViewNow);
                     LayerBoxAreaMain.Visibility = Visibility.Visible;
                     LayerBoxAreaControl.Visibility = Visibility.Hidden;
-                    LayerSetupControl.NewLayer.Type = LayerLibItem.LayerType.LayerTypeMain;
+                    LayerSetupControl.NewLayer.Type = LayerLibItem.LayerType.MASTER_LAYER;
                     ViewMain.IsChecked = true;
                     
                     RegistryKey key;
@@ -751,7 +751,7 @@ namespace EcoIndependentWindows
                     SetupBorder((Views)ViewNow);
                     LayerBoxAreaMain.Visibility = Visibility.Hidden;
                     LayerBoxAreaControl.Visibility = Visibility.Visible;
-                    LayerSetupControl.NewLayer.Type = LayerLibItem.LayerType.LayerTypeControl;
+                    LayerSetupControl.NewLayer.Type = LayerLibItem.LayerType.COM_LAYER;
                     ViewControl.IsChecked = true;
                     ScreenSelect.Visibility = Visibility.Hidden;
                     SideSelect.Visibility = Visibility.Hidden;
@@ -1148,11 +1148,11 @@ namespace EcoIndependentWindows
             LayerSetupControl.NewLayer.Name= LayerNameValue;
             if (ViewMain.IsChecked == true)
             {
-                LayerSetupControl.NewLayer.Type = LayerLibItem.LayerType.LayerTypeMain;
+                LayerSetupControl.NewLayer.Type = LayerLibItem.LayerType.MASTER_LAYER;
             }
             else
             {
-                LayerSetupControl.NewLayer.Type = LayerLibItem.LayerType.LayerTypeControl;
+                LayerSetupControl.NewLayer.Type = LayerLibItem.LayerType.COM_LAYER;
             }
             LayerScreenSV_Value = Side[Convert.ToInt16(true)];
             LayerSideSV_Value = ArrowOrientation.Left;

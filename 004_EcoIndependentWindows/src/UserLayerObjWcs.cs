@@ -962,7 +962,7 @@ namespace EcoIndependentWindows
 
                 // Defaults for a layer built from scratch; AddtoLayer fills in its items.
                 NewLayer.Colour = 4;
-                NewLayer.Type = LorroFen.LayerLibItem.LayerType.Monitor;
+                NewLayer.Type = LorroFen.LayerLibItem.LayerType.COM_LAYER;
 
                 // FindLayers catches and logs its own exceptions, so a library failure here leaves
                 // CurrentLayers empty without ending construction.
@@ -1245,7 +1245,7 @@ namespace EcoIndependentWindows
 
             try
             {
-                if (message.MessageType == Galritra.Messages.Message.eMsgType.MTSetState)
+                if (message.MessageType == Galritra.Messages.Message.eMsgType.DataMsg)
                 {
                     ushort sv = message.SvParamID;
 
@@ -1364,11 +1364,11 @@ namespace EcoIndependentWindows
             // keeps whatever Number the new item starts with.
             switch (litem.Type)
             {
-                case LorroFen.LayerLibItem.Libitem.Types.BusLR:
-                case LorroFen.LayerLibItem.Libitem.Types.BusC:
+                case LorroFen.LayerLibItem.Libitem.Types.OutputChannel:
+                case LorroFen.LayerLibItem.Libitem.Types.MasterChannel:
                     litem.Number = channelNum - 1;
                     break;
-                case LorroFen.LayerLibItem.Libitem.Types.Channel:
+                case LorroFen.LayerLibItem.Libitem.Types.InputChannel:
                     litem.Number = channelNum + 1;
                     break;
                 case LorroFen.LayerLibItem.Libitem.Types.VCASetup:
@@ -1379,7 +1379,7 @@ namespace EcoIndependentWindows
                     litem.Number = channelNum - 1;
 
                     break;
-                case LorroFen.LayerLibItem.Libitem.Types.MonMix:
+                case LorroFen.LayerLibItem.Libitem.Types.Monitor:
                     litem.Number = channelNum;
                     break;
             }

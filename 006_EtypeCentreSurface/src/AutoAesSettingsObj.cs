@@ -55,7 +55,7 @@ namespace Etype_CentreSurface
         /// <summary>
         /// Each entry's AutoSvID becomes its SvMap key. Every id in ChannelLinkData must also
         /// appear here, because ActivateAssignments uses the lookup result without a null check.
-        /// All eight entries are Stype_Byte with LocalCue replay, so only the Stype_Byte branch of
+        /// All eight entries are AutoSvByte with LocalCue replay, so only the AutoSvByte branch of
         /// the constructor runs for this table.
         /// </summary>
         public static cSvDataTable[] SvIdInitTable = new[]
@@ -63,7 +63,7 @@ namespace Etype_CentreSurface
             new cSvDataTable 
             (
                 0,
-                (ushort) StateVariableAuto.StateVariableAutoIDs.Stype_Byte,
+                AutoStateVarsTypes.AutoSvByte,
                 "AES_1_SampleRate",
                 AutoStateVars.eAutomationReplaytypes.LocalCue,
           
@@ -73,7 +73,7 @@ namespace Etype_CentreSurface
             new cSvDataTable 
             (
                 1,
-                (ushort) StateVariableAuto.StateVariableAutoIDs.Stype_Byte,
+                AutoStateVarsTypes.AutoSvByte,
                 "AES_2_SampleRate",
                 AutoStateVars.eAutomationReplaytypes.LocalCue,
           
@@ -83,7 +83,7 @@ namespace Etype_CentreSurface
             new cSvDataTable 
             (
                 2,
-                (ushort) StateVariableAuto.StateVariableAutoIDs.Stype_Byte,
+                AutoStateVarsTypes.AutoSvByte,
                 "AES_3_SampleRate",
                 AutoStateVars.eAutomationReplaytypes.LocalCue,
           
@@ -93,7 +93,7 @@ namespace Etype_CentreSurface
             new cSvDataTable 
             (
                 3,
-                (ushort) StateVariableAuto.StateVariableAutoIDs.Stype_Byte,
+                AutoStateVarsTypes.AutoSvByte,
                 "AES_4_SampleRate",
                 AutoStateVars.eAutomationReplaytypes.LocalCue,
           
@@ -103,7 +103,7 @@ namespace Etype_CentreSurface
              new cSvDataTable 
             (
                 4,
-                (ushort) StateVariableAuto.StateVariableAutoIDs.Stype_Byte,
+                AutoStateVarsTypes.AutoSvByte,
                 "AES_1_ClockSource",
                 AutoStateVars.eAutomationReplaytypes.LocalCue,
           
@@ -113,7 +113,7 @@ namespace Etype_CentreSurface
             new cSvDataTable 
             (
                 5,
-                (ushort) StateVariableAuto.StateVariableAutoIDs.Stype_Byte,
+                AutoStateVarsTypes.AutoSvByte,
                 "AES_2_ClockSource",
                 AutoStateVars.eAutomationReplaytypes.LocalCue,
           
@@ -123,7 +123,7 @@ namespace Etype_CentreSurface
             new cSvDataTable 
             (
                 6,
-                (ushort) StateVariableAuto.StateVariableAutoIDs.Stype_Byte,
+                AutoStateVarsTypes.AutoSvByte,
                 "AES_3_ClockSource",
                 AutoStateVars.eAutomationReplaytypes.LocalCue,
           
@@ -133,7 +133,7 @@ namespace Etype_CentreSurface
             new cSvDataTable 
             (
                 7,
-                (ushort) StateVariableAuto.StateVariableAutoIDs.Stype_Byte,
+                AutoStateVarsTypes.AutoSvByte,
                 "AES_4_ClockSource",
                 AutoStateVars.eAutomationReplaytypes.LocalCue,
           
@@ -181,9 +181,9 @@ namespace Etype_CentreSurface
                 {
                     // Types not listed here are skipped without a log entry. They get no SvMap
                     // entry, and getAutoSV returns null for them.
-                    switch (SvIdInitTable[i].AutoSvType)
+                    switch ((AutoStateVarsTypes)SvIdInitTable[i].AutoSvType)
                     {
-                        case StateVariableAuto.StateVariableAutoIDs.Stype_Byte:
+                        case AutoStateVarsTypes.AutoSvByte:
                             {
                                 var LocalAutostate = new AutoStateVarsByte(SvIdInitTable[i].AutoXmlTag, ref NameSt);
                                 ushort addr = SvIdInitTable[i].AutoSvID;
@@ -195,7 +195,7 @@ namespace Etype_CentreSurface
                                 LocalAutostate.Parent = this;
                                 break;
                             }
-                        case StateVariableAuto.StateVariableAutoIDs.Stype_signed_Byte_DEG:
+                        case AutoStateVarsTypes.AutoSvDegree:
                             {
                                 var LocalAutostate = new AutoStateVarsDegree(SvIdInitTable[i].AutoXmlTag, ref NameSt);
                                 ushort addr = SvIdInitTable[i].AutoSvID;
@@ -204,7 +204,7 @@ namespace Etype_CentreSurface
                                 LocalAutostate.Parent = this;
                                 break;
                             }
-                        case StateVariableAuto.StateVariableAutoIDs.Stype_signed_Byte_PERC:
+                        case AutoStateVarsTypes.AutoSvPercentage:
                             {
                                 var LocalAutostate = new AutoStateVarsPercentage(SvIdInitTable[i].AutoXmlTag, ref NameSt);
                                 ushort addr = SvIdInitTable[i].AutoSvID;
@@ -213,7 +213,7 @@ namespace Etype_CentreSurface
                                 LocalAutostate.Parent = this;
                                 break;
                             }
-                        case StateVariableAuto.StateVariableAutoIDs.Stype_Byte_Q88:
+                        case AutoStateVarsTypes.AutoSvRatio:
                             {
                                 var LocalAutostate = new AutoStateVarsRatio(SvIdInitTable[i].AutoXmlTag, ref NameSt);
                                 ushort addr = SvIdInitTable[i].AutoSvID;
@@ -222,7 +222,7 @@ namespace Etype_CentreSurface
                                 LocalAutostate.Parent = this;
                                 break;
                             }
-                        case StateVariableAuto.StateVariableAutoIDs.Stype_signed_Word_Hz:
+                        case AutoStateVarsTypes.AutoSvFreq:
                             {
                                 var LocalAutostate = new AutoStateVarsFreq(SvIdInitTable[i].AutoXmlTag, ref NameSt);
                                 ushort addr = SvIdInitTable[i].AutoSvID;
@@ -231,7 +231,7 @@ namespace Etype_CentreSurface
                                 LocalAutostate.Parent = this;
                                 break;
                             }
-                        case StateVariableAuto.StateVariableAutoIDs.Stype_signed_Word_DB:
+                        case AutoStateVarsTypes.AutoSvGain:
                             {
                                 var LocalAutostate = new AutoStateVarsGain(SvIdInitTable[i].AutoXmlTag, ref NameSt);
                                 ushort addr = SvIdInitTable[i].AutoSvID;
@@ -240,7 +240,7 @@ namespace Etype_CentreSurface
                                 LocalAutostate.Parent = this;
                                 break;
                             }
-                        case StateVariableAuto.StateVariableAutoIDs.Stype_Word_DB:
+                        case AutoStateVarsTypes.AutoSvGroupLevel:
                             {
                                 var LocalAutostate = new AutoStateVarsGain(SvIdInitTable[i].AutoXmlTag, ref NameSt);
                                 ushort addr = SvIdInitTable[i].AutoSvID;
@@ -249,7 +249,7 @@ namespace Etype_CentreSurface
                                 LocalAutostate.Parent = this;
                                 break;
                             }
-                        case StateVariableAuto.StateVariableAutoIDs.Stype_Word_Switch:
+                        case AutoStateVarsTypes.AutoSvSwitch:
                             {
                                 var LocalAutostate = new AutoStateVarsSwitch(SvIdInitTable[i].AutoXmlTag, ref NameSt);
                                 ushort addr = SvIdInitTable[i].AutoSvID;
@@ -258,7 +258,7 @@ namespace Etype_CentreSurface
                                 LocalAutostate.Parent = this;
                                 break;
                             }
-                        case StateVariableAuto.StateVariableAutoIDs.Stype_SimpleTime:
+                        case AutoStateVarsTypes.AutoSvTime:
                             {
                                 var LocalAutostate = new AutoStateVarsTime(SvIdInitTable[i].AutoXmlTag, ref NameSt);
                                 ushort addr = SvIdInitTable[i].AutoSvID;
@@ -267,7 +267,7 @@ namespace Etype_CentreSurface
                                 LocalAutostate.Parent = this;
                                 break;
                             }
-                        case StateVariableAuto.StateVariableAutoIDs.Stype_SimpleString:
+                        case AutoStateVarsTypes.AutoSvString:
                             {
                                 // Only the string type gets explicit initial data, empty in both
                                 // directions.

@@ -47,7 +47,7 @@ namespace Etype_CentreSurface
                     // skipped silently and gets no map entry.
                     switch (SvIdInitTable[i].AutoSvType)
                     {
-                        case (ushort)eAutomationSvDataTypes.Byte:
+                        case (ushort)AutoStateVarsTypes.AutoSvByte:
                             {
                                 // Every state variable gets this channel's system input name, so
                                 // the channel index must be within SystemInputChannelNames.
@@ -60,7 +60,7 @@ namespace Etype_CentreSurface
                                 sv.Parent = this;
                             }
                             break;
-                            case (ushort)eAutomationSvDataTypes.Frequency:
+                            case (ushort)AutoStateVarsTypes.AutoSvFreq:
                             {
                                 var sv = new AutoStateVarsFreq(SvIdInitTable[i].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
                                 var svId = SvIdInitTable[i].AutoSvID;
@@ -69,7 +69,7 @@ namespace Etype_CentreSurface
                                 sv.Parent = this;
                             }
                             break;
-                            case (ushort)eAutomationSvDataTypes.Gain:
+                            case (ushort)AutoStateVarsTypes.AutoSvGain:
                             {
                                 var sv = new AutoStateVarsGain(SvIdInitTable[i].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
                                 var svId = SvIdInitTable[i].AutoSvID;
@@ -78,7 +78,7 @@ namespace Etype_CentreSurface
                                 sv.Parent = this;
                             }
                             break;
-                            case (ushort)eAutomationSvDataTypes.Ratio:
+                            case (ushort)AutoStateVarsTypes.AutoSvRatio:
                             {
                                 var sv = new AutoStateVarsRatio(SvIdInitTable[i].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
                                 var svId = SvIdInitTable[i].AutoSvID;
@@ -87,7 +87,7 @@ namespace Etype_CentreSurface
                                 sv.Parent = this;
                             }
                             break;
-                            case (ushort)eAutomationSvDataTypes.Q:
+                            case (ushort)AutoStateVarsTypes.AutoSvQ:
                             {
                                 var sv = new AutoStateVarsQ(SvIdInitTable[i].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
                                 var svId = SvIdInitTable[i].AutoSvID;
@@ -96,7 +96,7 @@ namespace Etype_CentreSurface
                                 sv.Parent = this;
                             }
                             break;
-                            case (ushort)eAutomationSvDataTypes.Switch:
+                            case (ushort)AutoStateVarsTypes.AutoSvSwitch:
                             {
                                 var sv = new AutoStateVarsSwitch(SvIdInitTable[i].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
                                 var svId = SvIdInitTable[i].AutoSvID;
@@ -105,7 +105,7 @@ namespace Etype_CentreSurface
                                 sv.Parent = this;
                             }
                             break;
-                            case (ushort)eAutomationSvDataTypes.Time:
+                            case (ushort)AutoStateVarsTypes.AutoSvTime:
                             {
                                 var sv = new AutoStateVarsTime(SvIdInitTable[i].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
                                 var svId = SvIdInitTable[i].AutoSvID;
@@ -114,7 +114,7 @@ namespace Etype_CentreSurface
                                 sv.Parent = this;
                             }
                             break;
-                            case (ushort)eAutomationSvDataTypes.Word:
+                            case (ushort)AutoStateVarsTypes.AutoSvString:
                             {
                                 var sv = new AutoStateVarsString(SvIdInitTable[i].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
                                 var svId = SvIdInitTable[i].AutoSvID;
@@ -359,45 +359,45 @@ namespace Etype_CentreSurface
         /// </summary>
         public static cSvDataTable[] SvIdInitTable =
         {
-            new cSvDataTable ((ushort) AutoIpDynIds.Chain_Freq, (ushort) eAutomationSvDataTypes.Frequency , "Chain_Freq",
+            new cSvDataTable ((ushort) AutoIpDynIds.Chain_Freq, (ushort) AutoStateVarsTypes.AutoSvFreq , "Chain_Freq",
                     (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.Chain_CutBoost , (ushort) eAutomationSvDataTypes.Gain , "Chain_CutBoost",
+            new cSvDataTable ((ushort) AutoIpDynIds.Chain_CutBoost , (ushort) AutoStateVarsTypes.AutoSvGain , "Chain_CutBoost",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.Chain_Q, (ushort) eAutomationSvDataTypes.Q , "Chain_Q",
+            new cSvDataTable ((ushort) AutoIpDynIds.Chain_Q, (ushort) AutoStateVarsTypes.AutoSvQ , "Chain_Q",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.Chain_InOut ,(ushort) eAutomationSvDataTypes.Switch, "Chain_InOut",
+            new cSvDataTable ((ushort) AutoIpDynIds.Chain_InOut ,(ushort) AutoStateVarsTypes.AutoSvSwitch, "Chain_InOut",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.Chain_Shelf, (ushort) eAutomationSvDataTypes.Switch , "Chain_Shelf",
+            new cSvDataTable ((ushort) AutoIpDynIds.Chain_Shelf, (ushort) AutoStateVarsTypes.AutoSvSwitch , "Chain_Shelf",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.Chain_HIGH_Shelf , (ushort) eAutomationSvDataTypes.Switch, "Chain_HIGH_Shelf",
+            new cSvDataTable ((ushort) AutoIpDynIds.Chain_HIGH_Shelf , (ushort) AutoStateVarsTypes.AutoSvSwitch, "Chain_HIGH_Shelf",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.Gate_InOut , (ushort) eAutomationSvDataTypes.Switch, "Gate_InOut",
+            new cSvDataTable ((ushort) AutoIpDynIds.Gate_InOut , (ushort) AutoStateVarsTypes.AutoSvSwitch, "Gate_InOut",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.Gate_Threshold , (ushort) eAutomationSvDataTypes.Gain, "Gate_Threshold",
+            new cSvDataTable ((ushort) AutoIpDynIds.Gate_Threshold , (ushort) AutoStateVarsTypes.AutoSvGain, "Gate_Threshold",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.Gate_AttackTime , (ushort) eAutomationSvDataTypes.Time, "Gate_AttackTime",
+            new cSvDataTable ((ushort) AutoIpDynIds.Gate_AttackTime , (ushort) AutoStateVarsTypes.AutoSvTime, "Gate_AttackTime",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.Gate_ReleaseTime, (ushort) eAutomationSvDataTypes.Time, "Gate_ReleaseTime",
+            new cSvDataTable ((ushort) AutoIpDynIds.Gate_ReleaseTime, (ushort) AutoStateVarsTypes.AutoSvTime, "Gate_ReleaseTime",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.Gate_HoldTime, (ushort) eAutomationSvDataTypes.Time, "Gate_HoldTime",
+            new cSvDataTable ((ushort) AutoIpDynIds.Gate_HoldTime, (ushort) AutoStateVarsTypes.AutoSvTime, "Gate_HoldTime",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.Gate_Depth , (ushort) eAutomationSvDataTypes.Gain, "Gate_Depth",
+            new cSvDataTable ((ushort) AutoIpDynIds.Gate_Depth , (ushort) AutoStateVarsTypes.AutoSvGain, "Gate_Depth",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_InOut , (ushort) eAutomationSvDataTypes.Switch, "Compressor_InOut",
+            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_InOut , (ushort) AutoStateVarsTypes.AutoSvSwitch, "Compressor_InOut",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_ThresholdLevel, (ushort) eAutomationSvDataTypes.Gain, "Compressor_ThresholdLevel",
+            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_ThresholdLevel, (ushort) AutoStateVarsTypes.AutoSvGain, "Compressor_ThresholdLevel",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_AttackTime , (ushort) eAutomationSvDataTypes.Time, "Compressor_AttackTime",
+            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_AttackTime , (ushort) AutoStateVarsTypes.AutoSvTime, "Compressor_AttackTime",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_Ratio , (ushort) eAutomationSvDataTypes.Ratio, "Compressor_Ratio",
+            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_Ratio , (ushort) AutoStateVarsTypes.AutoSvRatio, "Compressor_Ratio",
                 (AutoStateVars.eAutomationReplaytypes.Min),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_Vintage, (ushort) eAutomationSvDataTypes.Switch, "Compressor_Vintage",
+            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_Vintage, (ushort) AutoStateVarsTypes.AutoSvSwitch, "Compressor_Vintage",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_CompHoldTime, (ushort) eAutomationSvDataTypes.Time, "Compressor_CompHoldTime",
+            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_CompHoldTime, (ushort) AutoStateVarsTypes.AutoSvTime, "Compressor_CompHoldTime",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_ReleaseTime , (ushort) eAutomationSvDataTypes.Time, "Compressor_ReleaseTime",
+            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_ReleaseTime , (ushort) AutoStateVarsTypes.AutoSvTime, "Compressor_ReleaseTime",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
-            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_MakeUpGain , (ushort) eAutomationSvDataTypes.Gain, "Compressor_MakeUpGain",
+            new cSvDataTable ((ushort) AutoIpDynIds.Compressor_MakeUpGain , (ushort) AutoStateVarsTypes.AutoSvGain, "Compressor_MakeUpGain",
                 (AutoStateVars.eAutomationReplaytypes.OverRideSingle),true),
         };
 

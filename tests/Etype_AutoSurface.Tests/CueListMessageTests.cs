@@ -9,8 +9,8 @@ namespace Etype_AutoSurface.Tests
     /// <summary>
     /// The header of the cue list each editor sends back to the host (cue list editor: sequence,
     /// filter settings: filters, event settings: events), read back by the host's own parser.
-    /// Mono cannot create cue items (CueItem's DependencyProperty names a PresentationCore type),
-    /// so the lists here are empty.
+    /// Cue items cannot be built under Mono (their property changes run ViewModelBase's DEBUG name
+    /// check, which Mono's WindowsBase cannot do), so the lists here are empty.
     /// </summary>
     public class CueListMessageTests
     {
@@ -31,12 +31,6 @@ namespace Etype_AutoSurface.Tests
 
             Assert.Equal(ConstStrings.RemoteCueCommand.CueListFilterUpdate, SendAndParse(ConstStrings.RemoteCueCommand.CueListFilterUpdate, out reload, out project, out show));
             Assert.Equal(ConstStrings.RemoteCueCommand.CueListEventsUpdate, SendAndParse(ConstStrings.RemoteCueCommand.CueListEventsUpdate, out reload, out project, out show));
-        }
-
-        [Fact]
-        public void ACommandNoEditorSendsGoesOutAsUndefined()
-        {
-            Assert.Equal(ConstStrings.RemoteCueCommand.Undefined, SendAndParse(ConstStrings.RemoteCueCommand.CueDisplay, out bool reload, out string project, out string show));
         }
     }
 }

@@ -71,6 +71,9 @@ namespace Etype_MainSurface
 
 		private sealed partial class TalkBackStripeSetup
 		{
+			public BottomControls btmectrlC;
+			public TopControls topctrlC;
+
 			internal void ApplyTalkBackStripe()
 			{
 				btmectrlC.EnableTalkBack = true;

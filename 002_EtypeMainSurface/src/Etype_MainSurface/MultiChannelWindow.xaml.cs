@@ -713,7 +713,7 @@ namespace Etype_MainSurface
 
                     // The bus name is updated after the subscribers have been notified of the bus
                     // number.
-                    Selected_Bus_Name.Data = GetBusName(Selected_Bus.Data);
+                    Selected_Bus_Name.Data = getBusName(Selected_Bus.Data);
                 }
              }
 

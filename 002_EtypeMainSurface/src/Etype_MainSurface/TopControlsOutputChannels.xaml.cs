@@ -593,7 +593,7 @@ namespace Etype_MainSurface
                             // Each pair of outputs shares one offset of 2 * (n / 2): the even
                             // member reads from PanPoints1 and the odd one from PanPoints2. For
                             // example, outputs 4 and 5 both use offset 4.
-                            int stateVariableIdsValue = (int)(byte)Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.surfaceIntMasterPanPoints2
+                            int stateVariableIdsValue = (int)Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.surfaceIntMasterPanPoints2
                                                         + 2 * (newoutputchannel / 2);
 
                             myMainSurfaceDm.SvMap.TryGetValue((Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs)stateVariableIdsValue, out mysvs);
@@ -611,7 +611,7 @@ namespace Etype_MainSurface
                         }
                         else
                         {
-                            int stateVariableIdsValue = (int)(byte)Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.surfaceIntMasterPanPoints1
+                            int stateVariableIdsValue = (int)Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.surfaceIntMasterPanPoints1
                                                         + 2 * (newoutputchannel / 2);
 
                             myMainSurfaceDm.SvMap.TryGetValue((Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs)stateVariableIdsValue, out mysvs);
@@ -667,7 +667,7 @@ namespace Etype_MainSurface
                     {
                         // One mono assign entry per output pair: offset n / 2, so outputs 4 and 5
                         // both read entry offset 2.
-                        StateVariableIdsValue2 = (byte)Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.surfaceIntMasterAssignPointMono
+                        StateVariableIdsValue2 = (int)Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.surfaceIntMasterAssignPointMono
                                                         + (newoutputchannel / 2);
 
                         myMainSurfaceDm.SvMap.TryGetValue((Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs)StateVariableIdsValue2, out mysvs);
@@ -757,7 +757,7 @@ namespace Etype_MainSurface
                     {
                         if (isodd)
                         {
-                            int stateVariableIdsValue = (byte)Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.surfaceIntMasterPanPoints2
+                            int stateVariableIdsValue = (int)Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.surfaceIntMasterPanPoints2
                                                         + 2 * (newoutputchannel / 2);
 
                             myMainSurfaceDm.SvMap.TryGetValue((Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs)stateVariableIdsValue, out mysvs);
@@ -765,7 +765,7 @@ namespace Etype_MainSurface
                         }
                         else
                         {
-                            int stateVariableIdsValue = (byte)Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.surfaceIntMasterPanPoints1
+                            int stateVariableIdsValue = (int)Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.surfaceIntMasterPanPoints1
                                                         + 2 * (newoutputchannel / 2);
                             myMainSurfaceDm.SvMap.TryGetValue((Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs)stateVariableIdsValue, out mysvs);
                             value = ((StateVarsSwitch)mysvs).Data;
@@ -814,7 +814,7 @@ namespace Etype_MainSurface
 
                         // Same pairing as the left side: outputs 2k and 2k+1 share mono assign
                         // entry k.
-                        StateVariableIdsValue2 = (byte)Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.surfaceIntMasterAssignPointMono
+                        StateVariableIdsValue2 = (int)Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.surfaceIntMasterAssignPointMono
                                                             + (newoutputchannel / 2);
 
                         myMainSurfaceDm.SvMap.TryGetValue((Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs)StateVariableIdsValue2, out mysvs);

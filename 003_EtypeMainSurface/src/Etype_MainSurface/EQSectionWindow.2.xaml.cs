@@ -282,7 +282,7 @@ namespace Etype_MainSurface
 
         private void OnbtnSettingsLibClick(object sender, RoutedEventArgs e)
         {
-            SettingsLibVM VisModel = SettingsLibVM.Factory(MyDM);
+            SettingsLibVM VisModel = SettingsLibVM.Factory(MyDM, SettingsLibItem.Types.AudioItemEq);
             MoveSettingsLibDialog(VisModel);
 
             Galritra.Objects.InputOutputMappingObj InOutMapping = ((MainSurfaceDm)MyDM).I_O_MappingObj;
@@ -333,7 +333,7 @@ namespace Etype_MainSurface
             // factory itself.
             if (settingsLibVM == null)
             {
-                settingsLibVM = SettingsLibVM.Factory(MyDM);
+                settingsLibVM = SettingsLibVM.Factory(MyDM, SettingsLibItem.Types.AudioItemEq);
             }
 
             int OffsetX;

@@ -286,7 +286,7 @@ namespace Etype_MainSurface
             // Kept so the next press starts its new transform at this snapped position.
             yoffsetbackup = (int)GridOffsetY;
             SingleEq.EncoderOffset = offset;
-            ShiftToSelectedIndex(this, SingleEq.EQStripIndex, current_index);
+            ShiftToSelectedIndex(SingleEq.EQStripIndex, current_index);
             movecalled = false;
         }
 
@@ -315,7 +315,7 @@ namespace Etype_MainSurface
             MoveCanvas.BeginAnimation(TranslateTransform.YProperty, _myDoubleAnimation);
             MoveCanvas.Y = Target;
             SingleEq.EncoderOffset = offset;
-            ShiftToSelectedIndex(this, SingleEq.EQStripIndex, current_index);
+            ShiftToSelectedIndex(SingleEq.EQStripIndex, current_index);
         }
     }
 }

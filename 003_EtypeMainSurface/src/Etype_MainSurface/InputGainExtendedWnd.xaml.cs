@@ -469,8 +469,8 @@ namespace Etype_MainSurface
                 MyDm.ObjectNameMap.TryGetValue("Right Encoder Controller", out EncoderBaseObj);
             }
             ResetAssignButtons();
-            MyDm.InputGainLeft?.ClearAllChannelIdent();
-            MyDm.InputGainRight?.ClearAllChannelIdent();
+            MyDm.InputGainLeft?.ClearAllChannelIdent(0);
+            MyDm.InputGainRight?.ClearAllChannelIdent(0);
             SelectedChannel = selectedindex;
             EncoderCtrlObj VertEncoderCtrlObj = EncoderBaseObj as EncoderCtrlObj;
             VertEncoderCtrlObj.ShiftStripData(0);
@@ -555,7 +555,7 @@ namespace Etype_MainSurface
                         if ((MyDm.SocketAssignController.IsLinkedToLeft == false) && (MyDm.SocketAssignController.IsLinkedToRight == false))
                         {
                             ResetAssignButtons();
-                            MyDm.SocketAssignController.ShowSocketAssign(false, BaseObject.SocketSourceType.SRC_NONE, false, false, this, this.Is_A_Selected, this.IsLeftWnd, this.IsLeftWnd);
+                            MyDm.SocketAssignController.ShowSocketAssign(false, BaseObject.SocketSourceType.SRC_NONE, false, false, this, this.Is_A_Selected, this.IsLeftWnd, this.IsLeftWnd, 0);
                         }
                         else
                         {
@@ -591,7 +591,7 @@ namespace Etype_MainSurface
                     {
                         if ((MyDm.SocketAssignController.IsLinkedToLeft == false) && (MyDm.SocketAssignController.IsLinkedToRight == false))
                         {
-                            MyDm.SocketAssignController.ShowSocketAssign(false, BaseObject.SocketSourceType.SRC_NONE, false, false, this, this.Is_A_Selected, IsLeftWnd, IsLeftWnd);
+                            MyDm.SocketAssignController.ShowSocketAssign(false, BaseObject.SocketSourceType.SRC_NONE, false, false, this, this.Is_A_Selected, IsLeftWnd, IsLeftWnd, 0);
                         }
                         else
                         {

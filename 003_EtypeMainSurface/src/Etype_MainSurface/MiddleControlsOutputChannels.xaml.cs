@@ -600,7 +600,7 @@ namespace Etype_MainSurface
             // End Attempt Number 2
 
             EncoderCtrlObj.setEncoderModes(SurfaceObject.EncoderControllerModes.AtoDReserved, MatrixWnd,
-                middlectrlclass.StripIndex);
+                middlectrlclass.StripIndex, true);
             ushort toindex = 0;
             foreach (var dm in MatrixWnd.BusList)
             {

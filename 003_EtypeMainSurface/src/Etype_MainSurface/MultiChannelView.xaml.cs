@@ -1487,7 +1487,7 @@ namespace Etype_MainSurface
 
             if (this.myMainDmSurfaceWindow.SocketAssignController?.SocketAssignWnd?.IsShown == true)
             {
-                this.myMainDmSurfaceWindow.SocketAssignController.ShowSocketAssign(false, BaseObject.SocketSourceType.Input, false, false, this);
+                this.myMainDmSurfaceWindow.SocketAssignController.ShowSocketAssign(false, BaseObject.SocketSourceType.Input, false, false, this, true, true, true, 0);
             }
 
             // Unlike the input version, cpwnd, CueRippleParamsWnd and RecallSafeWnd are

@@ -125,8 +125,8 @@ namespace Etype_MainSurface
                     HorizontalAlignment = System.Windows.HorizontalAlignment.Left
                 };
 
-                bus.BusA_LeftName_Value = MyDm.GetBusName(currBusIndex++);
-                bus.BusA_RightName_Value = MyDm.GetBusName(currBusIndex++);
+                bus.BusA_LeftName_Value = MyDm.getBusName(currBusIndex++);
+                bus.BusA_RightName_Value = MyDm.getBusName(currBusIndex++);
                 BusList.Add(bus);
             }
             // ToArray hands the view a snapshot, so rows added to BusList later do not appear.

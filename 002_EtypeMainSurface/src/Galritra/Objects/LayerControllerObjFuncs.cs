@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 
 using Microsoft.Surface;
-using Microsoft.Surface.Core;
 using Microsoft.Surface.Presentation.Controls;
 
 using SharedUserControls;

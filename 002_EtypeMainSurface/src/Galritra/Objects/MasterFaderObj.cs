@@ -1680,11 +1680,11 @@ namespace Galritra.Objects
 
                     if (ScnSVid > 10 && ButtonFlipSv.Data == 1)
                     {
-                        UserButtonAssignments(ScnSVid, MuteGroupSvID: Offset, OptionSVID: OptionSvid, SwColour: SwDisp, ButtonName: SVdata, GoToData: GoTo);
+                        UserButtonAssignments(ScnSVid, MuteGroupSvID: Offset, OptionSVID: (ushort)OptionSvid, SwColour: SwDisp, ButtonName: SVdata, GoToData: GoTo);
                     }
                     else if (ScnSVid <= 10 && ButtonFlipSv.Data == 0)
                     {
-                        UserButtonAssignments(ScnSVid, MuteGroupSvID: Offset, OptionSVID: OptionSvid, SwColour: SwDisp, ButtonName: SVdata, GoToData: GoTo);
+                        UserButtonAssignments(ScnSVid, MuteGroupSvID: Offset, OptionSVID: (ushort)OptionSvid, SwColour: SwDisp, ButtonName: SVdata, GoToData: GoTo);
                     }
                 }
             }

@@ -58,11 +58,11 @@ namespace Galritra.Objects
         {
             AssChannelOpOutputPan = new AssignmentSet("OutputPan", (SurfaceDevice)(object)MyDm);
 
-            AssChannelOpOutputPan.AddAssignment(objname, BaseObject.getSystemOutputChannelNames(), 1, 0, 0, Galritra.Messages.Message.eConnectionControlCodes.RackConfigurationCommit, Message.eEventMode.Normal);
-            AssChannelOpOutputPan.AddAssignment(objname, BaseObject.getSystemOutputChannelNames(), 449, 6, 12, Galritra.Messages.Message.eConnectionControlCodes.RackConfigurationCommit, Message.eEventMode.Normal);
-            AssChannelOpOutputPan.AddAssignment(objname, BaseObject.getSystemOutputChannelNames(), 594, 3, 9, Galritra.Messages.Message.eConnectionControlCodes.RackConfigurationCommit, Message.eEventMode.Normal);
-            AssChannelOpOutputPan.AddAssignment(objname, BaseObject.getSystemOutputChannelNames(), 593, 4, 10, Galritra.Messages.Message.eConnectionControlCodes.RackConfigurationCommit, Message.eEventMode.Normal);
-            AssChannelOpOutputPan.AddAssignment(objname, BaseObject.getSystemOutputChannelNames(), 595, 5, 11, Galritra.Messages.Message.eConnectionControlCodes.RackConfigurationCommit, Message.eEventMode.Normal);
+            AssChannelOpOutputPan.AddAssignment(objname, BaseObject.getSystemOutputChannelNames(0), 1, 0, 0, Galritra.Messages.Message.eConnectionControlCodes.RackConfigurationCommit, Message.eEventMode.Normal);
+            AssChannelOpOutputPan.AddAssignment(objname, BaseObject.getSystemOutputChannelNames(0), 449, 6, 12, Galritra.Messages.Message.eConnectionControlCodes.RackConfigurationCommit, Message.eEventMode.Normal);
+            AssChannelOpOutputPan.AddAssignment(objname, BaseObject.getSystemOutputChannelNames(0), 594, 3, 9, Galritra.Messages.Message.eConnectionControlCodes.RackConfigurationCommit, Message.eEventMode.Normal);
+            AssChannelOpOutputPan.AddAssignment(objname, BaseObject.getSystemOutputChannelNames(0), 593, 4, 10, Galritra.Messages.Message.eConnectionControlCodes.RackConfigurationCommit, Message.eEventMode.Normal);
+            AssChannelOpOutputPan.AddAssignment(objname, BaseObject.getSystemOutputChannelNames(0), 595, 5, 11, Galritra.Messages.Message.eConnectionControlCodes.RackConfigurationCommit, Message.eEventMode.Normal);
             return AssChannelOpOutputPan;
         }
 		public Dictionary<OutputPanSvIds, CommandHandler> SvFunctionMap = new Dictionary<OutputPanSvIds, CommandHandler>();

@@ -543,7 +543,7 @@ namespace Galritra.Objects
         private delegate void UpdateSingleEqStatus(UserControl r, int objtype, SingleEqSvIds SvID);
 
         #endregion Private Members
-        public Dictionary<UInt16, assignmentEqSet> eqAssignements;
+        public Dictionary<UInt16, AssignmentSet> eqAssignements;
 
         public System.Windows.Window eq_wnd;
 

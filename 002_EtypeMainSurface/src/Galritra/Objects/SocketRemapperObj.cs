@@ -67,8 +67,8 @@ namespace Galritra.Objects
 
         public delegate void CommandHandler(StateVariableIDs.SocketMapperSvIDs SvID);
         private delegate void UpdateSingleSRMStatus(UserControl r, int objtype, StateVariableIDs.SocketMapperSvIDs SvID);
-        private BaseObject.eMegCommsRackTypes CurrentRack1 = Galritra.BaseObject.eMegCommsRackTypes.eNotFitted;
-        private BaseObject.eMegCommsRackTypes CurrentRack2 = Galritra.BaseObject.eMegCommsRackTypes.eNotFitted;
+        private BaseObject.eMegCommsRackTypes CurrentRack1 = BaseObject.eMegCommsRackTypes.eNotFitted;
+        private BaseObject.eMegCommsRackTypes CurrentRack2 = BaseObject.eMegCommsRackTypes.eNotFitted;
         private String[] InputStringsRack1 = BaseObject.SystemInputSocketNames;
         private String[] OutputStringsRack1 = BaseObject.SystemOutPutSocketNames;
         private String[] InputStringsRack2 = BaseObject.SystemInputSocketNames;
@@ -190,7 +190,7 @@ namespace Galritra.Objects
 
             switch (MyDm.Rack1Present)
             {
-                case Galritra.BaseObject.eMegCommsRackTypes.eNotFitted:
+                case BaseObject.eMegCommsRackTypes.eNotFitted:
                     break;
                 case BaseObject.eMegCommsRackTypes.eAnalogue:
                     break;
@@ -201,28 +201,28 @@ namespace Galritra.Objects
                 case BaseObject.eMegCommsRackTypes.eDante:
                     break;
                 case BaseObject.eMegCommsRackTypes.eMadi512:
-                    InputStringsRack1 = Galritra.BaseObject.SystemInputMadiSocketNames;
-                    OutputStringsRack1 = Galritra.BaseObject.SystemOutPutMadiSocketNames;
+                    InputStringsRack1 = BaseObject.SystemInputMadiSocketNames;
+                    OutputStringsRack1 = BaseObject.SystemOutPutMadiSocketNames;
                     break;
                 case BaseObject.eMegCommsRackTypes.eSlot8:
                     break;
                 case BaseObject.eMegCommsRackTypes.eAes16:
-                    InputStringsRack1 = Galritra.BaseObject.SystemInputAesSocketNames;
-                    OutputStringsRack1 = Galritra.BaseObject.SystemOutPutAesSocketNames;
+                    InputStringsRack1 = BaseObject.SystemInputAesSocketNames;
+                    OutputStringsRack1 = BaseObject.SystemOutPutAesSocketNames;
                     break;
                 case BaseObject.eMegCommsRackTypes.eDante64:
-                    InputStringsRack1 = Galritra.BaseObject.SystemInputDanteSocketNames;
-                    OutputStringsRack1 = Galritra.BaseObject.SystemOutPutDanteSocketNames;
+                    InputStringsRack1 = BaseObject.SystemInputDanteSocketNames;
+                    OutputStringsRack1 = BaseObject.SystemOutPutDanteSocketNames;
                     break;
                 default:
-                    InputStringsRack1 = Galritra.BaseObject.SystemInputSocketNames;
-                    OutputStringsRack1 = Galritra.BaseObject.SystemOutPutSocketNames;
+                    InputStringsRack1 = BaseObject.SystemInputSocketNames;
+                    OutputStringsRack1 = BaseObject.SystemOutPutSocketNames;
                     break;
             }
 
             switch (MyDm.Rack2Present)
             {
-                case Galritra.BaseObject.eMegCommsRackTypes.eNotFitted:
+                case BaseObject.eMegCommsRackTypes.eNotFitted:
                     break;
                 case BaseObject.eMegCommsRackTypes.eAnalogue:
                     break;
@@ -233,22 +233,22 @@ namespace Galritra.Objects
                 case BaseObject.eMegCommsRackTypes.eDante:
                     break;
                 case BaseObject.eMegCommsRackTypes.eMadi512:
-                    InputStringsRack2 = Galritra.BaseObject.SystemInputMadiSocketNames;
-                    OutputStringsRack2 = Galritra.BaseObject.SystemOutPutMadiSocketNames;
+                    InputStringsRack2 = BaseObject.SystemInputMadiSocketNames;
+                    OutputStringsRack2 = BaseObject.SystemOutPutMadiSocketNames;
                     break;
                 case BaseObject.eMegCommsRackTypes.eSlot8:
                     break;
                 case BaseObject.eMegCommsRackTypes.eAes16:
-                    InputStringsRack2 = Galritra.BaseObject.SystemInputAesSocketNames;
-                    OutputStringsRack2 = Galritra.BaseObject.SystemOutPutAesSocketNames;
+                    InputStringsRack2 = BaseObject.SystemInputAesSocketNames;
+                    OutputStringsRack2 = BaseObject.SystemOutPutAesSocketNames;
                     break;
                 case BaseObject.eMegCommsRackTypes.eDante64:
-                    InputStringsRack2 = Galritra.BaseObject.SystemInputDanteSocketNames;
-                    OutputStringsRack2 = Galritra.BaseObject.SystemOutPutDanteSocketNames;
+                    InputStringsRack2 = BaseObject.SystemInputDanteSocketNames;
+                    OutputStringsRack2 = BaseObject.SystemOutPutDanteSocketNames;
                     break;
                 default:
-                    InputStringsRack2 = Galritra.BaseObject.SystemInputSocketNames;
-                    OutputStringsRack2 = Galritra.BaseObject.SystemOutPutSocketNames;
+                    InputStringsRack2 = BaseObject.SystemInputSocketNames;
+                    OutputStringsRack2 = BaseObject.SystemOutPutSocketNames;
                     break;
             }
         }

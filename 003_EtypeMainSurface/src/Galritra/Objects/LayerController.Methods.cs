@@ -1109,7 +1109,7 @@ namespace Galritra.Objects
                                         GEQ_startingnumber = CurrentOutputStripIndex;
                                         if (SelectedIndex == 255)
                                             SelectedIndex = 0;
-                                        GEQ_Selectedswitch = (int)SelectedIndex;
+                                        GEQ_Selectedswitch = SelectedIndex;
                                         DisableFaders();
                                         foreach (CustomHardware customColumn in CustomHardwareList)
                                         {
@@ -1133,7 +1133,7 @@ namespace Galritra.Objects
                                             Thread.Sleep(10);
                                             ushort currentStrip =
                                                 (ushort)(CurrentOutputStripIndex + SelectedIndex);
-                                            MainSurfaceDm.GEQExtendedWnd.ShiftGEQWindowPosition(MainScreen.GEQWindowOnScreen,
+                                            MySurfaceDM.GEQExtendedWnd.ShiftGEQWindowPosition(MainScreen.GEQWindowOnScreen,
                                                 true, currentStrip);
                                         });
                                 }
@@ -1161,7 +1161,7 @@ namespace Galritra.Objects
                                     }
                                     MySurfaceDM.GEQExtendedWnd.Dispatcher.Invoke(() =>
                                     {
-                                        MainSurfaceDm.GEQExtendedWnd.ShiftGEQWindowPosition(MainScreen.GEQWindowOffScreen, false, 0);
+                                        MySurfaceDM.GEQExtendedWnd.ShiftGEQWindowPosition(MainScreen.GEQWindowOffScreen, false, 0);
                                     });
                                 }
                             }
@@ -1548,7 +1548,7 @@ namespace Galritra.Objects
                             VcaLayerActive = false;
                             MySurfaceDM.GoToUsed = true;
                             
-                            var localMapping = ((MainObj)Parent).I_O_MappingObj;
+                            var localMapping = ((MainSurfaceDm)Parent).I_O_MappingObj;
 
                             ushort arg = GoToLayerSv.Data;
                             // Targets below MaxInputChannels are mapped through the I/O mapping;

@@ -5,6 +5,7 @@ using Galritra.Data;
 using Galritra.Messages;
 using System.Windows.Threading;
 using Etype_MainSurface;
+using static Etype_MainSurface.Splash;
 
 
 namespace Galritra.Objects

@@ -323,7 +323,7 @@ namespace Galritra.Objects
                     {
                         //Top level controls for input channels on the left h/s screen
 
-                        Galritra.Etype_MainSurface.TopControls TopControls = MySurfaceDM.MyMultiChannelWindow.myStripController.SingleTopControl(SelectedChannel);
+                        Etype_MainSurface.TopControls TopControls = MySurfaceDM.MyMultiChannelWindow.myStripController.SingleTopControl(SelectedChannel);
 
                         if ((MySurfaceDM.inputgainwnd_left != null) && (MySurfaceDM.inputgainwnd_left.IsShown) || (MySurfaceDM.inputgainwnd_right != null) && (MySurfaceDM.inputgainwnd_right.IsShown))
                         {
@@ -354,7 +354,7 @@ namespace Galritra.Objects
                             // Bus sends are not refreshed when the pair is a stereo slave.
                             if (InputSelectMapping.GetStereoMode((ushort)(AbsoluteChannel / 2)) != ChannelModeStatusFlags.StereoSlave)
                             {
-                                Galritra.Etype_MainSurface.MiddleControls MiddleControls = MySurfaceDM.MyMultiChannelWindow.myStripController.SingleMiddleControl(AbsoluteChannel);
+                                Etype_MainSurface.MiddleControls MiddleControls = MySurfaceDM.MyMultiChannelWindow.myStripController.SingleMiddleControl(AbsoluteChannel);
                                 MiddleControls.UpdateBusesToSelectedIndex(SelectedChannel, AbsoluteChannel);
                             }
                         }
@@ -365,7 +365,7 @@ namespace Galritra.Objects
                         {
                             if (InputSelectMapping.GetStereoMode((ushort)(SelectedChannel / 2)) != ChannelModeStatusFlags.StereoSlave)
                             {
-                                Galritra.Etype_MainSurface.BottomControls BottomControls = MySurfaceDM.MyMultiChannelWindow.myStripController.SingleBottomControl(AbsoluteChannel);
+                                Etype_MainSurface.BottomControls BottomControls = MySurfaceDM.MyMultiChannelWindow.myStripController.SingleBottomControl(AbsoluteChannel);
                                 BottomControls.UpdatePan();
                             }
                         }
@@ -377,7 +377,7 @@ namespace Galritra.Objects
                         {
                             // The GEQ settings library is collapsed before the window moves to the
                             // new bus.
-                            Galritra.Etype_MainSurface.SettingsLibView.CollapseSettingsLib(
+                            Etype_MainSurface.SettingsLibView.CollapseSettingsLib(
                                SettingsLibItem.Types.GRAPHIC_EQUALIZER, MySurfaceDM.GEQExtendedWnd.Dispatcher);
                             MySurfaceDM.GEQExtendedWnd.SetToSelectedIndex(SelectedChannel);
                         }
@@ -421,7 +421,7 @@ namespace Galritra.Objects
 
                         if ((MySurfaceDM.matrixextendwnd_left != null) && (MySurfaceDM.matrixextendwnd_left.IsShown) || (MySurfaceDM.matrixextendwnd_right != null) && (MySurfaceDM.matrixextendwnd_right.IsShown))
                         {
-                            Galritra.Etype_MainSurface.MiddleControlsOutputChannels MiddleControls = MySurfaceDM.MyMultiChannelWindow.myStripController.SingleMiddleControlOutput(SelectedChannel);
+                            Etype_MainSurface.MiddleControlsOutputChannels MiddleControls = MySurfaceDM.MyMultiChannelWindow.myStripController.SingleMiddleControlOutput(SelectedChannel);
                             MiddleControls.UpdateBusesToSelectedIndex(SelectedChannel);
                         }
 
@@ -430,7 +430,7 @@ namespace Galritra.Objects
 
                         if (PanDone == false)
                         {
-                            Galritra.Etype_MainSurface.BottomControlsOutputChannels bottomControlOp = MySurfaceDM.MyMultiChannelWindow.myStripController.SingleBottomControlOutput(SelectedChannel);
+                            Etype_MainSurface.BottomControlsOutputChannels bottomControlOp = MySurfaceDM.MyMultiChannelWindow.myStripController.SingleBottomControlOutput(SelectedChannel);
                             if (MySurfaceDM.OutPutExtWindow.Data != 255)
                             {
                                 bottomControlOp.UpdatePanLeftRightToSelectedIndex(SelectedChannel);

@@ -890,7 +890,7 @@ namespace Galritra.Objects
 
         private void NoGEQLayerAction()
         {
-            ShiftGEQWindowPosition(MainScreen.GEQWindowOffScreen, false);
+            ShiftGEQWindowPosition(MainScreen.GEQWindowOffScreen, false, 0);
         }
 
         private void customMultiLayerAction()

@@ -728,7 +728,7 @@ namespace Galritra.Objects
             {
                 case LayerLibItem.Libitem.Types.InputChannel:     // Input Channels                                                         
                     {
-                        TopControls MyTopControl = MySurfaceDM.MyMultiChannelWindow.CustomStripController.SingleTopControl(MySurfaceDM.MyMultiChannelWindow.CustomStripController.GetStripChannelIndex(CH_NUMBER));
+                        TopControls MyTopControl = MySurfaceDM.MyMultiChannelWindow.CustomStripController.SingleTopControl(MySurfaceDM.MyMultiChannelWindow.CustomStripController.GetStripChannelIndex(CH_NUMBER, true));
 
                         if (MySurfaceDM.inputgainwnd_left != null || MySurfaceDM.inputgainwnd_right != null)
                         {
@@ -756,7 +756,7 @@ namespace Galritra.Objects
                         {
                             if ((MySurfaceDM.busextendwnd_left?.IsShown == true) || (MySurfaceDM.busextendwnd_right?.IsShown == true))
                             {
-                                MiddleControls MyMiddleControl = MySurfaceDM.MyMultiChannelWindow.CustomStripController.SingleMiddleControl(MySurfaceDM.MyMultiChannelWindow.CustomStripController.GetStripChannelIndex(CH_NUMBER));
+                                MiddleControls MyMiddleControl = MySurfaceDM.MyMultiChannelWindow.CustomStripController.SingleMiddleControl(MySurfaceDM.MyMultiChannelWindow.CustomStripController.GetStripChannelIndex(CH_NUMBER, true));
                                 if (InputSelectMapping.GetStereoMode((ushort)(CH_NUMBER / 2)) != ChannelModeStatusFlags.SingleChannel)
                                     MyMiddleControl.UpdateBusesToSelectedIndex(CH_NUMBER, CH_NUMBER);
                             }
@@ -765,7 +765,7 @@ namespace Galritra.Objects
                         {
                             if (MySurfaceDM.InputPanWnd.IsShown == true)
                             {
-                                BottomControls MyBottomControl = MySurfaceDM.MyMultiChannelWindow.CustomStripController.SingleBottomControl(MySurfaceDM.MyMultiChannelWindow.CustomStripController.GetStripChannelIndex(CH_NUMBER));
+                                BottomControls MyBottomControl = MySurfaceDM.MyMultiChannelWindow.CustomStripController.SingleBottomControl(MySurfaceDM.MyMultiChannelWindow.CustomStripController.GetStripChannelIndex(CH_NUMBER, true));
                                 if (InputSelectMapping.GetStereoMode((ushort)(CH_NUMBER / 2)) != ChannelModeStatusFlags.SingleChannel)
                                 {
                                     MyBottomControl.UpdatePan();

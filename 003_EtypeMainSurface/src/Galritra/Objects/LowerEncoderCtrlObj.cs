@@ -700,7 +700,7 @@ namespace Galritra.Objects
                                     System.Windows.Media.VisualBrush vb = new System.Windows.Media.VisualBrush();
                                     vb.Visual = (System.Windows.Media.Visual)tc.TopControls_DynamicsControl.GateGridControl();
 
-                                    ((MainSurfaceDm)MyDeviceManager).dynext.DynamicsLargeCtrl.SetGateGridVisual((System.Windows.Media.Brush)vb);
+                                    ((MainSurfaceDm)MyDeviceManager).dynext.DynamicsLargeCtrl.SetGateGridVisual(vb);
                                 }
                             }
                             break;

@@ -1116,7 +1116,7 @@ namespace Galritra.Objects
                     {
                         if (CurrentSocketIsInput_Property)
                         {
-                            PatchNumber = RevConvertAuxInputPatch((ushort)(SocketNo - 1));
+                            PatchNumber = (ushort)RevConvertAuxInputPatch((ushort)(SocketNo - 1));
                         }
                         else
                         {
