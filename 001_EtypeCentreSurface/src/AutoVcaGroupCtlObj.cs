@@ -273,7 +273,7 @@ namespace Etype_CentreSurface
         /// </summary>
         //==================================================================
         public static cSvDataTable[] SvIdInitTable = new cSvDataTable[]{
-        new cSvDataTable((int)StateVariableAutoIDs.AutoVcaCtrlGroupIDs.ChannelNameSv, 6, "ChannelNameSv", (AutoStateVars.eAutomationReplaytypes)((UInt16)AutoStateVars.eAutomationReplaytypes.RecallWithCue), true),
+        new cSvDataTable((int)StateVariableAutoIDs.AutoVcaCtrlGroupIDs.ChannelNameSv, 6, "ChannelNameSv", (AutoStateVars.eAutomationReplaytypes)(AutoStateVars.eAutomationReplaytypes.RecallWithCue), true),
         };
     }
 }

@@ -81,9 +81,9 @@ namespace Etype_CentreSurface
                             // BlockZero means recall the whole dynamics item. Selecting both gate
                             // and compressor is treated the same way, so a null tag list recalls
                             // every element.
-                            bool getAll = (recallOptionMask & (uint)DspFx.BlockZero) != 0;
-                            bool getGate = (recallOptionMask & (uint)DspFx.Gate) != 0;
-                            bool getComp = (recallOptionMask & (uint)DspFx.Compressor) != 0;
+                            bool getAll = (recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.BlockZero) != 0;
+                            bool getGate = (recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.IpDynamicsGate) != 0;
+                            bool getComp = (recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.IpDynamicsComp) != 0;
                             if (getGate && getComp)
                                 getAll = true;
 
@@ -117,21 +117,21 @@ namespace Etype_CentreSurface
                     // BlockZero recalls every effect unit. Otherwise only the units whose bits are
                     // set in the mask are recalled. The single FX unit is recalled only under
                     // BlockZero.
-                    if ((recallOptionMask & (uint)DspFx.BlockZero) != 0) //do the csu
+                    if ((recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.BlockZero) != 0) //do the csu
                     {
                         AutoSingleFxUnitManager[channelNumber - 1].RecallLibraryItem(libPath, fileNameStem, BaseObject.SingleFxUnitName);
                     }
                     // Reverb, chorus and delay each run when BlockZero or their own bit is set, so
                     // several units can be recalled in one call.
-                    if ((recallOptionMask & (uint)DspFx.BlockZero) > 0 || (recallOptionMask & (uint)DspFx.Reverb) != 0 ) //do the reverb
+                    if ((recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.BlockZero) > 0 || (recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.FxReverb) != 0 ) //do the reverb
                     {
                         AutoFxReverbUnitManager[channelNumber - 1].RecallLibraryItem(libPath, fileNameStem, BaseObject.SingleFxReverbName);
                     }
-                    if ((recallOptionMask & (uint)DspFx.BlockZero) > 0 || (recallOptionMask & (uint)DspFx.Chorus) != 0) //do the chorus
+                    if ((recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.BlockZero) > 0 || (recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.FxModulation) != 0) //do the chorus
                     {
                         AutoFxModulationUnitManager[channelNumber - 1].RecallLibraryItem(libPath, fileNameStem, BaseObject.SingleFxModulationName);
                     }
-                    if ((recallOptionMask & (uint)DspFx.BlockZero) > 0 || (recallOptionMask & (uint)DspFx.Delay) != 0) //do the delay
+                    if ((recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.BlockZero) > 0 || (recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.FxDelay) != 0) //do the delay
                     {
                         AutoFxDelayUnitManager[channelNumber - 1].RecallLibraryItem(libPath, fileNameStem, BaseObject.SingleFxDelayName);
                     }
@@ -356,24 +356,24 @@ namespace Etype_CentreSurface
 
                                     // Add the output mode ripple object
                                     allPassed &= AddRippleParameter(
-                                        197u + AudioDeviceNodeOutputOffset,
-                                        StaticCueData.ChannelType.MAIN_INPUT,
-                                        AutoAudioDeviceManager,
-                                        dataList);
+                                        nodeArrayOffset: 197u + AudioDeviceNodeOutputOffset,
+                                        nodeType: StaticCueData.ChannelType.MAIN_INPUT,
+                                        autoMgr: AutoAudioDeviceManager,
+                                        paramList: dataList);
 
                                     // Add dynamic output mode ripple object
                                     allPassed &= AddRippleParameter(
-                                        71u + AudioDeviceNodeOutputOffset * 2,
-                                        StaticCueData.ChannelType.MAIN_INPUT,
-                                        AutoAudioDeviceManager,
-                                        dataList);
+                                        nodeArrayOffset: 71u + AudioDeviceNodeOutputOffset * 2,
+                                        nodeType: StaticCueData.ChannelType.MAIN_INPUT,
+                                        autoMgr: AutoAudioDeviceManager,
+                                        paramList: dataList);
 
                                     // Add graphic EQ output mode ripple object which will be at next node offset
                                     allPassed &= AddRippleParameter(
-                                        72u + AudioDeviceNodeOutputOffset * 2,
-                                        StaticCueData.ChannelType.MAIN_INPUT,
-                                        AutoAudioDeviceManager,
-                                        dataList);
+                                        nodeArrayOffset: 72u + AudioDeviceNodeOutputOffset * 2,
+                                        nodeType: StaticCueData.ChannelType.MAIN_INPUT,
+                                        autoMgr: AutoAudioDeviceManager,
+                                        paramList: dataList);
                                 }
                             }
                         }

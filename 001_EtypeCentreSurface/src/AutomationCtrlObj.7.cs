@@ -163,21 +163,21 @@ namespace Etype_CentreSurface
         }
 
         /// <summary>
-        /// Builds one ripple parameter from the live value of SViD on the given automation object
-        /// and appends it to SourceParameterList. Returns false and appends nothing if the tag
+        /// Builds one ripple parameter from the live value of nodeArrayOffset on the given automation object
+        /// and appends it to paramList. Returns false and appends nothing if the tag
         /// lookup, construction or live read throws.
         /// </summary>
-        private bool AddRippleParameter(uint SViD, StaticCueData.ChannelType channelType, Galritra.Objects.AutomationSurfaceObject automationObj,
-            List<Galritra.Objects.CueRippleParam> SourceParameterList)
+        private bool AddRippleParameter(uint nodeArrayOffset, StaticCueData.ChannelType nodeType, Galritra.Objects.AutomationSurfaceObject autoMgr,
+            List<Galritra.Objects.CueRippleParam> paramList)
         {
             bool ReturnOk = false;
             try
             {
-                string tag = automationObj.GetAutoXmlTagFromSVid(SViD);
-                Galritra.Objects.CueRippleParam SourceRipple = new Galritra.Objects.CueRippleParam(SViD, tag, channelType);
+                string tag = autoMgr.GetAutoXmlTagFromSVid(nodeArrayOffset);
+                Galritra.Objects.CueRippleParam SourceRipple = new Galritra.Objects.CueRippleParam(nodeArrayOffset, tag, nodeType);
                 // Read current state variable value, and save it in the appropriate variable.
-                SourceRipple.AudioDataValue = automationObj.GetLiveData(SourceRipple.ParamSViD);
-                SourceParameterList.Add(SourceRipple);
+                SourceRipple.AudioDataValue = autoMgr.GetLiveData(SourceRipple.ParamSViD);
+                paramList.Add(SourceRipple);
                 ReturnOk = true;
             }
             catch (Exception error)

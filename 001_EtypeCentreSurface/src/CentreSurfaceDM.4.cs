@@ -273,7 +273,7 @@ namespace Etype_CentreSurface
                   {
                     // The handler receives CurrentHandle, the next free handle, rather than the
                     // handle of the message's target.
-                    handler(CurrentHandle, eStateVariableManagerType.Surface, svID);
+                    handler(CurrentHandle, new EventArgs.SvEventArgs(svID));
                   });
                 }
               }
@@ -292,7 +292,7 @@ namespace Etype_CentreSurface
                 {
                   ExecuteOnDispatcherThread(() =>
                   {
-                    handler(CurrentHandle, eStateVariableManagerType.Surface, smsvID);
+                    handler(CurrentHandle, new EventArgs.SvEventArgs(smsvID));
                   });
                 }
               }

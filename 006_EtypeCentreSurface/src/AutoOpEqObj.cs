@@ -553,7 +553,7 @@ namespace Etype_CentreSurface
         public void StoreCue(StaticCueData.CueSaveType saveType)
         {
             // Passes cInput as the channel type, the same value StoreLibraryItem uses below.
-            StoreCueItem(saveType, SvMap, (StaticCueData.ChannelType)ChannelType.cInput);
+            StoreCueItem(saveType, SvMap, StaticCueData.ChannelType.Input);
         }
         /// <summary>
         /// This method recalls a library item and parses the resultant data to the 
@@ -583,7 +583,7 @@ namespace Etype_CentreSurface
         public void StoreLibraryItem(string fileLocation, string fileNameStem)
         {
             // called when cue system is going to store the Cue data. 
-            ChannelType channelType = ChannelType.cInput;// Any channel will do  just need the count.
+            StaticCueData.ChannelType channelType = StaticCueData.ChannelType.Input;// Any channel will do  just need the count.
             StoreLibraryItem(SvMap, (StaticCueData.ChannelType)channelType, fileLocation, fileNameStem, null);
         }
 

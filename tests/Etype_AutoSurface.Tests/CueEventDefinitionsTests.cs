@@ -12,8 +12,7 @@ namespace Etype_AutoSurface.Tests
     /// The cue event definitions the program falls back to when no override file exists: the
     /// embedded copy that xmlCueEvents reads (assembly name + ".CueEventDefinitions.xml"), checked
     /// against the rules CueEventDefList applies when it builds the definitions. (Under Mono
-    /// Environment.SystemDirectory is empty, so xmlCueEvents itself cannot run here, and
-    /// CueEventDef holds a PresentationCore Color.)
+    /// Environment.SystemDirectory is empty, so xmlCueEvents itself cannot run here.)
     /// </summary>
     public class CueEventDefinitionsTests
     {

@@ -2074,11 +2074,11 @@ namespace Galritra.Objects
                                 {
                                     var DisplayIndex1 = (ushort) ( MaxInputChannels + MaxOutputChannels +
                                                                    NumberOfExtraSlots + MaxMixChannels);
-                                    SpoofSwitch tempSel1 = new SpoofSwitch(((MainSurfaceDm) MyDeviceManager).LayerController);
-                                    tempSel1.SetServer(((MainSurfaceDm)MyDeviceManager).LayerController.Handle, (ushort)StateVariableIDs.SwitchCtrl.LayerSelect, Handle);
-                                    tempSel1.Data = (byte)DisplayIndex1;
-                                    tempSel1.SpoofData();
-                                    tempSel1.SendSpoof();
+                                    SpoofSwitch tempSel3 = new SpoofSwitch(((MainSurfaceDm) MyDeviceManager).LayerController);
+                                    tempSel3.SetServer(((MainSurfaceDm)MyDeviceManager).LayerController.Handle, (ushort)StateVariableIDs.SwitchCtrl.LayerSelect, Handle);
+                                    tempSel3.Data = (byte)DisplayIndex1;
+                                    tempSel3.SpoofData();
+                                    tempSel3.SendSpoof();
                                     break;
                                 }
 
