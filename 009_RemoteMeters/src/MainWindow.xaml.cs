@@ -12,7 +12,6 @@ using System.Windows.Input;
 using System.Net.NetworkInformation;
 using System.Windows.Threading;
 using System.Windows.Media.Effects;
-using Galritra.Properties;
 using Galritra.Objects;
 using Galritra;
 using Galritra.Messages;
@@ -36,7 +35,7 @@ namespace RemoteMeters {
         public ObservableCollection<CueName> CueNames;
         static string LocalMachineName;
 
-        public ListNetworkComputers.NetworkBrowser NetworkObjects = null;
+        public ConsoleLauncher.NetworkBrowser NetworkObjects = null;
         /// <summary>
         /// 1 is pre fader, 2 is insert and 3 is post fader, as the three buttons set it. 3 matches
         /// Post Fader being highlighted at start.
@@ -746,13 +745,13 @@ namespace RemoteMeters {
         public void ScanforNetworkDevices()
         {
             ComputerNames = new List<ComputerName>();
-            NetworkObjects = new ListNetworkComputers.NetworkBrowser();
+            NetworkObjects = new ConsoleLauncher.NetworkBrowser();
             EcoMixerSelect.Items.Clear();
             try
             {
 
                 string LocalComputerName = System.Net.Dns.GetHostName().ToLower();
-                List<IPHostEntry> computers = ListNetworkComputers.NetworkBrowser.GetLocalNetworkComputers();
+                List<IPHostEntry> computers = ConsoleLauncher.NetworkBrowser.GetLocalNetworkComputers();
 
 
                 foreach (IPHostEntry computer in computers)

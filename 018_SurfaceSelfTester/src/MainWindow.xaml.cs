@@ -1,5 +1,5 @@
 using Galritra.Objects;
-using ListNetworkComputers;
+using ConsoleLauncher;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -63,6 +63,10 @@ namespace System.Windows.Controls
     {
     }
 
+    public class ComboBox : Selector
+    {
+    }
+
     public class TextBox : TextBoxBase
     {
     }
@@ -139,6 +143,17 @@ namespace System.Windows.Controls.Primitives
     }
 
     public abstract class RangeBase : Control
+    {
+    }
+}
+
+namespace System.Windows.Shapes
+{
+    public abstract class Shape : FrameworkElement
+    {
+    }
+
+    public sealed class Rectangle : Shape
     {
     }
 }

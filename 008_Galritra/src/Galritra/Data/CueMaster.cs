@@ -833,6 +833,8 @@ namespace Galritra.Data
                         // with CurrentCueLocation.
                         eType.ModifyCurrentSnapshot(System.IO.Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), eType.CurrentCueLocation, string.Empty), channelName, node, variable, data, channelType);
                         break;
+                    case CueSaveType.SaveLibrary:
+                    case CueSaveType.SaveRipple:
                     case CueSaveType.SaveEntryNotSptBackup:
                     case CueSaveType.SaveEditNotSptBackup:
                         eType.ModifyEtype(channelName, fxElementName, node, variable, data, channelType);

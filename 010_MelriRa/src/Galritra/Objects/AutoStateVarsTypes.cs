@@ -22,6 +22,10 @@ namespace Galritra.Objects
         /// from plain gains in the same table.
         /// </summary>
         AutoSvCounter,
-        AutoSvGroupLevel
+        AutoSvGroupLevel,
+        /// <summary>
+        /// Gain rows kept apart from plain gains; built as gain state variables too.
+        /// </summary>
+        AutoSvGain10
     }
 }

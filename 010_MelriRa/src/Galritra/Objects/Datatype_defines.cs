@@ -1298,7 +1298,7 @@ namespace Galritra.Objects
         /// <param name="OnChange">Flag to indicate that a notification needs to be sent</param>
         /// <param name="ReplayMask">Mask to determine how the virtual channel should be replayed</param>
         /// <param name="automationFlag">Flag to indicate if the notification is a result of automation</param>
-        public virtual void NotifySubscriber(bool OnChange, ulong ReplayMask = 0, bool automationFlag = true)
+        public virtual void NotifySubscriber(bool OnChange = true, ulong ReplayMask = 0, bool automationFlag = true)
         {
         }
 
@@ -1308,7 +1308,7 @@ namespace Galritra.Objects
         /// <param name="subscriberSvID">Server variable Id of the requestor</param>
         /// <param name="subscriberHandle">Handle of the requestor</param>
         /// <param name="subscriberServerID">Server Id of the requestor</param>
-        public void SubscribeTo(UInt16 subscriberSvID, UInt16 subscriberHandle, Messages.Message.eServerIDs subscriberServerID)
+        public void SubscribeTo(UInt16 subscriberSvID, UInt16 subscriberHandle, Messages.Message.eServerIDs subscriberServerID = Messages.Message.eServerIDs.AudioServeID)
         {
             // Duplicates are not checked, so subscribing twice with the same ids adds two entries,
             // and each gets its own message.

@@ -527,7 +527,7 @@ namespace Galritra.Objects
 
         public float DefaultData { get; set; }
 
-        public StateVarsDegree(float initValue, bool Resetable = false, bool AutomationSafe = false)
+        public StateVarsDegree(float initValue = 0, bool Resetable = false, bool AutomationSafe = false)
         {
             this.DefaultData = this.Data = initValue;
             this.DefaultsResetable = Resetable;
@@ -995,7 +995,7 @@ namespace Galritra.Objects
 
         public float DefaultData { get; set; }
 
-        public StateVarsPercentage(float initValue, bool Resetable = false, bool AutomationSafe = false)
+        public StateVarsPercentage(float initValue = 0, bool Resetable = false, bool AutomationSafe = false)
         {
             this.DefaultData = this.Data = initValue;
             this.DefaultsResetable = Resetable;

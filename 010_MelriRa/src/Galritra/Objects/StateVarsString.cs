@@ -9,7 +9,7 @@ namespace Galritra.Objects
     /// </summary>
     public class StateVarsString : StateVars
     {
-        public StateVarsString(String initValue, bool Resetable = false, bool AutomationSafe = false)
+        public StateVarsString(String initValue = "", bool Resetable = false, bool AutomationSafe = false)
         {
             // Current and default start equal, so a restore before any change gives back the
             // initial value.

@@ -7,7 +7,32 @@ namespace Galritra.Objects
     /// </summary>
     public class StateVarsSwitch : StateVars
     {
-        public StateVarsSwitch(byte initValue, bool Resetable = false, bool AutomationSafe = false)
+        /// <summary>
+        /// Pair modes of an input channel, numbered as StateVariableIDs.InputChannelModes.
+        /// </summary>
+        public enum ModeValues : byte
+        {
+            OFF = 0,
+            LINK = 1,
+            STW = 2,
+            TalkBack = 4,
+            B_INTO_ASTW = 5,
+            A_INTO_BSTW = 6,
+            B_INTO_ALINK = 7,
+            A_INTO_BLINK = 8,
+            TalkBack_from_E1B1_Cards = 9,
+            PhonesTalkBack_from_E1B1_Cards = 10
+        }
+
+        /// <summary>
+        /// Values of an instance request switch; the cleared switch is free to be used again.
+        /// </summary>
+        public enum InstanceRequests : byte
+        {
+            INSTANCE_UNAVAILABLE
+        }
+
+        public StateVarsSwitch(byte initValue = 0, bool Resetable = false, bool AutomationSafe = false)
         {
             // Current and default start equal, so a restore before any change gives back the
             // initial value.

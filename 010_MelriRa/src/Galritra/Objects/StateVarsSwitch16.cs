@@ -9,7 +9,7 @@ namespace Galritra.Objects
     /// </summary>
     public class StateVarsSwitch16 : StateVars
     {
-        public StateVarsSwitch16(UInt16 initValue, bool Resetable = false, bool AutomationSafe = false)
+        public StateVarsSwitch16(UInt16 initValue = 0, bool Resetable = false, bool AutomationSafe = false)
         {
             // Current and default start equal, so a restore before any change gives back the
             // initial value.

@@ -8,7 +8,7 @@ namespace Galritra.Objects
     /// </summary>
     public class StateVarsTime : StateVars
     {
-        public StateVarsTime(float initValue, bool Resetable = false, bool AutomationSafe = false)
+        public StateVarsTime(float initValue = 0, bool Resetable = false, bool AutomationSafe = false)
         {
             // Current and default start equal, so a restore before any change gives back the
             // initial value.

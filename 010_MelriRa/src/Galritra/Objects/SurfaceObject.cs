@@ -123,6 +123,33 @@ namespace Galritra.Objects
         }
 
         /// <summary>
+        /// Subscribes or unsubscribes the SV that getSV gives for the message's surface SV ID;
+        /// the object's own override handles its data messages.
+        /// </summary>
+        public override ushort EntryPointMessage(Message message)
+        {
+            try
+            {
+                switch (message.MessageType)
+                {
+                    case Message.eMsgType.SubscribeDestination:
+                        var subSvMsg = (SurfaceSubscriptionMsg)message;
+                        getSV(subSvMsg.SurfaceSubscriberSvID).SubscribeTo(subSvMsg.AudioSubscriberSvID, subSvMsg.AudioSubscriberHandle, subSvMsg.AudioServerID, false);
+                        break;
+                    case Message.eMsgType.UnSubscribeDestination:
+                        var unSubSvMsg = (SurfaceUnSubscribeMsg)message;
+                        getSV(unSubSvMsg.SurfaceSubscriberSvID).UnSubscribe(unSubSvMsg.AudioSubscriberSvID, unSubSvMsg.SurfaceSubscriberHandle, unSubSvMsg.AudioServerID);
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Write(String.Format("{0} can't subscribe: {1}", Name, ex.Message), ClassSettings.Default.ProcessName);
+            }
+            return 0;
+        }
+
+        /// <summary>
         /// A press, release or move of one of this object's controls.
         /// </summary>
         public virtual void HardwareEvent(byte[] DataBlock, HardwareEventIds HardwareEvent)

@@ -1979,7 +1979,19 @@ namespace Galritra.Objects.StateVariableAuto
         public enum autoPanelSwitchMode
         {
             SWITCH_MODE_TOGGLE,
-            SWITCH_MODE_LED
+            SWITCH_MODE_LED = 4
         }
+        /// <summary>
+        /// The automation controller's own IDs for the panel switches it subscribes to; its
+        /// svFunctionMap handles 0 to 8 in this order.
+        /// </summary>
+        public enum debouncedMenu { MENU = 0 }
+        public enum debouncedBack { BACK = 1 }
+        public enum debouncedCUE { CUE = 2, CUELEDB = 3 }
+        public enum debouncedSTORE { STORE = 4 }
+        public enum debouncedLast { LAST = 5 }
+        public enum debouncedNext { NEXT = 6 }
+        public enum debouncedUpX { UPX = 7 }
+        public enum debouncedDownX { DOWNX = 8 }
 }
 }

@@ -3,6 +3,12 @@ namespace Galritra.Objects.StateVariablesIds
     public partial class StateVariableIDs
     {
         /// <summary>
+        /// The audio device's block of input channel modes (one InputChannelModes byte per pair),
+        /// the SV 308 "ChannelModeBlockData" of the automation audio device.
+        /// </summary>
+        public const ushort INPUT_CHANNEL_MODES = 308;
+
+        /// <summary>
         /// Channel modes are exchanged by number, so each member's value is part of that exchange.
         /// Only Mono is pinned to 0, and each later member takes the previous value plus one, which
         /// puts PopOutBus at 15. Inserting or reordering members renumbers every mode after that

@@ -1,0 +1,155 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Xml.Linq;
+using Etype_MainSurface;
+using Galritra.Objects;
+using SurfaceSelfTester;
+using Xunit;
+
+namespace SurfaceSelfTester.Tests
+{
+    /// <summary>
+    /// The tester's client against the main surface's real test server on a loopback port.
+    /// </summary>
+    public class TestServerTxTests : IDisposable
+    {
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "selftest" + Guid.NewGuid().ToString("N"));
+        private readonly MainSurfaceDm surface = new MainSurfaceDm();
+        private readonly int port;
+
+        public TestServerTxTests()
+        {
+            Directory.CreateDirectory(dir);
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            TestServerRX server = new TestServerRX(surface, port);
+            new Thread(server.GoRecieveThread) { IsBackground = true }.Start();
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        private TestServerTx Connected()
+        {
+            TestServerTx tx = new TestServerTx(null);
+            for (int i = 0; (i < 50) && (tx.stream == null); i++)
+            {
+                tx.Connect("127.0.0.1", "Hello Left DALRIVIK8", port);
+                if (tx.stream == null)
+                    Thread.Sleep(100);
+            }
+            Assert.NotNull(tx.stream);
+            return tx;
+        }
+
+        [Fact]
+        public void LeftRunInjectsEveryControlAndLogsEachAck()
+        {
+            TestServerTx tx = Connected();
+            string logFile = Path.Combine(dir, "left.xml");
+            tx.SetupFileName(logFile);
+
+            tx.GoReceiveThread();
+
+            HardwareData[] table = MainWindow.MainSurfaceHardware;
+            Assert.Equal(table.Length * 2, surface.Events.Count);
+            // A switch is pressed and released; a fader goes to the top (1023, low byte first) and back.
+            Assert.Equal(BaseObject.HardwareEventIds.HardwareLeftScroll, surface.Events[0].Key);
+            Assert.Equal(new byte[] { 1 }, surface.Events[0].Value);
+            Assert.Equal(new byte[] { 0 }, surface.Events[1].Value);
+            int fader = Array.FindIndex(table, h => h.HardwareType == HardwareDataType.FaderDatatype);
+            Assert.Equal(BaseObject.HardwareEventIds.HardwareFaderEventID_1, surface.Events[2 * fader].Key);
+            Assert.Equal(new byte[] { 0xFF, 0x03 }, surface.Events[2 * fader].Value);
+            Assert.Equal(new byte[] { 0, 0 }, surface.Events[2 * fader + 1].Value);
+            int encoder = Array.FindIndex(table, h => h.HardwareType == HardwareDataType.EncoderDatatype);
+            Assert.Equal(new byte[] { 0xFF, 0xFF }, surface.Events[2 * encoder + 1].Value);
+
+            XElement[] entries = XDocument.Load(logFile).Root.Elements().ToArray();
+            Assert.Equal(table.Length, entries.Length);
+            Assert.Equal("Test0", entries[0].Name.LocalName);
+            Assert.Equal("Scroll Left Switch", (string)entries[0].Element("Name"));
+            Assert.All(entries.SelectMany(e => e.Elements().Skip(1)), m => Assert.Equal("ACK", (string)m.Attribute("Response")));
+        }
+
+        [Fact]
+        public void RunFromFileReplaysTheRecordedMessagesWithTheirCounterpartReplies()
+        {
+            string source = Path.Combine(dir, "source.xml");
+            new XDocument(new XElement("SurfaceTest",
+                new XElement("Test0", new XElement("Name", "Fader 3"),
+                    new XElement("FaderDatatype", new XAttribute("Response", "ACK"),
+                        new XElement("HardwareEventNo", (ushort)BaseObject.HardwareEventIds.HardwareFaderEventID_3), new XElement("Gain", 512))),
+                new XElement("Test1", new XElement("Name", "Slot 1 On Switch"),
+                    new XElement("SwitchDatatype", new XAttribute("Response", "ACK"),
+                        new XElement("HardwareEventNo", (ushort)BaseObject.HardwareEventIds.HardwareOnEventID_1), new XElement("State", 1)))))
+                .Save(source);
+            TestServerTx tx = Connected();
+            tx.doc.read = true;
+            tx.doc.fileName = source;
+            string logFile = Path.Combine(dir, "check.xml");
+            tx.SetupFileName(logFile);
+
+            tx.GoReceiveThread();
+
+            Assert.Equal(2, surface.Events.Count);
+            Assert.Equal(BaseObject.HardwareEventIds.HardwareFaderEventID_3, surface.Events[0].Key);
+            Assert.Equal(new byte[] { 0x00, 0x02 }, surface.Events[0].Value);
+            Assert.Equal(BaseObject.HardwareEventIds.HardwareOnEventID_1, surface.Events[1].Key);
+            XElement[] entries = XDocument.Load(logFile).Root.Elements().ToArray();
+            Assert.Equal(new[] { "Fader 3", "Slot 1 On Switch" }, entries.Select(e => (string)e.Element("Name")));
+            XElement replayed = entries[1].Element("SwitchDatatype");
+            Assert.Equal("ACK", (string)replayed.Attribute("Response"));
+            Assert.Equal("ACK", (string)replayed.Attribute("Expected"));
+            // The replay is one run: the next run is live again.
+            Assert.False(tx.doc.read);
+        }
+
+        [Fact]
+        public void NoServerOnThePortLeavesTheTesterUnconnected()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int freePort = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            TestServerTx tx = new TestServerTx(null);
+
+            tx.Connect("127.0.0.1", "Hello Right DALRIVIK8", freePort);
+
+            Assert.Null(tx.stream);
+        }
+
+        [Fact]
+        public void ARunEndsWhenTheSurfaceGoesAway()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int shortPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+            Thread server = new Thread(() =>
+            {
+                using (TcpClient client = listener.AcceptTcpClient())
+                {
+                    byte[] hello = System.Text.Encoding.ASCII.GetBytes("Hello from ecomixer01 leftmastersurface");
+                    client.GetStream().Write(hello, 0, hello.Length);
+                    client.GetStream().Read(new byte[1024], 0, 1024);
+                }
+                listener.Stop();
+            }) { IsBackground = true };
+            server.Start();
+            TestServerTx tx = new TestServerTx(null);
+            tx.Connect("127.0.0.1", "Hello Left DALRIVIK8", shortPort);
+            tx.SetupFileName(Path.Combine(dir, "short.xml"));
+
+            tx.GoReceiveThread();
+
+            Assert.Null(tx.stream);
+        }
+    }
+}
