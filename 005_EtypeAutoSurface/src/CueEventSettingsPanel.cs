@@ -133,6 +133,15 @@ namespace Etype_AutoSurface
 
         }
 
+        /// <summary>
+        /// Hands the cue list's selected index to the view model's selected-item command.
+        /// </summary>
+        private void OnCueSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (myVM.CommandSelectedItem.CanExecute(CueListCtl.CueList.SelectedIndex))
+                myVM.CommandSelectedItem.Execute(CueListCtl.CueList.SelectedIndex);
+        }
+
         private void MidiEditor_Loaded(object sender, RoutedEventArgs e)
         {
 

@@ -261,6 +261,15 @@ namespace Etype_AutoSurface
             return item;
         }
 
+        /// <summary>
+        /// Hands the cue list's selected index to the view model's selected-item command.
+        /// </summary>
+        private void OnCueSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (myVM.CommandSelectedItem.CanExecute(CueListCtl.CueList.SelectedIndex))
+                myVM.CommandSelectedItem.Execute(CueListCtl.CueList.SelectedIndex);
+        }
+
         void OnCueListGeneration(object sender, EventArgs e)
         {
             // Each regeneration of cue items drops any selection, so a newly loaded show starts

@@ -71,6 +71,8 @@ namespace Etype_MainSurface
             CurrentCustSurface = new List<LorroFen.LayerLibItem.Libitem>();
 
             InitSurfaceArrays();
+            I_O_MappingObj = new InputOutputMappingObj();
+            O_O_MappingObj = new OutputOutputMappingObj();
 
             // Input meter blocks hold one byte per input, the output blocks two per output (as
             // InitMeters fills them); the monitor block holds the extra slots, and the assembled

@@ -44,6 +44,10 @@ namespace LorroFen
             public string Name { get; set; }
             public Types Type { get; set; }
             public int Number { get; set; }
+            /// <summary>
+            /// The channel the item maps to on this console; set when the layer is built.
+            /// </summary>
+            public int RealNumber { get; set; }
         }
 
         public LayerLibItem()

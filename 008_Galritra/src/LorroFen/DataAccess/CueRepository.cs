@@ -374,7 +374,7 @@ namespace LorroFen.DataAccess
         /// and set them new numbers
         /// </summary>
         /// <param name="XElCuelist">The x el cuelist.</param>
-        public string UpdateCueListSequence(XElement XElCuelist, string CurrentCueNum)
+        public string UpdateCueListSequence(XElement XElCuelist, string CurrentCueNum = null)
         {
             string NewCurrentCueNum = CurrentCueNum;
             Logger.Write($"RECEIVED  XML CUE LIST- {XElCuelist.ToString()}");

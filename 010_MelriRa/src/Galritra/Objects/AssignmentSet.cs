@@ -51,6 +51,11 @@ namespace Galritra.Objects
         }
 
         /// <summary>
+        /// The connection code of a link to the audio rack's server.
+        /// </summary>
+        public const Message.eConnectionControlCodes ASSIGNMENT_SERVER_CONNECT = Message.eConnectionControlCodes.Connect;
+
+        /// <summary>
         /// Adds a link whose event and status SV are the same.
         /// </summary>
         public void AddAssignment(string SurfaceName, string AudioName, ushort AudioSvID, ushort SurfaceSvID)

@@ -1079,6 +1079,11 @@ namespace Galritra.Objects
         {
         }
 
+        /// <summary>
+        /// A locked control ignores the surface; switches and encoders keep their own lock.
+        /// </summary>
+        public virtual bool IsLocked { get; set; }
+
         public virtual void RestoreFactoryDefaults()
         {
         }

@@ -10,5 +10,14 @@ namespace Galritra.Objects
         Channel_Stereo,
         Channel_VCA,
         Channel_TalkBack,
+        // Names the main surface uses; values follow on.
+        Mode_LCR,
+        invalid,
+        Dual_Mono,
+        LockedStereo,
+        SingleChannel,
+        StereoMaster,
+        StereoSlave,
+        STEREO_SECOND
     }
 }

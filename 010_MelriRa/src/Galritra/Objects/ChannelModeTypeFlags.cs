@@ -10,6 +10,25 @@ namespace Galritra.Objects
         Channel_Linked_Right,
         Channel_Stereo_Left,
         Channel_Stereo_Right,
-        Channel_VCA
+        Channel_VCA,
+        // Names the main surface uses; values follow on.
+        CONTROL_ROOM,
+        ChanLeft,
+        ChanRight,
+        DoNotMap,
+        Eq,
+        Input,
+        LockedStereo,
+        MIC_SECOND,
+        Mode_Output,
+        MonoMonitor,
+        MonoSub,
+        MonoSubMonitor,
+        None,
+        Stereo,
+        StereoMaster,
+        StereoSlave,
+        TALK_BACK,
+        rightChannel
     }
 }

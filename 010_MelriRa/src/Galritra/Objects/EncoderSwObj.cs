@@ -29,7 +29,28 @@ namespace Galritra.Objects
             DynAttack,
             DynRelease,
             DynRatio,
-            Switch
+            Switch,
+            // Encoder laws the main surface names; the setter has no table for them.
+            EncCoarse,
+            EncFine,
+            EncGain,
+            EncSwModMinMax,
+            EncSwModMinMaxLin,
+            EncSwModMinMaxLinFine,
+            EncSwModMinMaxLog,
+            EncSwModMinMaxLogFine,
+            EncSwModMinMaxWrap,
+            EncSwModToggle,
+            EncSwModVintage,
+            Frac,
+            KNEE,
+            Linear,
+            Log,
+            Rate,
+            THRESHOLD,
+            Time,
+            Width,
+            WrapIncrement
         }
 
         private DeviceManager MyDm; // copy of device manager for events
@@ -77,7 +98,7 @@ namespace Galritra.Objects
         private bool m_lock = false;
 
         // property to lock the encoder.
-        public bool IsLocked
+        public override bool IsLocked
         {
             get
             {

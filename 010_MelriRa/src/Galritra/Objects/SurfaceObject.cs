@@ -164,6 +164,14 @@ namespace Galritra.Objects
         }
 
         /// <summary>
+        /// The audio side's answer to a switch this object asked to set; objects whose sub-objects
+        /// register it as their handler override it.
+        /// </summary>
+        public virtual void processSwitchReturn(ushort SvID)
+        {
+        }
+
+        /// <summary>
         /// Creates the sub-objects from StartingHandle on and returns the next free handle.
         /// </summary>
         public virtual ushort setupSubObjects(ushort StartingHandle, string Name)

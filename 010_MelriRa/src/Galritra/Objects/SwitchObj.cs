@@ -120,7 +120,7 @@ namespace Galritra.Objects
 
         public bool ColourStatusMode { get; set; }
 
-        public bool IsLocked
+        public override bool IsLocked
         {
             get { return m_lock; }
             set { m_lock = value; }

@@ -181,6 +181,46 @@ namespace Galritra.Objects
             LED_ON
         }
 
+        /// <summary>
+        /// A switch's on/off data: 1 shows the on colour (UpdateStatus).
+        /// </summary>
+        public enum SwitchData : byte
+        {
+            Off = 0,
+            On = 1
+        }
+
+        /// <summary>
+        /// Keys of a switch's drivers and SVs: its lamp driver sits under the Status SV, which
+        /// SetupFlashOnOff and UpdateStatusFunction look up.
+        /// </summary>
+        public enum SwitchCommands : ushort
+        {
+            Switch1 = StateVariablesIds.StateVariableIDs.SwitchSvIds.Status
+        }
+
+        public enum SwitchCtrl : ushort
+        {
+            LedRef = StateVariablesIds.StateVariableIDs.SwitchSvIds.Status
+        }
+
+        /// <summary>
+        /// The switch SVs a listener subscribes to: the press and the release.
+        /// </summary>
+        public enum SwitchViews : ushort
+        {
+            TextView = StateVariablesIds.StateVariableIDs.SwitchSvIds.Pressed,
+            IndObj = StateVariablesIds.StateVariableIDs.SwitchSvIds.Released
+        }
+
+        /// <summary>
+        /// Switch modes written into SwitchModeSV.
+        /// </summary>
+        public enum SwitchFunctions : short
+        {
+            OnlyMomentary = SwitchObj.SwitchModes.Momentary
+        }
+
         protected readonly byte SwitchNumber;
 
         protected SwitchColours ColourOFF;
