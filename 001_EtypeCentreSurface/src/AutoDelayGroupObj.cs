@@ -97,7 +97,7 @@ namespace Etype_CentreSurface
                             break;
                         // Gain10 rows are built with the same stored type as Gain. During recall
                         // they go through the "AutoStateVarsGain" case.
-                        case AutoStateVars.eAutomationdatatypes.Gain10:
+                        case AutoStateVarsTypes.AutoSvGain10:
                             AutoStateVarsGain AutoSvGain10 = new AutoStateVarsGain(SvIdInitTable[variableIdx].AutoXmlTag, ref AutoDelayGroup[ind_index]);
                             AutoSvGain10.SvReplayMask = SvIdInitTable[variableIdx].ReplayScope;
 

@@ -89,7 +89,7 @@ namespace Etype_CentreSurface
                     Boolean SaveCue = LorroFen.EcoProp.SaveCueEntry;
                     lock (AutomationCtrlObj.LockOutSaveSnapshot)
                     {
-                        myAutomationController.StoreCue(StaticCueData.CueSaveType.AutoBackup, sharedFileName, ref SaveCue);
+                        myAutomationController.StoreCue(StaticCueData.CueSaveType.SnapShot, sharedFileName, ref SaveCue);
                         // Created inside the same lock as StoreCue, so the marker appears only
                         // after StoreCue has returned.
                         CreateCompletionfile();
@@ -110,7 +110,7 @@ namespace Etype_CentreSurface
                     Boolean SaveCue = LorroFen.EcoProp.SaveCueEntry;
                     lock (AutomationCtrlObj.LockOutSaveSnapshot)
                     {
-                        myAutomationController.StoreCue(StaticCueData.CueSaveType.PreviewBackup, sharedFileName, ref SaveCue);
+                        myAutomationController.StoreCue(StaticCueData.CueSaveType.PreviewSnapShot, sharedFileName, ref SaveCue);
                         //stop cues from reloding if preview is left on when opening 
                         CreatePreviewCompletionfile();
                     }
@@ -173,7 +173,7 @@ namespace Etype_CentreSurface
                     Boolean SaveCue = LorroFen.EcoProp.SaveCueEntry;
                     lock (AutomationCtrlObj.LockOutSaveSnapshot)
                     {
-                        myAutomationController.StoreCue(StaticCueData.CueSaveType.PreviewBackup, sharedFileName, ref SaveCue);
+                        myAutomationController.StoreCue(StaticCueData.CueSaveType.PreviewSnapShot, sharedFileName, ref SaveCue);
                         CreateDefaultCompletionfile();
                     }
                 }
@@ -230,7 +230,7 @@ namespace Etype_CentreSurface
                     Boolean SaveCue = LorroFen.EcoProp.SaveCueEntry;
                     lock (AutomationCtrlObj.LockOutSaveSnapshot)
                     {
-                        myAutomationController.StoreCue(StaticCueData.CueSaveType.User1Backup, sharedFileName, ref SaveCue);
+                        myAutomationController.StoreCue(StaticCueData.CueSaveType.User1SnapShot, sharedFileName, ref SaveCue);
                         CreateUser1Completionfile();
                     }
                 }
@@ -255,7 +255,7 @@ namespace Etype_CentreSurface
                     Boolean SaveCue = LorroFen.EcoProp.SaveCueEntry;
                     lock (AutomationCtrlObj.LockOutSaveSnapshot)
                     {
-                        myAutomationController.StoreCue(StaticCueData.CueSaveType.User2Backup, sharedFileName, ref SaveCue);
+                        myAutomationController.StoreCue(StaticCueData.CueSaveType.User2SnapShot, sharedFileName, ref SaveCue);
                         CreateUser2Completionfile();
                     }
                 }

@@ -56,12 +56,12 @@ namespace Etype_CentreSurface
                             {
 
                                 // Flash buttons 'on and off' matching the 'wet' state
-                                ExtraLeft_01.SetupFlashOnOff(Galritra.Objects.SwitchDrv.SwitchFlash.FlashOn, Galritra.Objects.SwitchDrv.SwitchFlash.FlashOn);
+                                ExtraLeft_01.SetupFlashOnOff(Galritra.Objects.SwitchDrv.SwitchFlash.LED_FAST_PHASE_1, Galritra.Objects.SwitchDrv.SwitchFlash.LED_FAST_PHASE_1);
                                 ExtraLeft_01.updateSwitchStatus(1);
                             }
                             else
                             {
-                                ExtraLeft_01.SetupFlashOnOff(Galritra.Objects.SwitchDrv.SwitchFlash.FlashOff, Galritra.Objects.SwitchDrv.SwitchFlash.FlashOff);
+                                ExtraLeft_01.SetupFlashOnOff(Galritra.Objects.SwitchDrv.SwitchFlash.LED_ON, Galritra.Objects.SwitchDrv.SwitchFlash.LED_OFF);
                                 ExtraLeft_01.updateSwitchStatus(0);
                             }
                             break;

@@ -168,17 +168,17 @@ namespace Etype_CentreSurface
             }
             // Create the monitor buttons to display the status of these buttons  
 
-            MenuSwitch = DM.CreateSurfaceButton(AutomationControlNames[0], SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.RedFlash, BaseObject.MonitorSwitchRef.MonitorSw_1, DM.MyMainWindows.Menu_Button, SwitchObj.SwitchModes.Normal);
-            BackSwitch = DM.CreateSurfaceButton(AutomationControlNames[1], SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.RED, BaseObject.MonitorSwitchRef.MonitorSw_2, DM.MyMainWindows.Back_Button, SwitchObj.SwitchModes.Normal);
-            CueSwitch = DM.CreateSurfaceButton(AutomationControlNames[2], SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.GREEN, BaseObject.MonitorSwitchRef.MonitorSw_4, DM.MyMainWindows.Cue_Button, SwitchObj.SwitchModes.Normal);
+            MenuSwitch = DM.CreateSurfaceButton(AutomationControlNames[0], SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.RedFlash, BaseObject.MonitorSwitchRef.MonitorSw_1, DM.MyMainWindows.Menu_Button, SwitchObj.SwitchModes.StandardToggle);
+            BackSwitch = DM.CreateSurfaceButton(AutomationControlNames[1], SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.RED, BaseObject.MonitorSwitchRef.MonitorSw_2, DM.MyMainWindows.Back_Button, SwitchObj.SwitchModes.StandardToggle);
+            CueSwitch = DM.CreateSurfaceButton(AutomationControlNames[2], SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.GREEN, BaseObject.MonitorSwitchRef.MonitorSw_4, DM.MyMainWindows.Cue_Button, SwitchObj.SwitchModes.StandardToggle);
             // The stepping interval is changed only for the Cue button. The other buttons keep
             // whatever CreateSurfaceButton sets.
             CueSwitch.ChangeInterval(500);   // Set Stepping interval for these counters 
-            StoreSwitch = DM.CreateSurfaceButton(AutomationControlNames[3], SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.RedFlash, BaseObject.MonitorSwitchRef.MonitorSw_5, DM.MyMainWindows.Store_Button, SwitchObj.SwitchModes.Normal);
-            LastSwitch = DM.CreateSurfaceButton(AutomationControlNames[4], SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.RED, BaseObject.MonitorSwitchRef.MonitorSw_7, DM.MyMainWindows.Last_Button, SwitchObj.SwitchModes.Normal);
-            NextSwitch = DM.CreateSurfaceButton(AutomationControlNames[5], SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.RedFlash, BaseObject.MonitorSwitchRef.MonitorSw_9, DM.MyMainWindows.Next_Button, SwitchObj.SwitchModes.Normal);
-            UpSwitch = DM.CreateSurfaceButton(AutomationControlNames[6], SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.BLUE, BaseObject.MonitorSwitchRef.MonitorSw_11, DM.MyMainWindows.Up_Button, SwitchObj.SwitchModes.Normal);
-            DownSwitch = DM.CreateSurfaceButton(AutomationControlNames[7], SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.BLUE, BaseObject.MonitorSwitchRef.MonitorSw_12, DM.MyMainWindows.Down_Button, SwitchObj.SwitchModes.Normal);
+            StoreSwitch = DM.CreateSurfaceButton(AutomationControlNames[3], SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.RedFlash, BaseObject.MonitorSwitchRef.MonitorSw_5, DM.MyMainWindows.Store_Button, SwitchObj.SwitchModes.StandardToggle);
+            LastSwitch = DM.CreateSurfaceButton(AutomationControlNames[4], SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.RED, BaseObject.MonitorSwitchRef.MonitorSw_7, DM.MyMainWindows.Last_Button, SwitchObj.SwitchModes.StandardToggle);
+            NextSwitch = DM.CreateSurfaceButton(AutomationControlNames[5], SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.RedFlash, BaseObject.MonitorSwitchRef.MonitorSw_9, DM.MyMainWindows.Next_Button, SwitchObj.SwitchModes.StandardToggle);
+            UpSwitch = DM.CreateSurfaceButton(AutomationControlNames[6], SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.BLUE, BaseObject.MonitorSwitchRef.MonitorSw_11, DM.MyMainWindows.Up_Button, SwitchObj.SwitchModes.StandardToggle);
+            DownSwitch = DM.CreateSurfaceButton(AutomationControlNames[7], SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.BLUE, BaseObject.MonitorSwitchRef.MonitorSw_12, DM.MyMainWindows.Down_Button, SwitchObj.SwitchModes.StandardToggle);
 
             // The number pad and extra buttons are created after the main buttons and before any
             // channel objects. They must follow ExtraSVs4NumberPad and ExtraButtons, which set up

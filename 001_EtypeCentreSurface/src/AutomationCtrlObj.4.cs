@@ -399,7 +399,7 @@ namespace Etype_CentreSurface
 			UpFaderTime_mS = UpFadeTime;
 			DownFaderTime_mS = DownFadeTime;
             
-            CueMaster masterCue = GetThreadLocalCueMaster(SharedResources.StaticCueData.CueSaveType.ScopedRecall);
+            CueMaster masterCue = GetThreadLocalCueMaster(SharedResources.StaticCueData.CueSaveType.SaveCurrent);
 			DateTime startTime = DateTime.Now;
 
 			var cancelSource = new CancellationTokenSource();

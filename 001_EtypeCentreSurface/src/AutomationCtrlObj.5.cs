@@ -717,40 +717,40 @@ namespace Etype_CentreSurface
 				case SettingsLibItem.Types.AudioItemEq:
 					switch (channelType)
 					{
-						case SettingsLibManager.ChannelType.Input:
+						case SettingsLibManager.ChannelType.InputChannel:
 							IpEqAutoArray[channelNumber - 1].StoreLibraryItem(libPath, fileNameStem);
 							break;
-						case SettingsLibManager.ChannelType.Local:
+						case SettingsLibManager.ChannelType.FRONT_OUTPUT:
 							OpEqAutoArray[channelNumber - 1].StoreLibraryItem(libPath, fileNameStem);
 							break;
-						case SettingsLibManager.ChannelType.Main:
+						case SettingsLibManager.ChannelType.FRONT_FILL_OUTPUT:
 							OpEqAutoArray[MinOutputChannels].StoreLibraryItem(libPath, fileNameStem);
 							break;
-						case SettingsLibManager.ChannelType.Cue:
+						case SettingsLibManager.ChannelType.SIDE_OUTPUT:
 							OpEqAutoArray[MinOutputChannels + 1].StoreLibraryItem(libPath, fileNameStem);
 							break;
-						case SettingsLibManager.ChannelType.Aux:
+						case SettingsLibManager.ChannelType.REAR_OUTPUT:
 							OpEqAutoArray[MinOutputChannels + 2].StoreLibraryItem(libPath, fileNameStem);
 							break;
 					}
 					threadLocalCueMaster.EType.SaveEtype(fileNameStem);
 					break;
-				case SettingsLibItem.Types.AudioItemDyn:
+				case SettingsLibItem.Types.Dynamics:
 					switch (channelType)
 					{
-						case SettingsLibManager.ChannelType.Input:
+						case SettingsLibManager.ChannelType.InputChannel:
 							IpDynAutoArray[channelNumber - 1].StoreLibraryItem(libPath, fileNameStem);
 							break;
-						case SettingsLibManager.ChannelType.Local:
+						case SettingsLibManager.ChannelType.FRONT_OUTPUT:
 							OpDynAutoArray[channelNumber - 1].StoreLibraryItem(libPath, fileNameStem);
 							break;
-						case SettingsLibManager.ChannelType.Main:
+						case SettingsLibManager.ChannelType.FRONT_FILL_OUTPUT:
 							OpDynAutoArray[MinOutputChannels].StoreLibraryItem(libPath, fileNameStem);
 							break;
-						case SettingsLibManager.ChannelType.Cue:
+						case SettingsLibManager.ChannelType.SIDE_OUTPUT:
 							OpDynAutoArray[MinOutputChannels + 1].StoreLibraryItem(libPath, fileNameStem);
 							break;
-						case SettingsLibManager.ChannelType.Aux:
+						case SettingsLibManager.ChannelType.REAR_OUTPUT:
 							OpDynAutoArray[MinOutputChannels + 2].StoreLibraryItem(libPath, fileNameStem);
 							break;
 					}
@@ -768,7 +768,7 @@ namespace Etype_CentreSurface
 					AutoFxDelayUnitManager[channelNumber - 1].StoreLibraryItem(libPath, fileNameStem, SingleFxDelayName);
 					threadLocalCueMaster.EType.SaveEtype(fileNameStem);
 					break;
-				case SettingsLibItem.Types.AudioGraphicEq:
+				case SettingsLibItem.Types.GRAPHIC_EQUALIZER:
 					OpGEQAutoArray[channelNumber - 1].StoreLibraryItem(libPath, fileNameStem);
 					threadLocalCueMaster.EType.SaveEtype(fileNameStem);
 					break;

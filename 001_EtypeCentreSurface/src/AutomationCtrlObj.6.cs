@@ -40,7 +40,7 @@ namespace Etype_CentreSurface
         internal void RecallLibraryItem(LorroFen.SettingsLibItem.Types libType, LorroFen.SettingsLibManager.ChannelType channelType, int channelNumber, string libPath, string fileNameStem, uint recallOptionMask = 0)
         {
             //First get the current Cue Master
-            CueMaster thisCue = GetThreadLocalCueMaster(StaticCueData.CueSaveType.CONTROL_SURFACE);
+            CueMaster thisCue = GetThreadLocalCueMaster(StaticCueData.CueSaveType.SaveLibrary);
 
             // Write into the etype bool so that we know to save at the end of our event cycle when the cue is safe.
             thisCue.EType.EtypeLoadFlag = true;
@@ -48,10 +48,10 @@ namespace Etype_CentreSurface
             //if type to recall is eq, get the individual channels
             switch (libType)
             {
-                case LorroFen.SettingsLibItem.Types.EQ:
+                case LorroFen.SettingsLibItem.Types.AudioItemEq:
                     switch (channelType)
                     {
-                        case LorroFen.SettingsLibManager.ChannelType.INPUT:
+                        case LorroFen.SettingsLibManager.ChannelType.InputChannel:
                             // Library channel numbers are one-based, so 1 is subtracted to index
                             // the per-channel arrays.
                             IpEqAutoArray[channelNumber - 1].RecallLibraryItem(libPath, fileNameStem);
@@ -74,10 +74,10 @@ namespace Etype_CentreSurface
                     }
                     break;
 
-                case LorroFen.SettingsLibItem.Types.DYNAMICS:
+                case LorroFen.SettingsLibItem.Types.Dynamics:
                     switch (channelType)
                     {
-                        case LorroFen.SettingsLibManager.ChannelType.INPUT:
+                        case LorroFen.SettingsLibManager.ChannelType.InputChannel:
                             // BlockZero means recall the whole dynamics item. Selecting both gate
                             // and compressor is treated the same way, so a null tag list recalls
                             // every element.
@@ -113,7 +113,7 @@ namespace Etype_CentreSurface
                     }
                 break;
 
-                case LorroFen.SettingsLibItem.Types.EFFECT:
+                case LorroFen.SettingsLibItem.Types.MultiFxItem:
                     // BlockZero recalls every effect unit. Otherwise only the units whose bits are
                     // set in the mask are recalled. The single FX unit is recalled only under
                     // BlockZero.
@@ -204,7 +204,7 @@ namespace Etype_CentreSurface
             {
                 // Ripple passes use the CENTRE8 cue master, whereas library recall uses the
                 // CONTROL_SURFACE cue master.
-                CueMaster thisCue = GetThreadLocalCueMaster(StaticCueData.CueSaveType.CENTRE8);
+                CueMaster thisCue = GetThreadLocalCueMaster(StaticCueData.CueSaveType.SaveRipple);
 
                 // The input mode is sored as a single member of an array.  So we load up the array
                 // for the input channel mode, loop thorough ach selected input channel, select the 
@@ -325,7 +325,7 @@ namespace Etype_CentreSurface
 
             try
             {
-                CueMaster thisCue = GetThreadLocalCueMaster(StaticCueData.CueSaveType.CENTRE8);
+                CueMaster thisCue = GetThreadLocalCueMaster(StaticCueData.CueSaveType.SaveRipple);
 
                 foreach (SelectedRippleParams.ChannelSelection objSelectedChannel in SelectedParams.SelectedItems)
                 {
@@ -428,7 +428,7 @@ namespace Etype_CentreSurface
 
             try
             {
-                CueMaster thisCue = GetThreadLocalCueMaster(StaticCueData.CueSaveType.CENTRE8);
+                CueMaster thisCue = GetThreadLocalCueMaster(StaticCueData.CueSaveType.SaveRipple);
 
                 foreach (SelectedRippleParams.ChannelSelection objSelectedChannel in SelectedParams.SelectedItems)
                 {

@@ -32,7 +32,7 @@ namespace Etype_CentreSurface
                 int HPIndex;
                 // A single cue master serves the whole call. Every cue write below sets its load
                 // flag and saves through it while CueLock is held.
-                var myCueMstr = this.GetThreadLocalCueMaster(StaticCueData.CueSaveType.Ripple);
+                var myCueMstr = this.GetThreadLocalCueMaster(StaticCueData.CueSaveType.SaveRipple);
 
                 // Loop through each selected channel
                 foreach (SelectedRippleParams.ChannelSelection selectedChannel in SelectedParams.SelectedItems)
@@ -318,7 +318,7 @@ namespace Etype_CentreSurface
 
             try
             {
-                var myCueMstr = this.GetThreadLocalCueMaster(StaticCueData.CueSaveType.Ripple);
+                var myCueMstr = this.GetThreadLocalCueMaster(StaticCueData.CueSaveType.SaveRipple);
                 // x carries the selected channel's type into every AddRippleParameter call. Input
                 // channels use IpDynAutoArray and output channels use OpDynAutoArray.
                 StaticCueData.ChannelType x = StaticCueData.ChannelType.Input;
@@ -439,7 +439,7 @@ namespace Etype_CentreSurface
 
             try
             {
-                var myCueMstr = this.GetThreadLocalCueMaster(StaticCueData.CueSaveType.Ripple);
+                var myCueMstr = this.GetThreadLocalCueMaster(StaticCueData.CueSaveType.SaveRipple);
 
                 // Loop through each selected channel
                 foreach (SelectedRippleParams.ChannelSelection selectedChannel in SelectedParams.SelectedItems)
@@ -561,7 +561,7 @@ namespace Etype_CentreSurface
 
             try
             {
-                var myCueMstr = this.GetThreadLocalCueMaster(StaticCueData.CueSaveType.Ripple);
+                var myCueMstr = this.GetThreadLocalCueMaster(StaticCueData.CueSaveType.SaveRipple);
 
                 // Loop through each selected channel
                 foreach (SelectedRippleParams.ChannelSelection selectedChannel in SelectedParams.SelectedItems)
@@ -644,7 +644,7 @@ namespace Etype_CentreSurface
 
             try
             {
-                var myCueMstr = this.GetThreadLocalCueMaster(StaticCueData.CueSaveType.Ripple);
+                var myCueMstr = this.GetThreadLocalCueMaster(StaticCueData.CueSaveType.SaveRipple);
 
                 // Loop through each selected channel
                 foreach (SelectedRippleParams.ChannelSelection selectedChannel in SelectedParams.SelectedItems)

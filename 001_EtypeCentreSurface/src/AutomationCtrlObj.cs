@@ -316,21 +316,21 @@ namespace Etype_CentreSurface
         private void CreateNumberPadButtons()
         {
             // Update uses Colour3 as its second colour, while the pad keys use Colour1 for both.
-            UpdateSwitch = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[22], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour3, BaseObject.MonitorSwitchRef.HardwareUPDATE, DM.MyMainWindows.Update_Button, SwitchObj.SwitchModes.Pulse);
+            UpdateSwitch = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[22], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour3, BaseObject.MonitorSwitchRef.HardwareUPDATE, DM.MyMainWindows.Update_Button, SwitchObj.SwitchModes.Isolated);
 
-            NumberPad0 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[10], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad0, DM.MyMainWindows.NumberPad.Numpad0, SwitchObj.SwitchModes.Pulse);
-            NummberPad1 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[11], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad1, DM.MyMainWindows.NumberPad.Numpad1, SwitchObj.SwitchModes.Pulse);
-            NumberPad2 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[12], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad2, DM.MyMainWindows.NumberPad.Numpad2, SwitchObj.SwitchModes.Pulse);
-            NumberPad3 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[13], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad3, DM.MyMainWindows.NumberPad.Numpad3, SwitchObj.SwitchModes.Pulse);
-            NumberPad4 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[14], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad4, DM.MyMainWindows.NumberPad.Numpad4, SwitchObj.SwitchModes.Pulse);
-            NumberPad5 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[15], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad5, DM.MyMainWindows.NumberPad.Numpad5, SwitchObj.SwitchModes.Pulse);
-            NumberPad6 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[16], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad6, DM.MyMainWindows.NumberPad.Numpad6, SwitchObj.SwitchModes.Pulse);
-            NumberPad7 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[17], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad7, DM.MyMainWindows.NumberPad.Numpad7, SwitchObj.SwitchModes.Pulse);
-            NumberPad8 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[18], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad8, DM.MyMainWindows.NumberPad.Numpad8, SwitchObj.SwitchModes.Pulse);
-            NumberPad9 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[19], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad9, DM.MyMainWindows.NumberPad.Numpad9, SwitchObj.SwitchModes.Pulse);
+            NumberPad0 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[10], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad0, DM.MyMainWindows.NumberPad.Numpad0, SwitchObj.SwitchModes.Isolated);
+            NummberPad1 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[11], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad1, DM.MyMainWindows.NumberPad.Numpad1, SwitchObj.SwitchModes.Isolated);
+            NumberPad2 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[12], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad2, DM.MyMainWindows.NumberPad.Numpad2, SwitchObj.SwitchModes.Isolated);
+            NumberPad3 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[13], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad3, DM.MyMainWindows.NumberPad.Numpad3, SwitchObj.SwitchModes.Isolated);
+            NumberPad4 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[14], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad4, DM.MyMainWindows.NumberPad.Numpad4, SwitchObj.SwitchModes.Isolated);
+            NumberPad5 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[15], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad5, DM.MyMainWindows.NumberPad.Numpad5, SwitchObj.SwitchModes.Isolated);
+            NumberPad6 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[16], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad6, DM.MyMainWindows.NumberPad.Numpad6, SwitchObj.SwitchModes.Isolated);
+            NumberPad7 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[17], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad7, DM.MyMainWindows.NumberPad.Numpad7, SwitchObj.SwitchModes.Isolated);
+            NumberPad8 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[18], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad8, DM.MyMainWindows.NumberPad.Numpad8, SwitchObj.SwitchModes.Isolated);
+            NumberPad9 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[19], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad9, DM.MyMainWindows.NumberPad.Numpad9, SwitchObj.SwitchModes.Isolated);
 
-            NumberPadEX1 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[20], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad8, DM.MyMainWindows.NumberPad.Numpad8, SwitchObj.SwitchModes.Pulse);
-            NumberPadEX2 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[21], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.Back_btn, DM.MyMainWindows.NumberPad.NumpadEX2, SwitchObj.SwitchModes.Pulse);
+            NumberPadEX1 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[20], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad8, DM.MyMainWindows.NumberPad.Numpad8, SwitchObj.SwitchModes.Isolated);
+            NumberPadEX2 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[21], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.Back_btn, DM.MyMainWindows.NumberPad.NumpadEX2, SwitchObj.SwitchModes.Isolated);
         }
         /// <summary>
         /// Creates the extra surface buttons using names 23 to 28. The same indices are used in
@@ -338,13 +338,13 @@ namespace Etype_CentreSurface
         /// </summary>
         private void CreateExtraButtons()
         {
-            ExtraLeft_01 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[23], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour2, BaseObject.MonitorSwitchRef.ExtraLeft_01, DM.MyMainWindows.ExtraLeft_01, SwitchObj.SwitchModes.Pulse);
-            ExtraLeft_02 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[24], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour7, BaseObject.MonitorSwitchRef.ExtraLeft_02, DM.MyMainWindows.ExtraLeft_02, SwitchObj.SwitchModes.Pulse);
-            ExtraLeft_03 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[25], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour3, BaseObject.MonitorSwitchRef.ExtraLeft_03, DM.MyMainWindows.ExtraLeft_03, SwitchObj.SwitchModes.Pulse);
-            ExtraBottom_01 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[26], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour6, BaseObject.MonitorSwitchRef.ExtraBottom_01, DM.MyMainWindows.ExtraBottom_01, SwitchObj.SwitchModes.Pulse);
+            ExtraLeft_01 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[23], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour2, BaseObject.MonitorSwitchRef.ExtraLeft_01, DM.MyMainWindows.ExtraLeft_01, SwitchObj.SwitchModes.Isolated);
+            ExtraLeft_02 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[24], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour7, BaseObject.MonitorSwitchRef.ExtraLeft_02, DM.MyMainWindows.ExtraLeft_02, SwitchObj.SwitchModes.Isolated);
+            ExtraLeft_03 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[25], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour3, BaseObject.MonitorSwitchRef.ExtraLeft_03, DM.MyMainWindows.ExtraLeft_03, SwitchObj.SwitchModes.Isolated);
+            ExtraBottom_01 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[26], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour6, BaseObject.MonitorSwitchRef.ExtraBottom_01, DM.MyMainWindows.ExtraBottom_01, SwitchObj.SwitchModes.Isolated);
             // This is the only button created in Sequenced mode. All the others pulse.
-            ExtraBtm_02_btnFlip = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[27], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour4, BaseObject.MonitorSwitchRef.ExtraBottom_02, DM.MyMainWindows.ExtraBottom_02, SwitchObj.SwitchModes.Sequenced);
-            ExtraBottom_03 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[28], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour2, BaseObject.MonitorSwitchRef.ExtraBottom_03, DM.MyMainWindows.ExtraBottom_03, SwitchObj.SwitchModes.Pulse);
+            ExtraBtm_02_btnFlip = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[27], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour4, BaseObject.MonitorSwitchRef.ExtraBottom_02, DM.MyMainWindows.ExtraBottom_02, SwitchObj.SwitchModes.IsolatedMomentary);
+            ExtraBottom_03 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[28], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour2, BaseObject.MonitorSwitchRef.ExtraBottom_03, DM.MyMainWindows.ExtraBottom_03, SwitchObj.SwitchModes.Isolated);
         }
         #endregion
 

@@ -627,7 +627,7 @@ namespace Etype_CentreSurface
       }
 
       string cueLocation;
-      if (saveType == StaticCueData.CueSaveType.Snapshot)
+      if (saveType == StaticCueData.CueSaveType.SnapShot)
         cueLocation = EcoProp.SnapShotLocation.Clone() as string;
       else
         cueLocation = EcoProp.CurrentCueLocation.Clone() as string;

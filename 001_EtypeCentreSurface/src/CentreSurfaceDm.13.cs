@@ -48,44 +48,41 @@ namespace Etype_CentreSurface
                              byte Meterdata = MeterdataCopy[j++];
                              // The buffer number and offset for a record come from the mapping
                              // tables, so one record lands in at most one raw block; Dummy and
-                             // NotUsedInMeterHardware records are read but discarded.
+                             // MonitorMeters records are read but discarded.
                              switch (Globals.meterMappingdataGetBufferNumber(idx))
                               {
-                              case Globals.MeterBlockData.ChannelA:
-                                  // Input and output blocks take the Dsp byte, while the B, LC and
-                                  // RC blocks take the BusMaster byte; each is passed through the
+                              case Globals.MeterBlockData.InputMetersA:
+                                  // Input and output blocks take the Dsp byte, while the B and LCR
+                                  // blocks take the BusMaster byte; each is passed through the
                                   // meter-bridge lookup before storing.
                                   RawMeterBlockInputA[(int)Globals.meterMappingdataGetBufferOffset(idx)] = (byte)Meters.getmeterBridgeLookup(Dsp);
                                    break;
 
-                              case Globals.MeterBlockData.ChannelB:
+                              case Globals.MeterBlockData.InputMetersB:
                                   RawMeterBlockInputB[(int)Globals.meterMappingdataGetBufferOffset(idx)] = (byte)Meters.getmeterBridgeLookup(BusMaster);
                                    break;
 
-                              case Globals.MeterBlockData.ChannelLC:
+                              case Globals.MeterBlockData.LCRMeters:
                                   RawMeterBlockLCR[(int)Globals.meterMappingdataGetBufferOffset(idx)] = (byte)Meters.getmeterBridgeLookup(BusMaster);
                                    break;
 
-                              case Globals.MeterBlockData.ChannelRC:
-                                  RawMeterBlockLCR[(int)Globals.meterMappingdataGetBufferOffset(idx)] = (byte)Meters.getmeterBridgeLookup(BusMaster);
-                                   break;
-
-                              case Globals.MeterBlockData.ChannelC:
+                              case Globals.MeterBlockData.InputMetersC:
                                   RawMeterBlockInputC[(int)Globals.meterMappingdataGetBufferOffset(idx)] = (byte)Meters.getmeterBridgeLookup(Dsp);
                                    break;
 
-                              case Globals.MeterBlockData.ChannelD:
+                              case Globals.MeterBlockData.InputMetersD:
                                   RawMeterBlockInputD[(int)Globals.meterMappingdataGetBufferOffset(idx)] = (byte)Meters.getmeterBridgeLookup(Dsp);
                                    break;
 
-                              case Globals.MeterBlockData.OutputBlock1and2:
+                              case Globals.MeterBlockData.OutputMetersA:
+                              case Globals.MeterBlockData.OutputMetersB:
                                   RawMeterBlockOutput[(int)Globals.meterMappingdataGetBufferOffset(idx)] = (byte)Meters.getmeterBridgeLookup(Dsp);
                                    break;
 
                               case Globals.MeterBlockData.Dummy:
                                    break;
 
-                              case Globals.MeterBlockData.NotUsedInMeterHardware:
+                              case Globals.MeterBlockData.MonitorMeters:
                                    break;
                               }
                               idx++;

@@ -368,7 +368,7 @@ namespace Etype_CentreSurface
 
                 // Only the ready-to-run state ends start-up reporting. Any other state, including
                 // the highest enum value, leaves the handler active.
-                if (audioRackState == AudioDeviceStatus.e_ReadyToRun)
+                if (audioRackState == AudioDeviceStatus.Ready)
                 {
                     AudioInitFlag = true;
                 }

@@ -366,13 +366,13 @@ namespace Etype_CentreSurface
                         string showName;
                         bool recallFlag;
                         var xDoc = XElement.Parse(xmlCommand);
-                        var reoteCueCommand = ConstStrings.RemoteCueCommand.NotSet;
+                        var reoteCueCommand = ConstStrings.RemoteCueCommand.NoCommand;
                         recallFlag = false;
                         CueRepository.GetXCueListHeaderInfo(xDoc, ref reoteCueCommand, ref recallFlag, out projectName, out showName);
 
                         // XCueList and NotSet headers carry no delta to apply. They fall through
                         // to the acknowledge below without touching the database.
-                        if ((reoteCueCommand != ConstStrings.RemoteCueCommand.XCueList) && (reoteCueCommand != ConstStrings.RemoteCueCommand.NotSet))
+                        if ((reoteCueCommand != ConstStrings.RemoteCueCommand.CueDisplay) && (reoteCueCommand != ConstStrings.RemoteCueCommand.NoCommand))
                         {
                             string dataFile = CueRepository.GetFullShowFilePathName(projectName, showName);
                             CueRepository databaseConnection = new CueRepository(dataFile);
@@ -383,15 +383,15 @@ namespace Etype_CentreSurface
                             {
                                 switch (reoteCueCommand)
                                 {
-                                    case ConstStrings.RemoteCueCommand.CRCfilters:
+                                    case ConstStrings.RemoteCueCommand.FilterUpdate:
                                         databaseConnection.UpdateCueListFilters(xDoc);
                                         break;
 
-                                    case ConstStrings.RemoteCueCommand.CRCsequence:
+                                    case ConstStrings.RemoteCueCommand.CueListSeqUpdate:
                                         databaseConnection.UpdateCueListSequence(xDoc);
                                         break;
 
-                                    case ConstStrings.RemoteCueCommand.CRCevents:
+                                    case ConstStrings.RemoteCueCommand.CueEventsUpdate:
                                         databaseConnection.UpdateCueListEvents(xDoc);
                                         break;
                                 }
@@ -412,7 +412,7 @@ namespace Etype_CentreSurface
                                     // the swapped value.
                                     string original = EcoProp.BackUpPresent;
                                     EcoProp.BackUpPresent = "TempSnapShots";
-                                    DM.StoreCue(SharedResources.StaticCueData.CueSaveType.CueUpdate);
+                                    DM.StoreCue(SharedResources.StaticCueData.CueSaveType.SaveEdit);
                                     EcoProp.BackUpPresent = original;
                                 }
 

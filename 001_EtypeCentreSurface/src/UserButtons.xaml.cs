@@ -369,7 +369,7 @@ namespace Etype_CentreSurface
                     Number = Convert.ToInt16(XMLDoc.Root.Attribute("Number").Value),
                 };
                 /* control layers cannot be chosen unless there is a control surface attached */
-                if (!(addLine.Type == LayerLibItem.LayerType.Control && myCdm.MainMenu.UserLayerPage.ControlTypeAllowed == false))
+                if (!(addLine.Type == LayerLibItem.LayerType.COM_LAYER && myCdm.MainMenu.UserLayerPage.ControlTypeAllowed == false))
                 {
                     layertolist.Add(addLine);
                 }

@@ -199,8 +199,8 @@ namespace Etype_CentreSurface
             // The ushort counter is enough while ChannelLinkData has fewer than 65536 rows.
             for (ushort i = 0; i < numLinks; i++)
             {
-                bulkAudioMessage.addedAudioChannelIn(new SingleAudioLink(channelName: ChannelLinkData[i, 0],
-                    sourceHandle: Handle, destinationCtrlID: ChannelLinkData[i, 1]));
+                bulkAudioMessage.addedAudioChannelIn(new SingleAudioLink(ChannelLinkData[i, 0],
+                    Handle, ChannelLinkData[i, 1]));
             }
             dm.DmSendMessage(bulkAudioMessage);
         }
@@ -221,8 +221,8 @@ namespace Etype_CentreSurface
 
             for (ushort i = 0; i < numLinks; i++)
             {
-                bulkAudioMessage.addedAudioChannelIn(new SingleAudioLink(channelName: ChannelLinkData[i, 0],
-                    sourceHandle: Handle, destinationCtrlID: ChannelLinkData[i, 1]));
+                bulkAudioMessage.addedAudioChannelIn(new SingleAudioLink(ChannelLinkData[i, 0],
+                    Handle, ChannelLinkData[i, 1]));
                 // Every column-1 id in ChannelLinkData must exist in SvMap; an unknown id leaves
                 // sv null and SubscribeTo throws NullReferenceException.
                 SvMap.TryGetValue((AutoIpDynIds)ChannelLinkData[i, 1],out AutoStateVars sv);

@@ -770,26 +770,26 @@ namespace Etype_CentreSurface
 
             switch (libType)
             {
-                case LorroFen.SettingsLibItem.Types.EQ:
+                case LorroFen.SettingsLibItem.Types.AudioItemEq:
                     switch (channelType)
                     {
-                        case LorroFen.SettingsLibManager.ChannelType.Input:
+                        case LorroFen.SettingsLibManager.ChannelType.InputChannel:
                             // For Input and MainBusOutEnhanced, channelNumber is 1-based, so
                             // channel 1 maps to index 0 and channelNumber must be at least 1.
                             IpEqAutoArray[channelNumber-1].StoreLibraryItem(libPath, fileNameStem);
                             break;
-                        case LorroFen.SettingsLibManager.ChannelType.MainBusOutEnhanced:
+                        case LorroFen.SettingsLibManager.ChannelType.FRONT_OUTPUT:
                             OpEqAutoArray[channelNumber - 1].StoreLibraryItem(libPath, fileNameStem);
                             break;
-                        case LorroFen.SettingsLibManager.ChannelType.MainBusOutStandard:
+                        case LorroFen.SettingsLibManager.ChannelType.FRONT_FILL_OUTPUT:
                             // Standard, AudBus and Aux outputs use the fixed slots
                             // MinOutputChannels, +1 and +2 whatever channelNumber is.
                             OpEqAutoArray[BaseObject.MinOutputChannels].StoreLibraryItem(libPath, fileNameStem);
                             break;
-                        case LorroFen.SettingsLibManager.ChannelType.AudBusOut:
+                        case LorroFen.SettingsLibManager.ChannelType.SIDE_OUTPUT:
                             OpEqAutoArray[BaseObject.MinOutputChannels + 1].StoreLibraryItem(libPath, fileNameStem);
                             break;
-                        case LorroFen.SettingsLibManager.ChannelType.AuxOut:
+                        case LorroFen.SettingsLibManager.ChannelType.REAR_OUTPUT:
                             OpEqAutoArray[BaseObject.MinOutputChannels + 2].StoreLibraryItem(libPath, fileNameStem);
                             break;
                     }
@@ -800,19 +800,19 @@ namespace Etype_CentreSurface
                 case LorroFen.SettingsLibItem.Types.Dynamics:
                     switch (channelType)
                     {
-                        case LorroFen.SettingsLibManager.ChannelType.Input:
+                        case LorroFen.SettingsLibManager.ChannelType.InputChannel:
                             IpDynAutoArray[channelNumber-1].StoreLibraryItem(libPath, fileNameStem);
                             break;
-                        case LorroFen.SettingsLibManager.ChannelType.MainBusOutEnhanced:
+                        case LorroFen.SettingsLibManager.ChannelType.FRONT_OUTPUT:
                             OpDynAutoArray[channelNumber-1].StoreLibraryItem(libPath, fileNameStem);
                             break;
-                        case LorroFen.SettingsLibManager.ChannelType.MainBusOutStandard:
+                        case LorroFen.SettingsLibManager.ChannelType.FRONT_FILL_OUTPUT:
                             OpDynAutoArray[BaseObject.MinOutputChannels].StoreLibraryItem(libPath, fileNameStem);
                             break;
-                        case LorroFen.SettingsLibManager.ChannelType.AudBusOut:
+                        case LorroFen.SettingsLibManager.ChannelType.SIDE_OUTPUT:
                             OpDynAutoArray[BaseObject.MinOutputChannels + 1].StoreLibraryItem(libPath, fileNameStem);
                             break;
-                        case LorroFen.SettingsLibManager.ChannelType.AuxOut:
+                        case LorroFen.SettingsLibManager.ChannelType.REAR_OUTPUT:
                             OpDynAutoArray[BaseObject.MinOutputChannels + 2].StoreLibraryItem(libPath, fileNameStem);
                             break;
                     }
@@ -820,7 +820,7 @@ namespace Etype_CentreSurface
                     LocalCueMaster.EType.SaveEtype(fileNameStem);
                     break;
 
-                case LorroFen.SettingsLibItem.Types.Fx:
+                case LorroFen.SettingsLibItem.Types.MultiFxItem:
                     // Each FX slot holds all four unit kinds. Each kind stores with its own name
                     // and is saved under the same fileNameStem.
                     AutoSingleFxUnitManager[channelNumber - 1].StoreLibraryItem(libPath, fileNameStem, BaseObject.SingleFxUnitName);
@@ -833,7 +833,7 @@ namespace Etype_CentreSurface
                     LocalCueMaster.EType.SaveEtype(fileNameStem);
                     break;
 
-                case LorroFen.SettingsLibItem.Types.Graphics: 
+                case LorroFen.SettingsLibItem.Types.GRAPHIC_EQUALIZER: 
                         // Graphic EQ items are indexed by channelNumber - 1, so channelNumber is
                         // 1-based here too.
                         OpGEQAutoArray[channelNumber - 1].StoreLibraryItem(libPath, fileNameStem);

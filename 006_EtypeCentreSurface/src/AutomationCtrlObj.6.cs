@@ -36,34 +36,34 @@ namespace Etype_CentreSurface
 
             switch (libType)
             {
-                case LorroFen.SettingsLibItem.Types.EQ:
+                case LorroFen.SettingsLibItem.Types.AudioItemEq:
                     switch (channelType)
                     {
-                        case LorroFen.SettingsLibManager.ChannelType.Input:
+                        case LorroFen.SettingsLibManager.ChannelType.InputChannel:
                             IpEqAutoArray[channelNumber-1].RecallLibraryItem(libPath, fileNameStem);
                             break;
-                        case LorroFen.SettingsLibManager.ChannelType.Mix:
+                        case LorroFen.SettingsLibManager.ChannelType.FRONT_OUTPUT:
                             OpEqAutoArray[channelNumber-1].RecallLibraryItem(libPath, fileNameStem);
                             break;
-                        case LorroFen.SettingsLibManager.ChannelType.LeftRight:
+                        case LorroFen.SettingsLibManager.ChannelType.FRONT_FILL_OUTPUT:
                             // LeftRight, Centre and LFE ignore channelNumber and use the fixed
                             // slots at MinOutputChannels, +1 and +2 in the output arrays, after
                             // the numbered outputs.
                             OpEqAutoArray[Galritra.Objects.BaseObject.MinOutputChannels].RecallLibraryItem(libPath, fileNameStem);
                             break;
-                        case LorroFen.SettingsLibManager.ChannelType.Centre:
+                        case LorroFen.SettingsLibManager.ChannelType.SIDE_OUTPUT:
                             OpEqAutoArray[Galritra.Objects.BaseObject.MinOutputChannels+1].RecallLibraryItem(libPath, fileNameStem);
                             break;
-                        case LorroFen.SettingsLibManager.ChannelType.LFE:
+                        case LorroFen.SettingsLibManager.ChannelType.REAR_OUTPUT:
                             OpEqAutoArray[Galritra.Objects.BaseObject.MinOutputChannels+2].RecallLibraryItem(libPath, fileNameStem);
                             break;
                     }
                     break;
-                case LorroFen.SettingsLibItem.Types.Dyn:
+                case LorroFen.SettingsLibItem.Types.Dynamics:
                     switch (channelType)
                     {
-                        case LorroFen.SettingsLibManager.ChannelType.Input:
-                            toRecallAllSettings = (recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.Dynamics) != 0;
+                        case LorroFen.SettingsLibManager.ChannelType.InputChannel:
+                            toRecallAllSettings = (recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.BlockZero) != 0;
                             recallIpDynamicsGateElements = (recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.IpDynamicsGate) != 0;
                             recallIpDynamicsCompressionElements = (recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.IpDynamicsComp) != 0;
                             // Choosing both gate and compression counts as a full recall. With
@@ -78,23 +78,23 @@ namespace Etype_CentreSurface
                             else if (recallIpDynamicsGateElements)
                                 IpDynAutoArray[channelNumber - 1].RecallLibraryItem(libPath, fileNameStem, GetIpDynamicsGateElementTags());
                             break;
-                        case LorroFen.SettingsLibManager.ChannelType.Mix:
+                        case LorroFen.SettingsLibManager.ChannelType.FRONT_OUTPUT:
                             OpDynAutoArray[channelNumber-1].RecallLibraryItem(libPath, fileNameStem);
                             break;
-                        case LorroFen.SettingsLibManager.ChannelType.LeftRight:
+                        case LorroFen.SettingsLibManager.ChannelType.FRONT_FILL_OUTPUT:
                             OpDynAutoArray[Galritra.Objects.BaseObject.MinOutputChannels].RecallLibraryItem(libPath, fileNameStem);
                             break;
-                        case LorroFen.SettingsLibManager.ChannelType.Centre:
+                        case LorroFen.SettingsLibManager.ChannelType.SIDE_OUTPUT:
                             OpDynAutoArray[Galritra.Objects.BaseObject.MinOutputChannels+1].RecallLibraryItem(libPath, fileNameStem);
                             break;
-                        case LorroFen.SettingsLibManager.ChannelType.LFE:
+                        case LorroFen.SettingsLibManager.ChannelType.REAR_OUTPUT:
                             OpDynAutoArray[Galritra.Objects.BaseObject.MinOutputChannels+2].RecallLibraryItem(libPath, fileNameStem);
                             break;
                     }
                     break;
-                case LorroFen.SettingsLibItem.Types.ChanFx:
+                case LorroFen.SettingsLibItem.Types.MultiFxItem:
                     // ethernet unit to be recalled is always defined by the manager array index
-                    if ((recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.Dynamics) > 0)
+                    if ((recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.BlockZero) > 0)
                     {
                         // Every effects manager array is indexed by the same one-based
                         // channelNumber.
@@ -104,23 +104,23 @@ namespace Etype_CentreSurface
                     // In the channel effects case the Dynamics bit recalls every effects unit,
                     // including the single effects unit, which no other bit reaches. Each other
                     // bit recalls only its own unit, and a zero mask recalls nothing.
-                    if ((recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.FxReverb) > 0 || (recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.Dynamics) > 0)
+                    if ((recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.FxReverb) > 0 || (recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.BlockZero) > 0)
                     {
                         ethernetIndex = channelNumber-1;
                         AutoFxReverbUnitManager[ethernetIndex].RecallLibraryItem(libPath, fileNameStem, BaseObject.SingleFxReverbName);
                     }
-                    if ((recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.FxModulation) > 0 || (recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.Dynamics) > 0)
+                    if ((recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.FxModulation) > 0 || (recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.BlockZero) > 0)
                     {
                         ethernetIndex = channelNumber-1;
                         AutoFxModulationUnitManager[ethernetIndex].RecallLibraryItem(libPath, fileNameStem, BaseObject.SingleFxModulationName);
                     }
-                    if ((recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.FxDelay) > 0 || (recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.Dynamics) > 0)
+                    if ((recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.FxDelay) > 0 || (recallOptionMask & (uint)LorroFen.SettingsLibItem.RecallOption.BlockZero) > 0)
                     {
                         ethernetIndex = channelNumber-1;
                         AutoFxDelayUnitManager[ethernetIndex].RecallLibraryItem(libPath, fileNameStem, BaseObject.SingleFxDelayName);
                     }
                     break;
-                case LorroFen.SettingsLibItem.Types.GeqPeqSet:
+                case LorroFen.SettingsLibItem.Types.GRAPHIC_EQUALIZER:
                     // Graphic EQ presets ignore channelType and always use the one-based
                     // channelNumber in the output GEQ array.
                     OpGEQAutoArray[channelNumber-1].RecallLibraryItem(libPath, fileNameStem);

@@ -358,7 +358,7 @@ namespace Etype_CentreSurface
                 };
                 // Because of short-circuit evaluation, UserLayerPage is read only for Master
                 // layers. Those are listed only when ControlTypeAllowed is set.
-                if (newlist.Type != LayerLibItem.LayerType.Master || myCdm.MainMenu.UserLayerPage.ControlTypeAllowed)
+                if (newlist.Type != LayerLibItem.LayerType.COM_LAYER || myCdm.MainMenu.UserLayerPage.ControlTypeAllowed)
                 {
                     layertolist.Add(newlist);
                 }

@@ -275,7 +275,7 @@ namespace Etype_CentreSurface
 
                     // Monitoring layers are skipped when ControlTypeAllowed is false; user layers
                     // are always loaded.
-                    if (type != LayerLibItem.LayerType.Monitoring || ControlTypeAllowed)
+                    if (type != LayerLibItem.LayerType.COM_LAYER || ControlTypeAllowed)
                     {
 
                         // TypeValue is the first letter of the type name, so Monitoring becomes
@@ -302,7 +302,7 @@ namespace Etype_CentreSurface
                         bool Side = true;
 
                         bool LSode = true;
-                        if (type != LayerLibItem.LayerType.Monitoring)
+                        if (type != LayerLibItem.LayerType.COM_LAYER)
                         {
                             if (xdoc.Root.Attribute("OnLeftSide") != null)
                             {
@@ -367,7 +367,7 @@ namespace Etype_CentreSurface
 
                         // An active user layer found on load becomes the active layer of its
                         // screen, which also signals the console.
-                        if (litem.Active == true && litem.Type == LayerLibItem.LayerType.User)
+                        if (litem.Active == true && litem.Type == LayerLibItem.LayerType.MASTER_LAYER)
                         {
                             if (litem.IsonLeftScreen == false)
                             {
@@ -566,7 +566,7 @@ namespace Etype_CentreSurface
                     {
                         // An already active monitoring layer other than Default Master is unbound
                         // before the toggle below switches it off.
-                        if (litem2.Type == LayerLibItem.LayerType.Monitoring && litem2.Name != STR_DefaultMaster && litem2.Active == true)
+                        if (litem2.Type == LayerLibItem.LayerType.COM_LAYER && litem2.Name != STR_DefaultMaster && litem2.Active == true)
                         {
                             StateVars mySV;
                             myCdm.SvMap.TryGetValue(Galritra.Objects.StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.USERMOD_UNBIND_LAYER, out mySV);
@@ -579,7 +579,7 @@ namespace Etype_CentreSurface
 
                 // A user layer toggles between bind and deactivate. The screen's active layer is
                 // reassigned either way, so the console is signalled on both.
-                if (litem.Type == LayerLibItem.LayerType.User)
+                if (litem.Type == LayerLibItem.LayerType.MASTER_LAYER)
                 {
                     if (litem.Active == true)
                     {
@@ -698,7 +698,7 @@ namespace Etype_CentreSurface
                     }
                     else
                     {
-                        if (litem2.Type == LayerLibItem.LayerType.Monitoring && litem2.Name != STR_DefaultMaster && litem2.Active == true)
+                        if (litem2.Type == LayerLibItem.LayerType.COM_LAYER && litem2.Name != STR_DefaultMaster && litem2.Active == true)
                         {
                             StateVars mySV;
                             myCdm.SvMap.TryGetValue(Galritra.Objects.StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs.USERMOD_UNBIND_LAYER, out mySV);
@@ -718,7 +718,7 @@ namespace Etype_CentreSurface
 
 
 
-                if (litem.Type == LayerLibItem.LayerType.User)
+                if (litem.Type == LayerLibItem.LayerType.MASTER_LAYER)
                 {
                     if (litem.Active == true)
                     {

@@ -700,7 +700,7 @@ namespace Etype_CentreSurface.ViewModel
                     CentreSurfaceDm.DM.SetStringValue(CentreSurfaceDeviceIDs.RecalledCue, string.Empty, true);
                     EcoProp.SaveCueEntry = false;
                     this.CancelCueListEditor();
-                    this.deviceManager.StoreCue(StaticCueData.CueSaveType.AddToEnd);
+                    this.deviceManager.StoreCue(StaticCueData.CueSaveType.AddTo);
 
                     CueMaster.XmlValidateAll();
                     this.SaveStatusSettings();
@@ -759,7 +759,7 @@ namespace Etype_CentreSurface.ViewModel
         /// Saves the current cue, not the selected one, so some cue must be current when this is
         /// called.
         /// </summary>
-        public void SaveCue(StaticCueData.CueSaveType Type = StaticCueData.CueSaveType.ToPosition)
+        public void SaveCue(StaticCueData.CueSaveType Type = StaticCueData.CueSaveType.SaveEdit)
         {
             lock (CentreSurfaceDm.CueListLock)
             {
@@ -1024,7 +1024,7 @@ namespace Etype_CentreSurface.ViewModel
                     string Cueboard = CentreSurfaceDm.DM.GetStringValue(CentreSurfaceDeviceIDs.ProjectName);
                     EcoProp.CurrentCueLocation = string.Format("{0}\\{1}\\{2}",
                         EcoProp.ProjectActiveLocation, Cueboard, EcoProp.ConfigurationCue);
-                    this.deviceManager.StoreCue(StaticCueData.CueSaveType.ToPosition);
+                    this.deviceManager.StoreCue(StaticCueData.CueSaveType.SaveEdit);
                     EcoProp.CurrentCueLocation = OldLocation;
                 }
             }
@@ -1388,7 +1388,7 @@ namespace Etype_CentreSurface.ViewModel
                     // ignore SaveCueEntry until OsCueListControl.SaveCueEntryToCurrentCue() is raised
 
                     EcoProp.SaveCueEntry = false;
-                    bool wasWritten = this.deviceManager.StoreCue(StaticCueData.CueSaveType.AddBefore);
+                    bool wasWritten = this.deviceManager.StoreCue(StaticCueData.CueSaveType.Insert);
                     // Setting SaveCueEntry to true informs the Show control to commit the SaveCueEntry to the Active 
                     // cue which will launch DialogShowSerivceAction saving the results to the Show.xml file.
                     EcoProp.SaveCueEntry = wasWritten;
@@ -1777,7 +1777,7 @@ namespace Etype_CentreSurface.ViewModel
                             HasEvents = upDatecueVM.HasEvents
                         });
 
-                        this.deviceManager.StoreCue(StaticCueData.CueSaveType.ToPosition);
+                        this.deviceManager.StoreCue(StaticCueData.CueSaveType.SaveEdit);
                         this.SaveStatusSettings();
                         this.Load();
                         this.ReloadCueIndicators(true);

@@ -333,7 +333,7 @@ namespace Galritra.Objects
             MonitorMonoChk_SW = SwitchObj.Factory(dm, MyDeviceManager.CurrentHandle++, "MonitorMonoChk");
             // Set the mode before the colours so the switch starts in on/off mode rather than its
             // factory default.
-            MonitorMonoChk_SW.SwitchModeSV.Data = (byte)(SwitchObj.SwitchModes.MODE_SWITCH_ONOFF);
+            MonitorMonoChk_SW.SwitchModeSV.Data = (byte)(SwitchObj.SwitchModes.StandardToggle);
             MonitorMonoChk_SW.SetOffOnColours(SwitchDrv.SwitchColours.SclrOff, SwitchDrv.SwitchColours.SclrAmb);
             MyDeviceManager.ObjectHandleMap.Add(MonitorMonoChk_SW.Handle, MonitorMonoChk_SW);
             MyDeviceManager.ObjectNameMap.Add(MonitorMonoChk_SW.Name, MonitorMonoChk_SW);
@@ -384,7 +384,7 @@ namespace Galritra.Objects
             SoloClearSwitch.SetOffOnColours(SwitchDrv.SwitchColours.SclrOff, SwitchDrv.SwitchColours.SclrOff);
             MyDeviceManager.ObjectHandleMap.Add(SoloClearSwitch.Handle, SoloClearSwitch);
             MyDeviceManager.ObjectNameMap.Add(SoloClearSwitch.Name, SoloClearSwitch);
-            SoloClearSwitch.setSwitchMode((byte)SwitchObj.SwitchModes.MODE_SWITCH_MOMENTARY);
+            SoloClearSwitch.setSwitchMode((byte)SwitchObj.SwitchModes.Momentary);
             SoloClearSwitch.ColourStatusMode = true;
             SoloClearSwitch.WindObjMap.Add(2, (Button)((CentreSurfaceDm)dm).MyMainWindows.SoloClearSwitch);
 
@@ -409,10 +409,10 @@ namespace Galritra.Objects
             driver = new SwitchDrv(MyDeviceManager, MonitorSwitchRef.SoloClear);
             SoloClearSwitch.AddDriverFunction(2, driver);
             Talkback_On_SW = MyDeviceManager.CreateSurfaceButton("Talkback_On", SwitchDrv.SwitchColours.SclrOff, SwitchDrv.SwitchColours.SclrRed, MonitorSwitchRef.Talkback_On,
-                MyDeviceManager.MyMainWindows.Talkback_On, SwitchObj.SwitchModes.MODE_SWITCH_SELECT);
+                MyDeviceManager.MyMainWindows.Talkback_On, SwitchObj.SwitchModes.StandardToggle);
             // Created as a select switch and then changed to on/off; this assignment must come
             // after CreateSurfaceButton or the select mode would stay.
-            Talkback_On_SW.SwitchModeSV.Data = (byte)SwitchObj.SwitchModes.MODE_SWITCH_ONOFF;
+            Talkback_On_SW.SwitchModeSV.Data = (byte)SwitchObj.SwitchModes.StandardToggle;
             SvMap.Add(MonitorSurfaceCtrlIDs.Talkback_On_SW, TB_OnSv);
             SvMap.Add(MonitorSurfaceCtrlIDs.Talk_To_Bus_SW, TB_busSv);
             SvMap.Add(MonitorSurfaceCtrlIDs.Talk_To_Buses_SW, TB_busesSv);
@@ -460,40 +460,40 @@ namespace Galritra.Objects
 
 
             this.MUTE_ALL_SW = MyDeviceManager.CreateSurfaceButton("Mute_All", chorgn, chydrn, MonitorSwitchRef.MUTE_ALL,
-                MyDeviceManager.MyMainWindows.Mute_All, SwitchObj.SwitchModes.MODE_SWITCH_SELECT);
+                MyDeviceManager.MyMainWindows.Mute_All, SwitchObj.SwitchModes.StandardToggle);
             // Mute All flashes fast when on and does not flash when off.
-            this.MUTE_ALL_SW.SetupFlashOnOff(SwitchDrv.SwitchFlash.SwflFlashFast, SwitchDrv.SwitchFlash.SwflOff);
+            this.MUTE_ALL_SW.SetupFlashOnOff(SwitchDrv.SwitchFlash.LED_FAST_PHASE_1, SwitchDrv.SwitchFlash.LED_OFF);
             // create the switches 
             Talk_To_Bus_SW = SwitchObj.Factory(MyDeviceManager, MyDeviceManager.CurrentHandle++, "Talk_To_Bus");
             Talk_To_Bus_SW.SetOffOnColours(SwitchDrv.SwitchColours.SclrOff, SwitchDrv.SwitchColours.SclrRed);
             MyDeviceManager.ObjectHandleMap.Add(Talk_To_Bus_SW.Handle, Talk_To_Bus_SW);
             MyDeviceManager.ObjectNameMap.Add(Talk_To_Bus_SW.Name, Talk_To_Bus_SW);
-            Talk_To_Bus_SW.SwitchModeSV.Data = (byte)SwitchObj.SwitchModes.MODE_SWITCH_ONOFF;
+            Talk_To_Bus_SW.SwitchModeSV.Data = (byte)SwitchObj.SwitchModes.StandardToggle;
 
             Talk_To_Buses_SW = SwitchObj.Factory(MyDeviceManager, MyDeviceManager.CurrentHandle++, "Talk_To_Buses");
             Talk_To_Buses_SW.SetOffOnColours(SwitchDrv.SwitchColours.SclrOff, SwitchDrv.SwitchColours.SclrRed);
             MyDeviceManager.ObjectHandleMap.Add(Talk_To_Buses_SW.Handle, Talk_To_Buses_SW);
             MyDeviceManager.ObjectNameMap.Add(Talk_To_Buses_SW.Name, Talk_To_Buses_SW);
-            Talk_To_Buses_SW.SwitchModeSV.Data = (byte)SwitchObj.SwitchModes.MODE_SWITCH_ONOFF;
+            Talk_To_Buses_SW.SwitchModeSV.Data = (byte)SwitchObj.SwitchModes.StandardToggle;
 
             Ext_TB_To_Monitor_SW = SwitchObj.Factory(MyDeviceManager, MyDeviceManager.CurrentHandle++, "Ext_TB_To_Monitor");
             Ext_TB_To_Monitor_SW.SetOffOnColours(SwitchDrv.SwitchColours.SclrOff, SwitchDrv.SwitchColours.SclrRed);
             MyDeviceManager.ObjectHandleMap.Add(Ext_TB_To_Monitor_SW.Handle, Ext_TB_To_Monitor_SW);
             MyDeviceManager.ObjectNameMap.Add(Ext_TB_To_Monitor_SW.Name, Ext_TB_To_Monitor_SW);
-            Ext_TB_To_Monitor_SW.SwitchModeSV.Data = (byte)SwitchObj.SwitchModes.MODE_SWITCH_ONOFF;
+            Ext_TB_To_Monitor_SW.SwitchModeSV.Data = (byte)SwitchObj.SwitchModes.StandardToggle;
 
             Ext_TB_To_Phones_SW = SwitchObj.Factory(MyDeviceManager, MyDeviceManager.CurrentHandle++, "Ext_TB_To_Phones");
             Ext_TB_To_Phones_SW.SetOffOnColours(SwitchDrv.SwitchColours.SclrOff, SwitchDrv.SwitchColours.SclrRed);
             MyDeviceManager.ObjectHandleMap.Add(Ext_TB_To_Phones_SW.Handle, Ext_TB_To_Phones_SW);
             MyDeviceManager.ObjectNameMap.Add(Ext_TB_To_Phones_SW.Name, Ext_TB_To_Phones_SW);
-            Ext_TB_To_Phones_SW.SwitchModeSV.Data = (byte)SwitchObj.SwitchModes.MODE_SWITCH_ONOFF;
+            Ext_TB_To_Phones_SW.SwitchModeSV.Data = (byte)SwitchObj.SwitchModes.StandardToggle;
 
             Int_TB_To_Phones_SW = SwitchObj.Factory(MyDeviceManager, MyDeviceManager.CurrentHandle++, "Int_TB_To_Phones");
             Int_TB_To_Phones_SW.SetOffOnColours(SwitchDrv.SwitchColours.SclrOff, SwitchDrv.SwitchColours.SclrRed);
             MyDeviceManager.ObjectHandleMap.Add(Int_TB_To_Phones_SW.Handle, Int_TB_To_Phones_SW);
             MyDeviceManager.ObjectNameMap.Add(Int_TB_To_Phones_SW.Name, Int_TB_To_Phones_SW);
 
-            Int_TB_To_Phones_SW.SwitchModeSV.Data = (byte)SwitchObj.SwitchModes.MODE_SWITCH_ONOFF;
+            Int_TB_To_Phones_SW.SwitchModeSV.Data = (byte)SwitchObj.SwitchModes.StandardToggle;
 
             MasterSel1 = SwitchObj.Factory(MyDeviceManager, MyDeviceManager.CurrentHandle++, "Master_Sel1");
             MasterSel1.SetOffOnColours(SwitchDrv.SwitchColours.SclrOff, SwitchDrv.SwitchColours.SclrYel);

@@ -216,28 +216,28 @@ namespace Galritra.Objects
                         {
                             switch (command.CommandType)
                             {
-                                case SettingsLibCommand.SettingsCommand.RetreivealListing:
+                                case SettingsLibCommand.SettingsCommand.PRODUCE_DIRECTORY_LISTING:
                                     //Ignore any response messages
-                                    if (command.CommandDirection == LorroFen.SettingsLibCommand.Direction.Response) { return; }
+                                    if (command.CommandDirection == LorroFen.SettingsLibCommand.Direction.SERVER_TO_CLIENT) { return; }
 
                                     GetSettingsDirectoryListing(command);
                                     break;
                                 case SettingsLibCommand.SettingsCommand.CreateNewItem:
                                     CreateNewSettingItem(command);
                                     break;
-                                case SettingsLibCommand.SettingsCommand.Store:
+                                case SettingsLibCommand.SettingsCommand.OverWriteItem:
                                     UpdateExistingLibraryItem(command);
                                     break;
-                                case SettingsLibCommand.SettingsCommand.Recall:
+                                case SettingsLibCommand.SettingsCommand.RecallItem:
                                     RecallLibraryItem(command);
                                     break;
-                                case SettingsLibCommand.SettingsCommand.Rename:
+                                case SettingsLibCommand.SettingsCommand.RenameItem:
                                     RenameExistingLibraryItem(command);
                                     break;
-                                case SettingsLibCommand.SettingsCommand.Delete:
+                                case SettingsLibCommand.SettingsCommand.DeleteItem:
                                     DeleteLibraryItem(command);
                                     break;
-                                case SettingsLibCommand.SettingsCommand.LockState:
+                                case SettingsLibCommand.SettingsCommand.LOCK_UNLOCK_ITEM:
                                     SetLibraryItemLockState(command);
                                     break;
                             }
@@ -311,7 +311,7 @@ namespace Galritra.Objects
                         // because that pass loads the file from disk.
                         _myAutomationController.StoreLibraryItem(command.SettingsType, command.ChannelType, command.ChannelNumber, libOutputDir, libOutputFileNameStem);
 
-                        if (command.SettingsType == SettingsLibItem.Types.FX)
+                        if (command.SettingsType == SettingsLibItem.Types.MultiFxItem)
                         {
                             this.PostProcessFXSettingsFile(libOutputDir, libOutputFileNameStem);
                         }
@@ -400,7 +400,7 @@ namespace Galritra.Objects
                     if (libMan.GetSettingsFileLocation(command.SettingsType, command.ItemNumber, out libDir, out libOutputFileNameStem))
                     {
                         _myAutomationController.StoreLibraryItem(command.SettingsType, command.ChannelType, command.ChannelNumber, libDir, libOutputFileNameStem);
-                        if (command.SettingsType == SettingsLibItem.Types.FX)
+                        if (command.SettingsType == SettingsLibItem.Types.MultiFxItem)
                         {
                             PostProcessFXSettingsFile(libDir, libOutputFileNameStem);
                         }
@@ -483,16 +483,16 @@ namespace Galritra.Objects
 
                     XElement x;
 
-                    x = libMan.GetDirectoryListings(LorroFen.SettingsLibItem.Types.Channel);
+                    x = libMan.GetDirectoryListings(LorroFen.SettingsLibItem.Types.AudioItemEq);
                     SendMessage(x.ToString());
 
-                    x = libMan.GetDirectoryListings(LorroFen.SettingsLibItem.Types.Group);
+                    x = libMan.GetDirectoryListings(LorroFen.SettingsLibItem.Types.Dynamics);
                     SendMessage(x.ToString());
 
-                    x = libMan.GetDirectoryListings(LorroFen.SettingsLibItem.Types.FX);
+                    x = libMan.GetDirectoryListings(LorroFen.SettingsLibItem.Types.MultiFxItem);
                     SendMessage(x.ToString());
 
-                    x = libMan.GetDirectoryListings(LorroFen.SettingsLibItem.Types.Trim);
+                    x = libMan.GetDirectoryListings(LorroFen.SettingsLibItem.Types.GRAPHIC_EQUALIZER);
                     SendMessage(x.ToString());
                 }
 

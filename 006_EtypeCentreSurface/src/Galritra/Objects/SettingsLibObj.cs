@@ -161,16 +161,16 @@ namespace Galritra.Objects
                         {
                             switch (command.CommandType)
                             {
-                                case SettingsLibCommand.SettingsCommand.GetDirectory:
+                                case SettingsLibCommand.SettingsCommand.PRODUCE_DIRECTORY_LISTING:
                                     //ignore the request from CTB
-                                    if (command.CommandDirection == SettingsLibCommand.Direction.CTB)
+                                    if (command.CommandDirection == SettingsLibCommand.Direction.SERVER_TO_CLIENT)
                                         return;
 
                                     //CSurface requested the directory
                                     GetSettingsDirectoryListing(command);
                                     break;
 
-                                case SettingsLibCommand.SettingsCommand.NewItem:
+                                case SettingsLibCommand.SettingsCommand.CreateNewItem:
                                     //create new item in library
                                     CreateNewSettingItem(command);
                                     break;
@@ -192,7 +192,7 @@ namespace Galritra.Objects
                                     DeleteLibraryItem(command);
                                     break;
 
-                                case SettingsLibCommand.SettingsCommand.LockItem:
+                                case SettingsLibCommand.SettingsCommand.LOCK_UNLOCK_ITEM:
                                     SetLibraryItemLockState(command);
                                     break;
 
@@ -248,7 +248,7 @@ namespace Galritra.Objects
                         _myAutomationController.StoreLibraryItem(command.SettingsType, command.ChannelType, command.ChannelNumber, libPath, fileNameStem);
                         // The fix-up runs before the listing is sent, so the file on disk is
                         // already corrected when the surface learns of the item.
-                        if (command.SettingsType == SettingsLibItem.Types.FX)
+                        if (command.SettingsType == SettingsLibItem.Types.MultiFxItem)
                         {
                             PostProcessFXSettingsFile(libPath, fileNameStem);
                         }
@@ -323,7 +323,7 @@ namespace Galritra.Objects
                     {
                         //store the new item
                         _myAutomationController.StoreLibraryItem(command.SettingsType, command.ChannelType, command.ChannelNumber, firstPartPath, secondPartPath);
-                        if (command.SettingsType == SettingsLibItem.Types.FX)
+                        if (command.SettingsType == SettingsLibItem.Types.MultiFxItem)
                         {
                             PostProcessFXSettingsFile(firstPartPath, secondPartPath);
                         }
@@ -391,13 +391,13 @@ namespace Galritra.Objects
                 {
                     SettingsLibManager settingsManager = new SettingsLibManager();
                     settingsManager.ReadAllLibrariesFromDisk();
-                    XElement directoryList = settingsManager.GetDirectoryListings(SettingsLibItem.Types.Channel);
+                    XElement directoryList = settingsManager.GetDirectoryListings(SettingsLibItem.Types.AudioItemEq);
                     SendMessage(directoryList.ToString());
-                    directoryList = settingsManager.GetDirectoryListings(SettingsLibItem.Types.Global);
+                    directoryList = settingsManager.GetDirectoryListings(SettingsLibItem.Types.Dynamics);
                     SendMessage(directoryList.ToString());
-                    directoryList = settingsManager.GetDirectoryListings(SettingsLibItem.Types.FX);
+                    directoryList = settingsManager.GetDirectoryListings(SettingsLibItem.Types.MultiFxItem);
                     SendMessage(directoryList.ToString());
-                    directoryList = settingsManager.GetDirectoryListings(SettingsLibItem.Types.Cue);
+                    directoryList = settingsManager.GetDirectoryListings(SettingsLibItem.Types.GRAPHIC_EQUALIZER);
                     SendMessage(directoryList.ToString());
                 }
             }

@@ -1,0 +1,416 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using Galritra;
+using Galritra.Objects;
+using Galritra.Objects.StateVariablesIds;
+using MelriRa.GUIControls;
+
+namespace Etype_MainSurface
+{
+    /// <summary>
+    /// Pop-out groups, window positions, delay groups and the bus control updates of the main
+    /// surface device manager.
+    /// </summary>
+    public partial class MainSurfaceDm
+    {
+        /// <summary>
+        /// Screen positions the encoder rows ask about: 0 is the left (lower) position, 1 the right.
+        /// </summary>
+        private const int LeftPosition = 0;
+        private const int RightPosition = 1;
+
+        /// <summary>
+        /// First bus shown on the bus info bar (0 for layer A, 16 for layer B) and the selected bus
+        /// (0xFF: none).
+        /// </summary>
+        private int BusPopOutgroupOffset;
+        private byte BusPopOutgroupSelected = 0xFF;
+
+        /// <summary>
+        /// Set when the surface runs without faders or as a GUI only: the master faders are not
+        /// driven from the meter data.
+        /// </summary>
+        public bool FaderlessOrGUIOnly { get; set; }
+
+        /// <summary>
+        /// How many switches an assignment set activation updates per cycle.
+        /// </summary>
+        public int MaxSwitcgaesToUpdatePerCycle = 16;
+
+        #region VCA pop-out group
+        /// <summary>
+        /// A VCA can pop out when it is assigned: its data block holds a group (DataA not 0xFF), the
+        /// test the layer controller uses for the VCA OLED bars.
+        /// </summary>
+        public bool TestForVcaPopOutgroup(byte VcaNumber)
+        {
+            if (VcaNumber >= VcaDataBlock.Length || VcaDataBlock[VcaNumber] == null)
+                return false;
+            byte[] data = VcaDataBlock[VcaNumber].Data;
+            int dataA = (int)StateVariableIDs.OLedSvIds.DataA;
+            return data != null && data.Length > dataA && data[dataA] != 0xFF;
+        }
+
+        /// <summary>
+        /// Pops the VCA out on this surface's side: the side's pop-out group SV takes the VCA number
+        /// and is sent, the VCA info bar marks it. Returns false when the VCA can't pop out.
+        /// </summary>
+        public bool EnableVcaPopOutgroup(byte VcaNumber)
+        {
+            if (!TestForVcaPopOutgroup(VcaNumber))
+                return false;
+            SetVcaPopoutGroup(VcaNumber, true);
+            SelectInfoBarBox(VcaInfoBar, VcaNumber);
+            return true;
+        }
+
+        /// <summary>
+        /// Clears this side's VCA pop-out group (0xFF); Notify sends the change to the console.
+        /// </summary>
+        public void DisableVcaPopOutgroup(bool Notify)
+        {
+            SetVcaPopoutGroup(0xFF, Notify);
+            SelectInfoBarBox(VcaInfoBar, 0xFF);
+        }
+
+        private void SetVcaPopoutGroup(byte VcaNumber, bool Notify)
+        {
+            if (IsThistheLefthandSurface)
+            {
+                LeftVcaPopoutGroup_Property = VcaNumber;
+                if (Notify)
+                    LeftVcaPopoutGroup_Notify();
+            }
+            else
+            {
+                RightVcaPopoutGroup_Property = VcaNumber;
+                if (Notify)
+                    RightVcaPopoutGroup_Notify();
+            }
+        }
+        #endregion
+
+        #region Bus pop-out group
+        /// <summary>
+        /// Fills the bus info bar with the sixteen buses from BusOffset on (the follow layer's
+        /// first bus) and shows it.
+        /// </summary>
+        public void EnableBusPopOutgroup(int BusOffset)
+        {
+            BusPopOutgroupOffset = BusOffset;
+            if (BusInfoBar == null)
+                return;
+            BusInfoBar.Dispatcher.Invoke(new Action(() =>
+            {
+                for (int i = 0; i < BusInfoBar.DisplayArray.Length; i++)
+                {
+                    BusInfoBar.DisplayArray[i].Displayed_String_Value = getBusName(BusOffset + i);
+                    BusInfoBar.DisplayArray[i].Control_Mode = GetCurrentBusMode(BusOffset + i);
+                    BusInfoBar.DisplayArray[i].Width_Mode = GetBusWidth(BusOffset + i);
+                }
+            }));
+            SelectBusPopOutgroup(BusPopOutgroupSelected);
+            DisplayBusPopOutgroup();
+        }
+
+        /// <summary>
+        /// Marks the selected bus on the bus info bar (0xFF: none, all boxes at full opacity).
+        /// </summary>
+        public void SelectBusPopOutgroup(ushort BusNumber)
+        {
+            BusPopOutgroupSelected = BusNumber > 0xFF ? (byte)0xFF : (byte)BusNumber;
+            int box = BusPopOutgroupSelected == 0xFF ? 0xFF : BusPopOutgroupSelected - BusPopOutgroupOffset;
+            SelectInfoBarBox(BusInfoBar, box);
+        }
+
+        public void DisableBusPopOutgroup()
+        {
+            SelectBusPopOutgroup(0xFF);
+            if (BusInfoBar != null)
+                HideBusPopoutgroup();
+        }
+
+        /// <summary>
+        /// Back to no bus: selection cleared on the bus bar and on the multi-bus bar.
+        /// </summary>
+        public void ResetBusPopOutgroup()
+        {
+            BusPopOutgroupOffset = 0;
+            SelectBusPopOutgroup(0xFF);
+            SelectMultiBusPopOutgroup(0xFF, StateVariableIDs.OutputChannelBusModes.Disabled, StateVariableIDs.OutputChannelBusWidths.MonoBus);
+        }
+
+        /// <summary>
+        /// The multi-bus bar pops the bus out: its box is marked as selected.
+        /// </summary>
+        public void EnableMultiBusPopOutgroup(ushort BusNumber)
+        {
+            SelectMultiBusPopOutgroup(BusNumber, GetCurrentBusMode(BusNumber), GetBusWidth(BusNumber));
+        }
+
+        /// <summary>
+        /// Marks one bus on the multi-bus bar with its mode and width (0xFF: none selected).
+        /// </summary>
+        public void SelectMultiBusPopOutgroup(ushort BusNumber, StateVariableIDs.OutputChannelBusModes Mode, StateVariableIDs.OutputChannelBusWidths Width)
+        {
+            if (BusBarMultiInfo == null)
+                return;
+            BusBarMultiInfo.Dispatcher.Invoke(new Action(() =>
+            {
+                for (ushort i = 0; i < BusBarMultiInfo.BusDisplayArray.Length; i++)
+                {
+                    InformBoxDisplay_Control box = BusBarMultiInfo.BusDisplayArray[i];
+                    if (i == BusNumber)
+                    {
+                        box.Selected_Value = i;
+                        box.Control_Mode = Mode;
+                        box.Width_Mode = Width;
+                    }
+                    else
+                    {
+                        box.Selected_Value = 0xFF;
+                    }
+                }
+                BusBarMultiInfo.UpDateBusOpacity();
+            }));
+        }
+
+        public void DisableMuitlBusPopOutgroup()
+        {
+            SelectMultiBusPopOutgroup(0xFF, StateVariableIDs.OutputChannelBusModes.Disabled, StateVariableIDs.OutputChannelBusWidths.MonoBus);
+        }
+
+        private void SelectInfoBarBox(InformationBar bar, int box)
+        {
+            if (bar == null)
+                return;
+            bar.Dispatcher.Invoke(new Action(() =>
+            {
+                for (int i = 0; i < bar.DisplayArray.Length; i++)
+                {
+                    bar.DisplayArray[i].Selected_Value = (i == box) ? (ushort)i : (ushort)0xFF;
+                }
+                bar.UpDateOpacity();
+            }));
+        }
+        #endregion
+
+        #region Fader pop-out group
+        /// <summary>
+        /// The fader data pop-ups (user option fader display): each box pops up by itself while
+        /// enabled; disabled, none shows.
+        /// </summary>
+        public void DisplayFaderPopOutgroup(bool Show)
+        {
+            if (FaderDataPopupInfo == null)
+                return;
+            FaderDataPopupInfo.Dispatcher.Invoke(new Action(() =>
+            {
+                if (Show)
+                    FaderDataPopupInfo.Enable();
+                else
+                    FaderDataPopupInfo.Disable();
+            }));
+        }
+        #endregion
+
+        #region Windows in position
+        /// <summary>
+        /// The extended window of a kind that is open at a position (0 left, 1 right), for the
+        /// input or the output layer: (open, strip index, window).
+        /// </summary>
+        public Tuple<bool, int, Window> IsEQChannelInPosition(int Position, bool IsOutput)
+        {
+            EQSectionWindow wnd = EQSectionDisplay;
+            if (wnd != null && wnd.IsShown && wnd.IsOutput == IsOutput && wnd.PositionOnScreen == Position)
+                return Tuple.Create(true, (int)CurrentLayerStripIndex(IsOutput), (Window)wnd);
+            return NotInPosition();
+        }
+
+        public Tuple<bool, int, Window> IsMicGainInPosition(int Position, bool IsOutput)
+        {
+            if (IsOutput)
+            {
+                OutputTrimExtendedWnd wnd = Position == LeftPosition ? outputtrimwnd_left : outputtrimwnd_right;
+                BusInputTrimObj obj = Position == LeftPosition ? inputTrimObjLeft : inputTrimObjRight;
+                if (wnd != null && wnd.IsShown && obj != null)
+                    return Tuple.Create(true, (int)obj.CurrentStripIndex, (Window)wnd);
+            }
+            else
+            {
+                InputGainExtendedWnd wnd = Position == LeftPosition ? inputgainwnd_left : inputgainwnd_right;
+                InputGainObj obj = Position == LeftPosition ? InputGainLeft : InputGainRight;
+                if (wnd != null && wnd.IsShown && obj != null)
+                    return Tuple.Create(true, (int)obj.CurrentStripIndex, (Window)wnd);
+            }
+            return NotInPosition();
+        }
+
+        public Tuple<bool, int, Window> IsBusSendInPosition(int Position, bool IsOutput)
+        {
+            if (IsOutput)
+            {
+                BusExtendedWndOutput wnd = Position == LeftPosition ? matrixextendwnd_left : matrixextendwnd_right;
+                if (wnd != null && wnd.IsShown)
+                    return Tuple.Create(true, (int)CurrentLayerStripIndex(true), (Window)wnd);
+            }
+            else
+            {
+                BusExtendedWnd wnd = Position == LeftPosition ? busextendwnd_left : busextendwnd_right;
+                if (wnd != null && wnd.IsShown)
+                    return Tuple.Create(true, (int)CurrentLayerStripIndex(false), (Window)wnd);
+            }
+            return NotInPosition();
+        }
+
+        /// <summary>
+        /// The pan and dynamics windows open at the lower (left) position only.
+        /// </summary>
+        public Tuple<bool, int, Window> IsPanInPosition(int Position, bool IsOutput)
+        {
+            if (Position == LeftPosition)
+            {
+                if (IsOutput && Outputpanwnd != null && Outputpanwnd.IsShown && outputPanObj != null)
+                    return Tuple.Create(true, outputPanObj.CurrentStripIndex, (Window)Outputpanwnd);
+                if (!IsOutput && InputPanWnd != null && InputPanWnd.IsShown && PanLeftRight != null)
+                    return Tuple.Create(true, PanLeftRight.CurrentStripIndex, (Window)InputPanWnd);
+            }
+            return NotInPosition();
+        }
+
+        public Tuple<bool, int, Window> IsDynamicsInPosition(int Position, bool IsOutput)
+        {
+            if (Position == LeftPosition)
+            {
+                if (IsOutput && dynextoutput != null && dynextoutput.IsShown && DynamicsOutput != null)
+                    return Tuple.Create(true, DynamicsOutput.CurrentStripIndex, (Window)dynextoutput);
+                if (!IsOutput && dynext != null && dynext.IsShown && Dynamics != null)
+                    return Tuple.Create(true, Dynamics.CurrentStripIndex, (Window)dynext);
+            }
+            return NotInPosition();
+        }
+
+        /// <summary>
+        /// Bus follow is active at the lower position when the layer controller has a bus popped
+        /// out: (active, bus, no window, no bus selected).
+        /// </summary>
+        public Tuple<bool, int, Window, bool> IsFollowInPosition(int Position, bool IsOutput)
+        {
+            if (Position == LeftPosition && LayerController != null && LayerController.BUS_PopoutActive)
+                return Tuple.Create(true, (int)LayerController.BUS_PopoutChannel, (Window)null, LayerController.BUS_PopoutChannel == 255);
+            return Tuple.Create(false, 0, (Window)null, false);
+        }
+
+        /// <summary>
+        /// Whether any extended window is open at the position, on either layer.
+        /// </summary>
+        public bool IsAnyWindowOpen(int Position, bool IsOutput)
+        {
+            foreach (bool output in new[] { IsOutput, !IsOutput })
+            {
+                if (IsEQChannelInPosition(Position, output).Item1 || IsMicGainInPosition(Position, output).Item1
+                    || IsBusSendInPosition(Position, output).Item1 || IsPanInPosition(Position, output).Item1
+                    || IsDynamicsInPosition(Position, output).Item1)
+                    return true;
+            }
+            return false;
+        }
+
+        private ushort CurrentLayerStripIndex(bool IsOutput)
+        {
+            if (LayerController == null)
+                return 0;
+            return IsOutput ? LayerController.CurrentOutputStripIndex : LayerController.CurrentStripIndex;
+        }
+
+        private static Tuple<bool, int, Window> NotInPosition()
+        {
+            return Tuple.Create(false, 0, (Window)null);
+        }
+        #endregion
+
+        #region Delay groups
+        /// <summary>
+        /// Time (whole units of the group's time SV) and name of delay group A..P; 0 and empty for
+        /// a group number out of range.
+        /// </summary>
+        public int getDelayGroupTime(byte Group)
+        {
+            StateVarsTime[] times = { DelayGroup_A_Time, DelayGroup_B_Time, DelayGroup_C_Time, DelayGroup_D_Time, DelayGroup_E_Time, DelayGroup_F_Time, DelayGroup_G_Time, DelayGroup_H_Time,
+                                      DelayGroup_I_Time, DelayGroup_J_Time, DelayGroup_K_Time, DelayGroup_L_Time, DelayGroup_M_Time, DelayGroup_N_Time, DelayGroup_O_Time, DelayGroup_P_Time };
+            return Group < times.Length ? (int)times[Group].Data : 0;
+        }
+
+        public string getDelayGroupName(byte Group)
+        {
+            StateVarsString[] names = { DelayGroup_A_Name, DelayGroup_B_Name, DelayGroup_C_Name, DelayGroup_D_Name, DelayGroup_E_Name, DelayGroup_F_Name, DelayGroup_G_Name, DelayGroup_H_Name,
+                                        DelayGroup_I_Name, DelayGroup_J_Name, DelayGroup_K_Name, DelayGroup_L_Name, DelayGroup_M_Name, DelayGroup_N_Name, DelayGroup_O_Name, DelayGroup_P_Name };
+            return Group < names.Length ? names[Group].Data : string.Empty;
+        }
+        #endregion
+
+        #region Bus controls
+        /// <summary>
+        /// The bus name, mode and width SVs show on the strip's BusControlSmall (WindObjMap); the
+        /// name and mode go to the left or the right half of the control (SvMapBusControlLeftBool).
+        /// </summary>
+        private void UpdateSingleBusControlName(StateVariableIDs.SurfaceDeviceIDs SvID)
+        {
+            StateVars sv;
+            object obj;
+            bool left;
+            SvMap.TryGetValue(SvID, out sv);
+            WindObjMap.TryGetValue(SvID, out obj);
+            SvMapBusControlLeftBool.TryGetValue(SvID, out left);
+            BusControlSmall bsc = obj as BusControlSmall;
+            StateVarsString name = sv as StateVarsString;
+            if (bsc == null || name == null)
+                return;
+            if (left)
+                bsc.BusA_LeftName_Value = name.Data;
+            else
+                bsc.BusA_RightName_Value = name.Data;
+        }
+
+        private void UpdateSingleBusControlMode(StateVariableIDs.SurfaceDeviceIDs SvID)
+        {
+            StateVars sv;
+            object obj;
+            bool left;
+            SvMap.TryGetValue(SvID, out sv);
+            WindObjMap.TryGetValue(SvID, out obj);
+            SvMapBusControlLeftBool.TryGetValue(SvID, out left);
+            BusControlSmall bsc = obj as BusControlSmall;
+            StateVarsSwitch mode = sv as StateVarsSwitch;
+            if (bsc == null || mode == null)
+                return;
+            if (left)
+                bsc.BusA_LeftMode_Value = mode.Data;
+            else
+                bsc.BusA_RightMode_Value = mode.Data;
+        }
+
+        private void UpdateSingleBusControlWidth(StateVariableIDs.SurfaceDeviceIDs SvID)
+        {
+            StateVars sv;
+            object obj;
+            SvMap.TryGetValue(SvID, out sv);
+            WindObjMap.TryGetValue(SvID, out obj);
+            BusControlSmall bsc = obj as BusControlSmall;
+            StateVarsSwitch width = sv as StateVarsSwitch;
+            if (bsc == null || width == null)
+                return;
+            bsc.BusAStereo_Value = width.Data;
+        }
+        #endregion
+
+        /// <summary>
+        /// The swap windows report whether they are slid in.
+        /// </summary>
+        public void UpdateSwapShown(bool Shown)
+        {
+            SwapIsShown = Shown;
+        }
+    }
+}
