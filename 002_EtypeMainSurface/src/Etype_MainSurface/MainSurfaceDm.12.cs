@@ -95,6 +95,7 @@ namespace Etype_MainSurface
             DecodedCompMeterData = new byte[BaseObject.MaxInputChannels];
             DecodedGateMeterData = new byte[BaseObject.MaxInputChannels];
             InitMeters();
+            InitMeterBuffers();
 
             MetersBrightness = new StateVarsPercentage(0f);
             Meterdata = new StateVarsBlock(new byte[0]);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Windows;
 using Galritra;
@@ -411,6 +412,129 @@ namespace Etype_MainSurface
         public void UpdateSwapShown(bool Shown)
         {
             SwapIsShown = Shown;
+        }
+
+        #region Meter and OLED buffers
+        /// <summary>
+        /// OLED frames queued per USB board, keyed by frame id; the send timers drain them.
+        /// </summary>
+        public static readonly ConcurrentDictionary<ulong, byte[]> LeftFaderOledBuffer = new ConcurrentDictionary<ulong, byte[]>();
+        public static readonly ConcurrentDictionary<ulong, byte[]> RightFaderOledBuffer = new ConcurrentDictionary<ulong, byte[]>();
+        public static readonly ConcurrentDictionary<ulong, byte[]> MasterFaderOledBuffer = new ConcurrentDictionary<ulong, byte[]>();
+        public static readonly ConcurrentDictionary<ulong, byte[]> UserLayerLeftOledBuffer = new ConcurrentDictionary<ulong, byte[]>();
+        public static readonly ConcurrentDictionary<ulong, byte[]> UserLayerRightOledBuffer = new ConcurrentDictionary<ulong, byte[]>();
+
+        /// <summary>
+        /// The meter bridge packet: 'M', its length (34), then 32 meter bytes.
+        /// </summary>
+        private const int MeterUsbPacketLength = 34;
+        private byte[] MeterUsbOutputBuffer = new byte[MeterUsbPacketLength];
+        private byte[] USBMeterBuffer = new byte[MeterUsbPacketLength];
+        private byte[] MeterUsbFirstTempBuffer;
+        private byte[] MeterUsbSecondTempBuffer;
+
+        /// <summary>
+        /// Copy of the engine's meter frame (the largest frame a pipe message carries) and of the
+        /// overload block, taken before decoding.
+        /// </summary>
+        private readonly byte[] MeterdataCopy = new byte[ushort.MaxValue];
+        private byte[] OverloadDataCopy;
+
+        /// <summary>
+        /// Screen-follow meters: the raw input meters, the first channel shown, the assembled
+        /// meter bridge data handed on, and the per-channel gate-open flags.
+        /// </summary>
+        private StateVarsBlock USBRawMeterDataSv;
+        private StateVarsSwitch StartMeterChannelNumberSv;
+        private StateVarsBlock LoadUsbMeterDataStackSv;
+        private StateVarsBlock GateThresholdStatesSv;
+
+        /// <summary>
+        /// Creates the buffers whose size depends on the console type (called by the constructor
+        /// once the console's channel counts are known).
+        /// </summary>
+        private void InitMeterBuffers()
+        {
+            MeterUsbFirstTempBuffer = new byte[2 + BaseObject.NumberOfMultiChannelSlots];
+            MeterUsbSecondTempBuffer = new byte[2 + BaseObject.NumberOfMultiChannelSlots];
+            OverloadDataCopy = new byte[ushort.MaxValue];
+            USBRawMeterDataSv = new StateVarsBlock(new byte[BaseObject.MaxInputChannels]);
+            StartMeterChannelNumberSv = new StateVarsSwitch((byte)0);
+            LoadUsbMeterDataStackSv = new StateVarsBlock(new byte[MeterUsbPacketLength]);
+            GateThresholdStatesSv = new StateVarsBlock(new byte[BaseObject.MaxInputChannels]);
+            USBRawMeterDataSv.Parent = this;
+            StartMeterChannelNumberSv.Parent = this;
+            LoadUsbMeterDataStackSv.Parent = this;
+            GateThresholdStatesSv.Parent = this;
+        }
+
+        /// <summary>
+        /// Lights the meter bank LED of the layer controller that matches the meter selector
+        /// (0..3: inputs 1-32 .. 97-128, 4: buses 1-32, 5: buses 33-40) and clears the others.
+        /// </summary>
+        private void MeterLedIndicatorUpdate(ushort Selector)
+        {
+            if (LayerController == null)
+                return;
+            StateVariableIDs.LayerCtlSvIds[] leds =
+            {
+                StateVariableIDs.LayerCtlSvIds.MeterLed1_32, StateVariableIDs.LayerCtlSvIds.MeterLed33_64,
+                StateVariableIDs.LayerCtlSvIds.MeterLed65_96, StateVariableIDs.LayerCtlSvIds.MeterLed97_128,
+                StateVariableIDs.LayerCtlSvIds.MeterLedBus1_32, StateVariableIDs.LayerCtlSvIds.MeterLedBus33_40
+            };
+            for (int i = 0; i < leds.Length; i++)
+            {
+                StateVars sv;
+                if (LayerController.SvMap.TryGetValue(leds[i], out sv) && sv is StateVarsSwitch led)
+                {
+                    byte state = (byte)(i == Selector ? 1 : 0);
+                    if (led.Data != state)
+                    {
+                        led.Data = state;
+                        led.NotifySubscriber();
+                    }
+                }
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// Step of the pop-out window creation timer (MultiChannelWindow).
+        /// </summary>
+        private int FunctionCounter;
+
+        /// <summary>
+        /// Queued by processAllChannelModes: the strip's top controls take the channel's mode.
+        /// </summary>
+        private void UpdateTopCtrlsInputGainStereoMode(TopControls topctrls, int stereomode)
+        {
+            topctrls.ChannelMode = stereomode;
+        }
+
+        /// <summary>
+        /// The objects behind the custom layer's strips, one of each kind per strip slot, created
+        /// once; AttachControltoCustomLayer binds them to the channels of a custom layer.
+        /// </summary>
+        private void CreateCustomObjects()
+        {
+            for (int i = 0; i < BaseObject.NumberOfMultiChannelSlots; i++)
+            {
+                InputChannelCtrlObj input = new InputChannelCtrlObj(this, i, true, i) { Handle = currentHandle++, Name = "Custom Input" + i.ToString() };
+                InputChannelCtrlObjBus inputBus = new InputChannelCtrlObjBus(this, i) { Handle = currentHandle++, Name = "Custom Input Bus" + i.ToString() };
+                OutputChannelCtrlObj output = new OutputChannelCtrlObj(this, i, true, i) { Handle = currentHandle++, Name = "Custom Output" + i.ToString() };
+                OutputChannelCtrlObjBus outputMatrix = new OutputChannelCtrlObjBus(this, i) { Handle = currentHandle++, Name = "Custom Output Matrix" + i.ToString() };
+                VCADisplayObj vca = new VCADisplayObj(this) { Handle = currentHandle++, Name = "Custom VCA" + i.ToString() };
+                foreach (BaseObject obj in new BaseObject[] { input, inputBus, output, outputMatrix, vca })
+                {
+                    ObjectHandleMap.Add(obj.Handle, obj);
+                    ObjectNameMap.Add(obj.Name, obj);
+                }
+                CustomChannelObjects.Add(input);
+                CustomChannelBusObjects.Add(inputBus);
+                CustomOutputObjects.Add(output);
+                CustomOutputMatrixObjects.Add(outputMatrix);
+                CustomVCAObjects.Add(vca);
+            }
         }
     }
 }

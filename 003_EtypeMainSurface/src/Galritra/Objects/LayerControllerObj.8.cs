@@ -263,6 +263,18 @@ namespace Galritra.Objects
             ScreenSwipeSv = new StateVarsSwitch(0, false, false);
             SvMap.Add(LayerCtlSvIds.ScreenSwipeGestureMessage, ScreenSwipeSv);
             SvFunctionMap.Add((ushort)LayerCtlSvIds.ScreenSwipeGestureMessage, LayerProcessor);
+            MeterLed1_32Sv = new StateVarsSwitch(0, false, false);
+            SvMap.Add(LayerCtlSvIds.MeterLed1_32, MeterLed1_32Sv);
+            MeterLed33_64Sv = new StateVarsSwitch(0, false, false);
+            SvMap.Add(LayerCtlSvIds.MeterLed33_64, MeterLed33_64Sv);
+            MeterLed65_96Sv = new StateVarsSwitch(0, false, false);
+            SvMap.Add(LayerCtlSvIds.MeterLed65_96, MeterLed65_96Sv);
+            MeterLed97_128Sv = new StateVarsSwitch(0, false, false);
+            SvMap.Add(LayerCtlSvIds.MeterLed97_128, MeterLed97_128Sv);
+            MeterLedBus1_32Sv = new StateVarsSwitch(0, false, false);
+            SvMap.Add(LayerCtlSvIds.MeterLedBus1_32, MeterLedBus1_32Sv);
+            MeterLedBus33_40Sv = new StateVarsSwitch(0, false, false);
+            SvMap.Add(LayerCtlSvIds.MeterLedBus33_40, MeterLedBus33_40Sv);
             // UpdateIORack_SV and the copy, safe, cue-ripple, lock and name-map state variables
             // come from field initializers. Those run before the constructor body, so they are
             // already built when they are added here.
