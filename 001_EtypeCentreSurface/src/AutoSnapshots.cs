@@ -145,7 +145,7 @@ namespace Etype_CentreSurface
                     //It is also easier to use RecallCue over LoadCue, as it saves the cue sent to the device
                     //while LoadCue will not save the devcie cue (as loading doesnt change state at that point)
                     DM.RecallCue(LorroFen.EcoProp.CurrentCueLocation, (uint)GalritraCueStatus.GalritraCueStatusPreviewMode,
-                        0, 0,FaderConversion.None);
+                        0, 0,null);
                     CueMaster.ClearCache();  // clear cache again and prepare for re-loading
                     Logger.Write(string.Format("Settings PreView snapshot reloaded"));
                 }
@@ -281,7 +281,7 @@ namespace Etype_CentreSurface
                     CueMaster.ClearCache();  // clear cache
 
                     DM.RecallCue(LorroFen.EcoProp.CurrentCueLocation, (uint)GalritraCueStatus.GalritraCueStatusPreviewMode,
-                        0, 0, FaderConversion.None);
+                        0, 0, null);
                     CueMaster.ClearCache();  // clear cache again and prepare for re-loading
                     Logger.Write(string.Format("Settings PreView snapshot reloaded"));
                 }
@@ -314,7 +314,7 @@ namespace Etype_CentreSurface
                     CueMaster.ClearCache();  // clear cache
 
                     DM.RecallCue(LorroFen.EcoProp.CurrentCueLocation, (uint)GalritraCueStatus.GalritraCueStatusPreviewMode,
-                        0, 0, FaderConversion.None);
+                        0, 0, null);
                     CueMaster.ClearCache();  // clear cache again and prepare for re-loading
                     Logger.Write(string.Format("Settings LoadUser1SnapShot snapshot reloaded"));
                 }
@@ -347,7 +347,7 @@ namespace Etype_CentreSurface
                     CueMaster.ClearCache();  // clear cache
 
                     DM.RecallCue(LorroFen.EcoProp.CurrentCueLocation, (uint)GalritraCueStatus.GalritraCueStatusPreviewMode,
-                        0, 0, FaderConversion.None);
+                        0, 0, null);
                     CueMaster.ClearCache();  // clear cache again and prepare for re-loading
                     Logger.Write(string.Format("Settings LoadUser2SnapShot snapshot reloaded"));
                 }
@@ -433,7 +433,7 @@ namespace Etype_CentreSurface
                     CueMaster.ClearCache();  // clear cache
 
                     DM.RecallCue(LorroFen.EcoProp.CurrentCueLocation, (uint)GalritraCueStatus.GalritraCueStatusSnapshotMode,
-                        0, 0, FaderConversion.None);
+                        0, 0, null);
                     CueMaster.ClearCache();  // clear cache again and prepare for re-loading
                     Logger.Write(string.Format("Settings snapshot reloaded"));
                 }

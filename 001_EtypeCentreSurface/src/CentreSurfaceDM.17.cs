@@ -170,7 +170,7 @@ namespace Etype_CentreSurface
 
             // The talkback group block is read from the monitor controller before the window is
             // configured from its data.
-            StateVarsBlock TbGroupId = (StateVarsBlock)monitorController.getSV((ushort)MonitorControllerObjIDs.TbGroupId);
+            StateVarsBlock TbGroupId = (StateVarsBlock)monitorController.getSV((ushort)MonitorSurfaceCtrlIDs.TalkToBusesGroupStatus);
             TalkBackSetupWnd.setupTalkbackGroup(TbGroupId.Data);
             TalkBackSetupWnd.TalkbackObjHandle = monitorController.Handle;
         }

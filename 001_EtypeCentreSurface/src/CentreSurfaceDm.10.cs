@@ -331,7 +331,7 @@ namespace Etype_CentreSurface
                         ((NotificationBar)notifactionBar).Show();
                     }
                     // Rack controls on the notification bar are enabled only in Automation mode.
-                    if (MyDeviceManager.ConsoleMode == Mode.Automation)
+                    if (MyDeviceManager.ConsoleMode == 1)
                         notifactionBar.EnableRacks = true;
                     else
                         notifactionBar.EnableRacks = false;

@@ -655,7 +655,7 @@ namespace Etype_CentreSurface
                         // -1 clears any previously selected VCA controller before the window binds
                         // to AssignVCA.
                         MyDeviceManager.AssignVCA.SelectedVCAControllerIndex = -1;
-                        MyDeviceManager.AssignVCA.MapSVIdsToWndObjMap(vcaSetupWindow, AssignVCAObjIW.WindowsModes.VCAWindow);
+                        MyDeviceManager.AssignVCA.MapSVIdsToWndObjMap(vcaSetupWindow, AssignVCAObjIW.WindowsModes.VcaSetup);
 
                         // Set up assignment set for busxvca 
                         MyDeviceManager.AssignVCA.CreateAssignementSetForVCAObj((MyDeviceManager.AssignVCA).Name);

@@ -368,7 +368,7 @@ namespace Etype_CentreSurface
                         var xDoc = XElement.Parse(xmlCommand);
                         var reoteCueCommand = ConstStrings.RemoteCueCommand.NoCommand;
                         recallFlag = false;
-                        CueRepository.GetXCueListHeaderInfo(xDoc, ref reoteCueCommand, ref recallFlag, out projectName, out showName);
+                        CueRepository.GetXCueListHeaderInfo(xDoc, out reoteCueCommand, out recallFlag, out projectName, out showName);
 
                         // XCueList and NotSet headers carry no delta to apply. They fall through
                         // to the acknowledge below without touching the database.

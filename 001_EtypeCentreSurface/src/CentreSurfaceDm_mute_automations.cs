@@ -184,15 +184,15 @@ namespace Etype_CentreSurface
 					if (muteSetupWindow == null)
 					{
 						muteSetupWindow = VcaSetupWindowIW.Create(
-							VcaSetupWindowIW.VCAMuteType.Mute,
+							VcaSetupWindowIW.VCAMuteType.MuteGroup,
 							MyDeviceManager.AssignVCA,
 							this,
 							CentreHardwareEventIds.ClearAllMuteGroups,
                             Strings.MuteGroupsSetup,
-							Constants.GroupVcaBoxHeight);
+							40);
 						// -1 leaves no VCA controller selected when the window opens.
 						MyDeviceManager.AssignVCA.SelectedVCAControllerIndex = -1;
-						MyDeviceManager.AssignVCA.MapSVIdsToWndObjMap(muteSetupWindow, AssignVCAObjIW.WindowsModes.Mute);
+						MyDeviceManager.AssignVCA.MapSVIdsToWndObjMap(muteSetupWindow, AssignVCAObjIW.WindowsModes.MuteGroupSetup);
 
 						MyDeviceManager.AssignVCA.CreateAssignementSetForVCAObj(MyDeviceManager.AssignVCA.Name);
 
@@ -276,9 +276,9 @@ namespace Etype_CentreSurface
 							this,
                             CentreHardwareEventIds.ClearAllMuteGroups,
                             Strings.DelayGroupsSetup,
-							Constants.GroupVcaBoxHeight);
+							40);
 					MyDeviceManager.AssignVCA.SelectedVCAControllerIndex = -1;
-                    MyDeviceManager.AssignVCA.MapSVIdsToWndObjMap(DelayGroupSetupWindow, AssignVCAObjIW.WindowsModes.DelayGroup);
+                    MyDeviceManager.AssignVCA.MapSVIdsToWndObjMap(DelayGroupSetupWindow, AssignVCAObjIW.WindowsModes.DelayGroupSetup);
 
 					MyDeviceManager.AssignVCA.CreateAssignementSetForVCAObj(MyDeviceManager.AssignVCA.Name);
 

@@ -343,13 +343,13 @@ namespace Etype_CentreSurface
 			_Aes3ConfigDataModel = Aes3ConfigDataModel.Factory(App.ScreenIndex, DM);
 			TalkbackWindow = Etype_CentreSurface.TalkBackSettings.Factory(App.ScreenIndex, DM);
 			// Under the condition of Both console mode or analog console mode disable MicAutonull.	//EC-3104
-			if (MyDeviceManager.ConsoleMode == (int)EcoConfig.eConsoleMode.HA_EXTERNAL)
+			if (MyDeviceManager.ConsoleMode == 1)
             {
                 MicAutoNull.Visibility = Visibility.Collapsed;
             }
             else
             {
-                if (MyDeviceManager.HeadAmpConsoleMode == (int)EcoConfig.eHeadAmp.HA_MK2)
+                if (MyDeviceManager.HeadAmpConsoleMode == 2)
                 {
                     MicAutoNull.Visibility = Visibility.Collapsed;
                 }
@@ -585,7 +585,7 @@ namespace Etype_CentreSurface
 		/// </summary>
 		private void DelayGroupSettings_Click(object sender, RoutedEventArgs e)
 		{
-            ((DeviceManager)DM).HardwareEventFunction(new byte[] { 1 }, (BaseObject.HardwareEventIds)CentreSurfaceDm.CentreSurfaceHardwareEventIds.EVENT_DELAY_COMP_SETTINGS_OPEN_BTN_CLICK);
+            ((DeviceManager)DM).HardwareEventFunction(new byte[] { 1 }, BaseObject.HardwareEventIds.HardwareDelayGrpSetup);
 		}
 
 		private void CentreWindowBase_Loaded(object sender, RoutedEventArgs e)

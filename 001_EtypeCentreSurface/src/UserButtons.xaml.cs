@@ -173,7 +173,7 @@ namespace Etype_CentreSurface
                     SVIDSelected = myArray[0];
                     GoToOption = myArray[1];
                 }
-                var GetSVIDNumber = UserOptionDataObj.GetSvidFromName(SVIDSelected);
+                dynamic GetSVIDNumber = UserOptionDataObj.GetSvidFromName(SVIDSelected);
                 /* Check if a layer */
                 if (GetSVIDNumber == null)
                 {
@@ -184,9 +184,9 @@ namespace Etype_CentreSurface
                     }
                     return;
                 }
-                SelectedOption = UserOptionDataObj.GetButtonNameFromSvid(typeof(UserOptionDataObj), GetSVIDNumber);
-                Color CalculatedColour = UserOptionDataObj.GetColorFromSvid(typeof(UserOptionDataObj), GetSVIDNumber);
-                SwitchDrv.SwitchColours[] CalculatedColor = UserOptionDataObj.GetSwitchDrvColorFromSvid(typeof(UserOptionDataObj), GetSVIDNumber);
+                SelectedOption = UserOptionDataObj.GetButtonNameFromSvid(GetSVIDNumber);
+                Color CalculatedColour = UserOptionDataObj.GetColorFromSvid(GetSVIDNumber);
+                SwitchDrv.SwitchColours[] CalculatedColor = UserOptionDataObj.GetSwitchDrvColorFromSvid(GetSVIDNumber);
                 // Option IDs below CustomScreenRecallMuteGroup are mute groups. The ID itself
                 // indexes MuteNames, so those IDs must fall within 0 to 7.
                 if (GetSVIDNumber < (ushort)StateVariableIDs.CentreSurfaceDeviceIDs.CustomScreenRecallMuteGroup)
@@ -395,10 +395,10 @@ namespace Etype_CentreSurface
                 myResult = myArray[0];
                 GoToOption = myArray[1];
             }
-            var GetSVIDNumber = UserOptionDataObj.GetSvidFromName(myResult);
-            SelectedOption = UserOptionDataObj.GetButtonNameFromSvid(typeof(UserOptionDataObj), GetSVIDNumber);
-            Color CalculatedColour = UserOptionDataObj.GetColorFromSvid(typeof(UserOptionDataObj), GetSVIDNumber);
-            SwitchDrv.SwitchColours[] CalculatedColor = UserOptionDataObj.GetSwitchDrvColorFromSvid(typeof(UserOptionDataObj), GetSVIDNumber);
+            dynamic GetSVIDNumber = UserOptionDataObj.GetSvidFromName(myResult);
+            SelectedOption = UserOptionDataObj.GetButtonNameFromSvid(GetSVIDNumber);
+            Color CalculatedColour = UserOptionDataObj.GetColorFromSvid(GetSVIDNumber);
+            SwitchDrv.SwitchColours[] CalculatedColor = UserOptionDataObj.GetSwitchDrvColorFromSvid(GetSVIDNumber);
             // The Tag on a user button is 1-based, so Tag 4 gives 3 + 3 = 6.
             MuteNumber = (ushort)(3 + (Convert.ToUInt16(OptionButtonChanging.Tag) - 1));
             if (GetSVIDNumber < (ushort)StateVariableIDs.CentreSurfaceDeviceIDs.CustomScreenRecallMuteGroup)
@@ -421,7 +421,7 @@ namespace Etype_CentreSurface
             // The pressed button's Tag (1 to 16) picks its own state variable,
             // CustomScreenUserButton1 + Tag - 1. The raw option string is stored, so
             // UpdateUserButtons can parse it back later.
-            myCdm.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)(StateVariableIDs.CentreSurfaceDeviceIDs.CustomScreenUserButton1 + (Convert.ToUInt16(OptionButtonChanging.Tag) - 1)), out myStateVar);
+            myCdm.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)(StateVariableIDs.CentreSurfaceDeviceIDs.CustomScreenUserButton1 + (ushort)(Convert.ToUInt16(OptionButtonChanging.Tag) - 1)), out myStateVar);
             ((StateVarsString)myStateVar).Data = sendername;
             myStateVar.NotifySubscriber();
             SelectPages.Visibility = Visibility.Hidden;
@@ -438,7 +438,7 @@ namespace Etype_CentreSurface
                 }
                 else
                 {
-                    myCdm.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)(StateVariableIDs.CentreSurfaceDeviceIDs.CustomScreenUserButton1 + (Convert.ToUInt16(OptionButtonChanging.Tag) - 1) - 8), out myStateVar);
+                    myCdm.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)(StateVariableIDs.CentreSurfaceDeviceIDs.CustomScreenUserButton1 + (ushort)(Convert.ToUInt16(OptionButtonChanging.Tag) - 1 - 8)), out myStateVar);
                     ((StateVarsString)myStateVar).Data = sendername;
                     myStateVar.NotifySubscriber();
                 }
@@ -489,7 +489,7 @@ namespace Etype_CentreSurface
             OptionButtonChanging.NameValue = myOption;
             OptionButtonChanging.BackgroundColour = Button.BackgroundColour;
             StateVars myStateVar;
-            myCdm.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)(StateVariableIDs.CentreSurfaceDeviceIDs.CustomScreenUserButton1 + (Convert.ToUInt16(OptionButtonChanging.Tag) - 1)), out myStateVar);
+            myCdm.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)(StateVariableIDs.CentreSurfaceDeviceIDs.CustomScreenUserButton1 + (ushort)(Convert.ToUInt16(OptionButtonChanging.Tag) - 1)), out myStateVar);
             ((StateVarsString)myStateVar).Data = ((byte)(Convert.ToByte(Button.Tag) + (byte)StateVariableIDs.UserLayers0)).ToString();
             myStateVar.NotifySubscriber();
             SelectPages.Visibility = Visibility.Hidden;

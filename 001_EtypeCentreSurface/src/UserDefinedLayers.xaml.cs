@@ -222,7 +222,7 @@ namespace Etype_CentreSurface
         private void AddNewLayer_Click(object sender, RoutedEventArgs e)
         {
             StateVars SvTemp;
-            bool success = myCdm.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)StateVariableId.UserWindow_Activate, out SvTemp);
+            bool success = myCdm.SvMap.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.USERMOD_EDIT_GETCONTROLS, out SvTemp);
             int saction = ((StateVarsSwitch)SvTemp).Data;
             // A switch value of 1 means the setup window is already in use, so the subscriber is
             // only notified again. Any other value resets it to 0 and opens the setup window,
@@ -471,7 +471,7 @@ namespace Etype_CentreSurface
                 if ( layerFind.Name == STR_DefaultMaster || layerFind.Active)
                     return;
 
-                myCdm.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)StateVariableId.Delete_User, out SvTemp);
+                myCdm.SvMap.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.USERMOD_REMOVE_LAYER, out SvTemp);
                 ((StateVarsString)SvTemp).Data = ((EcoIndependentWindows.UserLayerControl)sender).NameValue;
                 SvTemp.NotifySubscriber();
             }
@@ -487,7 +487,7 @@ namespace Etype_CentreSurface
                         return;
                 }
 
-                myCdm.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)StateVariableId.UserWindow_Activate, out SvTemp);
+                myCdm.SvMap.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.USERMOD_EDIT_GETCONTROLS, out SvTemp);
                 int saction = ((StateVarsSwitch)SvTemp).Data;
                 if (saction == 0 || saction > 1)
                 {
@@ -528,7 +528,7 @@ namespace Etype_CentreSurface
                             {
                                 if (litem.Active)
                                 {
-                                    myCdm.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)StateVariableId.Delete_Common_Layer_Lock, out SvTemp);
+                                    myCdm.SvMap.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.USERMOD_UNBIND_LAYER, out SvTemp);
                                     ((StateVarsString)SvTemp).Data = litem.Name;
                                     SvTemp.NotifySubscriber();
                                     litem.Active = false;
@@ -544,7 +544,7 @@ namespace Etype_CentreSurface
                         {
                             if (litem.Active)
                             {
-                                myCdm.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)StateVariableId.Delete_Common_Layer_Lock, out SvTemp);
+                                myCdm.SvMap.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.USERMOD_UNBIND_LAYER, out SvTemp);
                                 ((StateVarsString)SvTemp).Data = litem.Name;
                                 SvTemp.NotifySubscriber();
                             }
@@ -558,7 +558,7 @@ namespace Etype_CentreSurface
                 {
                     if (layerFind.Active)
                     {
-                        myCdm.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)StateVariableId.Delete_Master_Layer_LHS, out SvTemp);
+                        myCdm.SvMap.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.USERMOD_DEACTIVATE_LAYER, out SvTemp);
                         ((StateVarsString)SvTemp).Data = ((EcoIndependentWindows.UserLayerControl)sender).NameValue;
                         SvTemp.NotifySubscriber();
                         layerFind.Active = false;
@@ -566,7 +566,7 @@ namespace Etype_CentreSurface
                     }
                     else
                     {
-                        myCdm.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)StateVariableId.LhS_Left_Master_Layer_Active, out SvTemp);
+                        myCdm.SvMap.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.USERMOD_BIND_LAYER, out SvTemp);
                         ((StateVarsString)SvTemp).Data = ((EcoIndependentWindows.UserLayerControl)sender).NameValue;
                         SvTemp.NotifySubscriber();
                         layerFind.Active = true;
@@ -597,7 +597,7 @@ namespace Etype_CentreSurface
                             // either is missing, a null reference is thrown here.
                             layerFind = LayersList.Find(x => x.Name == STR_DefaultMaster);
                             EcoIndependentWindows.UserLayerControl defaultBtn = ButtonsList.Find(x => x.NameValue == STR_DefaultMaster);
-                            myCdm.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)StateVariableId.Left_Com_Layer_Lock, out SvTemp);
+                            myCdm.SvMap.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.USERMOD_AUTO_SELECT_MASTER, out SvTemp);
                             ((StateVarsString)SvTemp).Data = STR_DefaultMaster;
                             SvTemp.NotifySubscriber();
                             layerFind.Active = true;
@@ -606,7 +606,7 @@ namespace Etype_CentreSurface
                     }
                     else
                     {
-                        myCdm.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)StateVariableId.Left_Com_Layer_Lock, out SvTemp);
+                        myCdm.SvMap.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.USERMOD_AUTO_SELECT_MASTER, out SvTemp);
                         ((StateVarsString)SvTemp).Data = ((EcoIndependentWindows.UserLayerControl)sender).NameValue;
                         SvTemp.NotifySubscriber();
                         layerFind.Active = true;
@@ -644,7 +644,7 @@ namespace Etype_CentreSurface
                             {
                                 if (litem.Active)
                                 {
-                                    myCdm.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)StateVariableId.Delete_Common_Layer_Lock, out SvTemp);
+                                    myCdm.SvMap.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.USERMOD_UNBIND_LAYER, out SvTemp);
                                     ((StateVarsString)SvTemp).Data = litem.Name;
                                     SvTemp.NotifySubscriber();
                                     litem.Active = false;
@@ -660,7 +660,7 @@ namespace Etype_CentreSurface
                         {
                             if (litem.Active)
                             {
-                                myCdm.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)StateVariableId.Delete_Common_Layer_Lock, out SvTemp);
+                                myCdm.SvMap.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.USERMOD_UNBIND_LAYER, out SvTemp);
                                 ((StateVarsString)SvTemp).Data = litem.Name;
                                 SvTemp.NotifySubscriber();
                             }
@@ -674,7 +674,7 @@ namespace Etype_CentreSurface
                 {
                     if (layerFind.Active)
                     {
-                        myCdm.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)StateVariableId.Delete_Master_Layer_LHS, out SvTemp);
+                        myCdm.SvMap.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.USERMOD_DEACTIVATE_LAYER, out SvTemp);
                         ((StateVarsString)SvTemp).Data = LName;
                         SvTemp.NotifySubscriber();
                         layerFind.Active = false;
@@ -682,7 +682,7 @@ namespace Etype_CentreSurface
                     }
                     else
                     {
-                        myCdm.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)StateVariableId.LhS_Left_Master_Layer_Active, out SvTemp);
+                        myCdm.SvMap.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.USERMOD_BIND_LAYER, out SvTemp);
                         ((StateVarsString)SvTemp).Data = LName;
                         SvTemp.NotifySubscriber();
                         layerFind.Active = true;
@@ -708,7 +708,7 @@ namespace Etype_CentreSurface
                             LoadedBtn.ModeValue = (int)ButtonModes.NotActive;
                             layerFind = LayersList.Find(x => x.Name == STR_DefaultMaster);
                             EcoIndependentWindows.UserLayerControl defaultBtn = ButtonsList.Find(x => x.NameValue == STR_DefaultMaster);
-                            myCdm.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)StateVariableId.Left_Com_Layer_Lock, out SvTemp);
+                            myCdm.SvMap.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.USERMOD_AUTO_SELECT_MASTER, out SvTemp);
                             ((StateVarsString)SvTemp).Data = STR_DefaultMaster;
                             SvTemp.NotifySubscriber();
                             layerFind.Active = true;
@@ -717,7 +717,7 @@ namespace Etype_CentreSurface
                     }
                     else
                     {
-                        myCdm.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)StateVariableId.Left_Com_Layer_Lock, out SvTemp);
+                        myCdm.SvMap.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.USERMOD_AUTO_SELECT_MASTER, out SvTemp);
                         ((StateVarsString)SvTemp).Data = LName;
                         SvTemp.NotifySubscriber();
                         layerFind.Active = true;

@@ -9,6 +9,7 @@ using System.Text.RegularExpressions;
 using System.Collections;
 using System.Text;
 using System.Diagnostics;
+using SharedResources;
 
 namespace Etype_AutoSurface
 {

@@ -684,7 +684,7 @@ namespace Etype_CentreSurface
 			StateVariablesIds.StateVariableIDs.InputChannelModes retMode = StateVariablesIds.StateVariableIDs.InputChannelModes.DisabledCrosspoint;
 			// The block must be in RecallSvMap as an AutoStateVarsBlock. Otherwise conModes is
 			// null and reading DataToAudio throws NullReferenceException.
-			AutoStateVarsBlock conModes = getAutoSV(SV_Auto_Audio_Device.CHANNEL_MODE_BLOCK_DATA) as AutoStateVarsBlock;
+			AutoStateVarsBlock conModes = getAutoSV((ushort)StateVariableAutoIDs.AutoAudioDevice.ChannelModeBlockData) as AutoStateVarsBlock;
 			// Integer division pairs channels: indexes 6 and 7 both read byte 3. An index of -1
 			// truncates to byte 0, while -2 gives -1 and throws IndexOutOfRangeException.
 			int index = channelIndex / 2;
@@ -1005,7 +1005,7 @@ namespace Etype_CentreSurface
 				{
 					filteredSessionDictionary = new Dictionary<StateVariableAutoIDs.AutoAudioDevice, AutoStateVars>();
 
-					var beginning = (ulong)AudioDeviceStateVars.StateVariableTable.I_BUSA_P_NAME;
+					var beginning = (ulong)StateVariableAutoIDs.AutoAudioDevice.BusA_LeftBusName;
 					foreach (var kvp in svMap)
 					{
 						bool includeSVinRecall = true;

@@ -337,7 +337,7 @@ namespace Etype_CentreSurface
 
         public void StoreCue(CueSaveType saveType)
         {
-            base.StoreCueItem<StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds>(saveType, SvMap, StaticCueData.ChannelType.DEFAULT_CHANNEL);
+            base.StoreCueItem<StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds>(saveType, SvMap, default(StaticCueData.ChannelType));
         }
 
         /// <summary>
@@ -351,7 +351,7 @@ namespace Etype_CentreSurface
         }
         public void StoreLibraryItem(string fileLocation, string fileNameStem)
         {
-            base.StoreLibraryItem<StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds>(SvMap, StaticCueData.ChannelType.DEFAULT_CHANNEL, fileLocation, fileNameStem);
+            base.StoreLibraryItem<StateVariableAuto.StateVariableAutoIDs.AutoIpEqIds>(SvMap, default(StaticCueData.ChannelType), fileLocation, fileNameStem);
         }
 
         /// <summary>

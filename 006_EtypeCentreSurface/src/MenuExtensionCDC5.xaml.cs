@@ -365,7 +365,7 @@ namespace Etype_CentreSurface
                 this.BeginAnimation(Window.TopProperty, d);
                 MyCDM.CentreScreenStatus.CueListDisplay = true;
                 MyCDM.CentreScreenStatus.MenuDisplay = true;
-                MyCDM.AutomationController.CentreTouchScreenFunction(CentreTouchScreenControl.Reset);
+                MyCDM.AutomationController.CentreTouchScreenFunction(0);
                 // This is called after IShown is cleared, so the LEDs get false.
                 MyCDM.MonitorControllerProperty.MenuClosedUpdateLeds(IShown);
             }
@@ -397,7 +397,7 @@ namespace Etype_CentreSurface
                         {
                             MyCDM.CentreScreenStatus.CueListDisplay = false;
                         }
-                        MyCDM.AutomationController.CentreTouchScreenFunction(CentreTouchScreenControl.Reset);
+                        MyCDM.AutomationController.CentreTouchScreenFunction(0);
                     }
                 }
 

@@ -23,6 +23,7 @@ using MelriRa;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 
 using Tftp.Net;
+using SharedResources;
 
 namespace ConsoleLauncher
 {

@@ -78,7 +78,7 @@ namespace Galritra.Tests
                 cueMaster.EType.EtypeSaveCueEntryFlag = false;
 
                 cueMaster.EType.EtypeLoadFlag = true;
-                Assert.True(cueMaster.SaveCueData(StaticCueData.CueSaveType.SaveEntryNotSptBackup, "Item1", null, "LIB_Sequence", "Gain", "6", StaticCueData.ChannelType.Input));
+                Assert.True(cueMaster.SaveCueData(StaticCueData.CueSaveType.SaveLibrary, "Item1", null, "LIB_Sequence", "Gain", "6", StaticCueData.ChannelType.Input));
                 cueMaster.EType.SaveEtype("Item1");
 
                 string data;

@@ -69,7 +69,7 @@ namespace Etype_MainSurface
                         // channel width.
                         ushort index = InputGainLeft.CurrentStripIndex;
                         // Special case to make sure we don't open a stereo channel on an odd channel number
-                        if (ChannelModeBlockDataStatus.Data[index/2] == (byte)ChannelModeStatusFlags.Mode_Stereo)
+                        if (ChannelModeBlockDataStatus.Data[index/2] == (byte)ChannelModeStatusFlags.Channel_Stereo)
                         {
                             /* If we request the odd channel flip to even */
                             if (InputGainLeft.CurrentStripIndex % 2 != 0)
@@ -91,7 +91,7 @@ namespace Etype_MainSurface
                         // This mirrors the left overlay handling for the right input gain overlay.
                         ushort index = InputGainRight.CurrentStripIndex;
                         // Special case to make sure we don't open a stereo channel on an odd channel number
-                        if (ChannelModeBlockDataStatus.Data[index / 2] == (byte)ChannelModeStatusFlags.Mode_Stereo)
+                        if (ChannelModeBlockDataStatus.Data[index / 2] == (byte)ChannelModeStatusFlags.Channel_Stereo)
                         {
                             /* If we request the odd channel flip to even */
                             if (InputGainRight.CurrentStripIndex % 2 != 0)
@@ -286,13 +286,13 @@ namespace Etype_MainSurface
                 if (oData.OutputFlag == ChannelModeTypeFlags.Mode_Output)
                 {
                     BottomControls btmctrlA = (BottomControls)MyMultiChannelWindow.myStripController.SingleBottomControl(i);
-                    btmctrlA.ChannelMode = (ushort)ChannelModeStatusFlags.Mode_Stereo;
+                    btmctrlA.ChannelMode = (ushort)ChannelModeStatusFlags.Channel_Stereo;
                     TopControls topctrlA = (TopControls)MyMultiChannelWindow.myStripController.SingleTopControl(i);
 
                     // The gain display update is queued, while the stereo flag below is set
                     // synchronously. The queued update may therefore run after the flag has been
                     // set.
-                    topctrlA.Dispatcher.BeginInvoke(new UpdateSingleInputGainStereo(UpdateTopCtrlsInputGainStereoMode), new Object[] { topctrlA, (ushort)ChannelModeStatusFlags.Mode_Stereo });
+                    topctrlA.Dispatcher.BeginInvoke(new UpdateSingleInputGainStereo(UpdateTopCtrlsInputGainStereoMode), new Object[] { topctrlA, (ushort)ChannelModeStatusFlags.Channel_Stereo });
                     SetChannelModeExtracted(i, false);
                     topctrlA.TopControls_InputGainControl.Dispatcher.Invoke(new System.Action(() =>
                     {
@@ -310,17 +310,17 @@ namespace Etype_MainSurface
                 // Mode bytes that are invalid or unknown leave the slot untouched.
                 switch ((ChannelModeStatusFlags)Mode)
                 {
-                    case ChannelModeStatusFlags.Mode_Mono:
+                    case ChannelModeStatusFlags.Channel_Mono:
 
                         BottomControls btmctrlA = (BottomControls)MyMultiChannelWindow.myStripController.SingleBottomControl(i);
-                        btmctrlA.ChannelMode = (ushort)ChannelModeStatusFlags.Mode_Mono;
+                        btmctrlA.ChannelMode = (ushort)ChannelModeStatusFlags.Channel_Mono;
                         btmctrlA.Dispatcher.Invoke(new System.Action(() =>
                         {
                             btmctrlA.Pan_Control.Visibility = System.Windows.Visibility.Collapsed;
                         }));
 
                         TopControls topctrlA = (TopControls)MyMultiChannelWindow.myStripController.SingleTopControl(i);
-                        topctrlA.Dispatcher.BeginInvoke(new UpdateSingleInputGainStereo(UpdateTopCtrlsInputGainStereoMode), new Object[] { topctrlA, (ushort)ChannelModeStatusFlags.Mode_Mono });
+                        topctrlA.Dispatcher.BeginInvoke(new UpdateSingleInputGainStereo(UpdateTopCtrlsInputGainStereoMode), new Object[] { topctrlA, (ushort)ChannelModeStatusFlags.Channel_Mono });
                         SetChannelModeExtracted(i, true);
 
                         topctrlA.TopControls_InputGainControl.Dispatcher.Invoke(new System.Action(() =>
@@ -353,16 +353,16 @@ namespace Etype_MainSurface
                         processMiddleIcons(VcaPopOutActive, BusPopOutActive, MultiBusPopOutActive, i, System.Windows.Visibility.Collapsed, false);
                         break;
 
-                    case ChannelModeStatusFlags.Mode_Stereo:
+                    case ChannelModeStatusFlags.Channel_Stereo:
                         BottomControls btmctrlD = (BottomControls)MyMultiChannelWindow.myStripController.SingleBottomControl(i);
-                        btmctrlD.ChannelMode = (ushort)ChannelModeStatusFlags.Mode_Stereo;
+                        btmctrlD.ChannelMode = (ushort)ChannelModeStatusFlags.Channel_Stereo;
                         btmctrlD.Dispatcher.Invoke(new System.Action(() =>
                         {
                             btmctrlD.Pan_Control.Visibility = System.Windows.Visibility.Visible;
                         }));
                         TopControls topctrlD = (TopControls)MyMultiChannelWindow.myStripController.SingleTopControl(i);
 
-                        topctrlD.Dispatcher.BeginInvoke(new UpdateSingleInputGainStereo(UpdateTopCtrlsInputGainStereoMode), new Object[] { topctrlD, (ushort)ChannelModeStatusFlags.Mode_Stereo });
+                        topctrlD.Dispatcher.BeginInvoke(new UpdateSingleInputGainStereo(UpdateTopCtrlsInputGainStereoMode), new Object[] { topctrlD, (ushort)ChannelModeStatusFlags.Channel_Stereo });
                         SetChannelModeExtracted(i, true);
 
                         topctrlD.TopControls_InputGainControl.Dispatcher.Invoke(new System.Action(() =>
@@ -375,16 +375,16 @@ namespace Etype_MainSurface
                         processMiddleIcons(VcaPopOutActive, BusPopOutActive, MultiBusPopOutActive, i, System.Windows.Visibility.Collapsed, true);
                         break;
 
-                    case ChannelModeStatusFlags.Mode_Talkback:
+                    case ChannelModeStatusFlags.Channel_TalkBack:
                         BottomControls btmctrlF = (BottomControls)MyMultiChannelWindow.myStripController.SingleBottomControl(i);
-                        btmctrlF.ChannelMode = (ushort)ChannelModeStatusFlags.Mode_Talkback;
+                        btmctrlF.ChannelMode = (ushort)ChannelModeStatusFlags.Channel_TalkBack;
                         btmctrlF.Dispatcher.Invoke(new System.Action(() =>
                         {
                             btmctrlF.Pan_Control.Visibility = System.Windows.Visibility.Collapsed;
                         }));
 
                         TopControls topctrlF = (TopControls)MyMultiChannelWindow.myStripController.SingleTopControl(i);
-                        topctrlF.Dispatcher.BeginInvoke(new UpdateSingleInputGainStereo(UpdateTopCtrlsInputGainStereoMode), new Object[] { topctrlF, (ushort)ChannelModeStatusFlags.Mode_Talkback });
+                        topctrlF.Dispatcher.BeginInvoke(new UpdateSingleInputGainStereo(UpdateTopCtrlsInputGainStereoMode), new Object[] { topctrlF, (ushort)ChannelModeStatusFlags.Channel_TalkBack });
                         SetChannelModeExtracted(i, true);
 
                         topctrlF.TopControls_InputGainControl.Dispatcher.Invoke(new System.Action(() =>
@@ -453,13 +453,13 @@ namespace Etype_MainSurface
                     // mapped strips.
                     switch ((ChannelModeStatusFlags)ChannelModeBlockDataStatus.Data[j >> 1])
                     {
-                        case ChannelModeStatusFlags.Mode_Mono:
+                        case ChannelModeStatusFlags.Channel_Mono:
                             {
-                                fromTopCtrl.ChannelMode = (ushort)ChannelModeStatusFlags.Mode_Mono;
-                                toTopCtrl.ChannelMode = (ushort)ChannelModeStatusFlags.Mode_Mono;
+                                fromTopCtrl.ChannelMode = (ushort)ChannelModeStatusFlags.Channel_Mono;
+                                toTopCtrl.ChannelMode = (ushort)ChannelModeStatusFlags.Channel_Mono;
 
-                                fromBtmCtrl.ChannelMode = (ushort)ChannelModeStatusFlags.Mode_Mono;
-                                toBtmCtrl.ChannelMode = (ushort)ChannelModeStatusFlags.Mode_Mono;
+                                fromBtmCtrl.ChannelMode = (ushort)ChannelModeStatusFlags.Channel_Mono;
+                                toBtmCtrl.ChannelMode = (ushort)ChannelModeStatusFlags.Channel_Mono;
                                 break;
                             }
                         case ChannelModeStatusFlags.Mode_LCR:
@@ -473,19 +473,19 @@ namespace Etype_MainSurface
                             }
                         // Stereo sets only the first strip of the pair, and the partner strip
                         // keeps its previous mode.
-                        case ChannelModeStatusFlags.Mode_Stereo:
+                        case ChannelModeStatusFlags.Channel_Stereo:
                             {
-                                fromTopCtrl.ChannelMode = (ushort)ChannelModeStatusFlags.Mode_Stereo;
-                                fromBtmCtrl.ChannelMode = (ushort)ChannelModeStatusFlags.Mode_Stereo; ;
+                                fromTopCtrl.ChannelMode = (ushort)ChannelModeStatusFlags.Channel_Stereo;
+                                fromBtmCtrl.ChannelMode = (ushort)ChannelModeStatusFlags.Channel_Stereo; ;
                                 break;
                             }
-                        case ChannelModeStatusFlags.Mode_Talkback:
+                        case ChannelModeStatusFlags.Channel_TalkBack:
                             {
-                                fromTopCtrl.ChannelMode = (ushort)ChannelModeStatusFlags.Mode_Talkback;
-                                toTopCtrl.ChannelMode = (ushort)ChannelModeStatusFlags.Mode_Talkback;
+                                fromTopCtrl.ChannelMode = (ushort)ChannelModeStatusFlags.Channel_TalkBack;
+                                toTopCtrl.ChannelMode = (ushort)ChannelModeStatusFlags.Channel_TalkBack;
 
-                                fromBtmCtrl.ChannelMode = (ushort)ChannelModeStatusFlags.Mode_Talkback;
-                                toBtmCtrl.ChannelMode = (ushort)ChannelModeStatusFlags.Mode_Talkback;
+                                fromBtmCtrl.ChannelMode = (ushort)ChannelModeStatusFlags.Channel_TalkBack;
+                                toBtmCtrl.ChannelMode = (ushort)ChannelModeStatusFlags.Channel_TalkBack;
                                 break;
                             }
                         default:

@@ -146,10 +146,10 @@ namespace Etype_MainSurface
                             // the bridge.
                             switch (meterMappingdataGetBufferNumber(ipOffsetCounter))
                             {     //*** INPUTS
-                                case MeterBlockData.Input:
-                                case MeterBlockData.IAssignment:
-                                case MeterBlockData.Bus:
-                                case MeterBlockData.MBus:
+                                case MeterBlockData.InputMetersA:
+                                case MeterBlockData.InputMetersB:
+                                case MeterBlockData.InputMetersC:
+                                case MeterBlockData.InputMetersD:
                                     if (ipOffsetCounter == testChannel)
                                     { Console.WriteLine(""); }
 
@@ -161,21 +161,19 @@ namespace Etype_MainSurface
                                     if (I_O_index < Galritra.Objects.BaseObject.MaxInputChannels)
                                     { RawMeterBlockInputA[I_O_index] = (byte)getmeterBridgeLookup(tmpPreIpMtr); }
                                     break;
-                                case MeterBlockData.LCR:
+                                case MeterBlockData.LCRMeters:
                                     RawMeterBlockLCR[(ushort)meterMappingdataGetBufferOffset(ipOffsetCounter)] = (byte)getmeterBridgeLookup(tmpPreIpMtr);
                                     break;
-                                case MeterBlockData.Output1:
+                                case MeterBlockData.OutputMetersA:
                                     RawMeterBlockOutputA[(ushort)meterMappingdataGetBufferOffset(ipOffsetCounter)] = (byte)getmeterBridgeLookup(tmpPreIpMtr);
                                     break;
-                                case MeterBlockData.Output2:
+                                case MeterBlockData.OutputMetersB:
                                     RawMeterBlockOutputB[(ushort)meterMappingdataGetBufferOffset(ipOffsetCounter)] = (byte)getmeterBridgeLookup(tmpPreIpMtr);
                                     break;
                                 //********************************---MONITORS 1R---********************************
-                                case MeterBlockData.Monitors:
+                                case MeterBlockData.MonitorMeters:
                                     RawMeterBlockMonitors[(ushort)meterMappingdataGetBufferOffset(ipOffsetCounter)] = (byte)getmeterBridgeLookup(tmpPreIpMtr);
                                     break;
-                                case MeterBlockData.CompRedux:
-                                case MeterBlockData.RG:
                                 default:
                                     break;
                             }

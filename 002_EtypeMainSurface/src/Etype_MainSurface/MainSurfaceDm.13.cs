@@ -536,5 +536,92 @@ namespace Etype_MainSurface
                 CustomVCAObjects.Add(vca);
             }
         }
+
+        /// <summary>
+        /// As assignGEQ for the dynamics windows: the input and output dynamics objects map their
+        /// SVs to their extended windows, and each window's large control gets its object.
+        /// </summary>
+        private void assignDynamics()
+        {
+            Dynamics.MapSVIdsToWndObjMap(dynext);
+            DynamicsOutput.MapSVIdsToWndObjMap(dynextoutput);
+            dynext.Dispatcher.Invoke(new Action(() =>
+            {
+                dynext.DynamicsLargeCtrl.Dynamics_SurfaceObjectSV_Value = Dynamics;
+            }));
+            dynextoutput.Dispatcher.Invoke(new Action(() =>
+            {
+                dynextoutput.DynamicsLargeCtrlOutput.Dynamics_SurfaceObjectSV_Value = DynamicsOutput;
+            }));
+        }
+
+        /// <summary>
+        /// The VCA display's assignment set (channel modes, VCA members and names, channel names);
+        /// the VCA window activates it when it opens (EnableVcaWindow).
+        /// </summary>
+        private void AssignVCADisplay()
+        {
+            vcadisplayObj.CreateAssignementSetForVCADisplayObj(vcadisplayObj.Name);
+            vcadisplayObj.MapSVIdsToWndObjMap();
+        }
+
+        /// <summary>
+        /// Brings the channel settings window on screen (CloseChannelSettingsWnd slides it off
+        /// with an animation that holds Top, so that animation is removed first). Rename is set
+        /// when the console asked for a channel rename: the window opens in edit mode.
+        /// </summary>
+        public void LaunchChannelSettingWindow(bool Rename)
+        {
+            channelsSetupWndMain.Dispatcher.Invoke(new Action(() =>
+            {
+                channelsSetupWndMain.BeginAnimation(Window.TopProperty, null);
+                channelsSetupWndMain.Top = 0;
+                channelsSetupWndMain.Topmost = true;
+                channelsSetupWndMain.EditMode = Rename;
+                channelsSetupWndMain.IsShown = true;
+                channelsSetupWndMain.Activate();
+            }));
+        }
+
+        /// <summary>
+        /// The channel settings window offers channel reordering (move channel) only while no VCA
+        /// layer or VCA pop-out is shown on this screen.
+        /// </summary>
+        public void UpdateMoveChannelVisibilityFunction(bool VcaLayerActive, bool VcaPopoutActive = false)
+        {
+            if (channelsSetupWndMain == null)
+                return;
+            channelsSetupWndMain.Dispatcher.Invoke(new Action(() =>
+            {
+                channelsSetupWndMain.VCAPopoutActive(VcaLayerActive || VcaPopoutActive, channelsSetupWndMain.ScreenIndex);
+            }));
+        }
+
+        /// <summary>
+        /// The engineering panel's compressor test fader.
+        /// </summary>
+        public static void SetCompValue(int Value)
+        {
+            TestCompValue = Value;
+        }
+
+        /// <summary>
+        /// Engineering OLED test: on shows the OLED strip windows (created on first use), off moves
+        /// them off screen again.
+        /// </summary>
+        public void ProcessOledTest(int Display, bool On)
+        {
+            if (InputLayerOledDisplay == null)
+                MyMultiChannelWindow.Dispatcher.Invoke(new Action(addExtraGUI_Opbjects));
+            if (On)
+            {
+                DisplayTestOleds(ShowUserGroups);
+                return;
+            }
+            foreach (HozOledDisplay16 oled in new[] { InputLayerOledDisplay, MasterfaderOledDisplay, UserOledDisplay })
+            {
+                oled.Dispatcher.Invoke(new Action(() => { oled.Top = MainScreen.OffScreenPositionTop; }));
+            }
+        }
     }
 }

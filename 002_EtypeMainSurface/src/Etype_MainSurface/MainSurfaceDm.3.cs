@@ -215,7 +215,7 @@ namespace Etype_MainSurface
                                 // TALKBACK 4. Any other status leaves the strip as it was.
                                 switch (channelMode)
                                 {
-                                    case ChannelModeStatusFlags.MONO:
+                                    case ChannelModeStatusFlags.Channel_Mono:
                                         {
                                             BtmCustCtrl.ChannelMode = (0);
                                             // Invoke blocks until the UI thread has applied the
@@ -239,7 +239,7 @@ namespace Etype_MainSurface
                                             ));
                                             break;
                                         }
-                                    case ChannelModeStatusFlags.LINKED:
+                                    case ChannelModeStatusFlags.Channel_Linked:
                                         {
                                             BtmCustCtrl.ChannelMode = (1);
                                             BtmCustCtrl.Dispatcher.Invoke(new Action(() =>
@@ -260,7 +260,7 @@ namespace Etype_MainSurface
                                             ));
                                             break;
                                         }
-                                    case ChannelModeStatusFlags.STEREO:
+                                    case ChannelModeStatusFlags.Channel_Stereo:
                                         {
                                             BtmCustCtrl.ChannelMode = (2);
                                             BtmCustCtrl.Dispatcher.Invoke(new Action(() =>
@@ -286,7 +286,7 @@ namespace Etype_MainSurface
 
                                             break;
                                         }
-                                    case ChannelModeStatusFlags.TALKBACK:
+                                    case ChannelModeStatusFlags.Channel_TalkBack:
                                         {
                                             BtmCustCtrl.ChannelMode = (4);
                                             BtmCustCtrl.Dispatcher.Invoke(new Action(() =>

@@ -134,7 +134,7 @@ namespace Etype_MainSurface
             int realidx;
             ushort chid = (ushort)topctrls.myMainSurfaceDm.I_O_MappingObj.getMappedInputIndex((ushort)(current_index - 1));
             ChannelModeTypeFlags m = topctrls.myMainSurfaceDm.I_O_MappingObj.getMappedInputChannelFlag(chid);
-            if (m == ChannelModeTypeFlags.StereoRight)
+            if (m == ChannelModeTypeFlags.Channel_Stereo_Right)
             {
                 chid = (ushort)topctrls.myMainSurfaceDm.I_O_MappingObj.getMappedInputIndex((ushort)(current_index - 2));
                 current_index--;
@@ -172,7 +172,7 @@ namespace Etype_MainSurface
             int realidx;
             ushort chid = (ushort)topctrls.myMainSurfaceDm.I_O_MappingObj.getMappedInputIndex((ushort)(current_index + 1));
             ChannelModeTypeFlags m = topctrls.myMainSurfaceDm.I_O_MappingObj.getMappedInputChannelFlag(chid);
-            if (m == ChannelModeTypeFlags.StereoRight)
+            if (m == ChannelModeTypeFlags.Channel_Stereo_Right)
             {
                 chid = (ushort)topctrls.myMainSurfaceDm.I_O_MappingObj.getMappedInputIndex((ushort)(current_index + 2));
                 current_index++;
@@ -213,7 +213,7 @@ namespace Etype_MainSurface
             // at slots 0 and 2 with current_index 4 gives currcid 6.
             for (ushort i = 0; i < current_index; i++)
             {
-                if (x.getMappedInputChannelFlag(i) == ChannelModeTypeFlags.StereoLeft)
+                if (x.getMappedInputChannelFlag(i) == ChannelModeTypeFlags.Channel_Stereo_Left)
                     currcid++;
             }
             sm.CurrentChannelType   = ChannelType.InputChannel;

@@ -489,7 +489,7 @@ namespace Etype_MainSurface
             }
             // Strips come in pairs, two per channel, so the stereo mode is looked up at
             // selectedindex / 2: strip 7 is channel 3.
-            if (MyDm.I_O_MappingObj.GetStereoMode((ushort)(selectedindex / 2)) == ChannelModeStatusFlags.TalkBK)
+            if (MyDm.I_O_MappingObj.GetStereoMode((ushort)(selectedindex / 2)) == ChannelModeStatusFlags.Channel_TalkBack)
             {
                 TalkBackSend = true;
             }

@@ -137,17 +137,17 @@ namespace Etype_MainSurface
 
             // BusPanelCount is the deepest row a drag may snap to. For an output count not listed
             // here it stays 0, so a drag always snaps back to the first row.
-            if (MasterObject.MaxOutputChannels == 24)
+            if (BaseObject.MaxOutputChannels == 24)
                 BusPanelCount = 8;
-            else if (MasterObject.MaxOutputChannels == 30)
+            else if (BaseObject.MaxOutputChannels == 30)
                 BusPanelCount = 11;
-            else if (MasterObject.MaxOutputChannels == 48)
+            else if (BaseObject.MaxOutputChannels == 48)
                 BusPanelCount = 20;
-            else if (MasterObject.MaxOutputChannels == 54) // 52+2 overview
+            else if (BaseObject.MaxOutputChannels == 54) // 52+2 overview
                 BusPanelCount = 23;
-            else if (MasterObject.MaxOutputChannels == 56)
+            else if (BaseObject.MaxOutputChannels == 56)
                 BusPanelCount = 24;
-            else if (MasterObject.MaxOutputChannels == 62)
+            else if (BaseObject.MaxOutputChannels == 62)
                 BusPanelCount = 28;
 
             MyDm.MyMultiChannelWindow.PropertyChanged += new PropertyChangedEventHandler(Bus_LeftPropertyChanged);
@@ -161,32 +161,32 @@ namespace Etype_MainSurface
             btn49_56.Visibility = Visibility.Collapsed;
             btnOneLeft.Arrow_Dir_Value = Microsoft.Expression.Media.ArrowOrientation.Left;
             btnOneRight.Arrow_Dir_Value = Microsoft.Expression.Media.ArrowOrientation.Right;
-            if (MasterObject.MaxOutputChannels == 62)
+            if (BaseObject.MaxOutputChannels == 62)
             {
                 btn49_56.Content = "BUS 49-56";
                 btn57_62.Content = "BUS 55-62";
                 btn49_56.Visibility = Visibility.Visible;
                 btn57_62.Visibility = Visibility.Visible;
             }
-            else if (MasterObject.MaxOutputChannels == 56)
+            else if (BaseObject.MaxOutputChannels == 56)
             {
                 btn49_56.Content = "BUS 49-56";
                 btn57_62.Content = "BUS 55-62";
                 btn49_56.Visibility = Visibility.Visible;
                 btn57_62.Visibility = Visibility.Collapsed;
             }
-            else if (MasterObject.MaxOutputChannels == 54)
+            else if (BaseObject.MaxOutputChannels == 54)
             {
                 btn49_56.Content = "BUS 47-54";
                 btn49_56.Visibility = Visibility.Visible;
                 btn57_62.Visibility = Visibility.Collapsed;
             }
-            else if (MasterObject.MaxOutputChannels == 48)
+            else if (BaseObject.MaxOutputChannels == 48)
             {
                 btn49_56.Visibility = Visibility.Collapsed;
                 btn57_62.Visibility = Visibility.Collapsed;
             }
-            else if (MasterObject.MaxOutputChannels == 24)
+            else if (BaseObject.MaxOutputChannels == 24)
             {
                 btn25_32.Visibility = Visibility.Collapsed;
                 btn33_40.Visibility = Visibility.Collapsed;
@@ -194,7 +194,7 @@ namespace Etype_MainSurface
                 btn49_56.Visibility = Visibility.Hidden;
                 btn57_62.Visibility = Visibility.Hidden;
             }
-            else if (MasterObject.MaxOutputChannels == 30)
+            else if (BaseObject.MaxOutputChannels == 30)
             {
                 btn25_32.Content = "BUS 23-30";
                 btn33_40.Visibility = Visibility.Collapsed;
@@ -351,7 +351,7 @@ namespace Etype_MainSurface
 
             // -2076 is 12 * 173, which puts buses 25-26 at the top. With 30 outputs, -1903 = 11 *
             // 173 shows buses 23-24 first, matching the "BUS 23-30" label set in the constructor.
-            if (MasterObject.MaxOutputChannels == 30)
+            if (BaseObject.MaxOutputChannels == 30)
                 ScrollTarget1 = -1903;
             else
                 ScrollTarget1 = -2076;
@@ -610,7 +610,7 @@ namespace Etype_MainSurface
             Middle_BusCanvas.RenderTransform = myCentreTransformGroup1;
             // -4152 is 24 * 173, showing buses 49-50 first. With 54 outputs, -3979 = 23 * 173
             // shows buses 47-48 first, matching the "BUS 47-54" label.
-            if (MasterObject.MaxOutputChannels == 54)
+            if (BaseObject.MaxOutputChannels == 54)
                 ScrollTarget1 = -3979;
             else
                 ScrollTarget1 = -4152;

@@ -816,7 +816,7 @@ namespace Etype_MainSurface
                     // query index 3. This is integer division, so odd and even channels of a pair
                     // give the same answer.
                     int SelChannel = Channel / 2;
-                    if (myMainSurfaceDm.I_O_MappingObj.GetStereoMode((ushort)SelChannel) == ChannelModeStatusFlags.STEREO)
+                    if (myMainSurfaceDm.I_O_MappingObj.GetStereoMode((ushort)SelChannel) == ChannelModeStatusFlags.Channel_Stereo)
                     {
                         myMainSurfaceDm.InputGainLeft.stereovalue = true;
                         myMainSurfaceDm.inputgainwnd_left.StereoChannel = true;
@@ -865,7 +865,7 @@ namespace Etype_MainSurface
                     myMainSurfaceDm.inputgainwnd_right.Left = (double)(0);
                     myMainSurfaceDm.inputgainwnd_right.Top = (double)(-450);
                     int SelChannel = Channel / 2;
-                    if (myMainSurfaceDm.I_O_MappingObj.GetStereoMode((ushort)SelChannel) == ChannelModeStatusFlags.STEREO)
+                    if (myMainSurfaceDm.I_O_MappingObj.GetStereoMode((ushort)SelChannel) == ChannelModeStatusFlags.Channel_Stereo)
                     {
 
                         myMainSurfaceDm.InputGainRight.stereovalue = true;

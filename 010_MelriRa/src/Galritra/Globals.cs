@@ -2814,7 +2814,12 @@ namespace Galritra
             SlaveLeftScreen,    //5
             SlaveCentreScreen,  //6
             SlaveRightScreen,   //7
-            SlaveRemoteScreen   //8
+            SlaveRemoteScreen,   //8
+            // Console roles the main surface tells apart; nothing sets them yet.
+            FOH,
+            MON,
+            MATRIX,
+            STAGEBOX
         }
         /// <summary>
         /// Writes one log entry for each assembly already loaded in the current AppDomain whose

@@ -46,7 +46,7 @@ namespace Galritra.Objects
 
         public ChannelModeStatusFlags GetStereoMode(ushort pair)
         {
-            return pair < StereoModes.Length ? StereoModes[pair] : ChannelModeStatusFlags.Mode_Mono;
+            return pair < StereoModes.Length ? StereoModes[pair] : ChannelModeStatusFlags.Channel_Mono;
         }
 
         /// <summary>
@@ -87,8 +87,8 @@ namespace Galritra.Objects
                         MonitorLeftMapped = true;
                     if (channel == InputMapping.Length - 2)
                         MonitorRightMapped = true;
-                    if (GetStereoMode((ushort)(channel / 2)) == ChannelModeStatusFlags.Mode_Stereo)
-                        flag = (channel % 2 == 0) ? ChannelModeTypeFlags.Stereo : ChannelModeTypeFlags.StereoHalf;
+                    if (GetStereoMode((ushort)(channel / 2)) == ChannelModeStatusFlags.Channel_Stereo)
+                        flag = (channel % 2 == 0) ? ChannelModeTypeFlags.Stereo : ChannelModeTypeFlags.Channel_Stereo_Right;
                     else
                         flag = ChannelModeTypeFlags.Channel_Mono;
                 }
@@ -119,14 +119,14 @@ namespace Galritra.Objects
         /// </summary>
         public ushort getMonoInputIndex(ushort channel)
         {
-            if (channel % 2 == 1 && GetStereoMode((ushort)(channel / 2)) == ChannelModeStatusFlags.Mode_Stereo)
+            if (channel % 2 == 1 && GetStereoMode((ushort)(channel / 2)) == ChannelModeStatusFlags.Channel_Stereo)
                 return (ushort)(channel - 1);
             return channel;
         }
 
         public bool TestChannelForStereo(ushort slot)
         {
-            return GetStereoMode((ushort)(getMappedInputChannel(slot) / 2)) == ChannelModeStatusFlags.Mode_Stereo;
+            return GetStereoMode((ushort)(getMappedInputChannel(slot) / 2)) == ChannelModeStatusFlags.Channel_Stereo;
         }
 
         public ushort getOutputIndex(ushort slot)

@@ -1862,22 +1862,22 @@ namespace Galritra.Objects
                         displayIndex = (displayIndex - 1) / 2;
                         while (AssignmentDeleted == 1)
                         {
-                            AssignmentDeleted = ButtonSurfaceAssignment.RemoveandDeactivateAssignment(MasterFaderNames[displayIndex + 16], (ushort)StateVariableIDs.OLedPointerTxt);
+                            AssignmentDeleted = ButtonSurfaceAssignment.RemoveandDeactivateAssignment(MasterFaderNames[displayIndex + 16], (ushort)StateVariableIDs.OLedSvIds.PointerTxt);
                         }
 
                         ButtonSurfaceAssignment.AddandActivateAssignment(MasterFaderNames[displayIndex + 16], MuteControllerNames[2 + OptionSVID], (ushort)StateVariableIDs.SwitchCtrl.ButtonLit,
-                            (ushort)StateVariableIDs.OLedPointerTxt, (ushort)StateVariableIDs.OLedPointerTxt);
+                            (ushort)StateVariableIDs.OLedSvIds.PointerTxt, (ushort)StateVariableIDs.OLedSvIds.PointerTxt);
                     }
                     else
                     {
                         displayIndex = displayIndex / 2;
                         while (AssignmentDeleted == 1)
                         {
-                            AssignmentDeleted = ButtonSurfaceAssignment.RemoveandDeactivateAssignment(MasterFaderNames[displayIndex + 16], (ushort)StateVariableIDs.OLedModeTxt);
+                            AssignmentDeleted = ButtonSurfaceAssignment.RemoveandDeactivateAssignment(MasterFaderNames[displayIndex + 16], (ushort)StateVariableIDs.OLedSvIds.ModeTxt);
                         }
 
                         ButtonSurfaceAssignment.AddandActivateAssignment(MasterFaderNames[displayIndex + 16], MuteControllerNames[2 + OptionSVID], (ushort)StateVariableIDs.SwitchCtrl.ButtonLit,
-                            (ushort)StateVariableIDs.OLedModeTxt, (ushort)StateVariableIDs.OLedModeTxt);
+                            (ushort)StateVariableIDs.OLedSvIds.ModeTxt, (ushort)StateVariableIDs.OLedSvIds.ModeTxt);
                     }
                 }
                 else
@@ -1894,7 +1894,7 @@ namespace Galritra.Objects
                         displayIndex = (displayIndex - 1) / 2;
                         while (AssignmentDeleted == 1)
                         {
-                            AssignmentDeleted = ButtonSurfaceAssignment.RemoveandDeactivateAssignment(MasterFaderNames[displayIndex + 16], (ushort)StateVariableIDs.OLedPointerTxt);
+                            AssignmentDeleted = ButtonSurfaceAssignment.RemoveandDeactivateAssignment(MasterFaderNames[displayIndex + 16], (ushort)StateVariableIDs.OLedSvIds.PointerTxt);
                         }
                     }
                     else
@@ -1902,7 +1902,7 @@ namespace Galritra.Objects
                         displayIndex = displayIndex / 2;
                         while (AssignmentDeleted == 1)
                         {
-                            AssignmentDeleted = ButtonSurfaceAssignment.RemoveandDeactivateAssignment(MasterFaderNames[displayIndex + 16], (ushort)StateVariableIDs.OLedModeTxt);
+                            AssignmentDeleted = ButtonSurfaceAssignment.RemoveandDeactivateAssignment(MasterFaderNames[displayIndex + 16], (ushort)StateVariableIDs.OLedSvIds.ModeTxt);
                         }
                     }
 

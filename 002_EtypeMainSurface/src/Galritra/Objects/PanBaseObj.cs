@@ -98,6 +98,11 @@ namespace Galritra.Objects
         /// </summary>
         public Dictionary<HardwareEventIds, int> MapIndexToHardwareEventID = new Dictionary<HardwareEventIds, int>();
 
+        /// <summary>
+        /// The encoder (1-based, within the strip bank) that the pan window was opened from.
+        /// </summary>
+        public int LeftEncoderIndex { get; set; }
+
         public PanBaseObj(DeviceManager dm) : base(dm)
         {
         }

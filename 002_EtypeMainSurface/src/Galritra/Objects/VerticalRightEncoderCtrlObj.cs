@@ -88,10 +88,10 @@ namespace Galritra.Objects
                 StateVars sv;
                 // The switch operating-mode state var is expected to exist. If it is missing, msv
                 // is null and the assignment throws.
-                EncoderArray[i].SvMap.TryGetValue((ushort)SwitchObj.SwSvIds.SW_OPERATINGMODE_VALUE, out sv);
+                EncoderArray[i].SvMap.TryGetValue((ushort)StateVariableIDs.SwitchSvIds.SwitchMode, out sv);
                 StateVarsSwitch msv = (StateVarsSwitch)sv;
                 // Each encoder runs in knob mode, with the interval set to 600.
-                msv.Data = (byte)SwitchObj.eSwMode.SwMode_KNOB;
+                msv.Data = (byte)SwitchObj.SwitchModes.IsolatedMomentary;
                 ((SwitchObj)EncoderArray[i]).ChangeInterval(600);
             }
 

@@ -295,7 +295,7 @@ namespace Galritra.Objects
             ((StateVarsSwitch)sv).Data = ((byte)SwitchDrv.SwitchData.On);
             ((StateVars)(StateVarsSwitch)sv).NotifySubscriber();
             
-            TopAssignSW.SetupFlashOnOff(SwitchDrv.SwitchFlash.OnColour1Flashing, SwitchDrv.SwitchFlash.OnColour1Flashing);
+            TopAssignSW.SetupFlashOnOff(SwitchDrv.SwitchFlash.LED_FAST_PHASE_1, SwitchDrv.SwitchFlash.LED_FAST_PHASE_1);
         }
 
        
@@ -318,7 +318,7 @@ namespace Galritra.Objects
             ((StateVarsSwitch)sv).Data = ((byte)SwitchDrv.SwitchData.Off);
             ((StateVars)(StateVarsSwitch)sv).NotifySubscriber();
 
-            TopAssignSW.SetupFlashOnOff(SwitchDrv.SwitchFlash.Off, SwitchDrv.SwitchFlash.Off);
+            TopAssignSW.SetupFlashOnOff(SwitchDrv.SwitchFlash.LED_OFF, SwitchDrv.SwitchFlash.LED_OFF);
         }
     }
 }

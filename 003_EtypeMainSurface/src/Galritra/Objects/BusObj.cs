@@ -320,7 +320,7 @@ namespace Galritra.Objects
         /// checks and two button radios. Not encoders. Not touch buttons
         /// </summary>
         /// <param name="SvID">The sv of the switch that the return is for</param>
-        public void processSwitchReturn(ushort SvID)
+        public override void processSwitchReturn(ushort SvID)
         {
             //Check to see if the Sv is in the ranges that apply to this object
             if (SvID >= (ushort)BusObj.BusEncoders.Bus1)

@@ -555,7 +555,7 @@ namespace Galritra.Objects
         /// checks and two button radios. Not encoders. Not touch buttons
         /// </summary>
         /// <param name="SvID">The sv of the switch that the return is for</param>
-        public void processSwitchReturn(ushort SvID)
+        public override void processSwitchReturn(ushort SvID)
         {
             if (SvID >= (ushort)BusObjOutput.BusSvIds.EndOfLocalSv)
             {

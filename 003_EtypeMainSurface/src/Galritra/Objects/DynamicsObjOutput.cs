@@ -1487,22 +1487,22 @@ namespace Galritra.Objects
 	/// </summary>
 	public EncoderSwObj.EncoderModes[] DynamicEncoderModes = new EncoderSwObj.EncoderModes[]
 	{
-		EncoderSwObj.EncoderModes.TRIM,		// 0
-		EncoderSwObj.EncoderModes.TRIM,		// 1
-		EncoderSwObj.EncoderModes.TRIM,		// 2
-		EncoderSwObj.EncoderModes.TRIM,		// 3
-		EncoderSwObj.EncoderModes.FREQ,		// 4
+		EncoderSwObj.EncoderModes.Trim,		// 0
+		EncoderSwObj.EncoderModes.Trim,		// 1
+		EncoderSwObj.EncoderModes.Trim,		// 2
+		EncoderSwObj.EncoderModes.Trim,		// 3
+		EncoderSwObj.EncoderModes.Frequency,		// 4
 		EncoderSwObj.EncoderModes.Q,		// 5
-		EncoderSwObj.EncoderModes.RATIO,		// 6
+		EncoderSwObj.EncoderModes.DynRatio,		// 6
 		EncoderSwObj.EncoderModes.THRESHOLD,	// 7
 		EncoderSwObj.EncoderModes.KNEE,		// 8
-		EncoderSwObj.EncoderModes.ATTACK,		// 9
-		EncoderSwObj.EncoderModes.RELEASE,		// 10
-		EncoderSwObj.EncoderModes.TRIM,		// 11
-		EncoderSwObj.EncoderModes.TRIM,		// 12
-		EncoderSwObj.EncoderModes.TRIM,		// 13
-		EncoderSwObj.EncoderModes.TRIM,		// 14
-		EncoderSwObj.EncoderModes.TRIM		// 15
+		EncoderSwObj.EncoderModes.DynAttack,		// 9
+		EncoderSwObj.EncoderModes.DynRelease,		// 10
+		EncoderSwObj.EncoderModes.Trim,		// 11
+		EncoderSwObj.EncoderModes.Trim,		// 12
+		EncoderSwObj.EncoderModes.Trim,		// 13
+		EncoderSwObj.EncoderModes.Trim,		// 14
+		EncoderSwObj.EncoderModes.Trim		// 15
 	};
 
 

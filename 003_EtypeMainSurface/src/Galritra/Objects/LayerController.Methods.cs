@@ -1240,9 +1240,9 @@ namespace Galritra.Objects
                             if (MySurfaceDM.ScreenOffsett > 0)
                             {
                                 // A screen offset above 0 is saved to SavedScreenOffsett before
-                                // the current layer is deactivated through the base class.
+                                // the current layer is deactivated.
                                 MySurfaceDM.SavedScreenOffsett = MySurfaceDM.ScreenOffsett;
-                                base.DeActivateCurrentLayer(false);
+                                DeActivateCurrentLayer(false);
                             }
 
                             DisableFaders();

@@ -27,7 +27,7 @@ namespace Galritra.Objects
             RunningFlag = true;
             // Only the CS1003 console type sets up the flash pattern on the mute-all switch.
             if (CDC_Consoletype == eCDC_ConsoleType.CS1003)
-                MuteAllSw.SetupFlashOnOff(SwitchDrv.SwitchFlash.Flash1, SwitchDrv.SwitchFlash.Flash0);
+                MuteAllSw.SetupFlashOnOff(SwitchDrv.SwitchFlash.LED_FAST_PHASE_1, SwitchDrv.SwitchFlash.LED_OFF);
 
             // The data is set before NotifySubscriber, so subscribers read 1 when they are told
             // the left surface is running.

@@ -531,7 +531,7 @@ namespace Galritra.Objects
 
                                     RealNumber = Mapper.getMappedInputIndex((ushort) Number);
                                     if (Mapper.getMappedInputChannelFlag((ushort) RealNumber) ==
-                                        ChannelModeTypeFlags.Mono)
+                                        ChannelModeTypeFlags.Channel_Mono)
                                     {
                                         // PreviousMode[StripIndex, 0] is written only for Mono and
                                         // MonoSub channels. For any other flag it keeps its

@@ -826,11 +826,15 @@ namespace Galritra.Data
                         }
 
                         break;
+                    case CueSaveType.PreviewSnapShot:
+                    case CueSaveType.User1SnapShot:
+                    case CueSaveType.User2SnapShot:
                     case CueSaveType.NoBackupButtonSetting:
                     case CueSaveType.NoBackupFaderSetting:
                     case CueSaveType.NoBackupMoreSetting:
                         // The empty last segment leaves the path as the Personal folder combined
-                        // with CurrentCueLocation.
+                        // with CurrentCueLocation: the preview and user snapshots go straight into
+                        // their own folders, with no backup1/backup2 rotation.
                         eType.ModifyCurrentSnapshot(System.IO.Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), eType.CurrentCueLocation, string.Empty), channelName, node, variable, data, channelType);
                         break;
                     case CueSaveType.SaveLibrary:

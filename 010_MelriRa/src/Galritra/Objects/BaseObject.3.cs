@@ -161,6 +161,12 @@ namespace Galritra.Objects
         public static int CentralScrenHeight = 480;
         public static int PrimaryScreenWidth = 1920;
         public static int PrimaryScreenHeight = 1080;
+        /// <summary>
+        /// Console type codes (CentreSurfaceDm.ConsoleType) the user button setup tells apart.
+        /// </summary>
+        public const byte CONSOLE_CDC8 = 0;
+        public const byte CONSOLE_CentreSurfaceCdc8 = 3;
+        public const byte CONSOLE_CentreSurface14 = 8;
         public static int NotificationbarHeight = 23;
 
         //********************************** Shutdown state

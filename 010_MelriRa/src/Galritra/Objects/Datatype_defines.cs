@@ -1390,10 +1390,6 @@ namespace Galritra.Objects
         }
 
         #endregion
-        public enum eAutomationdatatypes
-        {
-            Gain10
-        }
     }
 
     #endregion

@@ -9,6 +9,12 @@ namespace Galritra.Objects.StateVariablesIds
         public const ushort INPUT_CHANNEL_MODES = 308;
 
         /// <summary>
+        /// The first user-layer code of a user button's option: option codes from 23 on select user
+        /// layer (code - 23).
+        /// </summary>
+        public const byte UserLayers0 = 23;
+
+        /// <summary>
         /// Channel modes are exchanged by number, so each member's value is part of that exchange.
         /// Only Mono is pinned to 0, and each later member takes the previous value plus one, which
         /// puts PopOutBus at 15. Inserting or reordering members renumbers every mode after that

@@ -2,13 +2,13 @@ using System;
 using System.IO;
 using System.Text;
 
-namespace Etype_AutoSurface
+namespace SharedResources
 {
    /// <summary>
    /// Console writer that stamps each WriteLine and Write with the local time before passing the
    /// text on to the writer that was current when it was built.
    /// </summary>
-   internal class PrefixedWriter : TextWriter
+   public class PrefixedWriter : TextWriter
    {
 
        private TextWriter originalOut;
