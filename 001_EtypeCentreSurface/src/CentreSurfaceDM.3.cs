@@ -23,21 +23,21 @@ namespace Etype_CentreSurface
 
         #region Class Variables
 
-        private StateVarsSwitch ProcessWavesSv;
+        private StateVarsSwitch ProcessWavesSv = new StateVarsSwitch();
 
-        private StateVarsSwitch LeftSurfaceRunningSv;
-        private StateVarsSwitch ConsoleRestartSv;
-        private StateVarsSwitch ConsoleModeSv;
-        private StateVarsSwitch ConsoleTypeSv;
-        private StateVarsSwitch HeadAmpConsoleModeSv;
-        private StateVarsSwitch MicTrackingSv;
-        private StateVarsSwitch16 MicAutoNullSv;
+        private StateVarsSwitch LeftSurfaceRunningSv = new StateVarsSwitch();
+        private StateVarsSwitch ConsoleRestartSv = new StateVarsSwitch();
+        private StateVarsSwitch ConsoleModeSv = new StateVarsSwitch();
+        private StateVarsSwitch ConsoleTypeSv = new StateVarsSwitch();
+        private StateVarsSwitch HeadAmpConsoleModeSv = new StateVarsSwitch();
+        private StateVarsSwitch MicTrackingSv = new StateVarsSwitch();
+        private StateVarsSwitch16 MicAutoNullSv = new StateVarsSwitch16();
 
-        public StateVarsSwitch LayerPage_openSv;
+        public StateVarsSwitch LayerPage_openSv = new StateVarsSwitch();
         /// <summary>
         /// Readonly, so it can only be created in the constructor and cannot be swapped later.
         /// </summary>
-        private readonly DispatcherTimer RecallSafeTimer;
+        private readonly DispatcherTimer RecallSafeTimer = new DispatcherTimer();
 
         private readonly StateVarsSwitch UpdateProjectSettingsSv,
             UserOption_AutoMuteVCASv,
@@ -68,67 +68,67 @@ namespace Etype_CentreSurface
         /// The start and end switches come in pairs, one pair each for automation, buses, VCA and
         /// delay-group recall.
         /// </summary>
-        private readonly StateVarsSwitch Start_Of_AutoMationRecallSV;
-        private readonly StateVarsSwitch End_Of_AutoMationRecallSV;
+        private readonly StateVarsSwitch Start_Of_AutoMationRecallSV = new StateVarsSwitch();
+        private readonly StateVarsSwitch End_Of_AutoMationRecallSV = new StateVarsSwitch();
 
-        private readonly StateVarsSwitch Start_Of_BusesSV;
-        private readonly StateVarsSwitch End_Of_BusesSV;
+        private readonly StateVarsSwitch Start_Of_BusesSV = new StateVarsSwitch();
+        private readonly StateVarsSwitch End_Of_BusesSV = new StateVarsSwitch();
 
-        private readonly StateVarsSwitch Start_Of_VCA_Recall_SV;
-        private readonly StateVarsSwitch End_Of_VCA_Recall_SV;
+        private readonly StateVarsSwitch Start_Of_VCA_Recall_SV = new StateVarsSwitch();
+        private readonly StateVarsSwitch End_Of_VCA_Recall_SV = new StateVarsSwitch();
 
-        private readonly StateVarsSwitch Start_Of_DG_Recall_SV;
-        private readonly StateVarsSwitch End_Of_DG_Recall_SV;
+        private readonly StateVarsSwitch Start_Of_DG_Recall_SV = new StateVarsSwitch();
+        private readonly StateVarsSwitch End_Of_DG_Recall_SV = new StateVarsSwitch();
 
         /// <summary>
         /// Eight mute groups, numbered 1 to 8. Each one has a matching block, reset, set-all and
         /// name variable declared below.
         /// </summary>
-        private readonly StateVarsSwitch AssignedMuteSetupSv1;
-        private readonly StateVarsSwitch AssignedMuteSetupSv2;
-        private readonly StateVarsSwitch AssignedMuteSetupSv3;
-        private readonly StateVarsSwitch AssignedMuteSetupSv4;
-        private readonly StateVarsSwitch AssignedMuteSetupSv5;
-        private readonly StateVarsSwitch AssignedMuteSetupSv6;
-        private readonly StateVarsSwitch AssignedMuteSetupSv7;
-        private readonly StateVarsSwitch AssignedMuteSetupSv8;
+        private readonly StateVarsSwitch AssignedMuteSetupSv1 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch AssignedMuteSetupSv2 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch AssignedMuteSetupSv3 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch AssignedMuteSetupSv4 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch AssignedMuteSetupSv5 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch AssignedMuteSetupSv6 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch AssignedMuteSetupSv7 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch AssignedMuteSetupSv8 = new StateVarsSwitch(255);
         /// <summary>
         /// Sixteen VCA groups, numbered 1 to 16, and sixteen delay groups, lettered A to P. Each
         /// group has matching block, reset, set-all and name variables. The declarations are in
         /// string-sort order, so 10 to 16 come before 2.
         /// </summary>
-        private readonly StateVarsSwitch AssignedVcaSetupSv1;
-        private readonly StateVarsSwitch AssignedVcaSetupSv10;
-        private readonly StateVarsSwitch AssignedVcaSetupSv11;
-        private readonly StateVarsSwitch AssignedVcaSetupSv12;
-        private readonly StateVarsSwitch AssignedVcaSetupSv13;
-        private readonly StateVarsSwitch AssignedVcaSetupSv14;
-        private readonly StateVarsSwitch AssignedVcaSetupSv15;
-        private readonly StateVarsSwitch AssignedVcaSetupSv16;
-        private readonly StateVarsSwitch AssignedVcaSetupSv2;
-        private readonly StateVarsSwitch AssignedVcaSetupSv3;
-        private readonly StateVarsSwitch AssignedVcaSetupSv4;
-        private readonly StateVarsSwitch AssignedVcaSetupSv5;
-        private readonly StateVarsSwitch AssignedVcaSetupSv6;
-        private readonly StateVarsSwitch AssignedVcaSetupSv7;
-        private readonly StateVarsSwitch AssignedVcaSetupSv8;
-        private readonly StateVarsSwitch AssignedVcaSetupSv9;
-        private readonly StateVarsSwitch Assigned_DG_SetupSvA;
-        private readonly StateVarsSwitch Assigned_DG_SetupSvB;
-        private readonly StateVarsSwitch Assigned_DG_SetupSvC;
-        private readonly StateVarsSwitch Assigned_DG_SetupSvD;
-        private readonly StateVarsSwitch Assigned_DG_SetupSvE;
-        private readonly StateVarsSwitch Assigned_DG_SetupSvF;
-        private readonly StateVarsSwitch Assigned_DG_SetupSvG;
-        private readonly StateVarsSwitch Assigned_DG_SetupSvH;
-        private readonly StateVarsSwitch Assigned_DG_SetupSvI;
-        private readonly StateVarsSwitch Assigned_DG_SetupSvJ;
-        private readonly StateVarsSwitch Assigned_DG_SetupSvK;
-        private readonly StateVarsSwitch Assigned_DG_SetupSvL;
-        private readonly StateVarsSwitch Assigned_DG_SetupSvM;
-        private readonly StateVarsSwitch Assigned_DG_SetupSvN;
-        private readonly StateVarsSwitch Assigned_DG_SetupSvO;
-        private readonly StateVarsSwitch Assigned_DG_SetupSvP;
+        private readonly StateVarsSwitch AssignedVcaSetupSv1 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch AssignedVcaSetupSv10 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch AssignedVcaSetupSv11 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch AssignedVcaSetupSv12 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch AssignedVcaSetupSv13 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch AssignedVcaSetupSv14 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch AssignedVcaSetupSv15 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch AssignedVcaSetupSv16 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch AssignedVcaSetupSv2 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch AssignedVcaSetupSv3 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch AssignedVcaSetupSv4 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch AssignedVcaSetupSv5 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch AssignedVcaSetupSv6 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch AssignedVcaSetupSv7 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch AssignedVcaSetupSv8 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch AssignedVcaSetupSv9 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch Assigned_DG_SetupSvA = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch Assigned_DG_SetupSvB = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch Assigned_DG_SetupSvC = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch Assigned_DG_SetupSvD = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch Assigned_DG_SetupSvE = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch Assigned_DG_SetupSvF = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch Assigned_DG_SetupSvG = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch Assigned_DG_SetupSvH = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch Assigned_DG_SetupSvI = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch Assigned_DG_SetupSvJ = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch Assigned_DG_SetupSvK = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch Assigned_DG_SetupSvL = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch Assigned_DG_SetupSvM = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch Assigned_DG_SetupSvN = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch Assigned_DG_SetupSvO = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch Assigned_DG_SetupSvP = new StateVarsSwitch(255);
 
         private readonly StateVarsSwitch
             AudioRackStatus;
@@ -165,13 +165,13 @@ namespace Etype_CentreSurface
         /// Surface role switches are public so other classes can read or change which surface plays
         /// which role.
         /// </summary>
-        public StateVarsSwitch LeftMasterSurface, RightMasterSurface, CentreMasterSurface;
-        public StateVarsSwitch LeftSlaveSurface, RightSlaveSurface, CentreSlaveSurface;
-        public StateVarsSwitch RemoteSurface;
-        public StateVarsSwitch AutoSurface;
-        public StateVarsSwitch SamMasterSurface, SamSlaveSurface;
-        private StateVarsSwitch ScrollLockforLeftSV, ScrollLockforRightSV;
-        private StateVarsSwitch ShowCentralWindowsSV;
+        public StateVarsSwitch LeftMasterSurface = new StateVarsSwitch(), RightMasterSurface = new StateVarsSwitch(), CentreMasterSurface = new StateVarsSwitch();
+        public StateVarsSwitch LeftSlaveSurface = new StateVarsSwitch(), RightSlaveSurface = new StateVarsSwitch(), CentreSlaveSurface = new StateVarsSwitch();
+        public StateVarsSwitch RemoteSurface = new StateVarsSwitch();
+        public StateVarsSwitch AutoSurface = new StateVarsSwitch();
+        public StateVarsSwitch SamMasterSurface = new StateVarsSwitch(), SamSlaveSurface = new StateVarsSwitch();
+        private StateVarsSwitch ScrollLockforLeftSV = new StateVarsSwitch(), ScrollLockforRightSV = new StateVarsSwitch();
+        private StateVarsSwitch ShowCentralWindowsSV = new StateVarsSwitch(1);
 
         
 
@@ -186,7 +186,7 @@ namespace Etype_CentreSurface
             MuteBlockSv6,
             MuteBlockSv7,
             MuteBlockSv8;
-        private readonly StateVarsSwitch MuteCLEAR_AllSv1, MutegrpSetupMode;
+        private readonly StateVarsSwitch MuteCLEAR_AllSv1 = new StateVarsSwitch(255), MutegrpSetupMode = new StateVarsSwitch();
         private readonly StateVarsSwitch MuteResetSv1,
             MuteResetSv2,
             MuteResetSv3,
@@ -214,7 +214,7 @@ namespace Etype_CentreSurface
         /// <summary>
         /// Public and mutable. Any holder of the instance can add or remove windows.
         /// </summary>
-        public List<Window> CentralWindows;
+        public List<Window> CentralWindows = new List<Window>();
 
         private readonly StateVarsBlock VcaBlockSv1,
             VcaBlockSv10,
@@ -316,7 +316,7 @@ namespace Etype_CentreSurface
             DG_SetAllSvO,
             DG_SetAllSvP;
 
-        private readonly StateVarsSwitch VcaSetupMode;
+        private readonly StateVarsSwitch VcaSetupMode = new StateVarsSwitch();
         private readonly StateVarsString VcaSetupNameSv1,
             VcaSetupNameSv10,
             VcaSetupNameSv11,

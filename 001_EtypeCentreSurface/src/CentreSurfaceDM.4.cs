@@ -58,6 +58,14 @@ namespace Etype_CentreSurface
       }
     }
     /// <summary>
+    /// Starts the surface objects (AudioRackRunnin's startup thread) when they have not been
+    /// started yet; a key pressed before that (AutomationCtrlObj's number pad) calls it.
+    /// </summary>
+    public void start()
+    {
+      if (startupThread == null) AudioRackRunnin();
+    }
+    /// <summary>
     /// Create a Surface Button
     /// </summary>
     public SwitchObj CreateSurfaceButton(string switchName, SwitchDrv.SwitchColours offColour, SwitchDrv.SwitchColours onColour, BaseObject.MonitorSwitchRef switchRef, EcoWpfButton button, SwitchObj.SwitchModes mode = 0)

@@ -341,7 +341,7 @@ namespace Etype_CentreSurface
                 }
                 else
                 {
-                    DM.SetSwitchValue(CentreSurface.ScrnUserEvent, (ushort)EventType.eFileAlreadyExists);
+                    DM.SetSwitchValue(CentreSurface.ScrnUserEvent, (byte)EventType.eFileAlreadyExists);
                 }
             }
             catch (Exception e)

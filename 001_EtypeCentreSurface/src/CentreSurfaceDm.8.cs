@@ -459,7 +459,7 @@ namespace Etype_CentreSurface
                                                     RecallCue(tempFolder, 0ul);
                                                     Galritra.Data.CueMaster.ClearCache();
                                                     CueController.ShowModel.ResetRecallProgress();
-                                                    CueController.ShowModel.UpDateCueStatesInList();
+                                                    CueController.ShowModel.UpDateStoredCueListStates();
                                                 }
                                             }
                                         }

@@ -29,19 +29,6 @@ namespace Etype_CentreSurface
 	/// </summary>
 	public partial class MainWindow : Window, IDisposable
 	{
-		/// <summary>
-		/// Field order and 4-byte sizes match the start of the Win32 volume broadcast header,
-		/// because Marshal.PtrToStructure copies it straight from lParam. The device type sits at
-		/// byte offset 4, which WndProc reads before marshalling.
-		/// </summary>
-		public struct DevbroadcastVolume
-		{
-			public int dbcv_size;
-			public int dbcv_devicetype;
-			public int dbcv_reserved;
-			public int dbcv_unitmask;
-		}
-
 		public static Galritra.SurfaceClient ClientThread;
 		public static Thread rxThreadManager;
 		public CueWindow cueWindow;

@@ -12,7 +12,7 @@ using LorroFen;
 using SharedResources;
 using SharedUserControls;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
-using Etype_CentreSurface.MultiLang;
+using MultiLang;
 
 namespace Etype_CentreSurface
 {

@@ -959,20 +959,20 @@ namespace Etype_CentreSurface
         }
 
         /// <summary>
-        /// Arms a one-shot bus-name filter for the next RecallCue. Only entries of type Switching
-        /// count, and if several are given, the last one wins. A null or empty list, or one with no
-        /// Switching entry, leaves no filter.
+        /// Arms a one-shot bus-name filter for the next RecallCue. Only entries of the bus-name type
+        /// (OutputChanNames, the type of the cue list's bus names filter) count, and if several are
+        /// given, the last one wins. A null or empty list, or one with no bus-name entry, leaves no filter.
         /// </summary>
         public void SetSelectedBusNameFilters(List<CueFilterSelection> filterSelection)
 		{
-			// Cleared first, so a call without a Switching entry also removes a filter left from
+			// Cleared first, so a call without a bus-name entry also removes a filter left from
 			// an earlier call.
 			_BusNameChannelSelections = null;
 			if (filterSelection != null && filterSelection.Count > 0)
 			{
 				foreach (var type in filterSelection)
 				{
-					if (type.Type == (uint)FilterType.Switching)
+					if (type.Type == (uint)Galritra.Objects.AutoStateVars.eAutomationReplaytypes.OutputChanNames)
 					{
 						_BusNameChannelSelections = new bool[type.Selection.Length];
 						for (int i = 0; i < type.Selection.Length; i++)

@@ -473,6 +473,11 @@ namespace Etype_CentreSurface
             cTimeSv,
         }
 
+        /// <summary>
+        /// The replay scope of assignment rows (001's AutoMuteGroupCtlObj table): input assignments.
+        /// </summary>
+        public const Galritra.Objects.AutoStateVars.eAutomationReplaytypes AUTOMATIONTYPE_ASSIGNMENTS = Galritra.Objects.AutoStateVars.eAutomationReplaytypes.InputAssignments;
+
         public ushort AutoSvID { get; set; }
         public uint AutoSvType { get; set; }
         public string AutoXmlTag { get; set; }

@@ -123,7 +123,7 @@ namespace Etype_MainSurface
 
         public void ShiftToSelectedIndex(int selectedindex)
         {
-            myHorizEncoderCtrlObj.ShiftStripData((int)EncoderCtrlObj.ListTypes.ALLCHANNELS);
+            myHorizEncoderCtrlObj.ShiftStripData(2);
             myHorizEncoderCtrlObj.ShiftToStrip(selectedindex, true);
         }
 

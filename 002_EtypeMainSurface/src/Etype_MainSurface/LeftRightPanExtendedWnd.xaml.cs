@@ -101,7 +101,7 @@ namespace Etype_MainSurface
             // Panning data must be selected before the shift, so the single ShiftToStrip below
             // lands the encoder bank on the channel's pan values rather than on the current
             // stream.
-            myHorizontalEncoderCtrlObj3.ShiftStripData(LinkType.ePanningData); //first move sets the data stream
+            myHorizontalEncoderCtrlObj3.ShiftStripData(6); //first move sets the data stream
             myHorizontalEncoderCtrlObj3.ShiftToStrip(selectedindex, false);
 
         }

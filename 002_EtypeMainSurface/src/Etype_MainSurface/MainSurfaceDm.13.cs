@@ -44,7 +44,7 @@ namespace Etype_MainSurface
         /// A VCA can pop out when it is assigned: its data block holds a group (DataA not 0xFF), the
         /// test the layer controller uses for the VCA OLED bars.
         /// </summary>
-        public bool TestForVcaPopOutgroup(byte VcaNumber)
+        public bool TestForVcaPopOutgroup(ushort VcaNumber)
         {
             if (VcaNumber >= VcaDataBlock.Length || VcaDataBlock[VcaNumber] == null)
                 return false;
@@ -57,11 +57,11 @@ namespace Etype_MainSurface
         /// Pops the VCA out on this surface's side: the side's pop-out group SV takes the VCA number
         /// and is sent, the VCA info bar marks it. Returns false when the VCA can't pop out.
         /// </summary>
-        public bool EnableVcaPopOutgroup(byte VcaNumber)
+        public bool EnableVcaPopOutgroup(ushort VcaNumber)
         {
             if (!TestForVcaPopOutgroup(VcaNumber))
                 return false;
-            SetVcaPopoutGroup(VcaNumber, true);
+            SetVcaPopoutGroup((byte)VcaNumber, true);
             SelectInfoBarBox(VcaInfoBar, VcaNumber);
             return true;
         }
@@ -622,6 +622,18 @@ namespace Etype_MainSurface
             {
                 oled.Dispatcher.Invoke(new Action(() => { oled.Top = MainScreen.OffScreenPositionTop; }));
             }
+        }
+
+        /// <summary>
+        /// An input trim's FX button: the FX unit patched to the channel's send, main or return
+        /// opens in the large FX window (the window's own Done button closes it). The send side
+        /// (FromReturnSide false) and the main/return side open the same unit view.
+        /// </summary>
+        public void UpdateFxLargeStatusDisplay(bool FromReturnSide, int StripIndex, ushort FxUnitNumber)
+        {
+            SingleFXUnit.NewFxNumber = FxUnitNumber;
+            SingleFXUnit.ShowFxWindow(true);
+            FxExtendedWnd.IsShown = true;
         }
     }
 }

@@ -132,8 +132,8 @@ namespace Etype_MainSurface
 
 
             // Bus modes, or a console with no mix channels, show the matrix form of the pan.
-            if (((MainSurfaceDm)this.MyDeviceManager).GetBusMode(channel) == OutputModes.BusMode ||
-                ((MainSurfaceDm)this.MyDeviceManager).GetBusMode(channel) == OutputModes.BusModeAlt ||
+            if (((MainSurfaceDm)this.MyDeviceManager).GetBusMode(channel) == (byte)Galritra.Objects.StateVariablesIds.StateVariableIDs.OutputChannelBusModes.MatrixBusMode ||
+                ((MainSurfaceDm)this.MyDeviceManager).GetBusMode(channel) == (byte)Galritra.Objects.StateVariablesIds.StateVariableIDs.OutputChannelBusModes.ListenBusMode ||
                 BaseObject.MaxMixChannels == 0)
             {
                 OutputPanLarge.MatrixModeValue = true;

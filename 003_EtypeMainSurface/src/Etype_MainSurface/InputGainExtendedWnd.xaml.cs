@@ -883,14 +883,14 @@ namespace Etype_MainSurface
         #region Window Control
         public bool Is_A_Selected { get; set; } = false;
         /// <summary>
-        /// A Data value of 0 in SV_SELECTED_LEFT means A is selected; any other value means it is
+        /// A Data value of 0 in InputGain_LeftAB_Status means A is selected; any other value means it is
         /// not. The state var must be a StateVarsSwitch.
         /// </summary>
         void getChannelStatus()
         {
             StateVars myStateVar;
 
-            MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_SELECTED_LEFT, out myStateVar);
+            MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.InputGain_LeftAB_Status, out myStateVar);
             if (((StateVarsSwitch)myStateVar).Data == 0)
                 Is_A_Selected = true;
             else
@@ -926,7 +926,7 @@ namespace Etype_MainSurface
             StateVars SelectedChannelForInput;
             if (IsLeftWnd)
             {
-                MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_SELECTED_LEFT_INPUT, out SelectedChannelForInput);
+                MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.Main_AudioPatch_Status, out SelectedChannelForInput);
                 if (MyDm.inputgainwnd_right != null)
                 {
                     MyDm.inputgainwnd_right.ResetAssignButtons();
@@ -942,7 +942,7 @@ namespace Etype_MainSurface
             }
             else
             {
-                MyDm.InputGainRight.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_SELECTED_LEFT_INPUT, out SelectedChannelForInput);
+                MyDm.InputGainRight.SvMap.TryGetValue(InputGainObj.InputGainSvIds.Main_AudioPatch_Status, out SelectedChannelForInput);
                 if (MyDm.inputgainwnd_left != null)
                 {
                     MyDm.inputgainwnd_left.ResetAssignButtons();
@@ -976,7 +976,7 @@ namespace Etype_MainSurface
             StateVars SelectedChannelForInput;
             if (IsLeftWnd)
             {
-                MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_LOCAL_ASSIGN_LEFT, out SelectedChannelForInput);
+                MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.DirectOut_AudioPatch_Status, out SelectedChannelForInput);
                 if (MyDm.inputgainwnd_right != null)
                 {
                     MyDm.inputgainwnd_right.ResetAssignButtons();
@@ -992,7 +992,7 @@ namespace Etype_MainSurface
             }
             else
             {
-                MyDm.InputGainRight.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_LOCAL_ASSIGN_LEFT, out SelectedChannelForInput);
+                MyDm.InputGainRight.SvMap.TryGetValue(InputGainObj.InputGainSvIds.DirectOut_AudioPatch_Status, out SelectedChannelForInput);
                 if (MyDm.inputgainwnd_left != null)
                 {
                     MyDm.inputgainwnd_left.ResetAssignButtons();
@@ -1026,7 +1026,7 @@ namespace Etype_MainSurface
             StateVars SelectedChannelForInput;
             if (IsLeftWnd)
             {
-                MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_AUX_SEND_LEFT, out SelectedChannelForInput);
+                MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.Send_AudioPatch_Status, out SelectedChannelForInput);
                 if (MyDm.inputgainwnd_right != null)
                 {
                     MyDm.inputgainwnd_right.ResetAssignButtons();
@@ -1042,7 +1042,7 @@ namespace Etype_MainSurface
             }
             else
             {
-                MyDm.InputGainRight.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_AUX_SEND_LEFT, out SelectedChannelForInput);
+                MyDm.InputGainRight.SvMap.TryGetValue(InputGainObj.InputGainSvIds.Send_AudioPatch_Status, out SelectedChannelForInput);
                 if (MyDm.inputgainwnd_left != null)
                 {
                     MyDm.inputgainwnd_left.ResetAssignButtons();
@@ -1074,7 +1074,7 @@ namespace Etype_MainSurface
             StateVars SelectedChannelForInput;
             if (IsLeftWnd)
             {
-                MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_AUX_RETURN_LEFT, out SelectedChannelForInput);
+                MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.InsertReturn_AudioPatch_Status, out SelectedChannelForInput);
                 if (MyDm.inputgainwnd_right != null)
                 {
                     MyDm.inputgainwnd_right.ResetAssignButtons();
@@ -1090,7 +1090,7 @@ namespace Etype_MainSurface
             }
             else
             {
-                MyDm.InputGainRight.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_AUX_RETURN_LEFT, out SelectedChannelForInput);
+                MyDm.InputGainRight.SvMap.TryGetValue(InputGainObj.InputGainSvIds.InsertReturn_AudioPatch_Status, out SelectedChannelForInput);
                 if (MyDm.inputgainwnd_left != null)
                 {
                     MyDm.inputgainwnd_left.ResetAssignButtons();
@@ -1151,7 +1151,7 @@ namespace Etype_MainSurface
             StateVars SelectedChannelForInput;
             if (IsLeftWnd)
             {
-                MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_SELECTED_RIGHT_INPUT, out SelectedChannelForInput);
+                MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.Main_AudioPatchRight_Status, out SelectedChannelForInput);
                 if (MyDm.inputgainwnd_right != null)
                 {
                     MyDm.inputgainwnd_right.ResetAssignButtons();
@@ -1167,7 +1167,7 @@ namespace Etype_MainSurface
             }
             else
             {
-                MyDm.InputGainRight.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_SELECTED_RIGHT_INPUT, out SelectedChannelForInput);
+                MyDm.InputGainRight.SvMap.TryGetValue(InputGainObj.InputGainSvIds.Main_AudioPatchRight_Status, out SelectedChannelForInput);
                 if (MyDm.inputgainwnd_left != null)
                 {
                     MyDm.inputgainwnd_left.ResetAssignButtons();
@@ -1199,7 +1199,7 @@ namespace Etype_MainSurface
             StateVars SelectedChannelForInput;
             if (IsLeftWnd)
             {
-                MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_LOCAL_ASSIGN_RIGHT, out SelectedChannelForInput);
+                MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.DirectOut_AudioPatchRight_Status, out SelectedChannelForInput);
                 if (MyDm.inputgainwnd_right != null)
                 {
                     MyDm.inputgainwnd_right.ResetAssignButtons();
@@ -1215,7 +1215,7 @@ namespace Etype_MainSurface
             }
             else
             {
-                MyDm.InputGainRight.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_LOCAL_ASSIGN_RIGHT, out SelectedChannelForInput);
+                MyDm.InputGainRight.SvMap.TryGetValue(InputGainObj.InputGainSvIds.DirectOut_AudioPatchRight_Status, out SelectedChannelForInput);
                 if (MyDm.inputgainwnd_left != null)
                 {
                     MyDm.inputgainwnd_left.ResetAssignButtons();
@@ -1247,7 +1247,7 @@ namespace Etype_MainSurface
             StateVars SelectedChannelForInput;
             if (IsLeftWnd)
             {
-                MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_AUX_SEND_RIGHT, out SelectedChannelForInput);
+                MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.Send_AudioPatchRight_Status, out SelectedChannelForInput);
                 if (MyDm.inputgainwnd_right != null)
                 {
                     MyDm.inputgainwnd_right.ResetAssignButtons();
@@ -1263,7 +1263,7 @@ namespace Etype_MainSurface
             }
             else
             {
-                MyDm.InputGainRight.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_AUX_SEND_RIGHT, out SelectedChannelForInput);
+                MyDm.InputGainRight.SvMap.TryGetValue(InputGainObj.InputGainSvIds.Send_AudioPatchRight_Status, out SelectedChannelForInput);
                 if (MyDm.inputgainwnd_left != null)
                 {
                     MyDm.inputgainwnd_left.ResetAssignButtons();
@@ -1297,7 +1297,7 @@ namespace Etype_MainSurface
             StateVars SelectedChannelForInput;
             if (IsLeftWnd)
             {
-                MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_AUX_RETURN_RIGHT, out SelectedChannelForInput);
+                MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.Return_AudioPatchRight_Status, out SelectedChannelForInput);
                 if (MyDm.inputgainwnd_right != null)
                 {
                     MyDm.inputgainwnd_right.ResetAssignButtons();
@@ -1313,7 +1313,7 @@ namespace Etype_MainSurface
             }
             else
             {
-                MyDm.InputGainRight.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_AUX_RETURN_RIGHT, out SelectedChannelForInput);
+                MyDm.InputGainRight.SvMap.TryGetValue(InputGainObj.InputGainSvIds.Return_AudioPatchRight_Status, out SelectedChannelForInput);
                 if (MyDm.inputgainwnd_left != null)
                 {
                     MyDm.inputgainwnd_left.ResetAssignButtons();
@@ -1389,11 +1389,11 @@ namespace Etype_MainSurface
             {
                 if (IsLeftWnd)
                 {
-                    MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_SELECTED_LEFT_INPUT, out SelectedChannel);
+                    MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.Main_AudioPatch_Status, out SelectedChannel);
                 }
                 else
                 {
-                    MyDm.InputGainRight.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_SELECTED_LEFT_INPUT, out SelectedChannel);
+                    MyDm.InputGainRight.SvMap.TryGetValue(InputGainObj.InputGainSvIds.Main_AudioPatch_Status, out SelectedChannel);
                 }
                 // Inputs 1 to 64 go in the low byte as the input number itself, because the -1 and
                 // the +1 cancel out: Data 5 gives 5. A value outside 1 to 128, such as 0, writes
@@ -1416,13 +1416,13 @@ namespace Etype_MainSurface
             {
                 if (IsLeftWnd)
                 {
-                    MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_SELECTED_LEFT_INPUT, out SelectedChannel);
-                    MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_SELECTED_RIGHT_INPUT, out SelectedChannelRight);
+                    MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.Main_AudioPatch_Status, out SelectedChannel);
+                    MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.Main_AudioPatchRight_Status, out SelectedChannelRight);
                 }
                 else
                 {
-                    MyDm.InputGainRight.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_SELECTED_LEFT_INPUT, out SelectedChannel);
-                    MyDm.InputGainRight.SvMap.TryGetValue(InputGainObj.InputGainSvIds.SV_SELECTED_RIGHT_INPUT, out SelectedChannelRight);
+                    MyDm.InputGainRight.SvMap.TryGetValue(InputGainObj.InputGainSvIds.Main_AudioPatch_Status, out SelectedChannel);
+                    MyDm.InputGainRight.SvMap.TryGetValue(InputGainObj.InputGainSvIds.Main_AudioPatchRight_Status, out SelectedChannelRight);
                 }
                 if (((StateVarsSwitch16)SelectedChannel).Data >= 1 && ((StateVarsSwitch16)SelectedChannel).Data <= 64)
                 {

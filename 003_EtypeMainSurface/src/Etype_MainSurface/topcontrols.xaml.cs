@@ -201,7 +201,7 @@ namespace Etype_MainSurface
                         // wherever a channel is chosen below.
                         var selCh_dyn = myMainSurfaceDm.I_O_MappingObj.getMappedInputChannel((ushort)TopCtrlCl.StripIndex);
                         if (TopCtrlCl.CustomStrip)
-                            selCh_dyn = TopCtrlCl.StripIndex;
+                            selCh_dyn = (ushort)TopCtrlCl.StripIndex;
                         myMainSurfaceDm.dynext.current_index = (ushort)selCh_dyn;
                         renc.setEncoderModes(SurfaceObject.EncoderControllerModes.DynamicsExtended, myMainSurfaceDm.dynext, selCh_dyn, false, "");
                     }
@@ -211,7 +211,7 @@ namespace Etype_MainSurface
                         myMainSurfaceDm.dynext.current_index = TopCtrlCl.StripIndex;
                         var selCh_dyn = myMainSurfaceDm.I_O_MappingObj.getMappedInputChannel((ushort)TopCtrlCl.StripIndex);
                         if (TopCtrlCl.CustomStrip)
-                            selCh_dyn = TopCtrlCl.StripIndex;
+                            selCh_dyn = (ushort)TopCtrlCl.StripIndex;
                         myMainSurfaceDm.dynext.ShiftToSelectedIndex(selCh_dyn, TopCtrlCl.StripIndex);
                         // The name pulses from font size 20 to 30 in 0.25 s and back again because
                         // AutoReverse is set, so the whole pulse takes 0.5 s. It shows that the
@@ -231,7 +231,7 @@ namespace Etype_MainSurface
             {
                 var selCh_dyn = myMainSurfaceDm.I_O_MappingObj.getMappedInputChannel((ushort)TopCtrlCl.StripIndex);
                 if (TopCtrlCl.CustomStrip)
-                    selCh_dyn = TopCtrlCl.StripIndex;
+                    selCh_dyn = (ushort)TopCtrlCl.StripIndex;
                 myMainSurfaceDm.dynext.ShiftToSelectedIndex(selCh_dyn, TopCtrlCl.StripIndex);
                 DoubleAnimation doubleAnimation = new DoubleAnimation(30, new Duration(TimeSpan.FromSeconds(0.25))) { From = 20, To = 30, AutoReverse = true };
                 myMainSurfaceDm.dynext.ChannelNameText.BeginAnimation(Control.FontSizeProperty, doubleAnimation);
@@ -318,7 +318,7 @@ namespace Etype_MainSurface
                     TopControls ctrl = myMainSurfaceDm.MyMultiChannelWindow.myStripController.SingleTopControl((int)myMainSurfaceDm.EQSectionDisplay.current_index);
                     var selCh = myMainSurfaceDm.I_O_MappingObj.getMappedInputChannel((ushort)TopCtrlCl.StripIndex);
                     if (TopCtrlCl.CustomStrip)
-                        selCh = TopCtrlCl.StripIndex;
+                        selCh = (ushort)TopCtrlCl.StripIndex;
                     ctrl.UpdateEQToSelectedIndex(selCh, TopCtrlCl.StripIndex);
                     return;
                 }
@@ -335,7 +335,7 @@ namespace Etype_MainSurface
             {
                 var selected = myMainSurfaceDm.I_O_MappingObj.getMappedInputChannel((ushort)TopCtrlCl.StripIndex);
                 if (TopCtrlCl.CustomStrip)
-                    selected = TopCtrlCl.StripIndex;
+                    selected = (ushort)TopCtrlCl.StripIndex;
                 // The EQ window is stored on myMainSurfaceDm, so all strips share one.
                 // EQSectionWndExists only records that this strip opened it.
                 myMainSurfaceDm.EQSectionDisplay = new EQSectionWindow(this, EncoderCtrlObj, myMainSurfaceDm, myMainSurfaceDm.SingleEq);
@@ -367,7 +367,7 @@ namespace Etype_MainSurface
             {
                 var selected = myMainSurfaceDm.I_O_MappingObj.getMappedInputChannel((ushort)TopCtrlCl.StripIndex);
                 if (TopCtrlCl.CustomStrip)
-                    selected = TopCtrlCl.StripIndex;
+                    selected = (ushort)TopCtrlCl.StripIndex;
                 UpdateEQToSelectedIndex(selected, TopCtrlCl.StripIndex);
                 return;
             }

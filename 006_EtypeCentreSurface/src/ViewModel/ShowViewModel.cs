@@ -96,6 +96,12 @@ namespace Etype_CentreSurface.ViewModel
         private const string STR_DuplicateCueNum = "Unexpected duplicate Cue Numbers!\nUse the Cue Editor to renumber the Cues first.";
 
         private CueRepository cueRepository;
+
+        /// <summary>
+        /// The name of the loaded show (its file name) and its folder's cue list, set by Create.
+        /// </summary>
+        public string ShowName { get; private set; }
+        public Cue_List LoadedCueList { get; private set; }
         
         private List<Cue> cuesList;
         public ObservableCollection<CueVM> cueVMList;
@@ -659,6 +665,8 @@ namespace Etype_CentreSurface.ViewModel
             showViewModel._ChannelsSelectorWindow = ((CentreSurfaceDm)deviceManager).ChannelSelectorWnd;
 
             showViewModel.cueRepository = new CueRepository(sourceData, BaseObject.MaxInputChannels);
+            showViewModel.ShowName = Path.GetFileNameWithoutExtension(sourceData);
+            showViewModel.LoadedCueList = Cue_List.GetCue_List(Path.GetDirectoryName(sourceData), showViewModel.ShowName);
             CentreSurfaceDm.DM.SetStringValue(CentreSurfaceDeviceIDs.CueDatabaseLocation, sourceData, true);
             EcoProp.Save();
             // Must precede Load, which notifies subscribers through deviceManager.

@@ -32,6 +32,24 @@ namespace Galritra
         }
 
         /// <summary>
+        /// A main-screen strip meter reading, on the raw scale that the strip objects hold their
+        /// peaks in (they apply getmeterLookup to the held peak).
+        /// </summary>
+        public static ushort getMainScreenMeterLookup(ushort rawLevel)
+        {
+            return (ushort)Scale(rawLevel, MaxRawLevel);
+        }
+
+        /// <summary>
+        /// A main-screen compressor gain-reduction reading, on the raw scale the gain-reduction bar
+        /// takes (as UpdateDynamicsCompressor hands it the raw block value).
+        /// </summary>
+        public static ushort getMainScreenCompMeterLookup(ushort rawLevel)
+        {
+            return (ushort)Scale(rawLevel, MaxRawLevel);
+        }
+
+        /// <summary>
         /// The level sent to the hardware meter bridge, one byte a meter.
         /// </summary>
         public static int getmeterBridgeLookup(ushort rawLevel)

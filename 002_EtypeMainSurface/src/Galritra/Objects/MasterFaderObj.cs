@@ -1651,7 +1651,7 @@ namespace Galritra.Objects
                     // the four lower OLEDs. Two buttons share each OLED: an even index uses the
                     // mode line and an odd index uses the pointer line. For example, index 5 goes
                     // to OledArray[4 + 2], pointer line.
-                    if (OptionSvid >= (ushort)StateVariableIDs.UserOption.NA) // User Layer Go to
+                    if ((ushort)OptionSvid >= (ushort)StateVariableIDs.UserOption.NA) // User Layer Go to
                     {
                         var tempctr = MuteGrpIndex;
                         // Indexes on the flipped page fold back onto the same eight physical keys

@@ -88,7 +88,7 @@ namespace Galritra.Objects
                 StateVars sv;
                 // The switch operating-mode state var is expected to exist. If it is missing, msv
                 // is null and the assignment throws.
-                EncoderArray[i].SvMap.TryGetValue((ushort)StateVariableIDs.SwitchSvIds.SwitchMode, out sv);
+                EncoderArray[i].SvMap.TryGetValue((ushort)StateVariablesIds.StateVariableIDs.SwitchSvIds.SwitchMode, out sv);
                 StateVarsSwitch msv = (StateVarsSwitch)sv;
                 // Each encoder runs in knob mode, with the interval set to 600.
                 msv.Data = (byte)SwitchObj.SwitchModes.IsolatedMomentary;

@@ -1593,7 +1593,7 @@ namespace Galritra.Objects
             // that holds RollPosition, otherwise the cast or the Data write throws.
             if (isstereo) //reset the mic gain on mono channels to full pad gain (3/8/18)
             {
-                ((SwitchObj)EncoderArrayCtl[NEWindex]).SvMap.TryGetValue((ushort)EncoderSwitchSvIds.RollPosition, out sv);
+                ((SwitchObj)EncoderArrayCtl[NEWindex]).SvMap.TryGetValue((ushort)EncoderSvIds.RollSwitch, out sv);
                 ((StateVarsSwitch)sv).Data = (byte)0x00;
                 sv.NotifySubscriber();
             }
@@ -1794,15 +1794,15 @@ namespace Galritra.Objects
                             EncoderSwObj encswobj = EncoderArray[number];
                             MicSwitcheEncoders.Add(encswobj);
                             StateVars sv;
-                            // The encoder's SwitchNumber is set to 0x04, MaxRoll to 3, and then
-                            // the encoder is subscribed on the Encoders surface handle to the
-                            // control object's FaderLevel. RemoveMicGainControl undoes exactly
+                            // The encoder's switch mode is set to 0x04 (EncoderRoll), MaxRoll to
+                            // 3, and then the encoder's position is subscribed to the control
+                            // object's FaderLevel. RemoveMicGainControl undoes exactly
                             // this subscription, and that pairing is how the list is kept
                             // consistent.
-                            encswobj.SvMap.TryGetValue((ushort)EncoderSwitchSvIds.SwitchNumber, out sv);
+                            encswobj.SvMap.TryGetValue((ushort)StateVariablesIds.StateVariableIDs.SwitchSvIds.SwitchMode, out sv);
                             ((StateVarsSwitch)sv).Data = (byte)0x04;
                             encswobj.MaxRoll = 3;     //3 when no mic gain or trim is available
-                            encswobj.SurfaceSubscription(encswobj.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)InputChannelSvIds.FaderLevel, boj.Handle, Parent.DeviceServerID);
+                            encswobj.SurfaceSubscription(encswobj.SvMap, (ushort)EncoderSvIds.Position, (ushort)InputChannelSvIds.FaderLevel, boj.Handle, Parent.DeviceServerID);
                         }
                     }
         }
@@ -1837,10 +1837,10 @@ namespace Galritra.Objects
                 ((InputChannelCtrlObj)boj).FromEncoder = false;
                 MicSwitcheEncoders.Add(Encoder);
                 StateVars sv;
-                Encoder.SvMap.TryGetValue((ushort)EncoderSwitchSvIds.SwitchNumber, out sv);
+                Encoder.SvMap.TryGetValue((ushort)StateVariablesIds.StateVariableIDs.SwitchSvIds.SwitchMode, out sv);
                 ((StateVarsSwitch)sv).Data = (byte)0x04;
                 Encoder.MaxRoll = 3;     //3 when no mic gain or trim is available
-                Encoder.SurfaceSubscription(Encoder.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)InputChannelSvIds.FaderLevel, boj.Handle, Parent.DeviceServerID);
+                Encoder.SurfaceSubscription(Encoder.SvMap, (ushort)EncoderSvIds.Position, (ushort)InputChannelSvIds.FaderLevel, boj.Handle, Parent.DeviceServerID);
             }
         }
 
@@ -1864,7 +1864,7 @@ namespace Galritra.Objects
                         exists = MicSwitcheEncoders.IndexOf(e);
                         if (exists >= 0)
                         {
-                            e.SurfaceUnSubscription(e.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)InputChannelSvIds.FaderLevel);
+                            e.SurfaceUnSubscription(e.SvMap, (ushort)EncoderSvIds.Position, (ushort)InputChannelSvIds.FaderLevel);
                             MicSwitcheEncoders.Remove(e);
                         }
                     }
@@ -1887,7 +1887,7 @@ namespace Galritra.Objects
                         exists = MicSwitcheEncoders.IndexOf(Encoder);
                         if (exists >= 0)
                         {
-                            Encoder.SurfaceUnSubscription(Encoder.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)InputChannelSvIds.FaderLevel);
+                            Encoder.SurfaceUnSubscription(Encoder.SvMap, (ushort)EncoderSvIds.Position, (ushort)InputChannelSvIds.FaderLevel);
                             MicSwitcheEncoders.Remove(Encoder);
                         }
                 }
@@ -3024,7 +3024,7 @@ namespace Galritra.Objects
                     EncoderSwObj encswobj = EncoderArray[number];
                     PanSwitcheEncoders.Add(encswobj);
                     StateVars sv;
-                    encswobj.SvMap.TryGetValue((ushort)EncoderSwitchSvIds.SwitchNumber, out sv);
+                    encswobj.SvMap.TryGetValue((ushort)StateVariablesIds.StateVariableIDs.SwitchSvIds.SwitchMode, out sv);
                     ((StateVarsSwitch)sv).Data = (byte)0x04;
                     // MaxRoll starts at 0. In the bulk pan builder the pan-type lookup runs
                     // afterwards and may raise it to 2 or 3, depending on the channel's signal
@@ -3033,7 +3033,7 @@ namespace Galritra.Objects
                     // Output strips subscribe OutputChannelSvIds.FaderLevelTrim and input strips
                     // subscribe InputChannelSvIds.FaderLevelTrim. That split is why every pan
                     // removal unsubscribes both.
-                    encswobj.SurfaceSubscription(encswobj.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)OutputChannelSvIds.FaderLevelTrim, boj.Handle, Parent.DeviceServerID);
+                    encswobj.SurfaceSubscription(encswobj.SvMap, (ushort)EncoderSvIds.Position, (ushort)OutputChannelSvIds.FaderLevelTrim, boj.Handle, Parent.DeviceServerID);
                 }
             }
             else
@@ -3051,10 +3051,10 @@ namespace Galritra.Objects
                     EncoderSwObj encswobj = EncoderArray[number];
                     PanSwitcheEncoders.Add(encswobj);
                     StateVars sv;
-                    encswobj.SvMap.TryGetValue((ushort)EncoderSwitchSvIds.SwitchNumber, out sv);
+                    encswobj.SvMap.TryGetValue((ushort)StateVariablesIds.StateVariableIDs.SwitchSvIds.SwitchMode, out sv);
                     ((StateVarsSwitch)sv).Data = (byte)0x04;
                     encswobj.MaxRoll = 0;
-                    encswobj.SurfaceSubscription(encswobj.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)InputChannelSvIds.FaderLevelTrim, boj.Handle, Parent.DeviceServerID);
+                    encswobj.SurfaceSubscription(encswobj.SvMap, (ushort)EncoderSvIds.Position, (ushort)InputChannelSvIds.FaderLevelTrim, boj.Handle, Parent.DeviceServerID);
 
                 }
             }
@@ -3087,10 +3087,10 @@ namespace Galritra.Objects
                 ((OutputChannelCtrlObj)boj).FromPanEncoder = false;
                 PanSwitcheEncoders.Add(Encoder);
                 StateVars sv;
-                Encoder.SvMap.TryGetValue((ushort)EncoderSwitchSvIds.SwitchNumber, out sv);
+                Encoder.SvMap.TryGetValue((ushort)StateVariablesIds.StateVariableIDs.SwitchSvIds.SwitchMode, out sv);
                 ((StateVarsSwitch)sv).Data = (byte)0x04;
                 Encoder.MaxRoll = 0;
-                Encoder.SurfaceSubscription(Encoder.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)OutputChannelSvIds.FaderLevelTrim, boj.Handle, Parent.DeviceServerID);
+                Encoder.SurfaceSubscription(Encoder.SvMap, (ushort)EncoderSvIds.Position, (ushort)OutputChannelSvIds.FaderLevelTrim, boj.Handle, Parent.DeviceServerID);
 
             }
             else
@@ -3101,10 +3101,10 @@ namespace Galritra.Objects
                 ((InputChannelCtrlObj)boj).FromPanEncoder = false;
                 PanSwitcheEncoders.Add(Encoder);
                 StateVars sv;
-                Encoder.SvMap.TryGetValue((ushort)EncoderSwitchSvIds.SwitchNumber, out sv);
+                Encoder.SvMap.TryGetValue((ushort)StateVariablesIds.StateVariableIDs.SwitchSvIds.SwitchMode, out sv);
                 ((StateVarsSwitch)sv).Data = (byte)0x04;
                 Encoder.MaxRoll = 0;
-                Encoder.SurfaceSubscription(Encoder.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)InputChannelSvIds.FaderLevelTrim, boj.Handle, Parent.DeviceServerID);
+                Encoder.SurfaceSubscription(Encoder.SvMap, (ushort)EncoderSvIds.Position, (ushort)InputChannelSvIds.FaderLevelTrim, boj.Handle, Parent.DeviceServerID);
             }
         }
 
@@ -3123,8 +3123,8 @@ namespace Galritra.Objects
                     {
                         // Both the input and the output FaderLevelTrim are unsubscribed, because
                         // PanSwitcheEncoders does not record which one AddPanControl used.
-                        e.SurfaceUnSubscription(e.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)InputChannelSvIds.FaderLevelTrim);
-                        e.SurfaceUnSubscription(e.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)OutputChannelSvIds.FaderLevelTrim);
+                        e.SurfaceUnSubscription(e.SvMap, (ushort)EncoderSvIds.Position, (ushort)InputChannelSvIds.FaderLevelTrim);
+                        e.SurfaceUnSubscription(e.SvMap, (ushort)EncoderSvIds.Position, (ushort)OutputChannelSvIds.FaderLevelTrim);
                         PanSwitcheEncoders.Remove(e);
                     }
                 }
@@ -3143,8 +3143,8 @@ namespace Galritra.Objects
                 exists = PanSwitcheEncoders.IndexOf(Encoder);
                 if (exists >= 0)
                 {
-                    Encoder.SurfaceUnSubscription(Encoder.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)InputChannelSvIds.FaderLevelTrim);
-                    Encoder.SurfaceUnSubscription(Encoder.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)OutputChannelSvIds.FaderLevelTrim);
+                    Encoder.SurfaceUnSubscription(Encoder.SvMap, (ushort)EncoderSvIds.Position, (ushort)InputChannelSvIds.FaderLevelTrim);
+                    Encoder.SurfaceUnSubscription(Encoder.SvMap, (ushort)EncoderSvIds.Position, (ushort)OutputChannelSvIds.FaderLevelTrim);
                     PanSwitcheEncoders.Remove(Encoder);
                 }
             }
@@ -3167,7 +3167,7 @@ namespace Galritra.Objects
                         exists = MicSwitcheEncoders.IndexOf(e);
                         if (exists >= 0)
                         {
-                            e.SurfaceUnSubscription(e.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)InputChannelSvIds.FaderLevel);
+                            e.SurfaceUnSubscription(e.SvMap, (ushort)EncoderSvIds.Position, (ushort)InputChannelSvIds.FaderLevel);
                             MicSwitcheEncoders.Remove(e);
                         }
                     }
@@ -3181,8 +3181,8 @@ namespace Galritra.Objects
                     exists = PanSwitcheEncoders.IndexOf(e);
                     if (exists >= 0)
                     {
-                        e.SurfaceUnSubscription(e.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)InputChannelSvIds.FaderLevelTrim);
-                        e.SurfaceUnSubscription(e.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)OutputChannelSvIds.FaderLevelTrim);
+                        e.SurfaceUnSubscription(e.SvMap, (ushort)EncoderSvIds.Position, (ushort)InputChannelSvIds.FaderLevelTrim);
+                        e.SurfaceUnSubscription(e.SvMap, (ushort)EncoderSvIds.Position, (ushort)OutputChannelSvIds.FaderLevelTrim);
                         PanSwitcheEncoders.Remove(e);
                     }
                 }

@@ -1133,7 +1133,7 @@ namespace Galritra.Objects
                                             Thread.Sleep(10);
                                             ushort currentStrip =
                                                 (ushort)(CurrentOutputStripIndex + SelectedIndex);
-                                            MySurfaceDM.GEQExtendedWnd.ShiftGEQWindowPosition(MainScreen.GEQWindowOnScreen,
+                                            ShiftGEQWindowPosition(MainScreen.GEQWindowOnScreen,
                                                 true, currentStrip);
                                         });
                                 }
@@ -1161,7 +1161,7 @@ namespace Galritra.Objects
                                     }
                                     MySurfaceDM.GEQExtendedWnd.Dispatcher.Invoke(() =>
                                     {
-                                        MySurfaceDM.GEQExtendedWnd.ShiftGEQWindowPosition(MainScreen.GEQWindowOffScreen, false, 0);
+                                        ShiftGEQWindowPosition(MainScreen.GEQWindowOffScreen, false, 0);
                                     });
                                 }
                             }

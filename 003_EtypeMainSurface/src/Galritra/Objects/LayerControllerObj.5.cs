@@ -41,7 +41,7 @@ namespace Galritra.Objects
                         Surf.Value.IsLocked = IsLocked;
                         if (Surf.Value.GetType().Equals(typeof(FaderObj)) && !IsLocked)
                         {
-                            ((FaderObj)Surf.Value).updateFaderStatus(OMXAudioInterfaceLib.AudioMatrixFader_OutOfService_Values.no_AudioMatrixFader_OutOfService_Values);
+                            ((FaderObj)Surf.Value).updateFaderStatus((ushort)FaderObj.FaderStatus.Low);
                         }
                     }
                 }

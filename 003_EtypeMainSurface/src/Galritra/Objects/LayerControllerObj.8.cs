@@ -554,7 +554,7 @@ namespace Galritra.Objects
 
         readonly StateVarsSwitch[] ChannelOpenSvArray = new StateVarsSwitch[NumberOfLayerFaders];
         private StateVarsSwitch UpdateIORack_SV = new StateVarsSwitch(0, false, false);
-        private byte m_EQIsShown_Position = (byte)WindowsEQ_Position.Right;
+        private byte m_EQIsShown_Position = 3;
         #endregion     
         //------------------------------------------------------------------------------------------------------
     }

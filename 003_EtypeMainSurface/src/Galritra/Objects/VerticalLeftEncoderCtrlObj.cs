@@ -147,7 +147,7 @@ namespace Galritra.Objects
                 // This relies on every encoder's SvMap holding a SWSTATUS entry. If the entry is
                 // absent, temp stays null and the cast on the next line fails.
                 StateVars temp;
-                ((SwitchObj)EncoderArray[i]).SvMap.TryGetValue(Convert.ToUInt16(StateVariableIDs.SwitchSvIds.Status), out temp);
+                ((SwitchObj)EncoderArray[i]).SvMap.TryGetValue(Convert.ToUInt16(StateVariablesIds.StateVariableIDs.SwitchSvIds.Status), out temp);
                 ((StateVarsSwitch)(temp)).Data = Convert.ToByte(SwitchDrv.SwitchData.On);// For now we will leave the power on
                 ((SwitchObj)EncoderArray[i]).ChangeInterval(600);// max wait is default (600)
             }
