@@ -39,30 +39,30 @@ namespace Etype_CentreSurface
         /// </summary>
         private readonly DispatcherTimer RecallSafeTimer = new DispatcherTimer();
 
-        private readonly StateVarsSwitch UpdateProjectSettingsSv,
-            UserOption_AutoMuteVCASv,
-            UserOption_AutoOnVCASv,
-            UserOption_RecallSafeFaderVCASv,
-            UserOption_RecallSafeMuteVCASv,
-            UserOption_RecallSafeIO_PatchingInSv,
-            UserOption_RecallSafeIO_PatchingOutSv,
-            UserOption_RecallSafeOutputsSv,
-            UserOption_RecallSafeChannelModesSv,
-            UserOption_RecallSafeBusModesSv,
-            UserOption_RecallSafeHeadAmpSv,
-            UserOption_RecallSafeBrightnessSv,
-            UserOption_BusHightLightsSv,
-            UserOption_FocusHightLightsSv,
-            UserOption_BusFocus_On_and_UpSv,
-            UserOption_Global_B_InputSv,
-            UserOption_MonitorFollowSv,
-            UserOption_SurfaceLinkSv,
-            UserOption_VcaPopOut_RightOnScreenSv,
-            UserOption_AutoSaveSv,
-            UserOption_Monitor_Solo_selectSv,
-            UserOption_OSC_FreqSv,
-            UserOption_VCAColoursSv,
-            UserOption_FaderDisplaySv;
+        private readonly StateVarsSwitch UpdateProjectSettingsSv = new StateVarsSwitch(),
+            UserOption_AutoMuteVCASv = new StateVarsSwitch(),
+            UserOption_AutoOnVCASv = new StateVarsSwitch(),
+            UserOption_RecallSafeFaderVCASv = new StateVarsSwitch(),
+            UserOption_RecallSafeMuteVCASv = new StateVarsSwitch(),
+            UserOption_RecallSafeIO_PatchingInSv = new StateVarsSwitch(),
+            UserOption_RecallSafeIO_PatchingOutSv = new StateVarsSwitch(),
+            UserOption_RecallSafeOutputsSv = new StateVarsSwitch(),
+            UserOption_RecallSafeChannelModesSv = new StateVarsSwitch(),
+            UserOption_RecallSafeBusModesSv = new StateVarsSwitch(),
+            UserOption_RecallSafeHeadAmpSv = new StateVarsSwitch(),
+            UserOption_RecallSafeBrightnessSv = new StateVarsSwitch(),
+            UserOption_BusHightLightsSv = new StateVarsSwitch(),
+            UserOption_FocusHightLightsSv = new StateVarsSwitch(),
+            UserOption_BusFocus_On_and_UpSv = new StateVarsSwitch(),
+            UserOption_Global_B_InputSv = new StateVarsSwitch(),
+            UserOption_MonitorFollowSv = new StateVarsSwitch(),
+            UserOption_SurfaceLinkSv = new StateVarsSwitch(),
+            UserOption_VcaPopOut_RightOnScreenSv = new StateVarsSwitch(),
+            UserOption_AutoSaveSv = new StateVarsSwitch(),
+            UserOption_Monitor_Solo_selectSv = new StateVarsSwitch(),
+            UserOption_OSC_FreqSv = new StateVarsSwitch(),
+            UserOption_VCAColoursSv = new StateVarsSwitch(),
+            UserOption_FaderDisplaySv = new StateVarsSwitch();
 
         /// <summary>
         /// The start and end switches come in pairs, one pair each for automation, buses, VCA and
@@ -131,35 +131,35 @@ namespace Etype_CentreSurface
         private readonly StateVarsSwitch Assigned_DG_SetupSvP = new StateVarsSwitch(255);
 
         private readonly StateVarsSwitch
-            AudioRackStatus;
+            AudioRackStatus = new StateVarsSwitch();
 
-        StateVarsSwitch RenameChannelWndCall ;
-        StateVarsSwitch RenameBusWndCall  ;
-        StateVarsSwitch WndTopDisplay  ;
-        StateVarsSwitch FactoryResetSW   ;
-        StateVarsSwitch SafeResetSW   ;
-        StateVarsSwitch UserOptionResetSW  ;
-        StateVarsSwitch VCAWndCall   ;
-        StateVarsSwitch NextCueRemoteCall   ;
-        StateVarsSwitch LastCueRemoteCall   ;
-        StateVarsSwitch UpCueRemoteCall    ;
-        StateVarsSwitch DownCueRemoteCall   ;
-        StateVarsSwitch UpCueGetRemoteCall   ;
-        StateVarsSwitch DownCueGetRemoteCall   ;
-        StateVarsSwitch CurrentCueIndexGetCall   ;
-        StateVarsString CueListStringRemoteCall   ;
-        StateVarsString CueRenameRemoteCall   ;
-        StateVarsSwitch CueDeleteRemoteCall   ;
-        StateVarsSwitch CueAddRemoteCall    ;
-        StateVarsSwitch CueUpdateRemoteCall   ;
-        StateVarsSwitch CueInsertRemoteCall   ;
-        StateVarsSwitch LoadCueRemoteCall   ;
-        StateVarsSwitch CueSelectionChangedCall   ;
-        StateVarsSwitch TotalNumberOfCues   ;
-        StateVarsSwitch IsCurrentRemoteCall   ;
-        StateVarsSwitch IsNextRemoteCall   ;
-        StateVarsSwitch IsLastRemoteCall   ;
-        StateVarsString BridgeClientData   ;
+        StateVarsSwitch RenameChannelWndCall = new StateVarsSwitch() ;
+        StateVarsSwitch RenameBusWndCall = new StateVarsSwitch((byte)244)  ;
+        StateVarsSwitch WndTopDisplay = new StateVarsSwitch()  ;
+        StateVarsSwitch FactoryResetSW = new StateVarsSwitch()   ;
+        StateVarsSwitch SafeResetSW = new StateVarsSwitch()   ;
+        StateVarsSwitch UserOptionResetSW = new StateVarsSwitch()  ;
+        StateVarsSwitch VCAWndCall = new StateVarsSwitch((byte)110)   ;
+        StateVarsSwitch NextCueRemoteCall = new StateVarsSwitch((byte)3)   ;
+        StateVarsSwitch LastCueRemoteCall = new StateVarsSwitch((byte)3)   ;
+        StateVarsSwitch UpCueRemoteCall = new StateVarsSwitch()    ;
+        StateVarsSwitch DownCueRemoteCall = new StateVarsSwitch()   ;
+        StateVarsSwitch UpCueGetRemoteCall = new StateVarsSwitch()   ;
+        StateVarsSwitch DownCueGetRemoteCall = new StateVarsSwitch()   ;
+        StateVarsSwitch CurrentCueIndexGetCall = new StateVarsSwitch()   ;
+        StateVarsString CueListStringRemoteCall = new StateVarsString("INIT")   ;
+        StateVarsString CueRenameRemoteCall = new StateVarsString("␀")   ;
+        StateVarsSwitch CueDeleteRemoteCall = new StateVarsSwitch()   ;
+        StateVarsSwitch CueAddRemoteCall = new StateVarsSwitch()    ;
+        StateVarsSwitch CueUpdateRemoteCall = new StateVarsSwitch()   ;
+        StateVarsSwitch CueInsertRemoteCall = new StateVarsSwitch()   ;
+        StateVarsSwitch LoadCueRemoteCall = new StateVarsSwitch()   ;
+        StateVarsSwitch CueSelectionChangedCall = new StateVarsSwitch()   ;
+        StateVarsSwitch TotalNumberOfCues = new StateVarsSwitch()   ;
+        StateVarsSwitch IsCurrentRemoteCall = new StateVarsSwitch()   ;
+        StateVarsSwitch IsNextRemoteCall = new StateVarsSwitch()   ;
+        StateVarsSwitch IsLastRemoteCall = new StateVarsSwitch()   ;
+        StateVarsString BridgeClientData = new StateVarsString("␀")   ;
 
         /// <summary>
         /// Surface role switches are public so other classes can read or change which surface plays
@@ -175,189 +175,189 @@ namespace Etype_CentreSurface
 
         
 
-        private readonly StateVarsBlock Meterdata;
-        private readonly StateVarsSwitch Rack1PresentSv,
-            Rack2PresentSv;
-        private readonly StateVarsBlock MuteBlockSv1,
-            MuteBlockSv2,
-            MuteBlockSv3,
-            MuteBlockSv4,
-            MuteBlockSv5,
-            MuteBlockSv6,
-            MuteBlockSv7,
-            MuteBlockSv8;
+        private readonly StateVarsBlock Meterdata = new StateVarsBlock(new Byte[] { Convert.ToByte(80) });
+        private readonly StateVarsSwitch Rack1PresentSv = new StateVarsSwitch(),
+            Rack2PresentSv = new StateVarsSwitch();
+        private readonly StateVarsBlock MuteBlockSv1 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            MuteBlockSv2 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            MuteBlockSv3 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            MuteBlockSv4 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            MuteBlockSv5 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            MuteBlockSv6 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            MuteBlockSv7 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            MuteBlockSv8 = new StateVarsBlock(new byte[] { Convert.ToByte(80) });
         private readonly StateVarsSwitch MuteCLEAR_AllSv1 = new StateVarsSwitch(255), MutegrpSetupMode = new StateVarsSwitch();
-        private readonly StateVarsSwitch MuteResetSv1,
-            MuteResetSv2,
-            MuteResetSv3,
-            MuteResetSv4,
-            MuteResetSv5,
-            MuteResetSv6,
-            MuteResetSv7,
-            MuteResetSv8;
-        private readonly StateVarsSwitch MuteSetAllSv1,
-            MuteSetAllSv2,
-            MuteSetAllSv3,
-            MuteSetAllSv4,
-            MuteSetAllSv5,
-            MuteSetAllSv6,
-            MuteSetAllSv7,
-            MuteSetAllSv8;
-        private readonly StateVarsString MuteSetupNameSv1,
-            MuteSetupNameSv2,
-            MuteSetupNameSv3,
-            MuteSetupNameSv4,
-            MuteSetupNameSv5,
-            MuteSetupNameSv6,
-            MuteSetupNameSv7,
-            MuteSetupNameSv8;
+        private readonly StateVarsSwitch MuteResetSv1 = new StateVarsSwitch(255),
+            MuteResetSv2 = new StateVarsSwitch(255),
+            MuteResetSv3 = new StateVarsSwitch(255),
+            MuteResetSv4 = new StateVarsSwitch(255),
+            MuteResetSv5 = new StateVarsSwitch(255),
+            MuteResetSv6 = new StateVarsSwitch(255),
+            MuteResetSv7 = new StateVarsSwitch(255),
+            MuteResetSv8 = new StateVarsSwitch(255);
+        private readonly StateVarsSwitch MuteSetAllSv1 = new StateVarsSwitch(255),
+            MuteSetAllSv2 = new StateVarsSwitch(255),
+            MuteSetAllSv3 = new StateVarsSwitch(255),
+            MuteSetAllSv4 = new StateVarsSwitch(255),
+            MuteSetAllSv5 = new StateVarsSwitch(255),
+            MuteSetAllSv6 = new StateVarsSwitch(255),
+            MuteSetAllSv7 = new StateVarsSwitch(255),
+            MuteSetAllSv8 = new StateVarsSwitch(255);
+        private readonly StateVarsString MuteSetupNameSv1 = new StateVarsString(""),
+            MuteSetupNameSv2 = new StateVarsString(""),
+            MuteSetupNameSv3 = new StateVarsString(""),
+            MuteSetupNameSv4 = new StateVarsString(""),
+            MuteSetupNameSv5 = new StateVarsString(""),
+            MuteSetupNameSv6 = new StateVarsString(""),
+            MuteSetupNameSv7 = new StateVarsString(""),
+            MuteSetupNameSv8 = new StateVarsString("");
         /// <summary>
         /// Public and mutable. Any holder of the instance can add or remove windows.
         /// </summary>
         public List<Window> CentralWindows = new List<Window>();
 
-        private readonly StateVarsBlock VcaBlockSv1,
-            VcaBlockSv10,
-            VcaBlockSv11,
-            VcaBlockSv12,
-            VcaBlockSv13,
-            VcaBlockSv14,
-            VcaBlockSv15,
-            VcaBlockSv16,
-            VcaBlockSv2,
-            VcaBlockSv3,
-            VcaBlockSv4,
-            VcaBlockSv5,
-            VcaBlockSv6,
-            VcaBlockSv7,
-            VcaBlockSv8,
-            VcaBlockSv9,
-            DG_BlockSvA,
-            DG_BlockSvB,
-            DG_BlockSvC,
-            DG_BlockSvD,
-            DG_BlockSvE,
-            DG_BlockSvF,
-            DG_BlockSvG,
-            DG_BlockSvH,
-            DG_BlockSvI,
-            DG_BlockSvJ,
-            DG_BlockSvK,
-            DG_BlockSvL,
-            DG_BlockSvM,
-            DG_BlockSvN,
-            DG_BlockSvO,
-            DG_BlockSvP;
+        private readonly StateVarsBlock VcaBlockSv1 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            VcaBlockSv10 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            VcaBlockSv11 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            VcaBlockSv12 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            VcaBlockSv13 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            VcaBlockSv14 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            VcaBlockSv15 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            VcaBlockSv16 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            VcaBlockSv2 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            VcaBlockSv3 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            VcaBlockSv4 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            VcaBlockSv5 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            VcaBlockSv6 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            VcaBlockSv7 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            VcaBlockSv8 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            VcaBlockSv9 = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            DG_BlockSvA = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            DG_BlockSvB = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            DG_BlockSvC = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            DG_BlockSvD = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            DG_BlockSvE = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            DG_BlockSvF = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            DG_BlockSvG = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            DG_BlockSvH = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            DG_BlockSvI = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            DG_BlockSvJ = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            DG_BlockSvK = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            DG_BlockSvL = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            DG_BlockSvM = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            DG_BlockSvN = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            DG_BlockSvO = new StateVarsBlock(new byte[] { Convert.ToByte(80) }),
+            DG_BlockSvP = new StateVarsBlock(new byte[] { Convert.ToByte(80) });
 
-        private readonly StateVarsSwitch VcaCLEAR_AllSv1,
-            VcaResetSv1,
-            VcaResetSv10,
-            VcaResetSv11,
-            VcaResetSv12,
-            VcaResetSv13,
-            VcaResetSv14,
-            VcaResetSv15,
-            VcaResetSv16,
-            VcaResetSv2,
-            VcaResetSv3,
-            VcaResetSv4,
-            VcaResetSv5,
-            VcaResetSv6,
-            VcaResetSv7,
-            VcaResetSv8,
-            VcaResetSv9,
-            DG_ResetSvA,
-            DG_ResetSvB,
-            DG_ResetSvC,
-            DG_ResetSvD,
-            DG_ResetSvE,
-            DG_ResetSvF,
-            DG_ResetSvG,
-            DG_ResetSvH,
-            DG_ResetSvI,
-            DG_ResetSvJ,
-            DG_ResetSvK,
-            DG_ResetSvL,
-            DG_ResetSvM,
-            DG_ResetSvN,
-            DG_ResetSvO,
-            DG_ResetSvP;
+        private readonly StateVarsSwitch VcaCLEAR_AllSv1 = new StateVarsSwitch(255),
+            VcaResetSv1 = new StateVarsSwitch(255),
+            VcaResetSv10 = new StateVarsSwitch(255),
+            VcaResetSv11 = new StateVarsSwitch(255),
+            VcaResetSv12 = new StateVarsSwitch(255),
+            VcaResetSv13 = new StateVarsSwitch(255),
+            VcaResetSv14 = new StateVarsSwitch(255),
+            VcaResetSv15 = new StateVarsSwitch(255),
+            VcaResetSv16 = new StateVarsSwitch(255),
+            VcaResetSv2 = new StateVarsSwitch(255),
+            VcaResetSv3 = new StateVarsSwitch(255),
+            VcaResetSv4 = new StateVarsSwitch(255),
+            VcaResetSv5 = new StateVarsSwitch(255),
+            VcaResetSv6 = new StateVarsSwitch(255),
+            VcaResetSv7 = new StateVarsSwitch(255),
+            VcaResetSv8 = new StateVarsSwitch(255),
+            VcaResetSv9 = new StateVarsSwitch(255),
+            DG_ResetSvA = new StateVarsSwitch(255),
+            DG_ResetSvB = new StateVarsSwitch(255),
+            DG_ResetSvC = new StateVarsSwitch(255),
+            DG_ResetSvD = new StateVarsSwitch(255),
+            DG_ResetSvE = new StateVarsSwitch(255),
+            DG_ResetSvF = new StateVarsSwitch(255),
+            DG_ResetSvG = new StateVarsSwitch(255),
+            DG_ResetSvH = new StateVarsSwitch(255),
+            DG_ResetSvI = new StateVarsSwitch(255),
+            DG_ResetSvJ = new StateVarsSwitch(255),
+            DG_ResetSvK = new StateVarsSwitch(255),
+            DG_ResetSvL = new StateVarsSwitch(255),
+            DG_ResetSvM = new StateVarsSwitch(255),
+            DG_ResetSvN = new StateVarsSwitch(255),
+            DG_ResetSvO = new StateVarsSwitch(255),
+            DG_ResetSvP = new StateVarsSwitch(255);
 
-        private readonly StateVarsSwitch VcaSetAllSv1,
-            VcaSetAllSv10,
-            VcaSetAllSv11,
-            VcaSetAllSv12,
-            VcaSetAllSv13,
-            VcaSetAllSv14,
-            VcaSetAllSv15,
-            VcaSetAllSv16,
-            VcaSetAllSv2,
-            VcaSetAllSv3,
-            VcaSetAllSv4,
-            VcaSetAllSv5,
-            VcaSetAllSv6,
-            VcaSetAllSv7,
-            VcaSetAllSv8,
-            VcaSetAllSv9,
-            DG_SetAllSvA,
-            DG_SetAllSvB,
-            DG_SetAllSvC,
-            DG_SetAllSvD,
-            DG_SetAllSvE,
-            DG_SetAllSvF,
-            DG_SetAllSvG,
-            DG_SetAllSvH,
-            DG_SetAllSvI,
-            DG_SetAllSvJ,
-            DG_SetAllSvK,
-            DG_SetAllSvL,
-            DG_SetAllSvM,
-            DG_SetAllSvN,
-            DG_SetAllSvO,
-            DG_SetAllSvP;
+        private readonly StateVarsSwitch VcaSetAllSv1 = new StateVarsSwitch(255),
+            VcaSetAllSv10 = new StateVarsSwitch(255),
+            VcaSetAllSv11 = new StateVarsSwitch(255),
+            VcaSetAllSv12 = new StateVarsSwitch(255),
+            VcaSetAllSv13 = new StateVarsSwitch(255),
+            VcaSetAllSv14 = new StateVarsSwitch(255),
+            VcaSetAllSv15 = new StateVarsSwitch(255),
+            VcaSetAllSv16 = new StateVarsSwitch(255),
+            VcaSetAllSv2 = new StateVarsSwitch(255),
+            VcaSetAllSv3 = new StateVarsSwitch(255),
+            VcaSetAllSv4 = new StateVarsSwitch(255),
+            VcaSetAllSv5 = new StateVarsSwitch(255),
+            VcaSetAllSv6 = new StateVarsSwitch(255),
+            VcaSetAllSv7 = new StateVarsSwitch(255),
+            VcaSetAllSv8 = new StateVarsSwitch(255),
+            VcaSetAllSv9 = new StateVarsSwitch(255),
+            DG_SetAllSvA = new StateVarsSwitch(255),
+            DG_SetAllSvB = new StateVarsSwitch(255),
+            DG_SetAllSvC = new StateVarsSwitch(255),
+            DG_SetAllSvD = new StateVarsSwitch(255),
+            DG_SetAllSvE = new StateVarsSwitch(255),
+            DG_SetAllSvF = new StateVarsSwitch(255),
+            DG_SetAllSvG = new StateVarsSwitch(255),
+            DG_SetAllSvH = new StateVarsSwitch(255),
+            DG_SetAllSvI = new StateVarsSwitch(255),
+            DG_SetAllSvJ = new StateVarsSwitch(255),
+            DG_SetAllSvK = new StateVarsSwitch(255),
+            DG_SetAllSvL = new StateVarsSwitch(255),
+            DG_SetAllSvM = new StateVarsSwitch(255),
+            DG_SetAllSvN = new StateVarsSwitch(255),
+            DG_SetAllSvO = new StateVarsSwitch(255),
+            DG_SetAllSvP = new StateVarsSwitch(255);
 
         private readonly StateVarsSwitch VcaSetupMode = new StateVarsSwitch();
-        private readonly StateVarsString VcaSetupNameSv1,
-            VcaSetupNameSv10,
-            VcaSetupNameSv11,
-            VcaSetupNameSv12,
-            VcaSetupNameSv13,
-            VcaSetupNameSv14,
-            VcaSetupNameSv15,
-            VcaSetupNameSv16,
-            VcaSetupNameSv2,
-            VcaSetupNameSv3,
-            VcaSetupNameSv4,
-            VcaSetupNameSv5,
-            VcaSetupNameSv6,
-            VcaSetupNameSv7,
-            VcaSetupNameSv8,
-            VcaSetupNameSv9,
-            DG_SetupNameSvA,
-            DG_SetupNameSvB,
-            DG_SetupNameSvC,
-            DG_SetupNameSvD,
-            DG_SetupNameSvE,
-            DG_SetupNameSvF,
-            DG_SetupNameSvG,
-            DG_SetupNameSvH,
-            DG_SetupNameSvI,
-            DG_SetupNameSvJ,
-            DG_SetupNameSvK,
-            DG_SetupNameSvL,
-            DG_SetupNameSvM,
-            DG_SetupNameSvN,
-            DG_SetupNameSvO,
-            DG_SetupNameSvP;
+        private readonly StateVarsString VcaSetupNameSv1 = new StateVarsString(""),
+            VcaSetupNameSv10 = new StateVarsString(""),
+            VcaSetupNameSv11 = new StateVarsString(""),
+            VcaSetupNameSv12 = new StateVarsString(""),
+            VcaSetupNameSv13 = new StateVarsString(""),
+            VcaSetupNameSv14 = new StateVarsString(""),
+            VcaSetupNameSv15 = new StateVarsString(""),
+            VcaSetupNameSv16 = new StateVarsString(""),
+            VcaSetupNameSv2 = new StateVarsString(""),
+            VcaSetupNameSv3 = new StateVarsString(""),
+            VcaSetupNameSv4 = new StateVarsString(""),
+            VcaSetupNameSv5 = new StateVarsString(""),
+            VcaSetupNameSv6 = new StateVarsString(""),
+            VcaSetupNameSv7 = new StateVarsString(""),
+            VcaSetupNameSv8 = new StateVarsString(""),
+            VcaSetupNameSv9 = new StateVarsString(""),
+            DG_SetupNameSvA = new StateVarsString(""),
+            DG_SetupNameSvB = new StateVarsString(""),
+            DG_SetupNameSvC = new StateVarsString(""),
+            DG_SetupNameSvD = new StateVarsString(""),
+            DG_SetupNameSvE = new StateVarsString(""),
+            DG_SetupNameSvF = new StateVarsString(""),
+            DG_SetupNameSvG = new StateVarsString(""),
+            DG_SetupNameSvH = new StateVarsString(""),
+            DG_SetupNameSvI = new StateVarsString(""),
+            DG_SetupNameSvJ = new StateVarsString(""),
+            DG_SetupNameSvK = new StateVarsString(""),
+            DG_SetupNameSvL = new StateVarsString(""),
+            DG_SetupNameSvM = new StateVarsString(""),
+            DG_SetupNameSvN = new StateVarsString(""),
+            DG_SetupNameSvO = new StateVarsString(""),
+            DG_SetupNameSvP = new StateVarsString("");
 
-        private readonly StateVarsSwitch DelayGroupCLEAR_ALL,
-            DelayGroupSetupMode;
+        private readonly StateVarsSwitch DelayGroupCLEAR_ALL = new StateVarsSwitch(255),
+            DelayGroupSetupMode = new StateVarsSwitch();
 
         public readonly StateVarsSwitch
-            AutoMationPreviewModeSv,
-            AutoMationDefaultModeSv,
-            UserOption_WavesLargeSv,
-            UserOption_WavesSmallSv
+            AutoMationPreviewModeSv = new StateVarsSwitch(Galritra.Objects.BaseObject.Switch_OFF),
+            AutoMationDefaultModeSv = new StateVarsSwitch(Galritra.Objects.BaseObject.Switch_OFF),
+            UserOption_WavesLargeSv = new StateVarsSwitch(),
+            UserOption_WavesSmallSv = new StateVarsSwitch()
             ;
 
         /// <summary>

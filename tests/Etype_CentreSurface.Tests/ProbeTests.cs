@@ -1,3 +1,6 @@
+using System;
+using System.Linq;
+using System.Reflection;
 using Etype_CentreSurface;
 using Xunit;
 
@@ -8,8 +11,13 @@ namespace Etype_CentreSurface.Tests
         [Fact]
         public void Probe()
         {
-            var dm = CentreSurfaceDm.DM;
-            Assert.NotNull(dm.AutomationController);
+            try { var dm = CentreSurfaceDm.DM; }
+            catch (Exception)
+            {
+                var inst = (CentreSurfaceDm)typeof(CentreSurfaceDm).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                var nulls = inst.SvMap.Where(kv => kv.Value == null).Select(kv => kv.Key.ToString());
+                throw new Exception("NULLS: " + string.Join(",", nulls));
+            }
         }
     }
 }

@@ -554,6 +554,34 @@ namespace Etype_MainSurface
 
                 #endregion
 
+                #region InfoBars
+                // The info bars wait off screen; Display/Hide...PopOutgroup move them. The fader
+                // data pop-ups sit above the faders and show while enabled.
+                BusBarMultiInfo = new MultiBusInfoBar(this);
+                BusBarMultiInfo.Left = MyMultiChannelWindow.Left;
+                BusBarMultiInfo.Top = Galritra.MainScreen.OffScreenPositionTop;
+                BusBarMultiInfo.Show();
+                BusBarMultiInfo.Topmost = true;
+
+                VcaInfoBar = new InformationBar();
+                VcaInfoBar.Left = MyMultiChannelWindow.Left;
+                VcaInfoBar.Top = Galritra.MainScreen.OffScreenPositionTop;
+                VcaInfoBar.Show();
+                VcaInfoBar.Topmost = true;
+
+                BusInfoBar = new InformationBar();
+                BusInfoBar.Left = MyMultiChannelWindow.Left;
+                BusInfoBar.Top = Galritra.MainScreen.OffScreenPositionTop;
+                BusInfoBar.Show();
+                BusInfoBar.Topmost = true;
+
+                FaderDataPopupInfo = new DataPopupInfoBar();
+                FaderDataPopupInfo.Left = MyMultiChannelWindow.Left;
+                FaderDataPopupInfo.Top = Galritra.MainScreen.VcaInfoBarPositionTop;
+                FaderDataPopupInfo.Show();
+                FaderDataPopupInfo.Topmost = true;
+                #endregion
+
                 #region BusPanController Object
                 BusPanControllerObject = new BusPanControlObj(this)
                 {

@@ -830,8 +830,8 @@ namespace Galritra.Objects
                 // VcaControllerNames is indexed from 1, so VCA vi uses entry vi + 1. The
                 // assignment bits of VCA vi land in Vca1Block + vi, and its name lands in
                 // VcaSetupNameSv1 + vi.
-                AssVCA.AddAssignment(objname, VcaControllerNames[vi + 1], (ushort)VCA_mainGui.VCA_mainGUI_SvIds.ChannelAssignBits, (ushort)((ushort)AssignVCASvIds.Vca1Block + vi), (ushort)((ushort)AssignVCASvIds.Vca1Block + vi), Message.eConnectionControlCodes.Constant, Message.eEventMode.ON_CHANGE);
-                AssVCA.AddAssignment(objname, VcaControllerNames[vi + 1], (ushort)VCA_mainGui.VCA_mainGUI_SvIds.VcaConfigName, (ushort)((ushort)AssignVCASvIds.VcaSetupNameSv1 + vi), (ushort)((ushort)AssignVCASvIds.VcaSetupNameSv1 + vi), Message.eConnectionControlCodes.Constant, Message.eEventMode.ON_CHANGE);
+                AssVCA.AddAssignment(objname, VcaControllerNames[vi + 1], (ushort)StateVariablesIds.StateVariableIDs.VcaGroupIDs.AssignmentsBlock, (ushort)((ushort)AssignVCASvIds.Vca1Block + vi), (ushort)((ushort)AssignVCASvIds.Vca1Block + vi), Message.eConnectionControlCodes.Constant, Message.eEventMode.ON_CHANGE);
+                AssVCA.AddAssignment(objname, VcaControllerNames[vi + 1], (ushort)StateVariablesIds.StateVariableIDs.VcaGroupIDs.Name, (ushort)((ushort)AssignVCASvIds.VcaSetupNameSv1 + vi), (ushort)((ushort)AssignVCASvIds.VcaSetupNameSv1 + vi), Message.eConnectionControlCodes.Constant, Message.eEventMode.ON_CHANGE);
             }
             // Channel names
             for (ushort i = 0; i < MaxInputChannels; i++)
@@ -839,7 +839,7 @@ namespace Galritra.Objects
                 // SystemInputChannelNames is indexed from 0. Input i's label lands in
                 // ChannelNameSv1 + i.
                 AssVCA.AddAssignment(objname, SystemInputChannelNames[i],
-                (ushort)RackObj.InputObj.InputChannel_SvIDs.InputLabel,
+                (ushort)StateVariablesIds.StateVariableIDs.InputChannelSvIds.ChannelName,
                 (UInt16)((UInt16)AssignVCASvIds.ChannelNameSv1 + i),
                 (UInt16)((UInt16)AssignVCASvIds.ChannelNameSv1 + i),
                 Message.eConnectionControlCodes.Constant,
@@ -848,7 +848,7 @@ namespace Galritra.Objects
             }
             // There is a single colour mode value for the whole rack, and it is shared by every
             // strip.
-            AssVCA.AddAssignment(objname, Globals.STR_AudioRackName, (ushort)Globals.RACK_SvIDs.VCA_COLOUR_MODE,
+            AssVCA.AddAssignment(objname, Globals.STR_AudioRackName, (ushort)StateVariablesIds.StateVariableIDs.AudioDeviceIDs.UserOption_VCAColours,
            (ushort)AssignVCASvIds.VCAColourMode,
             (ushort)AssignVCASvIds.VCAColourMode,
             Message.eConnectionControlCodes.Constant,
@@ -1086,7 +1086,7 @@ namespace Galritra.Objects
                 chModeSv = getSV(chMode);
                 // In stereo, the right channel's own name is not used. Only the left channel's
                 // update is rendered, and it is rendered with .L and .R suffixes.
-                if (((StateVarsSwitch)chModeSv).Data == (uint)Globals.EChannelMode.StereoFromLeft)
+                if (((StateVarsSwitch)chModeSv).Data == (uint)ChannelModeStatusFlags.Channel_Stereo)
                 {
                     if ((chNo % 2) == 0)
                     {
@@ -1123,7 +1123,7 @@ namespace Galritra.Objects
                 UInt16 chMode = (UInt16)((UInt16)SvID - (UInt16)AssignVCASvIds.IpChannelMode_001_002);
                 chMode *= 2;// we need the channel number
                 StateVars chsv;
-                if (((StateVarsSwitch)mode).Data == (uint)Globals.EChannelMode.StereoFromLeft)
+                if (((StateVarsSwitch)mode).Data == (uint)ChannelModeStatusFlags.Channel_Stereo)
                 {
 
                     stereo = true;
@@ -1181,7 +1181,7 @@ namespace Galritra.Objects
                 chModeSv = getSV(chMode);
                 // In stereo, the right channel of the pair is dropped here, the same as on the
                 // all-strips path.
-                if (((StateVarsSwitch)chModeSv).Data == (uint)Globals.EChannelMode.StereoFromLeft)
+                if (((StateVarsSwitch)chModeSv).Data == (uint)ChannelModeStatusFlags.Channel_Stereo)
                 {
                     if ((chNo %2) == 0)
                     {
@@ -1212,7 +1212,7 @@ namespace Galritra.Objects
                 UInt16 chMode = (UInt16)((UInt16)SvID - (UInt16)AssignVCASvIds.IpChannelMode_001_002);
                 chMode *= 2;// we need the channel number
                 StateVars chsv;
-                if (((StateVarsSwitch)mode).Data == (uint)Globals.EChannelMode.StereoFromLeft)
+                if (((StateVarsSwitch)mode).Data == (uint)ChannelModeStatusFlags.Channel_Stereo)
                 {
 
                     stereo = true;

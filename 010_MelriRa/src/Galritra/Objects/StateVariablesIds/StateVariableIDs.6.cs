@@ -1141,15 +1141,6 @@ namespace Galritra.Objects.StateVariablesIds
             DataZ,
             DataD,
             Init,
-            AreaTxt,
-            FollowerTxt,
-            SwitchTxt,
-            UserDataTxt,
-            FaderDataTxt,
-            ModeTxt,
-            PointerTxt,
-            InterTxt,
-            AssignDataTxt,
             USE_NEW_COLOUR,
             TEXT_TO_TILE,
             TEXT_TO_TILE1,
@@ -1170,7 +1161,18 @@ namespace Galritra.Objects.StateVariablesIds
             TextData1,
             TextData2,
             TextData3,
-            TextData4
+            TextData4,
+            // The 002 copy of MasterFaderObj names these display SVs so; the 003 copy writes their numbers
+            // at the same places.
+            AreaTxt = FaderDisplay_Text1,
+            FollowerTxt = FaderDisplay1_Mode,
+            SwitchTxt = BusDisplay1_Mode,
+            UserDataTxt = FaderDisplay3_Mode,
+            FaderDataTxt = FaderDisplay_Text3,
+            ModeTxt = UserDisplay_Text1,
+            PointerTxt = UserDisplay_Text2,
+            InterTxt = UserDisplay_Text1_Mode,
+            AssignDataTxt = UserDisplay_Text2_Mode
         };
 
 
