@@ -313,7 +313,7 @@ namespace Etype_CentreSurface
             // From here on, each ID maps to an existing field, so later writes through SvMap reach
             // these same objects.
             SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.ProcessingWavesPresent, this.ProcessWavesSv);
-            ((Dictionary<StateVariableIDs.CentreSurfaceDeviceIDs, StateVars>)SvMap).Add(StateVariableIDs.CentreSurfaceDeviceIDs.MetersMultiplexed, this.Meterdata);
+            ((Dictionary<StateVariableIDs.CentreSurfaceDeviceIDs, StateVars>)SvMap).Add(StateVariableIDs.CentreSurfaceDeviceIDs.MeterData, this.Meterdata);
             SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.Rack1Present, this.Rack1PresentSv);
             SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.Rack2Present, this.Rack2PresentSv);
             SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.AudioRackPresenceStatus, this.AudioRackStatus);

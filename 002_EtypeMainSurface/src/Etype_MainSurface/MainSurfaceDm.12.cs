@@ -494,6 +494,52 @@ namespace Etype_MainSurface
             SvFunctionMap[StateVariableIDs.SurfaceDeviceIDs.ChannelModeBlockDataStatus] = ProcessSetChannelBlockMode;
             SvFunctionMap[StateVariableIDs.SurfaceDeviceIDs.MeterData] = MeterData_Function;
 
+            // The bus name (left/right of each bus), control mode (left/right) and width SVs, one
+            // run each (BusA_LeftBusName.., BusA_LeftControlMode.., BusA_WidthMode..). Those that
+            // have their own field above are kept; the strips find them through MapIndexName
+            // (from 0) and MapBusOffsetTo* (from 1), the bus controls through the two SvMapBusControl maps.
+            int busHalves = StateVariableIDs.SurfaceDeviceIDs.BusA_LeftControlMode - StateVariableIDs.SurfaceDeviceIDs.BusA_LeftBusName;
+            for (int n = 0; n < busHalves; n++)
+            {
+                StateVariableIDs.SurfaceDeviceIDs nameId = (StateVariableIDs.SurfaceDeviceIDs)((int)StateVariableIDs.SurfaceDeviceIDs.BusA_LeftBusName + n);
+                StateVariableIDs.SurfaceDeviceIDs modeId = (StateVariableIDs.SurfaceDeviceIDs)((int)StateVariableIDs.SurfaceDeviceIDs.BusA_LeftControlMode + n);
+                StateVars sv;
+                if (!SvMap.TryGetValue(nameId, out sv))
+                {
+                    sv = new StateVarsString(string.Empty);
+                    SvMap.Add(nameId, sv);
+                }
+                MapIndexName[n] = (StateVarsString)sv;
+                if (!SvMap.TryGetValue(modeId, out sv))
+                {
+                    sv = new StateVarsSwitch((byte)0);
+                    SvMap.Add(modeId, sv);
+                }
+                if (n % 2 == 0)
+                    MapBusOffsetToBusLeftMode[n / 2 + 1] = (StateVarsSwitch)sv;
+                else
+                    MapBusOffsetToBusRightMode[n / 2 + 1] = (StateVarsSwitch)sv;
+                foreach (StateVariableIDs.SurfaceDeviceIDs id in new[] { nameId, modeId })
+                {
+                    SvMapBusControlIndex[id] = n / 2;
+                    SvMapBusControlLeftBool[id] = n % 2 == 0;
+                }
+                SvFunctionMap[nameId] = ProcessBusName_Function;
+                SvFunctionMap[modeId] = ProcessBusMode_Function;
+            }
+            for (int b = 0; b < busHalves / 2; b++)
+            {
+                StateVariableIDs.SurfaceDeviceIDs widthId = (StateVariableIDs.SurfaceDeviceIDs)((int)StateVariableIDs.SurfaceDeviceIDs.BusA_WidthMode + b);
+                StateVars sv;
+                if (!SvMap.TryGetValue(widthId, out sv))
+                {
+                    sv = new StateVarsSwitch((byte)0);
+                    SvMap.Add(widthId, sv);
+                }
+                MapBusOffsetToStereoValue[b + 1] = (StateVarsSwitch)sv;
+                SvFunctionMap[widthId] = ProcessBusWitdhMode_Function;
+            }
+
             // Every registered state variable reports to this device, which the aggregation of
             // named variables depends on.
             foreach (KeyValuePair<StateVariableIDs.SurfaceDeviceIDs, StateVars> vi in SvMap)

@@ -6,6 +6,7 @@ using Galritra;
 using Galritra.Objects;
 using Galritra.Objects.StateVariablesIds;
 using MelriRa.GUIControls;
+using static Galritra.Objects.BaseObject;
 
 namespace Etype_MainSurface
 {
@@ -635,5 +636,84 @@ namespace Etype_MainSurface
             SingleFXUnit.ShowFxWindow(true);
             FxExtendedWnd.IsShown = true;
         }
+
+        #region Rack socket assignments
+        /// <summary>
+        /// Asks the audio rack (AssignSocketRange, linked to the rack by the system assignments) to
+        /// patch Count sockets of the selected rack, from socket FirstSocket on, to consecutive
+        /// channels from ChannelNumber on. The block carries the request as the socket-assign panel
+        /// gives it, 16-bit values low byte first: channel, socket maximum, count, socket type, rack,
+        /// then the input-channel and Dan Dugan flags and the first socket.
+        /// </summary>
+        public void CreateAssignmentsFromRacks(ushort ChannelNumber, ushort MaxSockets, ushort Count, SocketSourceType SocketType,
+            TabMode Rack, bool FromInputChannel, ushort FirstSocket, bool DanDugan)
+        {
+            ushort[] values = { ChannelNumber, MaxSockets, Count, (ushort)SocketType, (ushort)Rack, (ushort)(FromInputChannel ? 1 : 0), FirstSocket, (ushort)(DanDugan ? 1 : 0) };
+            byte[] data = new byte[values.Length * 2];
+            for (int i = 0; i < values.Length; i++)
+            {
+                data[2 * i] = (byte)(values[i] & 0xff);
+                data[2 * i + 1] = (byte)(values[i] >> 8);
+            }
+            AssignSocketRangeSv.Data = data;
+            AssignSocketRangeSv.NotifySubscriber();
+        }
+
+        /// <summary>
+        /// Clears the selected rack's input (or, ...ToRacks, output) socket assignments: the rack
+        /// number goes to ClearRackInputAssign / ClearRackOutputAssign, which the rack subscribes.
+        /// </summary>
+        public void ClearAssignmentsFromRacks(TabMode Rack, bool FromInputChannel, bool DanDugan = false)
+        {
+            ClearRackInputAssignSv.Data = (ushort)Rack;
+            ClearRackInputAssignSv.NotifySubscriber();
+        }
+
+        public void ClearAssignmentsToRacks(TabMode Rack, bool FromInputChannel, bool DanDugan = false)
+        {
+            ClearRackOutputAssignSv.Data = (ushort)Rack;
+            ClearRackOutputAssignSv.NotifySubscriber();
+        }
+        #endregion
+
+        #region Custom layer
+        /// <summary>
+        /// A custom layer was built for this screen: the custom side and the strip count go to the
+        /// screen offset (side first, its setter reads it), and the multi-channel view moves its
+        /// layers aside for the custom strips. The layer controller only calls this for a layer on
+        /// this surface's screen.
+        /// </summary>
+        public void MoveForCustomStrips(int StripCount, bool IsThisScreen, bool OnLeftSide, List<LorroFen.LayerLibItem.Libitem> CustomLayer, string LayerName, bool Redraw)
+        {
+            CustomScreenSideIsLeft = OnLeftSide;
+            ScreenOffsett = StripCount;
+            MyMultiChannelWindow.Dispatcher.Invoke(new Action(() =>
+            {
+                MyMultiChannelWindow.SetStripOffsett(StripCount, OnLeftSide, CustomLayer, LayerName, Redraw);
+            }));
+        }
+
+        /// <summary>
+        /// Binds the custom objects of each strip slot to the channel the layer item names:
+        /// outputs and monitors through CustomOutput, VCAs through CustomVCA.
+        /// </summary>
+        public void AttachControltoCustomLayer(List<LorroFen.LayerLibItem.Libitem> CustomLayer)
+        {
+            for (int i = 0; i < CustomLayer.Count; i++)
+            {
+                LorroFen.LayerLibItem.Libitem item = CustomLayer[i];
+                switch (item.Type)
+                {
+                    case LorroFen.LayerLibItem.Libitem.Types.OutputChannel:
+                    case LorroFen.LayerLibItem.Libitem.Types.Monitor:
+                        CustomOutput(item.Number, i, item.Name);
+                        break;
+                    case LorroFen.LayerLibItem.Libitem.Types.VCASetup:
+                        CustomVCA(item.Number, i);
+                        break;
+                }
+            }
+        }
+        #endregion
     }
 }

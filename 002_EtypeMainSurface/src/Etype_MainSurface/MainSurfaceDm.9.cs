@@ -795,7 +795,7 @@ namespace Etype_MainSurface
 		public StateVariablesIds.StateVariableIDs.OutputChannelBusWidths GetBusWidth(int Channel)
 		{
 			StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs SurfaceID = (StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs)
-					(STRING_IDS.BUS_WIDTH_0 + (Channel >> 1));
+					((int)StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.BusA_WidthMode + (Channel >> 1));
 
 			StateVars sv;
 			SvMap.TryGetValue((StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs)SurfaceID, out sv);
@@ -806,7 +806,7 @@ namespace Etype_MainSurface
 		public StateVariablesIds.StateVariableIDs.OutputChannelBusModes GetCurrentBusMode(int Channel)
 		{
 			StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs SurfaceID = (StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs)
-				(STRING_IDS.OUTPUT_CHANNEL_CONFIG_INDEX + Channel);
+				((int)StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.BusA_LeftControlMode + Channel);
 
 			StateVars sv;
 			SvMap.TryGetValue((StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs)SurfaceID, out sv);

@@ -493,8 +493,8 @@ namespace Galritra.Objects
                 Generic_FaderArray[ctr].CalibrateFader(FaderTableArray[ctr].Table_10dBs, 0);
                 ((MainSurfaceDm)dm).ObjectHandleMap.Add(Generic_FaderArray[ctr].Handle, Generic_FaderArray[ctr]);
                 ((MainSurfaceDm)dm).ObjectNameMap.Add(Generic_FaderArray[ctr].Name, Generic_FaderArray[ctr]);
-                var dA = new FaderDrv(dm, (byte)MasterSWDisplayOnly.MASTERFADER, ctr);
-                Generic_FaderArray[ctr].AddDriverFunction((ushort)DriverIds.OConsole, dA);
+                var dA = new FaderDrv(dm, 3, ctr);
+                Generic_FaderArray[ctr].AddDriverFunction(2, dA);
             }
 
             //user option switches
@@ -516,8 +516,8 @@ namespace Galritra.Objects
                 ((MainSurfaceDm)dm).ObjectNameMap.Add(OledArray[ctr].Name, OledArray[ctr]);
 
                 var Sv1 = OledArray[ctr].getSV((ushort)OLedSvIds.Init);
-                var tempof = new OLEDDrv(dm, (byte)MasterSWDisplayOnly.MASTERFADER, ctr, "MasterFader");
-                OledArray[ctr].AddDriverFunction((ushort)DriverIds.OLedConsole, tempof);
+                var tempof = new OLEDDrv(dm, 3, ctr, "MasterFader");
+                OledArray[ctr].AddDriverFunction(1, tempof);
                 // The first four OLEDs are fader labels with level text. The rest are user-key
                 // labels, each carrying a mode line and a pointer line for two keys.
                 if (ctr < 4)
@@ -641,57 +641,57 @@ namespace Galritra.Objects
             //Add Fader and Switch Drivers
 
             var dD = new SwitchDrv(dm, MasterSwitchRef.MasterFaderOn1);
-            Generic_OnSWArray[0].AddDriverFunction((ushort)DriverIds.OConsole, dD);
+            Generic_OnSWArray[0].AddDriverFunction(2, dD);
             dD = new SwitchDrv(dm, MasterSwitchRef.MasterFaderOn2);
-            Generic_OnSWArray[1].AddDriverFunction((ushort)DriverIds.OConsole, dD);
+            Generic_OnSWArray[1].AddDriverFunction(2, dD);
             dD = new SwitchDrv(dm, MasterSwitchRef.MasterFaderOn3);
-            Generic_OnSWArray[2].AddDriverFunction((ushort)DriverIds.OConsole, dD);
+            Generic_OnSWArray[2].AddDriverFunction(2, dD);
             dD = new SwitchDrv(dm, MasterSwitchRef.MasterFaderOn4);
-            Generic_OnSWArray[3].AddDriverFunction((ushort)DriverIds.OConsole, dD);
+            Generic_OnSWArray[3].AddDriverFunction(2, dD);
             var dt = new SwitchDrv(dm, MasterSwitchRef.MasterFaderSolo1);
-            Generic_SoloSwArray[0].AddDriverFunction((ushort)DriverIds.OConsole, dt);
+            Generic_SoloSwArray[0].AddDriverFunction(2, dt);
             dt = new SwitchDrv(dm, MasterSwitchRef.MasterFaderSolo2);
-            Generic_SoloSwArray[1].AddDriverFunction((ushort)DriverIds.OConsole, dt);
+            Generic_SoloSwArray[1].AddDriverFunction(2, dt);
             dt = new SwitchDrv(dm, MasterSwitchRef.MasterFaderSolo3);
-            Generic_SoloSwArray[2].AddDriverFunction((ushort)DriverIds.OConsole, dt);
+            Generic_SoloSwArray[2].AddDriverFunction(2, dt);
             dt = new SwitchDrv(dm, MasterSwitchRef.MasterFaderSolo4);
-            Generic_SoloSwArray[3].AddDriverFunction((ushort)DriverIds.OConsole, dt);
+            Generic_SoloSwArray[3].AddDriverFunction(2, dt);
 
             var dt1 = new SwitchDrv(dm, MasterSwitchRef.User_1);
-            UserSw_Array[0].AddDriverFunction((ushort)DriverIds.OConsole, dt1);
+            UserSw_Array[0].AddDriverFunction(2, dt1);
             dt1 = new SwitchDrv(dm, MasterSwitchRef.User_2);
-            UserSw_Array[1].AddDriverFunction((ushort)DriverIds.OConsole, dt1);
+            UserSw_Array[1].AddDriverFunction(2, dt1);
             dt1 = new SwitchDrv(dm, MasterSwitchRef.User_3);
-            UserSw_Array[2].AddDriverFunction((ushort)DriverIds.OConsole, dt1);
+            UserSw_Array[2].AddDriverFunction(2, dt1);
             dt1 = new SwitchDrv(dm, MasterSwitchRef.User_4);
-            UserSw_Array[3].AddDriverFunction((ushort)DriverIds.OConsole, dt1);
+            UserSw_Array[3].AddDriverFunction(2, dt1);
             dt1 = new SwitchDrv(dm, MasterSwitchRef.User_5);
-            UserSw_Array[4].AddDriverFunction((ushort)DriverIds.OConsole, dt1);
+            UserSw_Array[4].AddDriverFunction(2, dt1);
             dt1 = new SwitchDrv(dm, MasterSwitchRef.User_6);
-            UserSw_Array[5].AddDriverFunction((ushort)DriverIds.OConsole, dt1);
+            UserSw_Array[5].AddDriverFunction(2, dt1);
             dt1 = new SwitchDrv(dm, MasterSwitchRef.User_7);
-            UserSw_Array[6].AddDriverFunction((ushort)DriverIds.OConsole, dt1);
+            UserSw_Array[6].AddDriverFunction(2, dt1);
             dt1 = new SwitchDrv(dm, MasterSwitchRef.User_8);
-            UserSw_Array[7].AddDriverFunction((ushort)DriverIds.OConsole, dt1);
+            UserSw_Array[7].AddDriverFunction(2, dt1);
 
-            Generic_OnSWArray[0].WindObjMap.Add((byte)SwitchDisplayObjWindowConnections.SurWindow, ((MainSurfaceDm)dm).MyDebugWindows.CMOnSw1);
-            Generic_OnSWArray[1].WindObjMap.Add((byte)SwitchDisplayObjWindowConnections.SurWindow, ((MainSurfaceDm)dm).MyDebugWindows.CMOnSw2);
-            Generic_OnSWArray[2].WindObjMap.Add((byte)SwitchDisplayObjWindowConnections.SurWindow, ((MainSurfaceDm)dm).MyDebugWindows.CMOnSw3);
-            Generic_OnSWArray[3].WindObjMap.Add((byte)SwitchDisplayObjWindowConnections.SurWindow, ((MainSurfaceDm)dm).MyDebugWindows.CMOnSw4);
+            Generic_OnSWArray[0].WindObjMap.Add((ushort)StateVariableIDs.SwitchSvIds.Status, ((MainSurfaceDm)dm).MyDebugWindows.CMOnSw1);
+            Generic_OnSWArray[1].WindObjMap.Add((ushort)StateVariableIDs.SwitchSvIds.Status, ((MainSurfaceDm)dm).MyDebugWindows.CMOnSw2);
+            Generic_OnSWArray[2].WindObjMap.Add((ushort)StateVariableIDs.SwitchSvIds.Status, ((MainSurfaceDm)dm).MyDebugWindows.CMOnSw3);
+            Generic_OnSWArray[3].WindObjMap.Add((ushort)StateVariableIDs.SwitchSvIds.Status, ((MainSurfaceDm)dm).MyDebugWindows.CMOnSw4);
 
-            Generic_SoloSwArray[0].WindObjMap.Add((byte)SwitchDisplayObjWindowConnections.SurWindow, ((MainSurfaceDm)dm).MyDebugWindows.CMSoloSw1);
-            Generic_SoloSwArray[1].WindObjMap.Add((byte)SwitchDisplayObjWindowConnections.SurWindow, ((MainSurfaceDm)dm).MyDebugWindows.CMSoloSw2);
-            Generic_SoloSwArray[2].WindObjMap.Add((byte)SwitchDisplayObjWindowConnections.SurWindow, ((MainSurfaceDm)dm).MyDebugWindows.CMSoloSw3);
-            Generic_SoloSwArray[3].WindObjMap.Add((byte)SwitchDisplayObjWindowConnections.SurWindow, ((MainSurfaceDm)dm).MyDebugWindows.CMSoloSw4);
+            Generic_SoloSwArray[0].WindObjMap.Add((ushort)StateVariableIDs.SwitchSvIds.Status, ((MainSurfaceDm)dm).MyDebugWindows.CMSoloSw1);
+            Generic_SoloSwArray[1].WindObjMap.Add((ushort)StateVariableIDs.SwitchSvIds.Status, ((MainSurfaceDm)dm).MyDebugWindows.CMSoloSw2);
+            Generic_SoloSwArray[2].WindObjMap.Add((ushort)StateVariableIDs.SwitchSvIds.Status, ((MainSurfaceDm)dm).MyDebugWindows.CMSoloSw3);
+            Generic_SoloSwArray[3].WindObjMap.Add((ushort)StateVariableIDs.SwitchSvIds.Status, ((MainSurfaceDm)dm).MyDebugWindows.CMSoloSw4);
 
-            UserSw_Array[0].WindObjMap.Add((byte)SwitchDisplayObjWindowConnections.SurWindow, ((MainSurfaceDm)dm).MyDebugWindows.Userbtn1);
-            UserSw_Array[1].WindObjMap.Add((byte)SwitchDisplayObjWindowConnections.SurWindow, ((MainSurfaceDm)dm).MyDebugWindows.Userbtn2);
-            UserSw_Array[2].WindObjMap.Add((byte)SwitchDisplayObjWindowConnections.SurWindow, ((MainSurfaceDm)dm).MyDebugWindows.Userbtn3);
-            UserSw_Array[3].WindObjMap.Add((byte)SwitchDisplayObjWindowConnections.SurWindow, ((MainSurfaceDm)dm).MyDebugWindows.Userbtn4);
-            UserSw_Array[4].WindObjMap.Add((byte)SwitchDisplayObjWindowConnections.SurWindow, ((MainSurfaceDm)dm).MyDebugWindows.Userbtn5);
-            UserSw_Array[5].WindObjMap.Add((byte)SwitchDisplayObjWindowConnections.SurWindow, ((MainSurfaceDm)dm).MyDebugWindows.Userbtn6);
-            UserSw_Array[6].WindObjMap.Add((byte)SwitchDisplayObjWindowConnections.SurWindow, ((MainSurfaceDm)dm).MyDebugWindows.Userbtn7);
-            UserSw_Array[7].WindObjMap.Add((byte)SwitchDisplayObjWindowConnections.SurWindow, ((MainSurfaceDm)dm).MyDebugWindows.Userbtn8);
+            UserSw_Array[0].WindObjMap.Add((ushort)StateVariableIDs.SwitchSvIds.Status, ((MainSurfaceDm)dm).MyDebugWindows.Userbtn1);
+            UserSw_Array[1].WindObjMap.Add((ushort)StateVariableIDs.SwitchSvIds.Status, ((MainSurfaceDm)dm).MyDebugWindows.Userbtn2);
+            UserSw_Array[2].WindObjMap.Add((ushort)StateVariableIDs.SwitchSvIds.Status, ((MainSurfaceDm)dm).MyDebugWindows.Userbtn3);
+            UserSw_Array[3].WindObjMap.Add((ushort)StateVariableIDs.SwitchSvIds.Status, ((MainSurfaceDm)dm).MyDebugWindows.Userbtn4);
+            UserSw_Array[4].WindObjMap.Add((ushort)StateVariableIDs.SwitchSvIds.Status, ((MainSurfaceDm)dm).MyDebugWindows.Userbtn5);
+            UserSw_Array[5].WindObjMap.Add((ushort)StateVariableIDs.SwitchSvIds.Status, ((MainSurfaceDm)dm).MyDebugWindows.Userbtn6);
+            UserSw_Array[6].WindObjMap.Add((ushort)StateVariableIDs.SwitchSvIds.Status, ((MainSurfaceDm)dm).MyDebugWindows.Userbtn7);
+            UserSw_Array[7].WindObjMap.Add((ushort)StateVariableIDs.SwitchSvIds.Status, ((MainSurfaceDm)dm).MyDebugWindows.Userbtn8);
 
             // Every mapped value gets this object as its parent, so notifies route back through
             // it.
@@ -829,9 +829,9 @@ namespace Galritra.Objects
         {
             switch (Type)
             {
-                case (int)MasterSWDisplayOnly.SWITCH: // Switch
+                case (int)DriverObj.HardwareInterfaceTypeEnum.APIConnections: // Switch
                     break;
-                case (int)MasterSWDisplayOnly.LAYER: // Fader
+                case (int)DriverObj.HardwareInterfaceTypeEnum.SwitchDriver: // Fader
                     if (((MainSurfaceDm) MyDeviceManager).UserOption_FaderDisplaySv.Data == 1)
                     {
                         // Fader dB values are stored only while the display option is on. They are
@@ -1187,8 +1187,8 @@ namespace Galritra.Objects
                             Generic_SoloSwArray[Set].SetupSwitchColours(SwitchColours.SwitchOffColour, SwitchColours.SwitchOffColour);
                             Generic_OnSWArray[Set].SetOffOnColours(SwitchColours.SwitchOffColour, SwitchColours.SwitchOffColour);
                             Generic_SoloSwArray[Set].SetOffOnColours(SwitchColours.SwitchOffColour, SwitchColours.SwitchOffColour);
-                            Generic_OnSWArray[Set].updateSwitchStatus((byte)ModeStatus.UNLIT);
-                            Generic_SoloSwArray[Set].updateSwitchStatus((byte)ModeStatus.UNLIT);
+                            Generic_OnSWArray[Set].updateSwitchStatus(Switch_OFF);
+                            Generic_SoloSwArray[Set].updateSwitchStatus(Switch_OFF);
                             FaderSet[Set].AddAssignment(MasterFaderNames[Set + 8], FaderAss[Set].AudioChannelName,
                                 FaderAss[Set].ConnectionIds[0], (ushort)65535, (ushort)StateVariableIDs.InputFader.FaderValue);
                             FaderSet[Set].AddAssignment(MasterFaderNames[Set], FaderAss[Set].AudioChannelName,
@@ -1223,8 +1223,8 @@ namespace Galritra.Objects
                                     Generic_SoloSwArray[Set].SetupSwitchColours(SwitchColours.SwitchOffColour, SwitchColours.SwitchOffColour);
                                     Generic_OnSWArray[Set].SetOffOnColours(SwitchColours.SwitchOffColour, SwitchColours.SwitchOffColour);
                                     Generic_SoloSwArray[Set].SetOffOnColours(SwitchColours.SwitchOffColour, SwitchColours.SwitchOffColour);
-                                    Generic_OnSWArray[Set].updateSwitchStatus((byte)ModeStatus.UNLIT);
-                                    Generic_SoloSwArray[Set].updateSwitchStatus((byte)ModeStatus.UNLIT);
+                                    Generic_OnSWArray[Set].updateSwitchStatus(Switch_OFF);
+                                    Generic_SoloSwArray[Set].updateSwitchStatus(Switch_OFF);
                                     FaderSet[Set].AddAssignment(MasterFaderNames[Set + 8], FaderAss[Set].AudioChannelName,
                                        FaderAss[Set].ConnectionIds[0], (ushort)65535, (ushort)StateVariableIDs.InputFader.FaderValue);
                                     FaderSet[Set].AddAssignment(MasterFaderNames[Set], FaderAss[Set].AudioChannelName,
@@ -1311,14 +1311,14 @@ namespace Galritra.Objects
                     Generic_SoloSwArray[Set].SetupSwitchColours(SwitchColours.SwitchOffColour, SwitchColours.SwitchOffColour);
                     Generic_OnSWArray[Set].SetOffOnColours(SwitchColours.SwitchOffColour, SwitchColours.SwitchOffColour);
                     Generic_SoloSwArray[Set].SetOffOnColours(SwitchColours.SwitchOffColour, SwitchColours.SwitchOffColour);
-                    Generic_OnSWArray[Set].updateSwitchStatus((byte)ModeStatus.UNLIT);
-                    Generic_SoloSwArray[Set].updateSwitchStatus((byte)ModeStatus.UNLIT);
+                    Generic_OnSWArray[Set].updateSwitchStatus(Switch_OFF);
+                    Generic_SoloSwArray[Set].updateSwitchStatus(Switch_OFF);
 
                     FaderDrv dT;
                     // This assumes the console fader driver was added in the constructor. The
                     // lookup is not checked, so without that driver this would throw.
-                    Generic_FaderArray[Set].DriverObjMap.TryGetValue((ushort)DriverIds.OConsole, out dT);
-                    dT.UpdateStatus((ushort)ModeStatus.UNLIT);
+                    Generic_FaderArray[Set].DriverObjMap.TryGetValue(2, out dT);
+                    dT.UpdateStatus((ushort)Switch_OFF);
 
                     FaderSet[Set].AddAssignment(MasterFaderNames[Set + 8],
                         "Dummy_Chan", FaderAss[Set].ConnectionIds[0], (ushort)StateVariableIDs.InputFader.FaderTouch,

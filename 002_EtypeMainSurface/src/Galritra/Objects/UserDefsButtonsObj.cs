@@ -788,36 +788,36 @@ namespace Galritra.Objects
             if (BaseAddress == 0)
             {
                 //User defined buttons thats used when using this one control object multiple times..
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_BUTTON1_PRESSED_L, BaseObject.UserDefButtonsNames[OffsetAddress]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_BUTTON2_PRESSED_L, BaseObject.UserDefButtonsNames[1 + OffsetAddress]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_BUTTON3_PRESSED_L, BaseObject.UserDefButtonsNames[2 + OffsetAddress]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_BUTTON4_PRESSED_L, BaseObject.UserDefButtonsNames[3 + OffsetAddress]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_BUTTON5_PRESSED_L, BaseObject.UserDefButtonsNames[4 + OffsetAddress]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_BUTTON6_PRESSED_L, BaseObject.UserDefButtonsNames[5 + OffsetAddress]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_BUTTON7_PRESSED_L, BaseObject.UserDefButtonsNames[6 + OffsetAddress]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_BUTTON8_PRESSED_L, BaseObject.UserDefButtonsNames[7 + OffsetAddress]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_BUTTON9_PRESSED_L, BaseObject.UserDefButtonsNames[8 + OffsetAddress]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_BUTTON10_PRESSED_L, BaseObject.UserDefButtonsNames[9 + OffsetAddress]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_LEFT_SET_PRESSED_L, BaseObject.UserDefButtonsNames[BaseObject.MaxUserDefButtons * 2]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_RIGHT_SET_PRESSED_L, BaseObject.UserDefButtonsNames[BaseObject.MaxUserDefButtons * 2 + 1]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerLeft_01, BaseObject.UserDefButtonsNames[OffsetAddress]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerLeft_02, BaseObject.UserDefButtonsNames[1 + OffsetAddress]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerLeft_03, BaseObject.UserDefButtonsNames[2 + OffsetAddress]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerLeft_04, BaseObject.UserDefButtonsNames[3 + OffsetAddress]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerLeft_05, BaseObject.UserDefButtonsNames[4 + OffsetAddress]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerLeft_06, BaseObject.UserDefButtonsNames[5 + OffsetAddress]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerLeft_07, BaseObject.UserDefButtonsNames[6 + OffsetAddress]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerLeft_08, BaseObject.UserDefButtonsNames[7 + OffsetAddress]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerLeft_09, BaseObject.UserDefButtonsNames[8 + OffsetAddress]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerLeft_10, BaseObject.UserDefButtonsNames[9 + OffsetAddress]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerLeft_Set1, BaseObject.UserDefButtonsNames[BaseObject.MaxUserDefButtons * 2]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerLeft_Set2, BaseObject.UserDefButtonsNames[BaseObject.MaxUserDefButtons * 2 + 1]);
                 HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_GROUP_MUTE_PRESSED_L, BaseObject.MuteControllerNames[1]);
             }
             else 
             {
                 //User defined buttons thats used when using this one control object multiple times..
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_BUTTON1_PRESSED_R, BaseObject.UserDefButtonsNames[OffsetAddress]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_BUTTON2_PRESSED_R, BaseObject.UserDefButtonsNames[1 + OffsetAddress]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_BUTTON3_PRESSED_R, BaseObject.UserDefButtonsNames[2 + OffsetAddress]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_BUTTON4_PRESSED_R, BaseObject.UserDefButtonsNames[3 + OffsetAddress]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_BUTTON5_PRESSED_R, BaseObject.UserDefButtonsNames[4 + OffsetAddress]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_BUTTON6_PRESSED_R, BaseObject.UserDefButtonsNames[5 + OffsetAddress]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_BUTTON7_PRESSED_R, BaseObject.UserDefButtonsNames[6 + OffsetAddress]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_BUTTON8_PRESSED_R, BaseObject.UserDefButtonsNames[7 + OffsetAddress]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_BUTTON9_PRESSED_R, BaseObject.UserDefButtonsNames[8 + OffsetAddress]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_BUTTON10_PRESSED_R, BaseObject.UserDefButtonsNames[9 + OffsetAddress]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_LEFT_SET_PRESSED_R, BaseObject.UserDefButtonsNames[BaseObject.MaxUserDefButtons * 2 + 3]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_RIGHT_SET_PRESSED_R, BaseObject.UserDefButtonsNames[BaseObject.MaxUserDefButtons * 2 + 4]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_OPTION_PRESSED, BaseObject.UserDefButtonsNames[BaseObject.MaxUserDefButtons * 2 + 5]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerRight_01, BaseObject.UserDefButtonsNames[OffsetAddress]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerRight_02, BaseObject.UserDefButtonsNames[1 + OffsetAddress]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerRight_03, BaseObject.UserDefButtonsNames[2 + OffsetAddress]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerRight_04, BaseObject.UserDefButtonsNames[3 + OffsetAddress]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerRight_05, BaseObject.UserDefButtonsNames[4 + OffsetAddress]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerRight_06, BaseObject.UserDefButtonsNames[5 + OffsetAddress]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerRight_07, BaseObject.UserDefButtonsNames[6 + OffsetAddress]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerRight_08, BaseObject.UserDefButtonsNames[7 + OffsetAddress]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerRight_09, BaseObject.UserDefButtonsNames[8 + OffsetAddress]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerRight_10, BaseObject.UserDefButtonsNames[9 + OffsetAddress]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerRight_Set1, BaseObject.UserDefButtonsNames[BaseObject.MaxUserDefButtons * 2 + 3]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerRight_Set2, BaseObject.UserDefButtonsNames[BaseObject.MaxUserDefButtons * 2 + 4]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerRight_UserOptions, BaseObject.UserDefButtonsNames[BaseObject.MaxUserDefButtons * 2 + 5]);
             }
         }
 

@@ -198,7 +198,7 @@ namespace Galritra.Objects
                 // reactivates it.
                 MainWindow.LargeScreenSurface?.LayerController?.InputSelectAssignment?.DeActivateSet();
                 SpoofSwitch SpoofingSwitchIn = new SpoofSwitch(MainWindow.LargeScreenSurface.LayerController);
-                SpoofingSwitchIn.SetServer(MainWindow.LargeScreenSurface.LayerController.Handle, (ushort)LayerControlRackObj.LayerSvIds.AssignInputSel, MainWindow.LargeScreenSurface.LayerController.Handle);
+                SpoofingSwitchIn.SetServer(MainWindow.LargeScreenSurface.LayerController.Handle, (ushort)StateVariablesIds.StateVariableIDs.LayerCtlSvIds.CopyAssign, MainWindow.LargeScreenSurface.LayerController.Handle);
                 SpoofingSwitchIn.Data = ((byte)SwitchDrv.SwitchData.On);
                 SpoofingSwitchIn.SpoofData();
                 SpoofingSwitchIn.SendSpoof();
@@ -216,7 +216,7 @@ namespace Galritra.Objects
             ushort indx = MainWindow.LargeScreenSurface.LayerController.SelectedIndex;
 
             SpoofSwitch SpoofingSwitchIn = new SpoofSwitch(MainWindow.LargeScreenSurface.LayerController);
-            SpoofingSwitchIn.SetServer(MainWindow.LargeScreenSurface.LayerController.Handle, (ushort)LayerControlRackObj.LayerSvIds.AssignInputSel, MainWindow.LargeScreenSurface.LayerController.Handle);
+            SpoofingSwitchIn.SetServer(MainWindow.LargeScreenSurface.LayerController.Handle, (ushort)StateVariablesIds.StateVariableIDs.LayerCtlSvIds.CopyAssign, MainWindow.LargeScreenSurface.LayerController.Handle);
 
             // A SelectedIndex of 255 skips the selection-switch update, but the off spoof is still
             // sent.
@@ -247,9 +247,9 @@ namespace Galritra.Objects
 
                 MainWindow.LargeScreenSurface?.LayerController?.InputSelectAssignment?.DeActivateSet();
                 SpoofSwitch SpoofingSwitchIn = new SpoofSwitch(MainWindow.LargeScreenSurface.LayerController);
-                // This is the same sequence as CopySelect but aimed at RecallPFL instead of
-                // AssignInputSel.
-                SpoofingSwitchIn.SetServer(MainWindow.LargeScreenSurface.LayerController.Handle, (ushort)LayerControlRackObj.LayerSvIds.RecallPFL, MainWindow.LargeScreenSurface.LayerController.Handle);
+                // This is the same sequence as CopySelect but aimed at SafeAssign instead of
+                // CopyAssign.
+                SpoofingSwitchIn.SetServer(MainWindow.LargeScreenSurface.LayerController.Handle, (ushort)StateVariablesIds.StateVariableIDs.LayerCtlSvIds.SafeAssign, MainWindow.LargeScreenSurface.LayerController.Handle);
                 SpoofingSwitchIn.Data = ((byte)SwitchDrv.SwitchData.On);
                 SpoofingSwitchIn.SpoofData();
                 SpoofingSwitchIn.SendSpoof();
@@ -264,7 +264,7 @@ namespace Galritra.Objects
             ushort indx = MainWindow.LargeScreenSurface.LayerController.SelectedIndex;
             
             SpoofSwitch SpoofingSwitchIn = new SpoofSwitch(MainWindow.LargeScreenSurface.LayerController);
-            SpoofingSwitchIn.SetServer(MainWindow.LargeScreenSurface.LayerController.Handle, (ushort)LayerControlRackObj.LayerSvIds.RecallPFL, MainWindow.LargeScreenSurface.LayerController.Handle);
+            SpoofingSwitchIn.SetServer(MainWindow.LargeScreenSurface.LayerController.Handle, (ushort)StateVariablesIds.StateVariableIDs.LayerCtlSvIds.SafeAssign, MainWindow.LargeScreenSurface.LayerController.Handle);
 
             if (indx != 255)
             {

@@ -33,7 +33,7 @@ namespace Galritra.Objects
             // notified; then the press is handled like any other.
             if (StartupFlag == true)
             {
-                MySurfaceDM.LeftSurfaceRunningSv.Data = (byte)PSIDS.ACTIVE;
+                MySurfaceDM.LeftSurfaceRunningSv.Data = Switch_ON;
                 MySurfaceDM.LeftSurfaceRunningSv.NotifySubscriber();
             }
 
@@ -1310,7 +1310,7 @@ namespace Galritra.Objects
 
                                 if (MySurfaceDM.MultiBusPopout)
                                 {
-                                    if (FollowSv.Data == (byte)FSIDS.ON)
+                                    if (FollowSv.Data == Switch_ON)
                                     {   //Multi Bus Follow is on
                                         EnableGEQLayerSwitches(false);
                                         for (int Index = 0; Index < faderArray.Length; Index++)
@@ -1397,7 +1397,7 @@ namespace Galritra.Objects
                                 else
                                 {
                                     EnableGEQLayerSwitches(false);
-                                    if (FollowSv.Data == (byte)FSIDS.ON)
+                                    if (FollowSv.Data == Switch_ON)
                                     {
                                         for (int Index = 0; Index < faderArray.Length; Index++)
                                         {

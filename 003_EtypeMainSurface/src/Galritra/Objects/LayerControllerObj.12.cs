@@ -159,9 +159,9 @@ namespace Galritra.Objects
                     EnableGEQLayerSwitches(false);
                     for (int i = 0; i < faderArray.Length; i++)
                     {
-                        faderArray[i].UpdateMap((byte)Switch_Position_ids.SWITCH_OFF);
+                        faderArray[i].UpdateMap(Switch_OFF);
                     }
-                    FollowSw.updateSwitchStatus((byte)Switch_Position_ids.SWITCH_ON);
+                    FollowSw.updateSwitchStatus(Switch_ON);
                     BusFollowMode = FollowModes.FadersFollowMultiBus;
                     
                     BUS_PopoutChannel = 255;
@@ -221,11 +221,11 @@ namespace Galritra.Objects
 
             if (!isShownval)
             {
-                GEQSw.updateSwitchStatus((byte)Switch_Position_ids.SWITCH_OFF);
+                GEQSw.updateSwitchStatus(Switch_OFF);
             }
             else
             {
-                GEQSw.updateSwitchStatus((byte)Switch_Position_ids.SWITCH_ON);
+                GEQSw.updateSwitchStatus(Switch_ON);
             }
         }
 
@@ -421,7 +421,7 @@ namespace Galritra.Objects
                 GEQLayerActive = false;
                 for (int i = 0; i < faderArray.Length; i++)
                 {
-                    faderArray[i].UpdateMap((byte)Switch_Position_ids.SWITCH_OFF);
+                    faderArray[i].UpdateMap(Switch_OFF);
                 }
                 foreach (var item in CustomHardwareList)
                 {

@@ -65,7 +65,7 @@ namespace Galritra.Objects
 				MyDeviceManager.ObjectNameMap.Add(EncoderArray[i].Name, EncoderArray[i]);
 				
                 StateVars tmp;
-                EncoderArray[i].SvMap.TryGetValue((ushort)SwObjStateVarIds.SW_SV_DIRECTION, out tmp);
+                EncoderArray[i].SvMap.TryGetValue((ushort)StateVariablesIds.StateVariableIDs.SwitchSvIds.SwitchMode, out tmp);
 				((StateVarsSwitch)tmp).Data = 3;
 				EncoderArray[i].ChangeInterval(600);
             }

@@ -167,6 +167,10 @@ namespace Galritra.Objects
         public const byte CONSOLE_CDC8 = 0;
         public const byte CONSOLE_CentreSurfaceCdc8 = 3;
         public const byte CONSOLE_CentreSurface14 = 8;
+        /// <summary>
+        /// Command byte that opens a block of meter levels sent to the external meter bridge.
+        /// </summary>
+        public const byte METERDATA = 0x4d;
         public static int NotificationbarHeight = 23;
 
         //********************************** Shutdown state

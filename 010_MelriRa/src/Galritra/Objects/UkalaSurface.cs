@@ -199,6 +199,24 @@ namespace Galritra.Objects
             Switch1 = StateVariablesIds.StateVariableIDs.SwitchSvIds.Status
         }
 
+        /// <summary>
+        /// Audio SV IDs of a channel's dynamics / insert select, as the 002 copy of the layer controller
+        /// numbers them.
+        /// </summary>
+        public enum SwitchId : ushort
+        {
+            OutputControlAutoRefClCSL = 420,
+            OutputControlOutRefClCSL = 421,
+            OutputControlSideChainRefClCSL = 422,
+            OutputControlDlyRefClCSL = 423,
+            OutputControlBypassRefClCSL = 424,
+            InputControlAutoRefClCSL = 587,
+            InputControlManRefClCSL = 588,
+            InputControlSideChainRefClCSL = 589,
+            InputControlInputRefClCSL = 590,
+            InputControlBypassRefClCSL = 591
+        }
+
         public enum SwitchCtrl : ushort
         {
             LedRef = StateVariablesIds.StateVariableIDs.SwitchSvIds.Status

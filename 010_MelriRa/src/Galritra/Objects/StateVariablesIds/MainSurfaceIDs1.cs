@@ -6,7 +6,7 @@ namespace Galritra.Objects.StateVariablesIds
         /// Audio SV IDs the main surface's master faders connect to. The values are the numbers
         /// the 003 copy of MasterFaderObj writes into the same ConnectionIds slots.
         /// </summary>
-        public enum MainSurfaceIDs1 : ushort
+        public enum MainSurfaceIDs1
         {
             MonCtrl_VCAMon_Fader1_On = 4,
             MonCtrl_VCAMon_Source_1_Fader = 5,

@@ -1,0 +1,11 @@
+namespace Galritra.Objects
+{
+    /// <summary>
+    /// Which half of a split switch a status refers to.
+    /// </summary>
+    public enum SwitchStatusbits : byte
+    {
+        Left = 0,
+        Right = 1
+    }
+}
