@@ -72,6 +72,7 @@ namespace Etype_MainSurface
 
             InitSurfaceArrays();
             I_O_MappingObj = new InputOutputMappingObj();
+            Mapping_Dummy_Assignment_Set = new AssignmentSet("Mapping Dummy Assignments", this);
             O_O_MappingObj = new OutputOutputMappingObj();
 
             // Input meter blocks hold one byte per input, the output blocks two per output (as

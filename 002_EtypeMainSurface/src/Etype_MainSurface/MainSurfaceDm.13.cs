@@ -36,9 +36,10 @@ namespace Etype_MainSurface
         public bool FaderlessOrGUIOnly { get; set; }
 
         /// <summary>
-        /// How many switches an assignment set activation updates per cycle.
+        /// The set the layer controller activates when no custom layer was laid out on this screen
+        /// (LayerControllerObj.6); it holds no links of its own.
         /// </summary>
-        public int MaxSwitcgaesToUpdatePerCycle = 16;
+        public AssignmentSet Mapping_Dummy_Assignment_Set;
 
         #region VCA pop-out group
         /// <summary>

@@ -1501,10 +1501,9 @@ namespace Galritra.Objects
                             // Custom layers are not switched while the VCA layer is active.
                             if (!VcaLayerActive)
                             {
-                                // If the lookup fails, the variable is null, the cast passes and
-                                // .Data throws, so the catch logs and builds the dummy set. A
-                                // variable of another type throws at the cast instead.
-                                MySurfaceDM.MyStateVarDictionary.TryGetValue(ActivateLayerSv.SVId, out StateVars ActivateLayerSvStateVar);
+                                // The layer name comes from this controller's own
+                                // LayerCtrlSetCustomActiveSV.
+                                StateVars ActivateLayerSvStateVar = ActivateSv;
 
                                 ActivateLayerFunction(((StateVarsString)ActivateLayerSvStateVar).Data);
                             }
@@ -1524,7 +1523,7 @@ namespace Galritra.Objects
                         {
                             if (!VcaLayerActive)
                             {
-                                MySurfaceDM.MyStateVarDictionary.TryGetValue(DeactivateLayerSv.SVId, out StateVars DeActivateLayerSvStateVar);
+                                StateVars DeActivateLayerSvStateVar = DeActivateSv;
 
                                 DeActivateLayerFunction(((StateVarsString)DeActivateLayerSvStateVar).Data, true);
                             }

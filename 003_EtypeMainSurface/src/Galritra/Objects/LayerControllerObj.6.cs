@@ -602,7 +602,7 @@ namespace Galritra.Objects
                 // activated on a thread-pool task after the mutex is released.
                 if (RenderRequired == false)
                     Task.Factory.StartNew(() =>
-                        MySurfaceDM.Mapping_Dummy_Assignment_Set.ActivateSet(MySurfaceDM.MaxSwitcgaesToUpdatePerCycle));
+                        MySurfaceDM.Mapping_Dummy_Assignment_Set.ActivateSet());
 
                 //Turn the Queue access back on
                 QueueAccess = true;

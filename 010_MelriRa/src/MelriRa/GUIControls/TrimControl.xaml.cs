@@ -33,5 +33,13 @@ namespace MelriRa.GUIControls
             InitializeComponent();
             IsControlVisible_Value = true;
         }
+
+        /// <summary>
+        /// Shows the recall-safe border, as the other strip controls' setSafeBorder do.
+        /// </summary>
+        public void setSafeBorder(bool IsSafeVisible)
+        {
+            InputTrimSafeBorder.Visibility = IsSafeVisible ? Visibility.Visible : Visibility.Hidden;
+        }
     }
 }
