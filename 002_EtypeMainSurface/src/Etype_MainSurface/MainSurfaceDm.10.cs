@@ -316,7 +316,7 @@ namespace Etype_MainSurface
                         btmctrlA.ChannelMode = (ushort)ChannelModeStatusFlags.Channel_Mono;
                         btmctrlA.Dispatcher.Invoke(new System.Action(() =>
                         {
-                            btmctrlA.Pan_Control.Visibility = System.Windows.Visibility.Collapsed;
+                            btmctrlA.LeftRightCtrl.Visibility = System.Windows.Visibility.Collapsed;
                         }));
 
                         TopControls topctrlA = (TopControls)MyMultiChannelWindow.myStripController.SingleTopControl(i);
@@ -336,9 +336,9 @@ namespace Etype_MainSurface
                         btmctrlB.ChannelMode = (ushort)ChannelModeStatusFlags.Mode_LCR;
                         btmctrlB.Dispatcher.Invoke(new System.Action(() =>
                         {
-                            btmctrlB.Pan_Control.Visibility = System.Windows.Visibility.Visible;
+                            btmctrlB.LeftRightCtrl.Visibility = System.Windows.Visibility.Visible;
                             // LCR is the only mode that shows the pan control with Left_Right set.
-                            btmctrlB.Pan_Control.Left_Right = true;
+                            btmctrlB.LeftRightCtrl.Left_Right = true;
                         }));
 
                         TopControls topctrlB = (TopControls)MyMultiChannelWindow.myStripController.SingleTopControl(i);
@@ -358,7 +358,7 @@ namespace Etype_MainSurface
                         btmctrlD.ChannelMode = (ushort)ChannelModeStatusFlags.Channel_Stereo;
                         btmctrlD.Dispatcher.Invoke(new System.Action(() =>
                         {
-                            btmctrlD.Pan_Control.Visibility = System.Windows.Visibility.Visible;
+                            btmctrlD.LeftRightCtrl.Visibility = System.Windows.Visibility.Visible;
                         }));
                         TopControls topctrlD = (TopControls)MyMultiChannelWindow.myStripController.SingleTopControl(i);
 
@@ -380,7 +380,7 @@ namespace Etype_MainSurface
                         btmctrlF.ChannelMode = (ushort)ChannelModeStatusFlags.Channel_TalkBack;
                         btmctrlF.Dispatcher.Invoke(new System.Action(() =>
                         {
-                            btmctrlF.Pan_Control.Visibility = System.Windows.Visibility.Collapsed;
+                            btmctrlF.LeftRightCtrl.Visibility = System.Windows.Visibility.Collapsed;
                         }));
 
                         TopControls topctrlF = (TopControls)MyMultiChannelWindow.myStripController.SingleTopControl(i);

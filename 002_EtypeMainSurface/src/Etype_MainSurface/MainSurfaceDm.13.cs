@@ -561,6 +561,41 @@ namespace Etype_MainSurface
         /// The VCA display's assignment set (channel modes, VCA members and names, channel names);
         /// the VCA window activates it when it opens (EnableVcaWindow).
         /// </summary>
+        /// <summary>
+        /// Post-engine start-up step for the I/O rack names. IO_RackInputNames/IO_RackOutputNames
+        /// are declared, but nothing in the tree creates, links or reads them (no SV id, no rack
+        /// parameter is named for them), so there is nothing to assign yet.
+        /// </summary>
+        private void AssignRackNames()
+        {
+        }
+
+        /// <summary>
+        /// The master-fader trim column that UpdateMasterFaders reads (vmc, lastColumnCSI,
+        /// sloading, nonMatrixMulType). Nothing in the tree selects a column or sets these, so
+        /// Toffset stays 255, which UpdateMasterFaders reads as "no trim column selected".
+        /// </summary>
+        private readonly MasterTrimColumn vmc = new MasterTrimColumn();
+        private int lastColumnCSI;
+        private bool sloading;
+        private bool nonMatrixMulType;
+
+        private sealed class MasterTrimColumn
+        {
+            public byte Toffset = 255;
+            public MasterTrimFader[] OutputArray1 = new MasterTrimFader[0];
+        }
+
+        private sealed class MasterTrimFader
+        {
+            public sbyte Value;
+
+            public void updateFader(sbyte value)
+            {
+                Value = value;
+            }
+        }
+
         private void AssignVCADisplay()
         {
             vcadisplayObj.CreateAssignementSetForVCADisplayObj(vcadisplayObj.Name);

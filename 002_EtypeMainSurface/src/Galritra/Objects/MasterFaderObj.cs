@@ -464,7 +464,7 @@ namespace Galritra.Objects
                 // The initial status is forced so that on keys flash and solo keys stay solid
                 // until assigned.
                 Generic_OnSWArray[ctr].SvMap.TryGetValue((ushort)StateVariableIDs.SwitchCtrl.InitialStatus, out sv);
-                ((StateVarsSwitch)sv).Data = (byte)SwitchDrv.CS3D.StatusSrvModes.Flashing;
+                ((StateVarsSwitch)sv).Data = (byte)CS3D.StatusSrvModes.Flashing;
                 ((MainSurfaceDm)dm).ObjectHandleMap.Add(Generic_OnSWArray[ctr].Handle, Generic_OnSWArray[ctr]);
                 ((MainSurfaceDm)dm).ObjectNameMap.Add(Generic_OnSWArray[ctr].Name, Generic_OnSWArray[ctr]);
             }
@@ -476,7 +476,7 @@ namespace Galritra.Objects
                 ((MainSurfaceDm)dm).ObjectNameMap.Add(Generic_SoloSwArray[ctr].Name, Generic_SoloSwArray[ctr]);
                 StateVars sv;
                 Generic_SoloSwArray[ctr].SvMap.TryGetValue((ushort)StateVariableIDs.SwitchCtrl.InitialStatus, out sv);
-                ((StateVarsSwitch)sv).Data = (byte)SwitchDrv.CS3D.StatusSrvModes.Solid;
+                ((StateVarsSwitch)sv).Data = (byte)CS3D.StatusSrvModes.Solid;
                 Generic_SoloSwArray[ctr].ColourStatusMode = false;
                 Generic_SoloSwArray[ctr].SetOffOnColours(SwitchColours.Solo1IsoGrey, SwitchColours.SwitchOffColour);
             }
@@ -2117,7 +2117,7 @@ namespace Galritra.Objects
 
             if (IsOn)
             {
-                SelectList[SelectNumber].Data = (byte) SwitchDrv.CS3D.StatusSrvModes.Pulsing;
+                SelectList[SelectNumber].Data = (byte) CS3D.StatusSrvModes.Pulsing;
                 ((StateVars) SelectList[SelectNumber]).NotifySubscriber();
             }
             else

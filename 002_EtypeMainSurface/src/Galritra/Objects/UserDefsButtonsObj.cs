@@ -800,7 +800,7 @@ namespace Galritra.Objects
                 HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerLeft_10, BaseObject.UserDefButtonsNames[9 + OffsetAddress]);
                 HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerLeft_Set1, BaseObject.UserDefButtonsNames[BaseObject.MaxUserDefButtons * 2]);
                 HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareUserLayerLeft_Set2, BaseObject.UserDefButtonsNames[BaseObject.MaxUserDefButtons * 2 + 1]);
-                HardwareEventMap.Add((BaseObject.HardwareEventIds)HardwareButtonSvids.USER_GROUP_MUTE_PRESSED_L, BaseObject.MuteControllerNames[1]);
+                HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareMuteGrpSetup, BaseObject.MuteControllerNames[1]);
             }
             else 
             {

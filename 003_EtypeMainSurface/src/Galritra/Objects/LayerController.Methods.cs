@@ -595,7 +595,7 @@ namespace Galritra.Objects
                             BUS_PopoutChannel = 255;
                             // Notified only if the state variable exists and is a StateVarsByte;
                             // otherwise the popout channel change is not published.
-                            SvMap.TryGetValue(StateVariableIDs.Bus_PopoutChannel, out StateVars popoutChanneL);
+                            StateVars popoutChanneL = null; // no Bus_PopoutChannel SV exists anywhere (no ID, nothing creates one): nothing to notify
                             var sv = popoutChanneL as StateVarsByte;
 
                             if (sv != null)
@@ -691,7 +691,7 @@ namespace Galritra.Objects
                             FollowSw.updateSwitchStatus(0);
                             BusFollowMode = FollowModes.NofollowMode;
                             BUS_PopoutChannel = 255;
-                            SvMap.TryGetValue(StateVariableIDs.Bus_PopoutChannel, out StateVars popoutChanneL);
+                            StateVars popoutChanneL = null; // no Bus_PopoutChannel SV exists anywhere (no ID, nothing creates one): nothing to notify
                             var sv = popoutChanneL as StateVarsByte;
 
                             if (sv != null)
@@ -786,7 +786,7 @@ namespace Galritra.Objects
                             FollowSw.updateSwitchStatus(0);
                             BusFollowMode = FollowModes.NofollowMode;
                             BUS_PopoutChannel = 255;
-                            SvMap.TryGetValue(StateVariableIDs.Bus_PopoutChannel, out StateVars popoutChanneL);
+                            StateVars popoutChanneL = null; // no Bus_PopoutChannel SV exists anywhere (no ID, nothing creates one): nothing to notify
                             var sv = popoutChanneL as StateVarsByte;
 
                             if (sv != null)
@@ -952,7 +952,7 @@ namespace Galritra.Objects
                                 BusFollowMode = FollowModes.NofollowMode;
                                 BUS_PopoutChannel = 255;
 
-                                SvMap.TryGetValue(StateVariableIDs.Bus_PopoutChannel, out StateVars popoutChanneL);
+                                StateVars popoutChanneL = null; // no Bus_PopoutChannel SV exists anywhere (no ID, nothing creates one): nothing to notify
                                 var sv = popoutChanneL as StateVarsByte;
 
                                 if (sv != null)
@@ -1016,7 +1016,7 @@ namespace Galritra.Objects
                             FollowSw.updateSwitchStatus(0);
                             BusFollowMode = FollowModes.NofollowMode;
                             BUS_PopoutChannel = 255;
-                            SvMap.TryGetValue(StateVariableIDs.Bus_PopoutChannel, out StateVars popoutChanneL);
+                            StateVars popoutChanneL = null; // no Bus_PopoutChannel SV exists anywhere (no ID, nothing creates one): nothing to notify
                             var sv = popoutChanneL as StateVarsByte;
 
                             if (sv != null)
@@ -1322,7 +1322,7 @@ namespace Galritra.Objects
 
                                         FollowSw.updateSwitchStatus(1);
                                         BusFollowMode = FollowModes.FadersFollowMultiBus;
-                                        SvMap.TryGetValue(StateVariableIDs.Bus_PopoutChannel, out StateVars popoutChanneL);
+                                        StateVars popoutChanneL = null; // no Bus_PopoutChannel SV exists anywhere (no ID, nothing creates one): nothing to notify
                                         var sv = popoutChanneL as StateVarsByte;
 
                                         if (sv != null)

@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media;
 
 namespace MelriRa.GUIControls
 {
@@ -32,14 +33,21 @@ namespace MelriRa.GUIControls
         {
             InitializeComponent();
             IsControlVisible_Value = true;
+            maincanvas.Children.Add(TrimSafeBorder);
         }
+
+        /// <summary>
+        /// The recall-safe border over the whole control, as InputGaincontrol's InputTrimSafeBorder
+        /// (same size, red, hidden until the strip is safe).
+        /// </summary>
+        private readonly Border TrimSafeBorder = new Border { Width = 180, Height = 60, BorderBrush = Brushes.Red, BorderThickness = new Thickness(1), Visibility = Visibility.Hidden };
 
         /// <summary>
         /// Shows the recall-safe border, as the other strip controls' setSafeBorder do.
         /// </summary>
         public void setSafeBorder(bool IsSafeVisible)
         {
-            InputTrimSafeBorder.Visibility = IsSafeVisible ? Visibility.Visible : Visibility.Hidden;
+            TrimSafeBorder.Visibility = IsSafeVisible ? Visibility.Visible : Visibility.Hidden;
         }
     }
 }
