@@ -21,6 +21,11 @@ namespace MelriRa.GUIControls
 
         private bool isControlVisible = true;
 
+        /// <summary>
+        /// Set by the main surface when a channel is in LCR mode, the one mode that shows this pan control with it set.
+        /// </summary>
+        public bool Left_Right { get; set; }
+
         public bool IsControlVisible_Value
         {
             get { return (bool)GetValue(IsControlVisible_Property); }
