@@ -261,8 +261,9 @@ namespace Etype_CentreSurface
             // Decode The Message to Its SV ID
             DecodeMessage(message, GetSV(svID));
 
-            if (svID == StateVariableIDs.CentreSurfaceDeviceIDs.CmdLockSurface)
+            if (svID == StateVariableIDs.CentreSurfaceDeviceIDs.CentreLockSurface)
             {
+              SurfaceLocked = Convert.ToBoolean(GetSwitchValue(svID));
               Logger.Write($"CommandLockSurface = '{SurfaceLocked}'");
             }
 

@@ -132,6 +132,7 @@ namespace Etype_CentreSurface
                         // the selected meter slice.
                         MeterUsbOutputBuffer[0] = 77;
                         MeterUsbOutputBuffer[1] = 8;
+                        this.CallUsbWriteFunction(0, MeterUsbOutputBuffer);
 
                     }
 

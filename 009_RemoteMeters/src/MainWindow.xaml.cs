@@ -105,7 +105,7 @@ namespace RemoteMeters {
 
             // The same controls again. RemoteMetersVals picks this list or the one above by
             // InputChannelsMode at the moment the values are set.
-            for (int MeterInd = 1; MeterInd < (BaseObject.MaxInputChannels); MeterInd++)
+            for (int MeterInd = 1; MeterInd < (BaseObject.MaxInputChannels+1); MeterInd++)
             {
                 ObjName = MeterNames + MeterInd.ToString();
                 oMeterObject = FindName(ObjName);

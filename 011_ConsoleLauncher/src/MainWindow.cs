@@ -246,7 +246,7 @@ namespace ConsoleLauncher
                 Logger.Write(string.Format("Starting New Right Surface Process", new object[0]), "General");
 
                 string args = "/Name:RightMasterSurface /Server:" + CDC_ServerName + " /ScreenNumber:3";
-                LeftSurfaceProcess = Process.Start(exePath, args);
+                RightSurfaceProcess = Process.Start(exePath, args);
             }
             catch (Exception ex)
             {

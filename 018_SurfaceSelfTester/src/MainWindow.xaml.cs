@@ -592,8 +592,8 @@ namespace SurfaceSelfTester
 
         /// <summary>
         /// Replays a test from the selected left file. doc.read and doc.fileName are set before the
-        /// thread starts, so the run reads from that file. No new thread is created here, so this
-        /// works only while LeftSurfaceTxThread has never been started.
+        /// thread starts, so the run reads from that file. Like the live test, each run gets a
+        /// fresh thread from initLeftThreadServer.
         /// </summary>
         private void LeftTestRunFromFileButton_Click(object sender, RoutedEventArgs e)
         {
@@ -602,6 +602,7 @@ namespace SurfaceSelfTester
             {
                 if (LeftSurfaceTxServer.stream != null)
                 {
+                    initLeftThreadServer();
                     LeftSurfaceTxServer.doc.read = true;
                     LeftSurfaceTxServer.doc.fileName = leftWindowsFile;
                     // The log name is built from the label text, which already has no extension.
@@ -621,8 +622,8 @@ namespace SurfaceSelfTester
         }
 
         /// <summary>
-        /// Centre replay. It also sets AutomationTests true before starting, and it reuses the
-        /// existing thread object in the same way as the left replay.
+        /// Centre replay. It also sets AutomationTests true before starting, and it builds a fresh
+        /// thread in the same way as the left replay.
         /// </summary>
         private void CenterTestRunFromFileButton_Click(object sender, RoutedEventArgs e)
         {
@@ -631,6 +632,7 @@ namespace SurfaceSelfTester
             {
                 if (CentreSurfaceTxServer.stream != null)
                 {
+                    initCenterThreadServer();
                     CentreSurfaceTxServer.doc.read = true;
                     CentreSurfaceTxServer.doc.fileName = CenterWindowsFile;
                     string filename = string.Format("CounterPart Check TestLog of file " + Path.GetFileNameWithoutExtension(CenterFileTextBox.Text) +" Time now {0:yyyy-MM-dd_hh-mm-ss-tt}.xml", DateTime.Now);
@@ -647,8 +649,8 @@ namespace SurfaceSelfTester
         }
 
         /// <summary>
-        /// Right replay. It follows the same order as the left replay: read flag, source file, log
-        /// name, then thread start.
+        /// Right replay. It follows the same order as the left replay: fresh thread, read flag,
+        /// source file, log name, then thread start.
         /// </summary>
         private void RightTestRunFromFileButton_Click(object sender, RoutedEventArgs e)
         {
@@ -656,6 +658,7 @@ namespace SurfaceSelfTester
             {
                 if (RightSurfaceTxServer.stream != null)
                 {
+                    initRightThreadServer();
                     RightSurfaceTxServer.doc.read = true;
                     RightSurfaceTxServer.doc.fileName = RightWindowsFile;
                     string filename = string.Format("CounterPart Check TestLog of file " + Path.GetFileNameWithoutExtension(RightFileTextBox.Text) + " Time now {0:yyyy-MM-dd_hh-mm-ss-tt}.xml", DateTime.Now);

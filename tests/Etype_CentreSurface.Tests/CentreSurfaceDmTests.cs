@@ -1,9 +1,21 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
+using Galritra.Data;
 using Galritra.Messages;
 using Galritra.Objects;
+using Ionic.Zip;
+using SharedResources;
 using Xunit;
+using AutoIpGainIds = Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutoIpGainIds;
 using CentreSurfaceDeviceIDs = Galritra.Objects.StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs;
+
+// The device's handlers run on the thread that made it (other threads only queue them on its
+// dispatcher, which no loop runs under Mono): every test runs on one thread.
+[assembly: CollectionBehavior(MaxParallelThreads = 1)]
 
 namespace Etype_CentreSurface.Tests
 {
@@ -18,6 +30,23 @@ namespace Etype_CentreSurface.Tests
         public void UpdateConnections(int Rack, int RackType)
         {
             Connections.Add(Tuple.Create(Rack, RackType));
+        }
+    }
+
+    /// <summary>
+    /// Stands where AutomationCtrlObj stands in a cue store (its constructor needs MainWindow): it
+    /// holds the store's CueMaster, on which the channel's document is saved after each object of
+    /// the channel has stored into it.
+    /// </summary>
+    public sealed class CueStoreEnd : AutomationSurfaceObject
+    {
+        public CueStoreEnd(DeviceManager dm) : base(dm)
+        {
+        }
+
+        public CueMaster StoreCueMaster(StaticCueData.CueSaveType saveType)
+        {
+            return GetThreadLocalCueMaster(saveType);
         }
     }
 
@@ -101,6 +130,198 @@ namespace Etype_CentreSurface.Tests
             }));
             Assert.Equal(count, dm.SvMap.Count);
             Assert.Empty(bar.Connections);
+        }
+
+        [Fact]
+        public void A_lock_command_from_the_engine_holds_back_the_handlers_until_it_is_lifted()
+        {
+            CentreSurfaceDm dm = Device();
+            NotificationBarEnd bar = new NotificationBarEnd();
+            dm.notifactionBar = bar;
+            byte madi = (byte)BaseObject.eMegCommsRackTypes.kMadi;
+            try
+            {
+                dm.EntryPointMessage(EngineSwitchData(dm, CentreSurfaceDeviceIDs.CentreLockSurface, 1));
+                dm.EntryPointMessage(EngineSwitchData(dm, CentreSurfaceDeviceIDs.Rack2Present, madi));
+                // Locked: the value is kept, the bar is not told.
+                Assert.Equal(madi, ((StateVarsSwitch)dm.SvMap[CentreSurfaceDeviceIDs.Rack2Present]).Data);
+                Assert.Empty(bar.Connections);
+            }
+            finally
+            {
+                dm.EntryPointMessage(EngineSwitchData(dm, CentreSurfaceDeviceIDs.CentreLockSurface, 0));
+            }
+
+            dm.EntryPointMessage(EngineSwitchData(dm, CentreSurfaceDeviceIDs.Rack2Present, madi));
+            Assert.Equal(new[] { Tuple.Create(1, 2) }, bar.Connections);
+        }
+
+        /// <summary>
+        /// The engine's meter block (a 16-byte header, then five bytes a meter) is sorted into the
+        /// raw blocks by the console's meter map; the selected slice (the LCR block) goes out
+        /// behind the two header bytes of the USB meter packet.
+        /// </summary>
+        [Fact]
+        public void The_meter_feed_puts_the_lcr_levels_behind_the_usb_header()
+        {
+            CentreSurfaceDm dm = Device();
+            Assert.Equal(56, BaseObject.MaxOutputChannels);   // the 56 meter map: records 8 to 10 are L, C, R
+            byte[] packet = (byte[])typeof(CentreSurfaceDm).GetField("MeterUsbOutputBuffer", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+
+            // Records 0 to 10: Dsp, MasterType, BusMaster, BusOffset, level. The LCR meters take BusMaster.
+            byte[] block = new byte[16 + 11 * 5];
+            for (int record = 0; record < 11; record++)
+            {
+                block[16 + record * 5] = 200;
+                block[16 + record * 5 + 2] = (byte)(10 * record);
+            }
+            dm.EntryPointMessage(new DataMsg
+            {
+                MessageType = Message.eMsgType.e_DM_HW_SVITCH_DATA,
+                DestHandle = dm.Handle,
+                SvParamID = (ushort)CentreSurfaceDeviceIDs.MeterData,
+                DataBlock = block
+            });
+
+            Assert.Equal(new byte[] { 77, 8, 80, 90, 100, 129 }, packet.Take(6));
+
+            // A block with no meter records after the header leaves the packet as it is.
+            dm.EntryPointMessage(new DataMsg
+            {
+                MessageType = Message.eMsgType.e_DM_HW_SVITCH_DATA,
+                DestHandle = dm.Handle,
+                SvParamID = (ushort)CentreSurfaceDeviceIDs.MeterData,
+                DataBlock = new byte[16]
+            });
+            Assert.Equal(new byte[] { 77, 8, 80, 90, 100, 129 }, packet.Take(6));
+        }
+
+        /// <summary>
+        /// An update of the current cue as AutomationCtrlObj.StoreCue runs it for one input channel
+        /// (the channel's objects store into one document, saved as the channel's file), then the
+        /// recall that AutomationCtrlObj.RecallCue makes of each object.
+        /// </summary>
+        [Fact]
+        public void An_input_gain_stored_in_a_cue_comes_back_on_recall()
+        {
+            CentreSurfaceDm dm = Device();
+            string cueFolder = Path.Combine(Path.GetTempPath(), "CentreCue_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(cueFolder);
+            try
+            {
+                AutoIpGainObj gain = new AutoIpGainObj(dm, 0);
+                AutoStateVarsGain trim = (AutoStateVarsGain)gain.RecallSvMap[AutoIpGainIds.A_Trim];
+                AutoStateVarsGain micGain = (AutoStateVarsGain)gain.RecallSvMap[AutoIpGainIds.A_MicGain];
+                trim.DataFromAudio = -6.5f;
+                micGain.DataFromAudio = 30f;
+
+                CueMaster cueMaster = new CueStoreEnd(dm).StoreCueMaster(StaticCueData.CueSaveType.SaveEdit);
+                cueMaster.EType.CurrentCueLocation = cueFolder;
+                cueMaster.EType.EtypeSaveCueEntryFlag = false;
+                cueMaster.EType.EtypeLoadFlag = true;
+                gain.CurrentCueLocation = cueFolder;
+                gain.StoreCue(StaticCueData.CueSaveType.SaveEdit);
+                cueMaster.EType.SaveEtype(BaseObject.SystemInputChannelNames[0]);
+
+                // The mic gain is recalled but never stored.
+                string data;
+                Assert.True(CueMaster.ReadCueValue(cueFolder, null, BaseObject.SystemInputChannelNames[0], "InputGain", "A_MicGain", out data));
+                Assert.Null(data);
+
+                trim.DataFromAudio = 0f;
+                trim.DataToAudio = 0f;
+                gain.RecallCue(cueFolder, 64);
+                Assert.Equal(-6.5f, trim.DataToAudio);
+            }
+            finally
+            {
+                Directory.Delete(cueFolder, true);
+            }
+        }
+
+        [Fact]
+        public void A_cue_without_the_objects_element_or_file_recalls_nothing()
+        {
+            CentreSurfaceDm dm = Device();
+            string cueFolder = Path.Combine(Path.GetTempPath(), "CentreCue_" + Guid.NewGuid().ToString("N"));
+            string emptyCue = Path.Combine(cueFolder, "empty");
+            Directory.CreateDirectory(emptyCue);
+            try
+            {
+                // Only the channel's pan object stored into this cue: its file has no InputGain element.
+                AutoIpPanObj pan = new AutoIpPanObj(dm, 1);
+                CueMaster cueMaster = new CueStoreEnd(dm).StoreCueMaster(StaticCueData.CueSaveType.SaveEdit);
+                cueMaster.EType.CurrentCueLocation = cueFolder;
+                cueMaster.EType.EtypeSaveCueEntryFlag = false;
+                cueMaster.EType.EtypeLoadFlag = true;
+                pan.CurrentCueLocation = cueFolder;
+                pan.StoreCue(StaticCueData.CueSaveType.SaveEdit);
+                cueMaster.EType.SaveEtype(BaseObject.SystemInputChannelNames[1]);
+                Assert.True(File.Exists(Path.Combine(cueFolder, "EType_" + BaseObject.SystemInputChannelNames[1] + ".xml")));
+
+                AutoIpGainObj gain = new AutoIpGainObj(dm, 1);
+                AutoStateVarsGain trim = (AutoStateVarsGain)gain.RecallSvMap[AutoIpGainIds.A_Trim];
+                trim.DataToAudio = 4f;
+                gain.RecallCue(cueFolder, 64);
+                Assert.Equal(4f, trim.DataToAudio);
+
+                // A cue folder with no file for the channel.
+                gain.RecallCue(emptyCue, 64);
+                Assert.Equal(4f, trim.DataToAudio);
+            }
+            finally
+            {
+                Directory.Delete(cueFolder, true);
+            }
+        }
+
+        /// <summary>
+        /// Export, import and the project commands reach their folders through
+        /// Environment.SystemDirectory (empty under Mono); the USB stick listing and the shows list
+        /// of a project are handed their folder.
+        /// </summary>
+        [Fact]
+        public void The_usb_listing_shows_each_export_with_its_platform_and_extras()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "CentreUsb_" + Guid.NewGuid().ToString("N"));
+            string exports = Path.Combine(root, UsbImportExport.GalritraExportFolderName);
+            string project = Path.Combine(root, "Gala");
+            Directory.CreateDirectory(exports);
+            Directory.CreateDirectory(Path.Combine(project, "Act1"));
+            Directory.CreateDirectory(Path.Combine(project, "Act2"));
+            try
+            {
+                File.WriteAllText(Path.Combine(project, "Act1", "Act1.xml"), "<Show Name=\"Act1\" />");
+                using (ZipFile zip = new ZipFile())
+                {
+                    zip.AddDirectory(project);
+                    zip.Comment = string.Format("V{0} CDC7 generated @ Timestamp {1}", "1.0", DateTime.Now);
+                    zip.Save(Path.Combine(exports, "Gala.cpf"));
+                }
+                using (ZipFile zip = new ZipFile())
+                {
+                    zip.AddDirectory(Path.Combine(project, "Act1"));
+                    zip.Save(Path.Combine(exports, "Act1.csf"));
+                }
+                File.WriteAllText(Path.Combine(exports, "Gala.cpfl"), string.Empty);
+                File.WriteAllText(Path.Combine(exports, "Broken.csf"), "not an archive");
+                File.WriteAllText(Path.Combine(exports, "Notes.txt"), string.Empty);
+
+                XElement listing = new XElement("USBKey");
+                object[] args = { new DirectoryInfo(exports), listing };
+                Assert.True((bool)typeof(CentreSurfaceDm).GetMethod("BuildUsbGalritraExportsList", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args));
+
+                // The export that is no archive is left out.
+                Assert.Equal(new[] { "Act1 CDC  False", "Gala CDC7 True" },
+                    listing.Elements("File").Select(f => (string)f.Attribute("Name") + " " + (string)f.Attribute("SourcePlatform") + " " + (string)f.Attribute("HasSettingsLib")).OrderBy(f => f));
+
+                Assert.Equal(new[] { "Act1", "Act2" }, Project.BuildShowsList(project).Split(',').OrderBy(n => n));
+                Assert.Equal(string.Empty, Project.BuildShowsList(Path.Combine(project, "NoSuchProject")));
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
         }
     }
 }

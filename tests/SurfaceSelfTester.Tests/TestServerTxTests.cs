@@ -3,7 +3,10 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Threading;
+using System.Windows.Controls;
 using System.Xml.Linq;
 using Etype_MainSurface;
 using Galritra.Objects;
@@ -110,6 +113,43 @@ namespace SurfaceSelfTester.Tests
             Assert.Equal("ACK", (string)replayed.Attribute("Expected"));
             // The replay is one run: the next run is live again.
             Assert.False(tx.doc.read);
+        }
+
+        [Fact]
+        public void ASecondRunFromFileGetsAFreshThread()
+        {
+            string source = Path.Combine(dir, "source.xml");
+            new XDocument(new XElement("SurfaceTest",
+                new XElement("Test0", new XElement("Name", "Slot 1 On Switch"),
+                    new XElement("SwitchDatatype", new XAttribute("Response", "ACK"),
+                        new XElement("HardwareEventNo", (ushort)BaseObject.HardwareEventIds.HardwareOnEventID_1), new XElement("State", 1)))))
+                .Save(source);
+            // The window without its WPF parts, its left server connected and its thread built as OnLoaded does.
+            MainWindow window = (MainWindow)FormatterServices.GetUninitializedObject(typeof(MainWindow));
+            window.LeftSurfaceTxServer = Connected();
+            window.initLeftThreadServer();
+            BindingFlags field = BindingFlags.NonPublic | BindingFlags.Instance;
+            typeof(MainWindow).GetField("leftWindowsFile", field).SetValue(window, source);
+            typeof(MainWindow).GetField("LeftFileTextBox", field).SetValue(window, new TextBlock { Text = "source" });
+            typeof(MainWindow).GetField("LeftTestRunFromFileButton", field).SetValue(window, new Button());
+            MethodInfo runFromFile = typeof(MainWindow).GetMethod("LeftTestRunFromFileButton_Click", field);
+            string current = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                for (int run = 0; run < 2; run++)
+                {
+                    runFromFile.Invoke(window, new object[] { null, null });
+                    Assert.True(window.LeftSurfaceTxThread.Join(10000));
+                }
+            }
+            finally
+            {
+                Environment.CurrentDirectory = current;
+            }
+
+            Assert.Equal(2, surface.Events.Count);
+            Assert.All(surface.Events, e => Assert.Equal(BaseObject.HardwareEventIds.HardwareOnEventID_1, e.Key));
         }
 
         [Fact]

@@ -79,6 +79,7 @@ namespace System.Windows.Media
         public static Color BlueViolet { get { return Argb(0xFF8A2BE2); } }
         public static Color Brown { get { return Argb(0xFFA52A2A); } }
         public static Color Cyan { get { return Argb(0xFF00FFFF); } }
+        public static Color DarkBlue { get { return Argb(0xFF00008B); } }
         public static Color DarkOliveGreen { get { return Argb(0xFF556B2F); } }
         public static Color DimGray { get { return Argb(0xFF696969); } }
         public static Color Gray { get { return Argb(0xFF808080); } }
@@ -94,7 +95,9 @@ namespace System.Windows.Media
         public static Color Olive { get { return Argb(0xFF808000); } }
         public static Color OrangeRed { get { return Argb(0xFFFF4500); } }
         public static Color Pink { get { return Argb(0xFFFFC0CB); } }
+        public static Color Purple { get { return Argb(0xFF800080); } }
         public static Color Red { get { return Argb(0xFFFF0000); } }
+        public static Color SkyBlue { get { return Argb(0xFF87CEEB); } }
         public static Color White { get { return Argb(0xFFFFFFFF); } }
         public static Color Yellow { get { return Argb(0xFFFFFF00); } }
     }
@@ -173,6 +176,8 @@ namespace System.Windows.Media
         public static SolidColorBrush Pink { get; } = new SolidColorBrush(Colors.Pink);
         public static SolidColorBrush Red { get; } = new SolidColorBrush(Colors.Red);
         public static SolidColorBrush White { get; } = new SolidColorBrush(Colors.White);
+        public static SolidColorBrush Purple { get; } = new SolidColorBrush(Colors.Purple);
+        public static SolidColorBrush SkyBlue { get; } = new SolidColorBrush(Colors.SkyBlue);
         public static SolidColorBrush Yellow { get; } = new SolidColorBrush(Colors.Yellow);
     }
 }

@@ -113,6 +113,7 @@ namespace System.Windows.Controls
 
     public class TextBlock : FrameworkElement
     {
+        public string Text { get; set; }
     }
 
     public class Image : FrameworkElement
