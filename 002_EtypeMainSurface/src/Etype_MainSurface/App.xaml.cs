@@ -129,7 +129,7 @@ namespace Etype_MainSurface
 
             // The writer captures Console.Out when it is built, so it must be made after
             // AllocConsole and before SetOut replaces the stream it wraps.
-            Console.SetOut(new PrefixedWriter());
+            Console.SetOut(new SharedResources.PrefixedWriter());
             IntPtr hWnd = GetConsoleWindow();
 
             ShowWindow(hWnd, SW_SHOW);

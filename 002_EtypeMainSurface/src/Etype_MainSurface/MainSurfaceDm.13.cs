@@ -358,15 +358,18 @@ namespace Etype_MainSurface
         /// The bus name, mode and width SVs show on the strip's BusControlSmall (WindObjMap); the
         /// name and mode go to the left or the right half of the control (SvMapBusControlLeftBool).
         /// </summary>
-        private void UpdateSingleBusControlName(StateVariableIDs.SurfaceDeviceIDs SvID)
+        private BusControlSmall BusControlOf(StateVariableIDs.SurfaceDeviceIDs SvID, out StateVars sv)
         {
-            StateVars sv;
             object obj;
-            bool left;
             SvMap.TryGetValue(SvID, out sv);
             WindObjMap.TryGetValue(SvID, out obj);
-            SvMapBusControlLeftBool.TryGetValue(SvID, out left);
-            BusControlSmall bsc = obj as BusControlSmall;
+            return obj as BusControlSmall;
+        }
+
+        private void UpdateSingleBusControlName(StateVariableIDs.SurfaceDeviceIDs SvID)
+        {
+            BusControlSmall bsc = BusControlOf(SvID, out StateVars sv);
+            SvMapBusControlLeftBool.TryGetValue(SvID, out bool left);
             StateVarsString name = sv as StateVarsString;
             if (bsc == null || name == null)
                 return;
@@ -378,13 +381,8 @@ namespace Etype_MainSurface
 
         private void UpdateSingleBusControlMode(StateVariableIDs.SurfaceDeviceIDs SvID)
         {
-            StateVars sv;
-            object obj;
-            bool left;
-            SvMap.TryGetValue(SvID, out sv);
-            WindObjMap.TryGetValue(SvID, out obj);
-            SvMapBusControlLeftBool.TryGetValue(SvID, out left);
-            BusControlSmall bsc = obj as BusControlSmall;
+            BusControlSmall bsc = BusControlOf(SvID, out StateVars sv);
+            SvMapBusControlLeftBool.TryGetValue(SvID, out bool left);
             StateVarsSwitch mode = sv as StateVarsSwitch;
             if (bsc == null || mode == null)
                 return;
@@ -396,11 +394,7 @@ namespace Etype_MainSurface
 
         private void UpdateSingleBusControlWidth(StateVariableIDs.SurfaceDeviceIDs SvID)
         {
-            StateVars sv;
-            object obj;
-            SvMap.TryGetValue(SvID, out sv);
-            WindObjMap.TryGetValue(SvID, out obj);
-            BusControlSmall bsc = obj as BusControlSmall;
+            BusControlSmall bsc = BusControlOf(SvID, out StateVars sv);
             StateVarsSwitch width = sv as StateVarsSwitch;
             if (bsc == null || width == null)
                 return;
@@ -643,13 +637,10 @@ namespace Etype_MainSurface
         }
 
         /// <summary>
-        /// Engineering OLED test: on shows the OLED strip windows (created on first use), off moves
-        /// them off screen again.
+        /// Engineering OLED test: on shows the OLED strip windows, off moves them off screen again.
         /// </summary>
         public void ProcessOledTest(int Display, bool On)
         {
-            if (InputLayerOledDisplay == null)
-                MyMultiChannelWindow.Dispatcher.Invoke(new Action(addExtraGUI_Opbjects));
             if (On)
             {
                 DisplayTestOleds(ShowUserGroups);

@@ -471,6 +471,9 @@ namespace Etype_MainSurface
 
 				SplashScreen.Dispatcher.Invoke(new Splash.UpdateProgressStatus(SplashScreen.UpdateBarStatus));
 
+				// the OLED strip windows hand their displays to the layer controller, master fader and user buttons
+				LargeScreenSurface.addExtraGUI_Opbjects();
+
 				//create as soon as we can
 				LargeScreenSurface.CreateSurfaceObjects();
 

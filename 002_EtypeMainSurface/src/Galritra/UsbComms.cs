@@ -41,9 +41,10 @@ namespace Galritra
         private byte WritePipe;
 
         /// <summary>
-        /// Shared by every instance and every bay; must be filled before any SetupCalibration call.
+        /// Shared by every instance and every bay: the table the decoder fills from the boards'
+        /// calibration replies, which SetupCalibration reads.
         /// </summary>
-        public static FaderCalibrationTable[] FaderCalibrationArray { get; set; }
+        public static FaderCalibrationTable[] FaderCalibrationArray { get; set; } = UsbMessageDecode.FaderCalibrationArray;
         private static int CPUNumber;
         private string m_BoardName = null;
         private Objects.DeviceManager m_SurfaceDM = null;

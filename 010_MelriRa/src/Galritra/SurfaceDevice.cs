@@ -130,19 +130,28 @@ namespace Galritra
         }
 
         /// <summary>
+        /// The named surface object and the handle of the named audio object; false, with the error
+        /// logged, when no surface object has that name.
+        /// </summary>
+        private bool FindAssignedObjects(string SurfaceCtrlName, string AudioChannelName, string error, out BaseObject surfaceObject, out ushort audioHandle)
+        {
+            bool found = ObjectNameMap.TryGetValue(SurfaceCtrlName, out surfaceObject);
+            if (!found)
+            {
+                Logger.Write(String.Format("{0}: no surface object [{1}]", error, SurfaceCtrlName), ClassSettings.Default.ProcessName);
+            }
+            audioHandle = found ? GetAudioHandle(AudioChannelName) : (ushort)0;
+            return found;
+        }
+
+        /// <summary>
         /// Subscribes the audio object's SV to the surface object's status SV, and the surface
         /// object's event SV to the audio object's SV.
         /// </summary>
         public virtual void AssignControlToAudio(string SurfaceCtrlName, string AudioChannelName, ushort AudioSubscriberSvID,
             ushort SurfaceEventSvID, ushort SurfaceStatusSvID, Message.eEventMode EventMode)
         {
-            BaseObject surfaceObject;
-            if (!ObjectNameMap.TryGetValue(SurfaceCtrlName, out surfaceObject))
-            {
-                Logger.Write(String.Format("Assignment Error: no surface object [{0}]", SurfaceCtrlName), ClassSettings.Default.ProcessName);
-                return;
-            }
-            ushort audioHandle = GetAudioHandle(AudioChannelName);
+            if (!FindAssignedObjects(SurfaceCtrlName, AudioChannelName, "Assignment Error", out BaseObject surfaceObject, out ushort audioHandle)) return;
 
             AudioSubscriptionMsg Msg1 = new AudioSubscriptionMsg
             {
@@ -178,13 +187,7 @@ namespace Galritra
         /// </summary>
         public virtual void AssignControlToAudio(string SurfaceCtrlName, string AudioChannelName, Message.eConnectionControlCodes ConectionCode)
         {
-            BaseObject surfaceObject;
-            if (!ObjectNameMap.TryGetValue(SurfaceCtrlName, out surfaceObject))
-            {
-                Logger.Write(String.Format("Assignment Error: no surface object [{0}]", SurfaceCtrlName), ClassSettings.Default.ProcessName);
-                return;
-            }
-            ushort audioHandle = GetAudioHandle(AudioChannelName);
+            if (!FindAssignedObjects(SurfaceCtrlName, AudioChannelName, "Assignment Error", out BaseObject surfaceObject, out ushort audioHandle)) return;
 
             SingleObjectConnectMsg AudioMsg = new SingleObjectConnectMsg
             {
@@ -214,13 +217,7 @@ namespace Galritra
         public virtual void UnAssignControlToAudio(string SurfaceCtrlName, string AudioChannelName, ushort AudioSubscriberSvID,
             ushort SurfaceEventSvID, ushort SurfaceStatusSvID)
         {
-            BaseObject surfaceObject;
-            if (!ObjectNameMap.TryGetValue(SurfaceCtrlName, out surfaceObject))
-            {
-                Logger.Write(String.Format("UnAssignment Error: no surface object [{0}]", SurfaceCtrlName), ClassSettings.Default.ProcessName);
-                return;
-            }
-            ushort audioHandle = GetAudioHandle(AudioChannelName);
+            if (!FindAssignedObjects(SurfaceCtrlName, AudioChannelName, "UnAssignment Error", out BaseObject surfaceObject, out ushort audioHandle)) return;
 
             AudioUnSubscribeMsg subscriberMessage = new AudioUnSubscribeMsg
             {
@@ -252,13 +249,7 @@ namespace Galritra
 
         public virtual void UnAssignControlToAudio(string SurfaceCtrlName, string AudioChannelName, Message.eConnectionControlCodes ConectionCode)
         {
-            BaseObject surfaceObject;
-            if (!ObjectNameMap.TryGetValue(SurfaceCtrlName, out surfaceObject))
-            {
-                Logger.Write(String.Format("Assignment Error: no surface object [{0}]", SurfaceCtrlName), ClassSettings.Default.ProcessName);
-                return;
-            }
-            ushort audioHandle = GetAudioHandle(AudioChannelName);
+            if (!FindAssignedObjects(SurfaceCtrlName, AudioChannelName, "Assignment Error", out BaseObject surfaceObject, out ushort audioHandle)) return;
 
             SingleObjectDisConnectMsg AudioMsg = new SingleObjectDisConnectMsg
             {

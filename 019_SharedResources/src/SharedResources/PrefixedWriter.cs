@@ -20,6 +20,11 @@ namespace SharedResources
            originalOut = Console.Out;
        }
 
+       protected PrefixedWriter(IFormatProvider formatProvider)
+       : base(formatProvider)
+       {
+       }
+
        public override System.Text.Encoding Encoding
        {
            get {                return new ASCIIEncoding();}

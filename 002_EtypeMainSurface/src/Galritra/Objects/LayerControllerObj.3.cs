@@ -24,26 +24,25 @@ namespace Galritra.Objects
       // entries. A shorter array throws IndexOutOfRangeException and leaves the map partly filled.
       // The n-th control of each group lines up with strip n, so the index order here is the strip
       // order.
-      buttonMap.Add(HardwareEventIds.Encoder1_Switch_In, LayerFaderNames[0]);
-      buttonMap.Add(HardwareEventIds.Encoder2_Switch_In, LayerFaderNames[1]);
-      buttonMap.Add(HardwareEventIds.Encoder3_Switch_In, LayerFaderNames[2]);
-      buttonMap.Add(HardwareEventIds.Encoder4_Switch_In, LayerFaderNames[3]);
-      buttonMap.Add(HardwareEventIds.Encoder5_Switch_In, LayerFaderNames[4]);
-      buttonMap.Add(HardwareEventIds.Encoder6_Switch_In, LayerFaderNames[5]);
-      buttonMap.Add(HardwareEventIds.Encoder7_Switch_In, LayerFaderNames[6]);
-      buttonMap.Add(HardwareEventIds.Encoder8_Switch_In, LayerFaderNames[7]);
-      buttonMap.Add(HardwareEventIds.Encoder9_Switch_In, LayerFaderNames[8]);
-      buttonMap.Add(HardwareEventIds.Encoder10_Switch_In, LayerFaderNames[9]);
-      buttonMap.Add(HardwareEventIds.Encoder11_Switch_In, LayerFaderNames[10]);
-      buttonMap.Add(HardwareEventIds.Encoder12_Switch_In, LayerFaderNames[11]);
-      buttonMap.Add(HardwareEventIds.Encoder13_Switch_In, LayerFaderNames[12]);
-      buttonMap.Add(HardwareEventIds.Encoder14_Switch_In, LayerFaderNames[13]);
-      buttonMap.Add(HardwareEventIds.Encoder15_Switch_In, LayerFaderNames[14]);
-      buttonMap.Add(HardwareEventIds.Encoder16_Switch_In, LayerFaderNames[15]);
+      buttonMap.Add(HardwareEventIds.AnalogFader1, LayerFaderNames[0]);
+      buttonMap.Add(HardwareEventIds.AnalogFader2, LayerFaderNames[1]);
+      buttonMap.Add(HardwareEventIds.AnalogFader3, LayerFaderNames[2]);
+      buttonMap.Add(HardwareEventIds.AnalogFader4, LayerFaderNames[3]);
+      buttonMap.Add(HardwareEventIds.AnalogFader5, LayerFaderNames[4]);
+      buttonMap.Add(HardwareEventIds.AnalogFader6, LayerFaderNames[5]);
+      buttonMap.Add(HardwareEventIds.AnalogFader7, LayerFaderNames[6]);
+      buttonMap.Add(HardwareEventIds.AnalogFader8, LayerFaderNames[7]);
+      buttonMap.Add(HardwareEventIds.AnalogFader9, LayerFaderNames[8]);
+      buttonMap.Add(HardwareEventIds.AnalogFader10, LayerFaderNames[9]);
+      buttonMap.Add(HardwareEventIds.AnalogFader11, LayerFaderNames[10]);
+      buttonMap.Add(HardwareEventIds.AnalogFader12, LayerFaderNames[11]);
+      buttonMap.Add(HardwareEventIds.AnalogFader13, LayerFaderNames[12]);
+      buttonMap.Add(HardwareEventIds.AnalogFader14, LayerFaderNames[13]);
+      buttonMap.Add(HardwareEventIds.AnalogFader15, LayerFaderNames[14]);
+      buttonMap.Add(HardwareEventIds.AnalogFader16, LayerFaderNames[15]);
 
-      // The encoder press event maps to the touch names, while the encoder switch event above maps
-      // to the layer fader names. Swapping the two groups would exchange what touching and
-      // clicking an encoder do.
+      // The layer faders above take the moves the USB decoder reports for the fader boards
+      // (UsbMessageDecode.FaderArray); the encoder press events map to the touch names.
       buttonMap.Add(HardwareEventIds.Encoder1_Pressed, TouchNames[0]);
       buttonMap.Add(HardwareEventIds.Encoder2_Pressed, TouchNames[1]);
       buttonMap.Add(HardwareEventIds.Encoder3_Pressed, TouchNames[2]);

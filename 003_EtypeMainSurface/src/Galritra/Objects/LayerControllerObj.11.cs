@@ -1008,10 +1008,10 @@ namespace Galritra.Objects
         {
             try
             {
-                // GetParam messages are decoded and then passed to the handler registered for
+                // Data messages (SV updates) are decoded and then passed to the handler registered for
                 // their SV ID. GetBulkState messages are only decoded, with no handler call. Every
                 // other type goes to the base class.
-                if (message.MessageType == eMsgType.GetParam)
+                if (message.MessageType == eMsgType.DataMsg)
                 {
                     StateVars sv;
                     ushort messageSvArrayIndex = message.SvParamID;
