@@ -126,16 +126,16 @@ namespace Etype_CentreSurface
 
 		public void AddHardwareEventsIn()
         {
-            // Each event id is paired with a fixed position in AutomationControlNames. That
-            // array's order must stay Cue, Down, Last, Back, Menu, Next, Store, Up.
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoCue, BaseObject.AutomationControlNames[0]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoDown, BaseObject.AutomationControlNames[1]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoLast, BaseObject.AutomationControlNames[2]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoBack, BaseObject.AutomationControlNames[3]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoMenu, BaseObject.AutomationControlNames[4]);
+            // Each event id is paired with its switch's position in AutomationControlNames
+            // (Menu, Back, Cue, Store, Last, Next, Up, Down).
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoCue, BaseObject.AutomationControlNames[2]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoDown, BaseObject.AutomationControlNames[7]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoLast, BaseObject.AutomationControlNames[4]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoBack, BaseObject.AutomationControlNames[1]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoMenu, BaseObject.AutomationControlNames[0]);
             DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoNext, BaseObject.AutomationControlNames[5]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoStore, BaseObject.AutomationControlNames[6]);
-            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoUp, BaseObject.AutomationControlNames[7]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoStore, BaseObject.AutomationControlNames[3]);
+            DM.HardwareEventMap.Add(BaseObject.HardwareEventIds.HardwareAutoUp, BaseObject.AutomationControlNames[6]);
             AddNumberPadSwitches();
             AddExtraHardwareSwitches();
         }

@@ -390,7 +390,7 @@ namespace Etype_CentreSurface
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.UsbKeyConnected);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.UsbKeyConnectedWithGalritraFolder);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.VCAWndCreate);
-            AttachBlockSv(StateVariableIDs.CentreSurfaceDeviceIDs.XCALBV_CUE_LIST_DELTA_CUES_RECEIVED);
+            AttachBlockSv(StateVariableIDs.CentreSurfaceDeviceIDs.XCALBV_CUE_LIST_DELTA_CUES_RECEIVED, new EventHandler<SvEventArgs>(CueListCuesUpdated));
             AttachBlockSv(StateVariableIDs.CentreSurfaceDeviceIDs.XCALSS_CUE_LIST_CUES);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.XCALSS_CUE_LIST_PROJECTS);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.XCALSS_CURRENT_SHOW);

@@ -450,6 +450,8 @@ namespace Etype_MainSurface
             SvMap.Add(StateVariableIDs.SurfaceDeviceIDs.RenameBusWndCall, RenameBusWndCall);
             SvMap.Add(StateVariableIDs.SurfaceDeviceIDs.WndTopDisplay, WndTopDisplay);
             SvMap.Add(StateVariableIDs.SurfaceDeviceIDs.VCAWndCall, VCAWndCall);
+            SvMap.Add(StateVariableIDs.SurfaceDeviceIDs.CurrentInputLayerIndex, CurrentStripIndexSv);
+            SvMap.Add(StateVariableIDs.SurfaceDeviceIDs.VersionMain, new StateVarsString(string.Empty));
 
             SvFunctionMap[StateVariableIDs.SurfaceDeviceIDs.SurfaceBrightness] = SurfaceBrightness_Function;
             SvFunctionMap[StateVariableIDs.SurfaceDeviceIDs.MeterModes] = MeterModes_Function;

@@ -413,8 +413,8 @@ namespace Etype_MainSurface
         }
 
         /// <summary>
-        /// Builds the meter buffer on a background task and publishes it through
-        /// LoadUsbMeterDataStackSv, where the display picks it up.
+        /// Decodes the engine's meter frame (setMetersCol) and builds the meter buffer on a background
+        /// task and publishes it through LoadUsbMeterDataStackSv, where the display picks it up.
         /// </summary>
         public void MeterData_Function(StateVariableIDs.SurfaceDeviceIDs SvID)
         {
@@ -425,6 +425,7 @@ namespace Etype_MainSurface
 
             Task.Factory.StartNew(() =>
             {
+                setMetersCol();
                 if (!localInputLayerActive)
                 {
 

@@ -61,7 +61,7 @@ namespace Etype_MainSurface
             {
                 try
                 {
-                    if (message.MessageType == Message.eMsgType.ControlStatusRequest)
+                    if (message.MessageType == Message.eMsgType.DataMsg)
                     {
                         var svIDEnum = (StateVariableIDs.SurfaceDeviceIDs)message.SvParamID;
                         SvMap.TryGetValue(svIDEnum, out var sv1);
@@ -89,7 +89,7 @@ namespace Etype_MainSurface
                         else
                             Console.WriteLine("Can't find SV {0}", svIDEnum);
                     }
-                    else if (message.MessageType == Message.eMsgType.StateVariableBroadcast)
+                    else if (message.MessageType == Message.eMsgType.DataFloatMsg)
                     {
                         var svID = message.SvParamID;
                         // Unlike the status reply path, there is no null check here, so an unknown
@@ -101,7 +101,7 @@ namespace Etype_MainSurface
                         if (SvFunctionMap.TryGetValue((StateVariableIDs.SurfaceDeviceIDs)svID, out var statusSV1))
                             statusSV1?.Invoke((StateVariableIDs.SurfaceDeviceIDs)svID);
                     }
-                    else if (message.MessageType == Message.eMsgType.SurfaceSubscriptionRequest)
+                    else if (message.MessageType == Message.eMsgType.SubscribeDestination)
                     {
                         var ssr = (SurfaceSubscriptionMsg)message;
                         // Subscribes a surface state variable to updates from an audio state

@@ -215,7 +215,7 @@ namespace Etype_MainSurface
             MainWindow.SplashScreen.Dispatcher.Invoke(new Splash.UpdateProgressStatus(MainWindow.SplashScreen.UpdateBarStatus));
             // The version string comes from the executing assembly, which is the assembly holding
             // this class, not the process entry assembly.
-            SetStringValue(StateVariableIDs.SurfaceDeviceIDs.EcoServerVersion, SharedResources.Utils.GetFriendlyVersion(Assembly.GetExecutingAssembly()));
+            SetStringValue(StateVariableIDs.SurfaceDeviceIDs.VersionMain, SharedResources.Utils.GetFriendlyVersion(Assembly.GetExecutingAssembly()));
 
             // Open a socket so the test client can connect to us
             if (!BaseObject.TestShutDown())

@@ -1,0 +1,64 @@
+using System.Reflection;
+using Galritra;
+using Galritra.Objects;
+using Xunit;
+
+namespace Etype_CentreSurface.Tests
+{
+    [Collection("CentreSurfaceDm")]
+    public class UserBoardTests
+    {
+        /// <summary>
+        /// A button packet from the left user-layer board, read as SurfaceUsbClient hands a board's
+        /// packets to the centre (a UsbComms named after the board, joined to the device), decoded
+        /// through UserDefButtonArray into the id the automation controller registers.
+        /// </summary>
+        [Fact]
+        public void A_user_board_button_reaches_the_switch_the_automation_controller_registers()
+        {
+            CentreSurfaceDm dm = CentreSurfaceDmTests.Device();
+            // The controller as its constructor registers itself (the rest of the constructor needs
+            // MainWindow); GoStartupThread registers its hardware events.
+            AutomationCtrlObj automation = (AutomationCtrlObj)dm.ObjectNameMap["CentreTouchScreen"];
+            if (!dm.HardwareEventMap.ContainsKey(BaseObject.HardwareEventIds.HardwareAutoMenu))
+            {
+                automation.AddHardwareEventsIn();
+            }
+            // The switch AddHardwareEventsIn names for HardwareAutoMenu, as CreateSurfaceButton
+            // makes it (without its screen button), momentary so that its status shows the press.
+            string name = BaseObject.AutomationControlNames[0]; // "MenuSwitch"
+            BaseObject registered;
+            if (!dm.ObjectNameMap.TryGetValue(name, out registered))
+            {
+                registered = SwitchObj.Factory(dm, dm.CurrentHandle++, name);
+                dm.ObjectHandleMap.Add(registered.Handle, registered);
+                dm.ObjectNameMap.Add(registered.Name, registered);
+            }
+            SwitchObj target = (SwitchObj)registered;
+            target.setSwitchMode((byte)SwitchObj.SwitchModes.Momentary);
+
+            UsbComms board = new UsbComms(BaseObject.CDC5UserDefinedButtonsLeftSurfaceUsbThreadString, System.Guid.Empty);
+            board.setSurfaceDM(dm);
+            // The boot lock that GoStartupThread releases at its end.
+            PropertyInfo bootLock = typeof(CentreSurfaceDm).GetProperty("HardwareBootLocked", BindingFlags.NonPublic | BindingFlags.Static);
+            object locked = bootLock.GetValue(null);
+            bootLock.SetValue(null, false);
+            try
+            {
+                // 'b', length 4, button 17 pressed: Encoder_CUE_1_Level, id 503 (HardwareAutoMenu).
+                byte[] packet = new byte[64];
+                packet[0] = (byte)'b';
+                packet[1] = 4;
+                packet[2] = 17;
+                packet[3] = 1;
+                board.ProcessFaderMessage(packet, 1);
+            }
+            finally
+            {
+                bootLock.SetValue(null, locked);
+            }
+
+            Assert.Equal(1, target.getSwitchStatus());
+        }
+    }
+}
