@@ -355,50 +355,58 @@ namespace Etype_MainSurface
 
         #region Bus controls
         /// <summary>
-        /// The bus name, mode and width SVs show on the strip's BusControlSmall (WindObjMap); the
-        /// name and mode go to the left or the right half of the control (SvMapBusControlLeftBool).
+        /// The bus name, mode and width SVs show on the bus control of their bus on every input
+        /// strip, as CreateSurfaceObjects set them at start (WindObjMap holds the first strip's,
+        /// whose dispatcher runs these updates). The name and mode go to the left or the right half
+        /// of the control (SvMapBusControlLeftBool); the custom layer's strips follow.
         /// </summary>
-        private BusControlSmall BusControlOf(StateVariableIDs.SurfaceDeviceIDs SvID, out StateVars sv)
+        private IEnumerable<BusControlSmall> BusControlsOf(int index)
         {
-            object obj;
-            SvMap.TryGetValue(SvID, out sv);
-            WindObjMap.TryGetValue(SvID, out obj);
-            return obj as BusControlSmall;
+            for (int i = MinInputChannels; i < MaxInputChannels; i++)
+                yield return MyMultiChannelWindow.myStripController.SingleMiddleControl(i).getBusControl(index);
         }
 
         private void UpdateSingleBusControlName(StateVariableIDs.SurfaceDeviceIDs SvID)
         {
-            BusControlSmall bsc = BusControlOf(SvID, out StateVars sv);
+            SvMap.TryGetValue(SvID, out StateVars sv);
+            SvMapBusControlIndex.TryGetValue(SvID, out int index);
             SvMapBusControlLeftBool.TryGetValue(SvID, out bool left);
-            StateVarsString name = sv as StateVarsString;
-            if (bsc == null || name == null)
-                return;
-            if (left)
-                bsc.BusA_LeftName_Value = name.Data;
-            else
-                bsc.BusA_RightName_Value = name.Data;
+            string name = ((StateVarsString)sv).Data;
+            foreach (BusControlSmall bsc in BusControlsOf(index))
+            {
+                if (left)
+                    bsc.BusA_LeftName_Value = name;
+                else
+                    bsc.BusA_RightName_Value = name;
+            }
+            // The name SVs run one per output channel, as MapIndexName does.
+            int channel = SvID - StateVariableIDs.SurfaceDeviceIDs.BusA_LeftBusName;
+            UpdateCustomBusRowNmes(left, index, name, channel + MaxMixChannels, channel);
         }
 
         private void UpdateSingleBusControlMode(StateVariableIDs.SurfaceDeviceIDs SvID)
         {
-            BusControlSmall bsc = BusControlOf(SvID, out StateVars sv);
+            SvMap.TryGetValue(SvID, out StateVars sv);
+            SvMapBusControlIndex.TryGetValue(SvID, out int index);
             SvMapBusControlLeftBool.TryGetValue(SvID, out bool left);
-            StateVarsSwitch mode = sv as StateVarsSwitch;
-            if (bsc == null || mode == null)
-                return;
-            if (left)
-                bsc.BusA_LeftMode_Value = mode.Data;
-            else
-                bsc.BusA_RightMode_Value = mode.Data;
+            int mode = ((StateVarsSwitch)sv).Data;
+            foreach (BusControlSmall bsc in BusControlsOf(index))
+            {
+                if (left)
+                    bsc.BusA_LeftMode_Value = mode;
+                else
+                    bsc.BusA_RightMode_Value = mode;
+            }
+            UpdateCUSTOMMiddlebusModes(index + 1, left, mode);
         }
 
         private void UpdateSingleBusControlWidth(StateVariableIDs.SurfaceDeviceIDs SvID)
         {
-            BusControlSmall bsc = BusControlOf(SvID, out StateVars sv);
-            StateVarsSwitch width = sv as StateVarsSwitch;
-            if (bsc == null || width == null)
-                return;
-            bsc.BusAStereo_Value = width.Data;
+            SvMap.TryGetValue(SvID, out StateVars sv);
+            // One width SV per bus, from BusA_WidthMode, as SetOutputMode reads them.
+            int index = SvID - StateVariableIDs.SurfaceDeviceIDs.BusA_WidthMode;
+            foreach (BusControlSmall bsc in BusControlsOf(index))
+                bsc.BusAStereo_Value = ((StateVarsSwitch)sv).Data;
         }
         #endregion
 

@@ -744,7 +744,6 @@ namespace Etype_MainSurface
                         if (!firsttime)
                         {
                             WindObjMap.Add((StateVariableIDs.SurfaceDeviceIDs)PannerMin++, bsc);
-                            WindObjMap.Add((StateVariableIDs.SurfaceDeviceIDs)PannerMin++, bsc);
 
                             WindObjMap.Add((StateVariableIDs.SurfaceDeviceIDs)stereoMin++, bsc);
                             WindObjMap.Add((StateVariableIDs.SurfaceDeviceIDs)stereoMin++, bsc);
