@@ -189,7 +189,7 @@ namespace Etype_CentreSurface
             {
                 switch (message.MessageType)
                 {
-                    case Message.eMsgType.kCSMMessageType_Operator:
+                    case Message.eMsgType.DataFloatMsg:
                         {
                             recallValue = message.SvParamID;
 
@@ -201,7 +201,7 @@ namespace Etype_CentreSurface
                             DecodeMessage(message, target);
                             break;
                         }
-                    case Message.eMsgType.kCSMMessageType_DataMsg:
+                    case Message.eMsgType.DataMsg:
                         {
                             // The cast throws if a message of this type is not a DataMsg. The
                             // catch below reports it.

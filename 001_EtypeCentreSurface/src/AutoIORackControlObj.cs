@@ -267,7 +267,7 @@ namespace Etype_CentreSurface
             {
                 switch (message.MessageType)
                 {
-                    case Message.eMsgType.IndexRead:
+                    case Message.eMsgType.DataFloatMsg:
                         {
                             queueTime = message.SvParamID;
                             AutoStateVars SV;
@@ -277,7 +277,7 @@ namespace Etype_CentreSurface
                             this.DecodeMessage(message, SV);
                         }
                         break;
-                    case Message.eMsgType.Data:
+                    case Message.eMsgType.DataMsg:
                         {
                             DataMsg dataMsg = (DataMsg)message;
 

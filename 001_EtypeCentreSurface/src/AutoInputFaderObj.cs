@@ -234,13 +234,13 @@ namespace Etype_CentreSurface
             {                
                 switch (message.MessageType)
                 {
-                    case Message.eMsgType.DataRequest:
+                    case Message.eMsgType.DataFloatMsg:
                         id = message.SvParamID;
                         AutoStateVars ReqSV;
                         SvMap.TryGetValue((StateVariableAutoIDs.AutoInpFaderIDs)id, out ReqSV);
                         DecodeMessage(message, ReqSV);
                         break;
-                    case Message.eMsgType.DataResponse:
+                    case Message.eMsgType.DataMsg:
                         var dataResponse = (DataMsg)message;
                         id = dataResponse.SvParamID;
                         AutoStateVars ResponseSV;

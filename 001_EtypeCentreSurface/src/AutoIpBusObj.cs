@@ -437,7 +437,7 @@ namespace Etype_CentreSurface
                 switch (message.MessageType)
                 {
 
-                    case Message.eMsgType.eMsgDataChange:
+                    case Message.eMsgType.DataFloatMsg:
                         {
                             // The parameter id is used directly as the SvMap key, and the same id
                             // scheme as the constructor applies. An id with no entry passes a null
@@ -449,7 +449,7 @@ namespace Etype_CentreSurface
                         }
                         break;
 
-                    case Message.eMsgType.eMsgDataReq:
+                    case Message.eMsgType.DataMsg:
                         {
                             // Data requests are cast to DataMsg before decoding. A request of any
                             // other class throws, and the throw ends up in the catch below.

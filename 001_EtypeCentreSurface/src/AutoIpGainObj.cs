@@ -372,7 +372,7 @@ namespace Etype_CentreSurface
             {
                 switch (message.MessageType)
                 {
-                    case Message.eMsgType.EncodedAudio:
+                    case Message.eMsgType.DataFloatMsg:
                         SvNum = message.SvParamID;
                         AutoStateVars AudioSv;
                         // TryGetValue leaves AudioSv null for an id not in RecallSvMap, and that
@@ -380,8 +380,8 @@ namespace Etype_CentreSurface
                         RecallSvMap.TryGetValue((StateVariableAuto.StateVariableAutoIDs.AutoIpGainIds)SvNum, out AudioSv);
                         DecodeMessage(message, AudioSv);
                         break;
-                    case Message.eMsgType.ParameterChange:
-                        // ParameterChange messages are expected to be DataMsg; any other type
+                    case Message.eMsgType.DataMsg:
+                        // Data messages are expected to be DataMsg; any other type
                         // throws here and goes to the catch.
                         DataMsg dataMessage = (DataMsg)message;
                         SvNum = dataMessage.SvParamID;

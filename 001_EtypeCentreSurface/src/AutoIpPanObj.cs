@@ -290,7 +290,7 @@ namespace Etype_CentreSurface
                 // Handle standard PC control messages
                 switch (msgType)
                 {
-                    case Message.eMsgType.eMTControlConfigSVparam:
+                    case Message.eMsgType.DataFloatMsg:
                     {
                         SvNumber = message.SvParamID;
 
@@ -301,7 +301,7 @@ namespace Etype_CentreSurface
                     }
                         break;
 
-                    case Message.eMsgType.eMTControlDataSVparamVal:
+                    case Message.eMsgType.DataMsg:
                     {
                         // The cast assumes every value message of this type is a DataMsg. An
                         // InvalidCastException would be reported by the catch below.

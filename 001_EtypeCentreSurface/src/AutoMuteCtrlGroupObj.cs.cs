@@ -238,7 +238,7 @@ namespace Etype_CentreSurface
 
                 switch (message.MessageType)
                 {
-                    case eMsgType.DATA_WITH_ACK:
+                    case eMsgType.DataFloatMsg:
                         {
                             SvId = message.SvParamID;
                             //
@@ -252,7 +252,7 @@ namespace Etype_CentreSurface
                             DecodeMessage(message, addedSV);
                         }
                         break;
-                    case eMsgType.Data:
+                    case eMsgType.DataMsg:
                         {
                             // DATA messages are cast to DataMsg, and an object of another type
                             // throws InvalidCastException, which the catch reports.

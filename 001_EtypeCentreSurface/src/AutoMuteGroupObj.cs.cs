@@ -255,7 +255,7 @@ namespace Etype_CentreSurface
 
                 switch (message.MessageType)
                 {
-                    case eMsgType.DATA_WITH_ACK:
+                    case eMsgType.DataFloatMsg:
                         {
                             SvId = message.SvParamID;
                             //
@@ -267,7 +267,7 @@ namespace Etype_CentreSurface
                             DecodeMessage(message, addedSV);
                         }
                         break;
-                    case eMsgType.Data:
+                    case eMsgType.DataMsg:
                         {
                             // A message of type DATA that is not a DataMsg throws
                             // InvalidCastException here; the catch reports it.

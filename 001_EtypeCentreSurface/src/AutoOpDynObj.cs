@@ -205,7 +205,7 @@ namespace Etype_CentreSurface
             {
                 switch (message.MessageType)
                 {
-                    case (Message.eMsgType.RequestGetIndMsg):
+                    case (Message.eMsgType.DataFloatMsg):
                         {
                             ushort svId = message.SvParamID;
 
@@ -216,7 +216,7 @@ namespace Etype_CentreSurface
                             break;
                         }
 
-                    case (Message.eMsgType.DataIndMsg):
+                    case (Message.eMsgType.DataMsg):
                         {
                             ushort svId = message.SvParamID;
 

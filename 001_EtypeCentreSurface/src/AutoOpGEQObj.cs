@@ -323,17 +323,17 @@ namespace Etype_CentreSurface
                 AutoStateVars foundSv;
                 UInt16 matchedSv = 0;
 
-                // AUDIO and DATA messages go to the SV named by SvParamID, and any other type goes
+                // DataFloatMsg and DataMsg messages go to the SV named by SvParamID, and any other type goes
                 // to the base handler. The result is always 0.
                 switch (message.MessageType)
                 {
-                    case Message.eMsgType.AUDIO:
+                    case Message.eMsgType.DataFloatMsg:
                         matchedSv = message.SvParamID;
                         // An unmatched ID hands a null SV to DecodeMessage.
                         SvMap.TryGetValue((StateVariableAutoIDs.AutoOpGEQIDs)matchedSv, out foundSv);
                         DecodeMessage(message, foundSv);
                         break;
-                    case Message.eMsgType.Data:
+                    case Message.eMsgType.DataMsg:
                         DataMsg dataMessage;
                         // If the message is not a DataMsg, this gives null and the next line
                         // throws. The catch below reports that.

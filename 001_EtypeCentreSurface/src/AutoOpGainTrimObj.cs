@@ -360,7 +360,7 @@ namespace Etype_CentreSurface
                 switch (message.MessageType)
                 {
                    
-                    case Message.eMsgType.PARAMETER:
+                    case Message.eMsgType.DataFloatMsg:
                         {
                             svNumber = message.SvParamID;
                             AutoStateVars tempSv;
@@ -371,9 +371,9 @@ namespace Etype_CentreSurface
                         }
                         break;
 
-                    case Message.eMsgType.AUTOSTATEUPDATE:
+                    case Message.eMsgType.DataMsg:
                         {
-                            // An AUTOSTATEUPDATE message must be a DataMsg. If it is not, the cast
+                            // A data message must be a DataMsg. If it is not, the cast
                             // throws and the catch below reports the error.
                             DataMsg dataMessage = (DataMsg)message;
                             svNumber = dataMessage.SvParamID;
@@ -383,7 +383,7 @@ namespace Etype_CentreSurface
                         }
                         break;
 
-                    // Message types other than PARAMETER and AUTOSTATEUPDATE go to the base
+                    // Message types other than DataFloatMsg and DataMsg go to the base
                     // automation handler.
                     default:
                         AutoEntryPointMessage(message);
@@ -758,7 +758,7 @@ namespace Etype_CentreSurface
                 switch (message.MessageType)
                 {
                    
-                    case Message.eMsgType.PARAMETER:
+                    case Message.eMsgType.DataFloatMsg:
                         {
                             svNumber = message.SvParamID;
                             AutoStateVars tempSv;
@@ -769,9 +769,9 @@ namespace Etype_CentreSurface
                         }
                         break;
 
-                    case Message.eMsgType.AUTOSTATEUPDATE:
+                    case Message.eMsgType.DataMsg:
                         {
-                            // An AUTOSTATEUPDATE message is cast to DataMsg. Any other class
+                            // A data message is cast to DataMsg. Any other class
                             // throws here and is reported by the catch.
                             DataMsg dataMessage = (DataMsg)message;
                             svNumber = dataMessage.SvParamID;

@@ -250,16 +250,16 @@ namespace Etype_CentreSurface
                 AutoStateVars foundSv;
                 UInt16 matchedSv = 0;
 
-                // AUDIO and DATA messages go to the SV named by SvParamID, and other types go to
+                // DataFloatMsg and DataMsg messages go to the SV named by SvParamID, and other types go to
                 // the base handler. The result is always 0.
                 switch (message.MessageType)
                 {
-                    case Message.eMsgType.AUDIO:
+                    case Message.eMsgType.DataFloatMsg:
                         matchedSv = message.SvParamID;
                         SvMap.TryGetValue((StateVariableAutoIDs.AutoSingleFxUnitIds)matchedSv, out foundSv);
                         DecodeMessage(message, foundSv);
                         break;
-                    case Message.eMsgType.Data:
+                    case Message.eMsgType.DataMsg:
                         DataMsg dataMessage;
                         // If the message is not a DataMsg, this gives null and the next line
                         // throws. The catch below reports that.

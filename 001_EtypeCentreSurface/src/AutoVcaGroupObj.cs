@@ -255,7 +255,7 @@ namespace Etype_CentreSurface
             {
                 switch (message.MessageType)
                 {
-                    case Message.eMsgType.MmtAudioLevelState:
+                    case Message.eMsgType.DataFloatMsg:
                         {
                             svID = message.SvParamID;
                             // Casting a ushort to the enum never fails, even for an unmapped ID. A
@@ -266,7 +266,7 @@ namespace Etype_CentreSurface
                             break;
                         }
 
-                    case Message.eMsgType.MmtData:
+                    case Message.eMsgType.DataMsg:
                         {
                             // Data messages are cast to DataMsg to read SvParamID. A message of
                             // that type that is not a DataMsg throws here and goes to

@@ -333,10 +333,10 @@ namespace Etype_CentreSurface
             {
                 switch (message.MessageType)
                 {
-                    // Notifications are decoded and then passed to the handler registered for the
+                    // Data messages are decoded and then passed to the handler registered for the
                     // parameter id, if there is one. When the id is not in svMap, DecodeMessage
                     // receives a null state variable.
-                    case Message.eMsgType.Notification:
+                    case Message.eMsgType.DataMsg:
 					{
 						var svParamId = message.SvParamID;
 						StateVars sv;

@@ -360,7 +360,7 @@ namespace Etype_CentreSurface
                 {
                     // Messages that use the AutoSvdId for reference
 
-                    case Message.eMsgType.STATE_VARIABLE_UPDATE_SINGLE:
+                    case Message.eMsgType.DataFloatMsg:
                         {
                             // svHold is null when SvParamID has no SvMap entry. It is passed to
                             // DecodeMessage as is.
@@ -369,7 +369,7 @@ namespace Etype_CentreSurface
 
                             break;
                         }
-                    case Message.eMsgType.MSG_TYPE_FORCE_REQUEST:
+                    case Message.eMsgType.DataMsg:
                         {
                             AutoStateVars svHold1 = getAutoSV(message.SvParamID);
                             DecodeMessage(message, svHold1);

@@ -893,7 +893,7 @@ namespace Etype_CentreSurface
         }
 
         /// <summary>
-        /// SVCHANGED and SVREQUEST both resolve the id against RecallSvMap, the full set, so
+        /// DataFloatMsg and DataMsg both resolve the id against RecallSvMap, the full set, so
         /// recall-only input channel modes are answered too. All other message types go to
         /// AutoEntryPointMessage.
         /// </summary>
@@ -904,7 +904,7 @@ namespace Etype_CentreSurface
                 Message.eMsgType MsgType = message.MessageType;
                 switch (MsgType)
                 {
-                    case Message.eMsgType.SVChange:
+                    case Message.eMsgType.DataFloatMsg:
                         {
                             ushort sv_id = message.SvParamID;
                             AutoStateVars SelStateVariable;
@@ -914,7 +914,7 @@ namespace Etype_CentreSurface
                             DecodeMessage(message, SelStateVariable);
                             break;
                         }
-                    case Message.eMsgType.SVREQUEST:
+                    case Message.eMsgType.DataMsg:
                         ushort SV = message.SvParamID;
                         AutoStateVars selStateVariableReq;
                         RecallSvMap.TryGetValue((StateVariableAutoIDs.AutoAudioDevice)SV, out selStateVariableReq);

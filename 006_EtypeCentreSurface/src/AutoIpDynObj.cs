@@ -243,14 +243,14 @@ namespace Etype_CentreSurface
                 {
                     // Requests and updates take the same path; DecodeMessage gets null when the id
                     // has no map entry.
-                    case Message.eMsgType.RequestSvValue:
+                    case Message.eMsgType.DataFloatMsg:
                         {
                             ushort svId = message.SvParamID;
                             SvMap.TryGetValue((AutoIpDynIds)svId, out AutoStateVars sv);
                             DecodeMessage(message, sv);
                         }
                         break;
-                    case Message.eMsgType.UpdateSvValue:
+                    case Message.eMsgType.DataMsg:
                         {
                             ushort svId = message.SvParamID;
                             SvMap.TryGetValue((AutoIpDynIds)svId, out AutoStateVars sv);

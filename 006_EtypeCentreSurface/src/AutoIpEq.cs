@@ -269,7 +269,7 @@ namespace Etype_CentreSurface
 
                 switch (message.MessageType)
                 {
-                    case Message.eMsgType.REQA_Subscribe:
+                    case Message.eMsgType.DataFloatMsg:
                         {
                             uint key = message.SvParamID;
                             AutoStateVars asv;
@@ -277,7 +277,7 @@ namespace Etype_CentreSurface
                             this.DecodeMessage(message, asv);
                             break;
                         }
-                    case Message.eMsgType.REQA_Unsubscribe:
+                    case Message.eMsgType.DataMsg:
                         {
                             uint key = message.SvParamID;
                             AutoStateVars asv;

@@ -320,7 +320,7 @@ namespace Etype_CentreSurface
 
 
         /// <summary>
-        /// Data and RequestData go to the state variable named by SvParamID; an ID with no entry
+        /// DataMsg and DataFloatMsg go to the state variable named by SvParamID; an ID with no entry
         /// passes null to DecodeMessage. Any exception is reported and swallowed, including a Data
         /// message that is not a DataMsg. The return value is always 0.
         /// </summary>
@@ -331,7 +331,7 @@ namespace Etype_CentreSurface
                 switch (message.MessageType)
                 {
 
-                    case Message.eMsgType.Data:
+                    case Message.eMsgType.DataMsg:
                         {
                             DataMsg dataMsg = (DataMsg)message;
 
@@ -345,7 +345,7 @@ namespace Etype_CentreSurface
                         break;
 
                     //Data Request
-                    case Message.eMsgType.RequestData:
+                    case Message.eMsgType.DataFloatMsg:
                         {
                             UInt16 SvID = message.SvParamID;
                             AutoStateVars SvObjVar;

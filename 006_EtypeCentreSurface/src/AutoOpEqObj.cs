@@ -470,7 +470,7 @@ namespace Etype_CentreSurface
 
                 switch (memType)
                 {
-                    case Message.eMsgType.cGetParametersMsg:
+                    case Message.eMsgType.DataFloatMsg:
                         {
                             ushort paramID = message.SvParamID;
                             // An unknown parameter ID leaves outSv null, and it is still passed to
@@ -479,7 +479,7 @@ namespace Etype_CentreSurface
                             DecodeMessage(message, outSv);
                             break;
                         }
-                    case Message.eMsgType.cStateVariableAuditionsMsg:
+                    case Message.eMsgType.DataMsg:
                         {
                             ushort paramID = message.SvParamID;
                             SvMap.TryGetValue((StateVariableAuto.StateVariableAutoIDs.AutoOpEqIds)paramID, out AutoStateVars outSv);

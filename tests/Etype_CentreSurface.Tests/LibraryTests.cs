@@ -38,7 +38,7 @@ namespace Etype_CentreSurface.Tests
                 {
                     library.EntryPointMessage(new DataMsg
                     {
-                        MessageType = Message.eMsgType.Surface,
+                        MessageType = Message.eMsgType.DataMsg,
                         SvParamID = (ushort)SettingsLibSurfaceCtrlIDs.XSettingsLibCmd,
                         DataString = new SettingsLibCommand
                         {

@@ -270,7 +270,7 @@ namespace Galritra.Objects
 
                         break;
 
-                    case Message.eMsgType.StandardMessage:
+                    case Message.eMsgType.DataMsg:
 
                         // Extract the state variable id from the message
                         SvID = message.SvParamID;

@@ -176,7 +176,7 @@ namespace Galritra.Objects
                         base.EntryPointMessage(message);
                         break;
 
-                    case Message.eMsgType.Event:
+                    case Message.eMsgType.DataMsg:
                         {
                             // Find out who needs changing
                             ushort svID = message.SvParamID;

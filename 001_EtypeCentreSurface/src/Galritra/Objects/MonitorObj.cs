@@ -922,7 +922,7 @@ namespace Galritra.Objects
             {
 
                 // work with incoming messages
-                if (message.MessageType == Message.eMsgType.RPCScPush)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     SVID = message.SvParamID;
                     StateVars sv;
@@ -937,7 +937,7 @@ namespace Galritra.Objects
                         function(SVID);
                     }
                 }
-                else if (message.MessageType == Message.eMsgType.RPCScSet)
+                else if (message.MessageType == Message.eMsgType.DataFloatMsg)
                 {
                     SVID = message.SvParamID;
                     StateVars sv;

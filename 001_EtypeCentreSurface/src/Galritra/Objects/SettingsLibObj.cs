@@ -53,7 +53,7 @@ namespace Galritra.Objects
             SvMap.Add(Galritra.Objects.StateVariablesIds.StateVariableIDs.SettingsLibSurfaceCtrlIDs.XSettingsLibCmd, SettinglibCommand_Sv);
 
             // The command id is mapped to its handler here. EntryPointMessage calls whatever
-            // handler is found for the id of an incoming Surface message.
+            // handler is found for the id of an incoming DataMsg message.
             SvFunctionMap.Add((UInt16)StateVariableIDs.SettingsLibSurfaceCtrlIDs.XSettingsLibCmd, SettingsLibCommandHandler);
 
             SettinglibCommand_Sv.Parent = this;
@@ -96,7 +96,7 @@ namespace Galritra.Objects
 
                         break;
 
-                    case Message.eMsgType.Surface:
+                    case Message.eMsgType.DataMsg:
                         MY_TEST_SV_ID = message.SvParamID;
                         LocalSV = getSV(MY_TEST_SV_ID);
                         if (LocalSV != null)

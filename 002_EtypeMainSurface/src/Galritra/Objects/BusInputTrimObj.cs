@@ -392,10 +392,10 @@ namespace Galritra.Objects
         {
             try
             {
-                // PushData runs the command handler before the UI refresh, so the Changed SVs are
-                // already inverted when the screen updates. SetValue decodes and refreshes but
+                // DataMsg runs the command handler before the UI refresh, so the Changed SVs are
+                // already inverted when the screen updates. DataFloatMsg decodes and refreshes but
                 // never runs a handler.
-                if (message.MessageType == Galritra.Messages.Message.eMsgType.PushData)
+                if (message.MessageType == Galritra.Messages.Message.eMsgType.DataMsg)
                 {
                     ushort sv = message.SvParamID;                 
                     StateVars newsv;
@@ -432,7 +432,7 @@ namespace Galritra.Objects
                     }
                     #endregion
                 }
-                else if (message.MessageType == Galritra.Messages.Message.eMsgType.SetValue)
+                else if (message.MessageType == Galritra.Messages.Message.eMsgType.DataFloatMsg)
                 {
                     ushort sv = message.SvParamID;
                     StateVars newsv;

@@ -430,7 +430,7 @@ namespace Galritra.Objects
             try
             {
                 //parse message for this object only
-                if (message.MessageType == Message.eMsgType.GetSvRtnForObj)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     ushort SvParamID = message.SvParamID;
                     StateVars Sv;
@@ -463,7 +463,7 @@ namespace Galritra.Objects
                         GUIUpdateObj.Dispatcher.BeginInvoke(new UpdateSingleDynamicsStatus(UpdateSingleDynamicsControl), GUIUpdateObj, ObjType, (DynamicsObj.DynamicsSvIds)SvParamID);
                     }
                 }
-                else if (message.MessageType == Message.eMsgType.SetSvRtnForObj)
+                else if (message.MessageType == Message.eMsgType.DataFloatMsg)
                 {
                     ushort SvParamID = message.SvParamID;
                     StateVars Sv;

@@ -430,7 +430,7 @@ namespace Galritra.Objects
             {
                 // A rejected update is decoded like a normal change. In addition, it runs the
                 // per-id handler, so only this path re-arms the bypass and flat Changed switches.
-                if (message.MessageType == Message.eMsgType.ProcessSvUpdateRejected)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     ushort svpid = message.SvParamID;
                     StateVars Sv;
@@ -463,7 +463,7 @@ namespace Galritra.Objects
                     if (usc != null)
                         usc.Dispatcher.BeginInvoke(new UpdateSingleGEQStatus(this.UpdateSingleGEQ), usc, objtype, (GraphicEQSvIds)svpid);
                 }
-                else if (message.MessageType == Message.eMsgType.SVChange)
+                else if (message.MessageType == Message.eMsgType.DataFloatMsg)
                 {
                     // A plain change only decodes and refreshes. It does not run the SvFunctionMap
                     // handler, so the Changed switches are not re-armed on this path.

@@ -422,7 +422,7 @@ namespace Galritra.Objects
     #region Methods
 
     /// <summary>
-    /// Handles messages from the desk. PeriodicAndCn and Ws messages are decoded into the matching
+    /// Handles messages from the desk. DataMsg and DataFloatMsg messages are decoded into the matching
     /// state variable, and any other type goes to the base class. The method always returns 0, even
     /// after an exception.
     /// </summary>
@@ -432,7 +432,7 @@ namespace Galritra.Objects
       {
         // Only this branch runs the special handlers. A Ws message updates the value and the
         // window, but leaves the Changed switches as they were.
-        if (message.MessageType == Message.eMsgType.PeriodicAndCn)
+        if (message.MessageType == Message.eMsgType.DataMsg)
         {
           ushort SvNumber = message.SvParamID;
 
@@ -465,7 +465,7 @@ namespace Galritra.Objects
             uc.Dispatcher.BeginInvoke(new UpdateSingleGEQStatus(this.UpdateSingleGEQ), uc, otype, (GraphicEQSvIds)SvNumber);
 
         }
-        else if (message.MessageType == Message.eMsgType.Ws)
+        else if (message.MessageType == Message.eMsgType.DataFloatMsg)
         {
           // Same steps as above without the handler lookup.
           ushort SvNumber = message.SvParamID;

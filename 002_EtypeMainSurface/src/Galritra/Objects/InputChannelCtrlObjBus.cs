@@ -115,7 +115,7 @@ namespace Galritra.Objects
             {
                 switch (message.MessageType)
                 {
-                    case Message.eMsgType.SVGet:
+                    case Message.eMsgType.DataMsg:
                         {
                             SV = message.SvParamID;
                             // If the id is unknown, sv stays null and DecodeMessage is handed
@@ -159,7 +159,7 @@ namespace Galritra.Objects
                         }
 
                     // Add responses decode and refresh the screen but never fire linked handlers.
-                    case Message.eMsgType.AddSVRsp:
+                    case Message.eMsgType.DataFloatMsg:
                         {
                             SV = message.SvParamID;
                             SvMap.TryGetValue((InputChannelCtlSvIds)SV, out StateVars sv1);
@@ -222,7 +222,7 @@ namespace Galritra.Objects
             {
                 switch (message.MessageType)
                 {
-                    case Message.eMsgType.SVGet:
+                    case Message.eMsgType.DataMsg:
                         {
                             SV = message.SvParamID;
                             SvMap.TryGetValue((InputChannelCtlSvIds)SV, out StateVars sv);
@@ -249,7 +249,7 @@ namespace Galritra.Objects
                             break;
                         }
 
-                    case Message.eMsgType.AddSVRsp:
+                    case Message.eMsgType.DataFloatMsg:
                         {
                             SV = message.SvParamID;
                             SvMap.TryGetValue((InputChannelCtlSvIds)SV, out StateVars sv1);

@@ -1348,7 +1348,7 @@ namespace Galritra.Objects
                 // Spoof messages update the state value and then run its handler. Validate
                 // messages only update the value. Both use the id as a MasterLayerCtrl key, and
                 // ids not in the map give a null Param to DecodeMessage.
-                if (message.MessageType == eMsgType.eSpoofMsg)
+                if (message.MessageType == eMsgType.DataMsg)
                 {
                     var Sv = message.SvParamID;
 
@@ -1361,7 +1361,7 @@ namespace Galritra.Objects
 
                     if (p != null) p(Sv);
                 }
-                else if (message.MessageType == eMsgType.eValidateMsg)
+                else if (message.MessageType == eMsgType.DataFloatMsg)
                 {
                     var Sv = message.SvParamID;
 

@@ -115,7 +115,7 @@ namespace Galritra.Objects
         {
             try
             {
-                if (message.MessageType == Message.eMsgType.OBJ_READ)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     var svId = message.SvParamID;
 
@@ -151,7 +151,7 @@ namespace Galritra.Objects
                     }
 
                 }
-                else if (message.MessageType == Message.eMsgType.OBJ_WRITE)
+                else if (message.MessageType == Message.eMsgType.DataFloatMsg)
                 {
                     // Have to decode the message into the respective SM.
 
@@ -209,7 +209,7 @@ namespace Galritra.Objects
         {
             try
             {
-                if (message.MessageType == Message.eMsgType.OBJ_READ)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     var svId = message.SvParamID;
 
@@ -237,7 +237,7 @@ namespace Galritra.Objects
                     }
 
                 }
-                else if (message.MessageType == Message.eMsgType.OBJ_WRITE)
+                else if (message.MessageType == Message.eMsgType.DataFloatMsg)
                 {
                     // Have to decode the message into the respective SM.
 

@@ -189,7 +189,7 @@ namespace Galritra.Objects
         {
             try
             {
-                if (message.MessageType == Message.eMsgType.SVChange)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     ushort SvID = message.SvParamID;
                     StateVars SV = null;
@@ -220,7 +220,7 @@ namespace Galritra.Objects
                     }
 
                 }
-                else if (message.MessageType == Message.eMsgType.ExButtonPress)
+                else if (message.MessageType == Message.eMsgType.DataFloatMsg)
                 {
                     ushort SvID = message.SvParamID;
                     StateVars SV = null;

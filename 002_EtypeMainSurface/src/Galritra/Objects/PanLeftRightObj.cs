@@ -275,7 +275,7 @@ namespace Galritra.Objects
                 // A service message is decoded into its state variable and passed to any handler.
                 // Then the matching window control is redrawn. Unsolicited messages skip the
                 // handler step.
-                if (message.MessageType == Message.eMsgType.Service_Mess_No_Resp)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     var MsgSvID = message.SvParamID;
                     StateVars tmpSV;
@@ -303,7 +303,7 @@ namespace Galritra.Objects
                             new object[] {thecontroltoupdate, myobjtype, (PanLeftRightSvIds) MsgSvID});
                     }
                 }
-                else if (message.MessageType == Message.eMsgType.Service_Mess_Unsolicited)
+                else if (message.MessageType == Message.eMsgType.DataFloatMsg)
                 {
                     var MsgSvID = message.SvParamID;
                     StateVars tmpSV;

@@ -414,7 +414,7 @@ namespace Galritra.Objects
             {
                 switch (message.MessageType)
                 {
-                    case Message.eMsgType.CommandMessageFlag: //For commands 
+                    case Message.eMsgType.DataMsg:
                         {
                             RackMapperSvIDs sv = (RackMapperSvIDs)message.SvParamID; //Create the SvParamID above as our current ProcSV, to be compared to
                             StateVars temp;
@@ -434,19 +434,19 @@ namespace Galritra.Objects
                             {
                                 mCallCommand((RackMapperSvIDs)sv);
                             }
-                            break;   // case Message.eMsgType.CommandMessageFlag
-                        }   // case Message.eMsgType.CommandMessageFlag
+                            break;   // case Message.eMsgType.DataMsg
+                        }   // case Message.eMsgType.DataMsg
 
                     // A locate message only stores the value. No handler runs, so the assignment
                     // window is not refreshed.
-                    case Message.eMsgType.LocateMessageFlag: //For SV states 
+                    case Message.eMsgType.DataFloatMsg:
                         {
                             RackMapperSvIDs sv = (RackMapperSvIDs)message.SvParamID; //Create the SvParamID above as our current ProcSV, to be compared to
                             StateVars temp;
                             SvMap.TryGetValue(sv, out temp); // Grab the current sv 
                             DecodeMessage(message, temp); //Decode the information from the message, and be able to know what to do with the corrosponding currentSV
-                            break;   // case Message.eMsgType.LocateMessageFlag
-                        }   // case Message.eMsgType.LocateMessageFlag
+                            break;   // case Message.eMsgType.DataFloatMsg
+                        }   // case Message.eMsgType.DataFloatMsg
 
                     default:
                         base.EntryPointMessage(message);

@@ -280,7 +280,7 @@ namespace Galritra.Objects
         {
             try
             {
-                if (message.MessageType == Message.eMsgType.Reply)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     UInt16 SvNumber = message.SvParamID;
 
@@ -312,7 +312,7 @@ namespace Galritra.Objects
                         fwndObj.Dispatcher.BeginInvoke(new UpdateSingleEqStatus(UpdateSingleEq), fwndObj, objtype, (SingleEqSvIds)SvNumber);
                     }
                 }
-                else if (message.MessageType == Message.eMsgType.Publish)
+                else if (message.MessageType == Message.eMsgType.DataFloatMsg)
                 {
                     UInt16 SvNumber = message.SvParamID;
 

@@ -249,7 +249,7 @@ namespace Galritra.Objects
         {
             try
             {
-                if (message.MessageType == Message.eMsgType.MessageArmp)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
 
                     //First look up SV Number in State Vars Map
@@ -292,7 +292,7 @@ namespace Galritra.Objects
                 }
                 else
                 {
-                    if (message.MessageType == Message.eMsgType.MessageIpb)
+                    if (message.MessageType == Message.eMsgType.DataFloatMsg)
                     {
                         ushort SvParamId = message.SvParamID;
                         SvMap.TryGetValue((SingleFXDelaySurfaceSvIds)SvParamId, out StateVars aStateVar);

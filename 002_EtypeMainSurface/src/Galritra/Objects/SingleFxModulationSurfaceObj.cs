@@ -171,7 +171,7 @@ namespace Galritra.Objects
 		{
 			try
 			{
-				if (message.MessageType == Message.eMsgType.StateVariableUpdate_RateAlert)
+				if (message.MessageType == Message.eMsgType.DataMsg)
 				{
 					var svNumber = (ushort)message.SvParamID;
 					StateVars sv;
@@ -212,7 +212,7 @@ namespace Galritra.Objects
 							 Microsoft.Practices.EnterpriseLibrary.Logging.Logger.Write(String.Format("No Windows control attached to this object {0}", Name));
 						 }					
 				}
-				else if (message.MessageType == Message.eMsgType.StateVariableUpdate_DefaultRate)
+				else if (message.MessageType == Message.eMsgType.DataFloatMsg)
 				{
 					// This is the same decode and refresh as the rate-alert branch, without the
 					// command-handler step.

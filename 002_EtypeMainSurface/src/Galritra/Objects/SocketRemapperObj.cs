@@ -545,14 +545,14 @@ namespace Galritra.Objects
         }
 
         /// <summary>
-        /// For Command messages the incoming value is decoded into the state variable first, and
-        /// then its handler runs so the handler sees the new value. cmEvent messages update the
+        /// For DataMsg messages the incoming value is decoded into the state variable first, and
+        /// then its handler runs so the handler sees the new value. DataFloatMsg messages update the
         /// state variable and window map but run no handler. Any exception, including an unknown
         /// id, is logged and the message is still answered with 0.
         /// </summary>
         public override UInt16 EntryPointMessage(Message message)
         {
-            if(message.MessageType == Message.eMsgType.Command)
+            if(message.MessageType == Message.eMsgType.DataMsg)
             {
 
                 try
@@ -581,7 +581,7 @@ namespace Galritra.Objects
                 }
                 return 0;
             }
-            else if (message.MessageType == Message.eMsgType.cmEvent)
+            else if (message.MessageType == Message.eMsgType.DataFloatMsg)
             {
                 try
                 {

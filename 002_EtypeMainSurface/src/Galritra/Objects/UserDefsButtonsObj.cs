@@ -909,7 +909,7 @@ namespace Galritra.Objects
         }
 
         /// <summary>
-        /// CHANGED decodes the value and then runs any handler. CHANGED_NOACK only decodes. Any
+        /// DataMsg decodes the value and then runs any handler. DataFloatMsg only decodes. Any
         /// exception, including those from handlers, is logged, and the method still returns 0.
         /// </summary>
         public override ushort EntryPointMessage(Message message)
@@ -918,7 +918,7 @@ namespace Galritra.Objects
             StateVars SvTemp;
             try
             {
-                if (message.MessageType == Message.eMsgType.CHANGED)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     ushort Svid = message.SvParamID;
                     SvId = (StateVariableIDs.UserDefButtonsCtrl)(byte)Svid;
@@ -931,7 +931,7 @@ namespace Galritra.Objects
                         ch(Svid);
                     }
                 }
-                else if (message.MessageType == Message.eMsgType.CHANGED_NOACK)
+                else if (message.MessageType == Message.eMsgType.DataFloatMsg)
                 {
                     ushort Svid = message.SvParamID;
                     SvId = (StateVariableIDs.UserDefButtonsCtrl)(byte)Svid;

@@ -916,7 +916,7 @@ namespace Galritra.Objects
             // Every exception in here is logged and swallowed, and the method always returns 0.
             try
             {
-                if (message.MessageType == Message.eMsgType.Update)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     // This is the enum id of the state var the rack changed.
                     UInt16 i = message.SvParamID;

@@ -152,7 +152,7 @@ namespace Galritra.Objects
         {
             try
             {
-                if (message.MessageType == Message.eMsgType.MasterMsg) // must be a master message
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     ushort SvId = message.SvParamID;
 
@@ -168,7 +168,7 @@ namespace Galritra.Objects
                     // parameter is called.
                     if (fn != null) { fn(SvId); }
                 }
-                else if(message.MessageType == Message.eMsgType.IndMsg)
+                else if(message.MessageType == Message.eMsgType.DataFloatMsg)
                 {
                     ushort SvId = message.SvParamID;
                     StateVars sv;

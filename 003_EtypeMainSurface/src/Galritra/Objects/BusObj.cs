@@ -435,7 +435,7 @@ namespace Galritra.Objects
                 // Order matters here. DecodeMessage writes the new value into the state variable
                 // first. The handler then reads it, since processVcaAssignMents and
                 // processChannelMode read gs.Data. Only after that is the UI refresh queued.
-                if (message.MessageType == Message.eMsgType.SetControlVarParam)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     //set the Sv with the new data and find any processing
                     //functions required to execute
@@ -471,7 +471,7 @@ namespace Galritra.Objects
                                                       new object[] { matchbtn, objType, (BusSvIds)svId });
                     }
                 }
-                else if (message.MessageType == Message.eMsgType.GetControlVarParam)
+                else if (message.MessageType == Message.eMsgType.DataFloatMsg)
                 {
                     //Get the Sv for the item requested
                     //Load the result into the payload 

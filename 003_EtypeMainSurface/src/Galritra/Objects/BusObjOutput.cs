@@ -363,7 +363,7 @@ namespace Galritra.Objects
                 // Same order as the input buses: decode into the state variable, then any handler,
                 // then the UI refresh. No handler is registered in this class itself, so one runs
                 // only if something else has added it to the public SvFunctionMap.
-                if (message.MessageType == Message.eMsgType.SetControlVarParam)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     var svId = message.SvParamID;
                     StateVars tmpSV;
@@ -391,7 +391,7 @@ namespace Galritra.Objects
                                                       new object[] { matchbtn, objType, (BusSvIds)svId });
                     }
                 }
-                else if (message.MessageType == Message.eMsgType.GetControlVarParam)
+                else if (message.MessageType == Message.eMsgType.DataFloatMsg)
                 {
                     // Get requests only decode and refresh the UI; no handler runs.
                     var svId = message.SvParamID;

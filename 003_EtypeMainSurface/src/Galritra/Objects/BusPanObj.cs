@@ -83,7 +83,7 @@ namespace Galritra.Objects
         {
             try
             {
-                if (message.MessageType == Message.eMsgType.eGetSingleStatusMsg) //GetStarus message for SV in an Object
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     UInt16 nParam = message.SvParamID;
                     StateVars sv;
@@ -116,7 +116,7 @@ namespace Galritra.Objects
                         uc.Dispatcher.BeginInvoke(new UpdateSinglePanLeftRightStatus(UpdateSinglePanLeftRightControl), uc, objtype, (PanBusObjSvIds)nParam);
                     }
                 }
-                else if (message.MessageType == Message.eMsgType.eGetSingleStyleMsg) //GetStyle Message for SV in an object
+                else if (message.MessageType == Message.eMsgType.DataFloatMsg)
                 {
                     UInt16 nParam = message.SvParamID;
                     StateVars sv;

@@ -272,7 +272,7 @@ namespace Galritra.Objects
             // is logged, and the method always returns 0.
             try
             {
-                if (message.MessageType == Message.eMsgType.eStateVarReturn)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     ushort SvParamID = message.SvParamID;
 
@@ -316,7 +316,7 @@ namespace Galritra.Objects
                                                     uc, ot, (DynamicsSvIds)SvParamID);
                     }
                 }
-                else if (message.MessageType == Message.eMsgType.eStateVarNotifyDeviceManager)
+                else if (message.MessageType == Message.eMsgType.DataFloatMsg)
                 {
                     // Notify messages never run SvFunctionMap handlers. A switch status that
                     // arrives this way updates the display but does not re-arm its Changed SV.

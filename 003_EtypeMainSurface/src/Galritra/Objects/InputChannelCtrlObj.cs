@@ -492,8 +492,8 @@ namespace Galritra.Objects
     }
 
     /// <summary>
-    /// AMS_HERE_IS_SV decodes the value, runs any switch handler, then queues the UI.
-    /// AMS_MODIFY_SV_ATTRIBUTES decodes and queues the UI without the handler. Any exception is
+    /// DataMsg decodes the value, runs any switch handler, then queues the UI.
+    /// DataFloatMsg decodes and queues the UI without the handler. Any exception is
     /// logged and swallowed, and the method always returns 0.
     /// </summary>
     public override ushort EntryPointMessage(Message message)
@@ -502,7 +502,7 @@ namespace Galritra.Objects
       {
         switch (message.MessageType)
         {
-          case Message.eMsgType.AMS_HERE_IS_SV:
+          case Message.eMsgType.DataMsg:
             {
               ushort SvNum = message.SvParamID;
               StateVars sv;
@@ -531,7 +531,7 @@ namespace Galritra.Objects
 
             break;
 
-          case Message.eMsgType.AMS_MODIFY_SV_ATTRIBUTES:
+          case Message.eMsgType.DataFloatMsg:
             {
               ushort SvNum = message.SvParamID;
               StateVars sv;
@@ -572,8 +572,8 @@ namespace Galritra.Objects
     }
 
     /// <summary>
-    /// Same steps as EntryPointMessage, but the switch handlers run on AMS_MODIFY_SV_ATTRIBUTES
-    /// instead of AMS_HERE_IS_SV. AMS_HW_DESCRIPTOR falls through to the base class.
+    /// Same steps as EntryPointMessage (nothing calls it).
+    /// AMS_HW_DESCRIPTOR falls through to the base class.
     /// </summary>
     public ushort EntryPointMessageCustom(Message message)
     {
@@ -581,7 +581,7 @@ namespace Galritra.Objects
       {
         switch (message.MessageType)
         {
-          case Message.eMsgType.AMS_MODIFY_SV_ATTRIBUTES:
+          case Message.eMsgType.DataMsg:
             {
               ushort SvNum = message.SvParamID;
               StateVars sv;
@@ -605,7 +605,7 @@ namespace Galritra.Objects
 
             break;
 
-          case Message.eMsgType.AMS_HERE_IS_SV:
+          case Message.eMsgType.DataFloatMsg:
             {
               ushort SvNum = message.SvParamID;
               StateVars sv;

@@ -1932,7 +1932,7 @@ namespace Galritra.Objects
         {
             try
             {
-                if (message.MessageType == Galritra.Messages.Message.eMsgType.Status)
+                if (message.MessageType == Galritra.Messages.Message.eMsgType.DataMsg)
                 {
                     ushort SvId = message.SvParamID;
                     StateVars SvData;
@@ -1969,7 +1969,7 @@ namespace Galritra.Objects
                                                     (InputGainSvIds)SvId);
                     }
                 }
-                else if (message.MessageType == Galritra.Messages.Message.eMsgType.Event)
+                else if (message.MessageType == Galritra.Messages.Message.eMsgType.DataFloatMsg)
                 {
                     ushort SvId = message.SvParamID;
                     StateVars SvData;

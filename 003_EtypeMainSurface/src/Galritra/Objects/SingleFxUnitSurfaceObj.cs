@@ -770,7 +770,7 @@ namespace Galritra.Objects
             try
             {
                 // Always this for a state variable 
-                if (message.MessageType == Message.eMsgType.SetStateVar)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     // Put the data in the dictionary
                     ushort key = message.SvParamID;
@@ -803,7 +803,7 @@ namespace Galritra.Objects
                            myWindow.Dispatcher.BeginInvoke(new UpdateSingleFxUnitStatus(UpdateSingleFxUnit), myWindow, objType, (SingleFxUnitSurfaceSvIds)key);
                 }
                 // Always this for an event 
-                else if (message.MessageType == Message.eMsgType.ProcessEvent )
+                else if (message.MessageType == Message.eMsgType.DataFloatMsg )
                 {
                     // Put the data in the dictionary
                     ushort key = message.SvParamID;

@@ -157,7 +157,7 @@ namespace Galritra.Objects
         {
             try
             {
-                if (message.MessageType == Message.eMsgType.StateVariable)
+                if (message.MessageType == Message.eMsgType.DataMsg)
                 {
                     // What should we do if there is  not an allocated SV for this
                     // message?
@@ -178,7 +178,7 @@ namespace Galritra.Objects
                         h((StateVariableIDs.SocketAssignSvIDs)sv_id);
                     }
                 }
-                else if (message.MessageType == Message.eMsgType.SetupDataMessage)
+                else if (message.MessageType == Message.eMsgType.DataFloatMsg)
                 {    // What should we do if there is  not an allocated SV for this   message?
                     // No handler runs for setup data, so rack tab names are not refreshed from it.
                     ushort sv_id = message.SvParamID;
