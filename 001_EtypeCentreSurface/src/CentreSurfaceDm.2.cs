@@ -38,6 +38,7 @@ namespace Etype_CentreSurface
         private CentreSurfaceDm(CentreSurfaceDm dm)
             : base(dm)
         {
+            centreScreenStatus = CentreTouchScreenStatus.SingletonInstance;
             // Assigned before any initialisation call, so the instance is already in place while
             // the calls below run.
             instance = this;

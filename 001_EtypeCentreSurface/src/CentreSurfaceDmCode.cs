@@ -134,16 +134,13 @@ namespace Etype_CentreSurface
             // These two clear-all controls are single values for the whole surface, not per-slot
             // values like the banks around them. Only the suffix 1 appears, and no second slot is
             // registered.
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaCLEAR_AllControl, VcaCLEAR_AllSv1);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.MuteCLEAR_AllControl, MuteCLEAR_AllSv1);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCACLEAR_ALL, VcaCLEAR_AllSv1);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.MuteCLEAR_ALL, MuteCLEAR_AllSv1);
             // The setup and automation mode buttons are registered here. Each of them also gets
             // its own handler further down.
             SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetupMode, VcaSetupMode);
-            // These ids carry a Dca prefix but point to the delay-group state values
-            // DelayGroupCLEAR_ALL and DelayGroupSetupMode, not to any VCA value. Use the state
-            // value name to see which bank an id belongs to.
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DcaCLEAR_ALL_FLAG, DelayGroupCLEAR_ALL);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DcaSetupMode, DelayGroupSetupMode);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DelayGroupCLEAR_ALL, DelayGroupCLEAR_ALL);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DelayGroupSetupMode, DelayGroupSetupMode);
             // The preview and default automation buttons are two separate state values with
             // separate handlers. Any choice between the two modes is made in those handlers, not
             // in this map.
@@ -233,7 +230,7 @@ namespace Etype_CentreSurface
             svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.VcaSetupMode] = VcaSetup_Function;
             svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.AutoMationPreviewMode] = AutoMationPreviewMode_Function;
             svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.AutoMationDefaultMode] = AutoMationDefaultMode_Function;
-            svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.DcaSetupMode] = DelayGroupSetup_Function;
+            svFunctionMap[StateVariableIDs.CentreSurfaceDeviceIDs.DelayGroupSetupMode] = DelayGroupSetup_Function;
 
             // One handler serves all sixteen delay-group block slots. Anything specific to a slot
             // must therefore come from the call itself, not from the key it was registered under.

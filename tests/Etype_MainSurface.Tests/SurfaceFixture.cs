@@ -2,6 +2,10 @@ using System;
 using System.Collections.Generic;
 using Galritra;
 using Galritra.Objects;
+using Xunit;
+
+// The device managers share static state (BusNamesArr, the console sizes): one test class at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Etype_MainSurface.Tests
 {

@@ -382,6 +382,8 @@ namespace Etype_MainSurface
             // The name SVs run one per output channel, as MapIndexName does.
             int channel = SvID - StateVariableIDs.SurfaceDeviceIDs.BusA_LeftBusName;
             UpdateCustomBusRowNmes(left, index, name, channel + MaxMixChannels, channel);
+            // The open pop-outs re-read BusNamesArr (ProcessBusName_Function has stored the name).
+            MyMultiChannelWindow.BusNameUpdated = true;
         }
 
         private void UpdateSingleBusControlMode(StateVariableIDs.SurfaceDeviceIDs SvID)

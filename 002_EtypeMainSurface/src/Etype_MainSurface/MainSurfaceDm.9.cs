@@ -190,6 +190,15 @@ namespace Etype_MainSurface
 
 			SvMap.TryGetValue(SvID, out sv);
 
+			// BusNamesArr runs as the output strips do: the mixes (from BusLMix_LeftBusName), then
+			// the buses, whose names the same strips take from MapIndexName (from BusA_LeftBusName).
+			int bus = SvID - StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.BusA_LeftBusName;
+			int mix = SvID - StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.BusLMix_LeftBusName;
+			if (bus < BaseObject.MaxOutputChannels)
+				BusNamesArr[BaseObject.MaxMixChannels + bus] = ((StateVarsString)sv).Data;
+			else if (mix >= 0 && mix < BaseObject.MaxMixChannels)
+				BusNamesArr[mix] = ((StateVarsString)sv).Data;
+
 			//now find the item in the surface.
 			object obj1;
 			WindObjMap.TryGetValue(SvID, out obj1);

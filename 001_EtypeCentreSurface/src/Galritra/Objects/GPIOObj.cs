@@ -164,14 +164,14 @@ namespace Galritra.Objects{
             // The list index runs 0 to 7 for GPO1 to GPO8 in this order, so callers can pick a
             // pulse by output number minus one; reordering these lines breaks that mapping.
             GPIOPulses = new List<GPIOpulse>();
-            GPIOPulses.Add(new GPIOpulse(BaseObject.HardwareEventIds.GPO1_GPIO, dm));
-            GPIOPulses.Add(new GPIOpulse(BaseObject.HardwareEventIds.GPO2_GPIO, dm));
-            GPIOPulses.Add(new GPIOpulse(BaseObject.HardwareEventIds.GPO3_GPIO, dm));
-            GPIOPulses.Add(new GPIOpulse(BaseObject.HardwareEventIds.GPO4_GPIO, dm));
-            GPIOPulses.Add(new GPIOpulse(BaseObject.HardwareEventIds.GPO5_GPIO, dm));
-            GPIOPulses.Add(new GPIOpulse(BaseObject.HardwareEventIds.GPO6_GPIO, dm));
-            GPIOPulses.Add(new GPIOpulse(BaseObject.HardwareEventIds.GPO7_GPIO, dm));
-            GPIOPulses.Add(new GPIOpulse(BaseObject.HardwareEventIds.GPO8_GPIO, dm));
+            GPIOPulses.Add(new GPIOpulse(BaseObject.HardwareEventIds.Hardware_GPO1_SW, dm));
+            GPIOPulses.Add(new GPIOpulse(BaseObject.HardwareEventIds.Hardware_GPO2_SW, dm));
+            GPIOPulses.Add(new GPIOpulse(BaseObject.HardwareEventIds.Hardware_GPO3_SW, dm));
+            GPIOPulses.Add(new GPIOpulse(BaseObject.HardwareEventIds.Hardware_GPO4_SW, dm));
+            GPIOPulses.Add(new GPIOpulse(BaseObject.HardwareEventIds.Hardware_GPO5_SW, dm));
+            GPIOPulses.Add(new GPIOpulse(BaseObject.HardwareEventIds.Hardware_GPO6_SW, dm));
+            GPIOPulses.Add(new GPIOpulse(BaseObject.HardwareEventIds.Hardware_GPO7_SW, dm));
+            GPIOPulses.Add(new GPIOpulse(BaseObject.HardwareEventIds.Hardware_GPO8_SW, dm));
            
             // Driver slot 2 on every switch is bound to the GPIO hardware reference of the same
             // number; the AddAssignment calls in AudioRackRunnin also pass 2, tying those
@@ -265,23 +265,23 @@ namespace Galritra.Objects{
             var hev_map = ((SurfaceDevice)MyDeviceManager).HardwareEventMap;
 
            
-            hev_map.Add(BaseObject.HardwareEventIds.GPI_1_GPIO, "GPI1");
-            hev_map.Add(BaseObject.HardwareEventIds.GPI_2_GPIO, "GPI2");
-            hev_map.Add(BaseObject.HardwareEventIds.GPI_3_GPIO, "GPI3");
-            hev_map.Add(BaseObject.HardwareEventIds.GPI_4_GPIO, "GPI4");
-            hev_map.Add(BaseObject.HardwareEventIds.GPI_5_GPIO, "GPI5");
-            hev_map.Add(BaseObject.HardwareEventIds.GPI_6_GPIO, "GPI6");
-            hev_map.Add(BaseObject.HardwareEventIds.GPI_7_GPIO, "GPI7");
-            hev_map.Add(BaseObject.HardwareEventIds.GPI_8_GPIO, "GPI8");
+            hev_map.Add(BaseObject.HardwareEventIds.Hardware_GPI1_SW, "GPI1");
+            hev_map.Add(BaseObject.HardwareEventIds.Hardware_GPI2_SW, "GPI2");
+            hev_map.Add(BaseObject.HardwareEventIds.Hardware_GPI3_SW, "GPI3");
+            hev_map.Add(BaseObject.HardwareEventIds.Hardware_GPI4_SW, "GPI4");
+            hev_map.Add(BaseObject.HardwareEventIds.Hardware_GPI5_SW, "GPI5");
+            hev_map.Add(BaseObject.HardwareEventIds.Hardware_GPI6_SW, "GPI6");
+            hev_map.Add(BaseObject.HardwareEventIds.Hardware_GPI7_SW, "GPI7");
+            hev_map.Add(BaseObject.HardwareEventIds.Hardware_GPI8_SW, "GPI8");
 
-            hev_map.Add(BaseObject.HardwareEventIds.GPO1_GPIO, "GPO1");
-            hev_map.Add(BaseObject.HardwareEventIds.GPO2_GPIO, "GPO2");
-            hev_map.Add(BaseObject.HardwareEventIds.GPO3_GPIO, "GPO3");
-            hev_map.Add(BaseObject.HardwareEventIds.GPO4_GPIO, "GPO4");
-            hev_map.Add(BaseObject.HardwareEventIds.GPO5_GPIO, "GPO5");
-            hev_map.Add(BaseObject.HardwareEventIds.GPO6_GPIO, "GPO6");
-            hev_map.Add(BaseObject.HardwareEventIds.GPO7_GPIO, "GPO7");
-            hev_map.Add(BaseObject.HardwareEventIds.GPO8_GPIO, "GPO8");
+            hev_map.Add(BaseObject.HardwareEventIds.Hardware_GPO1_SW, "GPO1");
+            hev_map.Add(BaseObject.HardwareEventIds.Hardware_GPO2_SW, "GPO2");
+            hev_map.Add(BaseObject.HardwareEventIds.Hardware_GPO3_SW, "GPO3");
+            hev_map.Add(BaseObject.HardwareEventIds.Hardware_GPO4_SW, "GPO4");
+            hev_map.Add(BaseObject.HardwareEventIds.Hardware_GPO5_SW, "GPO5");
+            hev_map.Add(BaseObject.HardwareEventIds.Hardware_GPO6_SW, "GPO6");
+            hev_map.Add(BaseObject.HardwareEventIds.Hardware_GPO7_SW, "GPO7");
+            hev_map.Add(BaseObject.HardwareEventIds.Hardware_GPO8_SW, "GPO8");
 
 
         }
