@@ -557,29 +557,10 @@ namespace Etype_MainSurface
                 #region InfoBars
                 // The info bars wait off screen; Display/Hide...PopOutgroup move them. The fader
                 // data pop-ups sit above the faders and show while enabled.
-                BusBarMultiInfo = new MultiBusInfoBar(this);
-                BusBarMultiInfo.Left = MyMultiChannelWindow.Left;
-                BusBarMultiInfo.Top = Galritra.MainScreen.OffScreenPositionTop;
-                BusBarMultiInfo.Show();
-                BusBarMultiInfo.Topmost = true;
-
-                VcaInfoBar = new InformationBar();
-                VcaInfoBar.Left = MyMultiChannelWindow.Left;
-                VcaInfoBar.Top = Galritra.MainScreen.OffScreenPositionTop;
-                VcaInfoBar.Show();
-                VcaInfoBar.Topmost = true;
-
-                BusInfoBar = new InformationBar();
-                BusInfoBar.Left = MyMultiChannelWindow.Left;
-                BusInfoBar.Top = Galritra.MainScreen.OffScreenPositionTop;
-                BusInfoBar.Show();
-                BusInfoBar.Topmost = true;
-
-                FaderDataPopupInfo = new DataPopupInfoBar();
-                FaderDataPopupInfo.Left = MyMultiChannelWindow.Left;
-                FaderDataPopupInfo.Top = Galritra.MainScreen.VcaInfoBarPositionTop;
-                FaderDataPopupInfo.Show();
-                FaderDataPopupInfo.Topmost = true;
+                BusBarMultiInfo = ShowInfoBar(new MultiBusInfoBar(this), Galritra.MainScreen.OffScreenPositionTop);
+                VcaInfoBar = ShowInfoBar(new InformationBar(), Galritra.MainScreen.OffScreenPositionTop);
+                BusInfoBar = ShowInfoBar(new InformationBar(), Galritra.MainScreen.OffScreenPositionTop);
+                FaderDataPopupInfo = ShowInfoBar(new DataPopupInfoBar(), Galritra.MainScreen.VcaInfoBarPositionTop);
                 #endregion
 
                 #region BusPanController Object
@@ -1009,6 +990,18 @@ namespace Etype_MainSurface
 String.Format(ex.ToString()), MelriRa.Properties.ClassSettings.Default.ProcessName);
                 BaseObject.dumpStack();
             }
+        }
+
+        /// <summary>
+        /// Shows an info bar at the multi-channel window's left edge and the given height, on top.
+        /// </summary>
+        private T ShowInfoBar<T>(T bar, double top) where T : System.Windows.Window
+        {
+            bar.Left = MyMultiChannelWindow.Left;
+            bar.Top = top;
+            bar.Show();
+            bar.Topmost = true;
+            return bar;
         }
     }
 }

@@ -164,14 +164,6 @@ namespace Galritra.Objects
             {
                 switch (message.MessageType)
                 {
-                    case Message.eMsgType.SubscribeDestination:
-                        SurfaceSubscriptionMsg subSvMsg = (SurfaceSubscriptionMsg)message;
-                        getSV(subSvMsg.SurfaceSubscriberSvID).SubscribeTo(subSvMsg.AudioSubscriberSvID, subSvMsg.AudioSubscriberHandle, subSvMsg.AudioServerID, false);
-                        break;
-                    case Message.eMsgType.UnSubscribeDestination:
-                        SurfaceUnSubscribeMsg unSubSvMsg = (SurfaceUnSubscribeMsg)message;
-                        getSV(unSubSvMsg.SurfaceSubscriberSvID).UnSubscribe(unSubSvMsg.AudioSubscriberSvID, unSubSvMsg.SurfaceSubscriberHandle, unSubSvMsg.AudioServerID);
-                        break;
                     case Message.eMsgType.DataMsg:
                     case Message.eMsgType.DataFloatMsg:
                         id = message.SvParamID;
