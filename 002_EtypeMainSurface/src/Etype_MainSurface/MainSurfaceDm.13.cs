@@ -545,16 +545,21 @@ namespace Etype_MainSurface
 
         /// <summary>
         /// As assignGEQ for the dynamics windows: the input and output dynamics objects map their
-        /// SVs to their extended windows, and each window's large control gets its object.
+        /// SVs to their extended windows, and each window's large control gets its object. The
+        /// input window exists only once the operator has opened it (topcontrols), and the lower
+        /// encoder controller's Dynamics case maps it then.
         /// </summary>
         private void assignDynamics()
         {
-            Dynamics.MapSVIdsToWndObjMap(dynext);
             DynamicsOutput.MapSVIdsToWndObjMap(dynextoutput);
-            dynext.Dispatcher.Invoke(new Action(() =>
+            if (dynext != null)
             {
-                dynext.DynamicsLargeCtrl.Dynamics_SurfaceObjectSV_Value = Dynamics;
-            }));
+                Dynamics.MapSVIdsToWndObjMap(dynext);
+                dynext.Dispatcher.Invoke(new Action(() =>
+                {
+                    dynext.DynamicsLargeCtrl.Dynamics_SurfaceObjectSV_Value = Dynamics;
+                }));
+            }
             dynextoutput.Dispatcher.Invoke(new Action(() =>
             {
                 dynextoutput.DynamicsLargeCtrlOutput.Dynamics_SurfaceObjectSV_Value = DynamicsOutput;

@@ -30,15 +30,17 @@ namespace Etype_MainSurface
         public WindowState SingleChannelWindowState { get; private set; } = WindowState.Normal;
 
         /// <summary>
-        /// Sets the node type and the server id from the process name (the left and right, master
-        /// and slave surface names of Globals) and keeps the screen index. A name that is none of
+        /// Keeps the process name lower-cased, as the surface's name checks compare it with the
+        /// lower-case names of Globals, sets the node type and the server id from it (the left and
+        /// right, master and slave surface names) and keeps the screen index. A name that is none of
         /// these leaves both unset. With /RunMode debug the window keeps its border, so it can be
         /// moved on a desktop.
         /// </summary>
         public void ProcessForCurrentNode(int screenIndex)
         {
             ScreenIndex = screenIndex;
-            string name = (IpProcessName ?? string.Empty).ToLower();
+            IpProcessName = (IpProcessName ?? string.Empty).ToLower();
+            string name = IpProcessName;
 
             if (name == Globals.STR_LeftMasterSurfaceName)
             {
