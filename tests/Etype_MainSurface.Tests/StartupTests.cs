@@ -15,7 +15,8 @@ namespace Etype_MainSurface.Tests
         /// <summary>
         /// The launcher starts the right-hand surface with "/Name:RightMasterSurface ...
         /// /ScreenNumber:3"; MainWindow reads /Name into StartupParameters and processes it for
-        /// screen index 2, and OnMainLoaded gives the device manager the server id it yields.
+        /// screen index 2, and OnMainLoaded gives the device manager the server id it yields; the
+        /// name is kept lower-cased, as the surface's name checks compare it.
         /// </summary>
         [Fact]
         public void The_launchers_surface_name_gives_the_process_its_role_and_server_id()
@@ -24,6 +25,7 @@ namespace Etype_MainSurface.Tests
 
             parameters.ProcessForCurrentNode(2);
 
+            Assert.Equal(Globals.STR_RightMasterSurfaceName, parameters.IpProcessName);
             Assert.Equal(Message.eServerIDs.MasterConsoleRightServeID, parameters.DeviceServerID);
             Assert.Equal(Globals.ConcoleNode.MainRightScreen, parameters.ConsoleNodeType);
             Assert.Equal(2, parameters.ScreenIndex);

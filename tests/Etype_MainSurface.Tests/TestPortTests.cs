@@ -39,11 +39,16 @@ namespace Etype_MainSurface.Tests
             probe.Stop();
 
             // No window opens under test: the surface's window is only the holder of its
-            // start-up parameters, which name the side and so the port.
+            // start-up parameters, which the launcher's /Name:LeftMasterSurface sets as MainWindow
+            // does (read, then processed for the screen); they name the side and so the port.
             var window = (MainWindow)FormatterServices.GetUninitializedObject(typeof(MainWindow));
-            window.ProcessParameters = new StartupParameters { IpProcessName = Globals.STR_LeftMasterSurfaceName, MachineHostName = HostName };
+            window.ProcessParameters = new StartupParameters { IpProcessName = "LeftMasterSurface", MachineHostName = HostName };
+            window.ProcessParameters.ProcessForCurrentNode(0);
             Surface.Dm.MyMainWindows = window;
+            Surface.Dm.DeviceServerID = window.ProcessParameters.DeviceServerID;
 
+            // GoStartupThread's dynamics step (assignDynamics) comes next; Mono cannot compile it
+            // (its WindowsBase has no Dispatcher.Invoke(Action)), so the start goes on to the test port.
             Type serverType = typeof(MainSurfaceDm).Assembly.GetType("Etype_MainSurface.TestServer", true);
             object server = Activator.CreateInstance(serverType, Surface.Dm);
             ((Thread)serverType.GetField("SurfaceRxThread").GetValue(server)).IsBackground = true;
@@ -85,7 +90,13 @@ namespace Etype_MainSurface.Tests
         }
     }
 
-    public class TestPortTests : IClassFixture<TestPortFixture>
+    [CollectionDefinition("Test port")]
+    public class TestPortCollection : ICollectionFixture<TestPortFixture>
+    {
+    }
+
+    [Collection("Test port")]
+    public class TestPortTests
     {
         private readonly TestPortFixture port;
 

@@ -737,7 +737,7 @@ namespace Etype_MainSurface
 
         /// <summary>
         /// Binds the custom objects of each strip slot to the channel the layer item names:
-        /// outputs and monitors through CustomOutput, VCAs through CustomVCA.
+        /// outputs, masters (LCR, mix) and monitors through CustomOutput, VCAs through CustomVCA.
         /// </summary>
         public void AttachControltoCustomLayer(List<LorroFen.LayerLibItem.Libitem> CustomLayer)
         {
@@ -747,6 +747,7 @@ namespace Etype_MainSurface
                 switch (item.Type)
                 {
                     case LorroFen.LayerLibItem.Libitem.Types.OutputChannel:
+                    case LorroFen.LayerLibItem.Libitem.Types.MasterChannel:
                     case LorroFen.LayerLibItem.Libitem.Types.Monitor:
                         CustomOutput(item.Number, i, item.Name);
                         break;

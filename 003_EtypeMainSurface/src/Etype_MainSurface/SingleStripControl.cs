@@ -113,6 +113,7 @@ namespace Etype_MainSurface
                     }
                     break;
 
+                case LayerLibItem.Libitem.Types.OutputChannel:
                 case LayerLibItem.Libitem.Types.MasterChannel:
 
                     IsInputChannel = false;

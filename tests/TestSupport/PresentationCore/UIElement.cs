@@ -6,6 +6,8 @@ namespace System.Windows
 {
     public class UIElement : Visual
     {
+        public Visibility Visibility { get; set; }
+
         protected internal virtual void OnGiveFeedback(GiveFeedbackEventArgs e)
         {
         }

@@ -6,6 +6,7 @@ using static Galritra.Objects.StateVariablesIds.StateVariableIDs;
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
+using MelriRa.Properties;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 
 namespace Galritra.Objects
@@ -20,14 +21,16 @@ namespace Galritra.Objects
     {
         /// <summary>
         /// One row per linked range: starting destination SV, starting source SV, number of SVs. The
-        /// output channel's SVs (OutputChannelCtlSvIds) are linked one to one, as a single range.
+        /// output channel's SVs (OutputChannelCtlSvIds) are linked one to one, as a single range
+        /// up to the highest id.
         /// </summary>
         public static ushort[,] ChannelLinkData = new ushort[,]
         {
-            { 0, 0, (ushort)Enum.GetValues(typeof(OutputChannelCtlSvIds)).Length },
+            { 0, 0, (ushort)(OutputChannelCtlSvIds.Feed + 1) },
         };
 
         public delegate void CommandHandler(OutputChannelCtlSvIds SvID);
+        private delegate void UpdateOpChControllerStatus(UserControl r, int objtype, OutputChannelCtlSvIds SvID);
 
         public Dictionary<OutputChannelCtlSvIds, CommandHandler> SvFunctionMap = new Dictionary<OutputChannelCtlSvIds, CommandHandler>();
         public Dictionary<OutputChannelCtlSvIds, StateVars> SvMap = new Dictionary<OutputChannelCtlSvIds, StateVars>();
@@ -57,6 +60,133 @@ namespace Galritra.Objects
             OpObjIndex = index;
             IsCustomCtrl = IsCustom;
             CustomStripLoc = customstriplocation;
+
+            // The EQ block (21 to 44) is laid out as the input strip's (40 to 63): EQ bypass, flat,
+            // HPF bypass and frequency, LF bypass, frequency, gain, Q and shelf, LMF and HMF
+            // bypass, frequency, gain and Q, HF as LF, LPF bypass and frequency.
+            ushort[] switches = { 21, 22, 23, 25, 29, 30, 34, 38, 42, 43 };
+            ushort[] freqs = { 24, 26, 31, 35, 39, 44 };
+            ushort[] gains = { 27, 32, 36, 40 };
+            ushort[] qs = { 28, 33, 37, 41 };
+            foreach (ushort id in switches) SvMap.Add((OutputChannelCtlSvIds)id, new StateVarsSwitch(0, false, false));
+            foreach (ushort id in freqs) SvMap.Add((OutputChannelCtlSvIds)id, new StateVarsFreq(0.0F, false, false));
+            foreach (ushort id in gains) SvMap.Add((OutputChannelCtlSvIds)id, new StateVarsGain(0.0F, false, false));
+            foreach (ushort id in qs) SvMap.Add((OutputChannelCtlSvIds)id, new StateVarsQ(0.0F, false, false));
+            foreach (OutputChannelCtlSvIds id in new[] { OutputChannelCtlSvIds.TRIMInputGain, OutputChannelCtlSvIds.DYNAMICCurrentOutputValue,
+                OutputChannelCtlSvIds.OutputLevelGain, OutputChannelCtlSvIds.OutputCompLevel })
+                SvMap.Add(id, new StateVarsGain(0.0F, false, false));
+            SvMap.Add(OutputChannelCtlSvIds.DYNAMICPanPresetValue, new StateVarsDegree(0.0F, false, false));
+            SvMap.Add(OutputChannelCtlSvIds.DYNAMICGainRampTime, new StateVarsTime(0.0F, false, false));
+            foreach (OutputChannelCtlSvIds id in new[] { OutputChannelCtlSvIds.TRIMPhaseInverted, OutputChannelCtlSvIds.DYNAMICOutputControl,
+                OutputChannelCtlSvIds.DynamicsIsOn, OutputChannelCtlSvIds.AUTOMixerIsOn, OutputChannelCtlSvIds.DYNAMICStereoEnabled,
+                OutputChannelCtlSvIds.DYNAMICDynamicsIsOn, OutputChannelCtlSvIds.TrimVUScale, OutputChannelCtlSvIds.DYNAMICComplementPairIsEnabled,
+                OutputChannelCtlSvIds.OutputBusMode, OutputChannelCtlSvIds.OutputMonoStereoMode, OutputChannelCtlSvIds.SignalRoutingSource,
+                OutputChannelCtlSvIds.Feed })
+                SvMap.Add(id, new StateVarsSwitch(0, false, false));
+            foreach (var item in SvMap)
+            {
+                item.Value.Parent = this;
+            }
+        }
+
+        /// <summary>
+        /// As InputChannelCtrlObj: DataMsg decodes the value, runs any handler and queues the
+        /// screen update; DataFloatMsg does the same without the handler; the rest goes to the base
+        /// class (subscriptions). Exceptions are logged.
+        /// </summary>
+        public override ushort EntryPointMessage(Message message)
+        {
+            try
+            {
+                switch (message.MessageType)
+                {
+                    case Message.eMsgType.DataMsg:
+                    case Message.eMsgType.DataFloatMsg:
+                        {
+                            OutputChannelCtlSvIds id = (OutputChannelCtlSvIds)message.SvParamID;
+                            StateVars sv;
+                            SvMap.TryGetValue(id, out sv);
+                            DecodeMessage(message, sv);
+                            CommandHandler handler;
+                            if (message.MessageType == Message.eMsgType.DataMsg && SvFunctionMap.TryGetValue(id, out handler))
+                                handler(id);
+                            object t;
+                            WindObjMap.TryGetValue(id, out t);
+                            var v = (UserControl)t;
+                            if (v != null)
+                                v.Dispatcher.BeginInvoke(new UpdateOpChControllerStatus(UpdateOpCtrl), v, ObjType, id);
+                        }
+                        break;
+                    default:
+                        base.EntryPointMessage(message);
+                        break;
+                }
+            }
+            catch (Exception e)
+            {
+                Logger.Write(string.Format("Can't find SV in this OutputChannelCtrl object {0}", Name), ClassSettings.Default.ProcessName);
+                Logger.Write(e, ClassSettings.Default.ProcessName);
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Returns null for an id that is not in SvMap.
+        /// </summary>
+        public override StateVars getSV(ushort SvNumber)
+        {
+            StateVars sv;
+            SvMap.TryGetValue((OutputChannelCtlSvIds)SvNumber, out sv);
+            return sv;
+        }
+
+        /// <summary>
+        /// Runs on the control's dispatcher: the EQ ids draw on the strip's FGQ control as the
+        /// input strip's, the pan preset and stereo flag on its pan control. The other ids keep
+        /// their value for the encoders and draw nothing.
+        /// </summary>
+        private void UpdateOpCtrl(UserControl r, int objtype, OutputChannelCtlSvIds SvID)
+        {
+            StateVars sv = SvMap[SvID];
+            FreqGainQControl1 fgq = r as FreqGainQControl1;
+            if (fgq != null)
+            {
+                switch ((ushort)SvID)
+                {
+                    case 21: fgq.GENERALByPassValue = ((StateVarsSwitch)sv).Data; break;
+                    case 23: fgq.HPByPassValue = ((StateVarsSwitch)sv).Data; break;
+                    case 24: fgq.FrequencyValueHP = ((StateVarsFreq)sv).Data; break;
+                    case 25: fgq.Filter0ByPassValue = ((StateVarsSwitch)sv).Data; break;
+                    case 26: fgq.FrequencyValue0 = ((StateVarsFreq)sv).Data; break;
+                    case 27: fgq.GainValue0 = ((StateVarsGain)sv).Data; break;
+                    case 28: fgq.QValue0 = ((StateVarsQ)sv).Data; break;
+                    case 29: fgq.LowBandShelfValue = ((StateVarsSwitch)sv).Data; break;
+                    case 30: fgq.Filter1ByPassValue = ((StateVarsSwitch)sv).Data; break;
+                    case 31: fgq.FrequencyValue1 = ((StateVarsFreq)sv).Data; break;
+                    case 32: fgq.GainValue1 = ((StateVarsGain)sv).Data; break;
+                    case 33: fgq.QValue1 = ((StateVarsQ)sv).Data; break;
+                    case 34: fgq.Filter2ByPassValue = ((StateVarsSwitch)sv).Data; break;
+                    case 35: fgq.FrequencyValue2 = ((StateVarsFreq)sv).Data; break;
+                    case 36: fgq.GainValue2 = ((StateVarsGain)sv).Data; break;
+                    case 37: fgq.QValue2 = ((StateVarsQ)sv).Data; break;
+                    case 38: fgq.Filter3ByPassValue = ((StateVarsSwitch)sv).Data; break;
+                    case 39: fgq.FrequencyValue3 = ((StateVarsFreq)sv).Data; break;
+                    case 40: fgq.GainValue3 = ((StateVarsGain)sv).Data; break;
+                    case 41: fgq.QValue3 = ((StateVarsQ)sv).Data; break;
+                    case 42: fgq.HFBandShelfValue = ((StateVarsSwitch)sv).Data; break;
+                    case 43: fgq.LPByPassValue = ((StateVarsSwitch)sv).Data; break;
+                    case 44: fgq.FrequencyValueLP = ((StateVarsFreq)sv).Data; break;
+                }
+                return;
+            }
+            LeftRightControl pan = r as LeftRightControl;
+            if (pan != null)
+            {
+                if (SvID == OutputChannelCtlSvIds.DYNAMICPanPresetValue)
+                    pan.LeftRightValue = ((StateVarsDegree)sv).Data;
+                else if (SvID == OutputChannelCtlSvIds.DYNAMICStereoEnabled)
+                    pan.StereoChannelModeValue = ((StateVarsSwitch)sv).Data == 1;
+            }
         }
 
         /// <summary>

@@ -171,7 +171,7 @@ namespace Galritra.Objects
          {
             ushort svid;
 
-            if (message.MessageType == (Message.eMsgType)Message.eMsgType.SendCurrentValMessage)
+            if (message.MessageType == Message.eMsgType.DataMsg)
             {
                svid = message.SvParamID;
 
@@ -212,9 +212,9 @@ namespace Galritra.Objects
                }
 
             }
-            else if (message.MessageType == (Message.eMsgType)Message.eMsgType.SpontaneousMessage)
+            else if (message.MessageType == Message.eMsgType.DataFloatMsg)
             {
-               // Spontaneous values update the state and the display but do not run the
+               // Float values update the state and the display but do not run the
                // SvFunctionMap handler.
                svid = message.SvParamID;
 

@@ -1,0 +1,88 @@
+using System.Collections.Generic;
+using System.Reflection;
+using Galritra.Messages;
+using Galritra.Objects;
+using LorroFen;
+using Xunit;
+using OutputIds = Galritra.Objects.StateVariablesIds.StateVariableIDs.OutputChannelCtlSvIds;
+using ReverbIds = Galritra.Objects.SingleFxReverbSurfaceObj.SingleFXReverbSurfaceSvIds;
+
+namespace Etype_MainSurface.Tests
+{
+    /// <summary>
+    /// Engine data for the output strips and the reverb unit, and the custom layer's output strips.
+    /// </summary>
+    public class OutputStripTests
+    {
+        private readonly SurfaceFixture surface = new SurfaceFixture();
+
+        private void FromEngine(BaseObject obj, DataMsg update, ushort svId)
+        {
+            update.DestHandle = obj.Handle;
+            update.DestServerID = surface.Dm.DeviceServerID;
+            update.SvParamID = svId;
+            surface.Dm.DmSendMessage(update);
+        }
+
+        /// <summary>
+        /// The reverb unit takes the engine's values as the delay and modulation units do: a
+        /// DataMsg (here its name) and a DataFloatMsg (its reverb time).
+        /// </summary>
+        [Fact]
+        public void The_reverb_unit_keeps_the_engines_name_and_time()
+        {
+            var reverb = surface.Add(new SingleFxReverbSurfaceObj(surface.Dm), "FX Reverb 1");
+
+            FromEngine(reverb, new DataMsg { DataString = "Hall" }, (ushort)ReverbIds.ReverbName);
+            FromEngine(reverb, new DataMsg(Message.eMsgType.DataFloatMsg) { DataFloat = 2.5f }, (ushort)ReverbIds.ReverbTime);
+
+            Assert.Equal("Hall", ((StateVarsString)reverb.SvMap[ReverbIds.ReverbName]).Data);
+            Assert.Equal(2.5f, ((StateVarsTime)reverb.SvMap[ReverbIds.ReverbTime]).Data);
+        }
+
+        /// <summary>
+        /// An output strip keeps what the engine sends under the ids CreateSurfaceObjects maps its
+        /// screen controls to (24: the FGQ control's HPF frequency) and the feed the pan encoder
+        /// reads (FindOutputPanType).
+        /// </summary>
+        [Fact]
+        public void The_output_strip_keeps_the_engines_eq_and_feed_values()
+        {
+            var strip = surface.Add(new OutputChannelCtrlObj(surface.Dm, 3), "Output Ctrl 3");
+
+            FromEngine(strip, new DataMsg(Message.eMsgType.DataFloatMsg) { DataFloat = 120f }, 24);
+            FromEngine(strip, new DataMsg { DataBlock = new byte[] { 1 } }, (ushort)OutputIds.Feed);
+
+            Assert.Equal(120f, ((StateVarsFreq)strip.getSV(24)).Data);
+            Assert.Equal((byte)1, ((StateVarsSwitch)strip.getSV((ushort)OutputIds.Feed)).Data);
+            Assert.Same(strip.getSV(24), strip.getSV((ushort)OutputIds.DYNAMICGQControl));
+        }
+
+        /// <summary>
+        /// A custom layer's LCR item (a master channel) binds the slot's output object to that
+        /// channel, as its output items do; the strip's screen controls come next, from the
+        /// multi-channel window, which Mono cannot open.
+        /// </summary>
+        [Fact]
+        public void A_custom_layers_master_item_binds_an_output_strip()
+        {
+            typeof(MainSurfaceDm).GetMethod("CreateCustomObjects", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(surface.Dm, null);
+            var layer = new List<LayerLibItem.Libitem>
+            {
+                new LayerLibItem.Libitem { Type = LayerLibItem.Libitem.Types.MasterChannel, Name = "LCR", Number = 2 }
+            };
+
+            try
+            {
+                surface.Dm.AttachControltoCustomLayer(layer);
+            }
+            catch (System.NullReferenceException)
+            {
+                // The multi-channel window (no window under Mono).
+            }
+
+            OutputChannelCtrlObj bound = Assert.Single(surface.Dm.CustomOutputCtrls);
+            Assert.Equal(2, bound.OpObjIndex);
+        }
+    }
+}
