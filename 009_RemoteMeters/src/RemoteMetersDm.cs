@@ -14,16 +14,19 @@ namespace RemoteMeters
     /// Surface device of the remote meters ("TestSurface" pipe). It holds the meter, bus count and
     /// cue list state variables, links them to the audio device once the engine reports the audio
     /// rack, and hands what the engine puts to the window.
-    /// A meter frame (MeterData) holds, for MaxInputChannels channels each, the pre fader, insert
-    /// and post fader channel levels and the bus levels, then the five LR1 monitor levels (L, R, C)
-    /// and the three LR2 monitor levels (L, R, W).
+    /// A meter frame (MeterData) is read as the surfaces' decoders read it: a 16-byte header, then
+    /// one 5-byte pack (pre A, pre B, post, gate, comp) per entry of the console's meter map, which
+    /// Globals.meterMappingdataGet* place.
     /// </summary>
     public class RemoteMetersDm : SurfaceDevice, INotifyPropertyChanged
     {
         public delegate void CommandHandler(StateVariableIDs.TestSurfaceDeviceIDs SvID);
 
-        private const int INT_LR1Meters = 5;
-        private const int INT_LR2Meters = 3;
+        private const int INT_MeterHeader = 16;
+        private const int INT_MeterPack = 5;
+        private const int INT_OutputMetersB = 32;
+        private const int INT_MonitorMeters = 5;
+        private const ushort INT_NotSubscribed = 65535;
 
         private readonly Dictionary<StateVariableIDs.TestSurfaceDeviceIDs, CommandHandler> svFunctionMap = new Dictionary<StateVariableIDs.TestSurfaceDeviceIDs, CommandHandler>();
 
@@ -46,13 +49,15 @@ namespace RemoteMeters
         /// the two monitor groups.
         /// </summary>
         public byte[] MeterValues = new byte[0];
-        public byte[] MonitorLR1 = new byte[INT_LR1Meters];
-        public byte[] MonitorLR2 = new byte[INT_LR2Meters];
+        public byte[] MonitorLR1 = new byte[INT_MonitorMeters];
+        public byte[] MonitorLR2 = new byte[INT_MonitorMeters];
 
         public event PropertyChangedEventHandler PropertyChanged;
 
         public RemoteMetersDm(DeviceManager dm) : base(dm)
         {
+            // The window's meter lists and the frame's meter map follow the licensed console size.
+            BaseObject.GetConsoleSize();
             Parent = this;
             AttachSv(StateVariableIDs.TestSurfaceDeviceIDs.MeterData, MeterData, MeterData_Function);
             AttachSv(StateVariableIDs.TestSurfaceDeviceIDs.NumberOfOutputBuses, NumberOfOutputBuses, NumberOfOutputBuses_Function);
@@ -90,23 +95,26 @@ namespace RemoteMeters
         {
             AudioRunningFlag = true;
             SystemAssignment = new AssignmentSet(Name, this);
-            Assign(StateVariableIDs.AudioDeviceIDs.MeterData, StateVariableIDs.TestSurfaceDeviceIDs.MeterData);
-            Assign(StateVariableIDs.AudioDeviceIDs.NumberOfOutputBuses, StateVariableIDs.TestSurfaceDeviceIDs.NumberOfOutputBuses);
-            Assign(StateVariableIDs.AudioDeviceIDs.LoadCueRemoteCall, StateVariableIDs.TestSurfaceDeviceIDs.LoadCueRemoteCall);
-            Assign(StateVariableIDs.AudioDeviceIDs.CueListStringRemoteCall, StateVariableIDs.TestSurfaceDeviceIDs.CueListStringRemoteCall);
-            Assign(StateVariableIDs.AudioDeviceIDs.CurrentCueIndexGetCall, StateVariableIDs.TestSurfaceDeviceIDs.CurrentCueIndexGetCall);
-            Assign(StateVariableIDs.AudioDeviceIDs.IsCurrentRemoteCall, StateVariableIDs.TestSurfaceDeviceIDs.IsCurrentRemoteCall);
-            Assign(StateVariableIDs.AudioDeviceIDs.IsNextRemoteCall, StateVariableIDs.TestSurfaceDeviceIDs.IsNextRemoteCall);
-            Assign(StateVariableIDs.AudioDeviceIDs.IsLastRemoteCall, StateVariableIDs.TestSurfaceDeviceIDs.IsLastRemoteCall);
+            Assign(StateVariableIDs.AudioDeviceIDs.MeterData, StateVariableIDs.TestSurfaceDeviceIDs.MeterData, true);
+            Assign(StateVariableIDs.AudioDeviceIDs.NumberOfOutputBuses, StateVariableIDs.TestSurfaceDeviceIDs.NumberOfOutputBuses, true);
+            Assign(StateVariableIDs.AudioDeviceIDs.LoadCueRemoteCall, StateVariableIDs.TestSurfaceDeviceIDs.LoadCueRemoteCall, true);
+            Assign(StateVariableIDs.AudioDeviceIDs.CueListStringRemoteCall, StateVariableIDs.TestSurfaceDeviceIDs.CueListStringRemoteCall, true);
+            Assign(StateVariableIDs.AudioDeviceIDs.CurrentCueIndexGetCall, StateVariableIDs.TestSurfaceDeviceIDs.CurrentCueIndexGetCall, true);
+            Assign(StateVariableIDs.AudioDeviceIDs.IsCurrentRemoteCall, StateVariableIDs.TestSurfaceDeviceIDs.IsCurrentRemoteCall, true);
+            Assign(StateVariableIDs.AudioDeviceIDs.IsNextRemoteCall, StateVariableIDs.TestSurfaceDeviceIDs.IsNextRemoteCall, true);
+            Assign(StateVariableIDs.AudioDeviceIDs.IsLastRemoteCall, StateVariableIDs.TestSurfaceDeviceIDs.IsLastRemoteCall, true);
             Assign(StateVariableIDs.AudioDeviceIDs.NextCueRemoteCall, StateVariableIDs.TestSurfaceDeviceIDs.GoNext);
             Assign(StateVariableIDs.AudioDeviceIDs.LastCueRemoteCall, StateVariableIDs.TestSurfaceDeviceIDs.GoLast);
             Assign(StateVariableIDs.AudioDeviceIDs.CueSelectionChangedCall, StateVariableIDs.TestSurfaceDeviceIDs.CueListIndex);
             SystemAssignment.ActivateSet();
         }
 
-        private void Assign(StateVariableIDs.AudioDeviceIDs audioSv, StateVariableIDs.TestSurfaceDeviceIDs surfaceSv)
+        /// <summary>
+        /// A variable the window only reads takes the engine's values and sends none back.
+        /// </summary>
+        private void Assign(StateVariableIDs.AudioDeviceIDs audioSv, StateVariableIDs.TestSurfaceDeviceIDs surfaceSv, bool readOnly = false)
         {
-            SystemAssignment.AddAssignment(Name, Globals.STR_AudioDeviceName, (ushort)audioSv, (ushort)surfaceSv, (ushort)surfaceSv, Message.eConnectionControlCodes.DestinationPointToPoint);
+            SystemAssignment.AddAssignment(Name, Globals.STR_AudioDeviceName, (ushort)audioSv, readOnly ? INT_NotSubscribed : (ushort)surfaceSv, (ushort)surfaceSv, Message.eConnectionControlCodes.DestinationPointToPoint);
         }
 
         /// <summary>
@@ -185,15 +193,17 @@ namespace RemoteMeters
         }
 
         /// <summary>
-        /// Takes the channel block of the pick-off the window shows (1 pre fader, 2 insert, 3 post
-        /// fader), or the bus block in outputs mode, and the monitor levels. A frame shorter than
-        /// the layout is dropped.
+        /// Takes, from each whole pack, the level of the pick-off the window shows (1 pre fader: pre
+        /// A, 2 insert: pre B, 3 post fader: post) to where the map puts its meter: an input
+        /// channel, a bus (OutputMetersA, then OutputMetersB from bus 33), one of the LCR meters
+        /// (L, R, C: LR1) or a monitor meter (L, R, W, phones: LR2). The window shows the channels,
+        /// or in outputs mode the buses; meters past MaxInputChannels are not shown. A frame of the
+        /// header alone holds no levels.
         /// </summary>
         private void MeterData_Function(StateVariableIDs.TestSurfaceDeviceIDs SvID)
         {
-            int channels = BaseObject.MaxInputChannels;
             byte[] frame = MeterData.Data;
-            if ((frame == null) || (frame.Length < (4 * channels) + INT_LR1Meters + INT_LR2Meters))
+            if ((frame == null) || (frame.Length <= INT_MeterHeader))
                 return;
 
             int source = 3;
@@ -203,14 +213,39 @@ namespace RemoteMeters
                 source = MyMainWindows.SourceForMeters;
                 inputs = MyMainWindows.InputChannelsMode;
             }
-            int block = inputs ? source - 1 : 3;
 
-            byte[] values = new byte[channels];
-            Array.Copy(frame, block * channels, values, 0, channels);
-            byte[] lr1 = new byte[INT_LR1Meters];
-            Array.Copy(frame, 4 * channels, lr1, 0, INT_LR1Meters);
-            byte[] lr2 = new byte[INT_LR2Meters];
-            Array.Copy(frame, (4 * channels) + INT_LR1Meters, lr2, 0, INT_LR2Meters);
+            byte[] channels = new byte[BaseObject.MaxInputChannels];
+            byte[] buses = new byte[BaseObject.MaxInputChannels];
+            byte[] lr1 = new byte[INT_MonitorMeters];
+            byte[] lr2 = new byte[INT_MonitorMeters];
+            for (int idx = 0; INT_MeterHeader + ((idx + 1) * INT_MeterPack) <= frame.Length; idx++)
+            {
+                byte level = frame[INT_MeterHeader + (idx * INT_MeterPack) + (source - 1)];
+                int offset = (int)Globals.meterMappingdataGetBufferOffset(idx);
+                switch (Globals.meterMappingdataGetBufferNumber(idx))
+                {
+                    case Globals.MeterBlockData.InputMetersA:
+                    case Globals.MeterBlockData.InputMetersB:
+                    case Globals.MeterBlockData.InputMetersC:
+                    case Globals.MeterBlockData.InputMetersD:
+                        SetLevel(channels, Globals.meterMappingdataGetIpBufferOffset(idx), level);
+                        break;
+                    case Globals.MeterBlockData.OutputMetersA:
+                        SetLevel(buses, offset, level);
+                        break;
+                    case Globals.MeterBlockData.OutputMetersB:
+                        SetLevel(buses, INT_OutputMetersB + offset, level);
+                        break;
+                    case Globals.MeterBlockData.LCRMeters:
+                        SetLevel(lr1, offset, level);
+                        break;
+                    case Globals.MeterBlockData.MonitorMeters:
+                        SetLevel(lr2, offset, level);
+                        break;
+                }
+            }
+
+            byte[] values = inputs ? channels : buses;
             MeterValues = values;
             MonitorLR1 = lr1;
             MonitorLR2 = lr2;
@@ -221,6 +256,12 @@ namespace RemoteMeters
                 MyMainWindows.RemoteMetersLR1 = lr1;
                 MyMainWindows.RemoteMetersLR2 = lr2;
             }
+        }
+
+        private static void SetLevel(byte[] meters, int index, byte level)
+        {
+            if (index < meters.Length)
+                meters[index] = level;
         }
 
         private void NumberOfOutputBuses_Function(StateVariableIDs.TestSurfaceDeviceIDs SvID)

@@ -49,31 +49,50 @@ namespace RemoteMeters.Tests
 
     public class RemoteMetersDmTests
     {
-        private const int Channels = 128;
+        private const int Channels = 32;
 
         public RemoteMetersDmTests()
         {
+            // What GetConsoleSize sets from a licence of 32 channels and 48 buses with LRC, which
+            // the device reads at its start.
             BaseObject.MaxInputChannels = Channels;
+            BaseObject.MaxOutputChannels = 48;
+            BaseObject.MaxMixChannels = 3;
+            BaseObject.NumberOfExtraSlots = 5;
             // The window's thread has a dispatcher; the device hands the window its updates there.
             System.Windows.Threading.Dispatcher.CurrentDispatcher.GetType();
         }
 
         /// <summary>
-        /// A frame whose pre fader, insert, post fader and bus blocks hold 1, 2, 3 and 4 at every
-        /// channel but the first, which holds its channel number, followed by the monitor levels.
+        /// The level the engine sends for a meter (its flat number in the 48 console's map) at a
+        /// pick-off (1 pre A, 2 pre B, 3 post).
         /// </summary>
-        private static byte[] Frame()
+        private static byte Level(int meter, int pickOff)
         {
-            byte[] frame = new byte[4 * Channels + 8];
-            for (int block = 0; block < 4; block++)
+            return (byte)(meter + (60 * pickOff));
+        }
+
+        /// <summary>
+        /// The engine's MeterData frame: a 16-byte header, then a pack of pre A, pre B, post, gate
+        /// and comp for each of the first packs entries of the console's meter map.
+        /// </summary>
+        private static byte[] Frame(int packs)
+        {
+            byte[] frame = new byte[16 + (5 * packs)];
+            for (int idx = 0; idx < packs; idx++)
             {
-                for (int ch = 0; ch < Channels; ch++)
-                    frame[block * Channels + ch] = (byte)(block + 1);
-                frame[block * Channels] = (byte)(10 * (block + 1));
+                int meter = Globals.meterMappingdataGetIpBufferOffset(idx);
+                for (int pickOff = 1; pickOff <= 3; pickOff++)
+                    frame[16 + (5 * idx) + pickOff - 1] = Level(meter, pickOff);
+                frame[16 + (5 * idx) + 3] = 0xEE;
+                frame[16 + (5 * idx) + 4] = 0xEE;
             }
-            for (int i = 0; i < 8; i++)
-                frame[4 * Channels + i] = (byte)(200 + i);
             return frame;
+        }
+
+        private static byte[] Expected(int firstMeter, int count, int pickOff)
+        {
+            return Enumerable.Range(firstMeter, count).Select(m => Level(m, pickOff)).ToArray();
         }
 
         /// <summary>
@@ -95,37 +114,46 @@ namespace RemoteMeters.Tests
         {
             TestMetersDm dm = new TestMetersDm();
 
-            dm.EnginePuts(StateVariableIDs.TestSurfaceDeviceIDs.MeterData, Frame());
+            dm.EnginePuts(StateVariableIDs.TestSurfaceDeviceIDs.MeterData, Frame(192));
 
-            Assert.Equal(Channels, dm.MeterValues.Length);
-            Assert.Equal(30, dm.MeterValues[0]);
-            Assert.Equal(3, dm.MeterValues[Channels - 1]);
-            Assert.Equal(new byte[] { 200, 201, 202, 203, 204 }, dm.MonitorLR1);
-            Assert.Equal(new byte[] { 205, 206, 207 }, dm.MonitorLR2);
+            // Channels 1 to 32 are flat meters 0 to 31; LCR are 128 to 130, the monitors 179 to 183.
+            Assert.Equal(Expected(0, Channels, 3), dm.MeterValues);
+            Assert.Equal(Expected(128, 3, 3), dm.MonitorLR1.Take(3));
+            Assert.Equal(Expected(179, 5, 3), dm.MonitorLR2);
         }
 
         [Theory]
-        [InlineData(1, true, 10)]
-        [InlineData(2, true, 20)]
-        [InlineData(3, false, 40)]
-        public void TheWindowsPickOffAndModeChooseTheBlock(int source, bool inputs, byte first)
+        [InlineData(1, true, 0)]
+        [InlineData(2, true, 0)]
+        [InlineData(1, false, 131)]
+        [InlineData(3, false, 131)]
+        public void TheWindowsPickOffAndModeChooseTheLevels(int source, bool inputs, int firstMeter)
         {
             TestMetersDm dm = new TestMetersDm { MyMainWindows = Window(source, inputs) };
 
-            dm.EnginePuts(StateVariableIDs.TestSurfaceDeviceIDs.MeterData, Frame());
+            dm.EnginePuts(StateVariableIDs.TestSurfaceDeviceIDs.MeterData, Frame(192));
 
-            Assert.Equal(first, dm.MeterValues[0]);
+            // Buses 1 to 32 are flat meters 131 to 162 (OutputMetersA).
+            Assert.Equal(Expected(firstMeter, Channels, source), dm.MeterValues);
         }
 
         [Fact]
-        public void AShortFrameIsDropped()
+        public void AShortFrameGivesTheMetersItHolds()
         {
             TestMetersDm dm = new TestMetersDm();
-            dm.EnginePuts(StateVariableIDs.TestSurfaceDeviceIDs.MeterData, Frame());
+            dm.EnginePuts(StateVariableIDs.TestSurfaceDeviceIDs.MeterData, Frame(192));
 
-            dm.EnginePuts(StateVariableIDs.TestSurfaceDeviceIDs.MeterData, new byte[4 * Channels]);
+            // The first group of the map (channels 1 to 8, LCR, first monitor) and a cut pack.
+            dm.EnginePuts(StateVariableIDs.TestSurfaceDeviceIDs.MeterData, Frame(13).Take(16 + 60 + 3).ToArray());
 
-            Assert.Equal(30, dm.MeterValues[0]);
+            Assert.Equal(Expected(0, 8, 3), dm.MeterValues.Take(8));
+            Assert.All(dm.MeterValues.Skip(8), level => Assert.Equal(0, level));
+            Assert.Equal(Expected(128, 3, 3), dm.MonitorLR1.Take(3));
+            Assert.Equal(new[] { Level(179, 3), (byte)0 }, dm.MonitorLR2.Take(2));
+
+            dm.EnginePuts(StateVariableIDs.TestSurfaceDeviceIDs.MeterData, new byte[16]);
+
+            Assert.Equal(Expected(0, 8, 3), dm.MeterValues.Take(8));
         }
 
         [Fact]
@@ -194,6 +222,26 @@ namespace RemoteMeters.Tests
             DataMsg sent = Assert.IsType<DataMsg>(dm.ToEngine.Single());
             Assert.Equal((ushort)StateVariableIDs.AudioDeviceIDs.NextCueRemoteCall, sent.SvParamID);
             Assert.Equal(new byte[] { 1 }, sent.DataBlock);
+        }
+
+        [Fact]
+        public void WhatTheWindowOnlyReadsIsNotSentBack()
+        {
+            TestMetersDm dm = new TestMetersDm();
+            dm.EntryPointMessage(new AudioObjectAckMsg
+            {
+                ObjectName = Globals.STR_AudioRackName, ObjectHandle = 7, DestHandle = dm.Handle, DestServerID = dm.DeviceServerID
+            });
+            dm.EnginePuts(StateVariableIDs.TestSurfaceDeviceIDs.NumberOfOutputBuses, new byte[] { 24 });
+            dm.ToEngine.Clear();
+
+            // What the window's Inputs and Outputs buttons do.
+            dm.NumberOfOutputBuses.Data = 0;
+            dm.NumberOfOutputBuses.NotifySubscriber();
+            dm.EnginePuts(StateVariableIDs.TestSurfaceDeviceIDs.MeterData, Frame(192));
+            dm.MeterData.NotifySubscriber();
+
+            Assert.Empty(dm.ToEngine);
         }
 
         [Fact]

@@ -68,9 +68,9 @@ namespace Galritra.Objects.StateVariablesIds
 			/// existing identifier.
 			/// </summary>
 			CueSelectionChangedCall = 28,
-			GoNext,
-			GoLast,
-			CueListIndex
+			GoNext = NextCueRemoteCall,
+			GoLast = LastCueRemoteCall,
+			CueListIndex = CueSelectionChangedCall
 		}
 
 		/// <summary>
