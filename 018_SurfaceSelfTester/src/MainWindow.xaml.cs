@@ -475,17 +475,27 @@ namespace SurfaceSelfTester
         }
 
         /// <summary>
-        /// Starts a centre run with AutomationTests false. Unlike the other Start handlers, this
-        /// one makes no IsAlive or stream check and builds no new thread. It starts whatever thread
-        /// object CentreSurfaceTxThread currently holds.
+        /// Starts a centre run with AutomationTests false, with the same checks and fresh thread as
+        /// Start_Centre_Test_Click.
         /// </summary>
         private void Start_Centre_Test_no_Auto_Click(object sender, RoutedEventArgs e)
         {
-            string filename = string.Format("CentreDALRIVIK8-{0:yyyy-MM-dd_hh-mm-ss-tt}.xml", DateTime.Now);
-            CentreSurfaceTxServer.SetupFileName(filename);
-            Start_Centre_Test_no_Auto.Background = Brushes.Green;
-            CentreSurfaceTxServer.AutomationTests = false;
-            CentreSurfaceTxThread.Start();
+            if (!CentreSurfaceTxThread.IsAlive)
+            {
+                if (CentreSurfaceTxServer.stream != null)
+                {
+                    initCenterThreadServer();
+                    string filename = string.Format("CentreDALRIVIK8-{0:yyyy-MM-dd_hh-mm-ss-tt}.xml", DateTime.Now);
+                    CentreSurfaceTxServer.SetupFileName(filename);
+                    Start_Centre_Test_no_Auto.Background = Brushes.Green;
+                    CentreSurfaceTxServer.AutomationTests = false;
+                    CentreSurfaceTxThread.Start();
+                }
+                else
+                MessageBox.Show("Center suface not connected! Please connect to a mixer surface first.");
+            }
+            else
+                MessageBox.Show("Center screen is already in use! Please wait for it to finish or stop this task");
         }
 
         /// <summary>

@@ -153,13 +153,14 @@ namespace SurfaceSelfTester
 
         /// <summary>
         /// Sends one message and returns it for the log, with the root name of the server's reply
-        /// as Response.
+        /// as Response. The servers answer only touches and the control kinds; a message such as
+        /// Delay gets no answer and an empty Response.
         /// </summary>
         private XElement Send(XElement message)
         {
             byte[] data = Encoding.ASCII.GetBytes(message.ToString(SaveOptions.DisableFormatting));
             stream.Write(data, 0, data.Length);
-            string reply = Receive();
+            string reply = Answered(message.Name.LocalName) ? Receive() : String.Empty;
             string response;
             try
             {
@@ -173,6 +174,12 @@ namespace SurfaceSelfTester
             logged.SetAttributeValue("Response", response);
             Report(string.Format("{0} {1} -> {2}\n", message.Name, string.Join(" ", message.Elements().Select(e => e.Value)), response));
             return logged;
+        }
+
+        private static bool Answered(string messageName)
+        {
+            HardwareDataType type;
+            return (messageName == "Touch") || Enum.TryParse(messageName, out type);
         }
 
         private string Receive()

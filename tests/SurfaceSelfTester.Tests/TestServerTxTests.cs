@@ -153,6 +153,58 @@ namespace SurfaceSelfTester.Tests
         }
 
         [Fact]
+        public void ADelayInTheFileIsSentWithoutWaitingForAnAnswer()
+        {
+            string source = Path.Combine(dir, "delay.xml");
+            new XDocument(new XElement("SurfaceTest",
+                new XElement("Test0", new XElement("Name", "Pause"), new XElement("Delay", new XAttribute("Response", ""))),
+                new XElement("Test1", new XElement("Name", "Slot 1 On Switch"),
+                    new XElement("SwitchDatatype", new XAttribute("Response", "ACK"),
+                        new XElement("HardwareEventNo", (ushort)BaseObject.HardwareEventIds.HardwareOnEventID_1), new XElement("State", 1)))))
+                .Save(source);
+            TestServerTx tx = Connected();
+            tx.doc.read = true;
+            tx.doc.fileName = source;
+            string logFile = Path.Combine(dir, "delaycheck.xml");
+            tx.SetupFileName(logFile);
+
+            Thread run = new Thread(tx.GoReceiveThread) { IsBackground = true };
+            run.Start();
+
+            Assert.True(run.Join(10000));
+            Assert.Equal(BaseObject.HardwareEventIds.HardwareOnEventID_1, surface.Events.Single().Key);
+            XElement[] entries = XDocument.Load(logFile).Root.Elements().ToArray();
+            Assert.Equal("ACK", (string)entries[1].Element("SwitchDatatype").Attribute("Response"));
+        }
+
+        [Fact]
+        public void ASecondCentreRunWithoutAutomationGetsAFreshThread()
+        {
+            MainWindow window = (MainWindow)FormatterServices.GetUninitializedObject(typeof(MainWindow));
+            window.CentreSurfaceTxServer = Connected();
+            window.initCenterThreadServer();
+            typeof(MainWindow).GetField("Start_Centre_Test_no_Auto", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window, new Button());
+            MethodInfo start = typeof(MainWindow).GetMethod("Start_Centre_Test_no_Auto_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+            string current = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                for (int run = 0; run < 2; run++)
+                {
+                    start.Invoke(window, new object[] { null, null });
+                    Assert.True(window.CentreSurfaceTxThread.Join(30000));
+                }
+            }
+            finally
+            {
+                Environment.CurrentDirectory = current;
+            }
+
+            Assert.Equal(2 * 2 * MainWindow.MainSurfaceHardware.Length, surface.Events.Count);
+            Assert.False(window.CentreSurfaceTxServer.AutomationTests);
+        }
+
+        [Fact]
         public void NoServerOnThePortLeavesTheTesterUnconnected()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
