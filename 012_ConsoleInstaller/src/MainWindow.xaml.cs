@@ -107,6 +107,7 @@ namespace ConsoleInstaller {
             Left = SharedResources.ScreenData.X(0);
             InstallProgress.Value = 0;
             InstallProgress.Maximum = 6;
+            AppComboBox.ItemsSource = ComboBoxItems;
         }
 
         /// <summary>
@@ -400,9 +401,38 @@ namespace ConsoleInstaller {
             NextButton.IsEnabled = false;
         }
 
+        /// <summary>
+        /// Runs the picked step on its own thread, as Window_Loaded runs the sequence; its prompts
+        /// wait for Next. "Run Setup" is the list's title and runs nothing, and a pick while a step
+        /// still runs is left, as both would wait on the one barrier.
+        /// </summary>
         private void AppComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            ThreadStart step = null;
+            switch (AppComboBox.SelectedItem as string)
+            {
+                case "Full Install Sequence": step = RunInstallSequence; break;
+                case "DSP Connection": step = network.SetupDspConnection; break;
+                case "EcoHardwire Connection": step = network.SetupEcoHardwireConnection; break;
+                case "Display": step = DisplayResolution.CheckDisplays; break;
+                case "Touch Screen(s)": step = ScreenSetup.InstallTouchScreenSoftware; break;
+            }
+            if ((step == null) || ((MainThread != null) && MainThread.IsAlive))
+                return;
 
+            MainThread = new Thread(() =>
+            {
+                try
+                {
+                    step();
+                }
+                catch (Exception ex)
+                {
+                    ErrorMessage("Install Error", ex.ToString());
+                }
+            });
+            MainThread.SetApartmentState(ApartmentState.STA);
+            MainThread.Start();
         }
 
         [System.Runtime.InteropServices.DllImport("user32", EntryPoint = "SetCursorPos")]
