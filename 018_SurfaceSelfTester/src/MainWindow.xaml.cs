@@ -451,34 +451,26 @@ namespace SurfaceSelfTester
         }
 
         /// <summary>
-        /// Centre version of the live test. AutomationTests is set true before the thread starts,
-        /// and that choice applies to the whole run.
+        /// Centre version of the live test, with the automation switches.
         /// </summary>
         private void Start_Centre_Test_Click(object sender, RoutedEventArgs e)
         {
-            if (!CentreSurfaceTxThread.IsAlive)
-            {
-                if (CentreSurfaceTxServer.stream != null)
-                {
-                    initCenterThreadServer();
-                    string filename = string.Format("CentreDALRIVIK8-{0:yyyy-MM-dd_hh-mm-ss-tt}.xml", DateTime.Now);
-                    CentreSurfaceTxServer.SetupFileName(filename);
-                    Start_Centre_Test.Background = Brushes.Green;
-                    CentreSurfaceTxServer.AutomationTests = true;
-                    CentreSurfaceTxThread.Start();
-                }
-                else
-                MessageBox.Show("Center suface not connected! Please connect to a mixer surface first.");
-            }
-            else
-                MessageBox.Show("Center screen is already in use! Please wait for it to finish or stop this task");
+            StartCentreTest(Start_Centre_Test, true);
         }
 
         /// <summary>
-        /// Starts a centre run with AutomationTests false, with the same checks and fresh thread as
-        /// Start_Centre_Test_Click.
+        /// Starts a centre run without the automation switches.
         /// </summary>
         private void Start_Centre_Test_no_Auto_Click(object sender, RoutedEventArgs e)
+        {
+            StartCentreTest(Start_Centre_Test_no_Auto, false);
+        }
+
+        /// <summary>
+        /// AutomationTests is set before the thread starts, and that choice applies to the whole
+        /// run.
+        /// </summary>
+        private void StartCentreTest(Button startButton, bool automationTests)
         {
             if (!CentreSurfaceTxThread.IsAlive)
             {
@@ -487,8 +479,8 @@ namespace SurfaceSelfTester
                     initCenterThreadServer();
                     string filename = string.Format("CentreDALRIVIK8-{0:yyyy-MM-dd_hh-mm-ss-tt}.xml", DateTime.Now);
                     CentreSurfaceTxServer.SetupFileName(filename);
-                    Start_Centre_Test_no_Auto.Background = Brushes.Green;
-                    CentreSurfaceTxServer.AutomationTests = false;
+                    startButton.Background = Brushes.Green;
+                    CentreSurfaceTxServer.AutomationTests = automationTests;
                     CentreSurfaceTxThread.Start();
                 }
                 else

@@ -53,6 +53,29 @@ namespace SurfaceSelfTester.Tests
             return tx;
         }
 
+        /// <summary>
+        /// Clicks a start button of the window twice, each time once the run it started has ended;
+        /// the run logs into the test's folder.
+        /// </summary>
+        private void ClickTwice(MainWindow window, string handler, Func<Thread> run)
+        {
+            MethodInfo click = typeof(MainWindow).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance);
+            string current = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                for (int i = 0; i < 2; i++)
+                {
+                    click.Invoke(window, new object[] { null, null });
+                    Assert.True(run().Join(30000));
+                }
+            }
+            finally
+            {
+                Environment.CurrentDirectory = current;
+            }
+        }
+
         [Fact]
         public void LeftRunInjectsEveryControlAndLogsEachAck()
         {
@@ -90,7 +113,9 @@ namespace SurfaceSelfTester.Tests
                 new XElement("Test0", new XElement("Name", "Fader 3"),
                     new XElement("FaderDatatype", new XAttribute("Response", "ACK"),
                         new XElement("HardwareEventNo", (ushort)BaseObject.HardwareEventIds.HardwareFaderEventID_3), new XElement("Gain", 512))),
-                new XElement("Test1", new XElement("Name", "Slot 1 On Switch"),
+                // The surfaces' test servers take a delay without an answer.
+                new XElement("Test1", new XElement("Name", "Pause"), new XElement("Delay", new XAttribute("Response", ""))),
+                new XElement("Test2", new XElement("Name", "Slot 1 On Switch"),
                     new XElement("SwitchDatatype", new XAttribute("Response", "ACK"),
                         new XElement("HardwareEventNo", (ushort)BaseObject.HardwareEventIds.HardwareOnEventID_1), new XElement("State", 1)))))
                 .Save(source);
@@ -100,15 +125,17 @@ namespace SurfaceSelfTester.Tests
             string logFile = Path.Combine(dir, "check.xml");
             tx.SetupFileName(logFile);
 
-            tx.GoReceiveThread();
+            Thread run = new Thread(tx.GoReceiveThread) { IsBackground = true };
+            run.Start();
 
+            Assert.True(run.Join(10000));
             Assert.Equal(2, surface.Events.Count);
             Assert.Equal(BaseObject.HardwareEventIds.HardwareFaderEventID_3, surface.Events[0].Key);
             Assert.Equal(new byte[] { 0x00, 0x02 }, surface.Events[0].Value);
             Assert.Equal(BaseObject.HardwareEventIds.HardwareOnEventID_1, surface.Events[1].Key);
             XElement[] entries = XDocument.Load(logFile).Root.Elements().ToArray();
-            Assert.Equal(new[] { "Fader 3", "Slot 1 On Switch" }, entries.Select(e => (string)e.Element("Name")));
-            XElement replayed = entries[1].Element("SwitchDatatype");
+            Assert.Equal(new[] { "Fader 3", "Pause", "Slot 1 On Switch" }, entries.Select(e => (string)e.Element("Name")));
+            XElement replayed = entries[2].Element("SwitchDatatype");
             Assert.Equal("ACK", (string)replayed.Attribute("Response"));
             Assert.Equal("ACK", (string)replayed.Attribute("Expected"));
             // The replay is one run: the next run is live again.
@@ -132,49 +159,10 @@ namespace SurfaceSelfTester.Tests
             typeof(MainWindow).GetField("leftWindowsFile", field).SetValue(window, source);
             typeof(MainWindow).GetField("LeftFileTextBox", field).SetValue(window, new TextBlock { Text = "source" });
             typeof(MainWindow).GetField("LeftTestRunFromFileButton", field).SetValue(window, new Button());
-            MethodInfo runFromFile = typeof(MainWindow).GetMethod("LeftTestRunFromFileButton_Click", field);
-            string current = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = dir;
-            try
-            {
-                for (int run = 0; run < 2; run++)
-                {
-                    runFromFile.Invoke(window, new object[] { null, null });
-                    Assert.True(window.LeftSurfaceTxThread.Join(10000));
-                }
-            }
-            finally
-            {
-                Environment.CurrentDirectory = current;
-            }
+            ClickTwice(window, "LeftTestRunFromFileButton_Click", () => window.LeftSurfaceTxThread);
 
             Assert.Equal(2, surface.Events.Count);
             Assert.All(surface.Events, e => Assert.Equal(BaseObject.HardwareEventIds.HardwareOnEventID_1, e.Key));
-        }
-
-        [Fact]
-        public void ADelayInTheFileIsSentWithoutWaitingForAnAnswer()
-        {
-            string source = Path.Combine(dir, "delay.xml");
-            new XDocument(new XElement("SurfaceTest",
-                new XElement("Test0", new XElement("Name", "Pause"), new XElement("Delay", new XAttribute("Response", ""))),
-                new XElement("Test1", new XElement("Name", "Slot 1 On Switch"),
-                    new XElement("SwitchDatatype", new XAttribute("Response", "ACK"),
-                        new XElement("HardwareEventNo", (ushort)BaseObject.HardwareEventIds.HardwareOnEventID_1), new XElement("State", 1)))))
-                .Save(source);
-            TestServerTx tx = Connected();
-            tx.doc.read = true;
-            tx.doc.fileName = source;
-            string logFile = Path.Combine(dir, "delaycheck.xml");
-            tx.SetupFileName(logFile);
-
-            Thread run = new Thread(tx.GoReceiveThread) { IsBackground = true };
-            run.Start();
-
-            Assert.True(run.Join(10000));
-            Assert.Equal(BaseObject.HardwareEventIds.HardwareOnEventID_1, surface.Events.Single().Key);
-            XElement[] entries = XDocument.Load(logFile).Root.Elements().ToArray();
-            Assert.Equal("ACK", (string)entries[1].Element("SwitchDatatype").Attribute("Response"));
         }
 
         [Fact]
@@ -184,21 +172,7 @@ namespace SurfaceSelfTester.Tests
             window.CentreSurfaceTxServer = Connected();
             window.initCenterThreadServer();
             typeof(MainWindow).GetField("Start_Centre_Test_no_Auto", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window, new Button());
-            MethodInfo start = typeof(MainWindow).GetMethod("Start_Centre_Test_no_Auto_Click", BindingFlags.NonPublic | BindingFlags.Instance);
-            string current = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = dir;
-            try
-            {
-                for (int run = 0; run < 2; run++)
-                {
-                    start.Invoke(window, new object[] { null, null });
-                    Assert.True(window.CentreSurfaceTxThread.Join(30000));
-                }
-            }
-            finally
-            {
-                Environment.CurrentDirectory = current;
-            }
+            ClickTwice(window, "Start_Centre_Test_no_Auto_Click", () => window.CentreSurfaceTxThread);
 
             Assert.Equal(2 * 2 * MainWindow.MainSurfaceHardware.Length, surface.Events.Count);
             Assert.False(window.CentreSurfaceTxServer.AutomationTests);
