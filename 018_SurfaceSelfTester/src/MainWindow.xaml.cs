@@ -451,10 +451,26 @@ namespace SurfaceSelfTester
         }
 
         /// <summary>
-        /// Centre version of the live test. AutomationTests is set true before the thread starts,
-        /// and that choice applies to the whole run.
+        /// Centre version of the live test, with the automation switches.
         /// </summary>
         private void Start_Centre_Test_Click(object sender, RoutedEventArgs e)
+        {
+            StartCentreTest(Start_Centre_Test, true);
+        }
+
+        /// <summary>
+        /// Starts a centre run without the automation switches.
+        /// </summary>
+        private void Start_Centre_Test_no_Auto_Click(object sender, RoutedEventArgs e)
+        {
+            StartCentreTest(Start_Centre_Test_no_Auto, false);
+        }
+
+        /// <summary>
+        /// AutomationTests is set before the thread starts, and that choice applies to the whole
+        /// run.
+        /// </summary>
+        private void StartCentreTest(Button startButton, bool automationTests)
         {
             if (!CentreSurfaceTxThread.IsAlive)
             {
@@ -463,8 +479,8 @@ namespace SurfaceSelfTester
                     initCenterThreadServer();
                     string filename = string.Format("CentreDALRIVIK8-{0:yyyy-MM-dd_hh-mm-ss-tt}.xml", DateTime.Now);
                     CentreSurfaceTxServer.SetupFileName(filename);
-                    Start_Centre_Test.Background = Brushes.Green;
-                    CentreSurfaceTxServer.AutomationTests = true;
+                    startButton.Background = Brushes.Green;
+                    CentreSurfaceTxServer.AutomationTests = automationTests;
                     CentreSurfaceTxThread.Start();
                 }
                 else
@@ -472,20 +488,6 @@ namespace SurfaceSelfTester
             }
             else
                 MessageBox.Show("Center screen is already in use! Please wait for it to finish or stop this task");
-        }
-
-        /// <summary>
-        /// Starts a centre run with AutomationTests false. Unlike the other Start handlers, this
-        /// one makes no IsAlive or stream check and builds no new thread. It starts whatever thread
-        /// object CentreSurfaceTxThread currently holds.
-        /// </summary>
-        private void Start_Centre_Test_no_Auto_Click(object sender, RoutedEventArgs e)
-        {
-            string filename = string.Format("CentreDALRIVIK8-{0:yyyy-MM-dd_hh-mm-ss-tt}.xml", DateTime.Now);
-            CentreSurfaceTxServer.SetupFileName(filename);
-            Start_Centre_Test_no_Auto.Background = Brushes.Green;
-            CentreSurfaceTxServer.AutomationTests = false;
-            CentreSurfaceTxThread.Start();
         }
 
         /// <summary>
