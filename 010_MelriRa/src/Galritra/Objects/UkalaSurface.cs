@@ -86,6 +86,12 @@ namespace Galritra.Objects
 
     public class SwitchDrv : DriverObj
     {
+        /// <summary>
+        /// A switch board takes the colour as the high nibble of its LED command
+        /// (updateColoursSetOnOFF), so only OFF to WHITE light a key: the main surface's key colours
+        /// (SwitchOffColour, FlashingGreen, PurpleOn to RedHalfBright) stand for those, and the
+        /// numbered members after them keep their numbers.
+        /// </summary>
         public enum SwitchColours
         {
             OFF,
@@ -127,11 +133,11 @@ namespace Galritra.Objects
             ROUGE,
             SAPPHIRE,
             RED_HP,
-            SwitchOffColour,
-            MasterFaderSelected,
+            SwitchOffColour = OFF,
+            MasterFaderSelected = 40,
             Solo1IsoGrey,
-            FlashingGreen,
-            SWITCH_OFF,
+            FlashingGreen = GREEN,
+            SWITCH_OFF = 43,
             SWITCH_GREEN,
             SWITCH_AMBER,
             SWITCH_RED,
@@ -147,13 +153,13 @@ namespace Galritra.Objects
             On_marg,
             go_marg,
             Group_marg,
-            PurpleOn,
-            RedOn,
-            GreenOn,
-            YellowOn,
-            BlueOn,
-            RedHalfBright,
-            YellowDim,
+            PurpleOn = PINK,
+            RedOn = RED,
+            GreenOn = GREEN,
+            YellowOn = YELLOW,
+            BlueOn = BLUE,
+            RedHalfBright = RED,
+            YellowDim = 65,
             SWITCH_COLOUR_GREEN,
             SWITCH_COLOUR_MAGENTA,
             SWITCH_COLOUR_YELLOW,

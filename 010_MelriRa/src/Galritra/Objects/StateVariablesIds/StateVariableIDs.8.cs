@@ -995,14 +995,16 @@ namespace Galritra.Objects.StateVariablesIds
             Column_6,
             Column_7,
             Focus_Row,
-            UP,
-            DOWN,
-            LowerMiddle,
+            // The output strip's EQ section reads its position under these names (UP, DOWN; the
+            // EQ window's Middle and Lower): the top and bottom positions.
+            UP = Top,
+            DOWN = Bottom,
+            LowerMiddle = 11,
             MiddleLeft,
             MiddleRight,
             MiddleMiddle,
-            Middle,
-            Lower
+            Middle = Top,
+            Lower = Bottom
         }
 
 
