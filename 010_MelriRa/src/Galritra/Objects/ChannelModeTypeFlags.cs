@@ -25,10 +25,12 @@ namespace Galritra.Objects
         MonoSub,
         MonoSubMonitor,
         None,
-        Stereo,
-        StereoMaster,
-        StereoSlave,
-        TALK_BACK,
-        rightChannel
+        // The input mapping gives a stereo pair's first channel as Stereo and its second as
+        // Channel_Stereo_Right; the strips and layers read them under these names too.
+        Stereo = Channel_Stereo_Left,
+        StereoMaster = Channel_Stereo_Left,
+        StereoSlave = Channel_Stereo_Right,
+        TALK_BACK = 22,
+        rightChannel = Channel_Stereo_Right
     }
 }
