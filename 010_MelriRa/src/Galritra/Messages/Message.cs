@@ -69,12 +69,15 @@ namespace Galritra.Messages
           Constant,
           Unary,
           SetParameterRequest,
-          CC_InputBusGainControl,
-          CC_InputChannelGainControl,
-          CC_InputChannelTopBottom,
-          CC_InputChannelTopBottomNoPan,
-          CC_InputChannelStereoPanCut,
-          Login,
+          // The layer controller's whole-strip links: its custom layers send the same links as
+          // 0x02 (buses), 0x04 (gain), 0x08 (top and bottom, which the input strip subscribes on)
+          // and 0x06 (a stereo pair's second channel).
+          CC_InputBusGainControl = ChannelInputBusses,
+          CC_InputChannelGainControl = ChannelInputStrip,
+          CC_InputChannelTopBottom = ChannelTopAndBottom,
+          CC_InputChannelTopBottomNoPan = 59,
+          CC_InputChannelStereoPanCut = ChannelNull,
+          Login = 61,
           ConnectionTcpQos6,
           Assignment,
           allow,
