@@ -1009,7 +1009,7 @@ namespace Galritra.Objects
             try
             {
                 // Data messages (SV updates) are decoded and then passed to the handler registered for
-                // their SV ID. GetBulkState messages are only decoded, with no handler call. Every
+                // their SV ID. DataFloatMsg messages are only decoded, with no handler call. Every
                 // other type goes to the base class.
                 if (message.MessageType == eMsgType.DataMsg)
                 {
@@ -1026,7 +1026,7 @@ namespace Galritra.Objects
                     return 0;
                 }
 
-                else if (message.MessageType == eMsgType.GetBulkState)
+                else if (message.MessageType == eMsgType.DataFloatMsg)
                 {
                     StateVars sv;
                     ushort messageSvArrayIndex = message.SvParamID;
