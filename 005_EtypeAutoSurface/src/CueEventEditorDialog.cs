@@ -35,6 +35,7 @@ namespace Etype_AutoSurface
             // setting below rely on, so it must run before them.
             List<TumblerPickerLib.TumblerData> tumblerList = ChannelTumbler;
             this.InitializeComponent();
+            Tumblers.ItemsSource = tumblerList;
 
             // Centres the window on the given screen, e.g. X 1920, W 1920, Width 600 gives Left
             // 1920 + 960 - 300 = 2580.

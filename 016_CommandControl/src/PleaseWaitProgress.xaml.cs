@@ -1,5 +1,7 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Threading;
 
 namespace CommandControl
 {
@@ -19,12 +21,28 @@ namespace CommandControl
         }
 
         /// <summary>
-        /// The wait window of the automation surface: its caller centres it on this screen.
+        /// The wait window of the automation surface: its caller centres it on this screen and
+        /// shows it modally. Once shown, the bar takes a step a second and the window closes
+        /// itself when the bar is full.
         /// </summary>
         public PleaseWaitProgress(int screenNumber) : this(string.Empty)
         {
             this.screenNumber = screenNumber;
+            SetProgressLength(WaitSteps);
+            DispatcherTimer timer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
+            timer.Tick += (sender, e) =>
+            {
+                UpdateBarStatus();
+                if (PleaseWaitBar.Value >= PleaseWaitBar.Maximum)
+                {
+                    timer.Stop();
+                    Done();
+                }
+            };
+            Loaded += (sender, e) => timer.Start();
+            Closed += (sender, e) => timer.Stop();
         }
+        private const int WaitSteps = 4;
         public int screenNumber;
         private int progress = 0;
         public delegate void UpdateProgressStatus();

@@ -24,12 +24,14 @@ namespace SharedUserControls
 
         public enum MessageType { MSG_NORMAL, MSG_WARNING, MSG_RESTART,
             // The names the callers use. Each shows one of the looks above: the warning look
-            // (red heavy subject) or the normal one.
+            // (red heavy subject), the normal one, or the restart one, whose YesNoCancel box
+            // offers OK, Restart (Yes) and Cancel, the answers the power and watchdog boxes handle.
             Normal = MSG_NORMAL, NORMAL = MSG_NORMAL, MT_INFO = MSG_NORMAL, MsgInfo = MSG_NORMAL,
             Information = MSG_NORMAL, MessageOnly = MSG_NORMAL, MESSAGE = MSG_NORMAL, NoIcon = MSG_NORMAL,
-            Question = MSG_NORMAL, Yes = MSG_NORMAL, RecallMessage = MSG_NORMAL,
-            Warning = MSG_WARNING, WARNING = MSG_WARNING, WarningOnly = MSG_WARNING, Exclamation = MSG_WARNING,
-            Error = MSG_WARNING, MsgError = MSG_WARNING, Critical = MSG_WARNING, CRITICAL = MSG_WARNING };
+            Yes = MSG_NORMAL, RecallMessage = MSG_NORMAL,
+            Warning = MSG_WARNING, WARNING = MSG_WARNING, WarningOnly = MSG_WARNING,
+            Error = MSG_WARNING, MsgError = MSG_WARNING, Critical = MSG_WARNING, CRITICAL = MSG_WARNING,
+            Question = MSG_RESTART, Exclamation = MSG_RESTART };
         private int _TextMessageHeight = 2;
         private readonly DispatcherTimer AbortTimer = new DispatcherTimer();
         private readonly DispatcherTimer CloseTimer = new DispatcherTimer();

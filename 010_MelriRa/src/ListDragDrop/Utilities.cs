@@ -76,7 +76,8 @@ namespace ListDragDrop
         /// <summary>
         /// Inserts the dragged items (a List&lt;object&gt;), in their order, at insertionIndex of the
         /// list box's ItemsSource, or of its Items when it has none. A negative index (a refused drop)
-        /// inserts nothing; an index past the end appends.
+        /// inserts nothing; an index past the end appends. Each inserted IDragDropListItem is marked
+        /// changed, so the list it moved in is sent again.
         /// </summary>
         public static void InsertItemsInSurfaceListBox(SurfaceListBox itemsControl, object itemsToInsert, int insertionIndex)
         {
@@ -88,7 +89,11 @@ namespace ListDragDrop
                 insertionIndex = list.Count;
 
             foreach (object item in (IEnumerable<object>)itemsToInsert)
+            {
                 list.Insert(insertionIndex++, item);
+                if (item is IDragDropListItem)
+                    ((IDragDropListItem)item).IsChanged = true;
+            }
         }
     }
 }

@@ -1582,13 +1582,13 @@ namespace Galritra.Objects.StateVariablesIds
 			SHOW_NAME_SELECT_CMD,
 			DevEcoSwAuto,
 			NewProjectCode,
-			Reset,
-			RESERVED,
+			Reset = Dummy,	// the panel preload passes default(AutoSurfaceDeviceIDs)
+			RESERVED = NewProjectCode + 2,
 			ChangeEngineeDesk,
 			ExitAudio,
 			AutoSurfaceToolsMode,
-			OpenCueListSetupPanel,
-			CueFilterListShowInstanceSW,
+			OpenCueListSetupPanel = Dummy,	// the panel preload passes default(AutoSurfaceDeviceIDs)
+			CueFilterListShowInstanceSW = AutoSurfaceToolsMode + 2,
 			DeviceUI,
 			Cmd_AutoManual,
 			PO_Visible,
