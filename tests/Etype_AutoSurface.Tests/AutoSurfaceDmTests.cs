@@ -31,30 +31,55 @@ namespace Etype_AutoSurface.Tests
     }
 
     /// <summary>
-    /// The device as MainWindow and the startup thread set it up. Its view-models cannot run under
-    /// Mono (ViewModelBase's DEBUG name check hashes a DependencyObject, which Mono's WindowsBase does
-    /// not implement, and Mono's DispatcherObject has no Dispatcher for the SV handlers), so the test
-    /// writes what they write: names on the project/show commands, cue lists in chunks.
+    /// The device as MainWindow and the startup thread set it up. Mono's DispatcherObject has no
+    /// Dispatcher for the SV handlers, so the test writes what the view-models write: names on the
+    /// project/show commands, cue lists in chunks.
     /// </summary>
     public class AutoSurfaceDmTests
     {
+        private static EngineEnd engine;
+
+        /// <summary>
+        /// The device is one per process, so the engine end is made and subscribed once.
+        /// </summary>
+        internal static EngineEnd Engine()
+        {
+            if (engine == null)
+            {
+                AutoSurfaceDm dm = AutoSurfaceDm.DM;
+                dm.DeviceServerID = Message.eServerIDs.eSurface;
+                dm.Parent = dm;
+                engine = new EngineEnd(dm) { Handle = 90, Name = "Engine" };
+                dm.ObjectHandleMap[engine.Handle] = engine;
+                // the engine subscribes as the host does
+                foreach (AutoSurfaceDeviceIDs id in new[] { AutoSurfaceDeviceIDs.CmdProjActivate, AutoSurfaceDeviceIDs.XCueListUpdateData })
+                {
+                    dm.EntryPointMessage(new SurfaceSubscriptionMsg
+                    {
+                        MessageType = Message.eMsgType.SURFACE_SUBSCRIPTION_MSG, DestHandle = dm.Handle,
+                        SurfaceSubscriberSvID = (ushort)id, AudioSubscriberSvID = (ushort)id, AudioSubscriberHandle = engine.Handle, AudioServerID = dm.DeviceServerID
+                    });
+                }
+            }
+            engine.Received.Clear();
+            return engine;
+        }
+
+        /// <summary>
+        /// The cue list the engine gets, joined from its blocks as the host joins them.
+        /// </summary>
+        internal static XElement ReceivedCueList(EngineEnd engine)
+        {
+            XmlByteSplitter joined = new XmlByteSplitter();
+            Assert.Equal(new[] { true }, engine.Received.Select(m => joined.RxMessage(m.DataBlock)).Where(done => done));
+            return XElement.Parse(joined.ReceivedMessage);
+        }
+
         [Fact]
         public void WhatTheEditorsWriteReachesTheEngine()
         {
             AutoSurfaceDm dm = AutoSurfaceDm.DM;
-            dm.DeviceServerID = Message.eServerIDs.eSurface;
-            dm.Parent = dm;
-            EngineEnd engine = new EngineEnd(dm) { Handle = 90, Name = "Engine" };
-            dm.ObjectHandleMap[engine.Handle] = engine;
-            // the engine subscribes as the host does
-            foreach (AutoSurfaceDeviceIDs id in new[] { AutoSurfaceDeviceIDs.CmdProjActivate, AutoSurfaceDeviceIDs.XCueListUpdateData })
-            {
-                dm.EntryPointMessage(new SurfaceSubscriptionMsg
-                {
-                    MessageType = Message.eMsgType.SURFACE_SUBSCRIPTION_MSG, DestHandle = dm.Handle,
-                    SurfaceSubscriberSvID = (ushort)id, AudioSubscriberSvID = (ushort)id, AudioSubscriberHandle = engine.Handle, AudioServerID = dm.DeviceServerID
-                });
-            }
+            EngineEnd engine = Engine();
 
             // AutomationVM.ProjectActivate
             dm.SetStringValue(AutoSurfaceDeviceIDs.CmdProjActivate, "Tour");
@@ -70,9 +95,7 @@ namespace Etype_AutoSurface.Tests
                 dm.SetBlockValue(AutoSurfaceDeviceIDs.XCueListUpdateData, chunk);
 
             Assert.True(engine.Received.Count > 1);
-            XmlByteSplitter joined = new XmlByteSplitter();
-            Assert.Equal(new[] { true }, engine.Received.Select(m => joined.RxMessage(m.DataBlock)).Where(done => done));
-            CueRepository.GetXCueListHeaderInfo(XElement.Parse(joined.ReceivedMessage), out ConstStrings.RemoteCueCommand command, out bool reload, out string project, out string receivedShow);
+            CueRepository.GetXCueListHeaderInfo(ReceivedCueList(engine), out ConstStrings.RemoteCueCommand command, out bool reload, out string project, out string receivedShow);
             Assert.Equal(ConstStrings.RemoteCueCommand.CueListSeqUpdate, command);
             Assert.Equal(show, receivedShow);
         }

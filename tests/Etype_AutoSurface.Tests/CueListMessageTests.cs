@@ -9,8 +9,6 @@ namespace Etype_AutoSurface.Tests
     /// <summary>
     /// The header of the cue list each editor sends back to the host (cue list editor: sequence,
     /// filter settings: filters, event settings: events), read back by the host's own parser.
-    /// Cue items cannot be built under Mono (their property changes run ViewModelBase's DEBUG name
-    /// check, which Mono's WindowsBase cannot do), so the lists here are empty.
     /// </summary>
     public class CueListMessageTests
     {

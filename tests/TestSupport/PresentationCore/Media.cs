@@ -78,13 +78,20 @@ namespace System.Windows.Media
         public static Color Blue { get { return Argb(0xFF0000FF); } }
         public static Color BlueViolet { get { return Argb(0xFF8A2BE2); } }
         public static Color Brown { get { return Argb(0xFFA52A2A); } }
+        public static Color CornflowerBlue { get { return Argb(0xFF6495ED); } }
+        public static Color Crimson { get { return Argb(0xFFDC143C); } }
         public static Color Cyan { get { return Argb(0xFF00FFFF); } }
         public static Color DarkBlue { get { return Argb(0xFF00008B); } }
         public static Color DarkOliveGreen { get { return Argb(0xFF556B2F); } }
+        public static Color DarkOrange { get { return Argb(0xFFFF8C00); } }
+        public static Color DarkSlateBlue { get { return Argb(0xFF483D8B); } }
+        public static Color DarkSlateGray { get { return Argb(0xFF2F4F4F); } }
         public static Color DimGray { get { return Argb(0xFF696969); } }
+        public static Color Fuchsia { get { return Argb(0xFFFF00FF); } }
         public static Color Gray { get { return Argb(0xFF808080); } }
         public static Color Green { get { return Argb(0xFF008000); } }
         public static Color IndianRed { get { return Argb(0xFFCD5C5C); } }
+        public static Color LawnGreen { get { return Argb(0xFF7CFC00); } }
         public static Color LemonChiffon { get { return Argb(0xFFFFFACD); } }
         public static Color LightGray { get { return Argb(0xFFD3D3D3); } }
         public static Color LightSkyBlue { get { return Argb(0xFF87CEFA); } }
@@ -92,12 +99,17 @@ namespace System.Windows.Media
         public static Color LightSteelBlue { get { return Argb(0xFFB0C4DE); } }
         public static Color LimeGreen { get { return Argb(0xFF32CD32); } }
         public static Color Magenta { get { return Argb(0xFFFF00FF); } }
+        public static Color NavajoWhite { get { return Argb(0xFFFFDEAD); } }
         public static Color Olive { get { return Argb(0xFF808000); } }
+        public static Color Orange { get { return Argb(0xFFFFA500); } }
         public static Color OrangeRed { get { return Argb(0xFFFF4500); } }
         public static Color Pink { get { return Argb(0xFFFFC0CB); } }
         public static Color Purple { get { return Argb(0xFF800080); } }
         public static Color Red { get { return Argb(0xFFFF0000); } }
         public static Color SkyBlue { get { return Argb(0xFF87CEEB); } }
+        public static Color SlateBlue { get { return Argb(0xFF6A5ACD); } }
+        public static Color Tomato { get { return Argb(0xFFFF6347); } }
+        public static Color Transparent { get { return Argb(0x00FFFFFF); } }
         public static Color White { get { return Argb(0xFFFFFFFF); } }
         public static Color Yellow { get { return Argb(0xFFFFFF00); } }
     }

@@ -17,6 +17,27 @@ namespace System.Windows
 
     public class Window : ContentControl
     {
+        public string Title { get; set; }
+        public WindowState WindowState { get; set; }
+        public event ComponentModel.CancelEventHandler Closing;
+
+        public void Show()
+        {
+            throw new NotSupportedException("No windows under Mono");
+        }
+
+        public bool? ShowDialog()
+        {
+            throw new NotSupportedException("No windows under Mono");
+        }
+
+        public void Hide()
+        {
+        }
+
+        public void Close()
+        {
+        }
     }
 }
 
@@ -57,6 +78,18 @@ namespace System.Windows.Controls
 
     public class ItemsControl : Control
     {
+        public ItemCollection Items { get; } = new ItemCollection();
+        public Collections.IEnumerable ItemsSource { get; set; }
+    }
+
+    public sealed class ItemCollection
+    {
+        private readonly Collections.ArrayList items = new Collections.ArrayList();
+
+        public int Add(object newItem)
+        {
+            return items.Add(newItem);
+        }
     }
 
     public class ListBox : Selector

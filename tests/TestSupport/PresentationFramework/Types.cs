@@ -34,6 +34,21 @@ namespace System.Windows
     {
     }
 
+    /// <summary>
+    /// Here because the launcher's MainWindow reads its App's static command line; no
+    /// application runs.
+    /// </summary>
+    public class Application
+    {
+        protected virtual void OnStartup(StartupEventArgs e)
+        {
+        }
+    }
+
+    public class StartupEventArgs : EventArgs
+    {
+    }
+
     public enum MessageBoxResult
     {
         None = 0,
@@ -41,6 +56,14 @@ namespace System.Windows
         Cancel = 2,
         Yes = 6,
         No = 7
+    }
+
+    public enum MessageBoxButton
+    {
+        OK = 0,
+        OKCancel = 1,
+        YesNoCancel = 3,
+        YesNo = 4
     }
 
     public sealed class MessageBox
