@@ -149,7 +149,11 @@ namespace Galritra.Objects
         /// that value.
         /// </summary>
         public static eCDC_ConsoleType CDC_Consoletype = eCDC_ConsoleType.CDC_TYPE_NOT_SET;
-        public static eDALRIVIK_ConsoleType DALRIVIK_Consoletype;
+        /// <summary>
+        /// The licensed console type under eDALRIVIK_ConsoleType's names; GetConsoleSize sets it,
+        /// through CDC_Consoletype.
+        /// </summary>
+        public static eDALRIVIK_ConsoleType DALRIVIK_Consoletype => (eDALRIVIK_ConsoleType)CDC_Consoletype;
 
         public static int Max_Safe_data = 26;
 
