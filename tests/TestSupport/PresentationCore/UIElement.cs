@@ -6,6 +6,8 @@ namespace System.Windows
 {
     public class UIElement : Visual
     {
+        public Visibility Visibility { get; set; }
+
         protected internal virtual void OnGiveFeedback(GiveFeedbackEventArgs e)
         {
         }
@@ -15,6 +17,8 @@ namespace System.Windows
     {
         public bool Handled { get; set; }
     }
+
+    public delegate void RoutedEventHandler(object sender, RoutedEventArgs e);
 
     public sealed class GiveFeedbackEventArgs : RoutedEventArgs
     {
@@ -27,6 +31,19 @@ namespace System.Windows
 
 namespace System.Windows.Input
 {
+    /// <summary>
+    /// No input languages but the one the system runs in.
+    /// </summary>
+    public sealed class InputLanguageManager
+    {
+        public static InputLanguageManager Current { get; } = new InputLanguageManager();
+
+        public Collections.IEnumerable AvailableInputLanguages
+        {
+            get { return new[] { Globalization.CultureInfo.CurrentCulture }; }
+        }
+    }
+
     public sealed class Cursor : IDisposable
     {
         public void Dispose()

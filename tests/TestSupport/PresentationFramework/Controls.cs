@@ -9,6 +9,7 @@ namespace System.Windows
 {
     public class FrameworkElement : UIElement
     {
+        public event RoutedEventHandler Loaded;
     }
 
     public class FrameworkContentElement : ContentElement
@@ -17,6 +18,14 @@ namespace System.Windows
 
     public class Window : ContentControl
     {
+        public string Title { get; set; }
+        public WindowState WindowState { get; set; }
+        public event ComponentModel.CancelEventHandler Closing;
+
+        public void Show()
+        {
+            throw new NotSupportedException("No windows under Mono");
+        }
     }
 }
 
@@ -29,10 +38,12 @@ namespace System.Windows.Controls
 
     public class ContentControl : Control
     {
+        public object Content { get; set; }
     }
 
     public class HeaderedContentControl : ContentControl
     {
+        public object Header { get; set; }
     }
 
     public class UserControl : ContentControl
@@ -57,6 +68,17 @@ namespace System.Windows.Controls
 
     public class ItemsControl : Control
     {
+        public ItemCollection Items { get; } = new ItemCollection();
+    }
+
+    public sealed class ItemCollection
+    {
+        private readonly Collections.ArrayList items = new Collections.ArrayList();
+
+        public int Add(object newItem)
+        {
+            return items.Add(newItem);
+        }
     }
 
     public class ListBox : Selector
@@ -81,6 +103,7 @@ namespace System.Windows.Controls
 
     public class Decorator : FrameworkElement
     {
+        public virtual UIElement Child { get; set; }
     }
 
     public class Border : Decorator
@@ -93,6 +116,18 @@ namespace System.Windows.Controls
 
     public abstract class Panel : FrameworkElement
     {
+        public UIElementCollection Children { get; } = new UIElementCollection();
+    }
+
+    public class UIElementCollection
+    {
+        private readonly Collections.Generic.List<UIElement> elements = new Collections.Generic.List<UIElement>();
+
+        public virtual int Add(UIElement element)
+        {
+            elements.Add(element);
+            return elements.Count - 1;
+        }
     }
 
     public class Grid : Panel
@@ -114,6 +149,7 @@ namespace System.Windows.Controls
     public class TextBlock : FrameworkElement
     {
         public string Text { get; set; }
+        public Documents.InlineCollection Inlines { get; } = new Documents.InlineCollection();
     }
 
     public class Image : FrameworkElement
@@ -125,6 +161,7 @@ namespace System.Windows.Controls.Primitives
 {
     public abstract class ButtonBase : ContentControl
     {
+        public event RoutedEventHandler Click;
     }
 
     public class ToggleButton : ButtonBase
@@ -170,6 +207,21 @@ namespace System.Windows.Documents
     }
 
     public class Run : Inline
+    {
+        public string Text { get; set; }
+    }
+
+    public class TextElementCollection<TextElementType> where TextElementType : TextElement
+    {
+        private readonly Collections.Generic.List<TextElementType> elements = new Collections.Generic.List<TextElementType>();
+
+        public void Add(TextElementType item)
+        {
+            elements.Add(item);
+        }
+    }
+
+    public class InlineCollection : TextElementCollection<Inline>
     {
     }
 }

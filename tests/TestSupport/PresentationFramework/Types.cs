@@ -34,6 +34,21 @@ namespace System.Windows
     {
     }
 
+    /// <summary>
+    /// Here because the launcher's MainWindow reads its App's static command line; no
+    /// application runs.
+    /// </summary>
+    public class Application
+    {
+        protected virtual void OnStartup(StartupEventArgs e)
+        {
+        }
+    }
+
+    public class StartupEventArgs : EventArgs
+    {
+    }
+
     public enum MessageBoxResult
     {
         None = 0,
