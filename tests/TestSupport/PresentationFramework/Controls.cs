@@ -26,6 +26,19 @@ namespace System.Windows
         {
             throw new NotSupportedException("No windows under Mono");
         }
+
+        public bool? ShowDialog()
+        {
+            throw new NotSupportedException("No windows under Mono");
+        }
+
+        public void Hide()
+        {
+        }
+
+        public void Close()
+        {
+        }
     }
 }
 
@@ -69,6 +82,7 @@ namespace System.Windows.Controls
     public class ItemsControl : Control
     {
         public ItemCollection Items { get; } = new ItemCollection();
+        public Collections.IEnumerable ItemsSource { get; set; }
     }
 
     public sealed class ItemCollection

@@ -58,6 +58,14 @@ namespace System.Windows
         No = 7
     }
 
+    public enum MessageBoxButton
+    {
+        OK = 0,
+        OKCancel = 1,
+        YesNoCancel = 3,
+        YesNo = 4
+    }
+
     public sealed class MessageBox
     {
         public static MessageBoxResult Show(string messageBoxText)
