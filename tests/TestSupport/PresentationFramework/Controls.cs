@@ -9,6 +9,7 @@ namespace System.Windows
 {
     public class FrameworkElement : UIElement
     {
+        public event RoutedEventHandler Loaded;
     }
 
     public class FrameworkContentElement : ContentElement
@@ -50,10 +51,12 @@ namespace System.Windows.Controls
 
     public class ContentControl : Control
     {
+        public object Content { get; set; }
     }
 
     public class HeaderedContentControl : ContentControl
     {
+        public object Header { get; set; }
     }
 
     public class UserControl : ContentControl
@@ -114,6 +117,7 @@ namespace System.Windows.Controls
 
     public class Decorator : FrameworkElement
     {
+        public virtual UIElement Child { get; set; }
     }
 
     public class Border : Decorator
@@ -126,6 +130,18 @@ namespace System.Windows.Controls
 
     public abstract class Panel : FrameworkElement
     {
+        public UIElementCollection Children { get; } = new UIElementCollection();
+    }
+
+    public class UIElementCollection
+    {
+        private readonly Collections.Generic.List<UIElement> elements = new Collections.Generic.List<UIElement>();
+
+        public virtual int Add(UIElement element)
+        {
+            elements.Add(element);
+            return elements.Count - 1;
+        }
     }
 
     public class Grid : Panel
@@ -147,6 +163,7 @@ namespace System.Windows.Controls
     public class TextBlock : FrameworkElement
     {
         public string Text { get; set; }
+        public Documents.InlineCollection Inlines { get; } = new Documents.InlineCollection();
     }
 
     public class Image : FrameworkElement
@@ -158,6 +175,7 @@ namespace System.Windows.Controls.Primitives
 {
     public abstract class ButtonBase : ContentControl
     {
+        public event RoutedEventHandler Click;
     }
 
     public class ToggleButton : ButtonBase
@@ -203,6 +221,21 @@ namespace System.Windows.Documents
     }
 
     public class Run : Inline
+    {
+        public string Text { get; set; }
+    }
+
+    public class TextElementCollection<TextElementType> where TextElementType : TextElement
+    {
+        private readonly Collections.Generic.List<TextElementType> elements = new Collections.Generic.List<TextElementType>();
+
+        public void Add(TextElementType item)
+        {
+            elements.Add(item);
+        }
+    }
+
+    public class InlineCollection : TextElementCollection<Inline>
     {
     }
 }
