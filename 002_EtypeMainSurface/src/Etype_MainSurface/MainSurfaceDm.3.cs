@@ -441,7 +441,7 @@ namespace Etype_MainSurface
                 {
                     //Create a new array but copy the source array so no reference ture for the 2 - i need to change some of the meters
                     byte[] tmpRawMeterBlockInputA = new byte[RawMeterBlockInputA.Length];
-                    Array.Copy(USBRawMeterDataSv.Data, RawMeterBlockInputA, tmpRawMeterBlockInputA.Length);
+                    Array.Copy(USBRawMeterDataSv.Data, tmpRawMeterBlockInputA, tmpRawMeterBlockInputA.Length);
 
                     if (I_O_MappingObj != null)
                     {//copy B over the MoniterLR if not mapped
