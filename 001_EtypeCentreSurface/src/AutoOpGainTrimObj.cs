@@ -488,7 +488,7 @@ namespace Etype_CentreSurface
             {442, (ushort)StateVariableAutoIDs.AutoOpPanIDs.Pan_Width },
             {443, (ushort)StateVariableAutoIDs.AutoOpPanIDs.Mix_BalanceSV },
             {594, (ushort)StateVariableAutoIDs.AutoOpPanIDs.OutputDelaySV },
-            {593, (ushort)StateVariableAutoIDs.AutoOpPanIDs.OutputDelaySV },
+            {593, (ushort)StateVariableAutoIDs.AutoOpPanIDs.OutputDelaySwSV },
             {595, (ushort)StateVariableAutoIDs.AutoOpPanIDs.OutputDelayUnitsSV },
             };
 
@@ -538,7 +538,7 @@ namespace Etype_CentreSurface
                 true
                 ),
             new cSvDataTable(
-                (ushort)StateVariableAutoIDs.AutoOpPanIDs.OutputDelaySV,
+                (ushort)StateVariableAutoIDs.AutoOpPanIDs.OutputDelaySwSV,
                 (ushort)AutoStateVarsTypes.AutoSvSwitch,
                 "OutputDelaySwSV",
                 AutoStateVars.eAutomationReplaytypes.activeCopyCue,

@@ -199,8 +199,8 @@ namespace Etype_CentreSurface
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabShowMan_DeleteAction, new EventHandler<SvEventArgs>(CommandShowDelete), " "); // Local
 
             //Usb File Management
-            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabUsbFiles_DeleteAction, new EventHandler<SvEventArgs>(CommandUsbFileRename), " ");
-            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabUsbFiles_RenameAction, new EventHandler<SvEventArgs>(CommandUsbFileDelete), " ");
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabUsbFiles_DeleteAction, new EventHandler<SvEventArgs>(CommandUsbFileDelete), " ");
+            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TabUsbFiles_RenameAction, new EventHandler<SvEventArgs>(CommandUsbFileRename), " ");
 
             // The power button is a switch SV whose handler is CommandPowerButton.
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.PowerButton, new EventHandler<SvEventArgs>(CommandPowerButton));
@@ -271,12 +271,12 @@ namespace Etype_CentreSurface
             // monitor view.
             AttachGainSv(StateVariableIDs.CentreSurfaceDeviceIDs.TrimPFL, 50, new EventHandler<SvEventArgs>(CommandPflTrim)); // Headphones
             AttachGainSv(StateVariableIDs.CentreSurfaceDeviceIDs.TrimMonitor, 50, new EventHandler<SvEventArgs>(CommandMonitorTrim)); // MonitorView
-            // M_Mon, Silence, M_CR1 and M_CR2 share one handler, so it must identify the source
+            // The four monitor select switches share one handler, so it must identify the source
             // SV.
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.M_Mon, new EventHandler<SvEventArgs>(CommandMonitorMode));
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.Silence, new EventHandler<SvEventArgs>(CommandMonitorMode));
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.M_CR1, new EventHandler<SvEventArgs>(CommandMonitorMode));
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.M_CR2, new EventHandler<SvEventArgs>(CommandMonitorMode));
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MonitorSourceLR_SW, new EventHandler<SvEventArgs>(CommandMonitorMode));
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MonitorSourceC_SW, new EventHandler<SvEventArgs>(CommandMonitorMode));
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MonitorMonoChk_SW, new EventHandler<SvEventArgs>(CommandMonitorMode));
+            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MonitorDim_SW, new EventHandler<SvEventArgs>(CommandMonitorMode));
             // The tape switch has a separate handler, CommandMonitorScrn.
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.CentreMonitorMonitorTapeSwitch, new EventHandler<SvEventArgs>(CommandMonitorScrn));
 
@@ -287,9 +287,7 @@ namespace Etype_CentreSurface
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ActiveShowFolder);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ActiveShowInfo);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.AddCueFilter);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.AudioRackState);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.AudioRuningCountSV);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.AudioStatusSWSV);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.AutomationEditor);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.CancelCueListEditor);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.CdcVersionSV);
@@ -300,7 +298,6 @@ namespace Etype_CentreSurface
             AttachGainSv(StateVariableIDs.CentreSurfaceDeviceIDs.CentreSurfacePflTrim);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.CentreSurfaceSIPSolos);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.CentreSurfaceSoloPriority);
-            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.CmdShowActivate);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ConfigurationName);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.CueDatabaseLocation);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.CueEntry);
@@ -323,11 +320,8 @@ namespace Etype_CentreSurface
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.FE_SHOW_DUPLICATE_ERROR);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.FE_SHOW_NEW_ERROR);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.GalritraExternalPlayer);
-            AttachPercentageSv(StateVariableIDs.CentreSurfaceDeviceIDs.LampBrightness);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.LocalControlSW);
-            AttachPercentageSv(StateVariableIDs.CentreSurfaceDeviceIDs.MasterCentrePanelBrightness);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MessageBox);
-            AttachPercentageSv(StateVariableIDs.CentreSurfaceDeviceIDs.MeterBrightness);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MeterModes);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MeterModesBusFollowLeft);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MeterModesBusFollowRight);
@@ -341,7 +335,6 @@ namespace Etype_CentreSurface
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.NEW_SHOW);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.NEW_SHOW_ENTRY);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.NameAndOpenSaveProjX);
-            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.NumberPadString);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.PROJECT_LIST_CHANGED);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.PROJECT_SHOWS_LIST_CHANGED);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProjectActivateSuccess);
@@ -363,7 +356,6 @@ namespace Etype_CentreSurface
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.SELECTED_PROJECT);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.SHOWS_LIST_CHANGED);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.SaveCurrentEditAsX);
-            AttachPercentageSv(StateVariableIDs.CentreSurfaceDeviceIDs.ScreenBrightness);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.ScrnUserEvent);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.SelectedShow);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.SetValue);
@@ -380,7 +372,6 @@ namespace Etype_CentreSurface
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ShowingSound);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ShowingVideo);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ShowingWarpzone);
-            AttachPercentageSv(StateVariableIDs.CentreSurfaceDeviceIDs.SurfaceBrightness);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.SvNewCueListFolder);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.SvNewShowName);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.TempStoreProjectNameDDSV);
@@ -422,7 +413,6 @@ namespace Etype_CentreSurface
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.HF_3B);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.InternalRecall_Completed);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.LEFT_SCROLL_SWITCH);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.Lock);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MainMenu_Master_WetDry_Status);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MonitorFollowsAUX_2A);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MonitorFollowsConsole_1A);
@@ -444,8 +434,6 @@ namespace Etype_CentreSurface
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.STATEVAR_ID_Lane1);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.STATEVAR_ID_Lane2);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.SafeResetSwitch);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.ScrollLeft);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.ScrollRight);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.StatusBarButton_4C);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.SwitchingMatrix_1_25_Assignment);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.TalkBackSetupWndOpen);

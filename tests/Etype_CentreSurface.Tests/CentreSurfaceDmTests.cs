@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Galritra.Data;
 using Galritra.Messages;
@@ -73,7 +74,14 @@ namespace Etype_CentreSurface.Tests
                     {
                         device = CentreSurfaceDm.DM;
                     }
-                    // MainWindow's start: the surface objects, the automation among them.
+                    // What GetConsoleSize builds behind the licence check: output slot n is output n.
+                    if (BaseObject.OutputControlLookup == null)
+                    {
+                        BaseObject.OutputControlLookup = BaseObject.RevOutputControlLookup = Enumerable.Range(0, 255).Select(i => (ushort)i).ToArray();
+                    }
+                    // MainWindow's start (OnMainLoaded): the device gets the window, whose buttons
+                    // the automation controller takes, then creates the surface objects.
+                    device.MyMainWindows = MainWindowButtons();
                     device.CreateSurfaceObjects();
                 }
                 return device;
@@ -81,6 +89,25 @@ namespace Etype_CentreSurface.Tests
         }
 
         private static CentreSurfaceDm device;
+
+        /// <summary>
+        /// The main window as far as the surface objects read it: its touch buttons and those of
+        /// its number pad (no window opens under Mono, so neither constructor runs).
+        /// </summary>
+        private static MainWindow MainWindowButtons()
+        {
+            MainWindow window = (MainWindow)FormatterServices.GetUninitializedObject(typeof(MainWindow));
+            NumberPadCtl pad = (NumberPadCtl)FormatterServices.GetUninitializedObject(typeof(NumberPadCtl));
+            foreach (object part in new object[] { window, pad })
+            {
+                foreach (FieldInfo field in part.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Where(f => f.FieldType == typeof(EcoWpfButton)))
+                {
+                    field.SetValue(part, new EcoWpfButton());
+                }
+            }
+            typeof(MainWindow).GetField("NumberPad", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(window, pad);
+            return window;
+        }
 
         private static readonly object DeviceLock = new object();
 
@@ -141,7 +168,7 @@ namespace Etype_CentreSurface.Tests
             byte madi = (byte)BaseObject.eMegCommsRackTypes.kMadi;
             try
             {
-                dm.EntryPointMessage(EngineSwitchData(dm, CentreSurfaceDeviceIDs.CentreLockSurface, 1));
+                dm.EntryPointMessage(EngineSwitchData(dm, CentreSurfaceDeviceIDs.CmdLockSurface, 1));
                 dm.EntryPointMessage(EngineSwitchData(dm, CentreSurfaceDeviceIDs.Rack2Present, madi));
                 // Locked: the value is kept, the bar is not told.
                 Assert.Equal(madi, ((StateVarsSwitch)dm.SvMap[CentreSurfaceDeviceIDs.Rack2Present]).Data);
@@ -149,7 +176,7 @@ namespace Etype_CentreSurface.Tests
             }
             finally
             {
-                dm.EntryPointMessage(EngineSwitchData(dm, CentreSurfaceDeviceIDs.CentreLockSurface, 0));
+                dm.EntryPointMessage(EngineSwitchData(dm, CentreSurfaceDeviceIDs.CmdLockSurface, 0));
             }
 
             dm.EntryPointMessage(EngineSwitchData(dm, CentreSurfaceDeviceIDs.Rack2Present, madi));

@@ -17,9 +17,8 @@ namespace Etype_CentreSurface.Tests
         public void A_user_board_button_reaches_the_switch_the_automation_controller_registers()
         {
             CentreSurfaceDm dm = CentreSurfaceDmTests.Device();
-            // The controller as its constructor registers itself (the rest of the constructor needs
-            // MainWindow); GoStartupThread registers its hardware events.
-            AutomationCtrlObj automation = (AutomationCtrlObj)dm.ObjectNameMap["CentreTouchScreen"];
+            // GoStartupThread registers the automation controller's hardware events.
+            AutomationCtrlObj automation = dm.AutomationController;
             if (!dm.HardwareEventMap.ContainsKey(BaseObject.HardwareEventIds.HardwareAutoMenu))
             {
                 automation.AddHardwareEventsIn();
