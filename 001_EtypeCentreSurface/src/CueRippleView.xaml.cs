@@ -18,6 +18,8 @@ namespace Etype_CentreSurface
 
         private static CueRippleView _instance;
 
+        private static ViewModel.CueRippleVM _viewModel;
+
         public static CueRippleView CurrentInstance
         {
             get { return _instance; }
@@ -72,6 +74,11 @@ namespace Etype_CentreSurface
 
             _instance = new CueRippleView(ScreenNumber);
 
+            // The view model subscribes to the static request event: one serves every view.
+            if (_viewModel == null)
+            {
+                _viewModel = new ViewModel.CueRippleVM();
+            }
             // Assigned before the window is shown, because becoming visible raises
             // CueRippleRequestEvent.
             ViewModel.CueRippleVM.MyView = _instance;

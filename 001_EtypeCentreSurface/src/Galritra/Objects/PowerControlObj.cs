@@ -99,7 +99,7 @@ namespace Galritra.Objects
             {
                 case HardwareEventIds.PowerButtonPressedEvent:
                 case HardwareEventIds.e_HIDHW_UINT8_POWER_BUTTON_DATA:
-                    centreDm.SetSwitchValue(StateVariableIDs.CentreSurfaceDeviceIDs.PowerButton, 1);
+                    centreDm.EntryPointMessage(new Galritra.Messages.DataMsg { MessageType = Galritra.Messages.Message.eMsgType.e_DM_HW_SVITCH_DATA, DestHandle = centreDm.Handle, SvParamID = (ushort)StateVariableIDs.CentreSurfaceDeviceIDs.PowerButton, DataBlock = new byte[] { 1 } });
                     break;
             }
         }

@@ -1967,14 +1967,14 @@ namespace Galritra.Objects.StateVariableAuto
             AES_2_ClockSource,
             AES_3_ClockSource,
             AES_4_ClockSource,
-            Aes_1_SampleRateDependancy,
-            Aes_3_SampleRateDependancy,
-            Aes_4_SampleRateDependancy,
-            Aes_2A_SampleRateDependancy,
-            Aes_1_ClockAutoDetectSourceIdx,
-            Aes_3_ClockAutoDetectSourceIdx,
-            Aes_4_ClockAutoDetectSourceIdx,
-            Aes_2A_ClockAutoDetectSourceIdx
+            Aes_1_SampleRateDependancy = AES_1_SampleRate,
+            Aes_3_SampleRateDependancy = AES_3_SampleRate,
+            Aes_4_SampleRateDependancy = AES_4_SampleRate,
+            Aes_2A_SampleRateDependancy = AES_2_SampleRate,
+            Aes_1_ClockAutoDetectSourceIdx = AES_1_ClockSource,
+            Aes_3_ClockAutoDetectSourceIdx = AES_3_ClockSource,
+            Aes_4_ClockAutoDetectSourceIdx = AES_4_ClockSource,
+            Aes_2A_ClockAutoDetectSourceIdx = AES_2_ClockSource
         }
         public enum autoPanelSwitchMode
         {
