@@ -185,43 +185,41 @@ namespace Etype_CentreSurface
             SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_BlockO, DG_BlockSvO);
             SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_BlockP, DG_BlockSvP);
 
-            // VCA name values for slots 1 to 16. Their ids are named VcaSetupN while the state
-            // values are named VcaSetupNameSvN.
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup1, VcaSetupNameSv1);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup2, VcaSetupNameSv2);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup3, VcaSetupNameSv3);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup4, VcaSetupNameSv4);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup5, VcaSetupNameSv5);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup6, VcaSetupNameSv6);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup7, VcaSetupNameSv7);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup8, VcaSetupNameSv8);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup9, VcaSetupNameSv9);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup10, VcaSetupNameSv10);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup11, VcaSetupNameSv11);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup12, VcaSetupNameSv12);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup13, VcaSetupNameSv13);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup14, VcaSetupNameSv14);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup15, VcaSetupNameSv15);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetup16, VcaSetupNameSv16);
+            // VCA name values for slots 1 to 16, under the ids the engine sends the VCA names on.
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetupName1, VcaSetupNameSv1);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetupName2, VcaSetupNameSv2);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetupName3, VcaSetupNameSv3);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetupName4, VcaSetupNameSv4);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetupName5, VcaSetupNameSv5);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetupName6, VcaSetupNameSv6);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetupName7, VcaSetupNameSv7);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetupName8, VcaSetupNameSv8);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetupName9, VcaSetupNameSv9);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetupName10, VcaSetupNameSv10);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetupName11, VcaSetupNameSv11);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetupName12, VcaSetupNameSv12);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetupName13, VcaSetupNameSv13);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetupName14, VcaSetupNameSv14);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetupName15, VcaSetupNameSv15);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.VCASetupName16, VcaSetupNameSv16);
 
-            // Delay-group name values A to P. Their ids are named DG_SetupX while the state values
-            // are named DG_SetupNameSvX.
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupA, DG_SetupNameSvA);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupB, DG_SetupNameSvB);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupC, DG_SetupNameSvC);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupD, DG_SetupNameSvD);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupE, DG_SetupNameSvE);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupF, DG_SetupNameSvF);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupG, DG_SetupNameSvG);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupH, DG_SetupNameSvH);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupI, DG_SetupNameSvI);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupJ, DG_SetupNameSvJ);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupK, DG_SetupNameSvK);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupL, DG_SetupNameSvL);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupM, DG_SetupNameSvM);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupN, DG_SetupNameSvN);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupO, DG_SetupNameSvO);
-            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupP, DG_SetupNameSvP);
+            // Delay-group name values A to P, under the ids the engine sends the group names on.
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupNameA, DG_SetupNameSvA);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupNameB, DG_SetupNameSvB);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupNameC, DG_SetupNameSvC);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupNameD, DG_SetupNameSvD);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupNameE, DG_SetupNameSvE);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupNameF, DG_SetupNameSvF);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupNameG, DG_SetupNameSvG);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupNameH, DG_SetupNameSvH);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupNameI, DG_SetupNameSvI);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupNameJ, DG_SetupNameSvJ);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupNameK, DG_SetupNameSvK);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupNameL, DG_SetupNameSvL);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupNameM, DG_SetupNameSvM);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupNameN, DG_SetupNameSvN);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupNameO, DG_SetupNameSvO);
+            SvMap.Add(StateVariableIDs.CentreSurfaceDeviceIDs.DG_SetupNameP, DG_SetupNameSvP);
 
             // Every id linked to a handler from here on is also registered in SvMap above. If an
             // id is added here, its state value needs a matching SvMap entry too, or the handler
