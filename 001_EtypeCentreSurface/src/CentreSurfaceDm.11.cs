@@ -291,13 +291,7 @@ namespace Etype_CentreSurface
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.AutomationEditor);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.CancelCueListEditor);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.CdcVersionSV);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.CentreSurfaceAutoSoloCancel);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.CentreSurfaceIpSoloMode);
             AttachGainSv(StateVariableIDs.CentreSurfaceDeviceIDs.CentreSurfaceMonTrim);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.CentreSurfaceOpSoloMode);
-            AttachGainSv(StateVariableIDs.CentreSurfaceDeviceIDs.CentreSurfacePflTrim);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.CentreSurfaceSIPSolos);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.CentreSurfaceSoloPriority);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ConfigurationName);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.CueDatabaseLocation);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.CueEntry);
@@ -344,8 +338,6 @@ namespace Etype_CentreSurface
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProjectDeleteSuccess);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProjectFolder);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProjectList);
-            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProjectLocationSV);
-            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProjectName);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProjectNameDDSV);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProjectPath);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ProjectSelectedName);
@@ -362,7 +354,6 @@ namespace Etype_CentreSurface
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ShowActiveName);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ShowLocationSV);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ShowNameDDSV);
-            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ShowNameSV);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ShowPath);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ShowSelectedName);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ShowingCatalog);
