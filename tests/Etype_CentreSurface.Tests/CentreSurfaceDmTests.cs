@@ -111,7 +111,7 @@ namespace Etype_CentreSurface.Tests
 
         private static readonly object DeviceLock = new object();
 
-        private static DataMsg EngineSwitchData(CentreSurfaceDm dm, CentreSurfaceDeviceIDs id, byte value)
+        internal static DataMsg EngineSwitchData(CentreSurfaceDm dm, CentreSurfaceDeviceIDs id, byte value)
         {
             return new DataMsg
             {

@@ -11,22 +11,12 @@ namespace Etype_CentreSurface.Tests
     [Collection("CentreSurfaceDm")]
     public class StartTests
     {
-        private static void EngineSends(CentreSurfaceDm dm, ushort svId, byte value)
-        {
-            dm.EntryPointMessage(new DataMsg
-            {
-                MessageType = Message.eMsgType.e_DM_HW_SVITCH_DATA,
-                DestHandle = dm.Handle,
-                SvParamID = svId,
-                DataBlock = new[] { value }
-            });
-        }
-
         /// <summary>
         /// GoStartupThread itself can't be compiled under Mono (its Dispatcher.Invoke(Action) is
         /// not in Mono's WindowsBase), so its steps run here in its order, on the device's thread:
-        /// the surface links (but the extra windows), then AutomationCtrlObj.AudioRackRunning, then the two waits, which
-        /// end on the engine's rack status (first-commit id 113) and automation data ready (381).
+        /// the surface links (the extra windows aside), the links AutomationCtrlObj.AudioRackRunning
+        /// makes for every channel, then the two waits, which end on the engine's rack status
+        /// (first-commit id 113) and automation data ready (381).
         /// </summary>
         [Fact]
         public void The_start_path_gets_through_the_automation_and_both_waits_on_the_engines_answers()
@@ -55,15 +45,15 @@ namespace Etype_CentreSurface.Tests
             }
 
             // The first wait polls the audio status switch until the rack reports Ready.
-            EngineSends(dm, 113, (byte)AudioDeviceStatus.NotReady);
+            dm.EntryPointMessage(CentreSurfaceDmTests.EngineSwitchData(dm, (CentreSurfaceDeviceIDs)113, (byte)AudioDeviceStatus.NotReady));
             Assert.NotEqual((int)AudioDeviceStatus.Ready, dm.GetSwitchValue(CentreSurfaceDeviceIDs.AudioStatusSWSV));
-            EngineSends(dm, 113, (byte)AudioDeviceStatus.Ready);
+            dm.EntryPointMessage(CentreSurfaceDmTests.EngineSwitchData(dm, (CentreSurfaceDeviceIDs)113, (byte)AudioDeviceStatus.Ready));
             Assert.Equal((int)AudioDeviceStatus.Ready, dm.GetSwitchValue(CentreSurfaceDeviceIDs.AudioStatusSWSV));
 
             // The second polls AutoDataReady, which CommandAutoDataReady latches.
             PropertyInfo autoDataReady = typeof(CentreSurfaceDm).GetProperty("AutoDataReady", BindingFlags.NonPublic | BindingFlags.Instance);
             Assert.False((bool)autoDataReady.GetValue(dm));
-            EngineSends(dm, 381, 1);
+            dm.EntryPointMessage(CentreSurfaceDmTests.EngineSwitchData(dm, (CentreSurfaceDeviceIDs)381, 1));
             Assert.True((bool)autoDataReady.GetValue(dm));
             // The handler takes the switch back to 0, ready for the next rising value.
             Assert.Equal(0, dm.GetSwitchValue(CentreSurfaceDeviceIDs.CentreAutoDataReadyEnabled));
