@@ -1855,8 +1855,9 @@ namespace Etype_AutoSurface
         /// Links each audio-rack variable to the variable of the same role on this surface, for
         /// both subscriber and status. A few names differ: rack WDS_DATA_ASC feeds
         /// EDIT_FILELIST_TREEVIEW_ASC, GALRITRA_GIG_ASC feeds GALRITRA_GIGS_ASC, and
-        /// CUE_SELECTOR_SHOW_CMD also drives CUE_SELECTOR_PANEL_CMD. SHOW_RENAME_CMD comes from the
-        /// centre master surface instead of the rack. Nothing takes effect until ActivateSet.
+        /// CUE_SELECTOR_SHOW_CMD also drives CUE_SELECTOR_PANEL_CMD, whose selected cues
+        /// (Cmd_AutoManual) answer on the engine's XCueRippleSelectionCues. SHOW_RENAME_CMD comes from
+        /// the centre master surface instead of the rack. Nothing takes effect until ActivateSet.
         /// </summary>
         private void AssignAutomation()
         {
@@ -1894,9 +1895,10 @@ namespace Etype_AutoSurface
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.CUE_LIST_EDITOR_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueListEditorPanel, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueListEditorPanel, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.CUE_LIST_EDITOR_CANCEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdCancelCueListEditorPanel, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdCancelCueListEditorPanel, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.CUE_SELECTOR_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CUE_SELECTOR_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CUE_SELECTOR_PANEL_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
+            assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioDeviceIDs.XCueRippleSelectionCues, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.Cmd_AutoManual, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.Cmd_AutoManual, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_EDIT_RESULT_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_EDIT_RESULT_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_EDIT_RESULT_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
-            // A second rack source feeding the same selector-panel switch, so either rack command
-            // opens the cue selector.
+            // The rack's second name for the same request (the engine's CmdSelectCueRippleCues), so
+            // this repeats the link above.
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.CUE_SELECTOR_SHOW_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CUE_SELECTOR_PANEL_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CUE_SELECTOR_PANEL_CMD, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.SHOW_EDIT_RESULT_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_EDIT_RESULT_ASC, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.SHOW_EDIT_RESULT_ASC, Message.eConnectionControlCodes.DestinationPointToPoint);
             assignmentSet.AddAssignment(Name, Globals.STR_AudioRackName, (ushort)StateVariableIDs.AudioRackDeviceIDs.VIEW_SHOWS_CMD, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdSwitchToShowsPanel, (ushort)StateVariableIDs.AutoSurfaceDeviceIDs.CmdSwitchToShowsPanel, Message.eConnectionControlCodes.DestinationPointToPoint);

@@ -7,6 +7,7 @@ namespace System.Windows
     public class UIElement : Visual
     {
         public Visibility Visibility { get; set; }
+        public double Opacity { get; set; }
 
         protected internal virtual void OnGiveFeedback(GiveFeedbackEventArgs e)
         {

@@ -1,6 +1,6 @@
 // Test-only stand-in for the WPF assembly PresentationFramework, which Mono lacks: only the types
 // and members that the tested code paths touch at run time. Most are here only because the tested
-// objects and view-models hold windows and controls in fields; none is ever shown.
+// objects and view-models hold windows and controls in fields; none is ever drawn.
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
@@ -9,6 +9,7 @@ namespace System.Windows
 {
     public class FrameworkElement : UIElement
     {
+        public object DataContext { get; set; }
         public event RoutedEventHandler Loaded;
     }
 
@@ -19,12 +20,16 @@ namespace System.Windows
     public class Window : ContentControl
     {
         public string Title { get; set; }
+        public double Top { get; set; }
         public WindowState WindowState { get; set; }
         public event ComponentModel.CancelEventHandler Closing;
 
+        /// <summary>
+        /// Marks the window shown; nothing is drawn under Mono.
+        /// </summary>
         public void Show()
         {
-            throw new NotSupportedException("No windows under Mono");
+            Visibility = Visibility.Visible;
         }
 
         public bool? ShowDialog()

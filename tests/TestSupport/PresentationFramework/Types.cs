@@ -34,6 +34,10 @@ namespace System.Windows
     {
     }
 
+    public class DataTemplate
+    {
+    }
+
     /// <summary>
     /// Here because the launcher's MainWindow reads its App's static command line; no
     /// application runs.

@@ -505,7 +505,7 @@ namespace Galritra.Messages
           SURFACE_CDC6424_LEFT,
           SURFACE_CDC2424_MID,
           SURFACE_CDC6424_MID,
-          RemoteMeters
+          RemoteMeters = TestControlServerID   // the remote meters connect as the test surface ("TestSurface" pipe)
         };
 
         /// <summary>

@@ -1558,8 +1558,8 @@ namespace Galritra.Objects.StateVariablesIds
 			ProcessBusConfig,	  // Send Bus Configuration
 			ResetAudio,			  // Audio needs to be reset due to a Bus config change etc.
 			AUTOMATION_SHUTDOWN_CMD,
-			CUE_SELECTOR_PANEL_CMD,
-			SHOW_EDIT_RESULT_ASC,
+			CUE_SELECTOR_PANEL_CMD = CmdSelectCueRippleCues,	// the engine's cue-selection request
+			SHOW_EDIT_RESULT_ASC = AUTOMATION_SHUTDOWN_CMD + 2,
 			SHOW_IMPORT_RESULT_ASC,
 			SHOW_LIST_ASC,
 			GIG_LIST_ASC,
@@ -1583,15 +1583,15 @@ namespace Galritra.Objects.StateVariablesIds
 			DevEcoSwAuto,
 			NewProjectCode,
 			Reset = Dummy,	// the panel preload passes default(AutoSurfaceDeviceIDs)
-			RESERVED = NewProjectCode + 2,
-			ChangeEngineeDesk,
+			RESERVED = CmdProjectNewPanel,	// CommandProjectNewPanel opens the panel on it
+			ChangeEngineeDesk = NewProjectCode + 3,
 			ExitAudio,
 			AutoSurfaceToolsMode,
 			OpenCueListSetupPanel = Dummy,	// the panel preload passes default(AutoSurfaceDeviceIDs)
 			CueFilterListShowInstanceSW = AutoSurfaceToolsMode + 2,
 			DeviceUI,
-			Cmd_AutoManual,
-			PO_Visible,
+			Cmd_AutoManual = XCueRippleSelectionCues,	// the selected cues, the answer to CUE_SELECTOR_PANEL_CMD
+			PO_Visible = DeviceUI + 2,
 			Out_ProjectAutoButtonPressed,
 			In_ProjectAutoButtonPressed
 
@@ -1670,9 +1670,9 @@ namespace Galritra.Objects.StateVariablesIds
 			CUE_EVENT_EDITOR_PANEL_CMD = (ushort)AudioDeviceIDs.CmdEventEditorPanel,
 			CUE_LIST_EDITOR_PANEL_CMD = (ushort)AudioDeviceIDs.CmdCueListEditorPanel,
 			CUE_LIST_EDITOR_CANCEL_CMD = (ushort)AudioDeviceIDs.CmdCancelCueListEditorPanel,
-			CUE_SELECTOR_PANEL_CMD = 31,
-			SHOW_EDIT_RESULT_ASC,
-			CUE_SELECTOR_SHOW_CMD,
+			CUE_SELECTOR_PANEL_CMD = (ushort)AudioDeviceIDs.CmdSelectCueRippleCues,
+			SHOW_EDIT_RESULT_ASC = 32,
+			CUE_SELECTOR_SHOW_CMD = (ushort)AudioDeviceIDs.CmdSelectCueRippleCues,
 			VIEW_SHOWS_CMD = (ushort)AudioDeviceIDs.CmdSwitchToShowsPanel,
 			GIG_LIST_ASC = 35,
 			USBKEY_LIST_ASC,
