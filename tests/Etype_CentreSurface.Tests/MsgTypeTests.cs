@@ -44,7 +44,7 @@ namespace Etype_CentreSurface.Tests
             dm.notifactionBar = bar;
             StateVarsSwitch rack = (StateVarsSwitch)dm.SvMap[CentreSurfaceDeviceIDs.Rack2Present];
             byte type = (byte)(rack.Data == (byte)BaseObject.eMegCommsRackTypes.kMadi
-                ? BaseObject.eMegCommsRackTypes.GalritraMadi : BaseObject.eMegCommsRackTypes.kMadi);
+                ? BaseObject.eMegCommsRackTypes.kDalrivik_32x16 : BaseObject.eMegCommsRackTypes.kMadi);
 
             byte before = rack.Data;
             try

@@ -600,10 +600,10 @@ namespace Galritra.Objects
             EQ_HighMidBandFilter = 3,
             EQ_HFBandFilter = 4,
             EQ_LowPassFilter = 5,
-            LOW_CUT,
-            HIGH_CUT,
-            EQ_LowShelfFilter,
-            EQ_HighShelfFilter
+            LOW_CUT = EQ_HighPassFilter,
+            HIGH_CUT = EQ_LowPassFilter,
+            EQ_LowShelfFilter = EQ_LowBandFilter,
+            EQ_HighShelfFilter = EQ_HFBandFilter
         }
 
         /// <summary>
