@@ -66,23 +66,27 @@ namespace Etype_CentreSurface.Tests
             {
                 if (device == null)
                 {
-                    try
+                    // The monitor object reads the system folder (CentreStart.Harness).
+                    using (new CentreStart.Harness())
                     {
-                        device = CentreSurfaceDm.DM;
+                        try
+                        {
+                            device = CentreSurfaceDm.DM;
+                        }
+                        catch (DllNotFoundException)
+                        {
+                            device = CentreSurfaceDm.DM;
+                        }
+                        // What GetConsoleSize builds behind the licence check: output slot n is output n.
+                        if (BaseObject.OutputControlLookup == null)
+                        {
+                            BaseObject.OutputControlLookup = BaseObject.RevOutputControlLookup = Enumerable.Range(0, 255).Select(i => (ushort)i).ToArray();
+                        }
+                        // MainWindow's start (OnMainLoaded): the device gets the window, whose buttons
+                        // the automation controller takes, then creates the surface objects.
+                        device.MyMainWindows = MainWindowButtons();
+                        device.CreateSurfaceObjects();
                     }
-                    catch (DllNotFoundException)
-                    {
-                        device = CentreSurfaceDm.DM;
-                    }
-                    // What GetConsoleSize builds behind the licence check: output slot n is output n.
-                    if (BaseObject.OutputControlLookup == null)
-                    {
-                        BaseObject.OutputControlLookup = BaseObject.RevOutputControlLookup = Enumerable.Range(0, 255).Select(i => (ushort)i).ToArray();
-                    }
-                    // MainWindow's start (OnMainLoaded): the device gets the window, whose buttons
-                    // the automation controller takes, then creates the surface objects.
-                    device.MyMainWindows = MainWindowButtons();
-                    device.CreateSurfaceObjects();
                 }
                 return device;
             }

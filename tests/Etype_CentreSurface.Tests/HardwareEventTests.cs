@@ -1,4 +1,3 @@
-using System.Reflection;
 using Galritra.Messages;
 using Galritra.Objects;
 using Xunit;
@@ -15,18 +14,11 @@ namespace Etype_CentreSurface.Tests
         [Fact]
         public void A_remote_next_cue_call_presses_the_next_switch()
         {
-            CentreSurfaceDm dm = CentreSurfaceDmTests.Device();
-            if (!dm.HardwareEventMap.ContainsKey(BaseObject.HardwareEventIds.HardwareAutoMenu))
-            {
-                dm.AutomationController.AddHardwareEventsIn();
-            }
+            // The start maps the keys (AddHardwareEventsIn) and lifts the boot lock.
+            CentreSurfaceDm dm = CentreStart.Started();
             SwitchObj next = (SwitchObj)dm.ObjectNameMap[BaseObject.AutomationControlNames[5]];
             next.setSwitchMode((byte)SwitchObj.SwitchModes.Momentary);
-            // The boot lock that GoStartupThread releases at its end.
-            PropertyInfo bootLock = typeof(CentreSurfaceDm).GetProperty("HardwareBootLocked", BindingFlags.NonPublic | BindingFlags.Static);
-            object locked = bootLock.GetValue(null);
-            bootLock.SetValue(null, false);
-            try
+            using (new CentreStart.Harness())
             {
                 dm.EntryPointMessage(new DataMsg
                 {
@@ -35,10 +27,6 @@ namespace Etype_CentreSurface.Tests
                     SvParamID = 89,
                     DataBlock = new byte[] { 1 }
                 });
-            }
-            finally
-            {
-                bootLock.SetValue(null, locked);
             }
 
             Assert.Equal(1, next.getSwitchStatus());

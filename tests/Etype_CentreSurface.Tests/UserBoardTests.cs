@@ -1,4 +1,3 @@
-using System.Reflection;
 using Galritra;
 using Galritra.Objects;
 using Xunit;
@@ -16,13 +15,9 @@ namespace Etype_CentreSurface.Tests
         [Fact]
         public void A_user_board_button_reaches_the_switch_the_automation_controller_registers()
         {
-            CentreSurfaceDm dm = CentreSurfaceDmTests.Device();
-            // GoStartupThread registers the automation controller's hardware events.
-            AutomationCtrlObj automation = dm.AutomationController;
-            if (!dm.HardwareEventMap.ContainsKey(BaseObject.HardwareEventIds.HardwareAutoMenu))
-            {
-                automation.AddHardwareEventsIn();
-            }
+            // The start registers the automation controller's hardware events and lifts the boot
+            // lock.
+            CentreSurfaceDm dm = CentreStart.Started();
             // The switch AddHardwareEventsIn names for HardwareAutoMenu, as CreateSurfaceButton
             // makes it (without its screen button), momentary so that its status shows the press.
             string name = BaseObject.AutomationControlNames[0]; // "MenuSwitch"
@@ -38,11 +33,7 @@ namespace Etype_CentreSurface.Tests
 
             UsbComms board = new UsbComms(BaseObject.CDC5UserDefinedButtonsLeftSurfaceUsbThreadString, System.Guid.Empty);
             board.setSurfaceDM(dm);
-            // The boot lock that GoStartupThread releases at its end.
-            PropertyInfo bootLock = typeof(CentreSurfaceDm).GetProperty("HardwareBootLocked", BindingFlags.NonPublic | BindingFlags.Static);
-            object locked = bootLock.GetValue(null);
-            bootLock.SetValue(null, false);
-            try
+            using (new CentreStart.Harness())
             {
                 // 'b', length 4, button 17 pressed: Encoder_CUE_1_Level, id 503 (HardwareAutoMenu).
                 byte[] packet = new byte[64];
@@ -51,10 +42,6 @@ namespace Etype_CentreSurface.Tests
                 packet[2] = 17;
                 packet[3] = 1;
                 board.ProcessFaderMessage(packet, 1);
-            }
-            finally
-            {
-                bootLock.SetValue(null, locked);
             }
 
             Assert.Equal(1, target.getSwitchStatus());

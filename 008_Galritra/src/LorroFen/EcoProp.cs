@@ -136,9 +136,12 @@ namespace LorroFen
             set { Settings.Default.ShowSelectedName = value; }
         }
 
+        /// <summary>
+        /// Empty, never null, when no cue is current (a new project clears it).
+        /// </summary>
         public static string CurrentCueLocation
         {
-            get { return Settings.Default.CurrentCueLocation; }
+            get { return Settings.Default.CurrentCueLocation ?? string.Empty; }
             set { Settings.Default.CurrentCueLocation = value; }
         }
 

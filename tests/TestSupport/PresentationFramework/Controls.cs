@@ -32,6 +32,11 @@ namespace System.Windows
             throw new NotSupportedException("No windows under Mono");
         }
 
+        public bool Activate()
+        {
+            throw new NotSupportedException("No windows under Mono");
+        }
+
         public void Hide()
         {
         }
@@ -93,6 +98,10 @@ namespace System.Windows.Controls
         {
             return items.Add(newItem);
         }
+    }
+
+    public class ScrollViewer : ContentControl
+    {
     }
 
     public class ListBox : Selector
@@ -187,6 +196,10 @@ namespace System.Windows.Controls.Primitives
     }
 
     public abstract class Selector : ItemsControl
+    {
+    }
+
+    public class UniformGrid : Panel
     {
     }
 

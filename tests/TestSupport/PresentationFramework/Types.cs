@@ -204,3 +204,17 @@ namespace System.Windows.Data
         object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture);
     }
 }
+
+namespace System.Windows.Media.Animation
+{
+    /// <summary>
+    /// Here because the centre's number pad display holds its slide-up animation in a field.
+    /// </summary>
+    public class Storyboard : Timeline
+    {
+        protected override Freezable CreateInstanceCore()
+        {
+            return new Storyboard();
+        }
+    }
+}

@@ -518,26 +518,31 @@ namespace Galritra.Objects
 
             BusFollow_Mode_PREFADER, // used for master section ON switches
             BusFollow_Mode_POSTFADER, // used for master section SOLO switches
-            NormalAuto8,
-            NormalAuto16,
-            GRAuto8,
-            GRAuto16,
-            InputPrePan,
-            InputPreTrim,
-            InputPostPan,
-            InputPostTrim,
-            InputPrePanRight,
-            InputPreTrimRight,
-            InputPostPanRight,
-            InputPostTrimRight,
-            PreFader,
-            PostFader,
-            PreFaderRight,
-            PostFaderRight,
-            ScribbleStripInput,
-            ScribbleStripOutput,
-            ScribbleStripInputRight,
-            ScribbleStripOutputRight,
+            /// <summary>
+            /// The centre's meter options page reads the modes above under these names, its name
+            /// arrays indexed by the mode less a fixed offset: auto 0-1 and 8-9, inputs 2-5 and
+            /// 10-13, outputs 6-7 and 14-15, scribble strips 16-19.
+            /// </summary>
+            NormalAuto8 = Auto_In_Out_Mode_POST,
+            NormalAuto16 = Auto_ScreenFollow_POST,
+            GRAuto8 = Auto_In_Out_Mode_PRE,
+            GRAuto16 = Auto_ScreenFollow_PRE,
+            InputPrePan = Input_Mode_1_POST,
+            InputPreTrim = Input_Mode_2_POST,
+            InputPostPan = Input_Mode_3_POST,
+            InputPostTrim = Input_Mode_4_POST,
+            InputPrePanRight = Input_Mode_1_PRE,
+            InputPreTrimRight = Input_Mode_2_PRE,
+            InputPostPanRight = Input_Mode_3_PRE,
+            InputPostTrimRight = Input_Mode_4_PRE,
+            PreFader = Output_Mode_1_POST,
+            PostFader = Output_Mode_2_POST,
+            PreFaderRight = Output_Mode_1_PRE,
+            PostFaderRight = Output_Mode_2_PRE,
+            ScribbleStripInput = Bottom_Mode_PREFADER,
+            ScribbleStripOutput = Bottom_Mode_POSTFADER,
+            ScribbleStripInputRight = BusFollow_Mode_PREFADER,
+            ScribbleStripOutputRight = BusFollow_Mode_POSTFADER,
             /// <summary>
             /// The main surface's meter bridge reads the modes above under these names: each
             /// bridge case takes a mode's POST and PRE value alike (auto in/out, screen follow,

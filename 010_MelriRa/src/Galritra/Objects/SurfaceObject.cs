@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Galritra.Messages;
+using Galritra.Objects.StateVariablesIds;
 using MelriRa.Properties;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 
@@ -191,11 +192,12 @@ namespace Galritra.Objects
         }
 
         /// <summary>
-        /// As above, the subscriber's SV having the same ID.
+        /// As above for a switch's own pressed SV (the first of SvMap), subscribed to the
+        /// subscriber's SV subscriberSvID.
         /// </summary>
-        public void SurfaceSubscription(Dictionary<ushort, StateVars> SvMap, ushort SvId, ushort subscriberHandle, Message.eServerIDs subscriberServerID)
+        public void SurfaceSubscription(Dictionary<ushort, StateVars> SvMap, ushort subscriberSvID, ushort subscriberHandle, Message.eServerIDs subscriberServerID)
         {
-            SurfaceSubscription(SvMap, SvId, SvId, subscriberHandle, subscriberServerID);
+            SurfaceSubscription(SvMap, (ushort)StateVariableIDs.SwitchSvIds.Pressed, subscriberSvID, subscriberHandle, subscriberServerID);
         }
 
         /// <summary>

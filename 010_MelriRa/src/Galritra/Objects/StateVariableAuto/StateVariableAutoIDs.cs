@@ -48,10 +48,14 @@ namespace Galritra.Objects.StateVariableAuto
             /// </summary>
             ExtraBottom_03,
             ExtraBtm_02_btnFlip,
-            SWITCH_PACK_LEDS_ALL_OFF_BUTTON,
-            NUMBER_PAD_AC_NUMBER_DOT,
-            NUMBER_PAD_AC_ENTER_BUTTON,
-            ScreenButtons,
+            /// <summary>
+            /// The number pad's "." and "E" keys and the sixth extra key under the names their
+            /// handlers test; the member after them keeps its number.
+            /// </summary>
+            SWITCH_PACK_LEDS_ALL_OFF_BUTTON = ExtraBtm_02_btnFlip,
+            NUMBER_PAD_AC_NUMBER_DOT = NumberPadEX1,
+            NUMBER_PAD_AC_ENTER_BUTTON = NumberPadEX2,
+            ScreenButtons = 33,
             NumberPad_DecimalPoint,
             SC_Scene_Clear_En
 

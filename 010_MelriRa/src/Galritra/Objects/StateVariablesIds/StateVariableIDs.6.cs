@@ -705,20 +705,25 @@ namespace Galritra.Objects.StateVariablesIds
             BackSwitch,
             CueListSwitch,
             CueListSwitchPressandHold,
-            TalkbackOnPhones,
-            TABLevel,
-            TalkBackButton,
-            TalktoPhones,
-            ExtTB_TrimString,
-            TalktoPhones_String,
-            MonitorSourceNo,
+            /// <summary>
+            /// The talkback switches and trims under the names MonitorObj registers them by (the
+            /// SV each engine id is linked to) and the talkback page reads them by; the members
+            /// after them keep their numbers.
+            /// </summary>
+            TalkbackOnPhones = Int_TB_To_Phones_SW,
+            TABLevel = Ext_TB_Trim,
+            TalkBackButton = Talkback_On_SW,
+            TalktoPhones = Int_TB_To_Phones_SW,
+            ExtTB_TrimString = Ext_TB_Trim,
+            TalktoPhones_String = TB_to_Phones_Trim,
+            MonitorSourceNo = 41,
             MonitorSeln,
             TalkbackOnOff,
             TB_Bus_Src,
             TB_Buses_Src,
-            ExtTBtoMonSw,
-            ExtTB_level,
-            PhonesTB_level
+            ExtTBtoMonSw = Ext_TB_To_Monitor_SW,
+            ExtTB_level = 47,
+            PhonesTB_level = TB_to_Phones_Trim
         };
 
         /// <summary>

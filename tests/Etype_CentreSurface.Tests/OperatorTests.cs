@@ -1,0 +1,90 @@
+using System.IO;
+using Galritra.Messages;
+using Galritra.Objects;
+using LorroFen;
+using Xunit;
+using CentreSurfaceDeviceIDs = Galritra.Objects.StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs;
+using HardwareEventIds = Galritra.Objects.BaseObject.HardwareEventIds;
+
+namespace Etype_CentreSurface.Tests
+{
+    /// <summary>
+    /// What the operator does on the started centre: the project page, the brightness window and
+    /// the number pad.
+    /// </summary>
+    [Collection("CentreSurfaceDm")]
+    public class OperatorTests
+    {
+        /// <summary>
+        /// The project page's Activate command (CmdProjActivate) with a project's name: the
+        /// project and its first show become active (the show has no cue list yet, so no cue
+        /// window opens).
+        /// </summary>
+        [Fact]
+        public void Activating_a_project_makes_its_folder_the_active_location()
+        {
+            CentreSurfaceDm dm = CentreStart.Started();
+            string gala = Path.Combine(EcoProp.GalritraProjectsLocation, "Gala");
+            Directory.CreateDirectory(Path.Combine(gala, "Act1"));
+            Assert.NotEqual(gala, EcoProp.ProjectActiveLocation);
+
+            using (new CentreStart.Harness())
+            {
+                dm.EntryPointMessage(new DataMsg
+                {
+                    MessageType = Message.eMsgType.e_DM_HW_SVITCH_DATA,
+                    DestHandle = dm.Handle,
+                    SvParamID = (ushort)CentreSurfaceDeviceIDs.CmdProjActivate,
+                    DataString = "Gala"
+                });
+            }
+
+            Assert.Equal("Gala", EcoProp.ProjectActiveName);
+            Assert.Equal(gala, EcoProp.ProjectActiveLocation);
+        }
+
+        /// <summary>
+        /// The brightness window attaches its slider handlers under its own names; the engine
+        /// reports the screen brightness (ScreenBrightness, as the window's slider writes it).
+        /// </summary>
+        [Fact]
+        public void A_screen_brightness_from_the_engine_reaches_the_brightness_windows_handler()
+        {
+            CentreSurfaceDm dm = CentreSurfaceDmTests.Device();
+            float shown = -1;
+            // As the window's constructor attaches ProcessScreenBrightness.
+            dm.AttachPercentageSv(CentreSurfaceDeviceIDs.Screen, 50f, (sender, e) => shown = ((StateVarsPercentage)dm.GetSV(e.SvId)).Data);
+
+            dm.EntryPointMessage(new DataMsg
+            {
+                MessageType = Message.eMsgType.e_DM_HW_SVITCH_DATA,
+                DestHandle = dm.Handle,
+                SvParamID = (ushort)CentreSurfaceDeviceIDs.ScreenBrightness,
+                DataFloat = 70f
+            });
+
+            Assert.Equal(70f, shown);
+        }
+
+        /// <summary>
+        /// The number pad's keys pressed on the surface once the start has subscribed them: the
+        /// "." and "E" keys (NumberPadEX1, NumberPadEX2) type their own characters.
+        /// </summary>
+        [Fact]
+        public void The_number_pads_dot_and_enter_keys_type_a_dot_and_an_E()
+        {
+            CentreSurfaceDm dm = CentreStart.Started();
+            using (new CentreStart.Harness())
+            {
+                dm.SetStringValue(CentreSurfaceDeviceIDs.NumberPadString, string.Empty, true);
+                foreach (HardwareEventIds key in new[] { HardwareEventIds.HardwareNumpad1, HardwareEventIds.HardwareNumpadEX1, HardwareEventIds.HardwareNumpad5, HardwareEventIds.HardwareNumpadEX2 })
+                {
+                    dm.HardwareEventFunction(new byte[] { 1 }, key);
+                    dm.HardwareEventFunction(new byte[] { 0 }, key);
+                }
+            }
+
+            Assert.Equal("1.5E", dm.GetStringValue(CentreSurfaceDeviceIDs.NumberPadString));
+        }
+    }
+}
