@@ -37,6 +37,11 @@ namespace System.Windows
             throw new NotSupportedException("No windows under Mono");
         }
 
+        public bool Activate()
+        {
+            throw new NotSupportedException("No windows under Mono");
+        }
+
         public void Hide()
         {
         }
@@ -98,6 +103,10 @@ namespace System.Windows.Controls
         {
             return items.Add(newItem);
         }
+    }
+
+    public class ScrollViewer : ContentControl
+    {
     }
 
     public class ListBox : Selector
@@ -192,6 +201,10 @@ namespace System.Windows.Controls.Primitives
     }
 
     public abstract class Selector : ItemsControl
+    {
+    }
+
+    public class UniformGrid : Panel
     {
     }
 
