@@ -71,6 +71,9 @@ namespace Etype_MainSurface
             CurrentCustSurface = new List<LorroFen.LayerLibItem.Libitem>();
 
             InitSurfaceArrays();
+            // Made on the thread that makes the device (the main window's), so its ticks build the
+            // pop-out windows there; GoStartupThread sets its interval and handler.
+            WindowCreateTimer = new System.Windows.Threading.DispatcherTimer();
             I_O_MappingObj = new InputOutputMappingObj();
             Mapping_Dummy_Assignment_Set = new AssignmentSet("Mapping Dummy Assignments", this);
             O_O_MappingObj = new OutputOutputMappingObj();

@@ -9,7 +9,8 @@ namespace Galritra.Objects
     /// <summary>
     /// A named set of links between surface objects and audio objects. Each link subscribes an
     /// audio object's SV to a surface object's status SV and the surface object's event SV to the
-    /// audio SV; the links are made when the set is activated and undone when it is deactivated.
+    /// audio SV, or, with all three SVs 0, connects the two objects under its connection code; the
+    /// links are made when the set is activated and undone when it is deactivated.
     /// </summary>
     public class AssignmentSet
     {
@@ -180,6 +181,11 @@ namespace Galritra.Objects
                 Logger.Write(String.Format("AssignmentSet {0}: no surface device", Name), ClassSettings.Default.ProcessName);
                 return;
             }
+            if (IsWholeObjectLink(a))
+            {
+                Device.AssignControlToAudio(a.SurfaceName, a.AudioName, a.ConnectionCode);
+                return;
+            }
             Device.AssignControlToAudio(a.SurfaceName, a.AudioName, a.AudioSvID, a.SurfaceEventSvID, a.SurfaceStatusSvID, a.EventMode);
         }
 
@@ -190,7 +196,21 @@ namespace Galritra.Objects
                 Logger.Write(String.Format("AssignmentSet {0}: no surface device", Name), ClassSettings.Default.ProcessName);
                 return;
             }
+            if (IsWholeObjectLink(a))
+            {
+                Device.UnAssignControlToAudio(a.SurfaceName, a.AudioName, a.ConnectionCode);
+                return;
+            }
             Device.UnAssignControlToAudio(a.SurfaceName, a.AudioName, a.AudioSvID, a.SurfaceEventSvID, a.SurfaceStatusSvID);
+        }
+
+        /// <summary>
+        /// A link with no SV on either side joins the two objects as a whole, under its
+        /// connection code (the layers' whole-strip links).
+        /// </summary>
+        private static bool IsWholeObjectLink(Assignment a)
+        {
+            return (a.AudioSvID == 0) && (a.SurfaceEventSvID == 0) && (a.SurfaceStatusSvID == 0);
         }
     }
 }

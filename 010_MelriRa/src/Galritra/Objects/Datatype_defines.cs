@@ -849,12 +849,14 @@ namespace Galritra.Objects
             BOXIN_Rack,
             Megacomms_Rack,
             Megacomms_In_Rack,
-            RackController_0,
-            RackController_1,
-            RackController_2,
-            RackController_3,
-            RackController_4,
-            RackController_5
+            // The six racks' controllers (SocketAssignObj makes one per rack, named from the
+            // six-entry RackControllerNames).
+            RackController_0 = Local_IO_Rack,
+            RackController_1 = Fx_IO_Rack,
+            RackController_2 = External_Rack_1,
+            RackController_3 = External_Rack_2,
+            RackController_4 = Waves_FX,
+            RackController_5 = Aux_Rack
         };
         #endregion
         #region Local and External tab mode enumeration.

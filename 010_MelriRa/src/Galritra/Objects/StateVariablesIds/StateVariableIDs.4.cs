@@ -380,13 +380,17 @@ namespace Galritra.Objects.StateVariablesIds
             PanRightChannelStatus,
             PanRightChannelChanged,
             LeftRightControlStatus,
-            SignalType,
-            Feed,
             Ip1Pan,
             Ip1LeftOnSwitch,
             Ip1LeftGain,
             Ip1RightOnSwitch,
-            Ip1RightGain
+            Ip1RightGain,
+            /// <summary>
+            /// The pan lookup's names for the strip's routing (8 to 12, as UpdatePanSwitch tests
+            /// it) and its pan-to-group flag (1, the byte the strip's 230 handler re-reads it on).
+            /// </summary>
+            SignalType = Mix_Routing_Status,
+            Feed = PanToGrpStatus
         }
 
     }
