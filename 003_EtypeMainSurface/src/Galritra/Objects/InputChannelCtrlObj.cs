@@ -548,6 +548,14 @@ namespace Galritra.Objects
 
             break;
 
+          // A layer's whole-strip link (or its removal), as the input fader's controller takes it.
+          case Message.eMsgType.SingleObjectConnect:
+            this.ProcessSingleObjectConnect((SingleObjectConnectMsg)message);
+            break;
+          case Message.eMsgType.SingleObjectDisConnect:
+            this.ProcessSingleObjectDisConnect((SingleObjectDisConnectMsg)message);
+            break;
+
           // Hardware descriptors are consumed here and never reach the base class.
           case Message.eMsgType.AMS_HW_DESCRIPTOR:
             break;
