@@ -4,19 +4,20 @@
 using System;
 using System.ComponentModel;
 using System.Globalization;
+using System.Reflection;
 using System.Windows;
 using System.Windows.Media.Animation;
 
 namespace System.Windows.Media.Animation
 {
-    public abstract class Animatable : Freezable
+    public abstract partial class Animatable : Freezable
     {
     }
 }
 
 namespace System.Windows.Media
 {
-    public abstract class Visual : DependencyObject
+    public abstract partial class Visual : DependencyObject
     {
     }
 
@@ -66,7 +67,7 @@ namespace System.Windows.Media
     /// <summary>
     /// The named colours the tested code uses, with their standard values.
     /// </summary>
-    public static class Colors
+    public static partial class Colors
     {
         private static Color Argb(uint argb)
         {
@@ -115,9 +116,9 @@ namespace System.Windows.Media
     }
 
     /// <summary>
-    /// Reads "#RRGGBB" and "#AARRGGBB".
+    /// Reads "#RRGGBB", "#AARRGGBB" and the names of Colors.
     /// </summary>
-    public sealed class ColorConverter : TypeConverter
+    public sealed partial class ColorConverter : TypeConverter
     {
         public override bool CanConvertFrom(ITypeDescriptorContext td, Type t)
         {
@@ -127,6 +128,11 @@ namespace System.Windows.Media
         public override object ConvertFrom(ITypeDescriptorContext td, CultureInfo ci, object value)
         {
             string text = ((string)value).Trim();
+            PropertyInfo named = typeof(Colors).GetProperty(text);
+            if (named != null)
+            {
+                return named.GetValue(null);
+            }
             if (!text.StartsWith("#") || ((text.Length != 7) && (text.Length != 9)))
             {
                 throw new FormatException("Token is not valid.");
@@ -166,7 +172,7 @@ namespace System.Windows.Media
     /// <summary>
     /// One shared brush per colour, as WPF hands out.
     /// </summary>
-    public static class Brushes
+    public static partial class Brushes
     {
         public static SolidColorBrush Black { get; } = new SolidColorBrush(Colors.Black);
         public static SolidColorBrush Blue { get; } = new SolidColorBrush(Colors.Blue);

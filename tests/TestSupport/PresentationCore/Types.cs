@@ -36,7 +36,7 @@ namespace System.Windows.Input
     {
     }
 
-    public class MouseEventArgs : InputEventArgs
+    public partial class MouseEventArgs : InputEventArgs
     {
     }
 
@@ -47,11 +47,11 @@ namespace System.Windows.Input
 
 namespace System.Windows.Media
 {
-    public abstract class GradientBrush : Brush
+    public abstract partial class GradientBrush : Brush
     {
     }
 
-    public sealed class LinearGradientBrush : GradientBrush
+    public sealed partial class LinearGradientBrush : GradientBrush
     {
         protected override Freezable CreateInstanceCore()
         {
@@ -59,7 +59,7 @@ namespace System.Windows.Media
         }
     }
 
-    public sealed class GradientStop : Animation.Animatable
+    public sealed partial class GradientStop : Animation.Animatable
     {
         protected override Freezable CreateInstanceCore()
         {
@@ -67,7 +67,7 @@ namespace System.Windows.Media
         }
     }
 
-    public abstract class GeneralTransform : Animation.Animatable
+    public abstract partial class GeneralTransform : Animation.Animatable
     {
     }
 
@@ -75,7 +75,7 @@ namespace System.Windows.Media
     {
     }
 
-    public sealed class TranslateTransform : Transform
+    public sealed partial class TranslateTransform : Transform
     {
         protected override Freezable CreateInstanceCore()
         {
@@ -83,7 +83,7 @@ namespace System.Windows.Media
         }
     }
 
-    public sealed class ScaleTransform : Transform
+    public sealed partial class ScaleTransform : Transform
     {
         protected override Freezable CreateInstanceCore()
         {
@@ -91,7 +91,7 @@ namespace System.Windows.Media
         }
     }
 
-    public sealed class TransformGroup : Transform
+    public sealed partial class TransformGroup : Transform
     {
         protected override Freezable CreateInstanceCore()
         {
@@ -107,7 +107,7 @@ namespace System.Windows.Media
         }
     }
 
-    public sealed class PathFigure : Animation.Animatable
+    public sealed partial class PathFigure : Animation.Animatable
     {
         protected override Freezable CreateInstanceCore()
         {
@@ -119,7 +119,7 @@ namespace System.Windows.Media
     {
     }
 
-    public sealed class ArcSegment : PathSegment
+    public sealed partial class ArcSegment : PathSegment
     {
         protected override Freezable CreateInstanceCore()
         {
@@ -127,7 +127,7 @@ namespace System.Windows.Media
         }
     }
 
-    public sealed class Pen : Animation.Animatable
+    public sealed partial class Pen : Animation.Animatable
     {
         protected override Freezable CreateInstanceCore()
         {
@@ -142,11 +142,11 @@ namespace System.Windows.Media
 
 namespace System.Windows.Media.Imaging
 {
-    public abstract class BitmapSource : ImageSource
+    public abstract partial class BitmapSource : ImageSource
     {
     }
 
-    public sealed class RenderTargetBitmap : BitmapSource
+    public sealed partial class RenderTargetBitmap : BitmapSource
     {
         protected override Freezable CreateInstanceCore()
         {
@@ -154,7 +154,7 @@ namespace System.Windows.Media.Imaging
         }
     }
 
-    public sealed class FormatConvertedBitmap : BitmapSource
+    public sealed partial class FormatConvertedBitmap : BitmapSource
     {
         protected override Freezable CreateInstanceCore()
         {
@@ -165,7 +165,7 @@ namespace System.Windows.Media.Imaging
 
 namespace System.Windows.Media.Animation
 {
-    public abstract class Timeline : Animatable
+    public abstract partial class Timeline : Animatable
     {
     }
 
@@ -177,7 +177,7 @@ namespace System.Windows.Media.Animation
     {
     }
 
-    public class DoubleAnimation : DoubleAnimationBase
+    public partial class DoubleAnimation : DoubleAnimationBase
     {
         protected override Freezable CreateInstanceCore()
         {

@@ -4,7 +4,7 @@ using System.Windows.Media;
 
 namespace System.Windows
 {
-    public class UIElement : Visual
+    public partial class UIElement : Visual
     {
         public Visibility Visibility { get; set; }
 
@@ -13,7 +13,7 @@ namespace System.Windows
         }
     }
 
-    public class RoutedEventArgs : EventArgs
+    public partial class RoutedEventArgs : EventArgs
     {
         public bool Handled { get; set; }
     }
@@ -34,7 +34,7 @@ namespace System.Windows.Input
     /// <summary>
     /// No input languages but the one the system runs in.
     /// </summary>
-    public sealed class InputLanguageManager
+    public sealed partial class InputLanguageManager
     {
         public static InputLanguageManager Current { get; } = new InputLanguageManager();
 

@@ -1,13 +1,13 @@
 // Test-only stand-in for the WPF assembly PresentationFramework, which Mono lacks: only the types
 // and members that the tested code paths touch at run time. Most are here only because the tested
-// objects and view-models hold windows and controls in fields; none is ever shown.
+// objects and view-models hold windows and controls in fields; none is drawn.
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 
 namespace System.Windows
 {
-    public class FrameworkElement : UIElement
+    public partial class FrameworkElement : UIElement
     {
         public event RoutedEventHandler Loaded;
     }
@@ -16,15 +16,18 @@ namespace System.Windows
     {
     }
 
-    public class Window : ContentControl
+    public partial class Window : ContentControl
     {
         public string Title { get; set; }
         public WindowState WindowState { get; set; }
         public event ComponentModel.CancelEventHandler Closing;
 
+        /// <summary>
+        /// No screen under Mono: the window only counts as shown.
+        /// </summary>
         public void Show()
         {
-            throw new NotSupportedException("No windows under Mono");
+            Visibility = Visibility.Visible;
         }
 
         public bool? ShowDialog()
@@ -44,7 +47,7 @@ namespace System.Windows
 
 namespace System.Windows.Controls
 {
-    public class Control : FrameworkElement
+    public partial class Control : FrameworkElement
     {
         public Brush Background { get; set; }
     }
@@ -79,13 +82,13 @@ namespace System.Windows.Controls
     {
     }
 
-    public class ItemsControl : Control
+    public partial class ItemsControl : Control
     {
         public ItemCollection Items { get; } = new ItemCollection();
         public Collections.IEnumerable ItemsSource { get; set; }
     }
 
-    public sealed class ItemCollection
+    public sealed partial class ItemCollection
     {
         private readonly Collections.ArrayList items = new Collections.ArrayList();
 
@@ -95,7 +98,7 @@ namespace System.Windows.Controls
         }
     }
 
-    public class ListBox : Selector
+    public partial class ListBox : Selector
     {
     }
 
@@ -103,7 +106,7 @@ namespace System.Windows.Controls
     {
     }
 
-    public class TextBox : TextBoxBase
+    public partial class TextBox : TextBoxBase
     {
     }
 
@@ -120,7 +123,7 @@ namespace System.Windows.Controls
         public virtual UIElement Child { get; set; }
     }
 
-    public class Border : Decorator
+    public partial class Border : Decorator
     {
     }
 
@@ -128,12 +131,12 @@ namespace System.Windows.Controls
     {
     }
 
-    public abstract class Panel : FrameworkElement
+    public abstract partial class Panel : FrameworkElement
     {
         public UIElementCollection Children { get; } = new UIElementCollection();
     }
 
-    public class UIElementCollection
+    public partial class UIElementCollection
     {
         private readonly Collections.Generic.List<UIElement> elements = new Collections.Generic.List<UIElement>();
 
@@ -144,11 +147,11 @@ namespace System.Windows.Controls
         }
     }
 
-    public class Grid : Panel
+    public partial class Grid : Panel
     {
     }
 
-    public class StackPanel : Panel
+    public partial class StackPanel : Panel
     {
     }
 
@@ -156,17 +159,17 @@ namespace System.Windows.Controls
     {
     }
 
-    public class Canvas : Panel
+    public partial class Canvas : Panel
     {
     }
 
-    public class TextBlock : FrameworkElement
+    public partial class TextBlock : FrameworkElement
     {
         public string Text { get; set; }
         public Documents.InlineCollection Inlines { get; } = new Documents.InlineCollection();
     }
 
-    public class Image : FrameworkElement
+    public partial class Image : FrameworkElement
     {
     }
 }
@@ -178,7 +181,7 @@ namespace System.Windows.Controls.Primitives
         public event RoutedEventHandler Click;
     }
 
-    public class ToggleButton : ButtonBase
+    public partial class ToggleButton : ButtonBase
     {
     }
 
@@ -186,22 +189,22 @@ namespace System.Windows.Controls.Primitives
     {
     }
 
-    public abstract class Selector : ItemsControl
+    public abstract partial class Selector : ItemsControl
     {
     }
 
-    public abstract class TextBoxBase : Control
+    public abstract partial class TextBoxBase : Control
     {
     }
 
-    public abstract class RangeBase : Control
+    public abstract partial class RangeBase : Control
     {
     }
 }
 
 namespace System.Windows.Shapes
 {
-    public abstract class Shape : FrameworkElement
+    public abstract partial class Shape : FrameworkElement
     {
     }
 

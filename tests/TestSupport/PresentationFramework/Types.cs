@@ -22,7 +22,7 @@ namespace System.Windows
         Maximized
     }
 
-    public struct Thickness
+    public partial struct Thickness
     {
         public double Left { get; set; }
         public double Top { get; set; }
@@ -38,7 +38,7 @@ namespace System.Windows
     /// Here because the launcher's MainWindow reads its App's static command line; no
     /// application runs.
     /// </summary>
-    public class Application
+    public partial class Application
     {
         protected virtual void OnStartup(StartupEventArgs e)
         {
@@ -74,7 +74,7 @@ namespace System.Windows
         }
     }
 
-    public class FrameworkPropertyMetadata : UIPropertyMetadata
+    public partial class FrameworkPropertyMetadata : UIPropertyMetadata
     {
         public FrameworkPropertyMetadata()
         {
@@ -92,7 +92,7 @@ namespace System.Windows
 
 namespace System.Windows.Controls
 {
-    public class RadioButton : ToggleButton
+    public partial class RadioButton : ToggleButton
     {
     }
 
@@ -100,11 +100,11 @@ namespace System.Windows.Controls
     {
     }
 
-    public class HeaderedItemsControl : ItemsControl
+    public partial class HeaderedItemsControl : ItemsControl
     {
     }
 
-    public class MenuItem : HeaderedItemsControl
+    public partial class MenuItem : HeaderedItemsControl
     {
     }
 
@@ -159,7 +159,7 @@ namespace System.Windows.Controls.Primitives
 
 namespace System.Windows.Shapes
 {
-    public sealed class Polyline : Shape
+    public sealed partial class Polyline : Shape
     {
     }
 

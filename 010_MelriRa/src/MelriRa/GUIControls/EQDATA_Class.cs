@@ -10,15 +10,16 @@ namespace MelriRa.GUIControls
     public class EQDATA_Class
     {
         /// <summary>
-        /// A bell or shelving section.
+        /// A bell or shelving section. The band data are values (the controls reset a band with
+        /// default(EQ_DATA) and then set its sections' fields in place).
         /// </summary>
-        public class BAND_DATA
+        public struct BAND_DATA
         {
             public int bypass;
             public int type;
-            public float freq = 1000f;
+            public float freq;
             public float gain;
-            public float q = 1f;
+            public float q;
             public bool boValidFreqInit;
             public bool boValidGainInit;
             public bool boValidQInit;
@@ -27,29 +28,29 @@ namespace MelriRa.GUIControls
         /// <summary>
         /// A low cut (high pass) or high cut (low pass) section; slope is its order.
         /// </summary>
-        public class CUT_DATA
+        public struct CUT_DATA
         {
             public int bypass;
             public int type;
-            public int slope = 2;
-            public float freq = 1000f;
-            public float freqMin = 10f;
-            public float freqMax = 20000f;
+            public int slope;
+            public float freq;
+            public float freqMin;
+            public float freqMax;
             public bool boValidFreqInit;
         }
 
         /// <summary>
         /// One band: its bell, shelves and cuts; which one is drawn depends on the band.
         /// </summary>
-        public class EQ_DATA
+        public struct EQ_DATA
         {
             public int numbell;
             public int numlc;
-            public BAND_DATA bell = new BAND_DATA();
-            public BAND_DATA hs = new BAND_DATA();
-            public BAND_DATA ls = new BAND_DATA();
-            public CUT_DATA lc = new CUT_DATA();
-            public CUT_DATA hc = new CUT_DATA();
+            public BAND_DATA bell;
+            public BAND_DATA hs;
+            public BAND_DATA ls;
+            public CUT_DATA lc;
+            public CUT_DATA hc;
         }
 
         public EQ_DATA eqdataHP;

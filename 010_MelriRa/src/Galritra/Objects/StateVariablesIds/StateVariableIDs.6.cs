@@ -1140,7 +1140,6 @@ namespace Galritra.Objects.StateVariablesIds
             DataI,
             DataZ,
             DataD,
-            Init,
             USE_NEW_COLOUR,
             TEXT_TO_TILE,
             TEXT_TO_TILE1,
@@ -1172,7 +1171,9 @@ namespace Galritra.Objects.StateVariablesIds
             ModeTxt = UserDisplay_Text1,
             PointerTxt = UserDisplay_Text2,
             InterTxt = UserDisplay_Text1_Mode,
-            AssignDataTxt = UserDisplay_Text2_Mode
+            AssignDataTxt = UserDisplay_Text2_Mode,
+            // The master fader OLEDs' display type (fader label or user key), SV 1 in the 003 copy.
+            Init = DisplayType
         };
 
 
