@@ -77,8 +77,11 @@ namespace Etype_CentreSurface.Tests
             Settings.Default.ParentDirLocation = console;
             Settings.Default.PerformanceCounterCheck = false;
             dm.ClientServer = new SurfaceClient { SurfaceDM = dm };
-            // The number pad display as far as the start reads it (its constructor builds its window).
-            typeof(NumberPadDisplay).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, FormatterServices.GetUninitializedObject(typeof(NumberPadDisplay)));
+            // The number pad display as far as the start reads it, its text box included (its constructor
+            // builds its window).
+            object pad = FormatterServices.GetUninitializedObject(typeof(NumberPadDisplay));
+            typeof(NumberPadDisplay).GetField("NumberPadText", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pad, new System.Windows.Controls.TextBox());
+            typeof(NumberPadDisplay).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, pad);
             using (new Harness())
             {
                 // The engine names the audio rack: the device starts.
@@ -195,9 +198,10 @@ namespace Etype_CentreSurface.Tests
             {
                 work.DynamicInvoke(args);
             }
-            catch (TargetInvocationException e) when (e.InnerException is TypeLoadException || e.InnerException is MissingMemberException || e.InnerException is NotSupportedException)
+            catch (TargetInvocationException e) when (e.InnerException is TypeLoadException || e.InnerException is BadImageFormatException || e.InnerException is MissingMemberException || e.InnerException is NotSupportedException || e.InnerException is System.Windows.ResourceReferenceKeyNotFoundException)
             {
-                // A window: the test-only WPF stand-ins hold no more than the tested paths touch.
+                // A window: the test-only WPF stand-ins hold no more than the tested paths touch (nor
+                // the program's styles).
             }
         }
 

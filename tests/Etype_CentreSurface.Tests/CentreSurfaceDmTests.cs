@@ -266,7 +266,22 @@ namespace Etype_CentreSurface.Tests
             }
             finally
             {
+                DeleteCueFolder(cueFolder);
+            }
+        }
+
+        /// <summary>
+        /// The started device's backup thread may still be writing into the folder: what it
+        /// leaves is only a temporary folder.
+        /// </summary>
+        private static void DeleteCueFolder(string cueFolder)
+        {
+            try
+            {
                 Directory.Delete(cueFolder, true);
+            }
+            catch (IOException)
+            {
             }
         }
 
@@ -302,7 +317,7 @@ namespace Etype_CentreSurface.Tests
             }
             finally
             {
-                Directory.Delete(cueFolder, true);
+                DeleteCueFolder(cueFolder);
             }
         }
 

@@ -22,7 +22,7 @@ namespace System.Windows
         Maximized
     }
 
-    public struct Thickness
+    public partial struct Thickness
     {
         public double Left { get; set; }
         public double Top { get; set; }
@@ -42,7 +42,7 @@ namespace System.Windows
     /// Here because the launcher's MainWindow reads its App's static command line; no
     /// application runs.
     /// </summary>
-    public class Application
+    public partial class Application
     {
         protected virtual void OnStartup(StartupEventArgs e)
         {
@@ -78,7 +78,7 @@ namespace System.Windows
         }
     }
 
-    public class FrameworkPropertyMetadata : UIPropertyMetadata
+    public partial class FrameworkPropertyMetadata : UIPropertyMetadata
     {
         public FrameworkPropertyMetadata()
         {
@@ -96,7 +96,7 @@ namespace System.Windows
 
 namespace System.Windows.Controls
 {
-    public class RadioButton : ToggleButton
+    public partial class RadioButton : ToggleButton
     {
     }
 
@@ -104,11 +104,11 @@ namespace System.Windows.Controls
     {
     }
 
-    public class HeaderedItemsControl : ItemsControl
+    public partial class HeaderedItemsControl : ItemsControl
     {
     }
 
-    public class MenuItem : HeaderedItemsControl
+    public partial class MenuItem : HeaderedItemsControl
     {
     }
 
@@ -163,7 +163,7 @@ namespace System.Windows.Controls.Primitives
 
 namespace System.Windows.Shapes
 {
-    public sealed class Polyline : Shape
+    public sealed partial class Polyline : Shape
     {
     }
 
@@ -206,19 +206,5 @@ namespace System.Windows.Data
     {
         object Convert(object[] values, Type targetType, object parameter, CultureInfo culture);
         object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture);
-    }
-}
-
-namespace System.Windows.Media.Animation
-{
-    /// <summary>
-    /// Here because the centre's number pad display holds its slide-up animation in a field.
-    /// </summary>
-    public class Storyboard : Timeline
-    {
-        protected override Freezable CreateInstanceCore()
-        {
-            return new Storyboard();
-        }
     }
 }
