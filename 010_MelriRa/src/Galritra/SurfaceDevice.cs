@@ -112,6 +112,8 @@ namespace Galritra
                 lock (AudioHandleMap)
                 {
                     AudioHandleMap[reply.ObjectName] = reply.ObjectHandle;
+                    // The monitor and layer controllers link the rack's SVs (AudioDeviceIDs) as "Audio Rack".
+                    if (reply.ObjectName == Globals.STR_AudioRackName) AudioHandleMap["Audio Rack"] = reply.ObjectHandle;
                 }
                 if ((reply.ObjectName == Globals.STR_AudioRackName) && !m_AudioRackReported)
                 {

@@ -1008,22 +1008,28 @@ namespace Galritra.Objects
             PreFaderSource = 3,
             PerFaderPostMute = 4
         }
+        /// <summary>
+        /// The rack's SVs the centre's monitor object links as "Audio Rack": the rack's own ids
+        /// (AudioDeviceIDs), which the main surface's layer controller links by number for its
+        /// Mute All (388) and Menu, Back and Cue keys (655 to 661). The master selects' hardware
+        /// events stand in no table and keep their numbers.
+        /// </summary>
         public enum AudioRackHardwareEvents
         {
-            queryMaster,
-            MonitorSelect1_Hw,
+            queryMaster = StateVariablesIds.StateVariableIDs.AudioDeviceIDs.Master_MuteMode,
+            MonitorSelect1_Hw = 1,
             MonitorSelect2_Hw,
             MonitorSelect3_Hw,
             MonitorSelect4_Hw,
-            TalkToBusUserOption,
-            TalkToBusesUserOption,
-            MenuBtn,
-            BackBtn,
-            CueBtn,
-            CueBtnPressandHold,
-            MenuBtnColour,
-            BackBtnColour,
-            CueBtnColour
+            TalkToBusUserOption = StateVariablesIds.StateVariableIDs.AudioDeviceIDs.TalktoBus_UserOption,
+            TalkToBusesUserOption = StateVariablesIds.StateVariableIDs.AudioDeviceIDs.TalktoBuses_UserOption,
+            MenuBtn = StateVariablesIds.StateVariableIDs.AudioDeviceIDs.MenuSwitch,
+            BackBtn = StateVariablesIds.StateVariableIDs.AudioDeviceIDs.BackSwitch,
+            CueBtn = StateVariablesIds.StateVariableIDs.AudioDeviceIDs.CueSwitch,
+            CueBtnPressandHold = StateVariablesIds.StateVariableIDs.AudioDeviceIDs.CueSwitchPressandHold,
+            MenuBtnColour = StateVariablesIds.StateVariableIDs.AudioDeviceIDs.MenuSwitchColour,
+            BackBtnColour = StateVariablesIds.StateVariableIDs.AudioDeviceIDs.BackSwitchColour,
+            CueBtnColour = StateVariablesIds.StateVariableIDs.AudioDeviceIDs.CueSwitchColour
         }
         public enum BusModeSelectorOptions
         {

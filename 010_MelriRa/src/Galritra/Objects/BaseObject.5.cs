@@ -1114,9 +1114,14 @@ namespace Galritra.Objects
       e_HIDHW_GPIO_INT32_DATA,
       e_HIDHW_UINT8_DECODER_DATA,
       e_HIDHW_UINT8_POWER_BUTTON_DATA,
-      VCA_WND_CLOSE,
-      ClearAllMuteGroups,
-      ProVideoMute,
+      /// <summary>
+      /// The centre's setup windows send their presses at these bases plus 0 to 3, which
+      /// AssignVCAObjIW takes from Hardware_VCAAssign_CH on (as the main surface's 590); the
+      /// members after them keep their numbers.
+      /// </summary>
+      VCA_WND_CLOSE = Hardware_VCAAssign_CH,
+      ClearAllMuteGroups = Hardware_VCAAssign_CH,
+      ProVideoMute = 837,
       DelayGroup,
       NextCueRegister = HardwareAutoNext,
       LastCueRegister = HardwareAutoLast,

@@ -50,13 +50,14 @@ namespace Galritra.Objects.StateVariableAuto
             ExtraBtm_02_btnFlip,
             /// <summary>
             /// The number pad's "." and "E" keys and the sixth extra key under the names their
-            /// handlers test; the member after them keeps its number.
+            /// handlers test, and the touch screen's SV, whose handler AutomationCtrlObj maps
+            /// under 9 beside it; the members after them keep their numbers.
             /// </summary>
             SWITCH_PACK_LEDS_ALL_OFF_BUTTON = ExtraBtm_02_btnFlip,
             NUMBER_PAD_AC_NUMBER_DOT = NumberPadEX1,
             NUMBER_PAD_AC_ENTER_BUTTON = NumberPadEX2,
-            ScreenButtons = 33,
-            NumberPad_DecimalPoint,
+            ScreenButtons = CentreTouchScreen,
+            NumberPad_DecimalPoint = 34,
             SC_Scene_Clear_En
 
         };

@@ -1618,13 +1618,17 @@ namespace Galritra.Objects.StateVariablesIds
 		{
 			VirtualFXLoad
 		}
+		/// <summary>
+		/// The centre's SettingsLibObj passes these as the rack's SV and as its own event SV: 006's
+		/// copy links the rack's XSettingsLibCmd (563) to its command SV (1) as both.
+		/// </summary>
 		public enum AudioObjIDs : ushort
 		{
-			SettingsLib
+			SettingsLib = AudioDeviceIDs.XSettingsLibCmd
 		}
 		public enum AudioObjInstance
 		{
-			Instance_0
+			Instance_0 = SettingsLibSurfaceCtrlIDs.XSettingsLibCmd
 		}
 		public enum AudioRack
 		{
