@@ -1011,13 +1011,14 @@ namespace Galritra.Objects
         /// <summary>
         /// The rack's SVs the centre's monitor object links as "Audio Rack": the rack's own ids
         /// (AudioDeviceIDs), which the main surface's layer controller links by number for its
-        /// Mute All (388) and Menu, Back and Cue keys (655 to 661). The master selects' hardware
-        /// events stand in no table and keep their numbers.
+        /// Mute All (388) and Menu, Back and Cue keys (655 to 661). The master selects' presses are
+        /// the rack's MasterSel1P..4P, beside the MasterSel1S..4S the same switches read back
+        /// (CentSurfSoftwareSVs).
         /// </summary>
         public enum AudioRackHardwareEvents
         {
             queryMaster = StateVariablesIds.StateVariableIDs.AudioDeviceIDs.Master_MuteMode,
-            MonitorSelect1_Hw = 1,
+            MonitorSelect1_Hw = StateVariablesIds.StateVariableIDs.AudioDeviceIDs.MasterSel1P,
             MonitorSelect2_Hw,
             MonitorSelect3_Hw,
             MonitorSelect4_Hw,
