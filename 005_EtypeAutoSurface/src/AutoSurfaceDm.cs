@@ -153,7 +153,7 @@ namespace Etype_AutoSurface
             AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowNewPanel, CommandShowNewPanel);
             AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowEditPanel, CommandShowEditPanel);
             AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjectNewPanel, CommandProjectNewPanel);
-            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdSwitchToProjectPanel);
+            AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdSwitchToProjectPanel, CommandSwitchToProjectPanel);
             AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjectEditPanel, CommandProjectEditPanel);
             AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueSettingsPanel, CommandCueSettingsPanel);
             AttachSwitchSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueListEditorPanel, CommandCueListEditorPanel);
@@ -217,6 +217,7 @@ namespace Etype_AutoSurface
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdShowRename);
             // Variables the view models read and write (project, show, USB and cue-list commands).
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueListProject);
+            AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdRequestCueData);
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjExport);
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjImport);
             AttachStringSv(StateVariableIDs.AutoSurfaceDeviceIDs.CmdProjNew);
@@ -815,8 +816,7 @@ namespace Etype_AutoSurface
         }
 
         /// <summary>
-        /// Any non-zero value switches to the project list and resets the switch. Nothing in the
-        /// constructor registers this method.
+        /// Any non-zero value switches to the project list and resets the switch.
         /// </summary>
         private void CommandSwitchToProjectPanel(StateVariableIDs.AutoSurfaceDeviceIDs SvID)
         {

@@ -66,7 +66,7 @@ namespace Etype_AutoSurface.Tests
     /// is the device's own, so the pipe's far end sits in this process. Each test has its own
     /// device and puts the shared one back after.
     /// </summary>
-    public class EnginePanelCommandTests : IDisposable
+    public partial class EnginePanelCommandTests : IDisposable
     {
         private static readonly FieldInfo Instance = typeof(AutoSurfaceDm).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
         private readonly object shared = Instance.GetValue(null);

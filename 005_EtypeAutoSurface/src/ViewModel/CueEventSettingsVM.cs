@@ -294,7 +294,7 @@ namespace Etype_AutoSurface.ViewModel
                 // The request value is "project,show", e.g. "Tour,Night1". A comma inside either
                 // name would shift the split.
                 string projectName = string.Format("{0},{1}", SelectedProject, SelectedShow);
-                AutoSurfaceDm.DM.SetStringValue(AutoSurfaceDeviceIDs.CmdCueListProject, projectName);
+                AutoSurfaceDm.DM.SetStringValue(AutoSurfaceDeviceIDs.CmdRequestCueData, projectName);
                 Logger.Write("Function " + System.Reflection.MethodBase.GetCurrentMethod().Name + " : CmdCueListProject, project,show:" + projectName + " ");
             }
             catch (Exception E)

@@ -646,7 +646,7 @@ namespace Etype_AutoSurface.ViewModel
                 // The console expects "project,show" in one string, for example "Tour,Night1". The
                 // console parses a comma inside either name as a separator.
                 string project_show = string.Format("{0},{1}", SelectedProject, SelectedShow);
-                AutoSurfaceDm.DM.SetStringValue(AutoSurfaceDeviceIDs.CmdCueListProject, project_show);
+                AutoSurfaceDm.DM.SetStringValue(AutoSurfaceDeviceIDs.CmdRequestCueData, project_show);
                 Logger.Write(string.Format("Function {0} : CmdCueListProject, project,show:{1} ",
                     MethodInfo.GetCurrentMethod().Name, project_show));
             }

@@ -519,7 +519,7 @@ namespace Etype_AutoSurface.ViewModel
             {
                 // The device expects "project,show" in one string, for example "Tour,Night1".
                 String strProjShow = $"{SelectedProject},{SelectedShow}";
-                AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueListProject, strProjShow);
+                AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdRequestCueData, strProjShow);
                 Logger.Write(string.Format("Function {0} : CmdCueListProject, project,show:{1} ", MethodBase.GetCurrentMethod().Name, strProjShow)); //Debug level 5.29.7027
             }
             catch (Exception ex)

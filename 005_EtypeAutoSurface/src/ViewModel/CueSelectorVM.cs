@@ -409,7 +409,7 @@ namespace Etype_AutoSurface.ViewModel
         // Sent as "project,show", e.g. "P1,Main"; a comma inside either name would shift the split
         // on the receiving side.
         string args = string.Format("{0},{1}", _SelectedProject, _SelectedShow);
-        AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdCueListProject, args);
+        AutoSurfaceDm.DM.SetStringValue(StateVariableIDs.AutoSurfaceDeviceIDs.CmdRequestCueData, args);
         Logger.Write(string.Format("Function {0} : CmdCueListProject, project,show:{1} ", System.Reflection.MethodBase.GetCurrentMethod().Name, args));
       }
       catch (Exception exception)

@@ -1225,7 +1225,9 @@ namespace Galritra.Objects.StateVariablesIds
 			MuteAssignAll6,
 			MuteAssignAll7,
 			MuteAssignAll8,
-			IPChannelMode_001_002,
+			// The rack's channel pair modes, which the setup windows' objects link to (413 + pair, as the
+			// channel setup and selector objects link them); the members after keep their numbers.
+			IPChannelMode_001_002 = (ushort)AudioDeviceIDs.IpChannelMode_001_002,
 			IPChannelMode_003_004,
 			IPChannelMode_005_006,
 			IPChannelMode_007_008,
@@ -1289,7 +1291,7 @@ namespace Galritra.Objects.StateVariablesIds
 			IPChannelMode_123_124,
 			IPChannelMode_125_126,
 			IPChannelMode_127_128,
-			AudioRack,
+			AudioRack = 1187,
 			CentrePanel,
 			Autopanel,
 			MainSurface,
