@@ -58,5 +58,15 @@ namespace Etype_AutoSurface.Tests
             Assert.Equal(AutomationVM.EditListView.VIEW_PROJECTS, editor.CurrentView);
             Assert.Equal(new byte[] { 0 }, rack.On(AudioDeviceIDs.CmdSwitchToProjectPanel).Single().DataBlock);
         }
+
+        /// <summary>
+        /// The automation links whose engine SV no first-commit table names (the old list and name
+        /// SVs) reach none of the engine's user options (the mute-group options start at 31).
+        /// </summary>
+        [Fact]
+        public void TheAutomationLinksNameNoEngineUserOption()
+        {
+            Assert.DoesNotContain(rack.Subscriptions, s => s.AudioSubscriberSvID >= (ushort)AudioDeviceIDs.UserOption_MuteGroup1 && s.AudioSubscriberSvID <= (ushort)AudioDeviceIDs.RightSet1);
+        }
     }
 }

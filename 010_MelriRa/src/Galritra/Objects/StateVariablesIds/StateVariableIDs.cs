@@ -1639,7 +1639,8 @@ namespace Galritra.Objects.StateVariablesIds
 		}
 		/// <summary>
 		/// The engine's SVs that the automation surface links to (AssignAutomation): the engine's own ids
-		/// (AudioDeviceIDs). The ones that stand in no first-commit table keep the numbers they had.
+		/// (AudioDeviceIDs). The ones that stand in no first-commit table are numbered after the
+		/// engine's last id, so that they name none of its SVs (mute-group options and the like).
 		/// </summary>
 		public enum AudioRackDeviceIDs : ushort
 		{
@@ -1675,10 +1676,10 @@ namespace Galritra.Objects.StateVariablesIds
 			CUE_LIST_EDITOR_PANEL_CMD = (ushort)AudioDeviceIDs.CmdCueListEditorPanel,
 			CUE_LIST_EDITOR_CANCEL_CMD = (ushort)AudioDeviceIDs.CmdCancelCueListEditorPanel,
 			CUE_SELECTOR_PANEL_CMD = (ushort)AudioDeviceIDs.CmdSelectCueRippleCues,
-			SHOW_EDIT_RESULT_ASC = 32,
+			SHOW_EDIT_RESULT_ASC = AudioDeviceIDs.CueSwitchColour + 1,
 			CUE_SELECTOR_SHOW_CMD = (ushort)AudioDeviceIDs.CmdSelectCueRippleCues,
 			VIEW_SHOWS_CMD = (ushort)AudioDeviceIDs.CmdSwitchToShowsPanel,
-			GIG_LIST_ASC = 35,
+			GIG_LIST_ASC = SHOW_EDIT_RESULT_ASC + 1,
 			USBKEY_LIST_ASC,
 			GALRITRA_SHOWS_ASC,
 			GALRITRA_GIG_ASC,
@@ -1691,7 +1692,7 @@ namespace Galritra.Objects.StateVariablesIds
 			CUE_DATA_FOR_SHOW = (ushort)AudioDeviceIDs.XCueListData,
 			CUE_DATA_UPDATE = (ushort)AudioDeviceIDs.XCueListUpdateData,
 			PROJECT_EDIT_SELECTED_ASC = (ushort)AudioDeviceIDs.CmdProjSelect,
-			INVALID_FILES_ASC = 48,
+			INVALID_FILES_ASC = SHOW_LIST_ASC + 1,
 			IMPORT_SOURCE_ASC,
 			IMPORT_DEST_ASC,
 			EXPORT_SOURCE_ASC,
@@ -1715,7 +1716,7 @@ namespace Galritra.Objects.StateVariablesIds
 			SHOW_DELETE_CMD = (ushort)AudioDeviceIDs.CmdShowDelete,
 			PROJECT_ACTIVATE_CMD = (ushort)AudioDeviceIDs.CmdProjActivate,
 			PROJECT_RENAME_CMD = (ushort)AudioDeviceIDs.CmdProjRename,
-			SHOW_NAME_SELECT_CMD = 72
+			SHOW_NAME_SELECT_CMD = IMPORT_SEL_NAME_CMD + 1
 		}
 		public enum AudioRackIDs : ushort
 		{
