@@ -255,9 +255,9 @@ namespace ConsoleLauncher
                 string masterSlave = (string)regKey.GetValue(CDC_Strings.STR_CDC_ConsoleMode);
                 if (masterSlave != null)
                 {
-                    // The stored mode is lower-cased before the comparison. Master lights Direct;
+                    // Both sides are lower-cased for the comparison. Master lights Direct;
                     // otherwise the head-amp value picks which of the two head-amp buttons is lit.
-                    if (masterSlave.ToLower() == CDC_Strings.STR_CDC_MasterMode)
+                    if (masterSlave.ToLower() == CDC_Strings.STR_CDC_MasterMode.ToLower())
                     {
                         Console_Direct_Mode.Opacity = 1;
                         Master_Console_Mode_Button.Opacity = 0.3;
@@ -272,7 +272,7 @@ namespace ConsoleLauncher
                         {
                             Console_Direct_Mode.Opacity = 0.3;
 
-                            if (headAmpControl.ToLower() == CDC_Strings.STR_CDC_MasterMode)
+                            if (headAmpControl.ToLower() == CDC_Strings.STR_CDC_MasterMode.ToLower())
                             {
                                 Master_Console_Mode_Button.Opacity = 1;
                                 Slave_Console_Mode_Button.Opacity = 0.3;

@@ -26,15 +26,15 @@ namespace ConsoleLauncher
 
         private const string DspSource = "DspData";
 
-        private const string ProgramDestinationPath = "C:\\DALRIVIK8-TEMP";
+        private const string ProgramDestinationPath = "C:\\CDC8-TEMP";
 
-        private const string DsPDestinationPath = "C:\\DALRIVIK8-TEMP\\DspData";
+        private const string DsPDestinationPath = "C:\\CDC8-TEMP\\DspData";
 
         #endregion
 
         #region Static Fields
 
-        public static string STR_CCDC_Software = "C:\\DALRIVIK_Software";
+        public static string STR_CCDC_Software = "C:\\CDC_Software";
 
         #endregion
 
