@@ -383,7 +383,6 @@ namespace Etype_CentreSurface
             // Local: looked up through SvMap.TryGetValue by the windows, the user options and the automation.
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.AssignedDynamicMasterAttributeView);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.AutoBackup_4D);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.AutoRecall_Activated);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.AutoSaveEnabled);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.BusSatupScreenOptions);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ButtonsLayer_LeftName);
@@ -401,19 +400,13 @@ namespace Etype_CentreSurface
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.External_Monitor_Follows_Console_1B);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.FadersOff_1D);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.HF_3B);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.InternalRecall_Completed);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.LEFT_SCROLL_SWITCH);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MainMenu_Master_WetDry_Status);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MonitorFollowsAUX_2A);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MonitorFollowsConsole_1A);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.Oscilator_3B);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.PRESIST_STATUS_VAR_1);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.RELAY_CONTACT_1);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.RIGHT_SCROLL_SWITCH);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.RecallCompleted);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.RecallStarted);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.RefreshMainMenu);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.RestoreFactoryDefaults);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.STATEVAR_ID_CSM);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.STATEVAR_ID_Edisc0);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.STATEVAR_ID_Edisc1);
@@ -423,7 +416,6 @@ namespace Etype_CentreSurface
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.STATEVAR_ID_Lane0);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.STATEVAR_ID_Lane1);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.STATEVAR_ID_Lane2);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.SafeResetSwitch);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.StatusBarButton_4C);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.SwitchingMatrix_1_25_Assignment);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.TalkBackSetupWndOpen);
@@ -434,7 +426,6 @@ namespace Etype_CentreSurface
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.USERMOD_REMOVE_LAYER);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.USERMOD_UNBIND_LAYER);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.UserLayersUserActiveLayerSelection);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.UserResetSwitch);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.UsrBtnWnd);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.XCALSW_NEW_PROJECT_SETTINGS_SV);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.XMLBridgeClientData);

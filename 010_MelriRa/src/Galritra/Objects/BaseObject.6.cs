@@ -668,15 +668,20 @@ namespace Galritra.Objects
             ExtraLeft_01 = 45,
             ExtraLeft_02 = 46,
             ExtraLeft_03 = 47,
-            MonitorSw_1,
-            MonitorSw_2,
-            MonitorSw_4,
-            MonitorSw_5,
-            MonitorSw_7,
-            MonitorSw_9,
-            MonitorSw_11,
-            MonitorSw_12,
-            Back_btn,
+            /// <summary>
+            /// The automation keys' lamps under the names AutomationCtrlObj creates them by, each
+            /// the data index its number gives (006's copy uses AutoMenu to AutoUp for the same
+            /// keys); the members after them keep their numbers.
+            /// </summary>
+            MonitorSw_1 = AutoMenu,
+            MonitorSw_2 = AutoBack,
+            MonitorSw_4 = AutoCue,
+            MonitorSw_5 = AutoStore,
+            MonitorSw_7 = AutoLast,
+            MonitorSw_9 = AutoNext,
+            MonitorSw_11 = AutoUp,
+            MonitorSw_12 = AutoDown,
+            Back_btn = 56,
             TouchScreen,
             VIEW,
             Nav1Flash,

@@ -536,11 +536,16 @@ namespace Galritra.Objects.StateVariablesIds
 			Master = MasterBrightness,
 			Lamp = LampBrightness,
 			USBKeyFileList = USBGalritraExports,
-			AutoRecall_Activated = 434,
-			RecallStarted,
-			RecallCompleted,
-			InternalRecall_Completed,
-			UserLayersUserActiveLayerSelection,
+			/// <summary>
+			/// A recall's start and end and those of its bus recall, as RecallCue notifies them:
+			/// the start/end SVs the start thread links to the rack (the VCA and delay group
+			/// recalls notify theirs); the members after them keep their numbers.
+			/// </summary>
+			AutoRecall_Activated = Start_Of_AutoMationRecall,
+			RecallStarted = StartOfBuses,
+			RecallCompleted = EndOfBuses,
+			InternalRecall_Completed = End_Of_AutoMationRecall,
+			UserLayersUserActiveLayerSelection = 438,
 			AutoSaveEnabled,
 			UsrBtnWnd,
 			QNET_MONITOR_LEVEL,
@@ -1099,9 +1104,12 @@ namespace Galritra.Objects.StateVariablesIds
 			STATEVAR_ID_LSFD0,
 			STATEVAR_ID_LSFD1,
 			STATEVAR_ID_CSM,
-			UserResetSwitch,
-			RestoreFactoryDefaults,
-			SafeResetSwitch,
+			/// <summary>
+			/// The maintenance page's reset switches: the reset SVs the device makes for them.
+			/// </summary>
+			UserResetSwitch = UserOptionReset,
+			RestoreFactoryDefaults = FactoryReset,
+			SafeResetSwitch = SafeReset,
 			CentreSurfaceIpSoloMode = IpSoloMode,
 			CentreSurfaceOpSoloMode = OpSoloMode,
 			CentreSurfacePflTrim = SoloPFL_trim,
@@ -1114,8 +1122,11 @@ namespace Galritra.Objects.StateVariablesIds
 			CentreSurface01_MonSelectMonitor_B = MonitorSourceC_SW,
 			CentreSurface01_MonSelectMonitor_LR = MonitorSourceLR_SW,
 			CentreSurface01_SwitchSoloSafe = 1011,
-			LEFT_SCROLL_SWITCH,
-			RIGHT_SCROLL_SWITCH,
+			/// <summary>
+			/// The settings page's scroll lock, as the menu's (ScrollLeft, ScrollRight).
+			/// </summary>
+			LEFT_SCROLL_SWITCH = ScrollLockforLeft,
+			RIGHT_SCROLL_SWITCH = ScrollLockforRight,
 			CustomScreenUserMuteName1 = MuteSetupName1,
 			CustomScreenUserButtonSetSelect = UserLayersUserActiveLayerSelection,
 			CustomScreenUserButton1 = UserOption_FooterMG1_String,
@@ -1743,11 +1754,16 @@ namespace Galritra.Objects.StateVariablesIds
 			CmdSelectCueRippleCues = 2,
 			XCueRippleSelectionCues = 3,
 			XmlCueRippleParameters = 4,
-			cmd_cuerippleSelectparams,
-			cmd_cuerippleSelectCuelist,
-			cmd_cuerippleSelectedCueList,
-			XCmd_cuerippleSelectedParamList,
-			CmdDisplayCueSelectionScreen,
+			/// <summary>
+			/// The cue ripple object's SVs under the names it registers them by: the status SVs 1
+			/// to 4 its links to the rack's 565, 546, 547 and 566 name (006's copy links the same
+			/// four as 1 to 4); the members after them keep their numbers.
+			/// </summary>
+			cmd_cuerippleSelectparams = SelectCueRippleParametersSw,
+			cmd_cuerippleSelectCuelist = CmdSelectCueRippleCues,
+			cmd_cuerippleSelectedCueList = XCueRippleSelectionCues,
+			XCmd_cuerippleSelectedParamList = XmlCueRippleParameters,
+			CmdDisplayCueSelectionScreen = 9,
 			XCmdApplySelectedCuesRipple,
 			XCueRippleSelectedParameters
 		}
