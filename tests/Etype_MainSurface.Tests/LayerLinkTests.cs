@@ -69,7 +69,8 @@ namespace Etype_MainSurface.Tests
         /// <summary>
         /// A layer change puts the lower encoders on pan (setEncoderModes, as FindEncoderMode does
         /// by default): each shown strip's pan type comes from the routing the engine reports for
-        /// it, here 8 on a mono strip, which makes the first encoder its width control.
+        /// it, here 8 on a mono strip, which links the first encoder to the input's Mix_Pan (607) and
+        /// its press to Zero_Pan (613).
         /// </summary>
         [Fact]
         public void A_layer_change_links_the_pan_encoder_to_the_type_the_strips_routing_gives()
@@ -96,7 +97,7 @@ namespace Etype_MainSurface.Tests
             BaseObject encoder = surface.ObjectNameMap[BaseObject.LowerEncoderNames[0]];
             var links = surface.ToEngine.OfType<AudioSubscriptionMsg>().Where(m => m.SurfaceSubscriberHandle == encoder.Handle).ToList();
             Assert.All(links, m => Assert.Equal(Input1, m.DestHandle));
-            Assert.Equal(new[] { (ushort)InputSv.WidthControl, (ushort)InputSv.ResetPan }, links.Select(m => m.AudioSubscriberSvID).ToArray());
+            Assert.Equal(new[] { (ushort)InputSv.Mix_Pan, (ushort)InputSv.Zero_Pan }, links.Select(m => m.AudioSubscriberSvID).ToArray());
         }
     }
 }

@@ -335,8 +335,9 @@ namespace Etype_MainSurface.Tests
                 {
                     Trace.Listeners.Remove(log);
                 }
-                // no fader calibration file is on this machine (the master faders log its absence)
-                errors.AddRange(log.Entries.Where(e => e.Contains("Exception") && !e.Contains("FaderCal_")));
+                // no fader calibration file is on this machine (the master faders log its absence);
+                // every link the start makes finds the SV it names
+                errors.AddRange(log.Entries.Where(e => (e.Contains("Exception") && !e.Contains("FaderCal_")) || e.Contains("can't subscribe")));
                 return dm == null ? new string[0] : dm.ObjectNameMap.Keys.ToArray();
             }
         }

@@ -959,7 +959,7 @@ namespace Galritra.Objects
             Dante,
             NotPresent,
             Custom,
-            eNotFitted,
+            eNotFitted = NoRackType,
             eAnalogue,
             eAes,
             eMadi,

@@ -1728,7 +1728,7 @@ namespace Galritra.Objects.StateVariablesIds
 			BusA_GUI_Stereo,
 			BusB_GUI_Stereo,
 			BusC_GUI_Stereo,
-			SETTINGSLIB_SVA
+			SETTINGSLIB_SVA = (ushort)AudioDeviceIDs.XSettingsLibCmd
 		}
 		public enum AudioRackSvIDs : ushort
 		{
