@@ -19,7 +19,10 @@ namespace Etype_MainSurface.Tests
     /// </summary>
     public class CalibrationFileTests
     {
-        private sealed class LogListener : TraceListener
+        /// <summary>
+        /// The log entries' messages (the start test's too).
+        /// </summary>
+        internal sealed class LogListener : TraceListener
         {
             public readonly List<string> Entries = new List<string>();
 
@@ -37,7 +40,10 @@ namespace Etype_MainSurface.Tests
             }
         }
 
-        private static bool WindowsSystemFolder(Environment.SpecialFolder folder, ref string __result)
+        /// <summary>
+        /// The system folder as Windows gives it (Mono names none); the start test's too.
+        /// </summary>
+        internal static bool WindowsSystemFolder(Environment.SpecialFolder folder, ref string __result)
         {
             if (folder != Environment.SpecialFolder.System)
             {

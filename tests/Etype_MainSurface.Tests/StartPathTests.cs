@@ -108,24 +108,6 @@ namespace Etype_MainSurface.Tests
 
             public TimeSpan WindowCreateInterval { get; private set; }
 
-            private sealed class LogListener : TraceListener
-            {
-                public readonly List<string> Entries = new List<string>();
-
-                public override void TraceData(TraceEventCache eventCache, string source, TraceEventType eventType, int id, object data)
-                {
-                    Entries.Add(((Microsoft.Practices.EnterpriseLibrary.Logging.LogEntry)data).Message);
-                }
-
-                public override void Write(string message)
-                {
-                }
-
-                public override void WriteLine(string message)
-                {
-                }
-            }
-
             /// <summary>
             /// Dispatcher.Invoke runs the delegate at once, on the caller's thread.
             /// </summary>
@@ -199,20 +181,6 @@ namespace Etype_MainSurface.Tests
             }
 
             /// <summary>
-            /// The system folder as Windows gives it (Mono names none): the layer controller names
-            /// its calibration file from it; no such file is on this machine.
-            /// </summary>
-            private static bool WindowsSystemFolder(Environment.SpecialFolder folder, ref string __result)
-            {
-                if (folder != Environment.SpecialFolder.System)
-                {
-                    return true;
-                }
-                __result = @"C:\Windows\system32";
-                return false;
-            }
-
-            /// <summary>
             /// A dependency property registered without a default reads as its type's default, as
             /// in WPF (Mono's WindowsBase gives null).
             /// </summary>
@@ -241,7 +209,7 @@ namespace Etype_MainSurface.Tests
                 harmony.Patch(typeof(Galritra.SurfaceClient).GetMethod(nameof(Galritra.SurfaceClient.SendClientMessage)),
                     new HarmonyMethod(typeof(Start).GetMethod(nameof(ToEngine), BindingFlags.NonPublic | BindingFlags.Static)));
                 harmony.Patch(typeof(Environment).GetMethod("UnixGetFolderPath", BindingFlags.NonPublic | BindingFlags.Static),
-                    new HarmonyMethod(typeof(Start).GetMethod(nameof(WindowsSystemFolder), BindingFlags.NonPublic | BindingFlags.Static)));
+                    new HarmonyMethod(typeof(CalibrationFileTests).GetMethod(nameof(CalibrationFileTests.WindowsSystemFolder), BindingFlags.NonPublic | BindingFlags.Static)));
                 harmony.Patch(typeof(System.Windows.DependencyObject).GetMethod(nameof(System.Windows.DependencyObject.GetValue)),
                     postfix: new HarmonyMethod(typeof(Start).GetMethod(nameof(TypeDefault), BindingFlags.NonPublic | BindingFlags.Static)));
                 foreach (var screens in new[] { Tuple.Create("Count", nameof(ScreenCount)), Tuple.Create("X", nameof(ScreenX)), Tuple.Create("Y", nameof(ScreenY)),
@@ -294,7 +262,7 @@ namespace Etype_MainSurface.Tests
             public string[] Run(string projects)
             {
                 AppDomain.CurrentDomain.SetData("XamlSourceRoot", projects);
-                var log = new LogListener();
+                var log = new CalibrationFileTests.LogListener();
                 Trace.Listeners.Add(log);
                 MainSurfaceDm dm = null;
                 try
