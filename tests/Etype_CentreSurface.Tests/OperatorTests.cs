@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using Galritra.Messages;
 using Galritra.Objects;
 using LorroFen;
@@ -41,6 +43,33 @@ namespace Etype_CentreSurface.Tests
 
             Assert.Equal("Gala", EcoProp.ProjectActiveName);
             Assert.Equal(gala, EcoProp.ProjectActiveLocation);
+        }
+
+        /// <summary>
+        /// The project page's New Show command (CmdShowNew) on the selected project while a show
+        /// is active: the new show gets its show file and its configuration cue, and the active
+        /// show's cue list stays as it was.
+        /// </summary>
+        [Fact]
+        public void A_new_show_made_while_a_show_is_active_gets_its_show_file_and_adds_no_cue_to_the_active_show()
+        {
+            CentreSurfaceDm dm = CentreStart.Started();
+            string active = EcoProp.ShowActiveLocation;
+            int cues = XDocument.Load(active).Descendants("Cue").Count();
+
+            using (new CentreStart.Harness())
+            {
+                foreach (var (id, text) in new[] { (CentreSurfaceDeviceIDs.CmdProjSelect, "Project"), (CentreSurfaceDeviceIDs.CmdShowNew, "Act2") })
+                {
+                    dm.EntryPointMessage(new DataMsg { MessageType = Message.eMsgType.e_DM_HW_SVITCH_DATA, DestHandle = dm.Handle, SvParamID = (ushort)id, DataString = text });
+                }
+            }
+
+            string project = Path.Combine(EcoProp.GalritraProjectsLocation, "Project");
+            Assert.True(File.Exists(Path.Combine(project, "Act2", "Act2.xml")));
+            // Where CreateShow points the store (under Mono its backslashes are part of one name).
+            Assert.NotEmpty(Directory.GetFiles(project + @"\Act2\" + EcoProp.ConfigurationCue));
+            Assert.Equal(cues, XDocument.Load(active).Descendants("Cue").Count());
         }
 
         /// <summary>

@@ -17,7 +17,8 @@ namespace Galritra.Tests
         {
             string showFolder = Path.Combine(root, "Gala", "Act1");
             Directory.CreateDirectory(showFolder);
-            EcoProp.CurrentCueLocation = Path.Combine(showFolder, EcoProp.ConfigurationCue);
+            // The current cue is a cue folder beside the show file, never the configuration cue.
+            EcoProp.CurrentCueLocation = Path.Combine(showFolder, EcoProp.CueDefaultFolderName + "1");
             string showFile = Path.Combine(showFolder, "Act1.xml");
             CueMaster.CreateShowFile(showFile, "Act1");
             EcoProp.ShowActiveLocation = showFile;

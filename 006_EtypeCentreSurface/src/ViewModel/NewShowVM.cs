@@ -211,12 +211,12 @@ namespace Etype_CentreSurface.ViewModel
             }
 
             CentreSurfaceDm.DM.SetStringValue(StateVariableIDs.CentreSurfaceDeviceIDs.SvNewShowName, newShowName, true);
-            deviceManager.StoreCue(StaticCueData.CueSaveType.AddTo, projectName, newShowName);
+            deviceManager.StoreCue(StaticCueData.CueSaveType.ActiveItem, projectName, newShowName);
 
             // need to create the config folder at the first level
             var currentCueLocation = EcoProp.CurrentCueLocation;
             EcoProp.CurrentCueLocation = showFolder + @"\" + newShowName + @"\" + EcoProp.ConfigurationCue;
-            EcoProp.SaveCueEntry = deviceManager.StoreCue(StaticCueData.CueSaveType.AddTo);
+            EcoProp.SaveCueEntry = deviceManager.StoreCue(StaticCueData.CueSaveType.ActiveItem);
             EcoProp.CurrentCueLocation = currentCueLocation;
 
             if (!EcoProp.SaveCueEntry)

@@ -41,7 +41,7 @@ namespace LorroFen
         /// <summary>
         /// True once the store has made its entry in the show file. While it is false, the first
         /// ModifyEtype of a store to the current cue makes a new cue folder beside the active show
-        /// file, and that folder becomes the current cue.
+        /// file, and that folder becomes the current cue; a configuration cue is kept where it is.
         /// </summary>
         public bool EtypeSaveCueEntryFlag
         {
@@ -78,10 +78,11 @@ namespace LorroFen
         public string ModifyEtype(string channelName, string fxElementName, string node, string variable, string data, ChannelType channelType)
         {
             if (!EtypeSaveCueEntryFlag && !_newCueFolderMade && !string.IsNullOrEmpty(EcoProp.ShowActiveLocation)
-                && (CurrentCueLocation ?? string.Empty) == (EcoProp.CurrentCueLocation ?? string.Empty))
+                && (CurrentCueLocation ?? string.Empty) == (EcoProp.CurrentCueLocation ?? string.Empty)
+                && !(CurrentCueLocation ?? string.Empty).EndsWith(EcoProp.ConfigurationCue))
             {
-                // Library items, ripples and snapshots are written where they are pointed; only a
-                // new entry of the show gets a folder of its own.
+                // Library items, ripples, snapshots and a show's configuration cue are written
+                // where they are pointed; only a new entry of the show gets a folder of its own.
                 CurrentCueLocation = Path.Combine(Path.GetDirectoryName(EcoProp.ShowActiveLocation), EcoProp.CueDefaultFolderName + Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(CurrentCueLocation);
                 EcoProp.CurrentCueLocation = CurrentCueLocation;

@@ -271,7 +271,8 @@ namespace SharedResources
             SaveEdit = SaveCurrent,
             Insert = AddCue,
             Default = DefaultProject,
-            UpdateSnapshot = SnapShot
+            UpdateSnapshot = SnapShot,
+            ActiveItem = DontSaveToHistory
         }
     }
 }
