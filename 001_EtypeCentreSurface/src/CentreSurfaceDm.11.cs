@@ -383,7 +383,6 @@ namespace Etype_CentreSurface
             // Local: looked up through SvMap.TryGetValue by the windows, the user options and the automation.
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.AssignedDynamicMasterAttributeView);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.AutoBackup_4D);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.AutoSaveEnabled);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.BusSatupScreenOptions);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ButtonsLayer_LeftName);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.CDC8_MIRROR_DIALOG);

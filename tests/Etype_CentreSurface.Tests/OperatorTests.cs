@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using Galritra.Messages;
 using Galritra.Objects;
 using LorroFen;
@@ -9,8 +10,8 @@ using HardwareEventIds = Galritra.Objects.BaseObject.HardwareEventIds;
 namespace Etype_CentreSurface.Tests
 {
     /// <summary>
-    /// What the operator does on the started centre: the project page, the brightness window and
-    /// the number pad.
+    /// What the operator does on the started centre: the project page, the brightness window, the
+    /// number pad and the user options.
     /// </summary>
     [Collection("CentreSurfaceDm")]
     public class OperatorTests
@@ -85,6 +86,25 @@ namespace Etype_CentreSurface.Tests
             }
 
             Assert.Equal("1.5E", dm.GetStringValue(CentreSurfaceDeviceIDs.NumberPadString));
+        }
+
+        /// <summary>
+        /// The engine's auto save option (UserOption_AutoSave, the user options page's auto backup)
+        /// switches the auto backup (UserOption_AutoSaveFunction).
+        /// </summary>
+        [Fact]
+        public void The_engines_auto_save_option_switches_the_auto_backup()
+        {
+            CentreSurfaceDm dm = CentreStart.Started();
+            PropertyInfo enabled = typeof(CentreSurfaceDm).Assembly.GetType("Etype_CentreSurface.AutoSnapshots").GetProperty("EnableAutoSave");
+            using (new CentreStart.Harness())
+            {
+                dm.EntryPointMessage(CentreSurfaceDmTests.EngineSwitchData(dm, CentreSurfaceDeviceIDs.UserOption_AutoSave, 0));
+                Assert.False((bool)enabled.GetValue(null));
+                dm.EntryPointMessage(CentreSurfaceDmTests.EngineSwitchData(dm, CentreSurfaceDeviceIDs.UserOption_AutoSave, 1));
+            }
+
+            Assert.True((bool)enabled.GetValue(null));
         }
     }
 }

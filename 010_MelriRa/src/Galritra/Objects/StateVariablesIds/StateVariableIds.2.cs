@@ -546,8 +546,12 @@ namespace Galritra.Objects.StateVariablesIds
 			RecallCompleted = EndOfBuses,
 			InternalRecall_Completed = End_Of_AutoMationRecall,
 			UserLayersUserActiveLayerSelection = 438,
-			AutoSaveEnabled,
-			UsrBtnWnd,
+			/// <summary>
+			/// The auto save option UserOption_AutoSaveFunction reads, the engine's UserOption_AutoSave;
+			/// the members after it keep their numbers.
+			/// </summary>
+			AutoSaveEnabled = UserOption_AutoSave,
+			UsrBtnWnd = 440,
 			QNET_MONITOR_LEVEL,
 			ECO_PROJECTS_LIST,
 			ECO_PROJECTS_SELECTED_NAME,
