@@ -382,7 +382,6 @@ namespace Etype_CentreSurface
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.XCALSW_SURFACE_POWER_ON);
             // Local: looked up through SvMap.TryGetValue by the windows, the user options and the automation.
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.AssignedDynamicMasterAttributeView);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.AutoBackup_4D);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.BusSatupScreenOptions);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ButtonsLayer_LeftName);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.CDC8_MIRROR_DIALOG);
@@ -392,17 +391,12 @@ namespace Etype_CentreSurface
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.Desk_3C);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.DisplayBusSetupScreen);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.DisplayChannelSetupScreen);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.EnablehighlightsBus_3D);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.EnumerateBuses_2D);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.External_Monitor_3B);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.External_Monitor_Follows_AUX_2B);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.External_Monitor_Follows_Console_1B);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.FadersOff_1D);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.HF_3B);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MainMenu_Master_WetDry_Status);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MonitorFollowsAUX_2A);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MonitorFollowsConsole_1A);
-            AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.Oscilator_3B);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.PRESIST_STATUS_VAR_1);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.RELAY_CONTACT_1);
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.RefreshMainMenu);

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Reflection;
+using System.Runtime.Serialization;
 using Galritra.Messages;
 using Galritra.Objects;
 using LorroFen;
@@ -105,6 +106,40 @@ namespace Etype_CentreSurface.Tests
             }
 
             Assert.True((bool)enabled.GetValue(null));
+        }
+
+        /// <summary>
+        /// The user options page as the menu opens it (UserOptionsPage.Factory, kept as the menu's
+        /// UserOptionPage): it shows the engine's oscillator setting (UserOption_OSC_Freq), and its
+        /// oscillator button steps that setting on (btnRecallSafe_3B_Click).
+        /// </summary>
+        [Fact]
+        public void The_user_options_pages_oscillator_button_steps_the_engines_oscillator_setting()
+        {
+            CentreSurfaceDm dm = CentreStart.Started();
+            Menu previous = dm.MainMenu;
+            // The menu as far as the page reads it (its constructor builds its window).
+            Menu menu = (Menu)FormatterServices.GetUninitializedObject(typeof(Menu));
+            menu.WavesSoundgridControl = new WaveDisplay();
+            dm.MainMenu = menu;
+            try
+            {
+                using (new CentreStart.Harness())
+                {
+                    menu.UserOptionPage = UserOptionsPage.Factory(App.ScreenIndex, dm);
+                    dm.EntryPointMessage(CentreSurfaceDmTests.EngineSwitchData(dm, CentreSurfaceDeviceIDs.UserOption_OSC_Freq, 2));
+                    System.Windows.Controls.Button oscillator = (System.Windows.Controls.Button)typeof(UserOptionsPage).GetField("btnRecallSafe_3B", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(menu.UserOptionPage);
+                    Assert.Equal(" Oscillator\n     1kHz", oscillator.Content);
+
+                    typeof(UserOptionsPage).GetMethod("btnRecallSafe_3B_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu.UserOptionPage, new object[] { oscillator, null });
+                }
+
+                Assert.Equal(3, dm.GetSwitchValue(CentreSurfaceDeviceIDs.UserOption_OSC_Freq));
+            }
+            finally
+            {
+                dm.MainMenu = previous;
+            }
         }
     }
 }
