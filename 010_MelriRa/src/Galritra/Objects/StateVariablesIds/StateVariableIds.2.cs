@@ -971,7 +971,7 @@ namespace Galritra.Objects.StateVariablesIds
 			LayerPage_open,
 			LayerPage_flipButton,
 			LockCentreConsole = LockConsole,
-			UserOptions = 860,
+			UserOptions = OpenUserOptionsWnd,
 			AssignedVca1 = VCASetup1,
 			AssignedVca2 = VCASetup2,
 			AssignedVca3 = VCASetup3,
