@@ -1,5 +1,7 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Galritra.Messages;
 using Galritra.Objects;
@@ -11,8 +13,8 @@ using HardwareEventIds = Galritra.Objects.BaseObject.HardwareEventIds;
 namespace Etype_CentreSurface.Tests
 {
     /// <summary>
-    /// What the operator does on the started centre: the project page, the brightness window and
-    /// the number pad.
+    /// What the operator does on the started centre: the project page, the brightness window, the
+    /// number pad and the user options.
     /// </summary>
     [Collection("CentreSurfaceDm")]
     public class OperatorTests
@@ -114,6 +116,59 @@ namespace Etype_CentreSurface.Tests
             }
 
             Assert.Equal("1.5E", dm.GetStringValue(CentreSurfaceDeviceIDs.NumberPadString));
+        }
+
+        /// <summary>
+        /// The engine's auto save option (UserOption_AutoSave, the user options page's auto backup)
+        /// switches the auto backup (UserOption_AutoSaveFunction).
+        /// </summary>
+        [Fact]
+        public void The_engines_auto_save_option_switches_the_auto_backup()
+        {
+            CentreSurfaceDm dm = CentreStart.Started();
+            PropertyInfo enabled = typeof(CentreSurfaceDm).Assembly.GetType("Etype_CentreSurface.AutoSnapshots").GetProperty("EnableAutoSave");
+            using (new CentreStart.Harness())
+            {
+                dm.EntryPointMessage(CentreSurfaceDmTests.EngineSwitchData(dm, CentreSurfaceDeviceIDs.UserOption_AutoSave, 0));
+                Assert.False((bool)enabled.GetValue(null));
+                dm.EntryPointMessage(CentreSurfaceDmTests.EngineSwitchData(dm, CentreSurfaceDeviceIDs.UserOption_AutoSave, 1));
+            }
+
+            Assert.True((bool)enabled.GetValue(null));
+        }
+
+        /// <summary>
+        /// The user options page as the menu opens it (UserOptionsPage.Factory, kept as the menu's
+        /// UserOptionPage): it shows the engine's oscillator setting (UserOption_OSC_Freq), and its
+        /// oscillator button steps that setting on (btnRecallSafe_3B_Click).
+        /// </summary>
+        [Fact]
+        public void The_user_options_pages_oscillator_button_steps_the_engines_oscillator_setting()
+        {
+            CentreSurfaceDm dm = CentreStart.Started();
+            Menu previous = dm.MainMenu;
+            // The menu as far as the page reads it (its constructor builds its window).
+            Menu menu = (Menu)FormatterServices.GetUninitializedObject(typeof(Menu));
+            menu.WavesSoundgridControl = new WaveDisplay();
+            dm.MainMenu = menu;
+            try
+            {
+                using (new CentreStart.Harness())
+                {
+                    menu.UserOptionPage = UserOptionsPage.Factory(App.ScreenIndex, dm);
+                    dm.EntryPointMessage(CentreSurfaceDmTests.EngineSwitchData(dm, CentreSurfaceDeviceIDs.UserOption_OSC_Freq, 2));
+                    System.Windows.Controls.Button oscillator = (System.Windows.Controls.Button)typeof(UserOptionsPage).GetField("btnRecallSafe_3B", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(menu.UserOptionPage);
+                    Assert.Equal(" Oscillator\n     1kHz", oscillator.Content);
+
+                    typeof(UserOptionsPage).GetMethod("btnRecallSafe_3B_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu.UserOptionPage, new object[] { oscillator, null });
+                }
+
+                Assert.Equal(3, dm.GetSwitchValue(CentreSurfaceDeviceIDs.UserOption_OSC_Freq));
+            }
+            finally
+            {
+                dm.MainMenu = previous;
+            }
         }
     }
 }

@@ -546,8 +546,12 @@ namespace Galritra.Objects.StateVariablesIds
 			RecallCompleted = EndOfBuses,
 			InternalRecall_Completed = End_Of_AutoMationRecall,
 			UserLayersUserActiveLayerSelection = 438,
-			AutoSaveEnabled,
-			UsrBtnWnd,
+			/// <summary>
+			/// The auto save option UserOption_AutoSaveFunction reads, the engine's UserOption_AutoSave;
+			/// the members after it keep their numbers.
+			/// </summary>
+			AutoSaveEnabled = UserOption_AutoSave,
+			UsrBtnWnd = 440,
 			QNET_MONITOR_LEVEL,
 			ECO_PROJECTS_LIST,
 			ECO_PROJECTS_SELECTED_NAME,
@@ -967,7 +971,7 @@ namespace Galritra.Objects.StateVariablesIds
 			LayerPage_open,
 			LayerPage_flipButton,
 			LockCentreConsole = LockConsole,
-			UserOptions = 860,
+			UserOptions = OpenUserOptionsWnd,
 			AssignedVca1 = VCASetup1,
 			AssignedVca2 = VCASetup2,
 			AssignedVca3 = VCASetup3,
@@ -1148,21 +1152,25 @@ namespace Galritra.Objects.StateVariablesIds
 			CustomScreenRecallMuteGroup = (ushort)Galritra.Objects.UserOption.MuteGroup8 + 1,
 			CustomScreenMuteGroupShowHide = 1033,
 			CustomScreenGoTo = (ushort)Galritra.Objects.UserOption.GoToConsole,
-			MonitorFollowsConsole_1A = 1035,
-			MonitorFollowsAUX_2A,
+			/// <summary>
+			/// The user options page's buttons that set the engine's user options, as their click
+			/// handlers name them; the members after them keep their numbers.
+			/// </summary>
+			MonitorFollowsConsole_1A = UserOption_MonitorFollow,
+			MonitorFollowsAUX_2A = 1036,
 			Confidence_3A,
-			EnablehighlightsBus_3D,
-			EnumerateBuses_2D,
-			External_Monitor_Follows_Console_1B,
+			EnablehighlightsBus_3D = UserOption_FocusHightLights,
+			EnumerateBuses_2D = UserOption_BusFocus_On_and_Up,
+			External_Monitor_Follows_Console_1B = 1040,
 			External_Monitor_Follows_AUX_2B,
 			External_Monitor_3B,
 			HF_3B,
 			StatusBarButton_4C,
 			Desk_3C,
-			FadersOff_1D,
-			Oscilator_3B,
-			AutoBackup_4D,
-			DISPLAY_ERROR,
+			FadersOff_1D = UserOption_FaderDisplay,
+			Oscilator_3B = UserOption_OSC_Freq,
+			AutoBackup_4D = UserOption_AutoSave,
+			DISPLAY_ERROR = 1049,
 			NEW_SHOW_ENTRY,
 			ActiveCueTime,
 			CurrentFolder,
