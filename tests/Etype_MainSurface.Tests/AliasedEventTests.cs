@@ -1,3 +1,5 @@
+using System.Reflection;
+using System.Runtime.Serialization;
 using Galritra.Messages;
 using Galritra.Objects;
 using Xunit;
@@ -43,6 +45,24 @@ namespace Etype_MainSurface.Tests
             var eq = Add(new SingleEqObj(surface, false), "EQ Ctrl 1");
 
             Press(eq, (ushort)SingleEqObj.SingleEqSvIds.HF_Shelf_Changed, HwId.HardwareEQ_HF_Shelf);
+        }
+
+        /// <summary>
+        /// The EQ window's bypass button (its Click handler OnClickByPass) sends EQ_BypassLockFlag to
+        /// the EQ object the window was opened with. The window is handed over with its constructor
+        /// not run (it draws the EQ graph), holding that object as its constructor keeps it.
+        /// </summary>
+        [Fact]
+        public void The_eq_windows_bypass_press_notifies_the_bypass_sv()
+        {
+            var eq = Add(new SingleEqObj(surface, false), "SingleEq");
+            eq.getSV((ushort)SingleEqObj.SingleEqSvIds.EQ_Bypass_Changed).SubscribeTo(77, 40, Message.eServerIDs.AudioServeID);
+            var window = (EQSectionWindow)FormatterServices.GetUninitializedObject(typeof(EQSectionWindow));
+            window.SingleEq = eq;
+
+            typeof(EQSectionWindow).GetMethod("OnClickByPass", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { null, null });
+
+            Assert.IsType<DataMsg>(Assert.Single(surface.ToEngine, m => m.SvParamID == 77));
         }
 
         /// <summary>
