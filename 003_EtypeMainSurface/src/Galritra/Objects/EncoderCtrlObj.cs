@@ -1962,7 +1962,7 @@ namespace Galritra.Objects
                 CurrentSet.AddAssignment(objectname, obj, (ushort)OutputChannelSvIds.DynamicLimToggle, (ushort)9, (ushort)23, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                 CurrentSet.AddAssignment(objectname, obj, (ushort)OutputChannelSvIds.DynamicSide, (ushort)65535, (ushort)19, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                 CurrentSet.AddAssignment(objectname, obj, (ushort)OutputChannelSvIds.DynamicCompToggle, (ushort)50, (ushort)51, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
-                CurrentSet.AddAssignment(objectname, obj, (ushort)OutputChannelSvIds.HPF_Freq, (ushort)54, (ushort)55, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
+                CurrentSet.AddAssignment(objectname, obj, (ushort)OutputChannelSvIds.HPFFreq, (ushort)54, (ushort)55, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
 
                 if (stereo)
                 {
@@ -1980,7 +1980,7 @@ namespace Galritra.Objects
                     CurrentSet.AddAssignment(objectname, obj2, (ushort)OutputChannelSvIds.DynamicLimToggle, (ushort)33, (ushort)46, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                     CurrentSet.AddAssignment(objectname, obj2, (ushort)OutputChannelSvIds.DynamicSide, (ushort)65535, (ushort)49, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                     CurrentSet.AddAssignment(objectname, obj2, (ushort)OutputChannelSvIds.DynamicCompToggle, (ushort)52, (ushort)53, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
-                    CurrentSet.AddAssignment(objectname, obj2, (ushort)OutputChannelSvIds.HPF_Freq, (ushort)56, (ushort)57, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
+                    CurrentSet.AddAssignment(objectname, obj2, (ushort)OutputChannelSvIds.HPFFreq, (ushort)56, (ushort)57, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                 }
             }
             else //inputchannels
@@ -2008,7 +2008,7 @@ namespace Galritra.Objects
                 CurrentSet.AddAssignment(objectname, obj, (ushort)InputChannelSvIds.DynamicSide, (ushort)11, (ushort)57, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                 CurrentSet.AddAssignment(objectname, obj, (ushort)InputChannelSvIds.DetKeyInSet, (ushort)8, (ushort)54, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                 CurrentSet.AddAssignment(objectname, obj, (ushort)InputChannelSvIds.DetKeyInSet2, (ushort)2, (ushort)3, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
-                CurrentSet.AddAssignment(objectname, obj, (ushort)InputChannelSvIds.HPF_Freq, (ushort)32, (ushort)59, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
+                CurrentSet.AddAssignment(objectname, obj, (ushort)InputChannelSvIds.HPFFreq, (ushort)32, (ushort)59, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                 CurrentSet.AddAssignment(objectname, obj, (ushort)InputChannelSvIds.HPFOnLP, (ushort)45, (ushort)46, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                 CurrentSet.AddAssignment(objectname, obj, (ushort)InputChannelSvIds.HPFQOnLP, (ushort)65535, (ushort)63, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                 CurrentSet.AddAssignment(objectname, obj, (ushort)InputChannelSvIds.DynamicGateOnLP, (ushort)16, (ushort)69, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
@@ -2040,7 +2040,7 @@ namespace Galritra.Objects
                     CurrentSet.AddAssignment(objectname, obj2, (ushort)InputChannelSvIds.DynamicSide, (ushort)30, (ushort)90, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                     CurrentSet.AddAssignment(objectname, obj2, (ushort)InputChannelSvIds.DetKeyInSet, (ushort)27, (ushort)87, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                     CurrentSet.AddAssignment(objectname, obj2, (ushort)InputChannelSvIds.DetKeyInSet2, (ushort)2, (ushort)3, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
-                    CurrentSet.AddAssignment(objectname, obj2, (ushort)InputChannelSvIds.HPF_Freq, (ushort)36, (ushort)92, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
+                    CurrentSet.AddAssignment(objectname, obj2, (ushort)InputChannelSvIds.HPFFreq, (ushort)36, (ushort)92, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                     CurrentSet.AddAssignment(objectname, obj2, (ushort)InputChannelSvIds.HPFOnLP, (ushort)47, (ushort)48, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                     CurrentSet.AddAssignment(objectname, obj2, (ushort)InputChannelSvIds.HPFQOnLP, (ushort)65535, (ushort)96, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                     CurrentSet.AddAssignment(objectname, obj2, (ushort)InputChannelSvIds.DynamicGateOnLP, (ushort)42, (ushort)102, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
@@ -2157,7 +2157,7 @@ namespace Galritra.Objects
                     CurrentSet.AddAssignment(EncoderNames[3], obj, (ushort)InputChannelSvIds.InputPhase, (ushort)(9), (ushort)8, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);                     // Phase reverse
                     EncoderArray[4].EncoderMode = EncoderSwObj.EncoderModes.Linear;
                     EncoderArray[4].SetMinMaxValues(-20, 20);
-                    CurrentSet.AddAssignment(EncoderNames[4], obj, (ushort)InputChannelSvIds.HPF_Freq, (ushort)(9), (ushort)8, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);                 //HPF Freq
+                    CurrentSet.AddAssignment(EncoderNames[4], obj, (ushort)InputChannelSvIds.HPFFreq, (ushort)(9), (ushort)8, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);                 //HPF Freq
                     EncoderArray[5].EncoderMode = EncoderSwObj.EncoderModes.Linear;
                     EncoderArray[5].SetMinMaxValues(-20, 20);
                     CurrentSet.AddAssignment(EncoderNames[5], obj, (ushort)InputChannelSvIds.HPFOn, (ushort)(9), (ushort)8, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);							    //HPF On
@@ -2170,7 +2170,7 @@ namespace Galritra.Objects
                     CurrentSet.AddAssignment(EncoderNames[8], obj2, (ushort)InputChannelSvIds.InputPhase, (ushort)(9), (ushort)8, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);                     // Phase reverse
                     EncoderArray[9].EncoderMode = EncoderSwObj.EncoderModes.Linear;
                     EncoderArray[9].SetMinMaxValues(-20, 20);
-                    CurrentSet.AddAssignment(EncoderNames[9], obj2, (ushort)InputChannelSvIds.HPF_Freq, (ushort)(9), (ushort)8, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);                 //HPF Freq
+                    CurrentSet.AddAssignment(EncoderNames[9], obj2, (ushort)InputChannelSvIds.HPFFreq, (ushort)(9), (ushort)8, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);                 //HPF Freq
                     EncoderArray[10].EncoderMode = EncoderSwObj.EncoderModes.Linear;
                     EncoderArray[10].SetMinMaxValues(-20, 20);
                     CurrentSet.AddAssignment(EncoderNames[10], obj2, (ushort)InputChannelSvIds.HPFOn, (ushort)(9), (ushort)8, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);							    //HPF On
@@ -2194,7 +2194,7 @@ namespace Galritra.Objects
                     CurrentSet.AddAssignment(EncoderNames[6], obj, (ushort)InputChannelSvIds.InputPhase, (ushort)(9), (ushort)8, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);               // Phase reverse
                     EncoderArray[7].EncoderMode = EncoderSwObj.EncoderModes.Linear;
                     EncoderArray[7].SetMinMaxValues(-20, 20);
-                    CurrentSet.AddAssignment(EncoderNames[7], obj, (ushort)InputChannelSvIds.HPF_Freq, (ushort)(9), (ushort)8, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);            //HPF Freq
+                    CurrentSet.AddAssignment(EncoderNames[7], obj, (ushort)InputChannelSvIds.HPFFreq, (ushort)(9), (ushort)8, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);            //HPF Freq
                     EncoderArray[8].EncoderMode = EncoderSwObj.EncoderModes.Linear;
                     EncoderArray[8].SetMinMaxValues(-20, 20);
                     CurrentSet.AddAssignment(EncoderNames[8], obj, (ushort)InputChannelSvIds.HPFOn, (ushort)(9), (ushort)8, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);                    //HPF On
@@ -2280,12 +2280,10 @@ namespace Galritra.Objects
                 CurrentSet.AddAssignment(objectname, AudioChannelName, (ushort)InputChannelSvIds.CompRatio, (ushort)(9), (ushort)(32), Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                 CurrentSet.AddAssignment(objectname, AudioChannelName, (ushort)InputChannelSvIds.LimitRatio, (ushort)(10), (ushort)(33), Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                 CurrentSet.AddAssignment(objectname, AudioChannelName, (ushort)InputChannelSvIds.GainRelease, (ushort)(11), (ushort)(34), Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
-                // Besides dynamics, the input control object is also bound to BussPan, InDelay and
-                // the ambience, delay, reverb and chorus send levels.
-                CurrentSet.AddAssignment(objectname, AudioChannelName, (ushort)InputChannelSvIds.BusS_Pan, (ushort)(13), (ushort)(35), Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, (ushort)InputChannelSvIds.BussPan, (ushort)(13), (ushort)(35), Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                 CurrentSet.AddAssignment(objectname, AudioChannelName, (ushort)InputChannelSvIds.GateAttack, (ushort)(12), (ushort)(36), Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, (ushort)InputChannelSvIds.Gate_Depth, (ushort)(14), (ushort)(37), Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
-                CurrentSet.AddAssignment(objectname, AudioChannelName, (ushort)InputChannelSvIds.Gate_Threshold, (ushort)(15), (ushort)(38), Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, (ushort)InputChannelSvIds.GateDepth, (ushort)(14), (ushort)(37), Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
+                CurrentSet.AddAssignment(objectname, AudioChannelName, (ushort)InputChannelSvIds.GateThreshold, (ushort)(15), (ushort)(38), Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                 CurrentSet.AddAssignment(objectname, AudioChannelName, (ushort)InputChannelSvIds.GateRatio, (ushort)(16), (ushort)(39), Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                 CurrentSet.AddAssignment(objectname, AudioChannelName, (ushort)InputChannelSvIds.InDelay, (ushort)(17), (ushort)(40), Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                 CurrentSet.AddAssignment(objectname, AudioChannelName, (ushort)InputChannelSvIds.AmbienceSend, (ushort)(18), (ushort)(41), Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
