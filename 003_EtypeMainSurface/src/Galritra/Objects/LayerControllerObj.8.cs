@@ -326,11 +326,11 @@ namespace Galritra.Objects
             for (int i = 0; i < SoloSwitchArray.Length; i++)
             {
                 SoloSwitchSvArray[i] = new StateVarsSwitch(0, false, false);
-                SvMap.Add((LayerCtlSvIds.ChannelSoloSw01 + i), SoloSwitchSvArray[i]);
+                SvMap.Add((LayerCtlSvIds.ChannelSoloSw01 + (ushort)i), SoloSwitchSvArray[i]);
                 ChannelOpenSvArray[i] = new StateVarsSwitch(0, false, false);
-                SvMap.Add((LayerCtlSvIds.ChannelOpen01 + i), ChannelOpenSvArray[i]);
+                SvMap.Add((LayerCtlSvIds.ChannelOpen01 + (ushort)i), ChannelOpenSvArray[i]);
 
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.ChannelOpen01 + i), ChannelOpen_Function);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.ChannelOpen01 + (ushort)i), ChannelOpen_Function);
             }
 
             // Besides select, this loop builds the display, info, VCA info, user group and all
@@ -339,15 +339,15 @@ namespace Galritra.Objects
             for (int i = 0; i < SelectSwitchSvArray.Length; i++)
             {
                 SelectSwitchSvArray[i] = new StateVarsSwitch(0, false, false);
-                SvMap.Add((LayerCtlSvIds.ChannelSelectSw01 + i), SelectSwitchSvArray[i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.ChannelSelectSw01 + i), SelectFunction);
+                SvMap.Add((LayerCtlSvIds.ChannelSelectSw01 + (ushort)i), SelectSwitchSvArray[i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.ChannelSelectSw01 + (ushort)i), SelectFunction);
                 // Each display status block starts as a single zero byte.
                 DisplayStatusBlockSv[i] = new StateVarsBlock(new byte[1],false,false);
-                SvMap.Add((LayerCtlSvIds.DisplayDataBlock_01 + i), DisplayStatusBlockSv[i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.DisplayDataBlock_01 + i), DisplayDataBlockFunction);
+                SvMap.Add((LayerCtlSvIds.DisplayDataBlock_01 + (ushort)i), DisplayStatusBlockSv[i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.DisplayDataBlock_01 + (ushort)i), DisplayDataBlockFunction);
                 InfoSwitchSvArray[i] = new StateVarsSwitch(0, false, false);
-                SvMap.Add((LayerCtlSvIds.InfoSelect01 + i), InfoSwitchSvArray[i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.InfoSelect01 + i), InfoSelectFunction);
+                SvMap.Add((LayerCtlSvIds.InfoSelect01 + (ushort)i), InfoSwitchSvArray[i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.InfoSelect01 + (ushort)i), InfoSelectFunction);
 
                 // Each Factory call takes the next value of currentHandle, so creation order fixes
                 // the handle numbers. Both maps use Dictionary.Add, which throws on a repeated
@@ -357,8 +357,8 @@ namespace Galritra.Objects
                 MySurfaceDM.ObjectNameMap.Add(InfoSwitchArray[i].Name, InfoSwitchArray[i]);
 
                 VcaInfoSwitchSvArray[i] = new StateVarsSwitch(0, false, false);
-                SvMap.Add((LayerCtlSvIds.VcaInfoSelect01 + i), VcaInfoSwitchSvArray[i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.VcaInfoSelect01 + i), VcaInfoSelectFunction);
+                SvMap.Add((LayerCtlSvIds.VcaInfoSelect01 + (ushort)i), VcaInfoSwitchSvArray[i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.VcaInfoSelect01 + (ushort)i), VcaInfoSelectFunction);
 
                 VcaInfoSwitchArray[i] = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.VcaInfoSwNames[i]);
                 MySurfaceDM.ObjectHandleMap.Add(VcaInfoSwitchArray[i].Handle, VcaInfoSwitchArray[i]);
@@ -366,42 +366,42 @@ namespace Galritra.Objects
 
                 UserGroupSwitchSvArray[i] = new StateVarsSwitch(0, false, false);
                 // Strip i is mapped to UserGroup_Sw01 + i.
-                SvMap.Add(LayerCtlSvIds.UserGroup_Sw01 + i, UserGroupSwitchSvArray[i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.UserGroup_Sw01 + i), UsergroupFunction);
+                SvMap.Add(LayerCtlSvIds.UserGroup_Sw01 + (ushort)i, UserGroupSwitchSvArray[i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.UserGroup_Sw01 + (ushort)i), UsergroupFunction);
 
                 UserGroupSwitchArray[i] = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.UserGroupsSwNames[i]);
                 MySurfaceDM.ObjectHandleMap.Add(UserGroupSwitchArray[i].Handle, UserGroupSwitchArray[i]);
                 MySurfaceDM.ObjectNameMap.Add(UserGroupSwitchArray[i].Name, UserGroupSwitchArray[i]);
 
                 MultiBusRowA_SwitchSvArray[i] = new StateVarsSwitch(0, false, false);
-                SvMap.Add(LayerCtlSvIds.MultiBusRowA_Sw01 + i, MultiBusRowA_SwitchSvArray[i]);
+                SvMap.Add(LayerCtlSvIds.MultiBusRowA_Sw01 + (ushort)i, MultiBusRowA_SwitchSvArray[i]);
                 // All four multi-bus row switches are routed to LayerProcessor, not to routines of
                 // their own.
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBusRowA_Sw01 + i), LayerProcessor);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBusRowA_Sw01 + (ushort)i), LayerProcessor);
 
                 MultiBusRowA_SwitchArray[i] = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBusSw_A_Names[i]);
                 MySurfaceDM.ObjectHandleMap.Add(MultiBusRowA_SwitchArray[i].Handle, MultiBusRowA_SwitchArray[i]);
                 MySurfaceDM.ObjectNameMap.Add(MultiBusRowA_SwitchArray[i].Name, MultiBusRowA_SwitchArray[i]);
 
                 MultiBusRowB_SwitchSvArray[i] = new StateVarsSwitch(0, false, false);
-                SvMap.Add(LayerCtlSvIds.MultiBusRowB_Sw01 + i, MultiBusRowB_SwitchSvArray[i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBusRowB_Sw01 + i), LayerProcessor);
+                SvMap.Add(LayerCtlSvIds.MultiBusRowB_Sw01 + (ushort)i, MultiBusRowB_SwitchSvArray[i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBusRowB_Sw01 + (ushort)i), LayerProcessor);
 
                 MultiBusRowB_SwitchArray[i] = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBusSw_B_Names[i]);
                 MySurfaceDM.ObjectHandleMap.Add(MultiBusRowB_SwitchArray[i].Handle, MultiBusRowB_SwitchArray[i]);
                 MySurfaceDM.ObjectNameMap.Add(MultiBusRowB_SwitchArray[i].Name, MultiBusRowB_SwitchArray[i]);
 
                 MultiBusRowC_SwitchSvArray[i] = new StateVarsSwitch(0, false, false);
-                SvMap.Add(LayerCtlSvIds.MultiBusRowC_Sw01 + i, MultiBusRowC_SwitchSvArray[i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBusRowC_Sw01 + i), LayerProcessor);
+                SvMap.Add(LayerCtlSvIds.MultiBusRowC_Sw01 + (ushort)i, MultiBusRowC_SwitchSvArray[i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBusRowC_Sw01 + (ushort)i), LayerProcessor);
 
                 MultiBusRowC_SwitchArray[i] = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBusSw_C_Names[i]);
                 MySurfaceDM.ObjectHandleMap.Add(MultiBusRowC_SwitchArray[i].Handle, MultiBusRowC_SwitchArray[i]);
                 MySurfaceDM.ObjectNameMap.Add(MultiBusRowC_SwitchArray[i].Name, MultiBusRowC_SwitchArray[i]);
 
                 MultiBusRowD_SwitchSvArray[i] = new StateVarsSwitch(0, false, false);
-                SvMap.Add(LayerCtlSvIds.MultiBusRowD_Sw01 + i, MultiBusRowD_SwitchSvArray[i]);
-                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBusRowD_Sw01 + i), LayerProcessor);
+                SvMap.Add(LayerCtlSvIds.MultiBusRowD_Sw01 + (ushort)i, MultiBusRowD_SwitchSvArray[i]);
+                SvFunctionMap.Add((ushort)(LayerCtlSvIds.MultiBusRowD_Sw01 + (ushort)i), LayerProcessor);
 
                 MultiBusRowD_SwitchArray[i] = SwitchObj.Factory(dm, MySurfaceDM.currentHandle++, BaseObject.MultiBusSw_D_Names[i]);
                 MySurfaceDM.ObjectHandleMap.Add(MultiBusRowD_SwitchArray[i].Handle, MultiBusRowD_SwitchArray[i]);

@@ -15,7 +15,7 @@ namespace Galritra.Objects.StateVariablesIds
         /// values as raw numbers would then disagree about their meaning, so new members belong
         /// just before End_of_Sv.
         /// </summary>
-        public enum LayerCtlSvIds
+        public enum LayerCtlSvIds : ushort
         {
             /// <summary>
             /// Start_Of_Sv and End_of_Sv bracket the real identifiers, so a valid identifier lies
