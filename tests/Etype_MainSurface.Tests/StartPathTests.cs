@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Threading;
 using Galritra.Objects;
 using HarmonyLib;
@@ -20,21 +21,74 @@ namespace Etype_MainSurface.Tests
     /// The main surface's start as the launcher runs it (/Name:LeftMasterSurface /Server:local):
     /// the splash, the device as MainWindow.OnMainLoaded makes it, its surface objects
     /// (CreateSurfaceObjects) and, once the engine reports the audio rack, the start-up thread
-    /// (GoStartupThread), each to its end. It runs in a domain of its own, whose WindowsBase is
-    /// Mono's with the Dispatcher.Invoke(Action) that the start calls throughout and Mono lacks.
-    /// There a dispatcher call runs at once on the caller's thread (no thread runs a message loop),
-    /// as a Send-priority call on the UI thread does; what stands for the machine is set as a
-    /// console gives it (its screens, its system folder, its licence), and the engine at the far
+    /// (GoStartupThread), each to its end, then the work the start queued on the main thread's
+    /// dispatcher (the layer start), the engine's status reply to the first layer set included.
+    /// It runs in a domain of its own, whose WindowsBase is Mono's with the
+    /// Dispatcher.Invoke(Action) that the start calls throughout and Mono lacks. There a dispatcher
+    /// call runs at once on the caller's thread, as a Send-priority call on the UI thread does,
+    /// and a queued call when the test runs the dispatcher; what stands for the machine is set as
+    /// a console gives it (its screens, its system folder, its licence), and the engine at the far
     /// end of the pipe, which does not run here, takes what the surface sends.
     /// </summary>
-    public class StartPathTests
+    public class StartPathTests : IClassFixture<StartPathTests.StartedSurface>
     {
-        [Fact]
-        public void The_start_makes_the_surface_objects_and_runs_the_start_up_thread_to_its_end()
+        private readonly StartedSurface started;
+
+        public StartPathTests(StartedSurface started)
         {
-            string folder = Path.Combine(Path.GetTempPath(), "MainSurfaceStart-" + Guid.NewGuid().ToString("N"));
-            AppDomain domain = null;
-            try
+            this.started = started;
+        }
+
+        [Fact]
+        public void The_start_makes_the_surface_objects_and_runs_the_start_up_thread_and_the_queued_layer_start_to_their_ends()
+        {
+            Start start = started.Start;
+            string[] objects = started.Objects;
+
+            Assert.True(start.Errors.Length == 0, string.Join(Environment.NewLine, start.Errors));
+            Assert.Contains("SingleEq", objects);
+            Assert.Contains("GEQ", objects);
+            Assert.Contains("InputGainLeft", objects);
+            Assert.Contains("Upper Encoder Controller", objects);
+            Assert.Contains("Bottom Encoder Controller", objects);
+            // GoStartupThread's last lines set up the window-create timer
+            Assert.True(start.Finished);
+            Assert.Equal(TimeSpan.FromSeconds(5), start.WindowCreateInterval);
+        }
+
+        /// <summary>
+        /// After the start, the output layer 1-16 key and the VCA key (linked to the layer
+        /// controller's SVs 11 and 25, which take LayerProcessor) each load their layer.
+        /// </summary>
+        [Fact]
+        public void An_output_layer_key_and_the_vca_key_load_their_layers()
+        {
+            Start start = started.Start;
+            // the start's custom layer activation makes no set for the engine to answer: it waits
+            // in the layer queue until the fader lockup timer clears the queue
+            start.FaderLockupTimerTicks();
+
+            start.PressLayerKey(0, BaseObject.HardwareEventIds.HardwareOpLayer1_16);
+            // the outputs from bus 1: output strip 3, after the 128 inputs
+            Assert.Equal(3 + 128, start.StripIndex);
+            Assert.False(start.VcaLayer);
+            start.PressLayerKey(3, BaseObject.HardwareEventIds.HardwareOpLayerVCA);
+            Assert.True(start.VcaLayer);
+        }
+
+        /// <summary>
+        /// The start, once for the class, in a domain of its own.
+        /// </summary>
+        public sealed class StartedSurface : IDisposable
+        {
+            private readonly string folder = Path.Combine(Path.GetTempPath(), "MainSurfaceStart-" + Guid.NewGuid().ToString("N"));
+            private readonly AppDomain domain;
+
+            public Start Start { get; }
+
+            public string[] Objects { get; }
+
+            public StartedSurface()
             {
                 // the test output (the runner may have shadow-copied this assembly elsewhere)
                 string bin = Path.GetDirectoryName(new Uri(typeof(StartPathTests).Assembly.CodeBase).LocalPath);
@@ -45,27 +99,15 @@ namespace Etype_MainSurface.Tests
                 }
                 WriteWindowsBase(Path.Combine(folder, "WindowsBase.dll"));
                 domain = AppDomain.CreateDomain("Main surface start", null, new AppDomainSetup { ApplicationBase = folder });
-                var start = (Start)domain.CreateInstanceFromAndUnwrap(Path.Combine(folder, Path.GetFileName(typeof(Start).Assembly.Location)), typeof(Start).FullName);
+                Start = (Start)domain.CreateInstanceFromAndUnwrap(Path.Combine(folder, Path.GetFileName(typeof(Start).Assembly.Location)), typeof(Start).FullName);
 
                 // the projects, whose XAML the test's WPF stand-in reads for each window's resources
-                string[] objects = start.Run(Path.GetFullPath(Path.Combine(bin, "..", "..", "..", "..", "..")));
-
-                Assert.True(start.Errors.Length == 0, string.Join(Environment.NewLine, start.Errors));
-                Assert.Contains("SingleEq", objects);
-                Assert.Contains("GEQ", objects);
-                Assert.Contains("InputGainLeft", objects);
-                Assert.Contains("Upper Encoder Controller", objects);
-                Assert.Contains("Bottom Encoder Controller", objects);
-                // GoStartupThread's last lines set up the window-create timer
-                Assert.True(start.Finished);
-                Assert.Equal(TimeSpan.FromSeconds(5), start.WindowCreateInterval);
+                Objects = Start.Run(Path.GetFullPath(Path.Combine(bin, "..", "..", "..", "..", "..")));
             }
-            finally
+
+            public void Dispose()
             {
-                if (domain != null)
-                {
-                    AppDomain.Unload(domain);
-                }
+                AppDomain.Unload(domain);
                 Directory.Delete(folder, true);
             }
         }
@@ -101,6 +143,9 @@ namespace Etype_MainSurface.Tests
         public sealed class Start : MarshalByRefObject
         {
             private readonly List<string> errors = new List<string>();
+            private MainSurfaceDm dm;
+            // how many of the messages the surface sent come before the next layer set to answer
+            private int replied;
 
             public string[] Errors => errors.ToArray();
 
@@ -137,6 +182,22 @@ namespace Etype_MainSurface.Tests
                 return false;
             }
 
+            /// <summary>
+            /// Dispatcher.BeginInvoke(Delegate, [priority,] args), which Mono's WindowsBase leaves
+            /// unimplemented, queues the call with its arguments as its other BeginInvoke forms do.
+            /// </summary>
+            private static bool Queue(Dispatcher __instance, Delegate method, object[] args, ref DispatcherOperation __result)
+            {
+                return QueueAt(__instance, method, DispatcherPriority.Normal, args, ref __result);
+            }
+
+            private static bool QueueAt(Dispatcher __instance, Delegate method, DispatcherPriority priority, object[] args, ref DispatcherOperation __result)
+            {
+                __result = ((args == null) || (args.Length == 0)) ? __instance.BeginInvoke(priority, method)
+                    : __instance.BeginInvoke(priority, method, args[0], args.Skip(1).ToArray());
+                return false;
+            }
+
             // Mono has no display here (Windows Forms' Screen cannot load): the monitors, which
             // ScreenData and WindowPositions read, are the console's two 1920 by 1080 screens side
             // by side.
@@ -170,15 +231,95 @@ namespace Etype_MainSurface.Tests
                 return false;
             }
 
+            private static readonly List<Galritra.Messages.Message> toEngine = new List<Galritra.Messages.Message>();
+
             /// <summary>
             /// The audio engine at the far end of the pipe does not run here: it takes what the
             /// surface sends.
             /// </summary>
-            private static bool ToEngine(ref int __result)
+            private static bool ToEngine(Galritra.Messages.Message message, ref int __result)
             {
+                lock (toEngine)
+                {
+                    toEngine.Add(message);
+                }
                 __result = 1;
                 return false;
             }
+
+            /// <summary>
+            /// The main thread's dispatcher runs the work queued on it (BeginInvoke) and the work
+            /// that queues in turn, until only idle work is left.
+            /// </summary>
+            private static void RunQueuedWork()
+            {
+                var frame = new DispatcherFrame();
+                Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.SystemIdle, new Action(() => frame.Continue = false));
+                Dispatcher.PushFrame(frame);
+            }
+
+            /// <summary>
+            /// The engine's status reply to the next layer set the surface sent, if it sent one: a
+            /// set's status link (AddAssignment_Status_to_Set) subscribes the device's
+            /// AssignMentSet_Status SV, and the reply reaches the surface client's receive path as
+            /// the pipe hands it on.
+            /// </summary>
+            private bool EngineRepliesToNextLayerSet()
+            {
+                int at;
+                lock (toEngine)
+                {
+                    at = toEngine.FindIndex(replied, m => (m is Galritra.Messages.AudioSubscriptionMsg link) && (link.SurfaceSubscriberHandle == dm.Handle)
+                        && (link.SurfaceSubscriberSvID == (ushort)Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.AssignMentSet_Status));
+                }
+                if (at < 0)
+                {
+                    return false;
+                }
+                replied = at + 1;
+                var pipe = new MemoryStream();
+                new BinaryFormatter().Serialize(pipe, new Galritra.Messages.DataMsg
+                {
+                    DestHandle = dm.Handle, DestServerID = dm.DeviceServerID, DataBlock = new byte[] { 1 },
+                    SvParamID = (ushort)Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.AssignMentSet_Status
+                });
+                pipe.Position = 0;
+                Type comms = typeof(Galritra.SurfaceClient).Assembly.GetType("Galritra.SurfaceComms");
+                object client = Activator.CreateInstance(comms, true);
+                comms.GetMethod("setSurfaceDM").Invoke(client, new object[] { dm });
+                comms.GetMethod("processMessage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(client, new object[] { pipe });
+                return true;
+            }
+
+            /// <summary>
+            /// The layer controller's fader lockup timer ticks (4 s after a layer change that no
+            /// status reply ends): its handler clears the layer queue.
+            /// </summary>
+            public void FaderLockupTimerTicks()
+            {
+                dm.LayerController.FaderDisableCallback(null, EventArgs.Empty);
+            }
+
+            /// <summary>
+            /// A layer key's press (the switch OpLayerNames[key]), which the switch sends on to the
+            /// layer controller's SV that AudioRackRunnin links it to, the queued work, and the
+            /// engine's status reply to the layer set the press makes.
+            /// </summary>
+            public void PressLayerKey(int key, BaseObject.HardwareEventIds id)
+            {
+                replied = toEngine.Count;
+                ((SurfaceObject)dm.ObjectNameMap[BaseObject.OpLayerNames[key]]).HardwareEvent(new byte[] { 1 }, id);
+                RunQueuedWork();
+                EngineRepliesToNextLayerSet();
+                RunQueuedWork();
+            }
+
+            /// <summary>
+            /// The strip the layer faders start at (the inputs first, then the outputs).
+            /// </summary>
+            public ushort StripIndex => dm.LayerController.CurrentStripIndex;
+
+            public bool VcaLayer => dm.LayerController.VcaLayerActive;
 
             /// <summary>
             /// A dependency property registered without a default reads as its type's default, as
@@ -224,6 +365,10 @@ namespace Etype_MainSurface.Tests
                     new HarmonyMethod(typeof(Start).GetMethod(nameof(RunNow), BindingFlags.NonPublic | BindingFlags.Static)));
                 harmony.Patch(typeof(Dispatcher).GetMethod(nameof(Dispatcher.Invoke), new[] { typeof(Delegate), typeof(object[]) }),
                     new HarmonyMethod(typeof(Start).GetMethod(nameof(RunNowWithArgs), BindingFlags.NonPublic | BindingFlags.Static)));
+                harmony.Patch(typeof(Dispatcher).GetMethod(nameof(Dispatcher.BeginInvoke), new[] { typeof(Delegate), typeof(object[]) }),
+                    new HarmonyMethod(typeof(Start).GetMethod(nameof(Queue), BindingFlags.NonPublic | BindingFlags.Static)));
+                harmony.Patch(typeof(Dispatcher).GetMethod(nameof(Dispatcher.BeginInvoke), new[] { typeof(Delegate), typeof(DispatcherPriority), typeof(object[]) }),
+                    new HarmonyMethod(typeof(Start).GetMethod(nameof(QueueAt), BindingFlags.NonPublic | BindingFlags.Static)));
             }
 
             /// <summary>
@@ -264,7 +409,6 @@ namespace Etype_MainSurface.Tests
                 AppDomain.CurrentDomain.SetData("XamlSourceRoot", projects);
                 var log = new CalibrationFileTests.LogListener();
                 Trace.Listeners.Add(log);
-                MainSurfaceDm dm = null;
                 try
                 {
                     AsOnTheConsole();
@@ -294,6 +438,20 @@ namespace Etype_MainSurface.Tests
                     dm.GoStartupThread();
                     Finished = true;
                     WindowCreateInterval = dm.WindowCreateTimer.Interval;
+
+                    // The main thread's queued work: the layer start (StartLayers) with its first
+                    // layer change, then the engine's status reply to that change's set and what
+                    // the reply queues. What a queued call throws reaches the dispatcher (the
+                    // program's App.UnhandledExHandler), here the catch below.
+                    replied = toEngine.Count;
+                    RunQueuedWork();
+                    if (!EngineRepliesToNextLayerSet())
+                    {
+                        errors.Add("The layer start sent no layer set");
+                    }
+                    RunQueuedWork();
+                    // the pop-out windows that the window-create timer's ticks build need WPF
+                    dm.WindowCreateTimer.Stop();
                 }
                 catch (Exception e)
                 {
@@ -304,8 +462,9 @@ namespace Etype_MainSurface.Tests
                     Trace.Listeners.Remove(log);
                 }
                 // no fader calibration file is on this machine (the master faders log its absence);
-                // every link the start makes finds the SV it names
-                errors.AddRange(log.Entries.Where(e => (e.Contains("Exception") && !e.Contains("FaderCal_")) || e.Contains("can't subscribe")));
+                // every link the start makes finds the SV it names, every layer change its case
+                errors.AddRange(log.Entries.Where(e => (e.Contains("Exception") && !e.Contains("FaderCal_")) || e.Contains("can't subscribe")
+                    || e.Contains("Invalid Layer Case")));
                 return dm == null ? new string[0] : dm.ObjectNameMap.Keys.ToArray();
             }
         }
