@@ -15,7 +15,7 @@ namespace Galritra.Objects.StateVariablesIds
         /// values as raw numbers would then disagree about their meaning, so new members belong
         /// just before End_of_Sv.
         /// </summary>
-        public enum LayerCtlSvIds
+        public enum LayerCtlSvIds : ushort
         {
             /// <summary>
             /// Start_Of_Sv and End_of_Sv bracket the real identifiers, so a valid identifier lies
@@ -446,17 +446,17 @@ namespace Galritra.Objects.StateVariablesIds
             DoActiveMode,
             TextReturnSV,
             UpdateLayer,
-            VCA,
-            FADER_POPOUT,
-            ACTIVATE_LAYER,
-            DEACTIVATE_LAYER,
+            VCA = VcaLayer,
+            FADER_POPOUT = Follow,
+            ACTIVATE_LAYER = CustomLayerActivate,
+            DEACTIVATE_LAYER = CustomLayerDeActivate,
             FOLLOWGEQ = MultiBus_DoneGEQSw,
             FOLLOWGEQOFF = MultiBus_FreqGEQSw,
             SHOW_GEQ = MultiBus_BusGEQSw,
-            COLLAPSE = 417,
-            FOLLOWBUSVCAON,
-            FOLLOWBUSVCAOFF,
-            FOLLOW_NONE,
+            COLLAPSE = MultiBus_CollaspedSw,
+            FOLLOWBUSVCAON = MultiBus_BusVCASw,
+            FOLLOWBUSVCAOFF = 419,
+            FOLLOW_NONE = InputLayer_Current,
             FOLLOW_1,
             FOLLOW_2,
             FOLLOW_3,
@@ -469,7 +469,7 @@ namespace Galritra.Objects.StateVariablesIds
             BUS17_32,
             BUS33_48,
             MIX17_32,
-            MIX33_48,
+            MIX33_48 = 433,
             GEQRESET = ChangeGEQ,
             RowABus = 435,
             SET_ME_TO_VCA_END_MODE,
