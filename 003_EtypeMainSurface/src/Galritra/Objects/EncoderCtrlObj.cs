@@ -1795,14 +1795,14 @@ namespace Galritra.Objects
                             MicSwitcheEncoders.Add(encswobj);
                             StateVars sv;
                             // The encoder's switch mode is set to 0x04 (EncoderRoll), MaxRoll to
-                            // 3, and then the encoder's position is subscribed to the control
-                            // object's FaderLevel. RemoveMicGainControl undoes exactly
+                            // 3, and then the encoder is subscribed on the Encoders surface handle
+                            // to the control object's FaderLevel. RemoveMicGainControl undoes exactly
                             // this subscription, and that pairing is how the list is kept
                             // consistent.
                             encswobj.SvMap.TryGetValue((ushort)StateVariablesIds.StateVariableIDs.SwitchSvIds.SwitchMode, out sv);
                             ((StateVarsSwitch)sv).Data = (byte)0x04;
                             encswobj.MaxRoll = 3;     //3 when no mic gain or trim is available
-                            encswobj.SurfaceSubscription(encswobj.SvMap, (ushort)EncoderSvIds.Position, (ushort)InputChannelSvIds.FaderLevel, boj.Handle, Parent.DeviceServerID);
+                            encswobj.SurfaceSubscription(encswobj.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)InputChannelSvIds.FaderLevel, boj.Handle, Parent.DeviceServerID);
                         }
                     }
         }
@@ -1840,7 +1840,7 @@ namespace Galritra.Objects
                 Encoder.SvMap.TryGetValue((ushort)StateVariablesIds.StateVariableIDs.SwitchSvIds.SwitchMode, out sv);
                 ((StateVarsSwitch)sv).Data = (byte)0x04;
                 Encoder.MaxRoll = 3;     //3 when no mic gain or trim is available
-                Encoder.SurfaceSubscription(Encoder.SvMap, (ushort)EncoderSvIds.Position, (ushort)InputChannelSvIds.FaderLevel, boj.Handle, Parent.DeviceServerID);
+                Encoder.SurfaceSubscription(Encoder.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)InputChannelSvIds.FaderLevel, boj.Handle, Parent.DeviceServerID);
             }
         }
 
@@ -1864,7 +1864,7 @@ namespace Galritra.Objects
                         exists = MicSwitcheEncoders.IndexOf(e);
                         if (exists >= 0)
                         {
-                            e.SurfaceUnSubscription(e.SvMap, (ushort)EncoderSvIds.Position, (ushort)InputChannelSvIds.FaderLevel);
+                            e.SurfaceUnSubscription(e.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)InputChannelSvIds.FaderLevel);
                             MicSwitcheEncoders.Remove(e);
                         }
                     }
@@ -1887,7 +1887,7 @@ namespace Galritra.Objects
                         exists = MicSwitcheEncoders.IndexOf(Encoder);
                         if (exists >= 0)
                         {
-                            Encoder.SurfaceUnSubscription(Encoder.SvMap, (ushort)EncoderSvIds.Position, (ushort)InputChannelSvIds.FaderLevel);
+                            Encoder.SurfaceUnSubscription(Encoder.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)InputChannelSvIds.FaderLevel);
                             MicSwitcheEncoders.Remove(Encoder);
                         }
                 }
@@ -3031,7 +3031,7 @@ namespace Galritra.Objects
                     // Output strips subscribe OutputChannelSvIds.FaderLevelTrim and input strips
                     // subscribe InputChannelSvIds.FaderLevelTrim. That split is why every pan
                     // removal unsubscribes both.
-                    encswobj.SurfaceSubscription(encswobj.SvMap, (ushort)EncoderSvIds.Position, (ushort)OutputChannelSvIds.FaderLevelTrim, boj.Handle, Parent.DeviceServerID);
+                    encswobj.SurfaceSubscription(encswobj.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)OutputChannelSvIds.FaderLevelTrim, boj.Handle, Parent.DeviceServerID);
                 }
             }
             else
@@ -3052,7 +3052,7 @@ namespace Galritra.Objects
                     encswobj.SvMap.TryGetValue((ushort)StateVariablesIds.StateVariableIDs.SwitchSvIds.SwitchMode, out sv);
                     ((StateVarsSwitch)sv).Data = (byte)0x04;
                     encswobj.MaxRoll = 0;
-                    encswobj.SurfaceSubscription(encswobj.SvMap, (ushort)EncoderSvIds.Position, (ushort)InputChannelSvIds.FaderLevelTrim, boj.Handle, Parent.DeviceServerID);
+                    encswobj.SurfaceSubscription(encswobj.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)InputChannelSvIds.FaderLevelTrim, boj.Handle, Parent.DeviceServerID);
 
                 }
             }
@@ -3088,7 +3088,7 @@ namespace Galritra.Objects
                 Encoder.SvMap.TryGetValue((ushort)StateVariablesIds.StateVariableIDs.SwitchSvIds.SwitchMode, out sv);
                 ((StateVarsSwitch)sv).Data = (byte)0x04;
                 Encoder.MaxRoll = 0;
-                Encoder.SurfaceSubscription(Encoder.SvMap, (ushort)EncoderSvIds.Position, (ushort)OutputChannelSvIds.FaderLevelTrim, boj.Handle, Parent.DeviceServerID);
+                Encoder.SurfaceSubscription(Encoder.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)OutputChannelSvIds.FaderLevelTrim, boj.Handle, Parent.DeviceServerID);
 
             }
             else
@@ -3102,7 +3102,7 @@ namespace Galritra.Objects
                 Encoder.SvMap.TryGetValue((ushort)StateVariablesIds.StateVariableIDs.SwitchSvIds.SwitchMode, out sv);
                 ((StateVarsSwitch)sv).Data = (byte)0x04;
                 Encoder.MaxRoll = 0;
-                Encoder.SurfaceSubscription(Encoder.SvMap, (ushort)EncoderSvIds.Position, (ushort)InputChannelSvIds.FaderLevelTrim, boj.Handle, Parent.DeviceServerID);
+                Encoder.SurfaceSubscription(Encoder.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)InputChannelSvIds.FaderLevelTrim, boj.Handle, Parent.DeviceServerID);
             }
         }
 
@@ -3121,8 +3121,8 @@ namespace Galritra.Objects
                     {
                         // Both the input and the output FaderLevelTrim are unsubscribed, because
                         // PanSwitcheEncoders does not record which one AddPanControl used.
-                        e.SurfaceUnSubscription(e.SvMap, (ushort)EncoderSvIds.Position, (ushort)InputChannelSvIds.FaderLevelTrim);
-                        e.SurfaceUnSubscription(e.SvMap, (ushort)EncoderSvIds.Position, (ushort)OutputChannelSvIds.FaderLevelTrim);
+                        e.SurfaceUnSubscription(e.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)InputChannelSvIds.FaderLevelTrim);
+                        e.SurfaceUnSubscription(e.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)OutputChannelSvIds.FaderLevelTrim);
                         PanSwitcheEncoders.Remove(e);
                     }
                 }
@@ -3141,8 +3141,8 @@ namespace Galritra.Objects
                 exists = PanSwitcheEncoders.IndexOf(Encoder);
                 if (exists >= 0)
                 {
-                    Encoder.SurfaceUnSubscription(Encoder.SvMap, (ushort)EncoderSvIds.Position, (ushort)InputChannelSvIds.FaderLevelTrim);
-                    Encoder.SurfaceUnSubscription(Encoder.SvMap, (ushort)EncoderSvIds.Position, (ushort)OutputChannelSvIds.FaderLevelTrim);
+                    Encoder.SurfaceUnSubscription(Encoder.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)InputChannelSvIds.FaderLevelTrim);
+                    Encoder.SurfaceUnSubscription(Encoder.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)OutputChannelSvIds.FaderLevelTrim);
                     PanSwitcheEncoders.Remove(Encoder);
                 }
             }
@@ -3165,7 +3165,7 @@ namespace Galritra.Objects
                         exists = MicSwitcheEncoders.IndexOf(e);
                         if (exists >= 0)
                         {
-                            e.SurfaceUnSubscription(e.SvMap, (ushort)EncoderSvIds.Position, (ushort)InputChannelSvIds.FaderLevel);
+                            e.SurfaceUnSubscription(e.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)InputChannelSvIds.FaderLevel);
                             MicSwitcheEncoders.Remove(e);
                         }
                     }
@@ -3179,8 +3179,8 @@ namespace Galritra.Objects
                     exists = PanSwitcheEncoders.IndexOf(e);
                     if (exists >= 0)
                     {
-                        e.SurfaceUnSubscription(e.SvMap, (ushort)EncoderSvIds.Position, (ushort)InputChannelSvIds.FaderLevelTrim);
-                        e.SurfaceUnSubscription(e.SvMap, (ushort)EncoderSvIds.Position, (ushort)OutputChannelSvIds.FaderLevelTrim);
+                        e.SurfaceUnSubscription(e.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)InputChannelSvIds.FaderLevelTrim);
+                        e.SurfaceUnSubscription(e.SvMap, (ushort)BaseObject.SurfaceHandles.Encoders, (ushort)OutputChannelSvIds.FaderLevelTrim);
                         PanSwitcheEncoders.Remove(e);
                     }
                 }

@@ -1049,5 +1049,13 @@ namespace Galritra.Objects
         public enum CueSvIds : ushort
         {
         }
+        /// <summary>
+        /// The surface SV an encoder serves the strip's control object from when its roll switch
+        /// picks the mic gain or pan (002's copy subscribes the encoders' SV 11).
+        /// </summary>
+        public enum SurfaceHandles : ushort
+        {
+            Encoders = (ushort)StateVariablesIds.StateVariableIDs.EncoderSvIds.RollSwitch
+        }
     }
 }
