@@ -68,12 +68,26 @@ namespace Etype_MainSurface.Tests
             // in the layer queue until the fader lockup timer clears the queue
             start.FaderLockupTimerTicks();
 
-            start.PressLayerKey(0, BaseObject.HardwareEventIds.HardwareOpLayer1_16);
+            start.PressLayerKey(BaseObject.OpLayerNames[0], BaseObject.HardwareEventIds.HardwareOpLayer1_16);
             // the outputs from bus 1: output strip 3, after the 128 inputs
             Assert.Equal(3 + 128, start.StripIndex);
             Assert.False(start.VcaLayer);
-            start.PressLayerKey(3, BaseObject.HardwareEventIds.HardwareOpLayerVCA);
+            start.PressLayerKey(BaseObject.OpLayerNames[3], BaseObject.HardwareEventIds.HardwareOpLayerVCA);
             Assert.True(start.VcaLayer);
+        }
+
+        /// <summary>
+        /// After the start, a multi-bus row key (row B's third, linked to the layer controller's
+        /// SV 235, which takes LayerProcessor) pops out its bus, the 19th (row A holds buses 1-16).
+        /// </summary>
+        [Fact]
+        public void A_multi_bus_row_key_pops_out_its_bus()
+        {
+            Start start = started.Start;
+            start.FaderLockupTimerTicks();
+
+            start.PressLayerKey(BaseObject.MultiBusSw_B_Names[2], BaseObject.HardwareEventIds.Hardware_MultiBus_B_SW3);
+            Assert.Equal(16 + 2, start.PopoutBus);
         }
 
         /// <summary>
@@ -301,14 +315,14 @@ namespace Etype_MainSurface.Tests
             }
 
             /// <summary>
-            /// A layer key's press (the switch OpLayerNames[key]), which the switch sends on to the
+            /// A layer key's press (the switch of that name), which the switch sends on to the
             /// layer controller's SV that AudioRackRunnin links it to, the queued work, and the
             /// engine's status reply to the layer set the press makes.
             /// </summary>
-            public void PressLayerKey(int key, BaseObject.HardwareEventIds id)
+            public void PressLayerKey(string key, BaseObject.HardwareEventIds id)
             {
                 replied = toEngine.Count;
-                ((SurfaceObject)dm.ObjectNameMap[BaseObject.OpLayerNames[key]]).HardwareEvent(new byte[] { 1 }, id);
+                ((SurfaceObject)dm.ObjectNameMap[key]).HardwareEvent(new byte[] { 1 }, id);
                 RunQueuedWork();
                 EngineRepliesToNextLayerSet();
                 RunQueuedWork();
@@ -320,6 +334,8 @@ namespace Etype_MainSurface.Tests
             public ushort StripIndex => dm.LayerController.CurrentStripIndex;
 
             public bool VcaLayer => dm.LayerController.VcaLayerActive;
+
+            public ushort PopoutBus => dm.LayerController.BUS_PopoutChannel;
 
             /// <summary>
             /// A dependency property registered without a default reads as its type's default, as
