@@ -58,7 +58,8 @@ namespace Etype_MainSurface.Tests
 
         /// <summary>
         /// After the start, the output layer 1-16 key and the VCA key (linked to the layer
-        /// controller's SVs 11 and 25, which take LayerProcessor) each load their layer.
+        /// controller's SVs 11 and 25, which take LayerProcessor) each load their layer. The output
+        /// layer's lower encoders take the pan (AddPanControl), whose roll each output strip keeps.
         /// </summary>
         [Fact]
         public void An_output_layer_key_and_the_vca_key_load_their_layers()
@@ -68,9 +69,10 @@ namespace Etype_MainSurface.Tests
             // in the layer queue until the fader lockup timer clears the queue
             start.FaderLockupTimerTicks();
 
-            start.PressLayerKey(0, BaseObject.HardwareEventIds.HardwareOpLayer1_16);
+            string[] logged = start.PressLayerKey(0, BaseObject.HardwareEventIds.HardwareOpLayer1_16);
             // the outputs from bus 1: output strip 3, after the 128 inputs
             Assert.Equal(3 + 128, start.StripIndex);
+            Assert.DoesNotContain(logged, e => e.Contains("Exception"));
             Assert.False(start.VcaLayer);
             start.PressLayerKey(3, BaseObject.HardwareEventIds.HardwareOpLayerVCA);
             Assert.True(start.VcaLayer);
@@ -303,15 +305,19 @@ namespace Etype_MainSurface.Tests
             /// <summary>
             /// A layer key's press (the switch OpLayerNames[key]), which the switch sends on to the
             /// layer controller's SV that AudioRackRunnin links it to, the queued work, and the
-            /// engine's status reply to the layer set the press makes.
+            /// engine's status reply to the layer set the press makes. Returns what they logged.
             /// </summary>
-            public void PressLayerKey(int key, BaseObject.HardwareEventIds id)
+            public string[] PressLayerKey(int key, BaseObject.HardwareEventIds id)
             {
+                var log = new CalibrationFileTests.LogListener();
+                Trace.Listeners.Add(log);
                 replied = toEngine.Count;
                 ((SurfaceObject)dm.ObjectNameMap[BaseObject.OpLayerNames[key]]).HardwareEvent(new byte[] { 1 }, id);
                 RunQueuedWork();
                 EngineRepliesToNextLayerSet();
                 RunQueuedWork();
+                Trace.Listeners.Remove(log);
+                return log.Entries.ToArray();
             }
 
             /// <summary>

@@ -83,6 +83,8 @@ namespace Galritra.Objects
                 OutputChannelCtlSvIds.OutputBusMode, OutputChannelCtlSvIds.OutputMonoStereoMode, OutputChannelCtlSvIds.SignalRoutingSource,
                 OutputChannelCtlSvIds.Feed })
                 SvMap.Add(id, new StateVarsSwitch(0, false, false));
+            // the pan encoder's roll, which EncoderCtrlObj.AddPanControl subscribes the strip to
+            SvMap.Add((OutputChannelCtlSvIds)OutputChannelSvIds.FaderLevelTrim, new StateVarsSwitch(0, false, false));
             foreach (var item in SvMap)
             {
                 item.Value.Parent = this;
