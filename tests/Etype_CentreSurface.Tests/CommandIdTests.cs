@@ -13,7 +13,7 @@ namespace Etype_CentreSurface.Tests
     [Collection("CentreSurfaceDm")]
     public class CommandIdTests
     {
-        private static void Send(CentreSurfaceDm dm, ushort svId, string text)
+        internal static void Send(CentreSurfaceDm dm, ushort svId, string text)
         {
             dm.EntryPointMessage(new DataMsg
             {

@@ -63,7 +63,7 @@ namespace Etype_CentreSurface.Tests
             {
                 foreach (var (id, text) in new[] { (CentreSurfaceDeviceIDs.CmdProjSelect, "Project"), (CentreSurfaceDeviceIDs.CmdShowNew, "Act2") })
                 {
-                    dm.EntryPointMessage(new DataMsg { MessageType = Message.eMsgType.e_DM_HW_SVITCH_DATA, DestHandle = dm.Handle, SvParamID = (ushort)id, DataString = text });
+                    CommandIdTests.Send(dm, (ushort)id, text);
                 }
             }
 
