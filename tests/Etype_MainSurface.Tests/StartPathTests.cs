@@ -93,6 +93,22 @@ namespace Etype_MainSurface.Tests
         }
 
         /// <summary>
+        /// After the start, the engine's GoTo (its rack SV 619, which AudioRackRunnin links to the
+        /// layer controller's SV 17, which takes LayerProcessor) moves the input strips to the
+        /// channel it names.
+        /// </summary>
+        [Fact]
+        public void The_engines_goto_moves_the_input_strips_to_its_channel()
+        {
+            Start start = started.Start;
+            start.FaderLockupTimerTicks();
+
+            string[] logged = start.EngineSends(619, 40);
+            Assert.DoesNotContain(logged, e => e.Contains("Invalid Layer Case"));
+            Assert.Equal(40, start.StripIndex);
+        }
+
+        /// <summary>
         /// The start, once for the class, in a domain of its own.
         /// </summary>
         public sealed class StartedSurface : IDisposable
@@ -293,18 +309,26 @@ namespace Etype_MainSurface.Tests
                     return false;
                 }
                 replied = at + 1;
+                FromEngine(dm.Handle, (ushort)Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.AssignMentSet_Status, 1);
+                return true;
+            }
+
+            /// <summary>
+            /// The engine's data message to a surface SV, as the pipe hands it to the surface
+            /// client's receive path.
+            /// </summary>
+            private void FromEngine(ushort handle, ushort sv, byte data)
+            {
                 var pipe = new MemoryStream();
                 new BinaryFormatter().Serialize(pipe, new Galritra.Messages.DataMsg
                 {
-                    DestHandle = dm.Handle, DestServerID = dm.DeviceServerID, DataBlock = new byte[] { 1 },
-                    SvParamID = (ushort)Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.AssignMentSet_Status
+                    DestHandle = handle, DestServerID = dm.DeviceServerID, DataBlock = new byte[] { data }, SvParamID = sv
                 });
                 pipe.Position = 0;
                 Type comms = typeof(Galritra.SurfaceClient).Assembly.GetType("Galritra.SurfaceComms");
                 object client = Activator.CreateInstance(comms, true);
                 comms.GetMethod("setSurfaceDM").Invoke(client, new object[] { dm });
                 comms.GetMethod("processMessage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(client, new object[] { pipe });
-                return true;
             }
 
             /// <summary>
@@ -323,10 +347,31 @@ namespace Etype_MainSurface.Tests
             /// </summary>
             public string[] PressLayerKey(string key, BaseObject.HardwareEventIds id)
             {
+                return LayerChange(() => ((SurfaceObject)dm.ObjectNameMap[key]).HardwareEvent(new byte[] { 1 }, id));
+            }
+
+            /// <summary>
+            /// The engine's update of one of its rack SVs that AudioRackRunnin links to the layer
+            /// controller, the queued work, and the engine's status reply to the layer set it
+            /// makes. Returns what they logged.
+            /// </summary>
+            public string[] EngineSends(ushort rackSv, byte data)
+            {
+                Galritra.Messages.AudioSubscriptionMsg link;
+                lock (toEngine)
+                {
+                    link = toEngine.OfType<Galritra.Messages.AudioSubscriptionMsg>().Last(m => (m.AudioSubscriberSvID == rackSv)
+                        && (m.SurfaceSubscriberHandle == dm.LayerController.Handle));
+                }
+                return LayerChange(() => FromEngine(link.SurfaceSubscriberHandle, link.SurfaceSubscriberSvID, data));
+            }
+
+            private string[] LayerChange(Action change)
+            {
                 var log = new CalibrationFileTests.LogListener();
                 Trace.Listeners.Add(log);
                 replied = toEngine.Count;
-                ((SurfaceObject)dm.ObjectNameMap[key]).HardwareEvent(new byte[] { 1 }, id);
+                change();
                 RunQueuedWork();
                 EngineRepliesToNextLayerSet();
                 RunQueuedWork();
