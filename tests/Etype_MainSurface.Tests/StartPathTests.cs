@@ -73,9 +73,26 @@ namespace Etype_MainSurface.Tests
             // the outputs from bus 1: output strip 3, after the 128 inputs
             Assert.Equal(3 + 128, start.StripIndex);
             Assert.DoesNotContain(logged, e => e.Contains("Exception"));
+            // its fader 1 sets Output_CH001's bus fader level (002's copy of the layer set: 425)
+            Assert.Equal(Tuple.Create(Start.Output1, (ushort)425), Assert.Single(start.MoveLayerFader(0, 767)));
             Assert.False(start.VcaLayer);
             start.PressLayerKey(BaseObject.OpLayerNames[3], BaseObject.HardwareEventIds.HardwareOpLayerVCA);
             Assert.True(start.VcaLayer);
+        }
+
+        /// <summary>
+        /// After the start, the first input layer's fader 1 (the input layer 1-16 key's layer, which
+        /// the start loads) sets Input_CH001's fader level, the engine SV 002's copy of the layer set
+        /// links (592).
+        /// </summary>
+        [Fact]
+        public void The_first_input_layers_fader_1_moves_the_fader_of_input_1()
+        {
+            Start start = started.Start;
+            start.FaderLockupTimerTicks();
+            start.PressLayerKey(BaseObject.IpLayerNames[0], BaseObject.HardwareEventIds.HardwareIpLayer1_16);
+
+            Assert.Equal(Tuple.Create(Start.Input1, (ushort)592), Assert.Single(start.MoveLayerFader(0, 767)));
         }
 
         /// <summary>
@@ -158,6 +175,10 @@ namespace Etype_MainSurface.Tests
         /// </summary>
         public sealed class Start : MarshalByRefObject
         {
+            // the engine's handles of its first input and output channel
+            public const ushort Input1 = 71;
+            public const ushort Output1 = 301;
+
             private readonly List<string> errors = new List<string>();
             private MainSurfaceDm dm;
             // how many of the messages the surface sent come before the next layer set to answer
@@ -293,18 +314,41 @@ namespace Etype_MainSurface.Tests
                     return false;
                 }
                 replied = at + 1;
-                var pipe = new MemoryStream();
-                new BinaryFormatter().Serialize(pipe, new Galritra.Messages.DataMsg
+                FromEngine(new Galritra.Messages.DataMsg
                 {
                     DestHandle = dm.Handle, DestServerID = dm.DeviceServerID, DataBlock = new byte[] { 1 },
                     SvParamID = (ushort)Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.AssignMentSet_Status
                 });
+                return true;
+            }
+
+            /// <summary>
+            /// An engine message, handed to the surface client's receive path as the pipe hands it on.
+            /// </summary>
+            private void FromEngine(Galritra.Messages.Message message)
+            {
+                var pipe = new MemoryStream();
+                new BinaryFormatter().Serialize(pipe, message);
                 pipe.Position = 0;
                 Type comms = typeof(Galritra.SurfaceClient).Assembly.GetType("Galritra.SurfaceComms");
                 object client = Activator.CreateInstance(comms, true);
                 comms.GetMethod("setSurfaceDM").Invoke(client, new object[] { dm });
                 comms.GetMethod("processMessage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(client, new object[] { pipe });
-                return true;
+            }
+
+            /// <summary>
+            /// Layer fader n's move to a raw position (low byte first), as its board's receive thread
+            /// hands it to the device; returns the engine handle and SV of each message it sends.
+            /// </summary>
+            public Tuple<ushort, ushort>[] MoveLayerFader(int n, int raw)
+            {
+                int from = toEngine.Count;
+                dm.HardwareEventFunction(new[] { (byte)(raw & 0xFF), (byte)(raw >> 8) },
+                    (BaseObject.HardwareEventIds)((int)BaseObject.HardwareEventIds.AnalogFader1 + n));
+                lock (toEngine)
+                {
+                    return toEngine.Skip(from).Select(m => Tuple.Create(m.DestHandle, m.SvParamID)).ToArray();
+                }
             }
 
             /// <summary>
@@ -455,8 +499,13 @@ namespace Etype_MainSurface.Tests
                     dm.addExtraGUI_Opbjects();
                     dm.CreateSurfaceObjects();
 
-                    // The engine reports its audio rack: AudioRackRunnin runs the start-up thread,
-                    // here on this thread, so that what it throws reaches the test.
+                    // The engine's replies to the surface client's audio object request name its
+                    // objects, then its audio rack: AudioRackRunnin runs the start-up thread, here on
+                    // this thread, so that what it throws reaches the test.
+                    FromEngine(new Galritra.Messages.AudioObjectAckMsg { ObjectName = "Input_CH001", ObjectHandle = Input1,
+                        DestHandle = dm.Handle, DestServerID = dm.DeviceServerID });
+                    FromEngine(new Galritra.Messages.AudioObjectAckMsg { ObjectName = "Output_CH001", ObjectHandle = Output1,
+                        DestHandle = dm.Handle, DestServerID = dm.DeviceServerID });
                     dm.GoStartupThread();
                     Finished = true;
                     WindowCreateInterval = dm.WindowCreateTimer.Interval;
