@@ -14,6 +14,7 @@ using HarmonyLib;
 using Mono.Cecil;
 using Mono.Cecil.Cil;
 using Xunit;
+using OutputChannelSvIds = Galritra.Objects.StateVariablesIds.StateVariableIDs.OutputChannelSvIds;
 
 namespace Etype_MainSurface.Tests
 {
@@ -76,6 +77,28 @@ namespace Etype_MainSurface.Tests
             Assert.False(start.VcaLayer);
             start.PressLayerKey(BaseObject.OpLayerNames[3], BaseObject.HardwareEventIds.HardwareOpLayerVCA);
             Assert.True(start.VcaLayer);
+        }
+
+        /// <summary>
+        /// An output layer change links each output strip to its output channel's pan state, the
+        /// routing the pan encoder's FindOutputPanType reads: with the engine's Route_LCR (10) on
+        /// output channel 1, the next output layer change links the first lower encoder to that
+        /// channel's pan (Mix_Pan), not to Dummy, and no link names an SV its strip lacks.
+        /// </summary>
+        [Fact]
+        public void An_output_strip_takes_its_channels_routing_for_the_pan_encoder()
+        {
+            const ushort outputChannel1 = 1003;
+            Start start = started.Start;
+            start.FaderLockupTimerTicks();
+            start.EngineNames("Output_CH001", outputChannel1);
+
+            string[] logged = start.PressLayerKey(BaseObject.OpLayerNames[0], BaseObject.HardwareEventIds.HardwareOpLayer1_16);
+            start.EngineSends(outputChannel1, (ushort)OutputChannelSvIds.Pan_State, (byte)BaseObject.Pan_States.Route_LCR);
+            logged = logged.Concat(start.PressLayerKey(BaseObject.OpLayerNames[0], BaseObject.HardwareEventIds.HardwareOpLayer1_16)).ToArray();
+
+            Assert.DoesNotContain(logged, e => e.Contains("can't subscribe"));
+            Assert.Equal((ushort)OutputChannelSvIds.Mix_Pan, start.LinkedSv(BaseObject.LowerEncoderNames[0], outputChannel1, 8));
         }
 
         /// <summary>
@@ -293,18 +316,72 @@ namespace Etype_MainSurface.Tests
                     return false;
                 }
                 replied = at + 1;
-                var pipe = new MemoryStream();
-                new BinaryFormatter().Serialize(pipe, new Galritra.Messages.DataMsg
+                FromEngine(new Galritra.Messages.DataMsg
                 {
                     DestHandle = dm.Handle, DestServerID = dm.DeviceServerID, DataBlock = new byte[] { 1 },
                     SvParamID = (ushort)Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.AssignMentSet_Status
                 });
+                return true;
+            }
+
+            /// <summary>
+            /// An engine message, which reaches the surface client's receive path as the pipe hands
+            /// it on.
+            /// </summary>
+            private void FromEngine(Galritra.Messages.Message message)
+            {
+                var pipe = new MemoryStream();
+                new BinaryFormatter().Serialize(pipe, message);
                 pipe.Position = 0;
                 Type comms = typeof(Galritra.SurfaceClient).Assembly.GetType("Galritra.SurfaceComms");
                 object client = Activator.CreateInstance(comms, true);
                 comms.GetMethod("setSurfaceDM").Invoke(client, new object[] { dm });
                 comms.GetMethod("processMessage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(client, new object[] { pipe });
-                return true;
+            }
+
+            /// <summary>
+            /// The engine's reply to the audio object request, naming one of its channels.
+            /// </summary>
+            public void EngineNames(string channel, ushort audioHandle)
+            {
+                FromEngine(new Galritra.Messages.AudioObjectAckMsg
+                {
+                    ObjectName = channel, ObjectHandle = audioHandle, DestHandle = dm.Handle, DestServerID = dm.DeviceServerID
+                });
+            }
+
+            /// <summary>
+            /// The engine's value of an SV of one of its channels, sent as the engine sends it: to
+            /// each surface SV that a link of the surface subscribed to it.
+            /// </summary>
+            public void EngineSends(ushort audioHandle, ushort svId, byte value)
+            {
+                List<Galritra.Messages.AudioSubscriptionMsg> links;
+                lock (toEngine)
+                {
+                    links = toEngine.OfType<Galritra.Messages.AudioSubscriptionMsg>().Where(l => (l.DestHandle == audioHandle) && (l.AudioSubscriberSvID == svId)).ToList();
+                }
+                foreach (var link in links)
+                {
+                    FromEngine(new Galritra.Messages.DataMsg
+                    {
+                        DestHandle = link.SurfaceSubscriberHandle, DestServerID = dm.DeviceServerID, DataBlock = new byte[] { value },
+                        SvParamID = link.SurfaceSubscriberSvID
+                    });
+                }
+            }
+
+            /// <summary>
+            /// The channel's SV that the surface object's last link to that channel subscribed its
+            /// status SV to.
+            /// </summary>
+            public ushort LinkedSv(string surfaceObject, ushort audioHandle, ushort statusSv)
+            {
+                lock (toEngine)
+                {
+                    return toEngine.OfType<Galritra.Messages.AudioSubscriptionMsg>().Last(l => (l.DestHandle == audioHandle)
+                        && (l.SurfaceSubscriberHandle == dm.ObjectNameMap[surfaceObject].Handle) && (l.SurfaceSubscriberSvID == statusSv)).AudioSubscriberSvID;
+                }
             }
 
             /// <summary>

@@ -20,13 +20,14 @@ namespace Galritra.Objects
     public class OutputChannelCtrlObj : SurfaceObject
     {
         /// <summary>
-        /// One row per linked range: starting destination SV, starting source SV, number of SVs. The
-        /// output channel's SVs (OutputChannelCtlSvIds) are linked one to one, as a single range
-        /// up to the highest id.
+        /// One row per link: the output channel's SV, the strip's status SV, the strip's event SV
+        /// (the layer controller's output sets pass columns 0, 2, 1 to AddAssignment). The strip's
+        /// signal routing, which FindOutputPanType reads (Route_LR to Route_LCR, 8 to 10), is the
+        /// channel's pan state, as the output pan object links it (449).
         /// </summary>
         public static ushort[,] ChannelLinkData = new ushort[,]
         {
-            { 0, 0, (ushort)(OutputChannelCtlSvIds.Feed + 1) },
+            { (ushort)OutputChannelSvIds.Pan_State, (ushort)OutputChannelCtlSvIds.SignalRoutingSource, (ushort)OutputChannelCtlSvIds.SignalRoutingSource },
         };
 
         public delegate void CommandHandler(OutputChannelCtlSvIds SvID);
