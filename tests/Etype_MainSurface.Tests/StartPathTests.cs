@@ -14,6 +14,7 @@ using HarmonyLib;
 using Mono.Cecil;
 using Mono.Cecil.Cil;
 using Xunit;
+using OutputChannelSvIds = Galritra.Objects.StateVariablesIds.StateVariableIDs.OutputChannelSvIds;
 
 namespace Etype_MainSurface.Tests
 {
@@ -93,6 +94,26 @@ namespace Etype_MainSurface.Tests
             start.PressLayerKey(BaseObject.IpLayerNames[0], BaseObject.HardwareEventIds.HardwareIpLayer1_16);
 
             Assert.Equal(Tuple.Create(Start.Input1, (ushort)592), Assert.Single(start.MoveLayerFader(0, 767)));
+        }
+
+        /// <summary>
+        /// An output layer change links each output strip to its output channel's pan state, the
+        /// routing the pan encoder's FindOutputPanType reads: with the engine's Route_LCR (10) on
+        /// output channel 1, the next output layer change links the first lower encoder to that
+        /// channel's pan (Mix_Pan), not to Dummy, and no link names an SV its strip lacks.
+        /// </summary>
+        [Fact]
+        public void An_output_strip_takes_its_channels_routing_for_the_pan_encoder()
+        {
+            Start start = started.Start;
+            start.FaderLockupTimerTicks();
+
+            string[] logged = start.PressLayerKey(BaseObject.OpLayerNames[0], BaseObject.HardwareEventIds.HardwareOpLayer1_16);
+            start.EngineSetsChannelSv(Start.Output1, (ushort)OutputChannelSvIds.Pan_State, (byte)BaseObject.Pan_States.Route_LCR);
+            logged = logged.Concat(start.PressLayerKey(BaseObject.OpLayerNames[0], BaseObject.HardwareEventIds.HardwareOpLayer1_16)).ToArray();
+
+            Assert.DoesNotContain(logged, e => e.Contains("can't subscribe"));
+            Assert.Equal((ushort)OutputChannelSvIds.Mix_Pan, start.LinkedSv(BaseObject.LowerEncoderNames[0], Start.Output1, 8));
         }
 
         /// <summary>
@@ -372,6 +393,40 @@ namespace Etype_MainSurface.Tests
                 lock (toEngine)
                 {
                     return toEngine.Skip(from).Select(m => Tuple.Create(m.DestHandle, m.SvParamID)).ToArray();
+                }
+            }
+
+            /// <summary>
+            /// The engine's value of an SV of one of its channels, sent as the engine sends it: to
+            /// each surface SV that a link of the surface subscribed to it.
+            /// </summary>
+            public void EngineSetsChannelSv(ushort audioHandle, ushort svId, byte value)
+            {
+                List<Galritra.Messages.AudioSubscriptionMsg> links;
+                lock (toEngine)
+                {
+                    links = toEngine.OfType<Galritra.Messages.AudioSubscriptionMsg>().Where(l => (l.DestHandle == audioHandle) && (l.AudioSubscriberSvID == svId)).ToList();
+                }
+                foreach (var link in links)
+                {
+                    FromEngine(new Galritra.Messages.DataMsg
+                    {
+                        DestHandle = link.SurfaceSubscriberHandle, DestServerID = dm.DeviceServerID, DataBlock = new byte[] { value },
+                        SvParamID = link.SurfaceSubscriberSvID
+                    });
+                }
+            }
+
+            /// <summary>
+            /// The channel's SV that the surface object's last link to that channel subscribed its
+            /// status SV to.
+            /// </summary>
+            public ushort LinkedSv(string surfaceObject, ushort audioHandle, ushort statusSv)
+            {
+                lock (toEngine)
+                {
+                    return toEngine.OfType<Galritra.Messages.AudioSubscriptionMsg>().Last(l => (l.DestHandle == audioHandle)
+                        && (l.SurfaceSubscriberHandle == dm.ObjectNameMap[surfaceObject].Handle) && (l.SurfaceSubscriberSvID == statusSv)).AudioSubscriberSvID;
                 }
             }
 
