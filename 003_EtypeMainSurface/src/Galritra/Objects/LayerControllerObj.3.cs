@@ -533,7 +533,7 @@ namespace Galritra.Objects
             {
                 FaderLayerAssignment.AddAssignment(LayerFaderNames[i],
                     getScrollOrderOutputChannelNames(Mapping.getMappedOutputChannel((UInt16)(Selected + OutputIndex))),
-                    (UInt16)((UInt16)(OutputChannelSvIds.GEQ_BAND_1) + i + StartingChannelNumber),
+                    (UInt16)((UInt16)(OutputChannelSvIds.ExtMonitorProcLoCut62HzPreamp) + i + StartingChannelNumber),
                     (UInt16)(1), (UInt16)2, Message.eConnectionControlCodes.ConnectionTcpQos6, Message.eEventMode.SendOnMsgMatchEvents);
             }
 
@@ -545,24 +545,24 @@ namespace Galritra.Objects
                 // 7, 7.
                 FaderLayerAssignment.AddAssignment(LayerOnSwNames[i],
                     getScrollOrderOutputChannelNames(Mapping.getMappedOutputChannel((UInt16)(Selected + OutputIndex))),
-                    (UInt16)((UInt16)(OutputChannelSvIds.GEQ_SWITCH_1) + i + StartingChannelNumber),
+                    (UInt16)((UInt16)(OutputChannelSvIds.ExtMonitorProcEqPred0db_0EqMaxGainScaled) + i + StartingChannelNumber),
                     (UInt16)(0), (UInt16)2, Message.eConnectionControlCodes.ConnectionTcpQos6, Message.eEventMode.SendOnMsgMatchEvents);
 
                 FaderLayerAssignment.AddAssignment(LayerOnSwNames[i],
                     getScrollOrderOutputChannelNames(Mapping.getMappedOutputChannel((UInt16)(Selected + OutputIndex))),
-                    (UInt16)((UInt16)(OutputChannelSvIds.GEQ_SWITCH_1) + i + StartingChannelNumber),
+                    (UInt16)((UInt16)(OutputChannelSvIds.ExtMonitorProcEqPred0db_0EqMaxGainScaled) + i + StartingChannelNumber),
                     (UInt16)(7), (UInt16)7, Message.eConnectionControlCodes.ConnectionTcpQos6, Message.eEventMode.SendOnMsgMatchEvents);
 
                 FaderLayerAssignment.AddAssignment(LayerOnSwNames[i],
                     getSystemOutputChannelNames(Mapping.getMappedOutputChannel((UInt16)(Selected + OutputIndex))),
-                    (UInt16)((UInt16)(OutputChannelSvIds.GEQ_COLOUR_1) + i + StartingChannelNumber),
+                    (UInt16)((UInt16)(OutputChannelSvIds.ExtMonitorProcGeqUserOut0_4GainScaled) + i + StartingChannelNumber),
                     (UInt16)(0xffff), (UInt16)5, Message.eConnectionControlCodes.ConnectionTcpQos6, Message.eEventMode.SendOnMsgMatchEvents);
 
                 OledArray[i].updateTextColours(6, (byte)eOledColourId.dark);
 
                 FaderLayerAssignment.AddAssignment(OledArray[i].Name,
                     getScrollOrderOutputChannelNames(Mapping.getMappedOutputChannel((UInt16)(Selected + OutputIndex))),
-                    (UInt16)((UInt16)(OutputChannelSvIds.GEQ_Lable_1) + i + StartingChannelNumber),
+                    (UInt16)((UInt16)(OutputChannelSvIds.ExtMonitorProcGeqEq0_45GainScaled) + i + StartingChannelNumber),
                     (UInt16)(2), (UInt16)2, Message.eConnectionControlCodes.ConnectionTcpQos6, Message.eEventMode.SendOnMsgMatchEvents);
             }
             AddAssignment_Status_to_Set(ref FaderLayerAssignment, false);

@@ -561,7 +561,7 @@ namespace Galritra.Objects.StateVariablesIds
             LayerctlDummyView_C,
             LayerctlDummyView_D,
             Shift_ID,
-            ButtonNames_Empty,
+            ButtonNames_Empty = (ushort)InputChannelSvIds.Dummy_Switch_ON,
             LayerCtrlSetCustomInactiveSV = CustomLayerDeActivate,
             LayerCtrlSetCustomActiveSV = CustomLayerActivate,
             LayerCtrlCustomLayerUpdate = CustomLayerUpdate,

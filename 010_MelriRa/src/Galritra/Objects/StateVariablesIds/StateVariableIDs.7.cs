@@ -879,7 +879,11 @@ namespace Galritra.Objects.StateVariablesIds
             EQ_LF_GAIN_CHANGED,
             EQ_LF_FREQ_CHANGED,
             EQ_LF_Q_CHANGED,
-            EQ_HPF_FREQ_CHANGED
+            EQ_HPF_FREQ_CHANGED,
+            ExtMonitorProcLoCut62HzPreamp = GEQ_BAND_1,
+            ExtMonitorProcEqPred0db_0EqMaxGainScaled = GEQ_SWITCH_1,
+            ExtMonitorProcGeqUserOut0_4GainScaled = GEQ_COLOUR_1,
+            ExtMonitorProcGeqEq0_45GainScaled = GEQ_Lable_1
 
         }
 
