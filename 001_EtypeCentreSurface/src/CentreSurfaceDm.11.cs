@@ -353,7 +353,6 @@ namespace Etype_CentreSurface
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ShowActiveName);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ShowLocationSV);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ShowNameDDSV);
-            AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ShowPath);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ShowSelectedName);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ShowingCatalog);
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.ShowingKbd);

@@ -121,7 +121,7 @@ namespace Etype_CentreSurface.Tests
                 {
                     Harmony.ReversePatch(copy.Key, new HarmonyMethod(copy.Value), typeof(CentreStart).GetMethod(nameof(Compilable), BindingFlags.NonPublic | BindingFlags.Static));
                 }
-                foreach (string caller in new[] { "AudioRackRunnin", "CommandProjActivate" })
+                foreach (string caller in new[] { "AudioRackRunnin", "CommandProjActivate", "CommandShowActivate" })
                 {
                     harmony.Patch(typeof(CentreSurfaceDm).GetMethod(caller, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance), transpiler: Own(nameof(Compilable)));
                 }

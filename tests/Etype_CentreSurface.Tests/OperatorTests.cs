@@ -50,10 +50,11 @@ namespace Etype_CentreSurface.Tests
         /// <summary>
         /// The project page's New Show command (CmdShowNew) on the selected project while a show
         /// is active: the new show gets its show file and its configuration cue, and the active
-        /// show's cue list stays as it was.
+        /// show's cue list stays as it was. Its Activate command (CmdShowActivate) then makes the
+        /// new show's file the active show location, as the cue window writes it.
         /// </summary>
         [Fact]
-        public void A_new_show_made_while_a_show_is_active_gets_its_show_file_and_adds_no_cue_to_the_active_show()
+        public void A_new_show_made_while_a_show_is_active_gets_its_show_file_adds_no_cue_to_the_active_show_and_activates()
         {
             CentreSurfaceDm dm = CentreStart.Started();
             string active = EcoProp.ShowActiveLocation;
@@ -72,6 +73,13 @@ namespace Etype_CentreSurface.Tests
             // Where CreateShow points the store (under Mono its backslashes are part of one name).
             Assert.NotEmpty(Directory.GetFiles(project + @"\Act2\" + EcoProp.ConfigurationCue));
             Assert.Equal(cues, XDocument.Load(active).Descendants("Cue").Count());
+
+            using (new CentreStart.Harness())
+            {
+                CommandIdTests.Send(dm, (ushort)CentreSurfaceDeviceIDs.CmdShowActivate, "<ShowActivate><ProjectName>Project</ProjectName><ShowName>Act2</ShowName></ShowActivate>");
+            }
+
+            Assert.Equal(Path.Combine(project, "Act2", "Act2.xml"), EcoProp.ShowActiveLocation);
         }
 
         /// <summary>

@@ -611,9 +611,9 @@ namespace System.Windows.Controls
         public int AlternationCount { get; set; }
     }
 
-    public sealed partial class ItemCollection : Collections.IEnumerable
+    public sealed partial class ItemCollection : Data.CollectionView, Collections.IEnumerable
     {
-        public int Count
+        public override int Count
         {
             get { return items.Count; }
         }

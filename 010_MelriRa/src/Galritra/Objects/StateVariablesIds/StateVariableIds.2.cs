@@ -1177,7 +1177,7 @@ namespace Galritra.Objects.StateVariablesIds
 			ProjectFolder,
 			ConfigurationName,
 			EditorCancelStore,
-			ShowPath,
+			ShowPath = ShowActiveLocation,
 			Lock = LockConsole,
 			TalkBackSetupWndOpen = 1058,
 			VcaAssign1,
