@@ -409,11 +409,7 @@ namespace Etype_MainSurface.Tests
                 }
                 foreach (var link in links)
                 {
-                    FromEngine(new Galritra.Messages.DataMsg
-                    {
-                        DestHandle = link.SurfaceSubscriberHandle, DestServerID = dm.DeviceServerID, DataBlock = new byte[] { value },
-                        SvParamID = link.SurfaceSubscriberSvID
-                    });
+                    FromEngine(link.SurfaceSubscriberHandle, link.SurfaceSubscriberSvID, value);
                 }
             }
 
