@@ -61,9 +61,11 @@ namespace Etype_MainSurface.Tests
         /// After the start, the output layer 1-16 key and the VCA key (linked to the layer
         /// controller's SVs 11 and 25, which take LayerProcessor) each load their layer. The output
         /// layer's lower encoders take the pan (AddPanControl), whose roll each output strip keeps.
+        /// Before the engine's VCA data each VCA reads as unassigned, so the VCA layer's set ends and
+        /// frees the fader layer mutex: the engine's GoTo after it re-links the faders.
         /// </summary>
         [Fact]
-        public void An_output_layer_key_and_the_vca_key_load_their_layers()
+        public void An_output_layer_key_and_the_vca_key_load_their_layers_and_a_goto_after_them_relinks_the_faders()
         {
             Start start = started.Start;
             // the start's custom layer activation makes no set for the engine to answer: it waits
@@ -77,8 +79,12 @@ namespace Etype_MainSurface.Tests
             // its fader 1 sets Output_CH001's bus fader level (002's copy of the layer set: 425)
             Assert.Equal(Tuple.Create(Start.Output1, (ushort)425), Assert.Single(start.MoveLayerFader(0, 767)));
             Assert.False(start.VcaLayer);
-            start.PressLayerKey(BaseObject.OpLayerNames[3], BaseObject.HardwareEventIds.HardwareOpLayerVCA);
+            logged = start.PressLayerKey(BaseObject.OpLayerNames[3], BaseObject.HardwareEventIds.HardwareOpLayerVCA);
             Assert.True(start.VcaLayer);
+            // the VCA set's catch logs what it throws
+            Assert.DoesNotContain(logged, e => e.Contains("createAssignmentAndRunVcaFaderSet"));
+            start.EngineSends(619, 40);
+            Assert.Equal(Tuple.Create(Start.Input41, (ushort)592), Assert.Single(start.MoveLayerFader(0, 767)));
         }
 
         /// <summary>
@@ -214,6 +220,7 @@ namespace Etype_MainSurface.Tests
         {
             // the engine's handles of its first input and output channel
             public const ushort Input1 = 71;
+            public const ushort Input41 = 111;
             public const ushort Output1 = 301;
 
             private readonly List<string> errors = new List<string>();
@@ -599,6 +606,8 @@ namespace Etype_MainSurface.Tests
                     // objects, then its audio rack: AudioRackRunnin runs the start-up thread, here on
                     // this thread, so that what it throws reaches the test.
                     FromEngine(new Galritra.Messages.AudioObjectAckMsg { ObjectName = "Input_CH001", ObjectHandle = Input1,
+                        DestHandle = dm.Handle, DestServerID = dm.DeviceServerID });
+                    FromEngine(new Galritra.Messages.AudioObjectAckMsg { ObjectName = "Input_CH041", ObjectHandle = Input41,
                         DestHandle = dm.Handle, DestServerID = dm.DeviceServerID });
                     FromEngine(new Galritra.Messages.AudioObjectAckMsg { ObjectName = "Output_CH001", ObjectHandle = Output1,
                         DestHandle = dm.Handle, DestServerID = dm.DeviceServerID });
