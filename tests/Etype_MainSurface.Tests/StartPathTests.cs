@@ -605,12 +605,11 @@ namespace Etype_MainSurface.Tests
                     // The engine's replies to the surface client's audio object request name its
                     // objects, then its audio rack: AudioRackRunnin runs the start-up thread, here on
                     // this thread, so that what it throws reaches the test.
-                    FromEngine(new Galritra.Messages.AudioObjectAckMsg { ObjectName = "Input_CH001", ObjectHandle = Input1,
-                        DestHandle = dm.Handle, DestServerID = dm.DeviceServerID });
-                    FromEngine(new Galritra.Messages.AudioObjectAckMsg { ObjectName = "Input_CH041", ObjectHandle = Input41,
-                        DestHandle = dm.Handle, DestServerID = dm.DeviceServerID });
-                    FromEngine(new Galritra.Messages.AudioObjectAckMsg { ObjectName = "Output_CH001", ObjectHandle = Output1,
-                        DestHandle = dm.Handle, DestServerID = dm.DeviceServerID });
+                    foreach (var channel in new[] { Tuple.Create("Input_CH001", Input1), Tuple.Create("Input_CH041", Input41), Tuple.Create("Output_CH001", Output1) })
+                    {
+                        FromEngine(new Galritra.Messages.AudioObjectAckMsg { ObjectName = channel.Item1, ObjectHandle = channel.Item2,
+                            DestHandle = dm.Handle, DestServerID = dm.DeviceServerID });
+                    }
                     dm.GoStartupThread();
                     Finished = true;
                     WindowCreateInterval = dm.WindowCreateTimer.Interval;
