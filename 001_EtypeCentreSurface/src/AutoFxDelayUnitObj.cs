@@ -342,8 +342,8 @@ namespace Etype_CentreSurface
 
 		public void StoreLibraryItem(string fileLocation, string fileNameStem, string fxElementName = null)
 		{
-			// The channel type passed here is Monitor, while StoreCue passes DelayCue.
-			StoreLibraryItem(SvMap, SharedResources.StaticCueData.ChannelType.Monitor, fileLocation, fileNameStem, fxElementName);
+			// The channel type passed here is DelayCue, the same as StoreCue passes.
+			StoreLibraryItem(SvMap, SharedResources.StaticCueData.ChannelType.DelayCue, fileLocation, fileNameStem, fxElementName);
 		}
 		#endregion
 
