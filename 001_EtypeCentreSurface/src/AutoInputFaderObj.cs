@@ -313,6 +313,8 @@ namespace Etype_CentreSurface
             var A1FiltIsTrue = false;            
             lock (CueLock)
             {
+                Gotfader = false;
+                GotMute = false;
                 // OptParams[0] is read as the cue file location and OptParams[1] as the replay
                 // scope mask; fewer than two entries throws before any state variable is touched.
                 ulong optParam = Convert.ToUInt64(OptParams[1]);
