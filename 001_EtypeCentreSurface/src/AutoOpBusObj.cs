@@ -170,25 +170,27 @@ namespace Etype_CentreSurface
         }
 
         /// <summary>
-        /// Adds input-bus assignments for every bus. Each bus shifts both audio and SV numbers by x
-        /// * 6, so bus 1's first link is 95+6 -&gt; 0+6. The dm cast throws if the manager is not a
-        /// CentreSurfaceDm.
+        /// Adds input-bus assignments for every bus. Each bus shifts audio numbers by x times the
+        /// audio span of ChannelLinkData (8) and SV numbers by x * 6, so bus 1's first link is
+        /// 95+8 -&gt; 0+6. The dm cast throws if the manager is not a CentreSurfaceDm.
         /// </summary>
         public AssignmentSet ActivateAssignments(int channelIndex, AssignmentSet InputBusAssignments)
         {
-            int numLinks, x;
-            ushort channelBusOffset, i;
+            int numLinks, x, audioSpan;
+            ushort channelBusOffset, channelAudioOffset, i;
             CentreSurfaceDm dm = (CentreSurfaceDm)MyDeviceManager;
 
 
             numLinks = ChannelLinkData.GetLength(0);
+            audioSpan = ChannelLinkData[numLinks - 1, 0] - ChannelLinkData[0, 0] + 1;
             for (x = 0; x < BaseObject.MaxOutputChannels / 2; x++)
             {
                 channelBusOffset = (ushort)(x * numLinks);
+                channelAudioOffset = (ushort)(x * audioSpan);
                 for (i = 0; i < numLinks; i++)
                     InputBusAssignments.AddAssignment(BaseObject.InputChannelIpBusCltrNames[channelIndex],
                                                           BaseObject.SystemInputChannelNames[channelIndex],
-                                                          (ushort)(channelBusOffset + ChannelLinkData[i, 0]),
+                                                          (ushort)(channelAudioOffset + ChannelLinkData[i, 0]),
                                                           (ushort)(channelBusOffset + ChannelLinkData[i, 1]));
             }
 
