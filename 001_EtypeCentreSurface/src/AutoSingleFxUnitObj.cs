@@ -318,9 +318,8 @@ namespace Etype_CentreSurface
 
         public void StoreLibraryItem(string fileLocation, string fileNameStem, string fxElementName=null)
         {
-            // Library items for this unit are stored under ChannelType.GEQ, while its cues use
-            // FX_UNIT.
-            StoreLibraryItem<StateVariableAutoIDs.AutoSingleFxUnitIds>(SvMap, ChannelType.GEQ, fileLocation, fileNameStem, fxElementName);
+            // Library items for this unit are stored under ChannelType.FX_UNIT, as its cues are.
+            StoreLibraryItem<StateVariableAutoIDs.AutoSingleFxUnitIds>(SvMap, ChannelType.FX_UNIT, fileLocation, fileNameStem, fxElementName);
         }
         #endregion
         #endregion
