@@ -72,7 +72,9 @@ namespace Etype_CentreSurface
             {
                 lock (thisLock)
                 {
-                    Thread.CurrentThread.Name = "AutoBack_" + ++BackupCounter;
+                    ++BackupCounter;
+                    if (Thread.CurrentThread.Name == null)
+                        Thread.CurrentThread.Name = "AutoBack_" + BackupCounter;
                     Logger.Write(string.Format("Running AutoBackup {0}", BackupCounter));
                     // Wraps after the increment. When a run reaches MaxValue it is logged with
                     // that number, the counter becomes 1, and the next run is numbered 2.
@@ -104,7 +106,8 @@ namespace Etype_CentreSurface
             {
                 lock (thisLock)
                 {
-                    Thread.CurrentThread.Name = "PreviewModeSnapshot";
+                    if (Thread.CurrentThread.Name == null)
+                        Thread.CurrentThread.Name = "PreviewModeSnapshot";
                     Logger.Write(string.Format("Running PreviewModeSnapshot"));
                     String sharedFileName = LorroFen.EcoProp.PreViewSnapShotLocation.Clone() as string;
                     Boolean SaveCue = LorroFen.EcoProp.SaveCueEntry;
@@ -136,8 +139,6 @@ namespace Etype_CentreSurface
 
                     LorroFen.EcoProp.CurrentCueLocation = GetPreviewSnapShotFolder();
 
-                    savedCurrent = LorroFen.EcoProp.PreViewSnapShotLocation.Clone() as string;  // store
-
                     // always start load with cleared cache
                     CueMaster.ClearCache();  // clear cache
 
@@ -167,7 +168,8 @@ namespace Etype_CentreSurface
             {
                 lock (thisLock)
                 {
-                    Thread.CurrentThread.Name = "DefaultModeSnapshot";
+                    if (Thread.CurrentThread.Name == null)
+                        Thread.CurrentThread.Name = "DefaultModeSnapshot";
                     Logger.Write(string.Format("Running DefaultModeSnapshot"));
                     String sharedFileName = LorroFen.EcoProp.DefaultSnapShotLocation.Clone() as string;
                     Boolean SaveCue = LorroFen.EcoProp.SaveCueEntry;
@@ -217,7 +219,8 @@ namespace Etype_CentreSurface
             {
                 lock (thisLock)
                 {
-                    Thread.CurrentThread.Name = "User1ModeSnapshot";
+                    if (Thread.CurrentThread.Name == null)
+                        Thread.CurrentThread.Name = "User1ModeSnapshot";
                     Logger.Write(string.Format("Running User1ModeSnapshot"));
                     String sharedFileName = GetUser1SnapShotFolder();
                     // Deletes the folder and everything in it. Directory.Delete throws if the
@@ -243,7 +246,8 @@ namespace Etype_CentreSurface
             {
                 lock (thisLock)
                 {
-                    Thread.CurrentThread.Name = "User2ModeSnapshot";
+                    if (Thread.CurrentThread.Name == null)
+                        Thread.CurrentThread.Name = "User2ModeSnapshot";
                     Logger.Write(string.Format("Running User2ModeSnapshot"));
                     String sharedFileName = GetUser2SnapShotFolder();
                     // Same rule as the user 1 save: a missing folder throws here, and nothing is
@@ -308,8 +312,6 @@ namespace Etype_CentreSurface
 
                     LorroFen.EcoProp.CurrentCueLocation = GetUser1SnapShotFolder();
 
-                    savedCurrent = LorroFen.EcoProp.DefaultSnapShotLocation.Clone() as string;  // store
-
                     // always start load with cleared cache
                     CueMaster.ClearCache();  // clear cache
 
@@ -340,8 +342,6 @@ namespace Etype_CentreSurface
                 {
 
                     LorroFen.EcoProp.CurrentCueLocation = GetUser2SnapShotFolder();
-
-                    savedCurrent = LorroFen.EcoProp.DefaultSnapShotLocation.Clone() as string;  // store
 
                     // always start load with cleared cache
                     CueMaster.ClearCache();  // clear cache
