@@ -761,10 +761,13 @@ namespace Etype_CentreSurface
 					// each, under the same file stem and each unit's own name.
 					AutoSingleFxUnitManager[channelNumber - 1].StoreLibraryItem(libPath, fileNameStem, SingleFxUnitName);
 					threadLocalCueMaster.EType.SaveEtype(fileNameStem);
+					threadLocalCueMaster.EType.EtypeLoadFlag = true;
 					AutoFxReverbUnitManager[channelNumber - 1].StoreLibraryItem(libPath, fileNameStem, SingleFxReverbName);
 					threadLocalCueMaster.EType.SaveEtype(fileNameStem);
+					threadLocalCueMaster.EType.EtypeLoadFlag = true;
 					AutoFxModulationUnitManager[channelNumber - 1].StoreLibraryItem(libPath, fileNameStem, SingleFxModulationName);
 					threadLocalCueMaster.EType.SaveEtype(fileNameStem);
+					threadLocalCueMaster.EType.EtypeLoadFlag = true;
 					AutoFxDelayUnitManager[channelNumber - 1].StoreLibraryItem(libPath, fileNameStem, SingleFxDelayName);
 					threadLocalCueMaster.EType.SaveEtype(fileNameStem);
 					break;
