@@ -653,7 +653,7 @@ namespace Etype_CentreSurface
 
                     Galritra.Objects.AutomationSurfaceObject[] Cues;
                     if (selectedChannel.ChannelType == StaticCueData.ChannelType.Input)
-                        return true;
+                        continue;
                     else
                     {
                         var temp = this.OpGEQAutoArray;
