@@ -224,9 +224,8 @@ namespace Etype_CentreSurface
         {
             if (e.LeftButton == MouseButtonState.Pressed)
             {
-                // Position is window-relative, while MouseStart was taken in screen coordinates;
-                // the two agree only when the window sits at the screen origin.
-                Point position = e.GetPosition(this);
+                // Position is taken in screen coordinates, the same as MouseStart.
+                Point position = GetMousePosition();
                 Delta = position.Y - MouseStart.Y;
                 // 500 px strip times 0.4 gives 200 px for a full 100 step swing. Dragging up 50 px
                 // gives 1 - 0.5 * (-50) = 26, so a start of 40 becomes 66.
