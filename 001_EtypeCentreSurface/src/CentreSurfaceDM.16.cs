@@ -603,11 +603,11 @@ namespace Etype_CentreSurface
                         case 0xE0: //Pitch Bend
                             Logger.Write(string.Format("MIDI Pitch Bend , Channel: {0}, param1: {1}, param2: {2} generated.",
                                 ev.ChannelNo, ev.Parameter1, ev.Parameter2));
-                            // Pitch wheel value is Parameter1 shifted left 8 bits OR'd with
-                            // Parameter2, e.g. Parameter1 = 0x20, Parameter2 = 0x10 gives 0x2010.
-                            // Both parameters are cast to int unmasked, so a Parameter2 above 0xFF
-                            // overlaps the high byte.
-                            MidiTransmitter.TransmitPitchWheelMidiEvent(ev.ChannelNo, (((int)ev.Parameter1) << 8) | (int)ev.Parameter2);
+                            // Pitch wheel value is Parameter1 shifted left 7 bits OR'd with
+                            // Parameter2, e.g. Parameter1 = 0x20, Parameter2 = 0x10 gives 0x1010.
+                            // Both parameters are cast to int unmasked, so a Parameter2 above 0x7F
+                            // overlaps the high bits.
+                            MidiTransmitter.TransmitPitchWheelMidiEvent(ev.ChannelNo, (((int)ev.Parameter1) << 7) | (int)ev.Parameter2);
                             break;
 
                         // Codes 0x0100 and above are GPIO commands sharing this list with MIDI
