@@ -384,11 +384,19 @@ namespace Etype_CentreSurface
                 if (ObjectType == UsbImportExport.ObjectTypes.Project)
                 {
                     // Get the export type
-                    XElement projSettingsElement = XElement.Parse(command);
-                    projectName = projSettingsElement.Attribute(STR_ProjectName).Value;
-                    hasProjectSettings = Convert.ToBoolean(projSettingsElement.Attribute("HasProjectSettings").Value);
-                    hasSettingsLib = Convert.ToBoolean(projSettingsElement.Attribute("HasSettingsLib").Value);
-                    hasUserDefLayers = Convert.ToBoolean(projSettingsElement.Attribute("HasUserDefLayers").Value);
+                    try
+                    {
+                        XElement projSettingsElement = XElement.Parse(command);
+                        projectName = projSettingsElement.Attribute(STR_ProjectName).Value;
+                        hasProjectSettings = Convert.ToBoolean(projSettingsElement.Attribute("HasProjectSettings").Value);
+                        hasSettingsLib = Convert.ToBoolean(projSettingsElement.Attribute("HasSettingsLib").Value);
+                        hasUserDefLayers = Convert.ToBoolean(projSettingsElement.Attribute("HasUserDefLayers").Value);
+                    }
+                    catch
+                    {
+                        longOperationInProgress = false;
+                        throw;
+                    }
                 }
                 else
                 {
@@ -444,7 +452,7 @@ namespace Etype_CentreSurface
                     {
                         Logger.Write("Export complete 100%");
 
-                        switch ((int) e.Result)
+                        switch ((e.Error != null || e.Cancelled) ? -1 : (int) e.Result)
                         {
                             case 0:
                                 SetSwitchValue(StateVariableIDs.CentreSurfaceDeviceIDs.FE_FILE_EXPORT_ERROR,
@@ -470,7 +478,6 @@ namespace Etype_CentreSurface
                     }
                     MonitorUsbKey(MainWindow.UsbDriveLetter);
 
-                    SetSwitchValue(StateVariableIDs.CentreSurfaceDeviceIDs.FE_FILE_EXPORT_ERROR, (int)SwitchStatusId.Pass);
                     ExportFinished();
 
                 };
