@@ -332,12 +332,15 @@ namespace Etype_CentreSurface
                     // The folder has to move first, since RenameShowFile looks for the old-named
                     // XML file inside the already renamed folder.
                     Directory.Move(currentDir, newDir);
-                    // On failure this returns null and RenameShowInShowFile logs the load error
-                    // and returns false, yet ShowRename still returns true because neither result
-                    // is checked.
+                    // On failure this returns null. If the file or its Show node cannot be renamed,
+                    // the file and folder go back to their old names and ShowRename returns false.
                     string showFilePath = RenameShowFile(newDir, currentShowName, newShowName);
-                    RenameShowInShowFile(showFilePath, newShowName);
-                    return true;
+                    if (showFilePath != null && RenameShowInShowFile(showFilePath, newShowName))
+                        return true;
+                    if (showFilePath != null)
+                        RenameShowFile(newDir, newShowName, currentShowName);
+                    Directory.Move(newDir, currentDir);
+                    return false;
                 }
                 else
                 {
