@@ -422,9 +422,11 @@ namespace Etype_CentreSurface
 
                                 // Forced to Active so that ProjectActiveLocation and
                                 // ShowActiveLocation resolve against the active project. It is
-                                // restored at the end of the recall block. An exception before
-                                // then leaves it set to Active.
+                                // restored at the end of the recall block, also when an
+                                // exception occurs.
                                 EcoProp.ActiveOrSelectedSw = EcoProp.ActiveOrSelected.Active;
+                                try
+                                {
 
                                 if (EcoProp.ProjectActiveLocation == di.FullName)
                                 {
@@ -437,7 +439,7 @@ namespace Etype_CentreSurface
                                         // directory and its separator. The result is compared with
                                         // showName. Example: directory "P\S1" (length 4) with
                                         // ShowActiveLocation "P\S1\X" gives "X".
-                                        string activeFolderName = EcoProp.ShowActiveLocation.Substring(directory.Length + 1);
+                                        string activeFolderName = EcoProp.ShowActiveLocation.StartsWith(directory + Path.DirectorySeparatorChar, StringComparison.Ordinal) ? EcoProp.ShowActiveLocation.Substring(directory.Length + 1) : null;
 
                                         if (showName == activeFolderName)
                                         {
@@ -465,8 +467,11 @@ namespace Etype_CentreSurface
                                         }
                                     }
                                 }
-
-                                EcoProp.ActiveOrSelectedSw = s;
+                                }
+                                finally
+                                {
+                                    EcoProp.ActiveOrSelectedSw = s;
+                                }
                             }
                         }
 
