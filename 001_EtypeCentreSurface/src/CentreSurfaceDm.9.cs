@@ -132,10 +132,22 @@ namespace Etype_CentreSurface
 
         foreach (string directory in directories)
         {
+          if (threadDeleteFolder.CancellationPending)
+          {
+            e.Cancel = true;
+            return;
+          }
+
           DirectoryInfo directoryInfo = new DirectoryInfo(directory);
           directoryInfo.Delete(true);
           threadDeleteFolder.ReportProgress((int)(++numSubFoldersDone * (100 / totalSubFolders)));
           Thread.Sleep(1);
+        }
+
+        if (threadDeleteFolder.CancellationPending)
+        {
+          e.Cancel = true;
+          return;
         }
 
         // Now delete the root folder.
@@ -182,8 +194,8 @@ namespace Etype_CentreSurface
     private void DeleteFolderProcessCancelRequested(object sender, System.EventArgs e)
     {
       Logger.Write("Folder delete cancelled.");
-      // The completed handler also checks this flag. CancelAsync alone only requests cancellation,
-      // and the work loop does not read that request.
+      // The completed handler also checks this flag. CancelAsync only requests cancellation, which
+      // the work loop reads before each delete step.
       LongOperationVM.LongOpCancelled = true;
       threadDeleteFolder.CancelAsync();
       LongOperationWindow.Close();
@@ -322,6 +334,7 @@ namespace Etype_CentreSurface
         // Any exception ends the copy here. Subfolders that were already copied stay at the
         // target.
         threadCopyFolder.CancelAsync();
+        e.Cancel = true;
         BaseObject.dumpStack();
       }
       finally
