@@ -83,10 +83,8 @@ namespace Etype_CentreSurface
 					} else
 					{
 						menuSavededStatus = MenuDisplay;
-						// With the flag now false, this goes through the MenuDisplay setter's else
-						// branch, which also writes menuSavededStatus. The nested lock works
-						// because Monitor locks are re-entrant on the same thread.
-						MenuDisplay = false;
+						// The field is written directly so the value remembered above is kept.
+						menuDisplay = false;
 					}
 				}
 			}
