@@ -54,8 +54,8 @@ namespace Etype_CentreSurface
         }
 
         /// <summary>
-        /// The command is read without a null check; clearing the TextChanged property does not
-        /// unhook this handler, so a text change after that throws.
+        /// The command is read without a null check; clearing the TextChanged property
+        /// unhooks this handler, so it only runs while a non-null command is attached.
         /// </summary>
         private static void element_TextChanged(object sender, TextChangedEventArgs e)
         {
@@ -92,10 +92,16 @@ namespace Etype_CentreSurface
 
             if (element != null)
             {
-                // A handler is added on every change of the value, including a change to null, and
-                // is never removed, so setting the property twice runs the command twice for each
-                // text change.
-                element.TextChanged += new TextChangedEventHandler(element_TextChanged);
+                // The handler is added only on the change from null to a command and removed only
+                // on the change back to null, so one handler runs for each text change.
+                if ((e.NewValue != null) && (e.OldValue == null))
+                {
+                    element.TextChanged += new TextChangedEventHandler(element_TextChanged);
+                }
+                else if ((e.NewValue == null) && (e.OldValue != null))
+                {
+                    element.TextChanged -= new TextChangedEventHandler(element_TextChanged);
+                }
             }
         }
     }
