@@ -189,8 +189,9 @@ namespace Etype_CentreSurface
             foreach (Client c in ClientList.SelectedItems.Cast<Client>().ToList())
             {
                 // Ticking "always" on a client not yet permanently allowed makes it permanent.
-                // Clients that are already permanent, or not ticked, fall to the else branch,
-                // which drops any permanent entry and leaves a plain Accepted.
+                // Clients that are already permanent, or not ticked, fall to the else branch.
+                // There an unticked client loses any permanent entry and gets a plain Accepted,
+                // while a ticked one keeps its permanent allow.
                 if (c.IsAlways && !AllowMacList.Contains(c.CMAC))
                 {
                     c.CPermission = PermissionStates.AlwaysAccept;
@@ -245,7 +246,7 @@ namespace Etype_CentreSurface
                 else
                 {
                     //if client is already an always accept, switch to normal accept and remove from xml
-                    if (AllowMacList.Contains(c.CMAC))
+                    if (AllowMacList.Contains(c.CMAC) && !c.IsAlways)
                     {
                         AllowMacList.Remove(c.CMAC);
 
@@ -306,9 +307,8 @@ namespace Etype_CentreSurface
                             }
                         }
                     }
-                    // The client ends as a one-time Accepted, whether it was permanent before or
-                    // not.
-                    c.CPermission = PermissionStates.Accepted;
+                    // The client ends as a one-time Accepted, unless it stays permanently allowed.
+                    c.CPermission = AllowMacList.Contains(c.CMAC) ? PermissionStates.AlwaysAccept : PermissionStates.Accepted;
                 }
 
                 StateVars perm;
@@ -515,10 +515,9 @@ namespace Etype_CentreSurface
                 {
                     //reject all devices with devices managed based on MAC lists
                     case "None":
-                        // When Permission still holds its default value, as on first load, the
-                        // handler is not called. That keeps the Any/None handlers from redirecting
-                        // to list mode, and the stored value is not applied until Permission has
-                        // been set.
+                        // The handler is skipped only while Permission is Any. Permission starts
+                        // as None, so on first load the stored value is applied; the null sender
+                        // keeps the Any/None handlers from redirecting to list mode.
                         if (Permission != default(PermissionStates))
                         {
                             AllowNoneBtn_Click(null, null);
