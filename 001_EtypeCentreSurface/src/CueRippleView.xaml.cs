@@ -63,11 +63,11 @@ namespace Etype_CentreSurface
         public static CueRippleView Factory(Int32 ScreenNumber = 0)
         {
 
-            // Only one view is kept. An old instance is closed only while it is the active window,
-            // and the static reference is replaced either way.
+            // Only one view is kept. An old instance is closed whether or not it is the active window,
+            // and the static reference is replaced.
             if (_instance != null)
             {
-                if (_instance.IsActive) _instance.Close();
+                _instance.Close();
 
                 _instance = null;
             }
