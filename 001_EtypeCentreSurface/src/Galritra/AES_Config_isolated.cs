@@ -146,9 +146,8 @@ namespace Galritra
                     }
                 }
 
-                // GoRecieveThread never returns, so this thread lives as long as the process. It
-                // is not a background thread, so it keeps the process alive until it is stopped
-                // another way.
+                // GoRecieveThread returns only after Dispose. This is not a background thread, so
+                // it keeps the process alive until Dispose ends it.
                 SurfaceRxThread = new System.Threading.Thread(SurfaceUsbTD.GoRecieveThread);
                 SurfaceRxThread.Name = m_Threadname;
                 SurfaceRxThread.Priority = System.Threading.ThreadPriority.Normal;
@@ -156,7 +155,7 @@ namespace Galritra
             }
             catch (Exception ex)
             {
-                Microsoft.Practices.EnterpriseLibrary.Logging.Logger.Write(string.Format(ex.ToString()));
+                Microsoft.Practices.EnterpriseLibrary.Logging.Logger.Write(ex.ToString());
             }
         }
 
@@ -172,8 +171,11 @@ namespace Galritra
     /// </summary>
     public class UsbComms : IDisposable
     {
+        private volatile bool m_Disposed;
+
         public void Dispose()
         {
+            m_Disposed = true;
         }
         public System.Collections.Queue MessageQue = new System.Collections.Queue();
         private System.Collections.ArrayList MessageList = new System.Collections.ArrayList();
@@ -353,14 +355,14 @@ namespace Galritra
         }
 
         /// <summary>
-        /// Loops forever. It waits for the device, configures its pipes, sends the ID request, and
+        /// Loops until Dispose. It waits for the device, configures its pipes, sends the ID request, and
         /// then reads until an exception, after which it closes the device and starts searching
         /// again.
         /// </summary>
         public void GoRecieveThread()
         {
             bool foundFlag = false;
-            while (true)
+            while (!m_Disposed)
             {
                 try
                 {
@@ -393,7 +395,10 @@ namespace Galritra
                             }
                         }
                     }
-                    while (foundFlag == false);
+                    while (foundFlag == false && !m_Disposed);
+
+                    if (m_Disposed)
+                        break;
 
                     Microsoft.Practices.EnterpriseLibrary.Logging.Logger.Write(
                         string.Format("Found for Inst {0} USB {1}", UsbInstance, BoardName));
@@ -418,7 +423,7 @@ namespace Galritra
                     // board to identify itself again.
                     BoardIDRequest();
 
-                    while (true)
+                    while (!m_Disposed)
                     {
                         // Data read from the USB read pipe
                         RxData = UsbDevArray.ReadPipe((byte)ReadPipe, 64);
@@ -453,6 +458,12 @@ namespace Galritra
                     // Waiting for 5sec before lookinngg for CDC hardware again
                     System.Threading.Thread.Sleep(5000);
                 }
+            }
+
+            if (UsbDevArray != null)
+            {
+                UsbDevArray.Close();
+                UsbDevArray = null;
             }
         }
         // end of Rx threand
