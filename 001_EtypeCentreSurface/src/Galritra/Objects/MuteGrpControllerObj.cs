@@ -340,7 +340,7 @@ namespace Galritra.Objects
                         // layer-activate state variable 9 + UserButInd, without using an
                         // assignment. A press then reaches UserLayerActivateFunction through
                         // SvFunctionMap.
-                        LayerActivatesStrings[UserButInd] = Name;
+                        LayerActivatesStrings[UserButInd] = ButtonName;
                         Sw.SurfaceUnSubscription(Sw.SvMap, 0, Parent.DeviceServerID);
                         Sw.SurfaceSubscriptionNoNotify(Sw.SvMap, 0,(ushort) (9 + UserButInd), Handle, Parent.DeviceServerID);
                         Sw.SetupSwitchColours(SwColour[0], SwColour[1]);
