@@ -362,7 +362,7 @@ namespace Etype_CentreSurface
                     t[0].Focus();
                 }
 
-                if (IsCueW == true)
+                if (IsCueW == true && t.Count > 0)
                 {
                     // The cue list flag is cleared only when that first entry is a CueWindow.
                     if (t[0].GetType() == typeof(CueWindow))
