@@ -354,6 +354,7 @@ namespace Etype_CentreSurface
 
             // Below 8 is post-fade and 8 and up is pre-fade. The flag is updated too, so the next
             // range click sends the matching offset.
+            if ((byte)Mode > 15) return;
             if (left) //shared meter pre/post
             {
                 if ((byte)Mode < 8)
