@@ -24,13 +24,15 @@ namespace Etype_CentreSurface
             DeviceManager = dm;
             AudionetWorkRxATD = new networkCommsARX(this);
 
-            AudioRxAThread = new Thread(new ThreadStart(AudionetWorkRxATD.GoRecieveThread));
-            AudioRxAThread.Priority = ThreadPriority.Normal;
-            AudioRxAThread.Start();
-
             AudionetWorkAlive = new networkCommsAlive(this);
             AudioAliveThread = new Thread(new ThreadStart(AudionetWorkAlive.GoRecieveThread));
             AudioAliveThread.Priority = ThreadPriority.Normal;
+            AudioAliveThread.IsBackground = true;
+
+            AudioRxAThread = new Thread(new ThreadStart(AudionetWorkRxATD.GoRecieveThread));
+            AudioRxAThread.Priority = ThreadPriority.Normal;
+            AudioRxAThread.IsBackground = true;
+            AudioRxAThread.Start();
         }
 
         public class networkCommsAlive
