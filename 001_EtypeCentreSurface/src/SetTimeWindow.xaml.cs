@@ -236,7 +236,11 @@ namespace Etype_CentreSurface
                     break;
 
             }
-            SetLocalTime(ref systemtime);
+            if (SetLocalTime(ref systemtime) == 0)
+            {
+                Console.WriteLine("SetLocalTime failed, error {0}", Marshal.GetLastWin32Error());
+                return;
+            }
 
             Console.WriteLine("New time: " + systemtime.wDay.ToString() + "/"+ systemtime.wMonth.ToString()+ "/" + systemtime.wYear.ToString()+ " " + systemtime.wHour.ToString() + ":" + systemtime.wMinute.ToString());
             // Refreshes the notification bar clock so it shows the new time immediately.
