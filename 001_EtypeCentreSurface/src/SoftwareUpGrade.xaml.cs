@@ -171,6 +171,7 @@ namespace Etype_CentreSurface
         {
             Cancel_Button.Visibility = Visibility.Hidden;
             UpgradeButton.Opacity = (double) 0.5f;
+            UpgradeButton.IsEnabled = false;
             UpGradeMessage.Visibility = Visibility.Visible;
             Task.Factory.StartNew(() => DoUpGrade());
         }
@@ -191,7 +192,7 @@ namespace Etype_CentreSurface
             // The archive must unpack into a folder named like the file without ".zip". That
             // folder holds release, DspData and Launcher.
             int index = m_UpgradeFilename.IndexOf(".zip");
-            sStrippedName = m_UpgradeFilename.Substring(0, index);
+            sStrippedName = index >= 0 ? m_UpgradeFilename.Substring(0, index) : m_UpgradeFilename;
             fullSourceDir = STR_CSoftware_Temp;
             fullSourceDir += STR_Slashes_Constant;
             fullSourceDir += sStrippedName;
@@ -380,7 +381,7 @@ namespace Etype_CentreSurface
 
             // Same derivation of fullSourceDir as in DoUpGrade.
             int index = m_UpgradeFilename.IndexOf(".zip");
-            String sStrippedName = m_UpgradeFilename.Substring(0, index);
+            String sStrippedName = index >= 0 ? m_UpgradeFilename.Substring(0, index) : m_UpgradeFilename;
             fullSourceDir = STR_CSoftware_Temp;
             fullSourceDir += STR_Slashes_Constant;
             fullSourceDir += sStrippedName;
