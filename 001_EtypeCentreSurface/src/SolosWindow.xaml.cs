@@ -379,6 +379,7 @@ namespace Etype_CentreSurface
       SurfaceRxServer = new TestServerRX(DM, 6667);
       SurfaceRxThread = new System.Threading.Thread(SurfaceRxServer.GoRecieveThread);
       SurfaceRxThread.Priority = System.Threading.ThreadPriority.Normal;
+      SurfaceRxThread.IsBackground = true;
 
       SurfaceRxThread.Start();
     }
