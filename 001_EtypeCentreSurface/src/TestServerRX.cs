@@ -201,7 +201,7 @@ namespace Etype_CentreSurface
                         Console.WriteLine("Sorry.  You cannot read from this NetworkStream.");
                     }
                 } // while (try)
-                catch (SocketException) // socketexception
+                catch (Exception e) when (e is SocketException || e is System.IO.IOException) // socketexception
                 {
                     Console.WriteLine("Surface Test Server Disconnected");
                     Thread.Sleep(500);
