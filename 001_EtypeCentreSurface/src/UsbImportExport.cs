@@ -360,7 +360,7 @@ namespace Etype_CentreSurface
 						if (File.Exists(filepath))                                // the root of the project
 							zip.AddFile(filepath, ".");
 						else
-							throw new Exception(" Could not export Project Settings file: " + filepath + ".");
+							throw new FileNotFoundException(" Could not export Project Settings file: " + filepath + ".");
 					}
 				}
 
@@ -380,7 +380,19 @@ namespace Etype_CentreSurface
                 // Any earlier export is moved aside first and deleted only after the new file is
                 // in place, so the name is never left empty by a failed move.
                 if (File.Exists(fullDestinationPath)) File.Move(fullDestinationPath, backupFileName);
-                File.Move(fullTempPathName, fullDestinationPath);
+                try
+                {
+                    File.Move(fullTempPathName, fullDestinationPath);
+                }
+                catch
+                {
+                    if (File.Exists(backupFileName))
+                    {
+                        if (File.Exists(fullDestinationPath)) File.Delete(fullDestinationPath);
+                        File.Move(backupFileName, fullDestinationPath);
+                    }
+                    throw;
+                }
                 if (File.Exists(backupFileName)) File.Delete(backupFileName);
 			}
         }
@@ -536,8 +548,8 @@ namespace Etype_CentreSurface
 																	 // Calculate update increment
 					double updateIncr = (double)(100.0 / (double)totalNoFiles);
 
-                    // Cancellation stops extraction between entries, but the partial set is still
-                    // moved into place below.
+                    // Cancellation stops extraction between entries, and the partial set is then
+                    // discarded without touching the destination.
                     for (int ndx = 0; ((ndx < zip.Count) && (!_myBackgroundWorker.CancellationPending)); ndx++)
                     {
                         // IsEntryInsideFolder resolves the entry against the temp folder and
@@ -552,6 +564,12 @@ namespace Etype_CentreSurface
 
                         _myBackgroundWorker.ReportProgress((int)(updateIncr * _importFileCount++));
                         Thread.Sleep(1);
+                    }
+
+                    if (_myBackgroundWorker.CancellationPending)
+                    {
+                        if (Directory.Exists(fullTempPath)) Directory.Delete(fullTempPath, true);
+                        return ReturnStatus.Failure;
                     }
 
  					// Create a temporary directory name to put the destination path in if it already
@@ -606,9 +624,15 @@ namespace Etype_CentreSurface
                                             ex.ToString()
 											)
 							);
-				// An IOException is reported as a USB read error and no restore is attempted.
-				// Extraction failures and out-of-folder entries both land here.
-				retVal = ReturnStatus.USBDevReadError; // Nothing else to be done here
+				// An IOException is reported as a USB read error, and a moved-aside destination
+				// folder is put back. Extraction failures and out-of-folder entries both land here.
+				retVal = ReturnStatus.USBDevReadError;
+				if ((tempRenamePath != null) && (Directory.Exists(tempRenamePath)) &&
+					(Utils.ItemCount(tempRenamePath) > 0))
+				{
+					if (Directory.Exists(destinationPath)) Directory.Delete(destinationPath, true);
+					Directory.Move(tempRenamePath, destinationPath);
+				}
 			}
 			catch (SystemException ex)
 			{
