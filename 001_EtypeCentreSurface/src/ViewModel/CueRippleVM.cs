@@ -118,7 +118,7 @@ namespace Etype_CentreSurface.ViewModel
 
                 // Forces WPF to re-evaluate CanExecute, because the flags changed without any UI
                 // input that would trigger it.
-                CommandManager.InvalidateRequerySuggested();
+                Dispatcher.BeginInvoke(new Action(CommandManager.InvalidateRequerySuggested));
             });
         }
 
