@@ -604,8 +604,8 @@ namespace Etype_CentreSurface.ViewModel
        
 
         /// <summary>
-        /// Requires a current cue. Each CurrentCue read scans the list under the lock, and a
-        /// missing current cue throws. After the store, the list is reloaded and the indicators are
+        /// Requires a current cue. Each CurrentCue read scans the list under the lock, and with no
+        /// current cue nothing is saved. After the store, the list is reloaded and the indicators are
         /// restored.
         /// </summary>
         public void SaveCue(StaticCueData.CueSaveType Type = StaticCueData.CueSaveType.Update)
@@ -613,6 +613,8 @@ namespace Etype_CentreSurface.ViewModel
             CentreSurfaceDm.DebugCueLock();
             lock (CentreSurfaceDm.CueListLock)
             {
+                if (CurrentCue == null)
+                    return;
                 cueRepository.Save(new Cue { Number = CurrentCue.Number, Valid = CurrentCue.Valid, Name = CurrentCue.Name, Description = CurrentCue.Description, Time = CurrentCue.Time, Reference = CurrentCue.Reference, AutofadeUpTime = CurrentCue.AutofadeUpTime, AutofadeDownTime = CurrentCue.AutofadeDownTime, AutoFadeChannels = CurrentCue.AutoFadeChannels, AutoFadeBusses = CurrentCue.AutoFadeBusses, IsLocked = CurrentCue.IsLocked, Status = CurrentCue.Status, ReplayScopeMask = CurrentCue.ReplayScopeMask, FilterSelectionList = CurrentCue.FilterSelectionList }, -1.0f);
                 deviceManager.StoreCue(Type);
                 SaveStatusSettings();
@@ -1588,7 +1590,11 @@ namespace Etype_CentreSurface.ViewModel
                 ClearIsNextProperty();
                 ClearIsPreviousProperty();
 
+                selectedOrCurrentCueNumber = _PreviewSelectedOrCurrentCue?.Number;
                 Load();
+                CueVM restoredCue = CueVMList.FirstOrDefault(c => c.Number == selectedOrCurrentCueNumber);
+                if (restoredCue != null)
+                    SelectedCue = restoredCue;
                 ReloadCueIndicators(false);
 
                 UpDateStoredCueListStates();
