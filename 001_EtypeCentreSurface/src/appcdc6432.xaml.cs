@@ -255,8 +255,8 @@ namespace Etype_CentreSurface
                     ScreenIndex = WindowPositions.NumberofMonitors - 1;
                 }
 
-                // Throws when arguments are given without /Name.
-                EcoProp.ProcessName = commandLineArgs["/Name"].ToString();
+                // Keeps the stored name when arguments are given without /Name.
+                EcoProp.ProcessName = commandLineArgs["/Name"]?.ToString() ?? EcoProp.ProcessName;
                 EcoProp.Save();
             }
 
