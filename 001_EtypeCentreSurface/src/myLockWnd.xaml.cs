@@ -181,10 +181,10 @@ namespace Etype_CentreSurface
             animation.Duration = new Duration(TimeSpan.FromMilliseconds(100));
 
             MoveCanvas.BeginAnimation(TranslateTransform.YProperty, animation);
-            // Y is set after the animation starts so later reads see the target; the running
-            // animation still drives the rendered value until it ends.
+            // Y is set after the animation starts, but the running animation drives the value
+            // read back, so the stored offset is taken from the target.
             MoveCanvas.Y = ScrollTarget;
-            GridOffsetY = MoveCanvas.Y;
+            GridOffsetY = ScrollTarget;
             yoffsetbackup = (int)GridOffsetY;
 
             // Going through the property sends the new lock state to the console on every release,
