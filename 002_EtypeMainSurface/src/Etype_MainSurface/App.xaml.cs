@@ -177,10 +177,9 @@ namespace Etype_MainSurface
                     CommandLineArgs[match.Groups["argname"].Value] = match.Groups["argvalue"].Value;
                 }
             }
-            // Throws a NullReferenceException if no "/Name:value" switch was given but other
-            // arguments were; if the name matches none of the four roles, the default config file
-            // stays in use.
-            ConsoleTypeString = (string)CommandLineArgs["/Name"];
+            // If no "/Name:value" switch was given, or the name matches none of the four roles,
+            // the default config file stays in use.
+            ConsoleTypeString = (string)CommandLineArgs["/Name"] ?? string.Empty;
             if (ConsoleTypeString.ToLower() == InternalStrings.Rightmastersurface)
             {
                 AppDomain.CurrentDomain.SetData("APP_CONFIG_FILE", InternalStrings.RightMainConfig);
