@@ -205,7 +205,7 @@ namespace Etype_MainSurface
 
             StateVars state_openbusesWindowOnThisScreen;
             myMainSurfaceDm.SvMap.TryGetValue(Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.RecallSafeSetupButton, out state_openbusesWindowOnThisScreen);       // if not  1 or 2 piece mode
-            int recallsafestate = ((StateVarsSwitch)state_openbusesWindowOnThisScreen).Data;
+            int recallsafestate = state_openbusesWindowOnThisScreen != null ? ((StateVarsSwitch)state_openbusesWindowOnThisScreen).Data : 0;
             bool isDALRIVIK8SideCarConsole = false;
 
             // The key is opened writable but only read here. A missing key or any other console
