@@ -385,6 +385,7 @@ namespace Etype_MainSurface
 
             this.GridOffsetY1 = this.myCentreMoveTransform1.Y;
             this.mousedown1 = false;
+            this.movecalled = false;
 
             // Snaps to whole 90-pixel rows. A downward or still drag truncates toward zero and
             // never goes past the top. Example: Y -200 gives (int)-2.22 = -2, so the target is
@@ -492,13 +493,13 @@ namespace Etype_MainSurface
                 // Leaving the drag band snaps the list and clears mousedown1, so later moves in
                 // the same press no longer pan. The band is Y 70 to Height - 75 and X 130 to 380.
                 if (this.MouseEndPosition1.Y > this.Height - 75)
-                    FinishScrollAutomation();
+                { FinishScrollAutomation(); e.Handled = true; return; }
 
                 if ((this.MouseEndPosition1.X <= 130) || (this.MouseEndPosition1.X >= 380))
-                    FinishScrollAutomation();
+                { FinishScrollAutomation(); e.Handled = true; return; }
 
                 if (this.MouseEndPosition1.Y < 70)
-                    FinishScrollAutomation();
+                { FinishScrollAutomation(); e.Handled = true; return; }
 
 
                 // Position follows the finger as the start offset plus the total travel since the
@@ -655,6 +656,8 @@ namespace Etype_MainSurface
             // the window as gone.
             this.IsShown = false;
             this.middlectrls.BusWndExists = false;
+            this.middlectrls.myMainSurfaceDm.MyMultiChannelWindow.PropertyChanged -= this.OutputTrim_LeftPropertyChanged;
+            this.middlectrls.myMainSurfaceDm.PropertyChanged -= this.MATRIXGUI_PropertyChanged;
 
             this.myVerticalEncoderCtrlObj.FindEncoderMode();
             this.Close();
