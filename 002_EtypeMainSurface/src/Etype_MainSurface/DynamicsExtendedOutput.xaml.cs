@@ -176,6 +176,8 @@ namespace Etype_MainSurface
 
             ShiftToSelectedIndex(ChannelNum);
 
+            ChannelNameText.Content = MainSurfaceDm.BusNamesArr[ChannelNum];
+
             double currentfontsize = 30d;
 
             DoubleAnimation dfontsize1 = new DoubleAnimation(currentfontsize,
@@ -200,6 +202,8 @@ namespace Etype_MainSurface
             ChannelNum++;
 
             ShiftToSelectedIndex(ChannelNum);
+
+            ChannelNameText.Content = MainSurfaceDm.BusNamesArr[ChannelNum];
 
             double currentfontsize = 30d;
 
