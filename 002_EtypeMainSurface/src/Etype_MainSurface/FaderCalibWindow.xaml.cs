@@ -58,9 +58,9 @@ namespace Etype_MainSurface
             MoveFaderText.FontWeight = FontWeights.Bold;
             Calibrate.Content = "Ok";
             // The added handler makes the next press of "Ok" close the window. Calibrate_Click
-            // stays attached, so that press zero-calibrates both faders again first.
-            System.Threading.Tasks.Task.Factory.StartNew
-                (() => Calibrate.Click += ((object sender2, RoutedEventArgs e2) => Cancel_Click(sender2, e2)));
+            // is detached, so that press does not zero-calibrate the faders again.
+            Calibrate.Click -= Calibrate_Click;
+            Calibrate.Click += ((object sender2, RoutedEventArgs e2) => Cancel_Click(sender2, e2));
             Thread.Sleep(1000);
          }
 
