@@ -248,6 +248,7 @@ namespace Etype_MainSurface
                         middlectrlA.getBusControl(i).Visibility = System.Windows.Visibility.Visible;
                     }
                     middlectrlA.TalkBackIdent.Visibility = System.Windows.Visibility.Collapsed;
+                    localTalkbackVisibilty = TalkbackVisibilty;
                 }
                 else
                 {
@@ -256,7 +257,7 @@ namespace Etype_MainSurface
                         middlectrlA.getBusControl(i).Visibility = System.Windows.Visibility.Collapsed;
                     }
                     middlectrlA.TalkBackIdent.Visibility = System.Windows.Visibility.Visible;
-                    // localTalkbackVisibilty is cached only when the talkback ident is shown.
+                    // localTalkbackVisibilty is cached whether the talkback ident is shown or hidden.
                     localTalkbackVisibilty = TalkbackVisibilty;
                 }
             }));
