@@ -503,6 +503,7 @@ namespace Etype_MainSurface
                     case LayerLibItem.Libitem.Types.OutputChannel:
                         {
                             
+                            if (item.Number < BaseObject.MaxMixChannels) continue;
                             MiddleControls med = MyMultiChannelWindow.myStripController.SingleMiddleControl(item.Number);
                             // Integer division maps a channel pair to one bus. For example,
                             // (Number - MaxMixChannels) of 4 and 5 both give bus 2.
@@ -629,7 +630,7 @@ namespace Etype_MainSurface
                                             MiddleControls sv4 = MyMultiChannelWindow.myStripController.SingleMiddleControl(item.Number);
 
 
-                                            if (item.Type != LayerLibItem.Libitem.Types.Empty)
+                                            if (item.Type != LayerLibItem.Libitem.Types.Empty && item.Number >= BaseObject.MaxMixChannels)
                                             {
                                                 busA_leftmodval = sv4.getBusControl((int)(item.Number - BaseObject.MaxMixChannels) / 2).BusA_LeftMode_Value;
                                                 busA_rightmodval = sv4.getBusControl((int)(item.Number - BaseObject.MaxMixChannels) / 2).BusA_RightMode_Value;
