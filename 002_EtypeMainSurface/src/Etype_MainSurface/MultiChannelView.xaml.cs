@@ -861,7 +861,10 @@ namespace Etype_MainSurface {
       double rightscrollLimit = Galritra.Objects.BaseObject.RightScrollLimit - AddedStripOffsett;
       // A press with no horizontal or vertical drag decision ends here and leaves the frame in
       // place. middlemousedown is cleared above first, so later moves do not resume a drag.
-      if (!this.AllowScrollMainFrame) return;
+      if (!this.AllowScrollMainFrame) {
+        Task.Factory.StartNew(() => this.myMainDmSurfaceWindow.LayerController.ProcessMouseDownState(false));
+        return;
+      }
       if (this.ScrollHorizontal) this.GridOffsetX = this.mainframeTranslateTransform.X; else this.GridOffsetY = this.mainframeTranslateTransform.Y;
       this.dirset = false;
       this.Xoffset = 0;
