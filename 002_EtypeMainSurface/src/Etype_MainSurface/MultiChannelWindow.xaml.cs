@@ -840,6 +840,7 @@ namespace Etype_MainSurface
                             // [0,9,1,2,3] and then [0,1,9,2,3], and ends as [0,1,2,3,9]. The list
                             // must hold at least MaxInputChannels in-range entries, or indexing
                             // runs past its end.
+                            findx = Math.Max(findx, x);
                             while(tmpByteArray[findx] >= BaseObject.MaxInputChannels)
                             {
                                 findx++;
@@ -942,12 +943,14 @@ namespace Etype_MainSurface
                     case 0x00:
                         Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(() =>
                         {
+                            BusBarMultiInfo.CopyFromMain_btn.Visibility = Visibility.Visible;
                             BusBarMultiInfo.CopyFromMain_btn.Opacity = 0.5;
                         }));
                         break;
                     case 0x01:
                         Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(() =>
                         {
+                            BusBarMultiInfo.CopyFromMain_btn.Visibility = Visibility.Visible;
                             BusBarMultiInfo.CopyFromMain_btn.Opacity = 1;
                         }));
                         break;
