@@ -112,6 +112,7 @@ namespace Etype_MainSurface
         public void OutputWindowSetup(int channel, string name, Point Upperval, bool IsCustom)
         {
             this.ChannelNum = channel;
+            bool oldIsCustom = this.IsCustomCtrl;
             this.IsCustomCtrl = IsCustom;
             // The previous channel is read before it is overwritten, so its pan assignments can be
             // restored below.
@@ -126,8 +127,11 @@ namespace Etype_MainSurface
             {
                 ushort ptype;
                 EncoderCtrlObj.PanSwitchStates pswitch;
-                ((MainSurfaceDm)this.MyDeviceManager).PanEncoders.ReturnOutputPanTypes((ushort)oldext, custLoc, this.IsCustomCtrl, out ptype, out pswitch);
-                ((MainSurfaceDm)this.MyDeviceManager).PanEncoders.UpdateAssignmentSetPan(oldext, ptype, true, pswitch, this.IsCustomCtrl, custLoc);
+                int oldLoc = 0;
+                if (oldIsCustom)
+                    oldLoc = ((MainSurfaceDm)this.MyDeviceManager).MyMultiChannelWindow.CustomStripController.GetStripChannelIndex(oldext, false);
+                ((MainSurfaceDm)this.MyDeviceManager).PanEncoders.ReturnOutputPanTypes((ushort)oldext, oldLoc, oldIsCustom, out ptype, out pswitch);
+                ((MainSurfaceDm)this.MyDeviceManager).PanEncoders.UpdateAssignmentSetPan(oldext, ptype, true, pswitch, oldIsCustom, oldLoc);
             }
 
 
