@@ -247,6 +247,9 @@ namespace Etype_MainSurface
     {
       for (var i = 0; i < 64; i++)
       {
+        if (!InEditMode)
+          if (Rack2SocketsArray[i].Selected_Value == 1)
+            Rack2SocketsArray[i].Selected_Value = 2;
         Rack2SocketsArray[i].Opacity = 0.5;
       }
     }
