@@ -252,7 +252,7 @@ namespace Etype_MainSurface
             {
                 if (IsShown)
                 {
-                    if (MainSurfaceDm.BusNamesArr[topctrls.topctrlsclas.StripIndex] != null)
+                    if (topctrls.topctrlsclas.StripIndex >= MainSurfaceDm.BusNamesArr.Length || MainSurfaceDm.BusNamesArr[topctrls.topctrlsclas.StripIndex] != null)
                     {
                         if (topctrls.topctrlsclas.StripIndex < MainSurfaceDm.BusNamesArr.Length)
                         {
@@ -527,10 +527,12 @@ namespace Etype_MainSurface
             ToggleBtnAssignOutput_Left.IsChecked = false;
             ToggleBtnReturnAssign_Left.IsChecked = false;
             ToggleBtnInsertSendAssign_Left.IsChecked = false;
+            ToggleBtnDirectSendAssign_Left.IsChecked = false;
 
             ToggleBtnAssignOutput_Right.IsChecked = false;
             ToggleBtnInsertSendAssign_Right.IsChecked = false;
             ToggleBtnReturnAssign_Right.IsChecked = false;
+            ToggleBtnDirectSendAssign_Right.IsChecked = false;
         }
 
 
@@ -1016,6 +1018,15 @@ namespace Etype_MainSurface
         private void Right_AssignReturn(object sender, MouseButtonEventArgs e)
         {
             GetRightPatchData();
+            StateVars returnPatchSv;
+            if (IsLeftWnd)
+            {
+                MyDm.inputTrimObjLeft.SvMap.TryGetValue(BusInputTrimObj.InputTrimSvIds.InsertReturnPatchR_Status, out returnPatchSv);
+            }
+            else
+            {
+                MyDm.inputTrimObjRight.SvMap.TryGetValue(BusInputTrimObj.InputTrimSvIds.InsertReturnPatchR_Status, out returnPatchSv);
+            }
 
             ResetAssignButtons();
 
@@ -1038,7 +1049,7 @@ namespace Etype_MainSurface
             ToggleBtnReturnAssign_Right.IsChecked = !ToggleBtnReturnAssign_Right.IsChecked;
 
             MyDm.SocketAssignController.ShowSocketAssign((bool)ToggleBtnReturnAssign_Right.IsChecked, BaseObject.SocketSourceType.Returns, m_stereoBus, false, this, true,
-                                                        IsLeftWnd, IsLeftWnd, ((StateVarsSwitch16)MainPatchSv).Data, ((StateVarsSwitch16)MainPatchSv).Data, ((StateVarsSwitch16)DirectPatchSv).Data, ((StateVarsSwitch16)InsertSendPatchSv).Data);
+                                                        IsLeftWnd, IsLeftWnd, ((StateVarsSwitch16)returnPatchSv).Data, ((StateVarsSwitch16)MainPatchSv).Data, ((StateVarsSwitch16)DirectPatchSv).Data, ((StateVarsSwitch16)InsertSendPatchSv).Data);
 
         }
 
