@@ -9,11 +9,16 @@ namespace Etype_MainSurface
         /// The registered name must stay "Text_Value", matching the wrapper property, so XAML and
         /// bindings can resolve it.
         /// </summary>
-        public static readonly DependencyProperty Text_Property = DependencyProperty.Register("Text_Value", typeof(string), typeof(SizableTextControl));
+        public static readonly DependencyProperty Text_Property = DependencyProperty.Register("Text_Value", typeof(string), typeof(SizableTextControl), new PropertyMetadata(null, OnTextValueChanged));
 
         public SizableTextControl()
         {
             this.InitializeComponent();
+        }
+
+        private static void OnTextValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((SizableTextControl)d).NameText.Text = (string)e.NewValue;
         }
 
         public string Text_Value
