@@ -161,6 +161,14 @@ namespace Etype_MainSurface
                         Display_Box.BorderBrush = BoarderColour;
 
                     }
+                    else if (Selected == 0x02)
+                    {
+                        Display_Box.Background = UsedBackgroundColour;
+
+                        DisplayTextA.Foreground = UsedTextColour;
+                        Display_Box.BorderBrush = UsedBoarderColour;
+
+                    }
                     else
                     {
                         Display_Box.Background = SelectedBackgroundColour;
