@@ -21,8 +21,8 @@ namespace Etype_MainSurface
         int NumberOfDisplaySlots = 0;
         int StartOfOutputSlots = 0;
         /// <summary>
-        /// Inputs go into slots StartOffset to StartOffset+NoOfInputs-1, but outputs always go into
-        /// slots from NoOfInputs on, whatever StartofOutputs says. DisplaySize must cover both
+        /// Inputs go into slots StartOffset to StartOffset+NoOfInputs-1, and outputs go into
+        /// slots from StartofOutputs on. DisplaySize must cover both
         /// ranges or the constructor throws IndexOutOfRangeException.
         /// </summary>
         public StripController(MainSurfaceDm mainSurfDm, Canvas tcanvas, Canvas mcanvas, Canvas bcanvas, int DisplaySize, int NoOfInputs, int NoOfOutputs, int StartOffset, int StartofOutputs)
@@ -59,8 +59,8 @@ namespace Etype_MainSurface
             for (int j = 0; j < NoOfOutputs; j++)
             {
                 // The output accessors read slot StartOfOutputSlots + index, so they match the
-                // slots filled here only when StartofOutputs equals NoOfInputs.
-                calcstart = j + NoOfInputs;
+                // slots filled here.
+                calcstart = j + StartofOutputs;
                 singleStripArray[calcstart] = new SingleStripControl(j,false, false);
                 singleStripArray[calcstart].SingleStripControl_OutputTop.myMainSurfaceDm = mainSurfDm;
                 singleStripArray[calcstart].SingleStripControl_OutputMiddle.MainSurfDm = mainSurfDm;
@@ -255,10 +255,11 @@ namespace Etype_MainSurface
         /// </summary>
         public void HideStrips()
         {
-            // Every slot must be filled. A null entry, such as a skipped custom item, throws here
+            // A null entry, such as a skipped custom item, is passed over here
             // and in ShowStrips and ClearCanvasStrips.
             foreach (SingleStripControl sstrip in singleStripArray)
             {
+                if (sstrip == null) continue;
                 if (sstrip.IsVCAChannel)
                 {
                     sstrip.VCACustomStrip.Visibility = System.Windows.Visibility.Hidden;
@@ -287,6 +288,7 @@ namespace Etype_MainSurface
         {
             foreach (SingleStripControl sstrip in singleStripArray)
             {
+                if (sstrip == null) continue;
                 if (sstrip.IsVCAChannel)
                 {
                     if (sstrip.VCACustomStrip != null)
@@ -318,6 +320,7 @@ namespace Etype_MainSurface
         {
             foreach (SingleStripControl sstrip in singleStripArray)
             {
+                if (sstrip == null) continue;
                 if (sstrip.IsVCAChannel)
                 {
                     tcanvas.Children.Remove(sstrip.VCACustomStrip);
