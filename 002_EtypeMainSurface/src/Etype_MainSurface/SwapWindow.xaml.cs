@@ -213,9 +213,8 @@ namespace Etype_MainSurface
                             case Libitem.Types.MasterChannel:
                                 {
 
-                                    // On one of these named outputs the setter returns at once, so
-                                    // no tiles are built for it or for any item after it, and the
-                                    // -1 check below is skipped.
+                                    // These named outputs get no tile; the loop moves on to the
+                                    // next item, still counting this one in curChan.
                                     switch (((MainSurfaceDm)mydm).CurrentCustSurface[curChan].Name)
                                     {
                                         case "LCR":
@@ -224,7 +223,8 @@ namespace Etype_MainSurface
                                         case "Monitor LR":
 
                                             {
-                                                return;
+                                                curChan++;
+                                                continue;
                                             }
 
                                     }
