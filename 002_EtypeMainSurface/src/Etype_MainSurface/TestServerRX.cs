@@ -68,7 +68,14 @@ namespace Etype_MainSurface
                                      int numberOfBytesRead = 0;
                                      string myData = String.Empty;
                                      // Incoming message may be larger than the buffer size
-                                     numberOfBytesRead = serverStream.Read(myReadBuffer, 0, myReadBuffer.Length);
+                                     try
+                                     {
+                                         numberOfBytesRead = serverStream.Read(myReadBuffer, 0, myReadBuffer.Length);
+                                     }
+                                     catch (System.IO.IOException)
+                                     {
+                                         throw new SocketException(0);
+                                     }
 
                                      if (numberOfBytesRead == 0)
                                      {
