@@ -421,8 +421,7 @@ namespace Etype_MainSurface
         }
 
         /// <summary>
-        /// Closes the left matrix and output trim pop-ups. outputtrimwnd_left must already exist,
-        /// since it is read without a null check.
+        /// Closes the left matrix and output trim pop-ups; a pop-up not yet created is skipped.
         /// </summary>
         public void CloseLeftControls()
         {
@@ -431,11 +430,11 @@ namespace Etype_MainSurface
                 myMainSurfaceDm.matrixextendwnd_left.CloseThisExtendWnd();
             }
 
-            if (myMainSurfaceDm.outputtrimwnd_left.IsShown) myMainSurfaceDm.outputtrimwnd_left.CloseOutputTrimExtendedWnd();
+            if (myMainSurfaceDm.outputtrimwnd_left?.IsShown == true) myMainSurfaceDm.outputtrimwnd_left.CloseOutputTrimExtendedWnd();
         }
 
         /// <summary>
-        /// Right-hand counterpart of CloseLeftControls; outputtrimwnd_right must already exist.
+        /// Right-hand counterpart of CloseLeftControls.
         /// </summary>
         public void CloseRightControls()
         {
@@ -444,7 +443,7 @@ namespace Etype_MainSurface
                 myMainSurfaceDm.matrixextendwnd_right.CloseThisExtendWnd();
             }
 
-            if (myMainSurfaceDm.outputtrimwnd_right.IsShown) myMainSurfaceDm.outputtrimwnd_right.CloseOutputTrimExtendedWnd();
+            if (myMainSurfaceDm.outputtrimwnd_right?.IsShown == true) myMainSurfaceDm.outputtrimwnd_right.CloseOutputTrimExtendedWnd();
         }
 
         /// <summary>
