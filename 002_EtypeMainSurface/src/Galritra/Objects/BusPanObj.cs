@@ -212,33 +212,34 @@ namespace Galritra.Objects
                 var minFound = false;
                 var maxFound = false;
                 var initFound = false;
-                // Each bound is the index just before the first entry that passes the limit. For
+                // MaxValue and CurrentPosition are the index just before the first entry above the
+                // limit, and MinValue is the first index at or above Min. For
                 // example, with the table {-10,-5,0,5,10}, Max 6 and init 0: the first entry above
                 // 6 is at index 4, so MaxValue is 3. The first entry above 0 is at index 3, so
                 // CurrentPosition is 2, which is the value 0.
                 for (var lupe = 0; lupe < len; lupe++)
                 {
-                    if (!minFound && m_DataTable[lupe] < minIn)
+                    if (!minFound && m_DataTable[lupe] >= minIn)
                     {
                         minFound = true;
-                        MinValue = (short)(lupe - 1);
+                        MinValue = (short)lupe;
                     }
                     if (!maxFound && m_DataTable[lupe] > maxIn)
                     {
                         maxFound = true;
                         MaxValue = (short)(lupe - 1);
                     }
-                    // If no entry exceeds init, CurrentPosition stays at its default of 0.
+                    // If no entry exceeds init, CurrentPosition becomes the last index after the loop.
                     if (!initFound && m_DataTable[lupe] > initIn)
                     {
                         initFound = true;
-                        CurrentPosition = (short)(lupe - 1);
+                        CurrentPosition = (short)Math.Max(lupe - 1, 0);
                     }
                 }
-                // When no entry passes a limit, the limit value itself is cast to short and used
-                // as an index bound. For example, a Max of 20.7 gives 20.
-                if (!maxFound) MaxValue = (short)maxIn;
-                if (!minFound) MinValue = (short)minIn;
+                // When no entry passes a limit, the bound becomes the last index of the table.
+                if (!maxFound) MaxValue = (short)(len - 1);
+                if (!minFound) MinValue = (short)(len - 1);
+                if (!initFound) CurrentPosition = (short)(len - 1);
             }
 
             public short CurrentPosition { get { return m_CurrentPosition; } set { m_CurrentPosition = value; } }
