@@ -612,8 +612,8 @@ namespace Galritra.Objects
         /// Binds the Status variables to controls in the given window. The window must be a
         /// DynamicsExtended or the first cast throws. Clear runs first because Add throws on keys
         /// already present when a window is rebound. Only ChannelName and the Status IDs are
-        /// mapped, so replies for Changed IDs never refresh the screen. All Status IDs except
-        /// Compressor Knee share one large control, and UpdateSingleDynamicsControl picks the
+        /// mapped, so replies for Changed IDs never refresh the screen. All Status IDs
+        /// share one large control, and UpdateSingleDynamicsControl picks the
         /// property to set by ID.
         /// </summary>
         public void MapSVIdsToWndObjMap(Window wnd)
@@ -641,7 +641,7 @@ namespace Galritra.Objects
             WindObjMap.Add(DynamicsSvIds.Dynamics_Compressor_InOutStatusSV, ((DynamicsExtended)wnd).DynamicsLargeCtrl);
             WindObjMap.Add(DynamicsSvIds.Dynamics_Compressor_ThresholdLevelStatusSV, ((DynamicsExtended)wnd).DynamicsLargeCtrl);
             WindObjMap.Add(DynamicsSvIds.Dynamics_Compressor_VintageStatusSV, ((DynamicsExtended)wnd).DynamicsLargeCtrl);
-            // Compressor Knee has no entry, so a Knee status reply refreshes nothing on screen.
+            WindObjMap.Add(DynamicsSvIds.Dynamics_Compressor_KneeStatusSV, ((DynamicsExtended)wnd).DynamicsLargeCtrl);
             WindObjMap.Add(DynamicsSvIds.Dynamics_Compressor_RatioStatusSV, ((DynamicsExtended)wnd).DynamicsLargeCtrl);
 
             WindObjMap.Add(DynamicsSvIds.Dynamics_SideChain_FreqStatusSV, ((DynamicsExtended)wnd).DynamicsLargeCtrl);
@@ -690,6 +690,21 @@ namespace Galritra.Objects
                             }
                         }
                         break;
+                    case DynamicsSvIds.Dynamics_Compressor_KneeStatusSV:
+                        {
+                            SvMap.TryGetValue(DynamicsSvIds.Dynamics_Compressor_KneeStatusSV, out sv);
+                            StateVarsSwitch svSwitch = (StateVarsSwitch)sv;
+
+                            if (svSwitch.Data == 1)
+                            {
+                                Dynamics_Compressor_KneeChangedSV.Data = 0;
+                            }
+                            else
+                            {
+                                Dynamics_Compressor_KneeChangedSV.Data = 1;
+                            }
+                            break;
+                        }
                     case DynamicsSvIds.Dynamics_Compressor_VintageStatusSV:
                         {
                             SvMap.TryGetValue(DynamicsSvIds.Dynamics_Compressor_VintageStatusSV, out sv);
