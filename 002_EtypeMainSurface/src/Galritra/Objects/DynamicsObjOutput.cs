@@ -1324,17 +1324,16 @@ namespace Galritra.Objects
 
 
         /// <summary>
-        /// Maps a vintage index to its switch value. Several indices share a value, so this table
-        /// and RevVintage are not exact inverses. For example, index 1 gives 2.0, but RevVintage
-        /// maps 2.0 back to index 2.
+        /// Maps a vintage index to its switch value. This table and RevVintage are exact inverses,
+        /// so each encoder step moves to a different value.
         /// </summary>
         public static Dictionary<uint, float> Vintage = new Dictionary<uint, float>()
         {
             {0, 0.0f },
-            {1, 2.0f },
+            {1, 1.0f },
             {2, 2.0f },
-            {3, 2.0f },
-            {4, 1.0f },
+            {3, 3.0f },
+            {4, 4.0f },
             {5, 5.0f },
         };
 
@@ -1347,10 +1346,10 @@ namespace Galritra.Objects
         public static Dictionary<float, uint> RevVintage = new Dictionary<float, uint>()
         {
             {0.0f, 0 },
-            {1.0f, 2 },
+            {1.0f, 1 },
             {2.0f, 2 },
-            {3.0f, 2 },
-            {4.0f, 1 },
+            {3.0f, 3 },
+            {4.0f, 4 },
             {5.0f, 5}
         };
 
