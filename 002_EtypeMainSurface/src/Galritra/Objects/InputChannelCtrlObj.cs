@@ -733,6 +733,11 @@ namespace Galritra.Objects
           
             
 
+            if (StereoSwitchSv.Data > (byte)EncoderStates.DownState)
+            {
+                StereoSwitchSv.Data = 0x00;
+            }
+
             switch ((EncoderStates)StereoSwitchSv.Data)
             {
                 case EncoderStates.UpState:
