@@ -311,7 +311,7 @@ namespace Galritra.Objects
             if (MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_LeftMasterSurfaceName ||
                 MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_LeftSlaveSurfaceName)
             {
-                LocalStartingChannel = 16;
+                LocalStartingChannel = 0;
             }
             
             #endregion ScrollLeft and Right switches basedon left or right master
