@@ -75,6 +75,7 @@ namespace Galritra.Objects
 
         public void createAssFollowBusRunFaderSet(int StartingBusNumber, int ChannelNumber)
         {
+            bool mutexHeld = false;
             try
             {
                 // Nothing is built while audio is not running, and the mutex is not touched in
@@ -91,6 +92,8 @@ namespace Galritra.Objects
                         FaderLayerAssignmentMutex.ReleaseMutex();
                         return;
                     }
+
+                    mutexHeld = true;
 
                     // Parent is assumed to be a MainSurfaceDm. Any other parent gives a null
                     // reference, which the catch below logs.
@@ -150,6 +153,7 @@ namespace Galritra.Objects
                     DisableFaders();
 
                     FaderLayerAssignment.ActivateSet();
+                    mutexHeld = false;
                     FaderLayerAssignmentMutex.ReleaseMutex();
 
                     Console.WriteLine($"{nameof(createAssFollowBusRunFaderSet)} >>>");
@@ -159,11 +163,14 @@ namespace Galritra.Objects
             {
                 // Only the stack trace is logged. The exception message and type are not written.
                 Logger.Write($"{nameof(createAssFollowBusRunFaderSet)} {e.StackTrace}");
+                if (mutexHeld)
+                    FaderLayerAssignmentMutex.ReleaseMutex();
             }
         }
 
         public void createAssignmentAndRunInputFaderSet(int StartingChannelNumber)
         {
+            bool mutexHeld = false;
             try
             {
                 if (MySurfaceDM.AudioRunningFlag)
@@ -176,6 +183,8 @@ namespace Galritra.Objects
                         FaderLayerAssignmentMutex.ReleaseMutex();
                         return;
                     }
+
+                    mutexHeld = true;
 
                     InputOutputMappingObj myInMapObj = (Parent as MainSurfaceDm).I_O_MappingObj;
 
@@ -210,6 +219,7 @@ namespace Galritra.Objects
                     DisableFaders();
 
                     FaderLayerAssignment.ActivateSet();
+                    mutexHeld = false;
                     FaderLayerAssignmentMutex.ReleaseMutex();
 
                     Console.WriteLine($"{nameof(createAssignmentAndRunInputFaderSet)} >>>");
@@ -218,11 +228,14 @@ namespace Galritra.Objects
             catch (Exception e)
             {
                 Logger.Write($"{nameof(createAssignmentAndRunInputFaderSet)} {e.StackTrace}");
+                if (mutexHeld)
+                    FaderLayerAssignmentMutex.ReleaseMutex();
             }
         }
 
         public void createAssignmentAndRunInputBusses(int StartingChannelNumber)
         {
+            bool mutexHeld = false;
             try
             {
                 if (MySurfaceDM.AudioRunningFlag)
@@ -236,7 +249,11 @@ namespace Galritra.Objects
                         return;
                     }
 
+                    mutexHeld = true;
+
                     // The GEQ change handlers are attached on each call that gets past the mutex.
+                    MySurfaceDM.GEQExtendedWnd.GEQCtrl.PropertyChanged -= GEQ_SelectedChannelChanged;
+                    MySurfaceDM.GEQExtendedWnd.PropertyChanged -= GEQ_FaderUpdate;
                     MySurfaceDM.GEQExtendedWnd.GEQCtrl.PropertyChanged += GEQ_SelectedChannelChanged;
                     MySurfaceDM.GEQExtendedWnd.PropertyChanged += GEQ_FaderUpdate;
 
@@ -275,6 +292,7 @@ namespace Galritra.Objects
                     // Activation and mutex release happen only after every mapped channel has been
                     // added.
                     CentreBusLayerAssignment.ActivateSet();
+                    mutexHeld = false;
                     CentreBusLayerAssignmentMutex.ReleaseMutex();
 
                     Console.WriteLine($"{nameof(createAssignmentAndRunInputBusses)} >>>");
@@ -283,11 +301,14 @@ namespace Galritra.Objects
             catch (Exception e)
             {
                 Logger.Write($"{nameof(createAssignmentAndRunInputBusses)} {e.StackTrace}");
+                if (mutexHeld)
+                    CentreBusLayerAssignmentMutex.ReleaseMutex();
             }
         }
 
         public void createAssignmentAndRunInputEqDynamics(int StartingChannelNumber)
         {
+            bool mutexHeld = false;
             try
             {
                 if (MySurfaceDM.AudioRunningFlag)
@@ -300,6 +321,8 @@ namespace Galritra.Objects
                         EqDynamicsControlLayerAssignmentMutex.ReleaseMutex();
                         return;
                     }
+
+                    mutexHeld = true;
 
                     InputOutputMappingObj myInOutMapObj = (Parent as MainSurfaceDm).I_O_MappingObj;
 
@@ -337,6 +360,7 @@ namespace Galritra.Objects
                     }
 
                     EqDynamicsControlLayerAssignment.ActivateSet();
+                    mutexHeld = false;
                     EqDynamicsControlLayerAssignmentMutex.ReleaseMutex();
 
                     Console.WriteLine($"{nameof(createAssignmentAndRunInputEqDynamics)} >>>");
@@ -345,6 +369,8 @@ namespace Galritra.Objects
             catch (Exception e)
             {
                 Logger.Write($"{nameof(createAssignmentAndRunInputEqDynamics)} {e.StackTrace}");
+                if (mutexHeld)
+                    EqDynamicsControlLayerAssignmentMutex.ReleaseMutex();
             }
         }
 
@@ -353,6 +379,7 @@ namespace Galritra.Objects
         /// </summary>
         public void createAssignmentAndRunInputTopBottomSet(int StartingChannelNumber, bool PanDisabled = false)
         {
+            bool mutexHeld = false;
             try
             {
                 if (MySurfaceDM.AudioRunningFlag)
@@ -365,6 +392,8 @@ namespace Galritra.Objects
                         TopBottomControlLayerAssignmentMutex.ReleaseMutex();
                         return;
                     }
+
+                    mutexHeld = true;
 
                     InputOutputMappingObj myInOutMapObj = (Parent as MainSurfaceDm).I_O_MappingObj;
 
@@ -414,6 +443,7 @@ namespace Galritra.Objects
                     }
 
                     TopBottomControlLayerAssignment.ActivateSet();
+                    mutexHeld = false;
                     TopBottomControlLayerAssignmentMutex.ReleaseMutex();
 
                     Console.WriteLine($"createAssignmentAndRunInputTopBottomSet >>>");
@@ -422,6 +452,8 @@ namespace Galritra.Objects
             catch (Exception e)
             {
                 Logger.Write($"createAssignmentAndRunInputTopBottomSet {e.StackTrace}");
+                if (mutexHeld)
+                    TopBottomControlLayerAssignmentMutex.ReleaseMutex();
             }
         }
 
@@ -432,12 +464,13 @@ namespace Galritra.Objects
                 // When audio is running the mutex is taken with no timeout and then released at
                 // once. No assignments are built.
                 TopBottomControlLayerAssignmentMutex.WaitOne();
+                TopBottomControlLayerAssignmentMutex.ReleaseMutex();
             }
-            TopBottomControlLayerAssignmentMutex.ReleaseMutex();
         }
 
         public void createAssignmentAndRunOutputEqDynamics(int StartingChannelNumber)
         {
+            bool mutexHeld = false;
             try
             {
                 if (MySurfaceDM.AudioRunningFlag)
@@ -450,6 +483,8 @@ namespace Galritra.Objects
                         EqDynamicsControlLayerAssignmentMutex.ReleaseMutex();
                         return;
                     }
+
+                    mutexHeld = true;
 
                     OutputOutputMappingObj myOutMapObj = (Parent as MainSurfaceDm).O_O_MappingObj;
 
@@ -483,6 +518,7 @@ namespace Galritra.Objects
                         }
                     }
                     EqDynamicsControlLayerAssignment.ActivateSet();
+                    mutexHeld = false;
                     EqDynamicsControlLayerAssignmentMutex.ReleaseMutex();
 
                     Console.WriteLine($"{nameof(createAssignmentAndRunOutputEqDynamics)} >>>");
@@ -491,11 +527,14 @@ namespace Galritra.Objects
             catch (Exception e)
             {
                 Logger.Write($"{nameof(createAssignmentAndRunOutputEqDynamics)} {e.StackTrace}");
+                if (mutexHeld)
+                    EqDynamicsControlLayerAssignmentMutex.ReleaseMutex();
             }
         }
 
         public void createAssignmentAndRunOutputBusses(int StartingChannelNumber)
         {
+            bool mutexHeld = false;
             try
             {
                 if (MySurfaceDM.AudioRunningFlag)
@@ -508,6 +547,8 @@ namespace Galritra.Objects
                         CentreBusLayerAssignmentMutex.ReleaseMutex();
                         return;
                     }
+
+                    mutexHeld = true;
 
                     OutputOutputMappingObj myOutMapObj = (Parent as MainSurfaceDm).O_O_MappingObj;
 
@@ -542,6 +583,7 @@ namespace Galritra.Objects
                             }
 
                     CentreBusLayerAssignment.ActivateSet();
+                    mutexHeld = false;
                     CentreBusLayerAssignmentMutex.ReleaseMutex();
 
                     Console.WriteLine($"{nameof(createAssignmentAndRunOutputBusses)} >>>");
@@ -550,11 +592,14 @@ namespace Galritra.Objects
             catch (Exception e)
             {
                 Logger.Write($"{nameof(createAssignmentAndRunOutputBusses)} {e.StackTrace}");
+                if (mutexHeld)
+                    CentreBusLayerAssignmentMutex.ReleaseMutex();
             }
         }
 
         public void createAssignmentAndRunOutputFaderSet(int StartingChannelNumber)
         {
+            bool mutexHeld = false;
             try
             {
                 if (MySurfaceDM.AudioRunningFlag)
@@ -567,6 +612,8 @@ namespace Galritra.Objects
                         FaderLayerAssignmentMutex.ReleaseMutex();
                         return;
                     }
+
+                    mutexHeld = true;
 
                     OutputOutputMappingObj myOutMapObj = (Parent as MainSurfaceDm).O_O_MappingObj;
 
@@ -590,6 +637,7 @@ namespace Galritra.Objects
                     createAssignmentAndRunOutputFaderSetExtracted(StartingChannelNumber, myOutMapObj);
 
                     FaderLayerAssignment.ActivateSet();
+                    mutexHeld = false;
                     FaderLayerAssignmentMutex.ReleaseMutex();
 
                     Console.WriteLine($"{nameof(createAssignmentAndRunOutputFaderSet)} >>>");
@@ -598,6 +646,8 @@ namespace Galritra.Objects
             catch (Exception e)
             {
                 Logger.Write($"{nameof(createAssignmentAndRunOutputFaderSet)} {e.StackTrace}");
+                if (mutexHeld)
+                    FaderLayerAssignmentMutex.ReleaseMutex();
             }
         }
 
@@ -606,6 +656,7 @@ namespace Galritra.Objects
         /// </summary>
         public void createAssignmentAndRunVcaFaderSet(Boolean Bypass = false)
         {
+            bool mutexHeld = false;
             try
             {
                 if (!FaderLayerAssignmentMutex.WaitOne(TimeSpan.FromSeconds(5)))
@@ -615,10 +666,18 @@ namespace Galritra.Objects
                     return;
                 }
 
+                mutexHeld = true;
+
                 if (FaderLayerAssignment == null)
                 {
                     Console.WriteLine($"Create VCA Fader Assignment Layer Assignment");
                     FaderLayerAssignment = new AssignmentSet("VCA Layer Assignments", MySurfaceDM);
+
+                    DisableFaders();
+
+                    createAssignmentAndRunVcaFaderSetExtracted();
+
+                    FaderLayerAssignment.ActivateSet();
                 }
                 else
                  if (FaderLayerAssignment.Name != "VCA Layer Assignments" || Bypass)
@@ -637,20 +696,23 @@ namespace Galritra.Objects
                     FaderLayerAssignment.ActivateSet();
                 }
 
+                mutexHeld = false;
                 FaderLayerAssignmentMutex.ReleaseMutex();
             }
             catch (Exception e)
             {
                 Logger.Write($"{nameof(createAssignmentAndRunVcaFaderSet)} {e.StackTrace}");
+                if (mutexHeld)
+                    FaderLayerAssignmentMutex.ReleaseMutex();
             }
         }
 
         /// <summary>
-        /// A new BusVCA set is only created here. The rebuild and activation run when a set already
-        /// exists.
+        /// A new BusVCA set is created, filled and activated here; an existing set is rebuilt.
         /// </summary>
         public void createAssignmentAndRunBusVcaFaderSet(Boolean Bypass = false)
         {
+            bool mutexHeld = false;
             try
             {
                 if (!FaderLayerAssignmentMutex.WaitOne(TimeSpan.FromSeconds(5)))
@@ -660,11 +722,19 @@ namespace Galritra.Objects
                     return;
                 }
 
+                mutexHeld = true;
+
                 // On first use the set is created under the BusVCA name.
                 if (FaderLayerAssignment == null)
                 {
                     Console.WriteLine($"Create BusVCA Fader Assignment Layer Assignment");
                     FaderLayerAssignment = new AssignmentSet("BusVCA Layer Assignments", MySurfaceDM);
+
+                    DisableFaders();
+
+                    createAssignmentAndRunBusVcaFaderSetExtracted();
+
+                    FaderLayerAssignment.ActivateSet();
                 }
                 else
                 {
@@ -680,11 +750,14 @@ namespace Galritra.Objects
                     FaderLayerAssignment.ActivateSet();
                 }
 
+                mutexHeld = false;
                 FaderLayerAssignmentMutex.ReleaseMutex();
             }
             catch (Exception e)
             {
                 Logger.Write($"{nameof(createAssignmentAndRunBusVcaFaderSet)} {e.StackTrace}");
+                if (mutexHeld)
+                    FaderLayerAssignmentMutex.ReleaseMutex();
             }
         }
         
