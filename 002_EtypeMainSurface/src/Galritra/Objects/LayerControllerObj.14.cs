@@ -1512,6 +1512,11 @@ namespace Galritra.Objects
                                         }
                                         AssignMentSet_Status_Function();
                                     }
+                                    else
+                                    {
+                                        //Important to release the scroll lock as there is no need for a bank change
+                                        AssignMentSet_Status_Function();
+                                    }
 
                                 }
                                 else
