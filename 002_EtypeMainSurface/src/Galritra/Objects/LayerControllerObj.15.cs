@@ -576,6 +576,7 @@ namespace Galritra.Objects
 
 		public void createAssRevFollowBusRunFaderSet(int BusNumber, int StartingChannelNumber)
 		{
+			bool lockTaken = false;
 			try
 			{
 				if (MySurfaceDM.AudioRunningFlag)
@@ -588,6 +589,7 @@ namespace Galritra.Objects
 						Logger.Write($@"createAssRevFollowBusRunFaderSet Mutex timed out.");
 						return;
 					}
+					lockTaken = true;
 					var OutputMappingObj = ((MainSurfaceDm)Parent).O_O_MappingObj;
 					var ChannelMappingObj = ((MainSurfaceDm)Parent).I_O_MappingObj;
 					if (FaderLayerAssignment == null)
@@ -631,12 +633,17 @@ namespace Galritra.Objects
 
 					FaderLayerAssignment.ActivateSet();
 					FaderLayerAssignmentMutex.ReleaseMutex();
+					lockTaken = false;
 					Console.WriteLine(@"createAssRevFollowBusRunFaderSet >>>");
 				}
 			}
 			catch (Exception ex)
 			{
 				Logger.Write($@"createAssRevFollowBusRunFaderSet {ex.StackTrace}");
+				if (lockTaken)
+				{
+					FaderLayerAssignmentMutex.ReleaseMutex();
+				}
 			}
 		}
 
