@@ -590,7 +590,7 @@ namespace Galritra.Objects
             ushort eventID = 100;
             if (!IsDummy)
             {
-                if (MySurfaceDM.MyMainWindows.ProcessParameters.IpProcessName == STR_LeftSlaveSurfaceName)
+                if (MySurfaceDM.MyMainWindows.ProcessParameters.IpProcessName == STR_LeftMasterSurfaceName)
                 {
                     eventID = 100;
                 }
@@ -612,7 +612,7 @@ namespace Galritra.Objects
             }
             else
             {
-                if (MySurfaceDM.MyMainWindows.ProcessParameters.IpProcessName == STR_LeftSlaveSurfaceName)
+                if (MySurfaceDM.MyMainWindows.ProcessParameters.IpProcessName == STR_LeftMasterSurfaceName)
                 {
                     eventID = 104;
                 }
