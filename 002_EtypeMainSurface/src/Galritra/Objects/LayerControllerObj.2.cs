@@ -248,8 +248,8 @@ namespace Galritra.Objects
 					for (int j = 0; j < FaderTableArray[0].getTableSize(); j++)
 					{
 						Xmlwriter.WriteStartElement("TableEntry");
-						Xmlwriter.WriteElementString("Bits", "" + FaderTableArray[0].Table_10dBs[j, 0]);
-						Xmlwriter.WriteElementString("Gain", "" + FaderTableArray[0].Table_10dBs[j, 1]);
+						Xmlwriter.WriteElementString("Bits", XmlConvert.ToString(FaderTableArray[0].Table_10dBs[j, 0]));
+						Xmlwriter.WriteElementString("Gain", XmlConvert.ToString(FaderTableArray[0].Table_10dBs[j, 1]));
 						Xmlwriter.WriteEndElement();
 					}
 					Xmlwriter.WriteEndElement();
