@@ -76,12 +76,11 @@ namespace Galritra.Objects
             }
             
             // When fewer buses than slots are shown, the last NumberOfMultiChannelSlots - EndPoint
-            // slots are overwritten with placeholder assignments. This loop counts back from the
-            // end by EndPoint, not forward from EndPoint, so it covers the unused slots only when
-            // EndPoint is at least half the slot count.
+            // slots are overwritten with placeholder assignments. This loop starts at EndPoint,
+            // so it covers exactly the unused slots.
             if (EndPoint < NumberOfMultiChannelSlots)
             {
-                int M_Offset = NumberOfMultiChannelSlots - EndPoint;
+                int M_Offset = EndPoint;
                 for (ushort i = (ushort)M_Offset; i < NumberOfMultiChannelSlots; i++)
                 {
                     FaderLayerAssignment.AddAssignment((OledArray[i].Name), Globals.STR_AudioDeviceName, (UInt16)649, (UInt16)2, (UInt16)2, Message.eConnectionControlCodes.InformOns, Message.eEventMode.ON_CHANGE);
