@@ -731,9 +731,8 @@ namespace Galritra.Objects
                     if ((MySurfaceDM.inputgainwnd_left != null) || (MySurfaceDM.inputgainwnd_right != null))
                     {
                         // Only one of the two windows needs to exist to get past the outer check,
-                        // but both are then dereferenced, so the outer check does not guard
-                        // against a null window.
-                        if ((MySurfaceDM.inputgainwnd_left.IsShown) || (MySurfaceDM.inputgainwnd_right.IsShown))
+                        // so each window is checked for null before its state is read.
+                        if ((MySurfaceDM.inputgainwnd_left?.IsShown ?? false) || (MySurfaceDM.inputgainwnd_right?.IsShown ?? false))
                         {
                             // The stereo mode is looked up per channel pair, so inputs 6 and 7
                             // both read pair 3.
