@@ -335,6 +335,7 @@ namespace Galritra.Objects
                                 OutputLayerSw1_16.updateSwitchStatus(OffSingleColour);
                                 OutputLayerSw17_32.updateSwitchStatus(OffSingleColour);
                                 OutputLayerSw33_48.updateSwitchStatus(OffSingleColour);
+                                VcaLayerSw.updateSwitchStatus(OffSingleColour);
                                 UpdateLCRColour(false);
                                 MainSurfaceDm.meterMods = 3;
                             }
@@ -521,7 +522,7 @@ namespace Galritra.Objects
                                 UpdateLCRColour(false);
                             }
                         }
-                        else if (CurrentOutputStripIndex >= BaseObject.GlobalBusOffset && CurrentOutputStripIndex <= 2 + BaseObject.GlobalBusOffset)
+                        else if (CurrentOutputStripIndex >= 0 - BaseObject.GlobalBusOffset && CurrentOutputStripIndex <= 2 - BaseObject.GlobalBusOffset)
                         {
                             // This range holds the LCR strips. It is the only branch that passes
                             // true to UpdateLCRColour, and it marks the first output switch in the
