@@ -806,8 +806,8 @@ namespace Galritra.Objects
                     for (var tabex = 0; tabex < FaderTableArray[0].getTableSize(); tabex++)
                     {
                         Xmlwriter.WriteStartElement("TableEntry");
-                        Xmlwriter.WriteElementString("Bits", string.Empty + FaderTableArray[0].Table_10dBs[tabex, 0].ToString());
-                        Xmlwriter.WriteElementString("Gain", string.Empty + FaderTableArray[0].Table_10dBs[tabex, 1].ToString());
+                        Xmlwriter.WriteElementString("Bits", XmlConvert.ToString(FaderTableArray[0].Table_10dBs[tabex, 0]));
+                        Xmlwriter.WriteElementString("Gain", XmlConvert.ToString(FaderTableArray[0].Table_10dBs[tabex, 1]));
                         Xmlwriter.WriteEndElement(); // TableEntry
                     }
 
@@ -1531,7 +1531,7 @@ namespace Galritra.Objects
 
             // With no folder or no active control layer, slot 0 defaults to Phones, and the other
             // slots default to Monitor LR, Wedge and LCR only when mixes exist. Otherwise they
-            // stay null.
+            // are blank.
             if (!Directory.Exists(LayerFolderPath) || !(Active))
             {
                 FaderAss[0] = new MasterFaderAssignment(BaseObject.MonitorControllerName, MasterFaderAssignment.LayerType.MONITOR, "Phones", 0);
@@ -1540,6 +1540,12 @@ namespace Galritra.Objects
                     FaderAss[1] = new MasterFaderAssignment(BaseObject.MonitorControllerName, MasterFaderAssignment.LayerType.MONITOR, "Monitor LR", 0);
                     FaderAss[2] = new MasterFaderAssignment(BaseObject.MonitorControllerName, MasterFaderAssignment.LayerType.MONITOR, "Wedge", 0);
                     FaderAss[3] = new MasterFaderAssignment(BaseObject.MonitorControllerName, MasterFaderAssignment.LayerType.MONITOR, "LCR", 0);
+                }
+                else
+                {
+                    FaderAss[1] = new MasterFaderAssignment("Dummy_Chan", MasterFaderAssignment.LayerType.BLANK, "Monitor LR", 0);
+                    FaderAss[2] = new MasterFaderAssignment("Dummy_Chan", MasterFaderAssignment.LayerType.BLANK, "Wedge", 0);
+                    FaderAss[3] = new MasterFaderAssignment("Dummy_Chan", MasterFaderAssignment.LayerType.BLANK, "LCR", 0);
                 }
             }
         }
