@@ -292,10 +292,11 @@ namespace Galritra.Objects
             }
 
             /// <summary>
-            /// Each bound becomes the index just before the first entry that crosses it. With the
+            /// Max and init become the index just before the first entry above them, and Min becomes
+            /// the index of the first entry at or above it. With the
             /// table {0, 10, 20, 30}, Max 15 and init 0, the first entry above 15 is index 2, so
             /// MaxValue is 1. The first entry above 0 is index 1, so CurrentPosition is 0. If the
-            /// first entry already crosses a bound, the index comes out as -1.
+            /// first entry is already above Max or init, that index comes out as -1.
             /// </summary>
             public encoderData(float[] DataTable, float Min, float Max, float init)
             {
@@ -311,12 +312,12 @@ namespace Galritra.Objects
                 bool currDef = false;
                 for (int i = 0; i < size; i++)
                 {
-                    // This test uses the first entry below min wherever it falls, so it assumes
-                    // the table is ordered for this scan to find the lower edge.
-                    if (!minDef && m_DataTable[i] < min)
+                    // This test uses the first entry at or above min, so it assumes the table is
+                    // in ascending order for this scan to find the lower edge.
+                    if (!minDef && m_DataTable[i] >= min)
                     {
                         minDef = true;
-                        MinValue = (short)(i - 1);
+                        MinValue = (short)i;
                     }
                     if (!maxDef && m_DataTable[i] > max)
                     {
