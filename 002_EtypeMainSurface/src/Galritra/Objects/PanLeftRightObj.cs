@@ -35,9 +35,9 @@ namespace Galritra.Objects
             private short m_MinValue;
 
             /// <summary>
-            /// Turns float limits into index limits within DataTable. Each limit becomes the index
-            /// just before the first entry that passes it. A limit that no entry passes is cast
-            /// straight to short and used as an index as it stands.
+            /// Turns float limits into index limits within DataTable. The maximum becomes the index
+            /// just before the first entry above it, and the minimum the first entry at or above it.
+            /// A limit that no entry passes falls back to an end of the table.
             /// </summary>
             public encoderData(float[] DataTable, float Min, float Max, float init)
             {
@@ -52,12 +52,12 @@ namespace Galritra.Objects
 
                 for (int i = 0; i < len; i++)
                 {
-                    if ((!minfound) && (m_DataTable[i] < min))
+                    if ((!minfound) && (m_DataTable[i] >= min))
                     {
                         minfound = true;
-                        // The table is scanned in index order, so this takes the first entry below
-                        // the minimum. With a rising table that is index 0, giving -1.
-                        MinValue = (short) (i - 1);
+                        // The table is scanned in index order, so this takes the first entry at or
+                        // above the minimum. With a rising table that is the lowest allowed index.
+                        MinValue = (short) i;
                     }
 
                     if ((!maxfound) && (m_DataTable[i] > max))
@@ -76,12 +76,12 @@ namespace Galritra.Objects
                     
                 }
 
-                // With no entry above Max, the float limit itself becomes the index limit. For
-                // example, 92f becomes index 92, which is only valid if the table is long enough.
+                // With no entry above Max, the last index of the table becomes the index limit.
+                // With no entry at or above Min, the first index is used.
                 if (!maxfound)
-                    MaxValue = (short)max;
+                    MaxValue = (short)(len - 1);
                 if (!minfound)
-                    MinValue = (short)min;
+                    MinValue = 0;
             }
 
             public short CurrentPosition
