@@ -944,21 +944,22 @@ namespace Galritra.Objects
                     // On a tie the lower key wins. Example with neighbouring keys 100 and 125:
                     // Data 112.5 gives l = 12.5 and m = 12.5, so Data becomes 100; Data 113 gives
                     // l = 13 and m = 12, so Data becomes 125.
-                    if (l > m)
-                    {
-                        Data = more;
-                    }
-                    else
+                    bool hasLess = DspDriver.RevSurfaceEqFreqMap.Keys.Any(x => x < Data);
+                    bool hasMore = DspDriver.RevSurfaceEqFreqMap.Keys.Any(x => x > Data);
+                    if (hasLess && (!hasMore || l <= m))
                     {
                         Data = less;
+                    }
+                    else if (hasMore)
+                    {
+                        Data = more;
                     }
 
                 }
 
 
 
-                // Data is already one of the lookup keys here, unless the map is empty or the
-                // value lies outside its range.
+                // Data is already one of the lookup keys here, unless the map is empty.
                 switch (Filternumber)
                 {
                     case BaseObject.EQFilterTypes.EQ_HighPassFilter:
