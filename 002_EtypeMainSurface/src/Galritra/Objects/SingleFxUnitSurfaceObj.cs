@@ -196,6 +196,15 @@ namespace Galritra.Objects
                  {
                      FxSourceNameSv.Data = BaseObject.DisplayedInputChannelMainNames[ioMapObj.getMappedInputChannel(value)];
                  }
+                 if (FxSrcCtrl != null)
+                 {
+                     FxSrcCtrl.Dispatcher.BeginInvoke(new SingleFxUnitSurfaceObj.UpdateSingleFxUnitStatus(this.UpdateSingleFxUnit), new object[]
+                     {
+                         FxSrcCtrl,
+                         this.ObjType,
+                         SingleFxUnitSurfaceObj.SingleFxUnitSurfaceSvIds.FxSourceName
+                     });
+                 }
 
              }
          }
