@@ -1468,9 +1468,9 @@ namespace Galritra.Objects
                                 }
                                 break;
                             case BaseObject.SocketSourceType.InsertSend:
-                                if ((DirectPatch != 0) && (InsertPatch != 0))
+                                if ((MainOutPatch != 0) && (DirectPatch != 0))
                                 {
-                                    TestForDoublePatch(DirectPatch, InsertPatch);
+                                    TestForDoublePatch(MainOutPatch, DirectPatch);
                                 }
                                 break;
                             case BaseObject.SocketSourceType.AuxSend:
