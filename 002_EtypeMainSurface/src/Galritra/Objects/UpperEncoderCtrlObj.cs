@@ -430,9 +430,8 @@ namespace Galritra.Objects
                     item.SurfaceObjectSV_Value = (MyDeviceManager as MainSurfaceDm).SingleEq;
                   }
 
-                  // The input EQ set takes its frequency range from SingleEqOutput, not from
-                  // SingleEq.
-                  CurrentSet = this.createAssignmentSetEQInput(CurrentSet, (MyDeviceManager as MainSurfaceDm).SingleEq.Name, BaseObject.SystemInputChannelNames[stripindex], (MyDeviceManager as MainSurfaceDm).SingleEq.EncoderOffset, EncoderArray, UpperEncoderNames, "Upper", false, (MyDeviceManager as MainSurfaceDm).SingleEqOutput.EQ_FREQUENCYRANGE_Value);
+                  // The input EQ set takes its frequency range from SingleEq.
+                  CurrentSet = this.createAssignmentSetEQInput(CurrentSet, (MyDeviceManager as MainSurfaceDm).SingleEq.Name, BaseObject.SystemInputChannelNames[stripindex], (MyDeviceManager as MainSurfaceDm).SingleEq.EncoderOffset, EncoderArray, UpperEncoderNames, "Upper", false, (MyDeviceManager as MainSurfaceDm).SingleEq.EQ_FREQUENCYRANGE_Value);
 
                   (MyDeviceManager as MainSurfaceDm).SingleEq.EQStripIndex = stripindex;
                   CurrentSet.ActivateSet();
