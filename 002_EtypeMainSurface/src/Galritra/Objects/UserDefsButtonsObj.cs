@@ -633,7 +633,7 @@ namespace Galritra.Objects
                     {
                         ushort TmpSvid = 0;
                         string Tmp3 = new string(GoToData.Where(char.IsDigit).ToArray());
-                        int buttonnum = Convert.ToInt16(Tmp3);
+                        int buttonnum = Tmp3.Length > 0 ? Convert.ToInt16(Tmp3) : 0;
 
                         if (GoToData.Contains("Chan"))
                         {
