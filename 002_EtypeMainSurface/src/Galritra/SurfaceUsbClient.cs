@@ -133,7 +133,7 @@ namespace Galritra
             }
             catch (Exception e)
             {
-                Logger.Write(string.Format(e.ToString()));
+                Logger.Write(e.ToString());
             }
 
                 
