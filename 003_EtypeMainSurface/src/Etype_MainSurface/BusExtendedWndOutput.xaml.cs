@@ -636,6 +636,8 @@ namespace Etype_MainSurface
             middlectrls.BusWndExists = false;
             myVerticalEncoderCtrlObj.FindEncoderMode();
 
+            middlectrls.myMainSurfaceDm.MyMultiChannelWindow.PropertyChanged -= OutputTrim_LeftPropertyChanged;
+            middlectrls.myMainSurfaceDm.PropertyChanged -= MATRIXGUI_PropertyChanged;
             Close();
         }
 
