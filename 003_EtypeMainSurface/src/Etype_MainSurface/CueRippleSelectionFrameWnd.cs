@@ -358,7 +358,7 @@ namespace Etype_MainSurface
             {
                 bool Firstvalue = true;
                 int Arraysize = FrameDatatoSend[0].Length + FrameDatatoSend[1].Length + FrameDatatoSend[2].Length + FrameDatatoSend[3].Length
-                                + FrameDatatoSend[5].Length + FrameDatatoSend[5].Length;
+                                + FrameDatatoSend[4].Length + FrameDatatoSend[5].Length;
                 byte[] RippleSelectData = new byte[Arraysize];
 
                 SelectionArrayFromWindow(RippleSelectData, _IsOutput);
