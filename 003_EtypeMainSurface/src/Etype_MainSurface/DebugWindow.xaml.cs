@@ -340,6 +340,7 @@ namespace Etype_MainSurface
 
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            RandoTestTimer.Stop();
         }
         #endregion
 
