@@ -127,6 +127,8 @@ namespace Etype_MainSurface
                 // Only one inactive neighbour is skipped, and the replacement is not checked
                 // again. Example: current_index 5 with index 4 inactive reads index 3, and the two
                 // decrements leave current_index at 3.
+                if (current_index < 2)
+                    return;
                 realindex = topctrls.myMainSurfaceDm.I_O_MappingObj.getMappedInputIndex((ushort)(current_index - 2));
                 //skip the unmapped channel on screen
                 current_index--;
@@ -168,6 +170,8 @@ namespace Etype_MainSurface
             {
                 // Mirror of the left arrow. Example: current_index 5 with index 6 inactive reads
                 // index 7 and ends at 7. Only one inactive neighbour is skipped.
+                if (current_index + 2 > BaseObject.MaxInputChannels - 1)
+                    return;
                 realindex = topctrls.myMainSurfaceDm.I_O_MappingObj.getMappedInputIndex((ushort)(current_index + 2));
                 //skip the unmapped channel on screen
                 current_index++;
