@@ -25,7 +25,10 @@ namespace Etype_MainSurface
 			{
 				// An EQ entry to the left is skipped by resolving the entry two steps back
 				// instead.
+				if (this.current_index < 2)
+					return;
 				sub_index = topctrls.myMainSurfaceDm.I_O_MappingObj.getMappedInputIndex((ushort)(this.current_index - 2));
+				current_index = current_index - 1;
 			}
 
 			// get id of panel element on the left
