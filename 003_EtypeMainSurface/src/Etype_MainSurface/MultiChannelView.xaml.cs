@@ -343,7 +343,7 @@ namespace Etype_MainSurface
 
             // Cached layers whose name no longer appears in any file have their strips removed
             // from the custom canvases and are dropped.
-            foreach (string nme in CustomLayerCaches.Keys)
+            foreach (string nme in new List<string>(CustomLayerCaches.Keys))
             {
                 if (!layerNames_newest.Exists(x => x == nme))
                 {
