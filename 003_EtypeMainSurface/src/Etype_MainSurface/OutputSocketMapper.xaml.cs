@@ -103,7 +103,7 @@ namespace Etype_MainSurface
         {
             if (Dispatcher.CheckAccess())
             {
-                updateVirtSockets(SocketNo, Used);
+                UpdateUsedVirtualSocket(SocketNo, Used);
             }
             else
             {
@@ -350,7 +350,7 @@ namespace Etype_MainSurface
         {
             if (Dispatcher.CheckAccess())
             {
-                updateVirtSockets(SocketNo, State);
+                updateUsedVirtSockets(SocketNo, State);
             }
             else
             {
