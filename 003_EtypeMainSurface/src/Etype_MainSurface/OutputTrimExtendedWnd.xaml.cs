@@ -447,9 +447,11 @@ namespace Etype_MainSurface
             ToggleBtnAssignOutput_Left.IsChecked = false;
             ToggleBtnReturnAssign_Left.IsChecked = false;
             ToggleBtnInsertSendAssign_Left.IsChecked = false;
+            ToggleBtnDirectSendAssign_Left.IsChecked = false;
             ToggleBtnAssignOutput_Right.IsChecked = false;
             ToggleBtnInsertSendAssign_Right.IsChecked = false;
             ToggleBtnReturnAssign_Right.IsChecked = false;
+            ToggleBtnDirectSendAssign_Right.IsChecked = false;
         }
 
         public bool IsOdd(int value)
@@ -876,8 +878,17 @@ namespace Etype_MainSurface
             ToggleBtnDirectSendAssign_Right.IsChecked = false;
             ToggleBtnInsertSendAssign_Right.IsChecked = false;
             ToggleBtnReturnAssign_Right.IsChecked = !ToggleBtnReturnAssign_Right.IsChecked;
-            // The edited value passed here is the In* main mix patch loaded by GetRightPatchData.
-            MyDm.SocketAssignController.ShowSocketAssign(ToggleBtnReturnAssign_Right.IsChecked.Value, BaseObject.SocketSourceType.InputReturn, m_stereoBus, false, this, true, IsLeftWnd, IsLeftWnd, ((StateVarsSwitch16)MainPatchSv).Data, ((StateVarsSwitch16)MainPatchSv).Data, ((StateVarsSwitch16)DirectPatchSv).Data, ((StateVarsSwitch16)InsertSendPatchSv).Data);
+            StateVars ReturnSv;
+            if (IsLeftWnd)
+            {
+                MyDm.inputTrimObjLeft.SvMap.TryGetValue(BusInputTrimObj.InputTrimSvIds.InReturnInPatch, out ReturnSv);
+            }
+            else
+            {
+                MyDm.inputTrimObjRight.SvMap.TryGetValue(BusInputTrimObj.InputTrimSvIds.InReturnInPatch, out ReturnSv);
+            }
+            // The edited value passed here is the return-in patch.
+            MyDm.SocketAssignController.ShowSocketAssign(ToggleBtnReturnAssign_Right.IsChecked.Value, BaseObject.SocketSourceType.InputReturn, m_stereoBus, false, this, true, IsLeftWnd, IsLeftWnd, ((StateVarsSwitch16)ReturnSv).Data, ((StateVarsSwitch16)MainPatchSv).Data, ((StateVarsSwitch16)DirectPatchSv).Data, ((StateVarsSwitch16)InsertSendPatchSv).Data);
         }
 
         private void DumpKey(object sender, KeyEventArgs e)
