@@ -1438,6 +1438,10 @@ namespace Etype_MainSurface
         /// </summary>
         protected virtual void SendFrameData(bool updateFlag = false)
         {
+            if (MyType == FrameType.Linked)
+            {
+                return;
+            }
             List<byte> NewData = new List<byte>();
 
             NewData.AddRange(FrameDatatoSend[0]);
