@@ -479,6 +479,9 @@ namespace Etype_MainSurface
 					LibItemList.Add(item);
 				}
 
+				SelectedItem = LibItemList.FirstOrDefault(x => x.Number == SelectedItem?.Number);
+				SelectedItemIndex = (SelectedItem != null) ? LibItemList.IndexOf(SelectedItem) : -1;
+
 				// Re-evaluates _CanRecall against the current filter buttons.
 				SetRecallButtonVisibility();
 				// Only here is the busy flag cleared after a directory, delete, lock or edit
