@@ -13,7 +13,12 @@ namespace Etype_MainSurface
         /// attributes and bindings resolve to it.
         /// </summary>
         public static readonly DependencyProperty Text_Property = DependencyProperty.Register("Text_Value", typeof(string),
-                                                        typeof(SizableTextControl));
+                                                        typeof(SizableTextControl), new PropertyMetadata(null, OnText_ValueChanged));
+
+        private static void OnText_ValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((SizableTextControl)d).NameText.Text = (string)e.NewValue;
+        }
 
         public SizableTextControl()
         {
