@@ -129,11 +129,11 @@ namespace Etype_MainSurface
 
 
             // In sidecar mode, set a blank image for the console main screen
-            if (ProcessParameters.IpProcessName.ToLower().Contains("slave") && DALRIVIK_Consoletype == eDALRIVIK_ConsoleType.Six)
+            if (ProcessParameters.IpProcessName != null && ProcessParameters.IpProcessName.ToLower().Contains("slave") && DALRIVIK_Consoletype == eDALRIVIK_ConsoleType.Six)
             {
                 // Only a Six console whose process name contains "slave" gets a blank window,
-                // placed at the left edge of monitor index 1. A null process name makes ToLower
-                // throw.
+                // placed at the left edge of monitor index 1. A null process name gets no blank
+                // window.
                 this.SideCarBlank = new BlankSide();
                 this.SideCarBlank.Top = 0;
                 this.SideCarBlank.Left = SharedResources.WindowPositions.LeftScreenX(1);
