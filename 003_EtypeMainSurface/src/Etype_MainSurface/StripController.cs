@@ -100,8 +100,8 @@ namespace Etype_MainSurface
              }
             for (int i = 0; i < NoOfOutputs; i++)
             {
-                // Outputs are stored from slot NoOfInputs onward, whatever StartOffset is.
-                T = i + NoOfInputs;
+                // Outputs are stored from slot StartofOutputs onward, the slot the output accessors add.
+                T = i + StartofOutputs;
                 singleStripArray[T] = new SingleStripControl(i, false,false);
                 singleStripArray[T].SingleStripControl_OutputTop.myMainSurfaceDm = mainSurfDm;
                 singleStripArray[T].SingleStripControl_OutputMiddle.MainSurfDm = mainSurfDm;
@@ -400,6 +400,7 @@ namespace Etype_MainSurface
             // back without rebuilding.
             foreach (var strip in singleStripArray)
             {
+                if (strip == null) continue;
                 if (strip.IsVCAChannel)
                 {
                     strip.VCACustomStrip.Visibility = Visibility.Hidden;
@@ -429,6 +430,7 @@ namespace Etype_MainSurface
         {
             foreach (var strip in singleStripArray)
             {
+                if (strip == null) continue;
                 if (strip.IsVCAChannel)
                 {
                     if (strip.VCACustomStrip != null)
@@ -469,6 +471,7 @@ namespace Etype_MainSurface
             // strip kind, so other children of the canvases stay.
             foreach (var strip in singleStripArray)
             {
+                if (strip == null) continue;
                 if (strip.IsVCAChannel)
                 {
                     tcanvas.Children.Remove(strip.VCACustomStrip);
