@@ -310,10 +310,10 @@ namespace Etype_MainSurface
                                 // loop position.
                                 var t_name = ((MainSurfaceDm)mydm).CurrentCustSurface[ArrayPosition].Name;
 
-                                // return, not break, ends the whole setter. The strip with one of
-                                // these names and every item after it get no tile.
+                                // The strip with one of these names gets no tile but still
+                                // takes a position.
                                 if (t_name == "LCR" || t_name == "Wedge"  || t_name == "Phones" || t_name == "Monitor LR")
-                                { return; } 
+                                { ArrayPosition++; break; } 
 
                                 #region Trim/Pan
                                 if (controlType == (int)DisplaySwappedControlTypes.PanLeftRightcontrol)
