@@ -363,7 +363,7 @@ namespace Etype_MainSurface
             if (myMainSurfaceDm.matrixextendwnd_left?.IsShown == true)
                 myMainSurfaceDm.matrixextendwnd_left.CloseThisExtendWnd();
 
-            if (myMainSurfaceDm.outputtrimwnd_left.IsShown == true)
+            if (myMainSurfaceDm.outputtrimwnd_left?.IsShown == true)
                 this.myMainSurfaceDm.outputtrimwnd_left.CloseOutputTrimExtendedWnd();
         }
 
@@ -372,7 +372,7 @@ namespace Etype_MainSurface
             if (myMainSurfaceDm.matrixextendwnd_right?.IsShown == true)
                 myMainSurfaceDm.matrixextendwnd_right.CloseThisExtendWnd();
 
-            if (this.myMainSurfaceDm.outputtrimwnd_right.IsShown == true)
+            if (this.myMainSurfaceDm.outputtrimwnd_right?.IsShown == true)
                 this.myMainSurfaceDm.outputtrimwnd_right.CloseOutputTrimExtendedWnd();
         }
 
