@@ -767,6 +767,7 @@ namespace Etype_MainSurface
                 return;
             GridOffsetY1 = myCentreMoveTransform1.Y;
             mousedown1 = false;
+            movecalled = false;
             Yoffset1 = 0;
 
             // The snap rounds in the direction of the drag. Dragging down truncates toward zero,
@@ -841,14 +842,20 @@ namespace Etype_MainSurface
                 if (MouseEndPosition1.Y > (this.Height - 75))
                 {
                     FinishScrollAutomation();
+                    e.Handled = true;
+                    return;
                 }
                 if ((MouseEndPosition1.X <= 135) || (MouseEndPosition1.X >= 380))
                 {
                     FinishScrollAutomation();
+                    e.Handled = true;
+                    return;
                 }
                 if (MouseEndPosition1.Y < 70)
                 {
                     FinishScrollAutomation();
+                    e.Handled = true;
+                    return;
                 }
                 // Y follows the finger relative to where the press began, added to the last
                 // snapped offset.
