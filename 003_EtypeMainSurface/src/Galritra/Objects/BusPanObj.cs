@@ -231,7 +231,7 @@ namespace Galritra.Objects
                     if ((!minexit) && (this.m_DataTable[loop] < fMin))
                     {
                         minexit = true;
-                        MinValue = (short)(loop - 1);
+                        MinValue = (short)Math.Max(loop - 1, 0);
                     }
 
                     if ((!maxexit) && (this.m_DataTable[loop] > fMax))
@@ -248,10 +248,10 @@ namespace Galritra.Objects
                 }
 
                 // When no entry crosses a bound, the raw bound value truncated to short is used
-                // instead, for example 3.7 becomes 3.
+                // instead, for example 3.7 becomes 3; the maximum is kept within the last index.
                 if (!maxexit)
                 {
-                    MaxValue = (short)fMax;
+                    MaxValue = (short)Math.Min(fMax, lUbound - 1);
                 }
 
                 if (!minexit)
