@@ -210,7 +210,7 @@ namespace Galritra.Objects
             // only reads the SVs when a message arrives, which is after the constructor has
             // finished.
             SvFunctionMap[DynamicsSvIds.Dynamics_Compressor_RMSStatusSV] = processSwitchReturn;
-            SvFunctionMap[DynamicsSvIds.Dynamics_Compressor_KneeStatusSV] = processSwitchReturn;
+            SvFunctionMap[DynamicsSvIds.Dynamics_Compressor_VintageStatusSV] = processSwitchReturn;
             SvFunctionMap[DynamicsSvIds.Dynamics_Compressor_InOutStatusSV] = processSwitchReturn;
             SvFunctionMap[DynamicsSvIds.Dynamics_Gate_RMSStatusSV] = processSwitchReturn;
             SvFunctionMap[DynamicsSvIds.Dynamics_Gate_InOutStatusSV] = processSwitchReturn;
@@ -477,7 +477,7 @@ namespace Galritra.Objects
                 case HardwareEventIds.DYNAMICS_COMP_VINTAGE:
                     {
                         StateVars svtc;
-                        SvMap.TryGetValue((DynamicsSvIds)DynamicsSvIds.Dynamics_Compressor_KneeChangedSV, out svtc);
+                        SvMap.TryGetValue((DynamicsSvIds)DynamicsSvIds.Dynamics_Compressor_VintageChangedSV, out svtc);
                         StateVarsSwitch sv = (StateVarsSwitch)svtc;
 
                         svtc.NotifySubscriber();
@@ -558,6 +558,7 @@ namespace Galritra.Objects
             WindObjMap.Add(DynamicsSvIds.Dynamics_Compressor_AttackTimeStatusSV, ((DynamicsExtended)wnd).DynamicsLargeCtrl);
             WindObjMap.Add(DynamicsSvIds.Dynamics_Compressor_HoldTimeStatusSV, ((DynamicsExtended)wnd).DynamicsLargeCtrl);
             WindObjMap.Add(DynamicsSvIds.Dynamics_Compressor_InOutStatusSV, ((DynamicsExtended)wnd).DynamicsLargeCtrl);
+            WindObjMap.Add(DynamicsSvIds.Dynamics_Compressor_KneeStatusSV, ((DynamicsExtended)wnd).DynamicsLargeCtrl);
             WindObjMap.Add(DynamicsSvIds.Dynamics_Compressor_VintageStatusSV, ((DynamicsExtended)wnd).DynamicsLargeCtrl);
             WindObjMap.Add(DynamicsSvIds.Dynamics_Compressor_MakeUpGainStatusSV, ((DynamicsExtended)wnd).DynamicsLargeCtrl);
             WindObjMap.Add(DynamicsSvIds.Dynamics_Compressor_RatioStatusSV, ((DynamicsExtended)wnd).DynamicsLargeCtrl);
