@@ -1537,24 +1537,24 @@ namespace Galritra.Objects
     public static Dictionary<uint, float> Vintage = new Dictionary<uint, float>()
 	{
 		{0, 0},
-		{1, 2},
+		{1, 1},
 		{2, 2},
-		{3, 2},
-		{4, 1},
+		{3, 3},
+		{4, 4},
 		{5, 5},
 	};
 
     /// <summary>
-    /// Vintage value to index. Keys 1, 2 and 3 all give index 2, so a status of 1 or 3 steps from
-    /// index 2. The key 5 also gives MAX and the key 0 gives MIN in HardwareEvent.
+    /// Vintage value to index. Each key gives the index of the same number. The key 5 also gives
+    /// MAX and the key 0 gives MIN in HardwareEvent.
     /// </summary>
     public static Dictionary<float, uint> RevVintage = new Dictionary<float, uint>()
 	{
 		{0, 0},
-		{1, 2},
+		{1, 1},
 		{2, 2},
-		{3, 2},
-		{4, 1},
+		{3, 3},
+		{4, 4},
 		{5, 5},
 	};
     }// End Class
