@@ -2027,7 +2027,7 @@ namespace Galritra.Objects
                 if (stereo)
                 {
                     CurrentSet.AddAssignment(objectname, obj2, (ushort)InputChannelSvIds.FaderLevelTrim, (ushort)108, (ushort)108, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
-                    CurrentSet.AddAssignment(objectname, obj, (ushort)InputChannelSvIds.PhaseReverse, (ushort)65535, (ushort)105, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
+                    CurrentSet.AddAssignment(objectname, obj2, (ushort)InputChannelSvIds.PhaseReverse, (ushort)65535, (ushort)105, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                     CurrentSet.AddAssignment(objectname, obj2, (ushort)InputChannelSvIds.DynamicGateToggle, (ushort)40, (ushort)100, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                     CurrentSet.AddAssignment(objectname, obj2, (ushort)InputChannelSvIds.DynamicCompToggle, (ushort)65535, (ushort)98, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
                     CurrentSet.AddAssignment(objectname, obj2, (ushort)InputChannelSvIds.DynamicLimToggle, (ushort)23, (ushort)82, Message.eConnectionControlCodes.SetParameterRequest, Message.eEventMode.ActOnAssignment);
