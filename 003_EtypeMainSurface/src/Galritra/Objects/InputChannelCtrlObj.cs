@@ -1256,7 +1256,7 @@ namespace Galritra.Objects
         this.NoiseGateLevel = NoiseGateLevel_S;
         if (((System.Windows.Threading.DispatcherObject)((Etype_MainSurface.TopControls)C).topctrl).Dispatcher.CheckAccess())
         {
-          ((Etype_MainSurface.TopControls)C).topctrl.TopControls_DynamicsControl.Compressor_GainReduction_Value = GateByte;
+          ((Etype_MainSurface.TopControls)C).topctrl.TopControls_DynamicsControl.Gate_GateState_Value = GateByte;
         }
         else
         {
