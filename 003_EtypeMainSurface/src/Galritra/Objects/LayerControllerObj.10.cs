@@ -508,11 +508,11 @@ namespace Galritra.Objects
                 LocalStartingChannel = 0x10;
             }
 
-            // The left surfaces get the same 16 as the right ones. A process name outside these
+            // The left surfaces start at 0, the input 1–16 bank. A process name outside these
             // four leaves LocalStartingChannel as it was.
             if ((MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_LeftMasterSurfaceName) || (MainWindow.LargeScreenSurface.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_LeftSlaveSurfaceName))
             {
-                LocalStartingChannel = 0x10;
+                LocalStartingChannel = 0x00;
             }
 
             // The delegate is kept in LayerStart before it is queued.
