@@ -106,6 +106,7 @@ namespace Galritra.Objects
         /// </summary>
         public void createAssFollowBusRunFaderSet(int StartingBusNumber, int ChannelNumber)
         {
+            bool mutexHeld = false;
             try
             {
                 // While audio is not running, the call does nothing and leaves the previous set
@@ -120,6 +121,8 @@ namespace Galritra.Objects
                         FaderLayerAssignmentMutex.ReleaseMutex();
                         return;
                     }
+
+                    mutexHeld = true;
 
                     // Parent must be a MainSurfaceDm. Otherwise the cast throws and only the stack
                     // trace is logged by the catch below.
@@ -188,6 +191,7 @@ namespace Galritra.Objects
             catch (Exception ex)
             {
                 Logger.Write(string.Format("createAssFollowBusRunFaderSet {0}", ex.StackTrace));
+                if (mutexHeld) FaderLayerAssignmentMutex.ReleaseMutex();
             }
 
 
@@ -208,6 +212,7 @@ namespace Galritra.Objects
         /// <param name="StartingChannelNumber"></params>
         public void createAssignmentAndRunInputFaderSet(int StartingChannelNumber)
         {
+            bool mutexHeld = false;
             try
             {
                 if (MySurfaceDM.AudioRunningFlag)
@@ -218,6 +223,8 @@ namespace Galritra.Objects
                         FaderLayerAssignmentMutex.ReleaseMutex();
                         return;
                     }
+
+                    mutexHeld = true;
 
                     InputOutputMappingObj myInputMapping = ((MainSurfaceDm)Parent).I_O_MappingObj;
 
@@ -258,6 +265,7 @@ namespace Galritra.Objects
             catch (Exception ex)
             {
                 Logger.Write(string.Format("createAssignmentAndRunInputFaderSet {0}", ex.StackTrace));
+                if (mutexHeld) FaderLayerAssignmentMutex.ReleaseMutex();
             }
         } // createAssignmentAndRunInputFaderSet
 
@@ -276,6 +284,7 @@ namespace Galritra.Objects
         /// <param name="StartingChannelNumber"></params>
         public void createAssignmentAndRunInputBusses(int StartingChannelNumber)
         {
+            bool mutexHeld = false;
             try
             {
                 if (MySurfaceDM.AudioRunningFlag)
@@ -286,6 +295,8 @@ namespace Galritra.Objects
                         CentreBusLayerAssignmentMutex.ReleaseMutex();
                         return;
                     }
+
+                    mutexHeld = true;
 
                     // The GEQ selection and fader change handlers are attached on every successful
                     // call, while the bus mutex is held.
@@ -332,6 +343,7 @@ namespace Galritra.Objects
             catch (Exception ex)
             {
                 Logger.Write(string.Format("createAssignmentAndRunInputBusses {0}", ex.StackTrace));
+                if (mutexHeld) CentreBusLayerAssignmentMutex.ReleaseMutex();
             }
         } // createAssignmentAndRunInputBusses
 
@@ -350,6 +362,7 @@ namespace Galritra.Objects
         /// <param name="StartingChannelNumber"></params>
         public void createAssignmentAndRunInputEqDynamics(int StartingChannelNumber)
         {
+            bool mutexHeld = false;
             try
             {
                 if (MySurfaceDM.AudioRunningFlag)
@@ -360,6 +373,8 @@ namespace Galritra.Objects
                         EqDynamicsControlLayerAssignmentMutex.ReleaseMutex();
                         return;
                     }
+
+                    mutexHeld = true;
 
                     InputOutputMappingObj myInputMapping = ((MainSurfaceDm)Parent).I_O_MappingObj;
 
@@ -399,6 +414,7 @@ namespace Galritra.Objects
             catch (Exception ex)
             {
                 Logger.Write(string.Format("createAssignmentAndRunInputEqDynamics {0}", ex.StackTrace));
+                if (mutexHeld) EqDynamicsControlLayerAssignmentMutex.ReleaseMutex();
             }
         } // createAssignmentAndRunInputEqDynamics
 
@@ -421,6 +437,7 @@ namespace Galritra.Objects
         /// <param name="StartingChannelNumber"></params>
         public void createAssignmentAndRunInputTopBottomSet(int StartingChannelNumber, bool PanDisabled = false)
         {
+            bool mutexHeld = false;
             try
             {
                 if (MySurfaceDM.AudioRunningFlag)
@@ -431,6 +448,8 @@ namespace Galritra.Objects
                         TopBottomControlLayerAssignmentMutex.ReleaseMutex();
                         return;
                     }
+
+                    mutexHeld = true;
 
                     InputOutputMappingObj myInputMapping = ((MainSurfaceDm)Parent).I_O_MappingObj;
 
@@ -477,6 +496,7 @@ namespace Galritra.Objects
             catch (Exception ex)
             {
                 Logger.Write(string.Format("createAssignmentAndRunInputTopBottomSet {0}", ex.StackTrace));
+                if (mutexHeld) TopBottomControlLayerAssignmentMutex.ReleaseMutex();
             }
         }
 
@@ -503,6 +523,7 @@ namespace Galritra.Objects
         /// <param name="StartingChannelNumber"></params>
         public void createAssignmentAndRunOutputEqDynamics(int StartingChannelNumber)
         {
+            bool mutexHeld = false;
             try
             {
                 if (MySurfaceDM.AudioRunningFlag)
@@ -513,6 +534,8 @@ namespace Galritra.Objects
                         EqDynamicsControlLayerAssignmentMutex.ReleaseMutex();
                         return;
                     }
+
+                    mutexHeld = true;
 
                     OutputOutputMappingObj myOutputMapping = ((MainSurfaceDm)Parent).O_O_MappingObj;
 
@@ -552,6 +575,7 @@ namespace Galritra.Objects
             catch (Exception ex)
             {
                 Logger.Write(string.Format("createAssignmentAndRunOutputEqDynamics {0}", ex.StackTrace));
+                if (mutexHeld) EqDynamicsControlLayerAssignmentMutex.ReleaseMutex();
             }
         }
 
@@ -569,6 +593,7 @@ namespace Galritra.Objects
         /// <param name="StartingChannelNumber"></params>
         public void createAssignmentAndRunOutputBusses(int StartingChannelNumber)
         {
+            bool mutexHeld = false;
             try
             {
                 if (MySurfaceDM.AudioRunningFlag)
@@ -579,6 +604,8 @@ namespace Galritra.Objects
                         CentreBusLayerAssignmentMutex.ReleaseMutex();
                         return;
                     }
+
+                    mutexHeld = true;
 
                     OutputOutputMappingObj myOutputMapping = ((MainSurfaceDm)Parent).O_O_MappingObj;
 
@@ -622,6 +649,7 @@ namespace Galritra.Objects
             catch (Exception ex)
             {
                 Logger.Write(string.Format("createAssignmentAndRunOutputBusses {0}", ex.StackTrace));
+                if (mutexHeld) CentreBusLayerAssignmentMutex.ReleaseMutex();
             }
         }
 
@@ -631,6 +659,7 @@ namespace Galritra.Objects
         /// <param name="StartingChannelNumber"></params>
         public void createAssignmentAndRunOutputFaderSet(int StartingChannelNumber)
         {
+            bool mutexHeld = false;
             try
             {
                 if (MySurfaceDM.AudioRunningFlag)
@@ -641,6 +670,8 @@ namespace Galritra.Objects
                         FaderLayerAssignmentMutex.ReleaseMutex();
                         return;
                     }
+
+                    mutexHeld = true;
 
                     OutputOutputMappingObj myOutputMapping = ((MainSurfaceDm)Parent).O_O_MappingObj;
 
@@ -669,6 +700,7 @@ namespace Galritra.Objects
             catch (Exception ex)
             {
                 Logger.Write(string.Format("createAssignmentAndRunOutputFaderSet {0}", ex.StackTrace));
+                if (mutexHeld) FaderLayerAssignmentMutex.ReleaseMutex();
             }
         }
 
@@ -682,6 +714,7 @@ namespace Galritra.Objects
         /// layout on the layer after it was changed by the layer state machine.</params>
         public void createAssignmentAndRunVcaFaderSet(bool Bypass = false)
         {
+            bool mutexHeld = false;
             try
             {
                 if (!FaderLayerAssignmentMutex.WaitOne(TimeSpan.FromSeconds(5)))
@@ -691,9 +724,14 @@ namespace Galritra.Objects
                     return;
                 }
 
+                mutexHeld = true;
+
                 if (FaderLayerAssignment == null)
                 {
                     FaderLayerAssignment = new AssignmentSet("VCA Layer Assignments", MySurfaceDM);
+                    DisableFaders();
+                    createAssignmentAndRunVcaFaderSetExtracted();
+                    FaderLayerAssignment.ActivateSet();
                 }
                 else
                 {
@@ -721,6 +759,7 @@ namespace Galritra.Objects
             catch (Exception ex)
             {
                 Logger.Write(string.Format("createAssignmentAndRunVcaFaderSet {0}", ex.StackTrace));
+                if (mutexHeld) FaderLayerAssignmentMutex.ReleaseMutex();
             }
 
 
@@ -737,6 +776,7 @@ namespace Galritra.Objects
         /// This is used when you need to restore the layout on the layer after it was changed by the layer state machine.</params>
         public void createAssignmentAndRunBusVcaFaderSet(bool Bypass = false)
         {
+            bool mutexHeld = false;
             try
             {
                 if (!FaderLayerAssignmentMutex.WaitOne(TimeSpan.FromSeconds(5)))
@@ -746,9 +786,14 @@ namespace Galritra.Objects
                     return;
                 }
 
+                mutexHeld = true;
+
                 if (FaderLayerAssignment == null)
                 {
                     FaderLayerAssignment = new AssignmentSet("BusVCA Layer Assignments", MySurfaceDM);
+                    DisableFaders();
+                    createAssignmentAndRunBusVcaFaderSetExtracted();
+                    FaderLayerAssignment.ActivateSet();
                 }
                 else
                 {
@@ -770,6 +815,7 @@ namespace Galritra.Objects
             catch (Exception ex)
             {
                 Logger.Write(string.Format("createAssignmentAndRunBusVcaFaderSet {0}", ex.StackTrace));
+                if (mutexHeld) FaderLayerAssignmentMutex.ReleaseMutex();
             }
         } // createAssignmentAndRunBusVcaFaderSet
 
