@@ -588,6 +588,8 @@ namespace Galritra.Objects
                         return;
                     }
                     
+                    try
+                    {
                     OutputOutputMappingObj outputObj = ((MainSurfaceDm) Parent).O_O_MappingObj;
                     InputOutputMappingObj inputObj = ((MainSurfaceDm)Parent).I_O_MappingObj;
 
@@ -626,7 +628,11 @@ namespace Galritra.Objects
 						DisableFaders();
 						
 						FaderLayerAssignment.ActivateSet();
+                    }
+                    finally
+                    {
 						FaderLayerAssignmentMutex.ReleaseMutex();
+                    }
                        
                 }
             }
