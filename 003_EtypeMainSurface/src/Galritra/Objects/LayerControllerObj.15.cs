@@ -297,7 +297,7 @@ namespace Galritra.Objects
 
 
                     //Now, we return if the channel is a StereoSlave
-                    if (((MainSurfaceDm)this.Parent).I_O_MappingObj.getMappedInputChannelFlag(AbsoluteChannel) == ChannelModeTypeFlags.StereoSlave)
+                    if (InputLayerActive && ((MainSurfaceDm)this.Parent).I_O_MappingObj.getMappedInputChannelFlag(AbsoluteChannel) == ChannelModeTypeFlags.StereoSlave)
                         return;
 
                     //This sorts out some of the clones
