@@ -503,12 +503,12 @@ namespace Galritra.Objects
 							UpdateLCRColour(false);
 						}
 					}
-					else if ((CurrentOutputStripIndex >= BaseObject.GlobalBusOffset) && (CurrentOutputStripIndex <= (BaseObject.GlobalBusOffset + 2)))
+					else if ((CurrentOutputStripIndex >= (0 - BaseObject.GlobalBusOffset)) && (CurrentOutputStripIndex <= (2 - BaseObject.GlobalBusOffset)))
 					{
 						//LCR
 						InputLayerSw1_16.updateSwitchStatus((byte)OffSingleColour);
-						// The LCR range is GlobalBusOffset to GlobalBusOffset + 2, so the offset
-						// is added here, while the bus ranges subtract it. Because this test comes
+						// The LCR range is 0 to 2 minus GlobalBusOffset, so the offset is
+						// subtracted here, as in the bus ranges. Because this test comes
 						// after the bus ranges, any index that also falls in a bus range takes the
 						// bus pattern. The LCR range shows the 1-16 button in double colour.
 						InputLayerSw17_32.updateSwitchStatus((byte)OffSingleColour);
