@@ -808,7 +808,7 @@ namespace Galritra.Objects
             ushort SurfaceName = 100;
             if (!IsDummy)
             {
-                if (MySurfaceDM.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_LeftSlaveSurfaceName)
+                if (MySurfaceDM.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_LeftMasterSurfaceName)
                 {
                     SurfaceName = (ushort)StateVariableIDs.LayerCtlSvIds.LayerctlView_A;
                 }
@@ -828,7 +828,7 @@ namespace Galritra.Objects
             }
             else
             {
-                if (MySurfaceDM.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_LeftSlaveSurfaceName)
+                if (MySurfaceDM.MyMainWindows.ProcessParameters.IpProcessName == Globals.STR_LeftMasterSurfaceName)
                 {
                     SurfaceName = (ushort)StateVariableIDs.LayerCtlSvIds.LayerctlDummyView_A;
                 }
