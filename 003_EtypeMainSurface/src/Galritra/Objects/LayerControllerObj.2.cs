@@ -13,6 +13,7 @@ using LayerCtlSvIds = Galritra.Objects.StateVariablesIds.StateVariableIDs.LayerC
 
 using System.Xml;
 using System.IO;
+using System.Globalization;
 
 
 
@@ -300,8 +301,8 @@ namespace Galritra.Objects
 
                         // Column 0 is written as Bits and column 1 as Gain, the order the reader
                         // consumes them in.
-                        Xmlwriter.WriteElementString("Bits", FaderTableArray[0].Table_10dBs[j, 0].ToString());
-                        Xmlwriter.WriteElementString("Gain", FaderTableArray[0].Table_10dBs[j, 1].ToString());
+                        Xmlwriter.WriteElementString("Bits", FaderTableArray[0].Table_10dBs[j, 0].ToString(CultureInfo.InvariantCulture));
+                        Xmlwriter.WriteElementString("Gain", FaderTableArray[0].Table_10dBs[j, 1].ToString(CultureInfo.InvariantCulture));
 
                         Xmlwriter.WriteEndElement();
                     }
