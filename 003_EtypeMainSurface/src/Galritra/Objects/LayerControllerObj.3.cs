@@ -154,11 +154,11 @@ namespace Galritra.Objects
 
             // When EndPoint is below the slot count, slots are rebound with the status message, a
             // dark text colour, Soloing, id 598 and OutPut. The loop starts at
-            // NumberOfMultiChannelSlots - EndPoint, so with 8 slots and EndPoint 6 it covers slots
-            // 2 to 7.
+            // EndPoint, so with 8 slots and EndPoint 6 it covers slots
+            // 6 to 7.
             if (EndPoint < NumberOfMultiChannelSlots)
             {
-                for (UInt16 i = (UInt16)(NumberOfMultiChannelSlots - EndPoint); i < NumberOfMultiChannelSlots; i++)
+                for (UInt16 i = (UInt16)EndPoint; i < NumberOfMultiChannelSlots; i++)
                 {
                     FaderLayerAssignment.AddAssignment(OledArray[i].Name, Globals.STR_AudioDeviceName,
                         (UInt16)OledStatusSvIds.Message, (UInt16)2, (UInt16)2, Message.eConnectionControlCodes.ConnectionTcpQos6,
