@@ -732,7 +732,7 @@ namespace Galritra.Objects
 
                         if (MySurfaceDM.inputgainwnd_left != null || MySurfaceDM.inputgainwnd_right != null)
                         {
-                            if (MySurfaceDM.inputgainwnd_left.IsShown || MySurfaceDM.inputgainwnd_right.IsShown == true)
+                            if ((MySurfaceDM.inputgainwnd_left?.IsShown == true) || (MySurfaceDM.inputgainwnd_right?.IsShown == true))
                             {
                                 //update slection for stereo input pairs only
                                 if (InputSelectMapping.GetStereoMode((ushort)(CH_NUMBER / 2)) == ChannelModeStatusFlags.LockedStereo)
