@@ -712,6 +712,7 @@ namespace Galritra.Objects
                                     ((MainSurfaceDm)MyDeviceManager).outputPanObj.CurrentStripIndex = stripindex;
 
                                     PanSet = createAssignmentSetPanCtrl(PanSet, ((MainSurfaceDm)MyDeviceManager).outputPanObj.Name, BaseObject.getSystemOutputChannelNames((ushort)stripindex), output);
+                                    PanSet.ActivateSet();
 
                                 }
                                 else
@@ -721,6 +722,7 @@ namespace Galritra.Objects
                                     ((MainSurfaceDm)MyDeviceManager).PanLeftRight.CurrentStripIndex = stripindex;
 
                                     PanSet = createAssignmentSetPanCtrl(PanSet, ((MainSurfaceDm)MyDeviceManager).PanLeftRight.Name, BaseObject.SystemInputChannelNames[stripindex], output);
+                                    PanSet.ActivateSet();
 
                                 }
                             }
