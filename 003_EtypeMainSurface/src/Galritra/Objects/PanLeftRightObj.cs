@@ -298,8 +298,8 @@ namespace Galritra.Objects
                 bool maxgot = false, mingot = false, initgot = false;
                 // Each limit takes the index just before the first entry that passes it, which is
                 // the last entry still inside. For example, with entries 80, 90, 95, a Max of 92
-                // is first passed at index 2, so MaxValue is 1. If index 0 already passes a limit,
-                // the result is -1.
+                // is first passed at index 2, so MaxValue is 1. If index 0 already passes Max,
+                // the result is -1. If index 0 is below Min, MinValue is the first entry not below Min.
                 for (int i = 0; i < elems; i++)
                 {
                     //min even if in reverse!
@@ -307,6 +307,12 @@ namespace Galritra.Objects
                     {
                         mingot = true;
                         MinValue = (short)(i - 1); //0 based table
+                        if (i == 0)
+                        {
+                            int j = 0;
+                            while (j < elems - 1 && DataTable[j] < minVal) j++;
+                            MinValue = (short)j;
+                        }
                     }
                     if (DataTable[i] > maxVal && maxgot == false)
                     {
@@ -319,11 +325,10 @@ namespace Galritra.Objects
                         CurrentPosition = (short)(i - 1); //0 based table
                     }
                 }
-                // If no entry passes a limit, the raw limit itself is stored. For the LeftRight
-                // encoder that would be 92 and -45 as positions. CurrentPosition stays 0 if no
-                // entry passes init.
-                if (maxgot == false) MaxValue = (short)maxVal;
-                if (mingot == false) MinValue = (short)minVal;
+                // If no entry passes a limit, the end of the table on that side is used.
+                // CurrentPosition stays 0 if no entry passes init.
+                if (maxgot == false) MaxValue = (short)(elems - 1);
+                if (mingot == false) MinValue = 0;
             }
             public short CurrentPosition
             {
