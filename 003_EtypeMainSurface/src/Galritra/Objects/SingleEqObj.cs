@@ -583,8 +583,8 @@ namespace Galritra.Objects
             if (IsFrequency && !DspDriver.RevSurfaceEqFreqMap.ContainsKey(Data))
             {
                 // LastOrDefault and FirstOrDefault only find the neighbours if Keys enumerate in
-                // ascending order. Below the lowest key, smaller falls back to 0. With a lowest
-                // key of 20, Data 15 compares 15 against 5 and snaps to 20.
+                // ascending order. Below the lowest key, smaller falls back to 0 and the lowest key
+                // is taken; above the highest key, larger falls back to 0 and the highest is taken.
                 var smaller = DspDriver.RevSurfaceEqFreqMap.Keys.Where(x => x < Data).LastOrDefault();
                 var larger = DspDriver.RevSurfaceEqFreqMap.Keys.Where(x => x > Data).FirstOrDefault();
 
@@ -593,7 +593,7 @@ namespace Galritra.Objects
 
                 // On a tie the smaller key wins, because only a strictly larger distance to the
                 // smaller key picks the larger one.
-                if (smallerdiff > largerdiff)
+                if ((smallerdiff > largerdiff && larger > Data) || smaller == 0)
                 {
                     Data = larger;
                 }
