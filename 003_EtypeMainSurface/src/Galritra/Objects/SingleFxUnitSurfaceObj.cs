@@ -356,6 +356,8 @@ namespace Galritra.Objects
                 {
                     FxSourceNameSv.Data = BaseObject.DisplayedInputChannelMainNames[io_O.getMappedInputChannel(value)];
                 }
+                if (sourceControl != null)
+                    sourceControl.Dispatcher.BeginInvoke(new UpdateSingleFxUnitStatus(UpdateSingleFxUnit), sourceControl, ObjType, SingleFxUnitSurfaceSvIds.FxSourceName);
             }
         }
 
