@@ -425,7 +425,7 @@ namespace Galritra.Objects
 									UpperEncoderNames,
 									"Upper", false
 									, (MyDeviceManager as MainSurfaceDm
-									).SingleEqOutput.EQ_FREQUENCYRANGE_Value);
+									).SingleEq.EQ_FREQUENCYRANGE_Value);
 								(MyDeviceManager as MainSurfaceDm).SingleEq.EQStripIndex = stripindex;
 								CurrentSet.ActivateSet();
 							}
