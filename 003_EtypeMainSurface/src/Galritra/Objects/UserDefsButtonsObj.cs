@@ -622,7 +622,7 @@ namespace Galritra.Objects
           // All digits in GoToData are joined into one number, so "Chan12" gives 12. Channels
           // count from 0 and buses start after the inputs. The monitor sits after the inputs,
           // outputs, extra slots and mix channels, and its digits are ignored.
-          int tempnum = Convert.ToInt16(new string(GoToData.Where(c => char.IsDigit(c)).ToArray()));
+          int tempnum = Convert.ToInt16("0" + new string(GoToData.Where(c => char.IsDigit(c)).ToArray()));
           if (GoToData.Contains("Chan"))
           {
             tempRef = 0;
