@@ -369,7 +369,7 @@ namespace Galritra.Objects
                             }
                             else //PSO-25 EQ Input
                             {
-                                CurrentSet = createAssignmentSetEQInput(CurrentSet, ((MainSurfaceDm)MyDeviceManager).SingleEq.Name, BaseObject.SystemInputChannelNames[stripindex], ((MainSurfaceDm)MyDeviceManager).SingleEq.EncoderOffset, EncoderArray, BaseObject.LeftEncoderNames, "Left", true, ((MainSurfaceDm)MyDeviceManager).SingleEqOutput.EQ_FREQUENCYRANGE_Value);
+                                CurrentSet = createAssignmentSetEQInput(CurrentSet, ((MainSurfaceDm)MyDeviceManager).SingleEq.Name, BaseObject.SystemInputChannelNames[stripindex], ((MainSurfaceDm)MyDeviceManager).SingleEq.EncoderOffset, EncoderArray, BaseObject.LeftEncoderNames, "Left", true, ((MainSurfaceDm)MyDeviceManager).SingleEq.EQ_FREQUENCYRANGE_Value);
                                 ((MainSurfaceDm)MyDeviceManager).SingleEq.EQStripIndex = stripindex;
                                 CurrentSet.ActivateSet();
                             }
@@ -693,7 +693,7 @@ namespace Galritra.Objects
                                 {
                                     eqgf.SurfaceObjectSV_Value = ((MainSurfaceDm)MyDeviceManager).SingleEq; // mapping needs to occur for the OnMouseAction within the control class
                                 }
-                                CurrentSet = createAssignmentSetEQInput(CurrentSet, ((MainSurfaceDm)MyDeviceManager).SingleEq.Name, BaseObject.SystemInputChannelNames[stripindex], ((MainSurfaceDm)MyDeviceManager).SingleEq.EncoderOffset, EncoderArray, BaseObject.LeftEncoderNames, "Left", true, ((MainSurfaceDm)MyDeviceManager).SingleEqOutput.EQ_FREQUENCYRANGE_Value);
+                                CurrentSet = createAssignmentSetEQInput(CurrentSet, ((MainSurfaceDm)MyDeviceManager).SingleEq.Name, BaseObject.SystemInputChannelNames[stripindex], ((MainSurfaceDm)MyDeviceManager).SingleEq.EncoderOffset, EncoderArray, BaseObject.LeftEncoderNames, "Left", true, ((MainSurfaceDm)MyDeviceManager).SingleEq.EQ_FREQUENCYRANGE_Value);
                                 ((MainSurfaceDm)MyDeviceManager).SingleEq.EQStripIndex = stripindex;
                             }
                             // Both EQ branches leave a new CurrentSet, and it is activated once
