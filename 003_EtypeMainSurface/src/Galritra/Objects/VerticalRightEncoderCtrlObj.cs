@@ -488,9 +488,10 @@ namespace Galritra.Objects
                             if (output) // Output Gain or Trim
                             {
                                 bool stereovalue = ((MainSurfaceDm)(base.MyDeviceManager)).inputTrimObjRight.stereovalue;
-                                // With stereo trim, an even index steps back one before both sets
-                                // are built; for example, 6 becomes 5.
-                                if (stereovalue && stripindex % 2 == 0)
+                                // With stereo trim, the pair is addressed by its first strip counted
+                                // after the mix channels, as in setEncoderModes; for example, 6
+                                // becomes 5 with three mix channels, and 7 becomes 6 with none.
+                                if (stereovalue && (stripindex - MaxMixChannels) % 2 == 1)
                                 {
                                     stripindex--;
                                 }
