@@ -1187,7 +1187,7 @@ namespace EcoIndependentWindows
                     // DelaygroupControllerNames needs MaxDelayGroups + 1 entries. Index 0 takes a
                     // single assignment, and entries 1 to MaxDelayGroups take five each, one entry
                     // per group.
-                    AssChannelIpDelayGroupsObj.AddAssignment(objname, DelaygroupControllerNames[0], 3, 0x101, 0x101, Galritra.Messages.Message.eConnectionControlCodes.Replace, Galritra.Messages.Message.eEventMode.Set);
+                    AssChannelIpDelayGroupsObj.AddAssignment(objname, DelaygroupControllerNames[0], 3, 0x100, 0x100, Galritra.Messages.Message.eConnectionControlCodes.Replace, Galritra.Messages.Message.eEventMode.Set);
                     for (ushort i = 0; i < MaxDelayGroups; i++)
                     {
                         // Group i is wired to the i-th member of each per-group block: block,
@@ -1283,6 +1283,10 @@ namespace EcoIndependentWindows
                     {
                         AssChannelIpMuteObj.DeActivateSet();
                     }
+                    if (AssChannelIpDelayGroupsObj != null)
+                    {
+                        AssChannelIpDelayGroupsObj.DeActivateSet();
+                    }
                 }
 
                 for (ushort ch = 0; ch < MaxInputChannels; ch++)
@@ -1342,6 +1346,10 @@ namespace EcoIndependentWindows
                     if (AssChannelIpVCAObj != null)
                     {
                         AssChannelIpVCAObj.DeActivateSet();
+                    }
+                    if (AssChannelIpDelayGroupsObj != null)
+                    {
+                        AssChannelIpDelayGroupsObj.DeActivateSet();
                     }
                 }
 
