@@ -1630,8 +1630,8 @@ namespace EcoIndependentWindows
             {
                 if (SelectedBusControl.IsSelected && (BusesSetupControl != null))
                 {
-                    PostEQCheck_Value = true;
                     CurrentPrePostMode = 3;
+                    PostEQCheck_Value = true;
                 }
             }
         }
@@ -1642,8 +1642,8 @@ namespace EcoIndependentWindows
             {
                 if (SelectedBusControl.IsSelected && (BusesSetupControl != null))
                 {
-                    PostCheck_Value = true;
                     CurrentPrePostMode = 1;
+                    PostCheck_Value = true;
                 }
             }
         }
@@ -1654,8 +1654,8 @@ namespace EcoIndependentWindows
             {
                 if (SelectedBusControl.IsSelected && (BusesSetupControl != null))
                 {
-                    PreFadPostMute_Value = true;
                     CurrentPrePostMode = 4;
+                    PreFadPostMute_Value = true;
                 }
             }
         }
@@ -1666,8 +1666,8 @@ namespace EcoIndependentWindows
             {
                 if (SelectedBusControl.IsSelected && (BusesSetupControl != null))
                 {
-                    PreEQCheck_Value = true;
                     CurrentPrePostMode = 2;
+                    PreEQCheck_Value = true;
                 }
             }
         }
@@ -2021,7 +2021,15 @@ namespace EcoIndependentWindows
                     this.xPath.Length = 0;
                     this.xPath.Append(XPathT);
                 }
-                this.SaveBusUserSettings(FileSource);
+                try
+                {
+                    this.SaveBusUserSettings(FileSource);
+                }
+                catch
+                {
+                    File.Delete(UserFile); //UNlock
+                    throw;
+                }
                 this.ShowKeys.XPath = this.xPath.ToString();
                 this.ShowKeys.Refresh();
 
@@ -2267,7 +2275,15 @@ namespace EcoIndependentWindows
                     this.xPath.Append(Path);
 
                 }
-                this.SaveBusUserSettings(FileSource);
+                try
+                {
+                    this.SaveBusUserSettings(FileSource);
+                }
+                catch
+                {
+                    File.Delete(UserFile); //UNlock
+                    throw;
+                }
                 this.ShowKeys.XPath = this.xPath.ToString();
                 if (ShowKeys.XPath.Contains("{DisconnectedItem}"))
                 {
@@ -2278,6 +2294,7 @@ namespace EcoIndependentWindows
 
                     ShowKeys.Refresh();
                     Logger.Write("AK Disconnected Item in XPath in ClickAddFolder BusesSetup A1");
+                    File.Delete(UserFile); //UNlock
                     return;
                 }
 
