@@ -589,6 +589,8 @@ namespace EcoIndependentWindows
             // read.
             for (int i = 0; i < templist.Length; i++)
             {
+                num = i;
+                found_or = false;
                 while (positions[num] >= BaseObject.MaxInputChannels)
                 {
                     num++;
@@ -2137,6 +2139,8 @@ namespace EcoIndependentWindows
                     using (File.Create(UpdateKeyboardLockForFile))
                     { } 
 
+                    try
+                    {
                     string[] splitwhole1 = xPath.ToString().Split('/');
                     if (sourceShow.XPathSelectElements(xPath.ToString()).Count() > 0)
                     {
@@ -2217,7 +2221,11 @@ namespace EcoIndependentWindows
                         KeyList.Width = 1680;
                         scollViewer.Width = 1680;
                     }
-                    File.Delete(UpdateKeyboardLockForFile);
+                    }
+                    finally
+                    {
+                        File.Delete(UpdateKeyboardLockForFile);
+                    }
             }
             catch (Exception ex)
             {
@@ -2351,6 +2359,8 @@ namespace EcoIndependentWindows
                 using (File.Create(UpdateKeyboardLockForFile))
                 { }
 
+                try
+                {
                 string[] splitwhole = xPath.ToString().Split('/');
                 XElement newElement1 = new XElement(splitwhole[splitwhole.Length - 1], new XAttribute(STR_Name, regval_string_aposformatted), new XAttribute(STR_Type, STR_Text));
                 //Add item at end
@@ -2414,7 +2424,11 @@ namespace EcoIndependentWindows
                 }
 
                 ListBoxEdgeScrollIndicatorsUpdate(TotalWidth, TotalOffset);
-                File.Delete(UpdateKeyboardLockForFile);
+                }
+                finally
+                {
+                    File.Delete(UpdateKeyboardLockForFile);
+                }
             }
             catch (Exception ex)
             {
