@@ -458,11 +458,11 @@ namespace EcoIndependentWindows
         private void ChannelNo_TextChanged(object sender, TextChangedEventArgs e)
         {
             // Empty text defaults to 1, so a cleared box counts as valid and selects channel 1.
-            // Non-digit text or a number outside the Int16 range makes Convert.ToInt16 throw.
+            // Non-digit text or a number outside the Int16 range counts as invalid.
             Int16 Holder = 1;
             if (((TextBox)sender).Text != "")
             {
-                Holder = Convert.ToInt16(((TextBox)sender).Text);
+                if (!Int16.TryParse(((TextBox)sender).Text, out Holder)) Holder = 0;
             }
 
             if (Holder <= BaseObject.MaxInputChannels && Holder > 0)
@@ -487,8 +487,8 @@ namespace EcoIndependentWindows
             if (((TextBox)sender).Text != "")
             {
                 // Same rules as the channel box: empty counts as bus 1, and non-numeric or
-                // out-of-range Int16 text throws.
-                Holder = Convert.ToInt16(((TextBox)sender).Text);
+                // out-of-range Int16 text counts as invalid.
+                if (!Int16.TryParse(((TextBox)sender).Text, out Holder)) Holder = 0;
             }
 
             if (Holder <= BaseObject.MaxOutputChannels && Holder > 0) 
