@@ -296,9 +296,9 @@ namespace EcoIndependentWindows
                 else
                 {
                     int posName = 0;
-                    // Names are scanned from the first entry, MonitorNames.Length - MaxMixChannels
-                    // of them, and only those containing "Phones" are kept.
-                    for (int i = BaseObject.MaxMixChannels; i < MonitorNames.Length; i++)
+                    // Names are scanned from the first entry, all MonitorNames.Length of them,
+                    // and only those containing "Phones" are kept.
+                    for (int i = BaseObject.MaxMixChannels; i < BaseObject.MaxMixChannels + MonitorNames.Length; i++)
                     {
                         BusControl s_Channel = new BusControl()
                         {
