@@ -548,7 +548,7 @@ namespace EcoIndependentWindows
       DataVals = vals;
 
       //Remove Vca from all channels
-      for(int i = 0; i < 128; i++)
+      for(int i = 0; i < ChannelList.Count; i++)
       {
         searchstr = buttonName + (i + 1).ToString();
 
