@@ -94,8 +94,8 @@ namespace Etype_AutoSurface
         }
 
         /// <summary>
-        /// Only TextBox targets are wired; every change of the property adds another TextChanged
-        /// handler, and it is never removed.
+        /// Only TextBox targets are wired; subscribes on the null-to-non-null transition and
+        /// unsubscribes on non-null-to-null.
         /// </summary>
         private static void TextCngd(DependencyObject target,
            DependencyPropertyChangedEventArgs e)
@@ -104,7 +104,14 @@ namespace Etype_AutoSurface
 
             if (element != null)
             {
-                element.TextChanged += element_TextChanged;
+                if ((e.NewValue != null) && (e.OldValue == null))
+                {
+                    element.TextChanged += element_TextChanged;
+                }
+                else if ((e.NewValue == null) && (e.OldValue != null))
+                {
+                    element.TextChanged -= element_TextChanged;
+                }
             }
         }
     }
