@@ -1209,8 +1209,8 @@ namespace Etype_AutoSurface.ViewModel
                 {
                     int filterIndex = DetermineFilterFromButtonTag(tag);
                     // In single cue mode nothing happens unless a cue is selected. The else branch
-                    // also covers all cues mode when no cue is selected.
-                    if (SelectedCueIndex >= 0 && SelectedCueIndex < Cues.Count)
+                    // covers all cues mode, whether or not a cue is selected.
+                    if (SelectedCueIndex >= 0 && SelectedCueIndex < Cues.Count && CueListEditState == CueListEditStates.SINGLE_CUE)
                     {
                         if (CueListEditState == CueListEditStates.SINGLE_CUE)
                         {
