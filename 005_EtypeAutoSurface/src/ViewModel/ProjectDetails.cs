@@ -11,7 +11,7 @@ namespace Etype_AutoSurface.ViewModel {
         public ProjectDetails(string name, bool isChecked, bool isActive, AutomationVM ViewModel) {
 
             ProjectName = name;
-			IsChecked = isChecked;
+			this.isChecked = isChecked;
             IsActive = isActive;
 			myViewModel = ViewModel;
 			modeImage = STR_NullImage;
@@ -43,7 +43,7 @@ namespace Etype_AutoSurface.ViewModel {
         public bool IsChecked {
             get { return isChecked; }
             // Setting true needs Parent set, or Parent.ItemWasChecked throws; the constructor sets
-            // IsChecked before Parent can be assigned, so it must be built with false.
+            // the field directly, since Parent cannot be assigned before it runs.
             set {
                 isChecked = value;
                 OnPropertyChanged(STR_IsChecked);
@@ -76,9 +76,9 @@ namespace Etype_AutoSurface.ViewModel {
 			get { return isModeSet; }
 			set {
 				isModeSet = value;
-				// The notified name does not match the property name IsModeSet, so bindings to
-				// IsModeSet are not refreshed.
-				OnPropertyChanged("isModeSet");
+				// The notified name matches the property name IsModeSet, so bindings to
+				// IsModeSet are refreshed.
+				OnPropertyChanged("IsModeSet");
 			}
 		}
 		//=========
