@@ -62,7 +62,7 @@ namespace Etype_CentreSurface
         /// <summary>
         /// This to get and set the Port First values.
         /// </summary>
-        private AESPortData _firstPortData = new AESPortData();
+        private AESPortData _firstPortData = new AESPortData { PortNo = 1 };
         /// <summary>
         /// This to get and set the Port First values. <br />
         /// Call OnPropertyChanged whenever the property is updated.
@@ -165,25 +165,25 @@ namespace Etype_CentreSurface
                 {
                     case 1:
                         //update the value of first port value otherwise notification wont be fired
-                        portdata = _firstPortData;
+                        portdata = new AESPortData { PortNo = _firstPortData.PortNo, ClockSource = _firstPortData.ClockSource };
                         portdata.SampleRate = (AESSampleRate)dataValue;
                         FirstPortData = portdata;
                         break;
                     case 2:
                         //update the value of second port value otherwise notification wont be fired
-                        portdata = _secondPortData;
+                        portdata = new AESPortData { PortNo = _secondPortData.PortNo, ClockSource = _secondPortData.ClockSource };
                         portdata.SampleRate = (AESSampleRate)dataValue;
                         SecondPortData = portdata;
                         break;
                     case 3:
                         //update the value of third port value otherwise notification wont be fired
-                        portdata = _thirdPortData;
+                        portdata = new AESPortData { PortNo = _thirdPortData.PortNo, ClockSource = _thirdPortData.ClockSource };
                         portdata.SampleRate = (AESSampleRate)dataValue;
                         ThirdPortData = portdata;
                         break;
                     case 4:
                         //update the value of fourth port value otherwise notification wont be fired
-                        portdata = _fourthPortData;
+                        portdata = new AESPortData { PortNo = _fourthPortData.PortNo, ClockSource = _fourthPortData.ClockSource };
                         portdata.SampleRate = (AESSampleRate)dataValue;
                         FourthPortData = portdata;
                         break;
