@@ -291,7 +291,7 @@ namespace Etype_CentreSurface
         {
             // This call has five arguments, so it binds to the inherited overload, not to this
             // three-parameter method, and does not recurse.
-            this.StoreLibraryItem(SvMap, StaticCueData.ChannelType.LcrChannel, fileLocation, fileNameStem, fxElementName);
+            this.StoreLibraryItem(SvMap, StaticCueData.ChannelType.FxDelayUnit, fileLocation, fileNameStem, fxElementName);
         }
         #endregion
     }
