@@ -275,7 +275,7 @@ namespace Etype_CentreSurface
         {
             // This call has five arguments, so it binds to the inherited overload, not this
             // method, and cannot recurse.
-            this.StoreLibraryItem(SvMap, StaticCueData.ChannelType.LcrChannel, fileLocation, fileNameStem, fxElementName);
+            this.StoreLibraryItem(SvMap, StaticCueData.ChannelType.FxModulationUnit, fileLocation, fileNameStem, fxElementName);
         }
 
         #endregion
