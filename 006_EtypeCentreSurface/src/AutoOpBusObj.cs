@@ -234,9 +234,9 @@ namespace Etype_CentreSurface
         }
 
         /// <summary>
-        /// Adds one assignment per link row per bus. Source and destination both step by the row
-        /// count (6) per bus. Example: bus index 1 with row {95,0} gives source 101 and destination
-        /// 6.
+        /// Adds one assignment per link row per bus. The destination steps by the row count (6) per
+        /// bus and the source by 8, as in the bulk subscription. Example: bus index 1 with row
+        /// {95,0} gives source 103 and destination 6.
         /// </summary>
         public AssignmentSet ActivateAssignments(int channelIndex, AssignmentSet InputBusAssignments)
         {
@@ -246,10 +246,11 @@ namespace Etype_CentreSurface
             for (int busIndex = 0; busIndex < (MaxOutputChannels / 2); busIndex++)
             {
                 ushort busOffset = (ushort)(busIndex * linkDataLength);
+                ushort busSourceOffset = (ushort)(busIndex * 2 * 4);
                 for (int linkOffset = 0; linkOffset < linkDataLength; linkOffset++)
                 {
                     InputBusAssignments.AddAssignment(InputChannelIpBusCltrNames[channelIndex], SystemInputChannelNames[channelIndex],
-                        (UInt16)(busOffset + ChannelLinkData[linkOffset, (int)eIndexes.SourceIndex]), (UInt16)(busOffset + ChannelLinkData[linkOffset, (int)eIndexes.DestIndex]));
+                        (UInt16)(busSourceOffset + ChannelLinkData[linkOffset, (int)eIndexes.SourceIndex]), (UInt16)(busOffset + ChannelLinkData[linkOffset, (int)eIndexes.DestIndex]));
 
                 }
             }
