@@ -52,8 +52,9 @@ namespace Etype_CentreSurface
                 lock (thisLock)
                 {
                     // The counter is incremented inside thisLock, so each run gets a distinct
-                    // number and thread name, e.g. "AutoBack_1", "AutoBack_2".
-                    Thread.CurrentThread.Name = "AutoBack_" + ++BackupCounter;
+                    // number. A pool thread is named only once, e.g. "AutoBack_1".
+                    ++BackupCounter;
+                    if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "AutoBack_" + BackupCounter;
                     Logger.Write(string.Format("Running AutoBackup {0}",
                         BackupCounter));
                     // Prevents the uint from wrapping to 0. After the run numbered 4294967295, the
@@ -98,7 +99,7 @@ namespace Etype_CentreSurface
             {
                 lock (thisLock)
                 {
-                    Thread.CurrentThread.Name = "PreviewModeSnapshot";
+                    if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "PreviewModeSnapshot";
                     Logger.Write(string.Format("Running PreviewModeSnapshot"));
                     
                     string SnapShotFolder = EcoProp.PreViewSnapShotLocation.Clone() as string;
@@ -132,8 +133,6 @@ namespace Etype_CentreSurface
                 {
                     EcoProp.CurrentCueLocation = GetPreviewSnapShotFolder();
                     
-                    CurrentCueLocation = EcoProp.PreViewSnapShotLocation.Clone() as string;
-
                     // Clearing the cache before and after keeps the recall from using entries
                     // cached for the previous location. Nothing cached from the snapshot outlives
                     // the switch back.
@@ -162,7 +161,7 @@ namespace Etype_CentreSurface
             {
                 lock (thisLock)
                 {
-                    Thread.CurrentThread.Name = "DefaultModeSnapshot";
+                    if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "DefaultModeSnapshot";
                     Logger.Write(string.Format("Running DefaultModeSnapshot"));
 
                     string SnapShotFolder = EcoProp.DefaultSnapShotLocation.Clone() as string;
@@ -209,7 +208,7 @@ namespace Etype_CentreSurface
             {
                 lock (thisLock)
                 {
-                    Thread.CurrentThread.Name = "User1ModeSnapshot";
+                    if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "User1ModeSnapshot";
                     Logger.Write(string.Format("Running User1ModeSnapshot"));
 
                     string SnapShotFolder = GetUser1SnapShotFolder();
@@ -234,7 +233,7 @@ namespace Etype_CentreSurface
             {
                 lock (thisLock)
                 {
-                    Thread.CurrentThread.Name = "User2ModeSnapshot";
+                    if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "User2ModeSnapshot";
                     Logger.Write(string.Format("Running User2ModeSnapshot"));
 
                     string SnapShotFolder = GetUser2SnapShotFolder();
@@ -291,8 +290,6 @@ namespace Etype_CentreSurface
                 {
                     EcoProp.CurrentCueLocation = GetUser1SnapShotFolder();
 
-                    CurrentCueLocation = EcoProp.DefaultSnapShotLocation.Clone() as string;
-
                     CueMaster.ClearCache();
                     DM.RecallCue(EcoProp.CurrentCueLocation, 2UL, 0, 0, null, null);
                     CueMaster.ClearCache();
@@ -319,8 +316,6 @@ namespace Etype_CentreSurface
                 lock (CentreSurfaceDm.CueListLock)
                 {
                     EcoProp.CurrentCueLocation = GetUser2SnapShotFolder();
-
-                    CurrentCueLocation = EcoProp.DefaultSnapShotLocation.Clone() as string;
 
                     CueMaster.ClearCache();
                     DM.RecallCue(EcoProp.CurrentCueLocation, 2UL, 0, 0, null, null);
