@@ -774,7 +774,7 @@ namespace Etype_CentreSurface
 
                     if (csel.ChannelType == StaticCueData.ChannelType.INPUT_CHANNEL)
                     {
-                        return true;
+                        continue;
                     }
                     else
                     {
