@@ -317,7 +317,7 @@ namespace Etype_CentreSurface
             NumberPadEX1 = DM.CreateSurfaceButton(AutomationControlNames[(int)ControlNameIndex.NumberPadEX1],
                 SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF,
                 BaseObject.MonitorSwitchRef.GP_ContextBorder_R1_C10_Surface,
-                DM.MyMainWindows.NumberPad.Numpad8, SwitchObj.SwitchModes.PushOn);
+                DM.MyMainWindows.NumberPad.NumpadEX1, SwitchObj.SwitchModes.PushOn);
 
             NumberPadEX2 = DM.CreateSurfaceButton(AutomationControlNames[(int)ControlNameIndex.NumberPadEX2],
                 SwitchDrv.SwitchColours.OFF, SwitchDrv.SwitchColours.OFF,
