@@ -233,7 +233,7 @@ namespace Etype_CentreSurface
             // matches no case.
             if (e.LeftButton == MouseButtonState.Pressed)
             {
-                Point p = e.GetPosition(this);
+                Point p = GetMousePosition();
                 // Positive when dragging down.
                 Delta = p.Y - MouseStart.Y;
 
