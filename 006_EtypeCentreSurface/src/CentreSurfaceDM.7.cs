@@ -141,6 +141,11 @@ namespace Etype_CentreSurface
 
                 foreach (string dir in dirs)
                 {
+                    if (threadDeleteFolder.CancellationPending)
+                    {
+                        e.Cancel = true;
+                        return;
+                    }
                     new DirectoryInfo(dir).Delete(true);
                     // The counter is bumped before it is multiplied, so the first folder already
                     // reports a share: with 4 subfolders the reports are 25, 50, 75 and 100. With
@@ -152,6 +157,11 @@ namespace Etype_CentreSurface
 
                 // The subfolders are already gone, so this recursive delete removes the remaining
                 // top-level files and the folder itself.
+                if (threadDeleteFolder.CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
+                }
                 Directory.Delete(target_dir, true);
 
                 threadDeleteFolder.ReportProgress(100);
@@ -245,8 +255,8 @@ namespace Etype_CentreSurface
                 threadDeleteFolder.RunWorkerCompleted += (sender, e) =>
                 {
                     // BackgroundWorker sets e.Cancelled only when DoWork sets e.Cancel, which it
-                    // never does here, so a cancel from the window is seen through LongOpCancelled
-                    // alone.
+                    // does when it sees the cancel request; LongOpCancelled also covers a cancel
+                    // from the window that arrives after the work ends.
                     if (!e.Cancelled && !LongOperationVM.LongOpCancelled)
                     {
                         Logger.Write("Project folder deleted.");
@@ -395,6 +405,7 @@ namespace Etype_CentreSurface
                 Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodBase.GetCurrentMethod().Name, GetExceptionLine(ex), ex.ToString()));
 
                 threadCopyFolder.CancelAsync();
+                e.Cancel = true;
                 Galritra.Objects.BaseObject.dumpStack();
             }
             finally
@@ -496,8 +507,8 @@ namespace Etype_CentreSurface
                     // it close the window and set state variables.
                     threadCopyFolder.RunWorkerCompleted += (sender, e) =>
                     {
-                        // As in the delete, LongOpCancelled is what tells a cancelled copy apart,
-                        // because DoWork never sets e.Cancel.
+                        // e.Cancelled marks a copy that failed in DoWork; LongOpCancelled marks a
+                        // copy cancelled from the window.
                         if (!e.Cancelled && !LongOperationVM.LongOpCancelled)
                         {
                             Logger.Write("Project folder duplicated.");
