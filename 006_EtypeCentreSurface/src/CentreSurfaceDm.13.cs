@@ -318,11 +318,19 @@ namespace Etype_CentreSurface
                 // HasProjectSettings, HasSettingsLib and HasUserDefLayers. Convert.ToBoolean
                 // accepts only "True" or "False", in any case, and throws on any other text. A
                 // missing attribute throws as well.
-                XElement xml = XElement.Parse(command);
-                objectName = xml.Attribute(STR_ProjectName).Value;
-                bProjectSettingsFlag = Convert.ToBoolean(xml.Attribute("HasProjectSettings").Value);
-                bSettingsLibraryFlag = Convert.ToBoolean(xml.Attribute("HasSettingsLib").Value);
-                bUserDefLayersFlag = Convert.ToBoolean(xml.Attribute("HasUserDefLayers").Value);
+                try
+                {
+                    XElement xml = XElement.Parse(command);
+                    objectName = xml.Attribute(STR_ProjectName).Value;
+                    bProjectSettingsFlag = Convert.ToBoolean(xml.Attribute("HasProjectSettings").Value);
+                    bSettingsLibraryFlag = Convert.ToBoolean(xml.Attribute("HasSettingsLib").Value);
+                    bUserDefLayersFlag = Convert.ToBoolean(xml.Attribute("HasUserDefLayers").Value);
+                }
+                catch
+                {
+                    longOperationInProgress = false;
+                    throw;
+                }
             }
             else
             {
@@ -378,7 +386,7 @@ namespace Etype_CentreSurface
                     Logger.Write("Export complete 100%");
                     // The worker result is mapped onto Act_Export codes: 0 to 1, -4 to 4, -5 to 5,
                     // -3 to 3, and anything else to 2.
-                    switch ((int)e.Result) 
+                    switch ((e.Error != null || e.Cancelled) ? -1 : (int)e.Result) 
                     {
                         case 0:
                             SetSwitchValue(StateVariableIDs.CentreSurfaceDeviceIDs.Act_Export, 1);
@@ -400,7 +408,6 @@ namespace Etype_CentreSurface
                 }
                 MonitorUsbKey(MainWindow.UsbDriveLetter);
                 
-                SetSwitchValue(StateVariableIDs.CentreSurfaceDeviceIDs.Act_Export, 1);
                 ExportFinished();
             };
             // On cancel, the window is closed and the busy flag cleared at once, without waiting
