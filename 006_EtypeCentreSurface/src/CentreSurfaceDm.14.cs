@@ -415,10 +415,10 @@ namespace Etype_CentreSurface
                             }
                         case (int)MidiOutputMessageNumbers.CDMChnPitchBendChange_224:
                             {
-                                // Pitch bend packs Parameter1 into the high byte and Parameter2
-                                // into the low byte. For example, Parameter1 0x20 and Parameter2
+                                // Pitch bend packs Parameter1 into the high 7 bits and Parameter2
+                                // into the low 7 bits. For example, Parameter1 0x40 and Parameter2
                                 // 0x00 give 0x2000 (8192).
-                                MidiTransmitter.TransmitPitchWheelMidiEvent(cueEvent.ChannelNo, (cueEvent.Parameter1 << 8) | cueEvent.Parameter2);
+                                MidiTransmitter.TransmitPitchWheelMidiEvent(cueEvent.ChannelNo, (cueEvent.Parameter1 << 7) | cueEvent.Parameter2);
                                 break;
                             }
 
