@@ -207,7 +207,7 @@ namespace Etype_CentreSurface
                 ObjectHandleMap.TryGetValue(message.DestHandle, out var o);
 
                 //another special case for messages that pass through from server
-                o.EntryPointMessage(message);
+                o?.EntryPointMessage(message);
                 if (o != null) { base.EntryPointMessage(message); }
                 return 0;
             }
