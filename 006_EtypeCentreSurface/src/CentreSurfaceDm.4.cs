@@ -205,7 +205,17 @@ namespace Etype_CentreSurface
                     // This expects the file inside the folder to be named after the current show.
                     // It returns null if the move fails, and the folder has already moved by then.
                     string newShowFileLocation = RenameShowFile(newShowFolderLocation, currentShowName, newShowName);
-                    RenameShowInShowFile(newShowFileLocation, newShowName);
+                    if (newShowFileLocation == null)
+                    {
+                        Directory.Move(newShowFolderLocation, oldShowFolderLocation);
+                        return false;
+                    }
+                    if (!RenameShowInShowFile(newShowFileLocation, newShowName))
+                    {
+                        RenameShowFile(newShowFolderLocation, newShowName, currentShowName);
+                        Directory.Move(newShowFolderLocation, oldShowFolderLocation);
+                        return false;
+                    }
                     return true;
                 }
                 else
