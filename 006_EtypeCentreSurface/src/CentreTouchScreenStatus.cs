@@ -89,7 +89,7 @@ namespace Etype_CentreSurface
                     else
                     {
                         menuSavededStatus = MenuDisplay;
-                        MenuDisplay = false;
+                        menuDisplay = false;
                     }
                 }
             }
