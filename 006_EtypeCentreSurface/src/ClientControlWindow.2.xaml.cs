@@ -131,6 +131,28 @@ namespace Etype_CentreSurface
                     }
                 }
 
+                // A type with no client left in the list is hidden the same way as for an empty list.
+                if (!((ItemsControl)ClientList).Items.Cast<Client>().Any(c => c.CType == "IPAD"))
+                {
+                    DM.notifactionBar.RemoteButton.Visibility = Visibility.Hidden;
+                    DM.notifactionBar.RemoteButton.IsHitTestVisible = false;
+                    DM.notifactionBar.GalritraRemote.Visibility = Visibility.Hidden;
+                }
+
+                if (!((ItemsControl)ClientList).Items.Cast<Client>().Any(c => c.CType == "SAM"))
+                {
+                    DM.notifactionBar.SAMButton.Visibility = Visibility.Hidden;
+                    DM.notifactionBar.SAMButton.IsHitTestVisible = false;
+                    DM.notifactionBar.SAM.Visibility = Visibility.Hidden;
+                }
+
+                if (!((ItemsControl)ClientList).Items.Cast<Client>().Any(c => c.CType == "CDC8-MIRROR"))
+                {
+                    DM.notifactionBar.MirrorButton.Visibility = Visibility.Hidden;
+                    DM.notifactionBar.MirrorButton.IsHitTestVisible = false;
+                    DM.notifactionBar.Mirror.Visibility = Visibility.Hidden;
+                }
+
                 // Blinking runs only in List mode and only while some client of this type is
                 // Pending. Each tick flips the indicator, so one blink cycle spans two ticks. With
                 // a connected client, the indicator alternates between enabled and checked, and
@@ -168,6 +190,10 @@ namespace Etype_CentreSurface
                         }
                     }
                 }
+                else if (SAMsConnected)
+                {
+                    DM.notifactionBar.SAM.IsEnabled = true;
+                }
 
                 if (RemotesPending && Permission == PermissionStates.List)
                 {
@@ -198,6 +224,10 @@ namespace Etype_CentreSurface
                         }
                     }
                 }
+                else if (RemotesConnected)
+                {
+                    DM.notifactionBar.GalritraRemote.IsEnabled = true;
+                }
 
                 if (MirrorsPending && Permission == PermissionStates.List)
                 {
@@ -227,6 +257,10 @@ namespace Etype_CentreSurface
                             DM.notifactionBar.Mirror.IsEnabled = false;
                         }
                     }
+                }
+                else if (MirrorsConnected)
+                {
+                    DM.notifactionBar.Mirror.IsEnabled = true;
                 }
             }
             else
