@@ -202,7 +202,12 @@ namespace Etype_CentreSurface
             foreach (Client client in selection.Cast<Client>().ToList())
             {
                 StateVars state;
-                if (client.IsAlways && !AllowMacList.Contains(client.CMAC))
+                if (client.IsAlways && AllowMacList.Contains(client.CMAC))
+                {
+                    // Already remembered; the AllowList entry is kept
+                    client.CPermission = PermissionStates.AlwaysAccept;
+                }
+                else if (client.IsAlways && !AllowMacList.Contains(client.CMAC))
                 {
                     // Update for display purpose
                     client.CPermission = PermissionStates.AlwaysAccept;
@@ -219,6 +224,7 @@ namespace Etype_CentreSurface
                     // Remove from RejectList if it is there
                     if (RejectMacList.Contains(client.CMAC))
                     {
+                        RejectMacList.Remove(client.CMAC);
                         foreach (XmlNode node in AllowReject.GetElementsByTagName("Permissions")[0])
                         {
                             if (node.Attributes != null)
