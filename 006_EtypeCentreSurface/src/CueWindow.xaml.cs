@@ -419,6 +419,7 @@ namespace Etype_CentreSurface
             catch (Exception ex)
             {
                 Console.WriteLine(string.Format(STR_ExceptionMsg, MethodBase.GetCurrentMethod().Name, CentreSurfaceDm.GetExceptionLine(ex), ex.ToString()));
+                Menu.ReEnableButtonsAfterKeyboard();
             }
         }
 
