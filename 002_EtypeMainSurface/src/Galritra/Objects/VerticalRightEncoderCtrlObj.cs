@@ -412,7 +412,7 @@ namespace Galritra.Objects
                                                                           SystemInputChannelNames[stripindex],
                                                                           ((MainSurfaceDm)MyDeviceManager).SingleEq.EncoderOffset,
                                                                           EncoderArray, RightEncoderNames, "Right", true,
-                                                                          ((MainSurfaceDm)MyDeviceManager).SingleEqOutput.EQ_FREQUENCYRANGE_Value);
+                                                                          ((MainSurfaceDm)MyDeviceManager).SingleEq.EQ_FREQUENCYRANGE_Value);
                                 ((MainSurfaceDm)MyDeviceManager).SingleEq.EQStripIndex = stripindex;
 
                                 CurrentSet.ActivateSet();
@@ -676,7 +676,7 @@ namespace Galritra.Objects
                                 CurrentSet = createAssignmentSetEQInput(CurrentSet, ((MainSurfaceDm)MyDeviceManager).SingleEq.Name,
                                                                           SystemInputChannelNames[stripindex],
                                                                           ((MainSurfaceDm)MyDeviceManager).SingleEq.EncoderOffset,
-                                                                          EncoderArray, RightEncoderNames, "Right", true, ((MainSurfaceDm)MyDeviceManager).SingleEqOutput.EQ_FREQUENCYRANGE_Value);
+                                                                          EncoderArray, RightEncoderNames, "Right", true, ((MainSurfaceDm)MyDeviceManager).SingleEq.EQ_FREQUENCYRANGE_Value);
                                 ((MainSurfaceDm)MyDeviceManager).SingleEq.EQStripIndex = stripindex;
 
                                 CurrentSet.ActivateSet();
