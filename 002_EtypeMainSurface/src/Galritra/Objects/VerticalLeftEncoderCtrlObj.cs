@@ -332,10 +332,9 @@ namespace Galritra.Objects
                                 foreach (EQ_GenericFilter bus in ((MainSurface.EQSectionWindow)wnd).EQFilters)
                                     bus.SurfaceObjectSV_Value = ((MainSurface.MainSurfaceDm)MyDeviceManager).SingleEq;
 
-                                // The input EQ set takes its frequency range from SingleEqOutput,
-                                // the same source the output branch uses.
+                                // The input EQ set takes its frequency range from SingleEq.
                                 CurrentSet = createAssignmentSetEQInput(CurrentSet, ((MainSurface.MainSurfaceDm)MyDeviceManager).SingleEq.Name, BaseObject.SystemInputChannelNames[stripindex],
-                                    ((MainSurface.MainSurfaceDm)MyDeviceManager).SingleEq.EncoderOffset, EncoderArray, BaseObject.LeftEncoderNames, "Left", true, ((MainSurface.MainSurfaceDm)MyDeviceManager).SingleEqOutput.EQ_FREQUENCYRANGE_Value);
+                                    ((MainSurface.MainSurfaceDm)MyDeviceManager).SingleEq.EncoderOffset, EncoderArray, BaseObject.LeftEncoderNames, "Left", true, ((MainSurface.MainSurfaceDm)MyDeviceManager).SingleEq.EQ_FREQUENCYRANGE_Value);
                                 ((MainSurface.MainSurfaceDm)MyDeviceManager).SingleEq.EQStripIndex = stripindex;
                                 CurrentSet.ActivateSet();
                             }
@@ -599,7 +598,7 @@ namespace Galritra.Objects
                             else
                             {
                                 CurrentSet = createAssignmentSetEQInput(CurrentSet, ((MainSurface.MainSurfaceDm)MyDeviceManager).SingleEq.Name, BaseObject.SystemInputChannelNames[stripindex],
-                                    ((MainSurface.MainSurfaceDm)MyDeviceManager).SingleEq.EncoderOffset, EncoderArray, BaseObject.LeftEncoderNames, "Left", true, ((MainSurface.MainSurfaceDm)MyDeviceManager).SingleEqOutput.EQ_FREQUENCYRANGE_Value);
+                                    ((MainSurface.MainSurfaceDm)MyDeviceManager).SingleEq.EncoderOffset, EncoderArray, BaseObject.LeftEncoderNames, "Left", true, ((MainSurface.MainSurfaceDm)MyDeviceManager).SingleEq.EQ_FREQUENCYRANGE_Value);
                                 ((MainSurface.MainSurfaceDm)MyDeviceManager).SingleEq.EQStripIndex = stripindex;
                                 CurrentSet.ActivateSet();
                             }
