@@ -391,8 +391,8 @@ namespace Galritra.Objects
             short m_MinValue, m_MaxValue;
 
             /// <summary>
-            /// Turns the value limits Min, Max and init into table indices. For each limit the
-            /// index is the one just before the first entry that passes it. For example, with table
+            /// Turns the value limits Min, Max and init into table indices. Min takes the first entry
+            /// at or above it; Max and init the index just before the first entry above them. With table
             /// {0,25,50,75,100,125}, Max 100 hits 125 at i=5, so MaxValue is 4, and init 0 hits 25
             /// at i=1, so CurrentPosition is 0.
             /// </summary>
@@ -407,11 +407,10 @@ namespace Galritra.Objects
 
                 for (int i = 0; i < items; i++)
                 {
-                    if ((foundmin == false) && (m_DataTable[i] < tmpmin))
+                    if ((foundmin == false) && (m_DataTable[i] >= tmpmin))
                     {
                         foundmin = true;
-                        // If the very first entry already matches, the index becomes -1.
-                        MinValue = (short)(i - 1);
+                        MinValue = (short)i;
                     }
                     if ((foundmax == false) && (m_DataTable[i] > tmpmax))
                     {
