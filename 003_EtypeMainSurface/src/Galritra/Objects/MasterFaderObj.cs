@@ -747,8 +747,8 @@ namespace Galritra.Objects
                     for (int j = 0; j < FaderTableArray[0].getTableSize(); j++)
                     {
                         Xmlwriter.WriteStartElement("TableEntry");
-                        Xmlwriter.WriteElementString("Bits", "" + FaderTableArray[0].Table_10dBs[j, 0]);
-                        Xmlwriter.WriteElementString("Gain", "" + FaderTableArray[0].Table_10dBs[j, 1]);
+                        Xmlwriter.WriteElementString("Bits", XmlConvert.ToString(FaderTableArray[0].Table_10dBs[j, 0]));
+                        Xmlwriter.WriteElementString("Gain", XmlConvert.ToString(FaderTableArray[0].Table_10dBs[j, 1]));
                         Xmlwriter.WriteEndElement();
                     }
                     Xmlwriter.WriteEndElement();
@@ -1259,7 +1259,7 @@ namespace Galritra.Objects
             }
             Console.WriteLine("XMLProcessing Finished");
             // With no folder or no active master layer, fader 0 gets the first monitor controller
-            // entry. Faders 1 to 3 get the next three only when mix channels exist.
+            // entry. Faders 1 to 3 get the next three when mix channels exist, else blanks.
             if (!Directory.Exists(LayerFolderPath) || !ctl_Flag)
             {
                 FaderAss[0] = new MasterFaderAssignment(BaseObject.MonitorControllerName, MasterFaderAssignment.LayerType.MONITOR, BaseObject.MonitorControllerNames[0], 0);
@@ -1268,6 +1268,12 @@ namespace Galritra.Objects
                     FaderAss[1] = new MasterFaderAssignment(BaseObject.MonitorControllerName, MasterFaderAssignment.LayerType.MONITOR, BaseObject.MonitorControllerNames[1], 0);
                     FaderAss[2] = new MasterFaderAssignment(BaseObject.MonitorControllerName, MasterFaderAssignment.LayerType.MONITOR, BaseObject.MonitorControllerNames[2], 0);
                     FaderAss[3] = new MasterFaderAssignment(BaseObject.MonitorControllerName, MasterFaderAssignment.LayerType.MONITOR, BaseObject.MonitorControllerNames[3], 0);
+                }
+                else
+                {
+                    FaderAss[1] = new MasterFaderAssignment("Dummy_Chan", MasterFaderAssignment.LayerType.BLANK, BaseObject.MonitorControllerNames[1], 0);
+                    FaderAss[2] = new MasterFaderAssignment("Dummy_Chan", MasterFaderAssignment.LayerType.BLANK, BaseObject.MonitorControllerNames[2], 0);
+                    FaderAss[3] = new MasterFaderAssignment("Dummy_Chan", MasterFaderAssignment.LayerType.BLANK, BaseObject.MonitorControllerNames[3], 0);
                 }
             }
         }
