@@ -127,7 +127,7 @@ namespace Etype_CentreSurface.ViewModel
             {
                 SetState(State.ParameterSelection);
                 _MySurfaceObject?.SetParameterSelectionMode(true);
-                CommandManager.InvalidateRequerySuggested();
+                this.Dispatcher.BeginInvoke(new Action(CommandManager.InvalidateRequerySuggested));
             });
         }
 
