@@ -67,7 +67,7 @@ namespace Etype_CentreSurface
 
         #region Public Methods
         /// <summary>
-        /// Keeps one tracked window: the previous one is closed only if active, but always dropped.
+        /// Keeps one tracked window: the previous one is closed and dropped.
         /// CueRippleVM gets the view before Show, because Show changes visibility and so raises the
         /// request event.
         /// </summary>
@@ -75,8 +75,7 @@ namespace Etype_CentreSurface
         {
             if (CueRippleView._instance != null)
             {
-                if (CueRippleView._instance.IsActive)
-                    CueRippleView._instance.Close();
+                CueRippleView._instance.Close();
                 CueRippleView._instance = null;
             }
             CueRippleView._instance = new CueRippleView(ScreenNumber);
