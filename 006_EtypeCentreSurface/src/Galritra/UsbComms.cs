@@ -17,8 +17,8 @@ namespace Galritra
 {
     /// <summary>
     /// One instance drives one WinUSB board, picked by interface Guid plus UsbInstance, and owns
-    /// the blocking receive loop that decodes its reports. Dispose does nothing. The device handle
-    /// is closed only in the receive loop's catch.
+    /// the blocking receive loop that decodes its reports. Dispose ends the receive loop, which
+    /// then closes the device handle.
     /// </summary>
     public class UsbComms :  IDisposable
     {
@@ -63,8 +63,11 @@ namespace Galritra
         private long EncoderCount = 0;
         private long LastEncoderCount = 0;
 
+        private volatile bool m_Disposed;
+
         public void Dispose()
         {
+            m_Disposed = true;
         }
 
         public UsbComms(string boardName, Guid boardId, byte ReadPipeID = (byte) PipeID.ReadPipe2,
@@ -310,7 +313,10 @@ namespace Galritra
                             
                         }
 
-                    } while (found == false);
+                    } while (found == false && !m_Disposed);
+
+                    if (m_Disposed)
+                        break;
 
 
                     /*******Found Board - So assign to Device Array ---------------*/
@@ -340,7 +346,7 @@ namespace Galritra
 
 
                     /*=========== ENDPOINT ===================*/
-                    while (true)
+                    while (!m_Disposed)
                     {
 
                         //Blocking!!!...
@@ -370,7 +376,7 @@ namespace Galritra
                     }
                     UsbDevArray = null;
                     // Resetting found makes the outer loop repeat. After any exception in the try,
-                    // the thread waits 5 s and returns to enumeration. The method never returns.
+                    // the thread waits 5 s and returns to enumeration. The method returns only after Dispose.
                     found = false;
                     Logger.Write(string.Format("Disconnected Device Inst {0} USB {1}", (int)UsbInstance, (string)BoardName));
 
@@ -382,7 +388,13 @@ namespace Galritra
             }
 
 
-            while (true && found == false);
+            while (true && found == false && !m_Disposed);
+
+            if (UsbDevArray != null)
+            {
+                UsbDevArray.Close();
+                UsbDevArray = null;
+            }
 
     }
 
