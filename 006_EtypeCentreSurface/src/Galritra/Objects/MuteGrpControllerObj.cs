@@ -515,7 +515,7 @@ namespace Galritra.Objects
                 {
                     // The switch SV is subscribed without notify to layer SV 9 + SwitchIndex. A
                     // press then arrives as that ID and runs UserLayerActivateFunction.
-                    LayerActivatesStrings[SwitchIndex] = Name;
+                    LayerActivatesStrings[SwitchIndex] = ButtonName;
                     ((SurfaceObject)SwitchBaseObj).SurfaceUnSubscription(((SwitchObj)SwitchBaseObj).SvMap, 0x0, this.Parent.DeviceServerID);
                     ((SurfaceObject)SwitchBaseObj).SurfaceSubscriptionNoNotify(((SwitchObj)SwitchBaseObj).SvMap, 0x00, (ushort)(9 + SwitchIndex), Handle, this.Parent.DeviceServerID);
                     ((SwitchObj)SwitchBaseObj).SetupSwitchColours(SwColour[0], SwColour[1]);
