@@ -393,7 +393,7 @@ namespace Etype_CentreSurface
                         }
                         // CueListDisplay is cleared only when the most recent back-history window
                         // is a CueWindow.
-                        if (IsCueW && WindowBackList[0].GetType() == typeof(CueWindow))
+                        if (IsCueW && WindowBackList.Count > 0 && WindowBackList[0].GetType() == typeof(CueWindow))
                         {
                             MyCDM.CentreScreenStatus.CueListDisplay = false;
                         }
