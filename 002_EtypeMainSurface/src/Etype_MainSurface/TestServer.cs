@@ -39,6 +39,7 @@ namespace Etype_MainSurface
             // when the thread is built here.
             SurfaceRxThread = new Thread(SurfaceRxServer.GoRecieveThread);
             SurfaceRxThread.Priority = ThreadPriority.Normal;
+            SurfaceRxThread.IsBackground = true;
             SurfaceRxThread.Start();
         }
 
