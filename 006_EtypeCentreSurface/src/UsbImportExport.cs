@@ -363,7 +363,7 @@ namespace Etype_CentreSurface
 							// One missing settings file aborts this archive, and the temp file is
 							// never moved to the drive.
 							string message = " Could not export Project Settings file: " + text3 + ".";
-							throw new Exception (message);
+							throw new FileNotFoundException (message);
 						}
 					}
 				}
@@ -379,7 +379,22 @@ namespace Etype_CentreSurface
 				{
 					File.Move(fullDestinationPath, text4);
 				}
-				File.Move(text2, fullDestinationPath);
+				try
+				{
+					File.Move(text2, fullDestinationPath);
+				}
+				catch
+				{
+					if (File.Exists(text4))
+					{
+						if (File.Exists(fullDestinationPath))
+						{
+							File.Delete(fullDestinationPath);
+						}
+						File.Move(text4, fullDestinationPath);
+					}
+					throw;
+				}
 				if (File.Exists(text4))
 				{
 					File.Delete(text4);
@@ -496,6 +511,12 @@ namespace Etype_CentreSurface
 						_myBackgroundWorker.ReportProgress((int)(num * (double)_importFileCount++));
 						Thread.Sleep(1);
 					}
+					// A cancelled import discards the partial set and leaves the destination as it is.
+					if (_myBackgroundWorker.CancellationPending)
+					{
+						Directory.Delete(text3, recursive: true);
+						return ReturnStatus.Failure;
+					}
 					// Backup name for the current destination folder. It is set only after
 					// extraction, so failures before this point have nothing to restore.
 					text = Path.Combine(text2, Path.GetRandomFileName());
@@ -543,6 +564,14 @@ namespace Etype_CentreSurface
 			{
 				Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.", MethodBase.GetCurrentMethod().Name, ExceptionHelper.GetExceptionLine(ex), ex.ToString()));
 				result = ReturnStatus.USBDevReadError;
+				if (text != null && Directory.Exists(text) && Utils.ItemCount(text) > 0)
+				{
+					if (Directory.Exists(destinationPath))
+					{
+						Directory.Delete(destinationPath, recursive: true);
+					}
+					Directory.Move(text, destinationPath);
+				}
 			}
 			catch (SystemException ex2)
 			{
