@@ -764,13 +764,14 @@ namespace Etype_CentreSurface.ViewModel
         }
 
         /// <summary>
-        /// Saves the current cue, not the selected one, so some cue must be current when this is
-        /// called.
+        /// Saves the current cue, not the selected one; with no current cue nothing is saved.
         /// </summary>
         public void SaveCue(StaticCueData.CueSaveType Type = StaticCueData.CueSaveType.SaveEdit)
         {
             lock (CentreSurfaceDm.CueListLock)
             {
+                if (this.CurrentCue == null)
+                    return;
                 cueRepository.Save(new Cue
                 {
                     Number = this.CurrentCue.Number,
@@ -1874,7 +1875,11 @@ namespace Etype_CentreSurface.ViewModel
                 ClearIsNextProperty();
                 ClearIsPreviousProperty();
 
+                this.selectedOrCurrentCueNumber = _PreviewSelectedOrCurrentCue?.Number;
                 Load();
+                CueVM restoredCue = CueVMList.FirstOrDefault(c => c.Number == this.selectedOrCurrentCueNumber);
+                if (restoredCue != null)
+                    SelectedCue = restoredCue;
                 ReloadCueIndicators(false);
                 UpDateStoredCueListStates();
 
