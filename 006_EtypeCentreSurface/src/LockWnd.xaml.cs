@@ -199,10 +199,10 @@ namespace Etype_CentreSurface
             YScrollAnimation.Duration = new Duration(TimeSpan.FromMilliseconds(100));
 
             MoveCanvas.BeginAnimation(TranslateTransform.YProperty, YScrollAnimation);
-            // The local value equals the animation's end, so GridOffsetY and the next press start
-            // from what is shown.
+            // The local value equals the animation's end; the running animation drives the value
+            // read back, so GridOffsetY and the next press start from the target.
             MoveCanvas.Y = ScrollTarget;
-            GridOffsetY = MoveCanvas.Y;
+            GridOffsetY = ScrollTarget;
             yoffsetbackup = (int)GridOffsetY;
             Lockoffset = offset;
             movecalled = false;
