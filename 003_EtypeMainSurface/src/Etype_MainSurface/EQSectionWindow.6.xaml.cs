@@ -280,9 +280,9 @@ namespace Etype_MainSurface
             _myDoubleAnimation.Duration = new Duration(TimeSpan.FromMilliseconds(100));
             MoveCanvas.BeginAnimation(TranslateTransform.YProperty, _myDoubleAnimation);
             // Y is also set to the target, so its base value matches where the 100 ms animation
-            // ends.
+            // ends; the running animation drives the value read back, so the offset is the target.
             MoveCanvas.Y = ScrollTarget;
-            GridOffsetY = MoveCanvas.Y;
+            GridOffsetY = ScrollTarget;
             // Kept so the next press starts its new transform at this snapped position.
             yoffsetbackup = (int)GridOffsetY;
             SingleEq.EncoderOffset = offset;
