@@ -179,8 +179,9 @@ namespace Etype_CentreSurface
         {
             // to prevent further clicks
             Cancel_Button.Visibility = Visibility.Hidden;
-            // Upgrade is only dimmed, not disabled.
+            // Upgrade is dimmed and disabled.
             UpgradeButton.Opacity = 0.5;
+            UpgradeButton.IsEnabled = false;
 
             // **********Do the upgrade Software***********
 
@@ -200,10 +201,10 @@ namespace Etype_CentreSurface
             // Stage Zero
             // Form the name to see it is there
             string fullname = STR_CCDC_Software;
-            // The filename must contain ".zip"; otherwise IndexOf returns -1 and Substring throws.
+            // Without ".zip" the whole name is used.
             // For "abcd_yymmdd_V2.1.zip" the source folder is C:\Software_Temp\abcd_yymmdd_V2.1.
             int zipIndex = m_UpgradeFilename.IndexOf(".zip");
-            string baseName = m_UpgradeFilename.Substring(0, zipIndex);
+            string baseName = zipIndex >= 0 ? m_UpgradeFilename.Substring(0, zipIndex) : m_UpgradeFilename;
             fullSourceDir = STR_CSoftware_Temp;
             fullSourceDir += STR_Slashes_Constant;
             fullSourceDir += baseName;
@@ -362,7 +363,7 @@ namespace Etype_CentreSurface
                 // Rebuilt the same way as in DoUpGrade, so this method does not depend on the
                 // earlier value.
                 int zipIndex = m_UpgradeFilename.IndexOf(".zip");
-                string baseName = m_UpgradeFilename.Substring(0, zipIndex);
+                string baseName = zipIndex >= 0 ? m_UpgradeFilename.Substring(0, zipIndex) : m_UpgradeFilename;
                 fullSourceDir = STR_CSoftware_Temp;
                 fullSourceDir += STR_Slashes_Constant;
                 fullSourceDir += baseName;
