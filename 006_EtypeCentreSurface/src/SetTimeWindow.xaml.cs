@@ -243,7 +243,11 @@ namespace Etype_CentreSurface
                     break;
               }
 
-            SetLocalTime(ref st);
+            if (SetLocalTime(ref st) == 0)
+            {
+                Console.WriteLine("SetLocalTime failed, error {0}", Marshal.GetLastWin32Error());
+                return;
+            }
             Console.WriteLine("New time: " + st.wDay.ToString() + "/" + st.wMonth.ToString() + "/" + st.wYear.ToString() + " " + st.wHour.ToString() + ":" + st.wMinute.ToString());
 
             // Refreshes the on-screen clock so it shows the new time at once.
