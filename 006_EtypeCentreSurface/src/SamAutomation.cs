@@ -26,10 +26,12 @@ namespace Etype_CentreSurface
             AudionetWorkRxATD = new networkCommsARX(this);
             AudioRxAThread = new Thread(new ThreadStart(AudionetWorkRxATD.GoRecieveThread));
             AudioRxAThread.Priority = ThreadPriority.Normal;
+            AudioRxAThread.IsBackground = true;
 
             AudionetWorkAlive = new networkCommsAlive(this);
             AudioAliveThread = new Thread(new ThreadStart(AudionetWorkAlive.GoRecieveThread));
             AudioAliveThread.Priority = ThreadPriority.Normal;
+            AudioAliveThread.IsBackground = true;
 
             AudioRxAThread.Start();
         }
