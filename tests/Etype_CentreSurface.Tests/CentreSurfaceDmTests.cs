@@ -369,5 +369,43 @@ namespace Etype_CentreSurface.Tests
                 Directory.Delete(root, true);
             }
         }
+
+        /// <summary>
+        /// The operator cancels an import from the stick after its first file: the project
+        /// already on the console stays as it was.
+        /// </summary>
+        [Fact]
+        public void An_import_cancelled_partway_leaves_the_existing_project_as_it_was()
+        {
+            CentreStart.Started();
+            string root = Path.Combine(Path.GetTempPath(), "CentreImport_" + Guid.NewGuid().ToString("N"));
+            string project = Path.Combine(root, "Gala");
+            Directory.CreateDirectory(project);
+            try
+            {
+                File.WriteAllText(Path.Combine(project, "Act1.xml"), "<Show Name=\"Act1\" />");
+                using (ZipFile zip = new ZipFile())
+                {
+                    zip.AddEntry("Act2.xml", "<Show Name=\"Act2\" />");
+                    zip.AddEntry("Act3.xml", "<Show Name=\"Act3\" />");
+                    zip.Save(Path.Combine(root, "Gala.cpf"));
+                }
+                var worker = new System.ComponentModel.BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
+                worker.ProgressChanged += (sender, e) => worker.CancelAsync();
+                var import = new UsbImportExport();
+                typeof(UsbImportExport).GetField("_myBackgroundWorker", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(import, worker);
+                using (new CentreStart.Harness())
+                {
+                    object status = typeof(UsbImportExport).GetMethod("UnZipIt", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(import, new object[] { Path.Combine(root, "Gala.cpf"), project, 0, UsbImportExport.ImportType.Directory });
+                    Assert.NotEqual(UsbImportExport.ReturnStatus.Success, status);
+                }
+                Assert.Equal(new[] { "Act1.xml" }, Directory.GetFiles(project).Select(Path.GetFileName));
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
     }
 }

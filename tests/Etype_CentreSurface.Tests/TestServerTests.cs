@@ -90,5 +90,64 @@ namespace Etype_CentreSurface.Tests
                 dm.HardwareEventMap.Remove(id);
             }
         }
+
+        /// <summary>
+        /// A self tester that resets its connection (it is killed mid-run) is followed by the
+        /// next one: the server greets it.
+        /// </summary>
+        [Fact]
+        public void After_a_tester_resets_its_connection_the_next_one_is_greeted()
+        {
+            CentreSurfaceDm dm = CentreSurfaceDmTests.Device();
+            MainWindow previous = dm.MyMainWindows;
+            MainWindow window = (MainWindow)FormatterServices.GetUninitializedObject(typeof(MainWindow));
+            window.HostName = "testhost";
+            window.ipstring = "CentreMasterSurface";
+            typeof(MainWindow).GetField("MainWin", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window, window);
+            dm.MyMainWindows = window;
+            // A free port: the test port itself may still be held by the test above.
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            object server = Activator.CreateInstance(typeof(CentreSurfaceDm).Assembly.GetType("Etype_CentreSurface.TestServerRX", true), dm, port);
+            Action receive = (Action)Delegate.CreateDelegate(typeof(Action), server, "GoRecieveThread");
+            // Off the test process's path: a receive thread that dies ends here, not the run.
+            new Thread(() => { try { receive(); } catch (Exception) { } }) { IsBackground = true }.Start();
+            try
+            {
+                TcpClient first = Connect(port);
+                Assert.Equal("Hello from  testhost CentreMasterSurface", Read(first.GetStream()));
+                // A reset, not a close: no linger.
+                first.Client.LingerState = new LingerOption(true, 0);
+                first.Client.Close();
+
+                TcpClient next = Connect(port);
+                next.GetStream().ReadTimeout = 5000;
+                Assert.Equal("Hello from  testhost CentreMasterSurface", Read(next.GetStream()));
+                next.Close();
+            }
+            finally
+            {
+                dm.MyMainWindows = previous;
+            }
+        }
+
+        private static TcpClient Connect(int port)
+        {
+            for (int attempt = 0; ; attempt++)
+            {
+                try
+                {
+                    TcpClient client = new TcpClient();
+                    client.Connect(IPAddress.Loopback, port);
+                    return client;
+                }
+                catch (SocketException) when (attempt < 50)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+        }
     }
 }
