@@ -19,8 +19,8 @@ namespace Etype_CentreSurface
         private AutoStateVarsGain FaderGainSv;
         private AutoStateVarsSwitch faderMuteSv;
         /// <summary>
-        /// Gotfader and GotMute are kept between calls of RecallCue. They record which half of the
-        /// level and mute pair has been read.
+        /// Gotfader and GotMute are cleared at the start of each RecallCue. They record which half
+        /// of the level and mute pair has been read.
         /// </summary>
         private bool Gotfader;
         private bool GotMute;
@@ -383,6 +383,8 @@ namespace Etype_CentreSurface
             // shared.
             lock (CueLock)
             {
+                Gotfader = false;
+                GotMute = false;
                 // The mask is forced to at least 1 and cut to its low three bits, and FilterMask
                 // is then ORed in because & binds tighter than |. For example, 0x0D with
                 // FilterMask 0 gives 0x05, and with FilterMask 0x40 it gives 0x45.
