@@ -306,8 +306,8 @@ namespace Etype_CentreSurface
 
 		public void StoreLibraryItem(string fileLocation, string fileNameStem, string fxElementName = null)
 		{
-			// Stores under channel type Monitor, while StoreCue uses ModulationCue.
-			StoreLibraryItem(SvMap, SharedResources.StaticCueData.ChannelType.Monitor, fileLocation, fileNameStem, fxElementName);
+			// Stores under channel type ModulationCue, as StoreCue does.
+			StoreLibraryItem(SvMap, SharedResources.StaticCueData.ChannelType.ModulationCue, fileLocation, fileNameStem, fxElementName);
 		}
 
 		#endregion
