@@ -825,10 +825,13 @@ namespace Etype_CentreSurface
                     // and is saved under the same fileNameStem.
                     AutoSingleFxUnitManager[channelNumber - 1].StoreLibraryItem(libPath, fileNameStem, BaseObject.SingleFxUnitName);
                     LocalCueMaster.EType.SaveEtype(fileNameStem);
+                    LocalCueMaster.EType.EtypeLoadFlag = true;
                     AutoFxReverbUnitManager[channelNumber - 1].StoreLibraryItem(libPath, fileNameStem, BaseObject.SingleFxReverbName);
                     LocalCueMaster.EType.SaveEtype(fileNameStem);
+                    LocalCueMaster.EType.EtypeLoadFlag = true;
                     AutoFxModulationUnitManager[channelNumber - 1].StoreLibraryItem(libPath, fileNameStem, BaseObject.SingleFxModulationName);
                     LocalCueMaster.EType.SaveEtype(fileNameStem);
+                    LocalCueMaster.EType.EtypeLoadFlag = true;
                     AutoFxDelayUnitManager[channelNumber - 1].StoreLibraryItem(libPath, fileNameStem, BaseObject.SingleFxDelayName);
                     LocalCueMaster.EType.SaveEtype(fileNameStem);
                     break;
