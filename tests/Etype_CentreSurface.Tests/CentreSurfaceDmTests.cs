@@ -12,6 +12,7 @@ using Ionic.Zip;
 using SharedResources;
 using Xunit;
 using AutoIpGainIds = Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutoIpGainIds;
+using AutoInpFaderIDs = Galritra.Objects.StateVariableAuto.StateVariableAutoIDs.AutoInpFaderIDs;
 using CentreSurfaceDeviceIDs = Galritra.Objects.StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs;
 
 // The device's handlers run on the thread that made it (other threads only queue them on its
@@ -314,6 +315,50 @@ namespace Etype_CentreSurface.Tests
                 // A cue folder with no file for the channel.
                 gain.RecallCue(emptyCue, 64);
                 Assert.Equal(4f, trim.DataToAudio);
+            }
+            finally
+            {
+                DeleteCueFolder(cueFolder);
+            }
+        }
+
+        /// <summary>
+        /// A recall of a cue whose channel file holds the mute (off) but no fader level, then of a
+        /// full cue (0 dB, on): the full cue's level and mute go out as its own pair.
+        /// </summary>
+        [Fact]
+        public void After_a_cue_without_a_fader_level_the_next_cue_recalls_its_own_fader_and_mute()
+        {
+            CentreSurfaceDm dm = Device();
+            string cueFolder = Path.Combine(Path.GetTempPath(), "CentreCue_" + Guid.NewGuid().ToString("N"));
+            string muteOnly = Path.Combine(cueFolder, "A");
+            string full = Path.Combine(cueFolder, "B");
+            string channel = BaseObject.SystemInputChannelNames[2];
+            try
+            {
+                AutoInputFaderObj fader = new AutoInputFaderObj(dm, 2);
+                AutoStateVarsGain level = (AutoStateVarsGain)fader.SvMap[AutoInpFaderIDs.Fader];
+                AutoStateVarsSwitch mute = (AutoStateVarsSwitch)fader.SvMap[AutoInpFaderIDs.Mute];
+                level.DataFromAudio = 0f;
+                mute.DataFromAudio = 1;
+
+                CueMaster cueMaster = new CueStoreEnd(dm).StoreCueMaster(StaticCueData.CueSaveType.SaveEdit);
+                cueMaster.EType.CurrentCueLocation = full;
+                cueMaster.EType.EtypeSaveCueEntryFlag = false;
+                cueMaster.EType.EtypeLoadFlag = true;
+                fader.CurrentCueLocation = full;
+                fader.StoreCue(StaticCueData.CueSaveType.SaveEdit);
+                cueMaster.EType.SaveEtype(channel);
+                cueMaster.EType.CurrentCueLocation = muteOnly;
+                cueMaster.EType.EtypeLoadFlag = true;
+                cueMaster.EType.ModifyEtype(channel, null, fader.XmlAutoObjTag, mute.XmlTag, "0", StaticCueData.ChannelType.Input);
+                cueMaster.EType.SaveEtype(channel);
+
+                level.DataFromAudio = -20f;
+                fader.RecallCue(muteOnly, 3);
+                fader.RecallCue(full, 3);
+                Assert.Equal(0f, level.DataToAudio);
+                Assert.Equal(1, mute.DataToAudio);
             }
             finally
             {
