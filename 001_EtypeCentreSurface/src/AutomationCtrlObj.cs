@@ -329,7 +329,7 @@ namespace Etype_CentreSurface
             NumberPad8 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[18], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad8, DM.MyMainWindows.NumberPad.Numpad8, SwitchObj.SwitchModes.Isolated);
             NumberPad9 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[19], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad9, DM.MyMainWindows.NumberPad.Numpad9, SwitchObj.SwitchModes.Isolated);
 
-            NumberPadEX1 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[20], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpad8, DM.MyMainWindows.NumberPad.Numpad8, SwitchObj.SwitchModes.Isolated);
+            NumberPadEX1 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[20], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.HardwareNumpadEX1, DM.MyMainWindows.NumberPad.NumpadEX1, SwitchObj.SwitchModes.Isolated);
             NumberPadEX2 = DM.CreateSurfaceButton(BaseObject.AutomationControlNames[21], SwitchDrv.SwitchColours.Colour1, SwitchDrv.SwitchColours.Colour1, BaseObject.MonitorSwitchRef.Back_btn, DM.MyMainWindows.NumberPad.NumpadEX2, SwitchObj.SwitchModes.Isolated);
         }
         /// <summary>
