@@ -22,9 +22,8 @@ namespace Etype_CentreSurface
                 foreach (var X in ClientList.Items.Cast<Client>().ToList())
                 {
                     // Device types that match no case are ignored. The match is exact and
-                    // case-sensitive. Buttons are only ever shown here and are hidden only when
-                    // the list is empty, so a type that leaves while others stay keeps its button
-                    // visible.
+                    // case-sensitive. Buttons are shown here; a type with no device left is
+                    // hidden below.
                     switch (X.CType)
                     {
                         case "IPAD":
@@ -104,6 +103,25 @@ namespace Etype_CentreSurface
                             break;
                     }
                 }
+                // A type with no device left in the list is hidden, as for an empty list.
+                if (!ClientList.Items.Cast<Client>().Any(c => c.CType == "IPAD"))
+                {
+                    CentreSurfaceDm.DM.notifactionBar.RemoteButton.Visibility = System.Windows.Visibility.Hidden;
+                    CentreSurfaceDm.DM.notifactionBar.RemoteButton.IsHitTestVisible = false;
+                    CentreSurfaceDm.DM.notifactionBar.GalritraRemote.Visibility = System.Windows.Visibility.Hidden;
+                }
+                if (!ClientList.Items.Cast<Client>().Any(c => c.CType == "SAM"))
+                {
+                    CentreSurfaceDm.DM.notifactionBar.SAMButton.Visibility = System.Windows.Visibility.Hidden;
+                    CentreSurfaceDm.DM.notifactionBar.SAMButton.IsHitTestVisible = false;
+                    CentreSurfaceDm.DM.notifactionBar.SAM.Visibility = System.Windows.Visibility.Hidden;
+                }
+                if (!ClientList.Items.Cast<Client>().Any(c => c.CType == "CDC8-MIRROR"))
+                {
+                    CentreSurfaceDm.DM.notifactionBar.MirrorButton.Visibility = System.Windows.Visibility.Hidden;
+                    CentreSurfaceDm.DM.notifactionBar.MirrorButton.IsHitTestVisible = false;
+                    CentreSurfaceDm.DM.notifactionBar.Mirror.Visibility = System.Windows.Visibility.Hidden;
+                }
                 // Blink step for SAM toggles, run once per tick and only under the List policy
                 // with at least one SAM pending. Each tick flips the toggle, so the blink rate
                 // equals the timer interval.
@@ -137,6 +155,10 @@ namespace Etype_CentreSurface
                             CentreSurfaceDm.DM.notifactionBar.SAM.IsEnabled = false;
                     }
                 }
+                // Once nothing is pending, an accepted device's toggle is enabled again after the
+                // blink.
+                else if (SAMsConnected)
+                    CentreSurfaceDm.DM.notifactionBar.SAM.IsEnabled = true;
                 // The same blink rule as for SAMs, applied to the remote toggle.
                 if (RemotesPending && Permission == PermissionStates.List)
                 {
@@ -162,6 +184,8 @@ namespace Etype_CentreSurface
                             CentreSurfaceDm.DM.notifactionBar.GalritraRemote.IsEnabled = false;
                     }
                 }
+                else if (RemotesConnected)
+                    CentreSurfaceDm.DM.notifactionBar.GalritraRemote.IsEnabled = true;
                 // The same blink rule as for SAMs, applied to the mirror toggle.
                 if (MirrorsPending && Permission == PermissionStates.List)
                 {
@@ -187,6 +211,8 @@ namespace Etype_CentreSurface
                             CentreSurfaceDm.DM.notifactionBar.Mirror.IsEnabled = false;
                     }
                 }
+                else if (MirrorsConnected)
+                    CentreSurfaceDm.DM.notifactionBar.Mirror.IsEnabled = true;
             }
             else
             {
