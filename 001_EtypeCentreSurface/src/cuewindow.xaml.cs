@@ -447,6 +447,7 @@ namespace Etype_CentreSurface
             catch (Exception ex)
             {
                 Console.WriteLine(string.Format(STR_ExceptionMsg, System.Reflection.MethodBase.GetCurrentMethod().Name, CentreSurfaceDm.GetExceptionLine(ex), ex.ToString()));
+                Menu.ReEnableButtonsAfterKeyboard();
             }
         }
 
