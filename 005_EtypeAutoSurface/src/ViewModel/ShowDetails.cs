@@ -14,7 +14,7 @@ namespace Etype_AutoSurface.ViewModel {
         #region Constructors
         public ShowDetails(string name, bool isChecked, bool isActive, bool isEnabled, AutomationVM ViewModel) {
             ShowName = name;
-			IsChecked = isChecked;
+			this.isChecked = isChecked;
             IsActive = isActive;
             IsEnabled = isEnabled;
 			myViewModel = ViewModel;
