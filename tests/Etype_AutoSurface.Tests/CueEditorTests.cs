@@ -63,5 +63,21 @@ namespace Etype_AutoSurface.Tests
             Assert.Equal(gains.Flag, filters.Cues[0].Mask);
             Assert.Equal(0UL, filters.Cues[1].Mask);
         }
+
+        [Fact]
+        public void InAllCuesModeAFilterToggleSetsItsFlagInEveryCuesMaskThoughACueWasSelected()
+        {
+            CueFilterSettingsVM filters = CueFilterSettingsVM.Factory();
+            filters.LoadCues(Show);
+            filters.CommandSelectedItem.Execute(0);
+            // the mode button; the list keeps its selected cue
+            filters.CommandSwitchState.Execute(null);
+            Filter gains = filters.Filters.First(f => f.Name == "Gains");
+
+            gains.IsChecked = true;
+            filters.CommandClickedButton.Execute(gains.Flag.ToString());
+
+            Assert.All(filters.Cues, cue => Assert.Equal(gains.Flag, cue.Mask));
+        }
     }
 }
