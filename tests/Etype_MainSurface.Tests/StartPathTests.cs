@@ -153,6 +153,22 @@ namespace Etype_MainSurface.Tests
         }
 
         /// <summary>
+        /// The engine's custom input layout (its rack SV 601, which the system assignments link to
+        /// surface SV 274) with a slot past the inputs after a valid first slot, then its switch to
+        /// that layout (602 to 275): the out-of-range slot moves behind the inputs, and no input
+        /// slot takes it as a channel.
+        /// </summary>
+        [Fact]
+        public void A_custom_layout_with_a_slot_past_the_inputs_maps_only_inputs()
+        {
+            Start start = started.Start;
+            start.FaderLockupTimerTicks();
+
+            byte[] layout = new byte[] { 0, 200 }.Concat(Enumerable.Range(1, 127).Select(i => (byte)i)).ToArray();
+            Assert.Equal(Enumerable.Range(0, 128).Select(i => (byte)i), start.EngineSwitchesToCustomLayout(layout));
+        }
+
+        /// <summary>
         /// The start, once for the class, in a domain of its own.
         /// </summary>
         public sealed class StartedSurface : IDisposable
@@ -366,11 +382,11 @@ namespace Etype_MainSurface.Tests
             /// The engine's data message to a surface SV, as the pipe hands it to the surface
             /// client's receive path.
             /// </summary>
-            private void FromEngine(ushort handle, ushort sv, byte data)
+            private void FromEngine(ushort handle, ushort sv, params byte[] data)
             {
                 FromEngine(new Galritra.Messages.DataMsg
                 {
-                    DestHandle = handle, DestServerID = dm.DeviceServerID, DataBlock = new byte[] { data }, SvParamID = sv
+                    DestHandle = handle, DestServerID = dm.DeviceServerID, DataBlock = data, SvParamID = sv
                 });
             }
 
@@ -466,6 +482,28 @@ namespace Etype_MainSurface.Tests
                         && (m.SurfaceSubscriberHandle == dm.LayerController.Handle));
                 }
                 return LayerChange(() => FromEngine(link.SurfaceSubscriberHandle, link.SurfaceSubscriberSvID, data));
+            }
+
+            /// <summary>
+            /// The engine's updates of its rack SVs 601 (the custom input layout) and 602 (the
+            /// switch to it), sent to the surface's SVs that the system assignments link them to;
+            /// returns the input mapping they leave.
+            /// </summary>
+            public byte[] EngineSwitchesToCustomLayout(byte[] layout)
+            {
+                Func<ushort, Galritra.Messages.AudioSubscriptionMsg> link = rackSv =>
+                {
+                    lock (toEngine)
+                    {
+                        return toEngine.OfType<Galritra.Messages.AudioSubscriptionMsg>().Last(m => (m.AudioSubscriberSvID == rackSv) && (m.SurfaceSubscriberHandle == dm.Handle));
+                    }
+                };
+                LayerChange(() =>
+                {
+                    FromEngine(link(601).SurfaceSubscriberHandle, link(601).SurfaceSubscriberSvID, layout);
+                    FromEngine(link(602).SurfaceSubscriberHandle, link(602).SurfaceSubscriberSvID, 1);
+                });
+                return dm.I_O_MappingObj.InputMapping.ToArray();
             }
 
             private string[] LayerChange(Action change)
