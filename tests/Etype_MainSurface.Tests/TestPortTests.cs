@@ -21,9 +21,9 @@ namespace Etype_MainSurface.Tests
         public SurfaceFixture Surface { get; } = new SurfaceFixture();
         public FaderObj Fader { get; }
         public SwitchObj Switch { get; }
-        private readonly TcpClient client;
-        private readonly NetworkStream stream;
-        public string Hello { get; }
+        private TcpClient client;
+        private NetworkStream stream;
+        public string Hello { get; private set; }
         public string HostName { get; } = "testhost-" + Guid.NewGuid().ToString("N");
 
         public TestPortFixture()
@@ -52,7 +52,12 @@ namespace Etype_MainSurface.Tests
             Type serverType = typeof(MainSurfaceDm).Assembly.GetType("Etype_MainSurface.TestServer", true);
             object server = Activator.CreateInstance(serverType, Surface.Dm);
             ((Thread)serverType.GetField("SurfaceRxThread").GetValue(server)).IsBackground = true;
+            Connect();
+        }
 
+        private void Connect()
+        {
+            client = null;
             for (int attempt = 0; client == null; attempt++)
             {
                 try
@@ -69,6 +74,17 @@ namespace Etype_MainSurface.Tests
             stream = client.GetStream();
             stream.ReadTimeout = 5000;
             Hello = Read();
+        }
+
+        /// <summary>
+        /// The tester's end resets the connection (closed without lingering), and a tester
+        /// connects again.
+        /// </summary>
+        public void ResetAndConnectAgain()
+        {
+            client.Client.LingerState = new LingerOption(true, 0);
+            client.Client.Close();
+            Connect();
         }
 
         public void Send(string xml)
@@ -130,6 +146,14 @@ namespace Etype_MainSurface.Tests
             Assert.Equal("<ACK />", port.Read());
             Assert.Equal(before, FaderPosition);
             Assert.Equal(1, port.Switch.getSwitchStatus());
+        }
+
+        [Fact]
+        public void A_reset_connection_leaves_the_port_open_for_the_next_tester()
+        {
+            port.ResetAndConnectAgain();
+
+            Assert.Equal("Hello from  " + port.HostName + " " + Globals.STR_LeftMasterSurfaceName, port.Hello);
         }
     }
 }
