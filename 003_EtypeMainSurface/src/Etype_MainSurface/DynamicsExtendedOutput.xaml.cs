@@ -133,6 +133,7 @@ namespace Etype_MainSurface
             }
             ChannelNum--;
             ShiftToSelectedIndex(ChannelNum);
+            ChannelNameText.Content = MainSurfaceDm.BusNamesArr[ChannelNum];
             var _currentFontSize = 30;
             var doubleAnimFont = new DoubleAnimation(_currentFontSize, new Duration(System.TimeSpan.FromSeconds(0.25)));
             doubleAnimFont.From = 20;
@@ -152,6 +153,7 @@ namespace Etype_MainSurface
             }
             ChannelNum++;
             ShiftToSelectedIndex(ChannelNum);
+            ChannelNameText.Content = MainSurfaceDm.BusNamesArr[ChannelNum];
 
             var _currentFontSize = 30;
             var doubleAnimFont = new DoubleAnimation(_currentFontSize, new Duration(System.TimeSpan.FromSeconds(0.25)));
