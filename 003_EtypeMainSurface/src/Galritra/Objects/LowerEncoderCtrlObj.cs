@@ -378,7 +378,7 @@ namespace Galritra.Objects
                                     {
                                         item.SurfaceObjectSV_Value = ((MainSurfaceDm)MyDeviceManager).SingleEq;
                                     }
-                                    CurrentSet = createAssignmentSetEQInput(CurrentSet, ((MainSurfaceDm)MyDeviceManager).SingleEq.Name, BaseObject.SystemInputChannelNames[stripindex], ((MainSurfaceDm)MyDeviceManager).SingleEq.EncoderOffset, EncoderArray, BaseObject.LowerEncoderNames, "Lower", false, ((MainSurfaceDm)MyDeviceManager).SingleEqOutput.EQ_FREQUENCYRANGE_Value);
+                                    CurrentSet = createAssignmentSetEQInput(CurrentSet, ((MainSurfaceDm)MyDeviceManager).SingleEq.Name, BaseObject.SystemInputChannelNames[stripindex], ((MainSurfaceDm)MyDeviceManager).SingleEq.EncoderOffset, EncoderArray, BaseObject.LowerEncoderNames, "Lower", false, ((MainSurfaceDm)MyDeviceManager).SingleEq.EQ_FREQUENCYRANGE_Value);
                                     ((MainSurfaceDm)MyDeviceManager).SingleEq.EQStripIndex = stripindex;
                                     CurrentSet.ActivateSet();
 
@@ -744,7 +744,7 @@ namespace Galritra.Objects
                                 }
                                 else
                                 {
-                                    CurrentSet = createAssignmentSetEQInput(CurrentSet, ((MainSurfaceDm)MyDeviceManager).SingleEq.Name, BaseObject.SystemInputChannelNames[stripindex], ((MainSurfaceDm)MyDeviceManager).SingleEq.EncoderOffset, EncoderArray, BaseObject.LowerEncoderNames, "Lower",false, ((MainSurfaceDm)MyDeviceManager).SingleEqOutput.EQ_FREQUENCYRANGE_Value);
+                                    CurrentSet = createAssignmentSetEQInput(CurrentSet, ((MainSurfaceDm)MyDeviceManager).SingleEq.Name, BaseObject.SystemInputChannelNames[stripindex], ((MainSurfaceDm)MyDeviceManager).SingleEq.EncoderOffset, EncoderArray, BaseObject.LowerEncoderNames, "Lower",false, ((MainSurfaceDm)MyDeviceManager).SingleEq.EQ_FREQUENCYRANGE_Value);
                                     ((MainSurfaceDm)MyDeviceManager).SingleEq.EQStripIndex = stripindex;
                                     CurrentSet.ActivateSet();
 
