@@ -336,7 +336,7 @@ namespace Galritra.Objects
                                     EQF2.SurfaceObjectSV_Value = ((MainSurfaceDm)base.MyDeviceManager).SingleEq;
                                 }
 
-                                this.CurrentSet = this.createAssignmentSetEQInput(this.CurrentSet, ((MainSurfaceDm)base.MyDeviceManager).SingleEq.Name, SystemInputChannelNames[stripindex], ((MainSurfaceDm)base.MyDeviceManager).SingleEq.EncoderOffset, this.EncoderArray, RightEncoderNames, "Right", true, ((MainSurfaceDm)base.MyDeviceManager).SingleEqOutput.EQ_FREQUENCYRANGE_Value);
+                                this.CurrentSet = this.createAssignmentSetEQInput(this.CurrentSet, ((MainSurfaceDm)base.MyDeviceManager).SingleEq.Name, SystemInputChannelNames[stripindex], ((MainSurfaceDm)base.MyDeviceManager).SingleEq.EncoderOffset, this.EncoderArray, RightEncoderNames, "Right", true, ((MainSurfaceDm)base.MyDeviceManager).SingleEq.EQ_FREQUENCYRANGE_Value);
                                 ((MainSurfaceDm)base.MyDeviceManager).SingleEq.EQStripIndex = stripindex;
                                 this.CurrentSet.ActivateSet();
                             }
@@ -535,7 +535,7 @@ namespace Galritra.Objects
                             }
                             else // EQ INPUT
                             {
-                                this.CurrentSet = this.createAssignmentSetEQInput(this.CurrentSet, ((MainSurfaceDm)(base.MyDeviceManager)).SingleEq.Name, SystemInputChannelNames[stripindex], ((MainSurfaceDm)(base.MyDeviceManager)).SingleEq.EncoderOffset, this.EncoderArray, RightEncoderNames, "Right", true, ((MainSurfaceDm)(base.MyDeviceManager)).SingleEqOutput.EQ_FREQUENCYRANGE_Value);
+                                this.CurrentSet = this.createAssignmentSetEQInput(this.CurrentSet, ((MainSurfaceDm)(base.MyDeviceManager)).SingleEq.Name, SystemInputChannelNames[stripindex], ((MainSurfaceDm)(base.MyDeviceManager)).SingleEq.EncoderOffset, this.EncoderArray, RightEncoderNames, "Right", true, ((MainSurfaceDm)(base.MyDeviceManager)).SingleEq.EQ_FREQUENCYRANGE_Value);
                                 ((MainSurfaceDm)(base.MyDeviceManager)).SingleEq.EQStripIndex = stripindex;
                                 this.CurrentSet.ActivateSet();
                             }
