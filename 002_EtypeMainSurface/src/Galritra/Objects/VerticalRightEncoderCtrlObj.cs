@@ -606,11 +606,11 @@ namespace Galritra.Objects
 
 
                                 bool stereomode1 = ((MainSurfaceDm)MyDeviceManager).inputTrimObjRight.stereovalue;
-                                // When stereo, an even strip index is moved down by one here. For
-                                // example, 6 becomes 5. The cast below is unchecked, so an index
-                                // of 0 would become 65535.
+                                // When stereo, the strip index moves to the pair's first strip counted
+                                // after the mix channels, as in setEncoderModes. For example, 6
+                                // becomes 5 with three mix channels, and 7 becomes 6 with none.
                                 if (stereomode1)
-                                    if ((stripindex % 2) == 0) stripindex--;
+                                    if (((stripindex - MaxMixChannels) % 2) == 1) stripindex--;
                                 ((MainSurfaceDm)MyDeviceManager).inputTrimObjRight.CurrentStripIndex = (UInt16)stripindex;
                                 // Add output trim control
                                 MicGainCtrlAss =
