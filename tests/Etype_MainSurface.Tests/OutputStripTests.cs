@@ -59,6 +59,21 @@ namespace Etype_MainSurface.Tests
         }
 
         /// <summary>
+        /// The output dynamics' vintage encoder steps from the engine's vintage status: one step
+        /// up from 2 sets 3.
+        /// </summary>
+        [Fact]
+        public void The_output_dynamics_vintage_encoder_steps_up_from_the_engines_status()
+        {
+            var dynamics = surface.Add(new DynamicsObjOutput(surface.Dm), "DynamicsOutput");
+
+            FromEngine(dynamics, new DataMsg { DataBlock = new byte[] { 2 } }, (ushort)DynamicsObjOutput.DynamicsSvIds.Dynamics_Compressor_VintageStatusSV);
+            dynamics.HardwareEvent(new byte[] { 1, 0 }, BaseObject.HardwareEventIds.Dynamics_Compressor_Vintage_LCD);
+
+            Assert.Equal((byte)3, ((StateVarsSwitch)dynamics.SvMap[DynamicsObjOutput.DynamicsSvIds.Dynamics_Compressor_VintageChangedSV]).Data);
+        }
+
+        /// <summary>
         /// A custom layer's LCR item (a master channel) binds the slot's output object to that
         /// channel, as its output items do; the strip's screen controls come next, from the
         /// multi-channel window, which Mono cannot open.

@@ -169,6 +169,17 @@ namespace Etype_MainSurface.Tests
         }
 
         /// <summary>
+        /// The left master's layer sets ask the engine for the left surface's assignment-set
+        /// status (AddAssignment_Status_to_Set: the audio device's SV 100), the status whose reply
+        /// ends a layer change.
+        /// </summary>
+        [Fact]
+        public void The_left_masters_layer_set_asks_for_the_left_surfaces_status()
+        {
+            Assert.Equal((ushort)Galritra.Objects.StateVariablesIds.StateVariableIDs.AudioDeviceIDs.AssignMentSet_Status_Left, started.Start.LayerSetStatusSv);
+        }
+
+        /// <summary>
         /// The start, once for the class, in a domain of its own.
         /// </summary>
         public sealed class StartedSurface : IDisposable
@@ -517,6 +528,21 @@ namespace Etype_MainSurface.Tests
                 RunQueuedWork();
                 Trace.Listeners.Remove(log);
                 return log.Entries.ToArray();
+            }
+
+            /// <summary>
+            /// The engine SV that the last layer set's status link asks for.
+            /// </summary>
+            public ushort LayerSetStatusSv
+            {
+                get
+                {
+                    lock (toEngine)
+                    {
+                        return toEngine.OfType<Galritra.Messages.AudioSubscriptionMsg>().Last(m => (m.SurfaceSubscriberHandle == dm.Handle)
+                            && (m.SurfaceSubscriberSvID == (ushort)Galritra.Objects.StateVariablesIds.StateVariableIDs.SurfaceDeviceIDs.AssignMentSet_Status)).AudioSubscriberSvID;
+                    }
+                }
             }
 
             /// <summary>
