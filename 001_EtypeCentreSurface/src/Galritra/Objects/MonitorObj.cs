@@ -8,6 +8,7 @@ using System.IO;
 using System.Xml;
 using System.Xml.XPath;
 using System.Text;
+using System.Globalization;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using LorroFen;
 using LorroFen.Properties;
@@ -261,8 +262,8 @@ namespace Galritra.Objects
                         Xmlwriter.WriteStartElement("TableEntry");
                         // Every fader element gets the values of table 0's Table_10dBs, one Bits
                         // and one Gain per entry.
-                        Xmlwriter.WriteElementString("Bits", ""+FaderTableArray[0].Table_10dBs[j,0].ToString());
-                        Xmlwriter.WriteElementString("Gain", "" + FaderTableArray[0].Table_10dBs[j, 1].ToString());
+                        Xmlwriter.WriteElementString("Bits", ""+FaderTableArray[0].Table_10dBs[j,0].ToString(CultureInfo.InvariantCulture));
+                        Xmlwriter.WriteElementString("Gain", "" + FaderTableArray[0].Table_10dBs[j, 1].ToString(CultureInfo.InvariantCulture));
                         Xmlwriter.WriteEndElement(); // Write out the element TableEntry 
                     }
                     Xmlwriter.WriteEndElement(); // Write out the element Fader 
