@@ -578,8 +578,8 @@ namespace Galritra.Objects
                     for (var j = 0; j < this.FaderTableArray[0].getTableSize(); j++)
                     {
                         this.Xmlwriter.WriteStartElement("TableEntry");
-                        this.Xmlwriter.WriteElementString("Bits", string.Empty + this.FaderTableArray[0].Table_10dBs[j, 0].ToString());
-                        this.Xmlwriter.WriteElementString("Gain", string.Empty + this.FaderTableArray[0].Table_10dBs[j, 1].ToString());
+                        this.Xmlwriter.WriteElementString("Bits", string.Empty + this.FaderTableArray[0].Table_10dBs[j, 0].ToString(System.Globalization.CultureInfo.InvariantCulture));
+                        this.Xmlwriter.WriteElementString("Gain", string.Empty + this.FaderTableArray[0].Table_10dBs[j, 1].ToString(System.Globalization.CultureInfo.InvariantCulture));
                         this.Xmlwriter.WriteEndElement();
                     }
                     this.Xmlwriter.WriteEndElement();
