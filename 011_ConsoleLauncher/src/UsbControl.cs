@@ -649,8 +649,8 @@ namespace ConsoleLauncher
                             for (int EntryIndex = 0; EntryIndex < this.FaderTableArray[0].getTableSize(); EntryIndex++)
                             {
                                 this.Xmlwriter.WriteStartElement("TableEntry"); // Fader Entries
-                                this.Xmlwriter.WriteElementString("Bits", this.FaderTableArray[0].Table_10dBs[EntryIndex, 0].ToString());
-                                this.Xmlwriter.WriteElementString("Gain", this.FaderTableArray[0].Table_10dBs[EntryIndex, 1].ToString());
+                                this.Xmlwriter.WriteElementString("Bits", this.FaderTableArray[0].Table_10dBs[EntryIndex, 0].ToString(CultureInfo.InvariantCulture));
+                                this.Xmlwriter.WriteElementString("Gain", this.FaderTableArray[0].Table_10dBs[EntryIndex, 1].ToString(CultureInfo.InvariantCulture));
                                 this.Xmlwriter.WriteEndElement(); // End of TableEntry
                             }
 
