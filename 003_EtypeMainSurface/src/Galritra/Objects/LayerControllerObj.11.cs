@@ -298,8 +298,10 @@ namespace Galritra.Objects
 
                     mutexHeld = true;
 
-                    // The GEQ selection and fader change handlers are attached on every successful
-                    // call, while the bus mutex is held.
+                    // The GEQ selection and fader change handlers are attached while the bus mutex
+                    // is held, once: each call takes off the previous call's handlers first.
+                    MySurfaceDM.GEQExtendedWnd.GEQCtrl.PropertyChanged -= GEQ_SelectedChannelChanged;
+                    MySurfaceDM.GEQExtendedWnd.PropertyChanged -= GEQ_FaderUpdate;
                     MySurfaceDM.GEQExtendedWnd.GEQCtrl.PropertyChanged += GEQ_SelectedChannelChanged;
                     MySurfaceDM.GEQExtendedWnd.PropertyChanged += GEQ_FaderUpdate;
 
