@@ -684,8 +684,8 @@ namespace Galritra.Objects
       if (this.GainModeLeft == 2)
       {
         // The switch only steps on when exactly one side has mode 2. If both sides have it, or
-        // neither does while left is not 0, Data keeps its value. Stepping past 2 leaves 53 and
-        // true in effect.
+        // neither does while left is not 0, Data keeps its value. Stepping past Down wraps to
+        // Lock below.
         if (this.GainModeRight != 2)
           this.StereoSwitchSv.Data++;
       }
@@ -699,6 +699,9 @@ namespace Galritra.Objects
         if (this.GainModeRight == 2)
           this.StereoSwitchSv.Data++;
       }
+
+      if (this.StereoSwitchSv.Data > (byte)EncoderStates.DownState)
+        this.StereoSwitchSv.Data = 0;
 
       switch ((EncoderStates)this.StereoSwitchSv.Data)
       {
