@@ -325,6 +325,7 @@ namespace Etype_MainSurface
 
             GridOffsetY1 = myCentreMoveTransform1.Y;
             mousedown1 = false;
+            movecalled = false;
             DoubleAnimation myAnimation;
             if (MouseEndPosition1.Y - MouseStartPosition1.Y >= 0)
             {
@@ -453,6 +454,8 @@ namespace Etype_MainSurface
                 if (MouseEndPosition1.Y > Height - 75)
                 {
                     FinishScrollAutomation();
+                    e.Handled = true;
+                    return;
                 }
 
                 if (MouseEndPosition1.X > 130 && MouseEndPosition1.X < 380)
@@ -461,11 +464,15 @@ namespace Etype_MainSurface
                 else
                 {
                     FinishScrollAutomation();
+                    e.Handled = true;
+                    return;
                 }
 
                 if (MouseEndPosition1.Y < 70)
                 {
                     FinishScrollAutomation();
+                    e.Handled = true;
+                    return;
                 }
 
                 // The drag delta is added to the offset taken when the last snap finished, not to
