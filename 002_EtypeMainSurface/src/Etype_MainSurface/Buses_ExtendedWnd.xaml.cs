@@ -403,6 +403,7 @@ namespace Etype_MainSurface
             if (NoScroll) return;
             GridOffsetY1 = myCentreMoveTransform1.Y;
             mousedown1 = false;
+            movecalled = false;
             this.Yoffset1 = 0.0;
             // A downward or zero drag snaps toward the top and never goes above 0. The cast
             // truncates toward zero, so Y = -400 gives index -2 and a target of -346.
@@ -484,10 +485,10 @@ namespace Etype_MainSurface
                 MouseEndPosition1 = e.GetPosition(Mouseposition1);
                 // Leaving the scroll area ends the drag with a snap. The area is about x from 135
                 // to 380 and y from 70 to Height - 75, which is 659 when Height is 734. The move
-                // code below still runs on that same event.
-                if (MouseEndPosition1.Y > (this.Height - 75)) FinishScrollAutomation();
-                if (MouseEndPosition1.X <= (135) || MouseEndPosition1.X >= (380)) FinishScrollAutomation();
-                if (MouseEndPosition1.Y < (70)) FinishScrollAutomation();
+                // code below does not run on that event.
+                if (MouseEndPosition1.Y > (this.Height - 75)) { FinishScrollAutomation(); e.Handled = true; return; }
+                if (MouseEndPosition1.X <= (135) || MouseEndPosition1.X >= (380)) { FinishScrollAutomation(); e.Handled = true; return; }
+                if (MouseEndPosition1.Y < (70)) { FinishScrollAutomation(); e.Handled = true; return; }
 
                 // The list follows the pointer. Its position is the total distance dragged plus
                 // the offset at the start of the drag.
