@@ -43,6 +43,25 @@ namespace Etype_MainSurface.Tests
             Assert.Equal(Visibility.Visible, window.Rack2SocketsArray[63].Visibility);
         }
 
+        /// <summary>
+        /// The engine maps virtual socket 1 to rack output 6: the window marks the virtual socket as
+        /// having outputs.
+        /// </summary>
+        [Fact]
+        public void A_virtual_socket_mapped_to_a_rack_output_is_marked_as_having_outputs()
+        {
+            var surface = new LayerFaderSurface();
+            var mapper = new SocketRemapperObj(surface) { Handle = surface.currentHandle++, Name = "SocketRemapper" };
+            surface.ObjectHandleMap.Add(mapper.Handle, mapper);
+            surface.ObjectNameMap.Add(mapper.Name, mapper);
+            mapper.HardwareEvent(new byte[2], BaseObject.HardwareEventIds.RemotePageButtonDesign);
+            var window = (OutputSocketMapper)typeof(SocketRemapperObj).GetField("SocketMapperWindows", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mapper);
+
+            mapper.EntryPointMessage(new DataMsg { DestHandle = mapper.Handle, SvParamID = (ushort)MapperSv.AssignedOutputsRack1_0, DataBlock = new byte[] { 5 } });
+
+            Assert.True(window.VirtualSocketsArray[0].HasOutputs_Property);
+        }
+
         private static string Text(SocketDisplayBoxControl socket)
         {
             return ((TextBlock)socket.FindName("DisplayTextA")).Text;
