@@ -555,6 +555,9 @@ namespace Etype_MainSurface
                 LibItemList.Add(item);
             }
 
+            SelectedItem = LibItemList.FirstOrDefault(x => x.Number == SelectedItem?.Number);
+            SelectedItemIndex = (SelectedItem != null) ? LibItemList.IndexOf(SelectedItem) : -1;
+
             // Recall availability can change when the list changes, so it is recomputed here. This
             // is also where _CanRecall is updated for a dynamics or FX instance after a refresh.
             SetRecallButtonVisibility();
