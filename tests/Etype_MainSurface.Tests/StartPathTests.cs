@@ -486,12 +486,7 @@ namespace Etype_MainSurface.Tests
             /// </summary>
             public string[] EngineSends(ushort rackSv, byte data)
             {
-                Galritra.Messages.AudioSubscriptionMsg link;
-                lock (toEngine)
-                {
-                    link = toEngine.OfType<Galritra.Messages.AudioSubscriptionMsg>().Last(m => (m.AudioSubscriberSvID == rackSv)
-                        && (m.SurfaceSubscriberHandle == dm.LayerController.Handle));
-                }
+                Galritra.Messages.AudioSubscriptionMsg link = RackLink(rackSv, dm.LayerController.Handle);
                 return LayerChange(() => FromEngine(link.SurfaceSubscriberHandle, link.SurfaceSubscriberSvID, data));
             }
 
@@ -502,19 +497,26 @@ namespace Etype_MainSurface.Tests
             /// </summary>
             public byte[] EngineSwitchesToCustomLayout(byte[] layout)
             {
-                Func<ushort, Galritra.Messages.AudioSubscriptionMsg> link = rackSv =>
-                {
-                    lock (toEngine)
-                    {
-                        return toEngine.OfType<Galritra.Messages.AudioSubscriptionMsg>().Last(m => (m.AudioSubscriberSvID == rackSv) && (m.SurfaceSubscriberHandle == dm.Handle));
-                    }
-                };
+                Galritra.Messages.AudioSubscriptionMsg layoutLink = RackLink(601, dm.Handle);
+                Galritra.Messages.AudioSubscriptionMsg switchLink = RackLink(602, dm.Handle);
                 LayerChange(() =>
                 {
-                    FromEngine(link(601).SurfaceSubscriberHandle, link(601).SurfaceSubscriberSvID, layout);
-                    FromEngine(link(602).SurfaceSubscriberHandle, link(602).SurfaceSubscriberSvID, 1);
+                    FromEngine(layoutLink.SurfaceSubscriberHandle, layoutLink.SurfaceSubscriberSvID, layout);
+                    FromEngine(switchLink.SurfaceSubscriberHandle, switchLink.SurfaceSubscriberSvID, 1);
                 });
                 return dm.I_O_MappingObj.InputMapping.ToArray();
+            }
+
+            /// <summary>
+            /// The last link the start asked for from the engine's rack SV to a surface object.
+            /// </summary>
+            private Galritra.Messages.AudioSubscriptionMsg RackLink(ushort rackSv, ushort surfaceHandle)
+            {
+                lock (toEngine)
+                {
+                    return toEngine.OfType<Galritra.Messages.AudioSubscriptionMsg>().Last(m => (m.AudioSubscriberSvID == rackSv)
+                        && (m.SurfaceSubscriberHandle == surfaceHandle));
+                }
             }
 
             private string[] LayerChange(Action change)
