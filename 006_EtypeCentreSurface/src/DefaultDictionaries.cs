@@ -488,7 +488,7 @@ namespace Etype_CentreSurface
             catch (Exception exception)
             {
                 /// log exception
-                Logger.Write(string.Format(string.Format(STR_ExceptionMsg1, MethodInfo.GetCurrentMethod().Name, exception.ToString())),
+                Logger.Write(string.Format(STR_ExceptionMsg1, MethodInfo.GetCurrentMethod().Name, exception.ToString()),
                     EcoProp.ProcessName, 0, 0, TraceEventType.Critical);
             }
         }
