@@ -386,7 +386,7 @@ namespace Galritra.Objects
                             }
                             else
                             {
-                                throw new Exception(string.Format("*ERROR* SV  not found - SvID = {0} ({1})",
+                                throw new InvalidOperationException(string.Format("*ERROR* SV  not found - SvID = {0} ({1})",
                                                                    (int)SvID,
                                                                    (StateVariablesIds.StateVariableIDs.AutoSurfaceDeviceIDs)SvID));
                             }
@@ -498,7 +498,7 @@ namespace Galritra.Objects
                                                                   (StateVariablesIds.StateVariableIDs.AESSurfaceCtrlIDs)SvID));
                 }
             }
-            catch (SystemException Exc)
+            catch (Exception Exc)
             {
 
                 Logger.Write(string.Format("Unexpected exception in method: '{0}', Line: {1}, message: '{2}'.",
