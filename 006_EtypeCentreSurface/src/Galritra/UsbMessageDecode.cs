@@ -542,7 +542,7 @@ namespace Galritra
                     // message packed into the same buffer, and everything from there to the end is
                     // kept for SplitMessage. With 'f', 0x05, three payload bytes and then 'e' at
                     // offset 5, ReturnData starts with 'e'.
-                    if (message[this.bytecount] != 0)
+                    if (this.bytecount < message.Length && message[this.bytecount] != 0)
                     {
                         Array.Copy(message, this.bytecount, this.ReturnData = new byte[message.Length - this.bytecount], 0, message.Length - this.bytecount);
                     }
@@ -856,11 +856,11 @@ namespace Galritra
                             if (s.Contains("T1"))
                             {
                                 HW_type = "Local I/O Board 1";
-                                if (s.Substring(2, 2) == "05")
+                                if (s.Substring(3, 2) == "05")
                                 {
                                     hardware = "PCB190165 ";
                                 }
-                                else if (s.Substring(2, 2) == "02")
+                                else if (s.Substring(3, 2) == "02")
                                 {
                                     hardware = "PCB190166 ";
                                 }
@@ -883,11 +883,11 @@ namespace Galritra
                             if (s.Contains("T2"))
                             {
                                 HW_type = "Local I/O Board 2";
-                                if (s.Substring(2, 2) == "05")
+                                if (s.Substring(3, 2) == "05")
                                 {
                                     hardware = "PCB190165 ";
                                 }
-                                else if (s.Substring(2, 2) == "02")
+                                else if (s.Substring(3, 2) == "02")
                                 {
                                     hardware = "PCB190166 ";
                                 }
@@ -906,11 +906,11 @@ namespace Galritra
                             {
                                 // Record Board Hardware under CDC5 Main Panel Board
                                 HW_type = "Local I/O Board 3"; ;
-                                if (s.Substring(2, 2) == "05")
+                                if (s.Substring(3, 2) == "05")
                                 {
                                     hardware = "PCB190165 ";
                                 }
-                                else if (s.Substring(2, 2) == "02")
+                                else if (s.Substring(3, 2) == "02")
                                 {
                                     hardware = "PCB190166 ";
                                 }
