@@ -383,8 +383,12 @@ namespace Etype_CentreSurface
                 mail.Body = body;
                 mail.Attachments.Add(new Attachment(Attachfilepath));
 
-
-                if (QiHe.CodeLib.Net.EmailSender.Send(mail))
+                bool sent;
+                using (mail)
+                {
+                    sent = QiHe.CodeLib.Net.EmailSender.Send(mail);
+                }
+                if (sent)
                 {
                     this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new UpdateUIDelegate(UpdateMsgUI), MsgWindow, 0, "");
 
@@ -527,8 +531,7 @@ namespace Etype_CentreSurface
 
         /// <summary>
         /// Sizes are converted from bytes to GB and rounded to two places. For example,
-        /// 256060514304 / 1073741824 gives 238.47 GB. A drive that is not ready throws from
-        /// TotalFreeSpace, which ends the whole email run through OnCallBack's catch.
+        /// 256060514304 / 1073741824 gives 238.47 GB. A drive that is not ready is skipped.
         /// </summary>
         private static string GetDiskVolumeInfo()
         {
@@ -536,6 +539,8 @@ namespace Etype_CentreSurface
             double sizeFactor = Math.Pow(1024, 3);
             foreach (var drive in DriveInfo.GetDrives())
             {
+                if (!drive.IsReady)
+                    continue;
                 volumeInfo += string.Format(string.Format("Drive: {0}  {1} GB free space out of total: {2} GB.\n",
                     drive.Name,
                     Math.Round(drive.TotalFreeSpace / sizeFactor, 2),
