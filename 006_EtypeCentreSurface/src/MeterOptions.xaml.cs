@@ -362,7 +362,7 @@ namespace Etype_CentreSurface
 			}
 			if (DoLeft)
 			{
-				// Values below 8 are post fader and 8 and above are pre fader. The flag is stored
+				// Values below 8 are post fader and 8 to 15 are pre fader. The flag is stored
 				// so that later Auto, Inputs or Outputs presses on this side keep the same +8
 				// offset the console reported.
 				if ((int)Mode < 8)
@@ -370,7 +370,7 @@ namespace Etype_CentreSurface
 					PreFadeLeft = false;
 					PostFaderLeft1.IsChecked = true;
 				}
-				else
+				else if ((int)Mode < 16)
 				{
 					PreFadeLeft = true;
 					PreFaderLeft1.IsChecked = true;
@@ -383,7 +383,7 @@ namespace Etype_CentreSurface
 					PreFadeRight = false;
 					PostFaderRight2.IsChecked = true;
 				}
-				else
+				else if ((int)Mode < 16)
 				{
 					PreFadeRight = true;
 					PreFaderRight2.IsChecked = true;
