@@ -308,15 +308,15 @@ namespace Etype_CentreSurface
                             else if (DALRIVIK8Data.Length > 5 && DALRIVIK8Data[3].Contains("INCOMPATABLE-CONFIG"))
                             {
                                 //SetMyDescription
-                                int indexOfMyConfig = DALRIVIK8Data[5].IndexOf("TheirConfig: : ");
+                                int indexOfMyConfig = DALRIVIK8Data[5].IndexOf("TheirConfig: ");
                                 int indexOfTheirConfig = DALRIVIK8Data[5].IndexOf("MyConfig: ");
-                                if (indexOfMyConfig < 0 || indexOfTheirConfig + 5 > indexOfMyConfig) break;
+                                if (indexOfMyConfig < 0 || indexOfTheirConfig + 10 > indexOfMyConfig) break;
                                 IncompatibleWindow.SetError("configuration");
                                 string myDescription = DALRIVIK8Data[5].Remove(indexOfMyConfig);
-                                myDescription = myDescription.Substring(indexOfTheirConfig + 5);
+                                myDescription = myDescription.Substring(indexOfTheirConfig + 10);
                                 IncompatibleWindow.SetMyDescription(myDescription);
                                 //SetTheirDescription
-                                string theirDescription = DALRIVIK8Data[5].Substring(DALRIVIK8Data[5].IndexOf("TheirConfig: ") + 8);
+                                string theirDescription = DALRIVIK8Data[5].Substring(DALRIVIK8Data[5].IndexOf("TheirConfig: ") + 13);
                                 IncompatibleWindow.SetTheirDescription(theirDescription);
                                 IncompatibleWindow.ShowDialog();
                                 if (IncompatibleWindow.ReturnOK)
