@@ -307,7 +307,10 @@ namespace Etype_CentreSurface
                             if (xdoc.Root.Attribute("OnLeftSide") != null)
                             {
                                 Side = Convert.ToBoolean(xdoc.Root.Attribute("OnLeftSide").Value);
-                                LSode = Convert.ToBoolean(xdoc.Root.Attribute("IsonLeftScreen").Value);
+                                if (xdoc.Root.Attribute("IsonLeftScreen") != null)
+                                {
+                                    LSode = Convert.ToBoolean(xdoc.Root.Attribute("IsonLeftScreen").Value);
+                                }
 
                                 layerImg.SideValue = Side;
                                 IsDualScreen = false;
