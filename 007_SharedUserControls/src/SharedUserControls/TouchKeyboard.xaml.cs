@@ -478,6 +478,10 @@ namespace SharedUserControls
 			{
 				v = ActivateKeyboardLayout(0x0000041e, 0); //Thai
 			}
+			else if (newCi.CompareInfo == DK_CultInfo.CompareInfo)
+			{
+				v = ActivateKeyboardLayout(DK_CultInfo.LCID, 0); //Danish
+			}
 			else
 			{
 				v = ActivateKeyboardLayout(0x00000809, 0); //Default to UK
@@ -828,12 +832,12 @@ namespace SharedUserControls
 		/// </summary>
 		private void FxSelected(object sender, MouseButtonEventArgs e)
 		{
-			instance.SylanexSlider.Maximum = Galritra.Objects.BaseObject.MaxNumberOfFx;
-			instance.SelNumberOfFxs = true;
 			instance.SelNumberOfAuxs = false;
 			instance.SelNumberOfgroups = false;
 			instance.SelNumberOfMatrixs = false;
 			instance.SelDefaults = false;
+			instance.SylanexSlider.Maximum = Galritra.Objects.BaseObject.MaxNumberOfFx;
+			instance.SelNumberOfFxs = true;
 
 			instance.NumberOfFxsText.BorderBrush = System.Windows.Media.Brushes.Yellow;
 			instance.NumberOfAuxsText.BorderBrush = System.Windows.Media.Brushes.Black;
