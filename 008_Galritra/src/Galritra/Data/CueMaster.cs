@@ -147,7 +147,7 @@ namespace Galritra.Data
                     EcoProp.ProjectActiveLocation = projectLocation;
                     EcoProp.ProjectActiveName = projectName;
 
-                    CreateDefaultShow(projectLocation, EcoProp.DefaultShowName);
+                    CreateDefaultShow(Path.Combine(projectLocation, string.Format("{0}" + STR_Xml, EcoProp.DefaultShowName)), EcoProp.DefaultShowName);
 
                     EcoProp.ShowActiveLocation = Path.Combine(projectLocation, string.Format("{0}" + STR_Xml, EcoProp.DefaultShowName));
                     EcoProp.ShowActiveName = EcoProp.DefaultShowName;
@@ -570,8 +570,8 @@ namespace Galritra.Data
                     float maxcuenum = 1;
 
                     foreach (string cueNum in cuenumlist)
-                        if (float.Parse(cueNum) > maxcuenum)
-                            maxcuenum = float.Parse(cueNum);
+                        if (float.Parse(cueNum, CultureInfo.InvariantCulture) > maxcuenum)
+                            maxcuenum = float.Parse(cueNum, CultureInfo.InvariantCulture);
 
                     // The next cue number at the end is the integer part of the highest number
                     // plus one, so a highest of 3.5 gives 4. maxcuenum starts at 1, so cues all
@@ -640,7 +640,7 @@ namespace Galritra.Data
                 // The last child of CueList is taken as the last cue. Its number is reformatted
                 // with up to four decimals so it compares as text with CurrentCueNumber, so "3.0"
                 // becomes "3".
-                string lastCueNumber = float.Parse(((XElement)showFile.Element("Show").Element("CueList").LastNode).Attribute("Number").Value).ToString(STR_CueNumberFormat, CultureInfo.InvariantCulture);
+                string lastCueNumber = float.Parse(((XElement)showFile.Element("Show").Element("CueList").LastNode).Attribute("Number").Value, CultureInfo.InvariantCulture).ToString(STR_CueNumberFormat, CultureInfo.InvariantCulture);
 
                 if (EcoProp.CurrentCueNumber == lastCueNumber)
                 {
@@ -872,7 +872,7 @@ namespace Galritra.Data
             string nextcueNumberString = null;
             List<float> fnums = new List<float>();
             foreach (string snum in cuenums)
-                fnums.Add(float.Parse(snum));
+                fnums.Add(float.Parse(snum, CultureInfo.InvariantCulture));
 
             fnums.Sort();
 
@@ -885,7 +885,7 @@ namespace Galritra.Data
                 float nextnum = fnums[currindex + 1];
                 // The gap is formatted to five decimals and parsed back, which drops float error
                 // past the fifth place before the gap is measured.
-                float diff = Math.Abs(float.Parse((nextnum - currCueNum).ToString(STR_000000, CultureInfo.InvariantCulture)));
+                float diff = Math.Abs(float.Parse((nextnum - currCueNum).ToString(STR_000000, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture));
                 if (diff > 0.00005)  // only 4 digit resolution
                 {
                     // determine the number of places to right of point so we can create a new cue number
