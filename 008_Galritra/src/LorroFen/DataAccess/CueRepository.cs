@@ -433,6 +433,7 @@ namespace LorroFen.DataAccess
 
                 }
                 RecreateCueList(NewCueList);
+                _CueList = NewCueList;
 
             }
             catch (Exception ex)
@@ -933,7 +934,7 @@ namespace LorroFen.DataAccess
             string[] sTokens = filterSelection.Split(new char[] { ',' });
             int maxFilterElements = int.Parse(sTokens[0]);
             byte[] filter = new byte[maxFilterElements];
-            if(int.Parse(sTokens[1]) < 0)
+            if(sTokens.Length > 1 && int.Parse(sTokens[1]) < 0)
             {
                 for (int idx = 0; idx < maxFilterElements; idx++) filter[idx] = 0x01;
             }
