@@ -794,10 +794,10 @@ namespace RemoteMeters {
             {
                 if (cmpObj.Name == CurrentComputerName)
                 {
-                    // This matches only when the selected name equals the argument uppercased,
-                    // compared case-sensitively. A selected name in lower or mixed case never
-                    // triggers the reconnect.
-                    if (CurrentComputerName == Stratmachine)
+                    // This matches when the selected name equals the argument uppercased,
+                    // compared ignoring case, so a selected name in any case can
+                    // trigger the reconnect.
+                    if (string.Equals(CurrentComputerName, Stratmachine, StringComparison.OrdinalIgnoreCase))
                     {
                          //clear down
                                 ClientThread.Dispose(); //this should cause a disconnect
