@@ -1537,7 +1537,15 @@ namespace Galritra
         {
             // The 56 and 62 tables both hold 192 entries, so either branch returns 192. The 48 and
             // 54 tables are 192 long as well.
-            if (BaseObject.MaxOutputChannels == 48 || BaseObject.MaxOutputChannels == 56)
+            if (BaseObject.MaxOutputChannels == 24)
+            {
+                return meterMappingdata24.Length;
+            }
+            else if (BaseObject.MaxOutputChannels == 30)
+            {
+                return meterMappingdata30.Length;
+            }
+            else if (BaseObject.MaxOutputChannels == 48 || BaseObject.MaxOutputChannels == 56)
             {
                 return meterMappingdata56.Length;
             }
