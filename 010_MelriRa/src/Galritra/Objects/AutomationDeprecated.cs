@@ -54,9 +54,9 @@ namespace Galritra.Objects
             set
                 {
                 m_AutoFadeTarget = value;
-                // The magnitude of the current level plus the target is used as the step distance.
-                // Example: DataToAudio -20 and target -30 give |20 + -30| = 10 dB.
-                dB_Diff = Math.Abs(Math.Abs(DataToAudio) + m_AutoFadeTarget);             // The change has to be made on the Current dB changes applied so far
+                // The magnitude of the difference between the current level and the target is used as the step distance.
+                // Example: DataToAudio -20 and target -30 give |-20 - -30| = 10 dB.
+                dB_Diff = Math.Abs(DataToAudio - m_AutoFadeTarget);             // The change has to be made on the Current dB changes applied so far
                 if (DataToAudio > m_AutoFadeTarget)
                     {
                     if (DownfadeTime != 0)
@@ -988,6 +988,11 @@ namespace Galritra.Objects
                                      System.Drawing.Imaging.ImageLockMode.WriteOnly, bmp.PixelFormat);
 
                 //Copy the data from the byte array into BitmapData.Scan0
+                if (data.Length > bmpData.Stride * bmpData.Height)
+                    {
+                    bmp.UnlockBits(bmpData);
+                    return null;
+                    }
                 System.Runtime.InteropServices.Marshal.Copy(data, 0, bmpData.Scan0, data.Length);
 
                 //Unlock the pixels
