@@ -557,7 +557,7 @@ namespace Galritra.Objects
            "IpDynAutoCtrl_CH113", "IpDynAutoCtrl_CH114", "IpDynAutoCtrl_CH115", "IpDynAutoCtrl_CH116", "IpDynAutoCtrl_CH117", "IpDynAutoCtrl_CH118", "IpDynAutoCtrl_CH119", "IpDynAutoCtrl_CH120",
            "IpDynAutoCtrl_CH121", "IpDynAutoCtrl_CH122", "IpDynAutoCtrl_CH123", "IpDynAutoCtrl_CH124", "IpDynAutoCtrl_CH125", "IpDynAutoCtrl_CH126", "IpDynAutoCtrl_CH127", "IpDynAutoCtrl_CH128",
            "IpDynAutoCtrl_CH129", "IpDynAutoCtrl_CH130", "IpDynAutoCtrl_CH131", "IpDynAutoCtrl_CH132", "IpDynAutoCtrl_CH133", "IpDynAutoCtrl_CH134", "IpDynAutoCtrl_CH135", "IpDynAutoCtrl_CH136",
-           "IpDynAutoCtrl_CH137", "IpDynAutoCtrl_CH138", "IpDynAutoCtrl_CH139", "IpEQAutoCtrl_CH140"
+           "IpDynAutoCtrl_CH137", "IpDynAutoCtrl_CH138", "IpDynAutoCtrl_CH139", "IpDynAutoCtrl_CH140"
              };
 
         //Auto Eq
@@ -1012,7 +1012,7 @@ namespace Galritra.Objects
            "OpDynAutoCtrl_CH081",  "OpDynAutoCtrl_CH082",  "OpDynAutoCtrl_CH083",  "OpDynAutoCtrl_CH084",  "OpDynAutoCtrl_CH085",  "OpDynAutoCtrl_CH086",  "OpDynAutoCtrl_CH087",  "OpDynAutoCtrl_CH088",  "OpDynAutoCtrl_CH089",  "OpDynAutoCtrl_CH090",  "OpDynAutoCtrl_CH091",  "OpDynAutoCtrl_CH092",  "OpDynAutoCtrl_CH093",  "OpDynAutoCtrl_CH094",  "OpDynAutoCtrl_CH095",  "OpDynAutoCtrl_CH096",
            "OpDynAutoCtrl_CH097",  "OpDynAutoCtrl_CH098",  "OpDynAutoCtrl_CH099",  "OpDynAutoCtrl_CH100",  "OpDynAutoCtrl_CH101",  "OpDynAutoCtrl_CH102",  "OpDynAutoCtrl_CH103",  "OpDynAutoCtrl_CH104",  "OpDynAutoCtrl_CH105",  "OpDynAutoCtrl_CH106",  "OpDynAutoCtrl_CH107",  "OpDynAutoCtrl_CH108",  "OpDynAutoCtrl_CH109",  "OpDynAutoCtrl_CH110",  "OpDynAutoCtrl_CH111",  "OpDynAutoCtrl_CH112",
            "OpDynAutoCtrl_CH113",  "OpDynAutoCtrl_CH114",  "OpDynAutoCtrl_CH115",  "OpDynAutoCtrl_CH116",  "OpDynAutoCtrl_CH117",  "OpDynAutoCtrl_CH118",  "OpDynAutoCtrl_CH119",  "OpDynAutoCtrl_CH120",  "OpDynAutoCtrl_CH121",  "OpDynAutoCtrl_CH122",  "OpDynAutoCtrl_CH123",  "OpDynAutoCtrl_CH124",  "OpDynAutoCtrl_CH125",  "OpDynAutoCtrl_CH126",  "OpDynAutoCtrl_CH127",  "OpDynAutoCtrl_CH128",
-           "OpDynAutoCtrl_CH129",  "OpDynAutoCtrl_CH130",  "OpDynAutoCtrl_CH131",  "OpDynAutoCtrl_CH132",  "OpDynAutoCtrl_CH133",  "OpDynAutoCtrl_CH134",  "OpDynAutoCtrl_CH135",  "OpDynAutoCtrl_CH136",  "OpDynAutoCtrl_CH137",  "OpDynAutoCtrl_CH138",  "OpDynAutoCtrl_CH139", "IpEQAutoCtrl_CH140"
+           "OpDynAutoCtrl_CH129",  "OpDynAutoCtrl_CH130",  "OpDynAutoCtrl_CH131",  "OpDynAutoCtrl_CH132",  "OpDynAutoCtrl_CH133",  "OpDynAutoCtrl_CH134",  "OpDynAutoCtrl_CH135",  "OpDynAutoCtrl_CH136",  "OpDynAutoCtrl_CH137",  "OpDynAutoCtrl_CH138",  "OpDynAutoCtrl_CH139", "OpDynAutoCtrl_CH140"
 
         };
 
