@@ -581,12 +581,8 @@ namespace Galritra.Objects
     /// </summary>
     public class AutoStateVarsSwitch32 : AutoStateVars
         {
-        /// <summary>
-        /// DataToAudio is a ushort here, so the two upper bytes of the four-byte block are always
-        /// 0.
-        /// </summary>
-        public ushort DataFromAudio { get; set; }
-        public ushort DataToAudio { get; set; }
+        public uint DataFromAudio { get; set; }
+        public uint DataToAudio { get; set; }
 
         public AutoStateVarsSwitch32()
             {

@@ -549,8 +549,7 @@ namespace Galritra.Objects
                     }
 
                     // With mix channels, the jump comes after the buses and the 3 mix channels.
-                    // There is no 3-place offset, and there is no case for 54 or 62 buses, so
-                    // those counts get no gap here.
+                    // There is no 3-place offset.
                     if ((portforward == MaxOutputChannels + MaxMixChannels) && (MaxMixChannels == 3))
                     {
                         switch (MaxOutputChannels)
@@ -559,6 +558,8 @@ namespace Galritra.Objects
                             case 30: Index += 43; break;
                             case 48: Index += 25; break;
                             case 56: Index += 17; break;
+                            case 54: Index += 19; break;
+                            case 62: Index += 11; break;
                         }
                     }
                 }
@@ -964,8 +965,8 @@ namespace Galritra.Objects
                     case "AutoStateVarsSwitch32":
                         if (msg.DataBlock != null)
                         {
-                            ((AutoStateVarsSwitch32)sv).DataFromAudio = (UInt16)(msg.DataBlock[0] | ((UInt16)msg.DataBlock[1] << 8) |
-                                ((UInt16)msg.DataBlock[2] << 16) | ((UInt16)msg.DataBlock[3] << 24));
+                            ((AutoStateVarsSwitch32)sv).DataFromAudio = (UInt32)(msg.DataBlock[0] | ((UInt32)msg.DataBlock[1] << 8) |
+                                ((UInt32)msg.DataBlock[2] << 16) | ((UInt32)msg.DataBlock[3] << 24));
                         }
                         else
                         {
