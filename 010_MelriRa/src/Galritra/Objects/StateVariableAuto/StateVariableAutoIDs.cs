@@ -966,6 +966,7 @@ namespace Galritra.Objects.StateVariableAuto
             R_Bus_leftSourceSw,
             R_Bus_leftVcaCtrlSw,
             R_Bus_leftGain,
+            R_Bus_leftPTG,
             R_Bus_RightOnSw,
             R_Bus_RightSourceSw,
             R_Bus_RightVcaCtrlSw,
