@@ -44,7 +44,7 @@ namespace Galritra
 
         public void Dispose()
         {
-            m_pipeStream.Dispose();
+            m_pipeStream?.Dispose();
         }
 
         public SurfaceDevice getSurfaceDM() { return m_SurfaceDM; }
