@@ -152,9 +152,10 @@ namespace ListDragDrop
             Visual originalSource = e.OriginalSource as Visual;
             topWindow = Window.GetWindow(sourceSurfaceListBox);
             initialMousePosition = e.GetPosition(topWindow);
-            // Null when the press is not inside an item container. In that case draggedData keeps
-            // its previous value.
+            // Null when the press is not inside an item container. In that case draggedData is
+            // cleared.
             sourceItemContainer = sourceSurfaceListBox.ContainerFromElement((DependencyObject)originalSource) as FrameworkElement;
+            draggedData = null;
             
             if (sourceItemContainer != null)
             {
