@@ -34,12 +34,16 @@ namespace MelriRa
             "Select_DisplayType_Value", // Property Name
             typeof(Int32), // Property Type
             typeof(ColourOled_96_96), // Property Owner Type
-            new PropertyMetadata((Int32)0)); // Metadata (Default Value)
+            new PropertyMetadata((Int32)0, OnSelectDisplayTypeChanged)); // Metadata (Default Value)
+
+        private static void OnSelectDisplayTypeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((ColourOled_96_96)d).ApplyDisplayType((int)e.NewValue);
+        }
 
         /// <summary>
-        /// Only assignments through this wrapper change which panel is visible. A binding or style
-        /// writes the property through SetValue, which skips this setter, and then no panel is
-        /// switched.
+        /// Assignments through this wrapper, and values written by a binding or style, change
+        /// which panel is visible.
         /// </summary>
         public int Select_DisplayType_Value
         {
@@ -51,6 +55,13 @@ namespace MelriRa
             set
             {
                 SetValue(Select_DisplayType_Property, value);
+                ApplyDisplayType(value);
+            }
+        }
+
+        private void ApplyDisplayType(int value)
+        {
+            {
                 // Each case sets all three panels so that only one shows at a time. Leaving one
                 // line out would keep the panel from the previous mode visible.
                 switch ((eOledDisplayType)value)
@@ -345,11 +356,12 @@ namespace MelriRa
                 return ((SolidColorBrush)GetValue(BackgroundColour3_Property));
             }
 
-            // Unlike rows 1 and 2, rows 3 and 4 only store the value. FD_Text3_Border and
-            // FD_Text4_Border stay black unless something else reads this property.
+            // Rows 3 and 4 store the value as well as applying it to FD_Text3_Border and
+            // FD_Text4_Border.
             set
             {
                 SetValue(BackgroundColour3_Property, value);
+                FD_Text3_Border.Background = value;
             }
         }
 
@@ -363,6 +375,7 @@ namespace MelriRa
             set
             {
                 SetValue(BackgroundColour4_Property, value);
+                FD_Text4_Border.Background = value;
             }
         }
 
