@@ -99,11 +99,16 @@ namespace MelriRa.GUIControls
             if (value)
             {
                 // VCA Mode is ON                
-                VCABusLeft.Visibility = Visibility.Visible;
+                var leftSource = (Galritra.Objects.BaseObject.BusSource)(short)BusA_LeftSource_Value;
+                if ((leftSource == Galritra.Objects.BaseObject.BusSource.PreEqSource) || (leftSource == Galritra.Objects.BaseObject.BusSource.PreFaderSource) || (leftSource == Galritra.Objects.BaseObject.BusSource.PerFaderPostMute))
+                    VCABusLeft.Visibility = Visibility.Collapsed;
+                else
+                    VCABusLeft.Visibility = Visibility.Visible;
 
                 // A stereo bus shows only the left VCA button. A mono bus shows one button per
                 // side.
-                if (BusAStereo_Value > 0)
+                var rightSource = (Galritra.Objects.BaseObject.BusSource)(short)BusA_RightSource_Value;
+                if ((BusAStereo_Value > 0) || (rightSource == Galritra.Objects.BaseObject.BusSource.PreEqSource) || (rightSource == Galritra.Objects.BaseObject.BusSource.PreFaderSource) || (rightSource == Galritra.Objects.BaseObject.BusSource.PerFaderPostMute))
                     VCABusRight.Visibility = Visibility.Collapsed;
                 else
                     VCABusRight.Visibility = Visibility.Visible;
@@ -1414,7 +1419,7 @@ namespace MelriRa.GUIControls
 
             Canvas.SetLeft(VCABusLeft, 200);
             Canvas.SetTop(VCABusLeft, 25);
-            PTGLeft.Visibility = Visibility.Visible;
+            PTGLeft.Visibility = Visibility.Collapsed;
             Canvas.SetLeft(PTGLeft, 10);
             Canvas.SetTop(PTGLeft, 25);
             NameBusGainLeft.Visibility = Visibility.Visible;
