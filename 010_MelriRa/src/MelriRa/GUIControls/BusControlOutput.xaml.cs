@@ -25,7 +25,7 @@ namespace MelriRa.GUIControls
         public static readonly DependencyProperty BusButton_LeftName_Property = DependencyProperty.Register("BusButton_LeftName_Value", typeof(string), typeof(BusControlOutput));
         public static readonly DependencyProperty BusA_LeftOn_Property = DependencyProperty.Register("BusA_LeftOn_Value", typeof(int), typeof(BusControlOutput));
         public static readonly DependencyProperty Bus_ButtonsLeft_Property = DependencyProperty.Register("Bus_ButtonsLeft_Value", typeof(int), typeof(BusControlOutput));
-        public static readonly DependencyProperty Bus_SurfaceObj_Property = DependencyProperty.Register("Bus_SurfaceObjectSV_Value", typeof(SurfaceObject), typeof(BusControlOutput));
+        public static readonly DependencyProperty Bus_SurfaceObj_Property = DependencyProperty.Register("Bus_SurfaceObjectSV_Value", typeof(SurfaceObject), typeof(BusControlOutput), new PropertyMetadata(null, (d, e) => ((BusControlOutput)d).m_SurfaceObj = (SurfaceObject)e.NewValue));
 
         private BaseObject.HardwareEventIds hwevent;
         private int localIndex;
