@@ -45,13 +45,24 @@ namespace MelriRa.GUIControls
         }
 
         private float busA_LeftGain_Value = 0;
-        public static readonly DependencyProperty BusA_LeftGain_Property = DependencyProperty.Register("BusA_LeftGain_Value", typeof(float), typeof(MelriRa.GUIControls.BusControlSmallOutput));
+        public static readonly DependencyProperty BusA_LeftGain_Property = DependencyProperty.Register("BusA_LeftGain_Value", typeof(float), typeof(MelriRa.GUIControls.BusControlSmallOutput), new PropertyMetadata(0f, OnBusA_LeftGainChanged));
         public float BusA_LeftGain_Value
         {
             get { return (float)(GetValue(BusA_LeftGain_Property)); }
             set
             {
                 SetValue(BusA_LeftGain_Property, value);
+                UpdateLeftGain(value);
+            }
+        }
+
+        private static void OnBusA_LeftGainChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((BusControlSmallOutput)d).UpdateLeftGain((float)e.NewValue);
+        }
+
+        private void UpdateLeftGain(float value)
+        {
                 busA_LeftGain_Value = value;
 
                 // Gains below -80 are clamped so the bar never drops under its minimum width and
@@ -89,7 +100,6 @@ namespace MelriRa.GUIControls
                     // At 0 dB or below, the red and green stops share offset 0, so no red shows.
                     hottipLeft.Offset = (double)((float)0);
                 }
-            }
         }
 
         private string busA_LeftName_Value = "";
