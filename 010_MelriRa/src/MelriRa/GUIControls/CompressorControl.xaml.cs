@@ -26,7 +26,15 @@ namespace MelriRa.GUIControls
             DrawCompressorGraph(localthresholdvalue, localratiovalue);
         }
 
-        public static readonly DependencyProperty RatioValueProperty = DependencyProperty.Register("RatioValue", typeof(double), typeof(MelriRa.GUIControls.CompressorControl));
+        public static readonly DependencyProperty RatioValueProperty = DependencyProperty.Register("RatioValue", typeof(double), typeof(MelriRa.GUIControls.CompressorControl), new PropertyMetadata(0.0, OnGraphValueChanged));
+
+        private static void OnGraphValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            CompressorControl control = (CompressorControl)d;
+            if (e.Property == RatioValueProperty) control.localratiovalue = (double)e.NewValue;
+            else control.localthresholdvalue = (double)e.NewValue;
+            control.DrawCompressorGraph(control.localthresholdvalue, control.localratiovalue);
+        }
         public double RatioValue
         {
             get { return (double)(GetValue(RatioValueProperty)); }
@@ -39,7 +47,7 @@ namespace MelriRa.GUIControls
             }
         }
 
-        public static readonly DependencyProperty ThresholdValueProperty = DependencyProperty.Register("ThresholdValue", typeof(double), typeof(MelriRa.GUIControls.CompressorControl));
+        public static readonly DependencyProperty ThresholdValueProperty = DependencyProperty.Register("ThresholdValue", typeof(double), typeof(MelriRa.GUIControls.CompressorControl), new PropertyMetadata(0.0, OnGraphValueChanged));
         public double ThresholdValue
         {
             get { return (double)(GetValue(ThresholdValueProperty)); }
