@@ -351,6 +351,8 @@ namespace MelriRa.GUIControls
             ushort Combined;
             if (RawLeftGr > 0) RawLeftGr = 0;
             if (RawRightGr > 0) RawRightGr = 0;
+            if (RawLeftComp > 0) RawLeftComp = 0;
+            if (RawRightComp > 0) RawRightComp = 0;
             // wrap the raw levels into the range of inputMeterLookup
             byte LeftCompIndex = (byte)((0 - RawLeftComp) % inputMeterLookup.Length);
             byte RightCompIndex = (byte)((0 - RawRightComp) % inputMeterLookup.Length);
