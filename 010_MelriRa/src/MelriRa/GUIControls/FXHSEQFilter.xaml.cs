@@ -102,7 +102,8 @@ namespace MelriRa.GUIControls
 
 
         public static readonly DependencyProperty HF_ByPassSV_Property =
-            DependencyProperty.Register("HF_ByPassSV_Value", typeof(int), typeof(FXHSEQFilter));
+            DependencyProperty.Register("HF_ByPassSV_Value", typeof(int), typeof(FXHSEQFilter),
+                new PropertyMetadata((d, e) => ((FXHSEQFilter)d).HF_ByPassSV_Value = (int)e.NewValue));
         public int HF_ByPassSV_Value
         {
             get { return (int)GetValue(HF_ByPassSV_Property); }
@@ -124,7 +125,8 @@ namespace MelriRa.GUIControls
         public string ValueString { get; set; }
 
         public static readonly DependencyProperty HF_FreqSV_Property =
-            DependencyProperty.Register("HF_FreqSV_Value", typeof(float), typeof(FXHSEQFilter));
+            DependencyProperty.Register("HF_FreqSV_Value", typeof(float), typeof(FXHSEQFilter),
+                new PropertyMetadata((d, e) => ((FXHSEQFilter)d).HF_FreqSV_Value = (float)e.NewValue));
         public float HF_FreqSV_Value
         {
             get { return (float)GetValue(HF_FreqSV_Property); }
@@ -216,7 +218,8 @@ namespace MelriRa.GUIControls
         }
 
         public static readonly DependencyProperty HF_GainSV_Property =
-            DependencyProperty.Register("HF_GainSV_Value", typeof(float), typeof(FXHSEQFilter));
+            DependencyProperty.Register("HF_GainSV_Value", typeof(float), typeof(FXHSEQFilter),
+                new PropertyMetadata((d, e) => ((FXHSEQFilter)d).HF_GainSV_Value = (float)e.NewValue));
         public float HF_GainSV_Value
         {
             get { return (float)GetValue(HF_GainSV_Property); }
@@ -274,7 +277,8 @@ namespace MelriRa.GUIControls
         }
 
         public static readonly DependencyProperty HF_QSV_Property =
-           DependencyProperty.Register("HF_QSV_Value", typeof(float), typeof(FXHSEQFilter));
+           DependencyProperty.Register("HF_QSV_Value", typeof(float), typeof(FXHSEQFilter),
+               new PropertyMetadata((d, e) => ((FXHSEQFilter)d).HF_QSV_Value = (float)e.NewValue));
         public float HF_QSV_Value
         {
             get { return (float)GetValue(HF_QSV_Property); }
@@ -332,7 +336,8 @@ namespace MelriRa.GUIControls
         }
 
         public static readonly DependencyProperty HF_ShelfSV_Property =
-           DependencyProperty.Register("HF_ShelfSV_Value", typeof(int), typeof(FXHSEQFilter));
+           DependencyProperty.Register("HF_ShelfSV_Value", typeof(int), typeof(FXHSEQFilter),
+               new PropertyMetadata((d, e) => ((FXHSEQFilter)d).HF_ShelfSV_Value = (int)e.NewValue));
         public int HF_ShelfSV_Value
         {
             get { return (int)GetValue(HF_ShelfSV_Property); }
@@ -374,7 +379,8 @@ namespace MelriRa.GUIControls
 
         public static readonly DependencyProperty HF_SurfaceObj_Property =
           DependencyProperty.Register("HF_SurfaceObjectSV_Value",
-              typeof(Galritra.Objects.SurfaceObject), typeof(FXHSEQFilter));
+              typeof(Galritra.Objects.SurfaceObject), typeof(FXHSEQFilter),
+              new PropertyMetadata((d, e) => ((FXHSEQFilter)d).m_SurfaceObj = (Galritra.Objects.SurfaceObject)e.NewValue));
 
         public Galritra.Objects.SurfaceObject HF_SurfaceObjectSV_Value
         {
