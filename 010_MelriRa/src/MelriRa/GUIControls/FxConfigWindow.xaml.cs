@@ -135,7 +135,7 @@ namespace MelriRa.GUIControls
 
                 // The count includes the hover border added by Border_MouseEnter. A slot with two
                 // or more children sends the block back.
-                if (((Grid)sender).Children.Count < 3) //Check space is free in the existing block.
+                if (((Grid)sender).Children.Count < 2) //Check space is free in the existing block.
                 {
                     ((Grid)sender).Children.Add(EffectGrid);
                     FXAdded((Grid)sender, EffectGrid);
@@ -685,10 +685,10 @@ namespace MelriRa.GUIControls
             else if (y == 1)
             {
                 // The left mono slot gives 26–28 and the right gives 29–31, in Modulation, Delay,
-                // Reverb order. The side comes from the slot just dropped into.
+                // Reverb order. The side comes from the cell the remaining block occupies.
                 FXSelectionNumber = 26;
 
-                if (SelectedGrid.Name.Contains("Mono1")) { FXSelectionNumber = FXSelectionNumber + 3; }
+                if (checklistarray[0, 1] != null) { FXSelectionNumber = FXSelectionNumber + 3; }
 
                 Ref = String.Format("{0}", StoredFX[0].GetValue(Grid.NameProperty));
 
