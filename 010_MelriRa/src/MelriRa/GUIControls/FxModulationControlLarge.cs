@@ -209,7 +209,7 @@ namespace MelriRa.GUIControls
 				ModOutPosition_String = string.Format("{0:#0.0 dB}", modOutSV_value);
 				// -80 dB maps to 0, 0 dB to 104 and +10 dB to 117.
 				ModOutPosition_Value = (float)((modOutSV_value + 80) * 1.3);
-				ModOutColour = ModulationRectBrush;
+				ModOutPosition_Colour = ModulationRectBrush;
 			}
 		}
 
