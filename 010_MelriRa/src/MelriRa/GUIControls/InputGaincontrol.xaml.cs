@@ -599,6 +599,7 @@ namespace MelriRa.GUIControls
                 {
                     // Hidden is used instead of Collapsed, which is harmless here because the
                     // delay children are positioned absolutely on a Canvas.
+                    DelayIcons.Opacity = 1;
                     DelayGroupLogo.Visibility = Visibility.Hidden;
                     DelayGroup.Visibility = Visibility.Hidden;
                     stckLR_Delaygroup.Visibility = Visibility.Hidden;
@@ -725,6 +726,7 @@ namespace MelriRa.GUIControls
                     // letter are hidden through Visibility. Both leave the delay canvas empty
                     // apart from "DLY".
                     stckLR_Delaygroup.Opacity = 0;
+                    DelayIcons.Opacity = 1;
 
                     if ((LeftDisplayIcons_Value & (uint)InputStatusBits.Delay) == (uint)InputStatusBits.Delay)
                     {
