@@ -407,7 +407,7 @@ namespace MelriRa.GUIControls
                 // Formats with one decimal place using the application's number culture, e.g. 3.25
                 // becomes "3.3" or "3,3" depending on the separator.
                 string startup_dbValue = value.ToString("N1", BaseObject.CultureNumberFormat);
-                lblDirectOut.Content = string.Format(BaseObject.CultureNumberFormat, "{0:#0.0 dB}", startup_dbValue);
+                lblDirectOut.Content = string.Format(BaseObject.CultureNumberFormat, "{0:#0.0 dB}", value);
                 // The bar maps 0 dB to 100 at 5 units per dB on both sides. For example, +6 dB
                 // gives 130, +20 dB gives 200, -10 dB gives 50 and -20 dB gives 0. Nothing clamps
                 // the result, so -30 dB gives -50 and +30 dB gives 250.
@@ -432,7 +432,7 @@ namespace MelriRa.GUIControls
             {
                 SetValue(DirectOutSVRight_Property, value);
                 string startup_dbValue = value.ToString("N1", BaseObject.CultureNumberFormat);
-                lblDirectOutRight.Content = string.Format(BaseObject.CultureNumberFormat, "{0:#0.0 dB}", startup_dbValue);
+                lblDirectOutRight.Content = string.Format(BaseObject.CultureNumberFormat, "{0:#0.0 dB}", value);
                 if (value >= 0)
                     DirectOutBarPositionRight_Value = 100 + (value * (5));
                 if (value < 0)
@@ -597,7 +597,7 @@ namespace MelriRa.GUIControls
             {
                 SetValue(ReturnTrimSV_Property, value);
                 string startup_dbValue = value.ToString("N1", BaseObject.CultureNumberFormat);
-                lblReturnTrim.Content = string.Format(BaseObject.CultureNumberFormat, "{0:#0.0 dB}", startup_dbValue);
+                lblReturnTrim.Content = string.Format(BaseObject.CultureNumberFormat, "{0:#0.0 dB}", value);
                 if (value >= 0)
                     ReturnTrimBarPosition_Value = 100 + (value * (5));
                 if (value < 0)
@@ -618,7 +618,7 @@ namespace MelriRa.GUIControls
             {
                 SetValue(ReturnTrimSVRight_Property, value);
                 string startup_dbValue = value.ToString("N1", BaseObject.CultureNumberFormat);
-                lblReturnTrimRight.Content = string.Format(BaseObject.CultureNumberFormat, "{0:#0.0 dB}", startup_dbValue);
+                lblReturnTrimRight.Content = string.Format(BaseObject.CultureNumberFormat, "{0:#0.0 dB}", value);
                 if (value >= 0)
                     ReturnTrimBarPositionRight_Value = 100 + (value * (5));
                 if (value < 0)
@@ -664,7 +664,7 @@ namespace MelriRa.GUIControls
             {
                 SetValue(TrimSV_Property, value);
                 string startup_dbValue = value.ToString("N1", BaseObject.CultureNumberFormat);
-                lblTrim.Content = string.Format(BaseObject.CultureNumberFormat, "{0:#0.0 dB}", startup_dbValue);
+                lblTrim.Content = string.Format(BaseObject.CultureNumberFormat, "{0:#0.0 dB}", value);
 
                 if (value >= 0)
                     TrimBarPosition_Value = 100 + (value * (5));
@@ -688,7 +688,7 @@ namespace MelriRa.GUIControls
             {
                 SetValue(TrimSVRight_Property, value);
                 string startup_dbValue = value.ToString("N1", BaseObject.CultureNumberFormat);
-                lblTrimRight.Content = string.Format(BaseObject.CultureNumberFormat, "{0:#0.0 dB}", startup_dbValue);
+                lblTrimRight.Content = string.Format(BaseObject.CultureNumberFormat, "{0:#0.0 dB}", value);
 
                 if (value >= 0)
                     TrimBarPositionRight_Value = 100 + (value * (5));
