@@ -37,7 +37,24 @@ namespace MelriRa.GUIControls
         }
 
         public static readonly DependencyProperty TextValue_Property =
-                    DependencyProperty.Register(nameof(TextValue_Value), (typeof(string)), (typeof(TextControl)));
+                    DependencyProperty.Register(nameof(TextValue_Value), (typeof(string)), (typeof(TextControl)),
+                        new PropertyMetadata(null, OnTextValueChanged));
+
+        // Applies the same length rule as the setter when the value is set by a binding or style.
+        private static void OnTextValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (TextControl)d;
+            control.textvalue = (string)e.NewValue;
+            int length = control.textvalue?.Length ?? 0;
+            if (length > 7 && length <= 9)
+                control.FontSizeValue_Value = 14;
+            else if (length > 9 && length <= 13)
+                control.FontSizeValue_Value = 13;
+            else if (length > 13)
+                control.FontSizeValue_Value = 12;
+            else
+                control.FontSizeValue_Value = 16;
+        }
         public string TextValue_Value
         {
             get
