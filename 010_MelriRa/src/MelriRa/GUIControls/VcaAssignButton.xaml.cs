@@ -164,8 +164,7 @@ namespace MelriRa.GUIControls
                         blueColor.GradientStops.Add(new GradientStop(Colors.Blue, 0.33));
                         blueColor.GradientStops.Add(new GradientStop(Colors.Blue, 0.66));
                         Title.Foreground = Brushes.White;
-                        // Only the title colour is set here. The assignment label keeps whatever
-                        // foreground the previous code gave it.
+                        AssignMent.Foreground = Brushes.White;
                         AssignButton.Fill = blueColor;
                         break;
                     case (int)VcaAssignColorType.PinkColor:
@@ -261,8 +260,7 @@ namespace MelriRa.GUIControls
                         veryLightGreenColor.GradientStops.Add(new GradientStop(Colors.DarkOliveGreen, 0.33));
                         veryLightGreenColor.GradientStops.Add(new GradientStop(Colors.DarkOliveGreen, 0.66));
                         Title.Foreground = Brushes.White;
-                        // Only the title colour is set here. The assignment label keeps whatever
-                        // foreground the previous code gave it.
+                        AssignMent.Foreground = Brushes.White;
                         AssignButton.Fill = veryLightGreenColor;
                         break;
                     case (int)VcaAssignColorType.OrangeColour:
