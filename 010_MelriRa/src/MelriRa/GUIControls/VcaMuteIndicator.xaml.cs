@@ -59,7 +59,7 @@ namespace MelriRa.GUIControls
                     // check for multiple mutes
                     if (hhh != 0)
                     {
-                        MultiMutes.Visibility = System.Windows.Visibility.Hidden;
+                        MultiMutes.Visibility = System.Windows.Visibility.Visible;
                     }
                     else
                     {
