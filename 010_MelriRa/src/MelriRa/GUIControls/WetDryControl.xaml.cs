@@ -14,8 +14,8 @@ namespace MelriRa.GUIControls
 
          public double ShiftValue
          {
-             get { return (double)this.GetValue(PanControl.ShiftProperty); }
-             set { this.SetValue(PanControl.ShiftProperty, value); }
+             get { return (double)this.GetValue(WetDryControl.ShiftProperty); }
+             set { this.SetValue(WetDryControl.ShiftProperty, value); }
          }
 
 
