@@ -61,8 +61,8 @@ namespace MelriRa.Utils
         public void TxMessage(string inputMessage)
         {
             MsgPartsToSend.Clear(); // clear any previous message transmissions
-            // Puts the outgoing text into ReceivedMessage. RxMessage later appends unwrapped
-            // messages to this same buffer.
+            // Puts the outgoing text into ReceivedMessage. RxMessage later replaces it with each
+            // received message.
             ReceivedMessage = inputMessage;
             // Ceiling division. For example, 7000 characters with a limit of 3400 gives 3 parts:
             // 3400, 3400 and 200.
@@ -114,9 +114,8 @@ namespace MelriRa.Utils
                 if (RxElement.Attribute("PartNo") == null)  // we have received a complete message - with no 'parts' element
                 {
                     bMsgComplete = true;
-                    // Appends rather than replaces, so this text is added after anything already
-                    // in the buffer.
-                    _ReceivedMessage.Append(MessagePart); 
+                    // Replaces anything already in the buffer with this message.
+                    ReceivedMessage = MessagePart; 
                 }
                 else
                 {
