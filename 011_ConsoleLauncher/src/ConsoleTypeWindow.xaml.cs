@@ -521,7 +521,7 @@ namespace ConsoleLauncher
                 if ((RegKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey((MainWindow.STR_GALRITRA_InfoKey), true)) != null)
                 {
                     RegKey.SetValue("Console_LRC", "yes");
-                    // Bus counts with LCR: CDC6s and CDC7s types store 56 and CDC5 types store 24.
+                    // Bus counts with LCR: CDC6s, CDC7s and CDC8 types store 56 and CDC5 types store 24.
                     // Every other value, including the ones grouped with default, stores 48. All
                     // are encrypted with VersionEncryptionKey as last set by the constructor or a
                     // sidecar handler.
@@ -536,6 +536,8 @@ namespace ConsoleLauncher
                             break;
                         case ("CDC7s-32 Single PC"):
                         case ("CDC6s-16 Single PC"):
+                        case ("CDC8-32 Single PC"):
+                        case ("CDC8-16 Single PC"):
                             RegKey.SetValue(CDC_Strings.STR_ConsoleBusRef, CdcEncryption.Encryption.Encrypt(STR_CDC6s_BusCount, VersionEncryptionKey));
                             break;
                         case ("CDC5 SideCar A"):
@@ -560,12 +562,14 @@ namespace ConsoleLauncher
                 if ((RegKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey((MainWindow.STR_GALRITRA_InfoKey), true)) != null)
                 {
                     RegKey.SetValue("Console_LRC", "no");
-                    // Bus counts without LCR: CDC6s and CDC7s store 62, CDC5 single PC stores 30,
+                    // Bus counts without LCR: CDC6s, CDC7s and CDC8 store 62, CDC5 single PC stores 30,
                     // CDC6 single PC stores 54. Every other value, sidecars included, stores 54.
                     switch (ConsoletypeString)
                     {
                         case ("CDC6s-16 Single PC"):
                         case ("CDC7s-32 Single PC"):
+                        case ("CDC8-32 Single PC"):
+                        case ("CDC8-16 Single PC"):
                             RegKey.SetValue(CDC_Strings.STR_ConsoleBusRef, CdcEncryption.Encryption.Encrypt(STR_CDC7sMon_BusCount, VersionEncryptionKey));
                             break;
                         case ("CDC5-16 Single PC"):
