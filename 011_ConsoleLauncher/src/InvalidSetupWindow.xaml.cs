@@ -25,6 +25,7 @@ namespace ConsoleLauncher
             dispatcherTimer = new System.Windows.Threading.DispatcherTimer();
             dispatcherTimer.Tick += new EventHandler(dispatcherTimer_Tick);
             dispatcherTimer.Interval = new TimeSpan(0, 0, 1);
+            Closed += (s, e) => dispatcherTimer.Stop();
             dispatcherTimer.Start();
         }
 
