@@ -105,9 +105,9 @@ namespace ConsoleLauncher
                     Logger.Write("Stopping Left Surface Process", "General");
                     CentreSurfaceProcess.Kill();
                     Logger.Write("Stopping Centre Surface Process", "General");
-                    RightSurfaceProcess.Kill();
+                    if (RightSurfaceProcess != null) RightSurfaceProcess.Kill();
                     Logger.Write("Stopping Right Surface Process", "General");
-                    RemoteSurfaceProcess.Kill();
+                    if (RemoteSurfaceProcess != null) RemoteSurfaceProcess.Kill();
                     Logger.Write("Stopping Remote Surface Process", "General");
                     AutoSurfaceProcess.Kill();
                     Logger.Write("Stopping Auto Surface Process", "General");
@@ -411,7 +411,7 @@ namespace ConsoleLauncher
             }
 
             this.Dispatcher.BeginInvoke(
-                new UpdateWindowStatusDelegate(this.UpdateWindowsStatus), DispatcherPriority.Inactive);
+                new UpdateWindowStatusDelegate(this.UpdateWindowsStatus), DispatcherPriority.Normal, 0);
             this.runHideList();
         }
 
