@@ -139,7 +139,7 @@ namespace ConsoleLauncher
 
                     string Name = "/Name:RightMasterSurface /Server:" + CDC_ServerName + " /ScreenNumber:3";
 
-                    LeftSurfaceProcess = System.Diagnostics.Process.Start(loc, Name);
+                    RightSurfaceProcess = System.Diagnostics.Process.Start(loc, Name);
                 }
                 catch (Exception f)
                 {
