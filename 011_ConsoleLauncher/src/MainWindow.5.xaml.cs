@@ -179,6 +179,14 @@ namespace ConsoleLauncher
                                     this.Dispatcher.BeginInvoke(new UpdateProgressStatus(UpdateTextStatus), statustext);
                                     Logger.Write((String.Format(ex.ToString())), "No File");
                                 }
+                                catch (IOException ex)
+                                {
+                                    Logger.Write(ex.ToString(), "General");
+                                }
+                                catch (System.ComponentModel.Win32Exception ex)
+                                {
+                                    Logger.Write(ex.ToString(), "General");
+                                }
                             }
                             break;
                         case 0x8004: // DEVICE_REMOVE_COMPLETE==0x8004
@@ -624,7 +632,7 @@ namespace ConsoleLauncher
             this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)(() =>
             {
                 LeftUserDefUpdate.UsbTextBox = LeftUserText;
-                LeftUserDefUpdate.UpdateButton = UpdateWavesIO;
+                LeftUserDefUpdate.UpdateButton = UpdateLeftUser;
                 LeftUserDefUpdate.usbInstance = 0;
                 LeftUserDefUpdate.OnLoaded();
             }
@@ -636,7 +644,7 @@ namespace ConsoleLauncher
             this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)(() =>
             {
                 RightUserDefUpdate.UsbTextBox = RightUserText;
-                RightUserDefUpdate.UpdateButton = UpdateWavesIO;
+                RightUserDefUpdate.UpdateButton = UpdateRightUser;
                 RightUserDefUpdate.usbInstance = 1;
                 RightUserDefUpdate.OnLoaded();
             }
@@ -646,7 +654,7 @@ namespace ConsoleLauncher
         {
             UpdateWaves = new WavesFirmwareUpdater(() =>
             {
-                UpdateWavesIO.Visibility = Visibility.Hidden;
+                this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)(() => UpdateWavesIO.Visibility = Visibility.Hidden));
                 this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, GuiUpdate);
 
                 bool wavesupdate = false;
@@ -666,7 +674,9 @@ namespace ConsoleLauncher
                             if (RemoveReadOnly(file))
                             {
 
-                                File.Copy(file, file.Replace(Wavesfirmwarelocation, driveto), true);
+                                string target = file.Replace(Wavesfirmwarelocation, driveto);
+                                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                                File.Copy(file, target, true);
                             }
 
                             this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new UpdateProgressStatus(UpdateTextStatus), string.Format("Transfer complete.\n"));
@@ -684,7 +694,7 @@ namespace ConsoleLauncher
                     this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new UpdateProgressStatus(UpdateTextStatus), string.Format("Please wait...\n"));
                 }
             }); // end of action
-            this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, UpdateWaves);
+            new Thread(() => UpdateWaves()).Start();
         }
         private void UpdateWavesIO_Click(object sender, RoutedEventArgs e)
         {
