@@ -235,7 +235,7 @@ namespace ConsoleLauncher
             WavesInternalText = AddTextBox(mainPanel);
             UpdateWavesIO = AddButton(mainPanel, "Update", UpdateWavesIO_Click);
             PowerDisBoardText = AddTextBox(mainPanel);
-            UpdatePowerBoardButton = AddButton(mainPanel, "Update", UpdateWavesIO_Click);
+            UpdatePowerBoardButton = AddButton(mainPanel, "Update", PowerDisBoardUpdate_Click);
 
             rightname = new TextBlock();
             ML_0074 = new Run();
@@ -420,6 +420,25 @@ namespace ConsoleLauncher
             LeftUserDefUpdate.PauseTimers();
             RightUserDefUpdate.PauseTimers();
             PwrSwUpdate.BoardResetRequest();
+            Process p1 = Process.Start(filename);
+        }
+        private void PowerDisBoardUpdate_Click(object sender, RoutedEventArgs e)
+        {
+            DirectoryInfo WIN_Sys_dir = new DirectoryInfo(Environment.SystemDirectory);
+            string filename = Path.Combine(WIN_Sys_dir.Root.Name, @"CDC8\Firmware\HIDBootLoader.exe");
+            FaderUpdate.PauseTimers();
+            encoderupdate.PauseTimers();
+            masterupdate.PauseTimers();
+            RightFaderUpdate.PauseTimers();
+            RLeftFaderUpdate.PauseTimers();
+            RRightFaderUpdate.PauseTimers();
+            Rencoderupdate.PauseTimers();
+            backplainupdate.PauseTimers();
+            WavesIOUpdate.PauseTimers();
+            PwrSwUpdate.PauseTimers();
+            LeftUserDefUpdate.PauseTimers();
+            RightUserDefUpdate.PauseTimers();
+            PwrDistributionUpdate.BoardResetRequest();
             Process p1 = Process.Start(filename);
         }
         private void CalibWindow_Click(object sender, RoutedEventArgs e)
