@@ -217,7 +217,7 @@ namespace ConsoleLauncher
 
         private void SetMasterFaders( object sender, RoutedEventArgs e )
         {
-            SetLeftZero.Visibility = Visibility.Visible;
+            SetMasterZero.Visibility = Visibility.Visible;
             MasterItemText.Text = @"Move Master Faders to Zero";
         }
 
