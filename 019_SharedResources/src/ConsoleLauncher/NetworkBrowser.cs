@@ -73,7 +73,7 @@ namespace ConsoleLauncher
                 // Type 3 is workstation plus server. 0 means success.
                 if (NetServerEnum(null , 100, ref BufPtr, -1, out entriesread, out totalentries, 3, null, out resHandle) == 0)
                 {
-                    for (int i = 0; i < totalentries; i++)
+                    for (int i = 0; i < entriesread; i++)
                     {
                         // Entry i sits at BufPtr + i * sizeofINFO. In a 64-bit process each entry
                         // is 16 bytes (int, padding, pointer), so entry 3 starts at offset 48.
@@ -382,7 +382,10 @@ namespace ConsoleLauncher
                 {
                     IPHostEntry hostInfo = Dns.GetHostEntry(reply.Address);
                     hostInfo.HostName = hostInfo.HostName.ToLower();
-                    returnOfList.Add(hostInfo);
+                    lock (returnOfList)
+                    {
+                        returnOfList.Add(hostInfo);
+                    }
                 }
                 catch (Exception error)
                 {
