@@ -60,7 +60,7 @@ namespace ConsoleLauncher
             //copy all the values
             foreach (string valueName in sourceKey.GetValueNames())
             {
-                object objValue = sourceKey.GetValue(valueName);
+                object objValue = sourceKey.GetValue(valueName, null, RegistryValueOptions.DoNotExpandEnvironmentNames);
                 // The kind is copied with the value, so for example a binary or multi-string value
                 // keeps its registry type.
                 RegistryValueKind valKind = sourceKey.GetValueKind(valueName);
