@@ -199,7 +199,19 @@ namespace ConsoleLauncher
 
             // Runs on a pool thread so the dialog keeps repainting. Any UI change from DoUpGrade
             // must go through the Dispatcher.
-            Task.Factory.StartNew(() => this.DoUpGrade());
+            Task.Factory.StartNew(() => this.DoUpGrade()).ContinueWith(
+                t =>
+                {
+                    Console.Error.WriteLine("exception: " + t.Exception);
+                    this.Dispatcher.BeginInvoke(
+                        DispatcherPriority.Normal,
+                        new Action(() =>
+                        {
+                            MessageBox.Show(this, t.Exception.GetBaseException().Message);
+                            this.GuiUpdate_Exit();
+                        }));
+                },
+                TaskContinuationOptions.OnlyOnFaulted);
         }
 
         private void DoUpGrade()
@@ -256,6 +268,7 @@ namespace ConsoleLauncher
                     catch (Exception exc)
                     {
                         Console.Error.WriteLine("exception: " + exc);
+                        throw;
                     }
 
                     this.ReleaseCopy();
