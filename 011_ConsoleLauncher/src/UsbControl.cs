@@ -797,7 +797,7 @@ namespace ConsoleLauncher
                 this.bytecount += 2;
                 try
                 {
-                    if (message[this.bytecount] != 0x00)
+                    if (this.bytecount < message.Length && message[this.bytecount] != 0x00)
                     {
                         this.ReturnData = new byte[message.Length - (this.bytecount)];
                         Array.Copy(message, this.bytecount, this.ReturnData, 0, message.Length - this.bytecount);
