@@ -86,17 +86,18 @@ namespace ConsoleInstaller
                 return d.DeviceName.Trim();
             }
             // Unlike a real device name, this marker matches no device, so the EnumDisplaySettings
-            // call that follows it fails and leaves the DEVMODE zeroed.
+            // call that follows it fails and leaves the DEVMODE unfilled.
             return "#error#";
         }
 
         /// <summary>
         /// A modeNum of -1 asks for the current settings rather than one enumerated mode. The
-        /// return value is ignored, so on failure the caller gets an all-default DEVMODE.
+        /// return value is ignored, so on failure the caller gets a DEVMODE with only dmSize set.
         /// </summary>
         private static DEVMODE GetDevmode(int devNum, int modeNum)
         {
             DEVMODE myMode = new DEVMODE();
+            myMode.dmSize = (short)Marshal.SizeOf(typeof(DEVMODE));
             string devName = GetDeviceName(devNum);
             EnumDisplaySettings(devName, modeNum, ref myMode);
             return myMode;
