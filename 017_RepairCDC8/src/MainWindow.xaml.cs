@@ -121,12 +121,16 @@ namespace RepairCDC8
 
 		    Dispatcher.BeginInvoke(new LoaderUpdateProgressStatus(LoaderUpdateTextWindow), "Coping Launcher\n"); //call delegate
             string LauncherSource = Path + LauncherDebugSourceProgram; //create Launcher Source Path
+            if (!Directory.Exists(LauncherSource))
+            {
+                Dispatcher.BeginInvoke(new LoaderUpdateProgressStatus(LoaderUpdateTextWindow), String.Format("ERROR Can't Find {0}\n", LauncherSource)); //call delegate
+                return;
+            }
 
 
             Directory.CreateDirectory(LauncherProgramDestinationPath); //create destination path on PC 
 
-            // GetDirectories throws if the Launcher folder is missing from the drive, and nothing
-            // in this method catches it.
+            // The Launcher folder on the drive was checked above, so GetDirectories can read it.
             foreach (string dirPath in Directory.GetDirectories(LauncherSource, "*", SearchOption.AllDirectories)) //Now Create all of the directories
             {
                 // The source prefix is swapped for the destination, e.g. "E:\Launcher\sub" becomes
@@ -222,6 +226,8 @@ namespace RepairCDC8
             
             foreach (Process theprocess in processlist)
             {
+                try
+                {
                 // ProcessName has no ".exe" extension. Both sides are lowercased so the match
                 // ignores case.
                 if (theprocess.ProcessName.ToLower() == "Etype_MainSurface".ToLower()) // testfor etype
@@ -230,7 +236,7 @@ namespace RepairCDC8
                     theprocess.Kill();// kill it
                     // This is a fixed two-second wait per killed process rather than a wait for
                     // exit. Kill throws if the process has already exited or access is denied, and
-                    // nothing here catches it.
+                    // the catch below reports it and moves on to the next process.
                     System.Threading.Thread.Sleep(2000); // wait for process to die
 
                 }
@@ -268,6 +274,11 @@ namespace RepairCDC8
                     theprocess.Kill();// kill it
                     System.Threading.Thread.Sleep(2000);
 
+                }
+                }
+                catch (Exception ex)
+                {
+                    Dispatcher.BeginInvoke(new LoaderUpdateProgressStatus(LoaderUpdateTextWindow), String.Format("{0}\n", ex.Message)); //call delegate
                 }
 
             }
@@ -362,15 +373,15 @@ namespace RepairCDC8
             fullPath += AppdataDir;
          Dispatcher.BeginInvoke(new LoaderUpdateProgressStatus(LoaderUpdateTextWindow), String.Format("Delete [{0}]\n", fullPath)); //call delegate
             dir = fullPath;
-            // Only IOException is caught in this method, so any other exception from Delete leaves
-            // Clean_Program and ends the repair thread.
+            // Any exception from Delete is caught and reported, so Clean_Program goes on to the
+            // next folder.
             if (Directory.Exists(dir)) //I prefer to catch the exception that is thrown
             {
                 try
                 {
                     Directory.Delete(dir, true);
                 }
-                catch (System.IO.IOException ioe)
+                catch (Exception ioe)
                 {
 				    Dispatcher.BeginInvoke(new LoaderUpdateProgressStatus(LoaderUpdateTextWindow), ioe.ToString()); //call delegate
 
@@ -389,7 +400,7 @@ namespace RepairCDC8
                 {
                     Directory.Delete(dir, true);
                 }
-                catch (System.IO.IOException ioe)
+                catch (Exception ioe)
                 {
 				    Dispatcher.BeginInvoke(new LoaderUpdateProgressStatus(LoaderUpdateTextWindow), ioe.ToString()); //call delegate
 
@@ -407,7 +418,7 @@ namespace RepairCDC8
                 {
                     Directory.Delete(dir, true);
                 }
-                catch (System.IO.IOException ioe)
+                catch (Exception ioe)
                 {
 				    Dispatcher.BeginInvoke(new LoaderUpdateProgressStatus(LoaderUpdateTextWindow), ioe.ToString()); //call delegate
 
@@ -424,7 +435,7 @@ namespace RepairCDC8
                 {
                     Directory.Delete(dir, true);
                 }
-                catch (System.IO.IOException ioe)
+                catch (Exception ioe)
                 {
 				    Dispatcher.BeginInvoke(new LoaderUpdateProgressStatus(LoaderUpdateTextWindow), ioe.ToString()); //call delegate
 
@@ -440,7 +451,7 @@ namespace RepairCDC8
                 {
                     Directory.Delete(dir, true);
                 }
-                catch (System.IO.IOException ioe)
+                catch (Exception ioe)
                 {
 				    Dispatcher.BeginInvoke(new LoaderUpdateProgressStatus(LoaderUpdateTextWindow), ioe.ToString()); //call delegate
 
@@ -459,7 +470,7 @@ namespace RepairCDC8
                 {
                     Directory.Delete(dir, true);
                 }
-                catch (System.IO.IOException ioe)
+                catch (Exception ioe)
                 {
 				    Dispatcher.BeginInvoke(new LoaderUpdateProgressStatus(LoaderUpdateTextWindow), ioe.ToString()); //call delegate
 
@@ -476,7 +487,7 @@ namespace RepairCDC8
                 {
                     Directory.Delete(dir, true);
                 }
-                catch (System.IO.IOException ioe)
+                catch (Exception ioe)
                 {
 				    Dispatcher.BeginInvoke(new LoaderUpdateProgressStatus(LoaderUpdateTextWindow), ioe.ToString()); //call delegate
 
@@ -494,7 +505,7 @@ namespace RepairCDC8
                 {
                     Directory.Delete(dir, true);
                 }
-                catch (System.IO.IOException ioe)
+                catch (Exception ioe)
                 {
 				    Dispatcher.BeginInvoke(new LoaderUpdateProgressStatus(LoaderUpdateTextWindow), ioe.ToString()); //call delegate
 
@@ -516,7 +527,14 @@ namespace RepairCDC8
                 if (theprocess.ProcessName.ToLower() == "ConsoleLauncher".ToLower()) // Launcher
                 {
                     Console.WriteLine("Killing [{0}]", theprocess.ProcessName.ToLower());
-                    theprocess.Kill();//  Launcher
+                    try
+                    {
+                        theprocess.Kill();//  Launcher
+                    }
+                    catch (Exception ex)
+                    {
+                        Dispatcher.BeginInvoke(new LoaderUpdateProgressStatus(LoaderUpdateTextWindow), String.Format("{0}\n", ex.Message)); //call delegate
+                    }
 
                 }
 
@@ -531,7 +549,7 @@ namespace RepairCDC8
                 {
                     Directory.Delete(dir, true);
                 }
-                catch (System.IO.IOException ioe)
+                catch (Exception ioe)
                 {
 					Dispatcher.BeginInvoke(new LoaderUpdateProgressStatus(LoaderUpdateTextWindow), ioe.ToString()); //call delegate
 
