@@ -92,9 +92,10 @@ namespace ScreenBrightness
             // Retrieve current setting
             Int32 i = 128;                 // default gamma value 
             RAMP gammaArray = new RAMP();
-            // The Win32 return value is stored over the 128 default, so this returns the call's
-            // success flag, not a gamma level.
-            i = GetDeviceGammaRamp(hdc, ref gammaArray);
+            // The gamma level is read back from the ramp step (step = gamma level + 128); the
+            // 128 default is kept if the call fails.
+            if (GetDeviceGammaRamp(hdc, ref gammaArray) != 0)
+                i = gammaArray.Red[1] - 128;
 
             return i;
         }
