@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 
 using Galritra.Data;
 using LorroFen;
@@ -103,6 +105,46 @@ namespace Galritra.Tests
 
                 Assert.Throws<ShowCueFileException>(() =>
                     cueMaster.SaveCueData(StaticCueData.CueSaveType.Insert, "Input1", null, "Fader", "Level", "-10", StaticCueData.ChannelType.Input));
+            }
+        }
+
+        private static void Store(StaticCueData.CueSaveType saveType, string currentCueNumber)
+        {
+            EcoProp.CurrentCueNumber = currentCueNumber;
+            CueMaster cueMaster = CueMaster.Create();
+            cueMaster.EType.CurrentCueLocation = EcoProp.CurrentCueLocation;
+            cueMaster.EType.EtypeSaveCueEntryFlag = false;
+            cueMaster.EType.EtypeLoadFlag = true;
+            Assert.True(cueMaster.SaveCueData(saveType, "Input1", null, "Fader", "Level", "-10", StaticCueData.ChannelType.Input));
+            cueMaster.EType.SaveEtype("Input1");
+        }
+
+        /// <summary>
+        /// A console set to a comma-decimal language stores and inserts cues with the same
+        /// numbers as any other: the show file keeps them in invariant form ("1.1").
+        /// </summary>
+        [Fact]
+        public void Cues_inserted_and_added_on_a_comma_decimal_machine_get_the_next_numbers()
+        {
+            CultureInfo saved = Thread.CurrentThread.CurrentCulture;
+            using (var temp = new TempConsoleFolder())
+            {
+                try
+                {
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                    string showFile = NewShow(temp.Root);
+
+                    Store(StaticCueData.CueSaveType.AddTo, "1");
+                    Store(StaticCueData.CueSaveType.Insert, "1");
+                    Store(StaticCueData.CueSaveType.Insert, "1.1");
+                    Store(StaticCueData.CueSaveType.AddTo, "1.2");
+
+                    Assert.Equal(new[] { "1", "1.1", "1.2", "2", "3" }, new CueRepository(showFile).GetCues().Select(c => c.Number));
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = saved;
+                }
             }
         }
 
