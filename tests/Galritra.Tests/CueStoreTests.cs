@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Xml.Linq;
 
 using Galritra.Data;
 using LorroFen;
@@ -184,6 +185,32 @@ namespace Galritra.Tests
                 CueFilterSelection filter = loaded.FilterSelectionList.Single();
                 Assert.Equal(0x08u, filter.Type);
                 Assert.Equal(new byte[] { 0, 1, 1, 0 }, filter.Selection);
+            }
+        }
+
+        /// <summary>
+        /// The auto surface's filter update (CueList.GetXCue) for a cue whose filter has all its
+        /// channels cleared: the centre's CueRepository.UpdateCueListFilters stores it.
+        /// </summary>
+        [Fact]
+        public void A_filter_update_with_no_channels_selected_is_stored()
+        {
+            using (var temp = new TempConsoleFolder())
+            {
+                string showFile = NewShow(temp.Root);
+                CueRepository repository = new CueRepository(showFile, 4);
+                Cue cue = repository.GetCues()[0];
+                cue.FilterSelectionList = new List<CueFilterSelection> { new CueFilterSelection(0x08, new byte[] { 0, 1, 1, 0 }) };
+                repository.Save(cue);
+
+                XElement update = new XElement("XCueList",
+                    new XElement("Cue", new XAttribute("Number", "1"), new XAttribute("OrigNum", "1"), new XAttribute("Name", cue.Name),
+                        new XAttribute("Status", cue.Status), new XElement("ReplayScope", "0x0"),
+                        new XElement("Filter", new XAttribute("Type", "0x8"), CueRepository.FilterSelectionToString(new byte[4]))));
+                new CueRepository(showFile, 4).UpdateCueListFilters(update);
+
+                CueFilterSelection filter = new CueRepository(showFile, 4).GetCues().Single().FilterSelectionList.Single();
+                Assert.Equal(new byte[4], filter.Selection);
             }
         }
 
