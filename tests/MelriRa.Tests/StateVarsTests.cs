@@ -78,6 +78,25 @@ namespace MelriRa.Tests
                 surface.ToEngine.Cast<DataMsg>().Select(m => m.DestHandle + ":" + m.SvParamID + "=" + m.DataBlock[0]));
         }
 
+        /// <summary>
+        /// A cue recall with a 450 ms down fade, as AutoInputFaderObj starts it: the fader, at
+        /// +5 dB, heads for -5 dB, and the automation timer steps it once per 45 ms tick.
+        /// </summary>
+        [Fact]
+        public void A_fade_down_from_a_level_above_0_dB_reaches_its_target_in_the_fade_time()
+        {
+            AutoStateVarsGain fader = new AutoStateVarsGain { DownfadeTime = 450, DataFromAudio = 5f, EnableXfad = true };
+            fader.DataToAudio = fader.DataFromAudio;
+            fader.AutofadTarget = -5f;
+
+            int ticks = 1;
+            while (!fader.process_XFade() && ticks < 100)
+                ticks++;
+
+            Assert.Equal(-5f, fader.DataToAudio);
+            Assert.InRange(ticks, 9, 11);
+        }
+
         [Fact]
         public void An_automation_value_for_an_automation_safe_sv_is_not_taken_nor_acked()
         {
