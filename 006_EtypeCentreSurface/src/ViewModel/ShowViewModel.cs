@@ -547,7 +547,7 @@ namespace Etype_CentreSurface.ViewModel
                         // last one in list order ends up selected. Exceptions here are swallowed.
                         foreach (CueVM cue in this.CueVMList)
                         {
-                            if ((Math.Abs(System.Convert.ToDouble(cue.Number) - System.Convert.ToDouble(CueNum)) < 0.0005))
+                            if ((Math.Abs(System.Convert.ToDouble(cue.Number, CultureInfo.InvariantCulture) - System.Convert.ToDouble(CueNum, CultureInfo.InvariantCulture)) < 0.0005))
                             {
                                 this.ClearIsNextProperty();
                                 this.SelectedCue = cue;
