@@ -1457,7 +1457,7 @@ namespace Etype_CentreSurface.ViewModel
                     {
                         foreach (CueVM value in CueVMList)
                         {
-                            if (Math.Abs(Convert.ToDouble(value.Number) - Convert.ToDouble(CueNum)) < 0.0005)
+                            if (Math.Abs(Convert.ToDouble(value.Number, System.Globalization.CultureInfo.InvariantCulture) - Convert.ToDouble(CueNum, System.Globalization.CultureInfo.InvariantCulture)) < 0.0005)
                             {
                                 ClearIsNextProperty();
                                 SelectedCue = value;
