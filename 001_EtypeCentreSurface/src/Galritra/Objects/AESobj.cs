@@ -301,7 +301,7 @@ namespace Galritra.Objects
                         }
                         else
                         {
-                            throw new Exception(
+                            throw new InvalidOperationException(
                                 string.Format(
                                     "*ERROR* SV  not found - SvID = {0} ({1})",
                                     (int)SvID,
@@ -410,8 +410,6 @@ namespace Galritra.Objects
                 }
                 else
                 {
-                    // This catch takes only SystemException. The plain Exception thrown here is
-                    // not a SystemException, so it passes to the caller.
                     throw new Exception(
                         string.Format(
                             "*ERROR* SV  not found - SvID = {0} ({1})",
@@ -419,7 +417,7 @@ namespace Galritra.Objects
                             (StateVariablesIds.StateVariableIDs.AESSurfaceCtrlIDs)SvID));
                 }
             }
-            catch (SystemException ex)
+            catch (Exception ex)
             {
                 Logger.Write(
                     string.Format(
