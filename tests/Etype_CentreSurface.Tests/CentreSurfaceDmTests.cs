@@ -164,6 +164,25 @@ namespace Etype_CentreSurface.Tests
             Assert.Empty(bar.Connections);
         }
 
+        /// <summary>
+        /// The engine's data message for an SV that the AES controller does not hold (it holds the
+        /// four ports' sample rates and clock sources, ids 0 to 7): the controller logs it, and the
+        /// message thread goes on.
+        /// </summary>
+        [Fact]
+        public void A_message_for_an_sv_the_aes_controller_does_not_hold_is_dropped()
+        {
+            CentreSurfaceDm dm = Device();
+
+            Assert.Equal(0, dm.EntryPointMessage(new DataMsg
+            {
+                MessageType = Message.eMsgType.DataMsg,
+                DestHandle = dm.AesController.Handle,
+                SvParamID = 8,
+                DataBlock = new byte[] { 1 }
+            }));
+        }
+
         [Fact]
         public void A_lock_command_from_the_engine_holds_back_the_handlers_until_it_is_lifted()
         {
