@@ -201,10 +201,8 @@ namespace Galritra.Objects
                             }
                             else
                             {
-                                // Thrown inside the try block so the catch below logs it. Only
-                                // SystemException-derived types are caught there, and a plain
-                                // Exception is not one of those.
-                                throw new Exception(
+                                // Thrown inside the try block so the catch below logs it.
+                                throw new InvalidOperationException(
                                     String.Format("*ERROR* SV  not found - SvID = {0} ({1})", (int)svID, ((StateVariableIDs.AutoSurfaceDeviceIDs)svID).ToString()));
                             }
                         }
