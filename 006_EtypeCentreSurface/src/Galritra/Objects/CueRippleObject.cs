@@ -147,9 +147,7 @@ namespace Galritra.Objects
                             }
                             else
                             {
-                                // This throws a plain Exception, not a SystemException, so the
-                                // catch below does not take it and it leaves the method.
-                                throw new Exception(String.Format("*ERROR* SV  not found - SvID = {0} ({1})", SvNumber, (StateVariableIDs.AutoSurfaceDeviceIDs)SvNumber));
+                                throw new InvalidOperationException(String.Format("*ERROR* SV  not found - SvID = {0} ({1})", SvNumber, (StateVariableIDs.AutoSurfaceDeviceIDs)SvNumber));
                             }
                         }
                         break;
