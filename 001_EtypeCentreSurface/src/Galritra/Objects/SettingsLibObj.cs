@@ -122,9 +122,7 @@ namespace Galritra.Objects
                         }
                         else
                         {
-                            // This is a plain Exception, not a SystemException, so the catch below
-                            // doesn't take it and it passes up to the caller.
-                            throw new Exception(string.Format("*ERROR* SV  not found - SvID = {0} ({1})",
+                            throw new InvalidOperationException(string.Format("*ERROR* SV  not found - SvID = {0} ({1})",
                                 (int)MY_TEST_SV_ID,
                                 (StateVariableIDs.AutoSurfaceDeviceIDs)MY_TEST_SV_ID
                                 )
