@@ -84,7 +84,7 @@ namespace Galritra.Objects
                                 h(svNum);
                         }
                         else
-                            throw new Exception(String.Format("*ERROR* SV  not found - SvID = {0} ({1})", svNum, (StateVariableIDs.AutoSurfaceDeviceIDs)svNum));
+                            throw new InvalidOperationException(String.Format("*ERROR* SV  not found - SvID = {0} ({1})", svNum, (StateVariableIDs.AutoSurfaceDeviceIDs)svNum));
 
                         break;
 
