@@ -401,9 +401,7 @@ namespace Galritra
             {
                 try
                 {
-                    // A length byte that points past the end of the buffer throws here, and the
-                    // whole message is then flagged as an error.
-                    if (message[bytecount] != 0)
+                    if (bytecount < message.Length && message[bytecount] != 0)
                     {
                         ReturnData = new byte[message.Length - bytecount];
                         Array.Copy(message, bytecount, ReturnData, 0, message.Length - bytecount);
@@ -637,9 +635,9 @@ namespace Galritra
                                 if (strxx.Contains("T1"))
                                 {
                                     BoardType = "Local I/O Board 1";
-                                    if (strxx.Substring(2, 2) == "05")
+                                    if (strxx.Substring(3, 2) == "05")
                                         stri = "PCB190165 ";
-                                    else if (strxx.Substring(2, 2) == "02")
+                                    else if (strxx.Substring(3, 2) == "02")
                                         stri = "PCB190166 ";
                                     else
                                         stri = "Invalid type ";
@@ -656,9 +654,9 @@ namespace Galritra
                                 if (strxx.Contains("T2"))
                                 {
                                     BoardType = "Local I/O Board 2";
-                                    if (strxx.Substring(2, 2) == "05")
+                                    if (strxx.Substring(3, 2) == "05")
                                         stri = "PCB190165 ";
-                                    else if (strxx.Substring(2, 2) == "02")
+                                    else if (strxx.Substring(3, 2) == "02")
                                         stri = "PCB190166 ";
                                     else
                                         stri = "Invalid type ";
@@ -673,9 +671,9 @@ namespace Galritra
                                 if (strxx.Contains("T3"))
                                 {
                                     BoardType = "Local I/O Board 3";
-                                    if (strxx.Substring(2, 2) == "05")
+                                    if (strxx.Substring(3, 2) == "05")
                                         stri = "PCB190165 ";
-                                    else if (strxx.Substring(2, 2) == "02")
+                                    else if (strxx.Substring(3, 2) == "02")
                                         stri = "PCB190166 ";
                                     else
                                         stri = "Invalid type ";
