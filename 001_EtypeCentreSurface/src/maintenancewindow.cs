@@ -318,7 +318,10 @@ namespace Etype_CentreSurface
                 mail.Attachments.Add(new System.Net.Mail.Attachment(ZipFileName));
                 
                 // Only the bool result is used: true gives code 0, and false gives code 1.
-                SendResult = EmailSender.Send(mail);
+                using (mail)
+                {
+                    SendResult = EmailSender.Send(mail);
+                }
                 
                 if (SendResult == true)
                 {
