@@ -300,7 +300,10 @@ namespace Etype_CentreSurface
                         if (xdoc.Root.Attribute("OnLeftSide") != null)
                         {
                             onLeftSide = Convert.ToBoolean(xdoc.Root.Attribute("OnLeftSide").Value);
-                            onLeftScreen = Convert.ToBoolean(xdoc.Root.Attribute("IsonLeftScreen").Value);
+                            if (xdoc.Root.Attribute("IsonLeftScreen") != null)
+                            {
+                                onLeftScreen = Convert.ToBoolean(xdoc.Root.Attribute("IsonLeftScreen").Value);
+                            }
                             homeBtn.SideValue = onLeftSide;
                             // IsDualScreen is reset for each file that has side attributes, and
                             // set true only for the 32-channel single-PC console types named
