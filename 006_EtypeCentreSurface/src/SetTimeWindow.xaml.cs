@@ -52,7 +52,7 @@ namespace Etype_CentreSurface
             // Clearing the field after disposal makes a second Dispose call do nothing.
             if (myCdm != null)
             {
-                myCdm.Dispose();
+                myCdm.CentralWindows.Remove(this);
                 myCdm = null;
             }
         }
@@ -242,6 +242,12 @@ namespace Etype_CentreSurface
                     st.wMinute = (ushort)((time - 1));
                     break;
               }
+
+            int maxDay = DateTime.DaysInMonth(st.wYear, st.wMonth);
+            if (st.wDay > maxDay)
+            {
+                st.wDay = (ushort)maxDay;
+            }
 
             if (SetLocalTime(ref st) == 0)
             {
