@@ -18,14 +18,14 @@ namespace Etype_CentreSurface
     public partial class SetTimeWindow : Window,IDisposable
     {
         /// <summary>
-        /// Disposing this window also disposes the CentreSurfaceDm it was given. Nulling the field
-        /// makes a second call do nothing.
+        /// Disposing this window takes it off the CentreSurfaceDm's central windows. Nulling the
+        /// field makes a second call do nothing.
         /// </summary>
         public void Dispose()
         {
             if (myCdm != null)
             {
-                myCdm.Dispose();
+                myCdm.CentralWindows.Remove(this);
                 myCdm = null;
             }
         }
@@ -235,6 +235,11 @@ namespace Etype_CentreSurface
                     systemtime.wMinute = (ushort)(time - 1);
                     break;
 
+            }
+            int maxDay = DateTime.DaysInMonth(systemtime.wYear, systemtime.wMonth);
+            if (systemtime.wDay > maxDay)
+            {
+                systemtime.wDay = (ushort)maxDay;
             }
             if (SetLocalTime(ref systemtime) == 0)
             {
