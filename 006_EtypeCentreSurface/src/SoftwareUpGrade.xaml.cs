@@ -276,6 +276,11 @@ namespace Etype_CentreSurface
                         return;
                     }
                 }
+                else
+                {
+                    Dispatcher.BeginInvoke(DispatcherPriority.Normal, new UpdateGuiDelegate(GuiUpdate_Fail));
+                    return;
+                }
             }
             Dispatcher.BeginInvoke(DispatcherPriority.Normal, new UpdateGuiDelegate(GuiUpdate_Exit));
         }
