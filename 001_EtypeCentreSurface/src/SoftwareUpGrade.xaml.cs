@@ -182,7 +182,7 @@ namespace Etype_CentreSurface
         /// <summary>
         /// Runs off the UI thread, so every screen change goes through Dispatcher.BeginInvoke. It
         /// always ends in GuiUpdate_Exit or GuiUpdate_Fail. Exit is also shown when the file name
-        /// is empty or the archive is not found.
+        /// is empty; a missing archive shows Fail.
         /// </summary>
         private void DoUpGrade()
         {
@@ -268,6 +268,13 @@ namespace Etype_CentreSurface
 
                         return;
                     }
+                }
+                else
+                {
+                    Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal,
+                    new UpdateGuiDelegate(GuiUpdate_Fail));
+
+                    return;
                 }
             }
           
