@@ -195,6 +195,7 @@ namespace ConsoleLauncher
         {
             this.Cancel_Button.Visibility = Visibility.Hidden;
             this.UpgradeButton.Opacity = 0.5;
+            this.UpgradeButton.IsEnabled = false;
             this.UpGradeMessage.Visibility = Visibility.Visible;
 
             // Runs on a pool thread so the dialog keeps repainting. Any UI change from DoUpGrade
