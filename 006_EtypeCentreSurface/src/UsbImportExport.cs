@@ -620,8 +620,10 @@ namespace Etype_CentreSurface
 				string text;
 				if (File.Exists( text = filenameStem + ".cpf" ))
 				{
-					ZipFile zipFile = ZipFile.Read(text);
-					num += zipFile.Count;
+					using (ZipFile zipFile = ZipFile.Read(text))
+					{
+						num += zipFile.Count;
+					}
 				}
 			}
 			if (settingsLibraryFlag)
@@ -629,8 +631,10 @@ namespace Etype_CentreSurface
 				string text2;
 				if (File.Exists( text2 = filenameStem + ".cpfl" ))
 				{
-					ZipFile zipFile2 = ZipFile.Read(text2);
-					num += zipFile2.Count;
+					using (ZipFile zipFile2 = ZipFile.Read(text2))
+					{
+						num += zipFile2.Count;
+					}
 				}
 			}
 			if (projectSettingsFlag)
@@ -652,8 +656,10 @@ namespace Etype_CentreSurface
 				string text4;
 				if (File.Exists( text4 = filenameStem + ".cpfd" ))
 				{
-					ZipFile zipFile3 = ZipFile.Read(text4);
-					num += zipFile3.Count;
+					using (ZipFile zipFile3 = ZipFile.Read(text4))
+					{
+						num += zipFile3.Count;
+					}
 				}
 			}
 			return num;
