@@ -689,14 +689,18 @@ namespace Etype_CentreSurface
 
 			if (importProject && File.Exists(fileName = (filenameStem + ".cpf")))
 			{
-				ZipFile zipFile = ZipFile.Read(fileName);
-				totalImportFiles += zipFile.Count;
+				using (ZipFile zipFile = ZipFile.Read(fileName))
+				{
+					totalImportFiles += zipFile.Count;
+				}
 			}
 
 			if (settingsLibraryFlag && File.Exists(fileName = (filenameStem + ".cpfl")))
 			{
-				ZipFile zipFile = ZipFile.Read(fileName);
-				totalImportFiles += zipFile.Count;
+				using (ZipFile zipFile = ZipFile.Read(fileName))
+				{
+					totalImportFiles += zipFile.Count;
+				}
 			}
 
 			if (projectSettingsFlag && File.Exists(fileName = (filenameStem + ".cpfu")))
@@ -707,8 +711,10 @@ namespace Etype_CentreSurface
 
 			if (userDefLayersFlag && File.Exists(fileName = (filenameStem + ".cpfd")))
 			{
-				ZipFile zipFile = ZipFile.Read(fileName);
-				totalImportFiles += zipFile.Count;
+				using (ZipFile zipFile = ZipFile.Read(fileName))
+				{
+					totalImportFiles += zipFile.Count;
+				}
 			}
 
 			return totalImportFiles;
