@@ -672,11 +672,12 @@ namespace Etype_CentreSurface.ViewModel
             // Must precede Load, which notifies subscribers through deviceManager.
             showViewModel.deviceManager = (CentreSurfaceDm)deviceManager;
 
+            string storedCueNumber = EcoProp.CurrentCueNumber;
             showViewModel.Load();
 
             foreach (CueVM cueVm in showViewModel.CueVMList)
             {
-                if (cueVm.Number == EcoProp.CurrentCueNumber)
+                if (cueVm.Number == storedCueNumber)
                 {
                     showViewModel.SelectedCue = cueVm;
                     break;
@@ -1417,7 +1418,8 @@ namespace Etype_CentreSurface.ViewModel
                     {
                         if (ToSortcueVMList[idx].Number == this.SelectedCue.Number)
                         {
-                            selectedToCue = ToSortcueVMList[idx + 1];
+                            if (idx + 1 < ToSortcueVMList.Count)
+                                selectedToCue = ToSortcueVMList[idx + 1];
                             break;
                         }
                     }
