@@ -517,11 +517,12 @@ namespace Etype_CentreSurface.ViewModel
             EcoProp.Save();
             Debug.Assert(deviceManager is CentreSurfaceDm);
             showViewModel.deviceManager = (CentreSurfaceDm)deviceManager;
+            string storedCueNumber = EcoProp.CurrentCueNumber;
             showViewModel.Load();
             // search for the last cue that was active, make it the selected cue
             foreach (CueVM cue in showViewModel.CueVMList)
             {
-                if (cue.Number == EcoProp.CurrentCueNumber)
+                if (cue.Number == storedCueNumber)
                 {
                     Debug.Assert(cue != null, "value is null");
                     showViewModel.SelectedCue = cue;
@@ -1115,7 +1116,8 @@ namespace Etype_CentreSurface.ViewModel
                         CueVM cueVM = sorted[i];
                         if (cueVM.Number == SelectedCue.Number)
                         {
-                            cueVMToSelect = sorted[i + 1];
+                            if (i + 1 < sorted.Count)
+                                cueVMToSelect = sorted[i + 1];
                             break;
                         }
                     }
