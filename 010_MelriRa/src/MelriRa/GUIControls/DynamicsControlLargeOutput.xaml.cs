@@ -615,6 +615,8 @@ namespace MelriRa.GUIControls
             // See what is currently the highest gate / comp gain reduction value
             if (RawLeftGr > 0) RawLeftGr = 0;
             if (RawRightGr > 0) RawRightGr = 0;
+            if (RawLeftComp > 0) RawLeftComp = 0;
+            if (RawRightComp > 0) RawRightComp = 0;
 
             // Input levels arrive as zero or negative sbytes, so negating gives a table index; the
             // modulo keeps it inside inputMeterLookup. Example: -128 negates to 128, and 128 % 117
