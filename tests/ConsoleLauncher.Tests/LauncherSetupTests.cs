@@ -81,6 +81,50 @@ namespace ConsoleLauncher.Tests
         }
 
         /// <summary>
+        /// A CDC8's bus button reads "56 Bus+LCR"; pressing it stores that count, which the
+        /// surfaces read back at their start (BaseObject.GetConsoleSize).
+        /// </summary>
+        [Fact]
+        public void TheLcrBusButtonOfACdc8StoresTheBusCountItShows()
+        {
+            SetInfo(CDC_Strings.STR_CDC_ConsoleType, "CDC8-32 Single PC");
+            bool galritraExisted = Registry.CurrentUser.OpenSubKey(MainWindow.STR_GALRITRA_InfoKey) != null;
+            object lcr, bus;
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(MainWindow.STR_GALRITRA_InfoKey))
+            {
+                lcr = key.GetValue(CDC_Strings.STR_Console_LRC);
+                bus = key.GetValue(CDC_Strings.STR_ConsoleBusRef);
+                key.SetValue(CDC_Strings.STR_Console_LRC, "no");
+            }
+            try
+            {
+                var window = new ConsoleTypeWindow();
+                typeof(ConsoleTypeWindow).GetMethod("Bus48_LCR_Pressed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { null, null });
+
+                Assert.Equal("56 Bus+LCR", window.Console_LRC_Mode.Content);
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(MainWindow.STR_GALRITRA_InfoKey))
+                {
+                    Assert.Equal("56", CdcEncryption.Encryption.Decrypt((string)key.GetValue(CDC_Strings.STR_ConsoleBusRef), window.VersionEncryptionKey));
+                }
+            }
+            finally
+            {
+                if (!galritraExisted)
+                {
+                    Registry.CurrentUser.DeleteSubKeyTree(MainWindow.STR_GALRITRA_InfoKey, false);
+                }
+                else
+                {
+                    using (RegistryKey key = Registry.CurrentUser.CreateSubKey(MainWindow.STR_GALRITRA_InfoKey))
+                    {
+                        if (lcr == null) key.DeleteValue(CDC_Strings.STR_Console_LRC, false); else key.SetValue(CDC_Strings.STR_Console_LRC, lcr);
+                        if (bus == null) key.DeleteValue(CDC_Strings.STR_ConsoleBusRef, false); else key.SetValue(CDC_Strings.STR_ConsoleBusRef, bus);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
         /// The software the launcher fetches lies in the console's software folder, where the
         /// centre's upgrade also looks; the start offers a later package found there.
         /// </summary>
