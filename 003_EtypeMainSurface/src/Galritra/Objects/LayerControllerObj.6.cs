@@ -366,14 +366,13 @@ namespace Galritra.Objects
                 bool IsThisonLeftScreen;
                 var OnleftSide = true;
 
-                // Files that have OnLeftSide must also have IsonLeftScreen, or reading its Value
-                // throws. Files without it count as left screen.
+                // Files without OnLeftSide or IsonLeftScreen count as left screen.
                 if (xmldoc.Root.Attribute("OnLeftSide") != null)
                 {
                     OnleftSide =
                         Convert.ToBoolean(xmldoc.Root.Attribute("OnLeftSide").Value);
                     IsThisonLeftScreen =
-                        Convert.ToBoolean(xmldoc.Root.Attribute("IsonLeftScreen").Value);
+                        Convert.ToBoolean((string)xmldoc.Root.Attribute("IsonLeftScreen") ?? "true");
                     // A console with one screen treats every layer as left-screen, so saved
                     // right-screen layers still load.
                     if (MySurfaceDM.ConsolehasTWOScreens == false)
@@ -461,15 +460,13 @@ namespace Galritra.Objects
                         var Name = xmldoc.Root.Attribute("Name").Value;
                         // Type needs to be 0 for Main Custom Layer
                         var Type = Convert.ToInt16(xmldoc.Root.Attribute("Type").Value);
-                        // Unlike the startup scan, a missing IsonLeftScreen here defaults only
-                        // because OnLeftSide is also missing.
                         var IsThisonLeftScreen = true;
                         bool OnLeftSide = true;
                         if (xmldoc.Root.Attribute("OnLeftSide") != null)
                         {
                             OnLeftSide = Convert.ToBoolean(xmldoc.Root.Attribute("OnLeftSide").Value);
                             IsThisonLeftScreen =
-                                Convert.ToBoolean(xmldoc.Root.Attribute("IsonLeftScreen").Value);
+                                Convert.ToBoolean((string)xmldoc.Root.Attribute("IsonLeftScreen") ?? "true");
                             if (MySurfaceDM.ConsolehasTWOScreens == false)
                             {
                                 IsThisonLeftScreen = true;
