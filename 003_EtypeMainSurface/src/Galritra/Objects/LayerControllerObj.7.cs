@@ -69,12 +69,12 @@ namespace Galritra.Objects
                         //We don't want to update if this layer is on screen 2. and we are screen 1
                         bool OnLeftScreen = true;
                         bool OnLeftSide = true;
-                        // Files without OnLeftSide are treated as left side on the left screen. A
-                        // file that has OnLeftSide must also have IsonLeftScreen.
+                        // Files without OnLeftSide or IsonLeftScreen are treated as left side on
+                        // the left screen.
                         if (mydoc.Root.Attribute("OnLeftSide") != null)    // if this file type has this attribute
                         {
                             OnLeftSide = Convert.ToBoolean(mydoc.Root.Attribute("OnLeftSide").Value);
-                            OnLeftScreen = Convert.ToBoolean(mydoc.Root.Attribute("IsonLeftScreen").Value);
+                            OnLeftScreen = Convert.ToBoolean((string)mydoc.Root.Attribute("IsonLeftScreen") ?? "true");
                             // On a single-screen console the stored screen is ignored. A layer
                             // whose file has these attributes then belongs to the left-hand
                             // surface.
