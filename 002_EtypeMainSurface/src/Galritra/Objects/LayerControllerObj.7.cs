@@ -75,12 +75,11 @@ namespace Galritra.Objects
                         bool IsForthisScreen = true;
                         bool isForLeftWall = true;
                         // Older definitions without OnLeftSide default to the left wall and this
-                        // screen. When OnLeftSide exists, IsonLeftScreen must exist too or the
-                        // next line throws.
+                        // screen, and without IsonLeftScreen to this screen.
                         if (defdoc.Root.Attribute("OnLeftSide") != null)
                         {
                             isForLeftWall = Convert.ToBoolean(defdoc.Root.Attribute("OnLeftSide").Value);
-                            IsForthisScreen = Convert.ToBoolean(defdoc.Root.Attribute("IsonLeftScreen").Value);
+                            IsForthisScreen = Convert.ToBoolean((string)defdoc.Root.Attribute("IsonLeftScreen") ?? "true");
                             // A console with a single screen treats every layer as belonging to
                             // it, whatever the file says.
                             if (!MySurfaceDM.ConsolehasTWOScreens) IsForthisScreen = true;
