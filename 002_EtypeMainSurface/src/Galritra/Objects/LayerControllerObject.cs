@@ -291,12 +291,12 @@ namespace Galritra.Objects
                     // anything other than true or false.
                     bool Active = Convert.ToBoolean(item.Root.Attribute("Active").Value);
                     bool OnLeftSide = true; bool isOn = true;
-                    // Files that have OnLeftSide are expected to carry IsonLeftScreen as well. On
-                    // a console with one screen, the layer always counts as being on this side.
+                    // Files without IsonLeftScreen count as being on this side, as does every
+                    // layer on a console with one screen.
                     if (item.Root.Attribute("OnLeftSide") != null)
                     {
                         OnLeftSide = Convert.ToBoolean(item.Root.Attribute("OnLeftSide").Value);
-                        isOn = Convert.ToBoolean(item.Root.Attribute("IsonLeftScreen").Value);
+                        isOn = Convert.ToBoolean((string)item.Root.Attribute("IsonLeftScreen") ?? "true");
                         if (!MySurfaceDM.ConsolehasTWOScreens) isOn = true;
 
                     }
@@ -391,7 +391,7 @@ namespace Galritra.Objects
                             if (item.Root.Attribute("OnLeftSide") != null)
                             {
                                 OnLeftSide = Convert.ToBoolean(item.Root.Attribute("OnLeftSide").Value);
-                                isOn = Convert.ToBoolean(item.Root.Attribute("IsonLeftScreen").Value);
+                                isOn = Convert.ToBoolean((string)item.Root.Attribute("IsonLeftScreen") ?? "true");
                                 if (!MySurfaceDM.ConsolehasTWOScreens) isOn = true;
                             }
                             if (layerType == LayerLibItem.LayerType.MASTER_LAYER)
