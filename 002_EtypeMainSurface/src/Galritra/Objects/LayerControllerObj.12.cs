@@ -729,12 +729,6 @@ namespace Galritra.Objects
                 {
                     Console.WriteLine($"Create BusVCA Fader Assignment Layer Assignment");
                     FaderLayerAssignment = new AssignmentSet("BusVCA Layer Assignments", MySurfaceDM);
-
-                    DisableFaders();
-
-                    createAssignmentAndRunBusVcaFaderSetExtracted();
-
-                    FaderLayerAssignment.ActivateSet();
                 }
                 else
                 {
@@ -742,13 +736,13 @@ namespace Galritra.Objects
                     FaderLayerAssignment.DeActivateSet();
                     FaderLayerAssignment.ClearSet();
                     FaderLayerAssignment.Name = "BusVCA Layer Assignments";
-
-                    DisableFaders();
-
-                    createAssignmentAndRunBusVcaFaderSetExtracted();
-
-                    FaderLayerAssignment.ActivateSet();
                 }
+
+                DisableFaders();
+
+                createAssignmentAndRunBusVcaFaderSetExtracted();
+
+                FaderLayerAssignment.ActivateSet();
 
                 mutexHeld = false;
                 FaderLayerAssignmentMutex.ReleaseMutex();

@@ -793,9 +793,6 @@ namespace Galritra.Objects
                 if (FaderLayerAssignment == null)
                 {
                     FaderLayerAssignment = new AssignmentSet("BusVCA Layer Assignments", MySurfaceDM);
-                    DisableFaders();
-                    createAssignmentAndRunBusVcaFaderSetExtracted();
-                    FaderLayerAssignment.ActivateSet();
                 }
                 else
                 {
@@ -804,13 +801,13 @@ namespace Galritra.Objects
                     FaderLayerAssignment.DeActivateSet();
                     FaderLayerAssignment.ClearSet();
                     FaderLayerAssignment.Name = "BusVCA Layer Assignments";
-
-                    DisableFaders();
-
-                    createAssignmentAndRunBusVcaFaderSetExtracted();
-
-                    FaderLayerAssignment.ActivateSet();
                 }
+
+                DisableFaders();
+
+                createAssignmentAndRunBusVcaFaderSetExtracted();
+
+                FaderLayerAssignment.ActivateSet();
 
                 FaderLayerAssignmentMutex.ReleaseMutex();
             }
