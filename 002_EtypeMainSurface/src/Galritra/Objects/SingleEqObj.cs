@@ -943,14 +943,13 @@ namespace Galritra.Objects
 
                     // On a tie the lower key wins. Example with neighbouring keys 100 and 125:
                     // Data 112.5 gives l = 12.5 and m = 12.5, so Data becomes 100; Data 113 gives
-                    // l = 13 and m = 12, so Data becomes 125.
-                    bool hasLess = DspDriver.RevSurfaceEqFreqMap.Keys.Any(x => x < Data);
-                    bool hasMore = DspDriver.RevSurfaceEqFreqMap.Keys.Any(x => x > Data);
-                    if (hasLess && (!hasMore || l <= m))
+                    // l = 13 and m = 12, so Data becomes 125. Below the lowest key less is 0, and
+                    // above the highest more is 0; the nearest end key is then taken.
+                    if (less != 0 && (more == 0 || l <= m))
                     {
                         Data = less;
                     }
-                    else if (hasMore)
+                    else if (more != 0)
                     {
                         Data = more;
                     }
