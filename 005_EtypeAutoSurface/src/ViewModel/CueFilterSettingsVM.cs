@@ -1212,21 +1212,18 @@ namespace Etype_AutoSurface.ViewModel
                     // covers all cues mode, whether or not a cue is selected.
                     if (SelectedCueIndex >= 0 && SelectedCueIndex < Cues.Count && CueListEditState == CueListEditStates.SINGLE_CUE)
                     {
-                        if (CueListEditState == CueListEditStates.SINGLE_CUE)
+                        // IsChecked has already been flipped by the toggle binding when this
+                        // command runs, so it holds the new state.
+                        SetCueMask(SelectedCueIndex, _Filters[filterIndex].Flag, Filters[filterIndex].IsChecked);
+                        if (_Filters[filterIndex].IsChecked)
+                            UpdateCueFilterChannelSel(SelectedCueIndex, (eAutomationReplaytypes)_Filters[filterIndex].Flag, _Filters[filterIndex].ChannelSelection);
+                        else
+                            DeleteFilterSelectionObject(SelectedCueIndex, (eAutomationReplaytypes)_Filters[filterIndex].Flag);
+                        if (Cues[SelectedCueIndex].ColourList != null)
                         {
-                            // IsChecked has already been flipped by the toggle binding when this
-                            // command runs, so it holds the new state.
-                            SetCueMask(SelectedCueIndex, _Filters[filterIndex].Flag, Filters[filterIndex].IsChecked);
-                            if (_Filters[filterIndex].IsChecked)
-                                UpdateCueFilterChannelSel(SelectedCueIndex, (eAutomationReplaytypes)_Filters[filterIndex].Flag, _Filters[filterIndex].ChannelSelection);
-                            else
-                                DeleteFilterSelectionObject(SelectedCueIndex, (eAutomationReplaytypes)_Filters[filterIndex].Flag);
-                            if (Cues[SelectedCueIndex].ColourList != null)
-                            {
-                                CollectionViewSource.GetDefaultView(Cues[SelectedCueIndex].ColourList).Refresh();
-                            }
-                            CueList.IsChanged = true;
+                            CollectionViewSource.GetDefaultView(Cues[SelectedCueIndex].ColourList).Refresh();
                         }
+                        CueList.IsChanged = true;
                     }
                     else if (CueListEditState == CueListEditStates.ALL_CUES)
                     {
