@@ -147,9 +147,10 @@ namespace Galritra.Data
                     EcoProp.ProjectActiveLocation = projectLocation;
                     EcoProp.ProjectActiveName = projectName;
 
-                    CreateDefaultShow(Path.Combine(projectLocation, string.Format("{0}" + STR_Xml, EcoProp.DefaultShowName)), EcoProp.DefaultShowName);
+                    string defaultShowFile = Path.Combine(projectLocation, string.Format("{0}" + STR_Xml, EcoProp.DefaultShowName));
+                    CreateDefaultShow(defaultShowFile, EcoProp.DefaultShowName);
 
-                    EcoProp.ShowActiveLocation = Path.Combine(projectLocation, string.Format("{0}" + STR_Xml, EcoProp.DefaultShowName));
+                    EcoProp.ShowActiveLocation = defaultShowFile;
                     EcoProp.ShowActiveName = EcoProp.DefaultShowName;
 
                     return true;
