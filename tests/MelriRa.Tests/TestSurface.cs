@@ -2,6 +2,11 @@ using System.Collections.Generic;
 using Galritra;
 using Galritra.Messages;
 using Galritra.Objects;
+using Xunit;
+
+// The test classes run one after another: Mono's test host, loading assemblies on several pool
+// threads at once, now and then crashes.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace MelriRa.Tests
 {
