@@ -73,7 +73,7 @@ namespace Galritra.Objects
 
         /// <summary>
         /// Some objects need to hold off from running the report-only-on-difference method because they want a 
-        /// 2nd cue setting as identical to the first to produce a recall, e.g.: PIN2RTA obj (issue #774).
+        /// 2nd cue setting as identical to the first to produce a recall, e.g.: PIN2RTA obj.
         /// Most objects can set this bool to false.
         /// </summary>
         protected static bool reportOnDiff = true;
