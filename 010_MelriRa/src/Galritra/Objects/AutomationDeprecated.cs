@@ -136,10 +136,7 @@ namespace Galritra.Objects
                         dM.SrcHandle = Parent.Handle;
                         dM.SourceServerID = Parent.Parent.DeviceServerID;
 
-                        float fpd = 0;
-                        fpd = DataToAudio;
-
-                        dM.DataFloat = fpd;
+                        dM.DataFloat = DataToAudio;
                         Parent.Parent.DmSendMessage(dM);
                         }
                     }
@@ -267,10 +264,7 @@ namespace Galritra.Objects
                     dM.SrcHandle = Parent.Handle;
                     dM.SourceServerID = Parent.Parent.DeviceServerID;
 
-                    float fpd = 0;
-                    fpd = DataToAudio;
-
-                    dM.DataFloat = fpd;
+                    dM.DataFloat = DataToAudio;
                     Parent.Parent.DmSendMessage(dM);
                     }
                 }
@@ -316,10 +310,7 @@ namespace Galritra.Objects
                     dM.SrcHandle = Parent.Handle;
                     dM.SourceServerID = Parent.Parent.DeviceServerID;
 
-                    float fpd = 0;
-                    fpd = DataToAudio;
-
-                    dM.DataFloat = fpd;
+                    dM.DataFloat = DataToAudio;
                     Parent.Parent.DmSendMessage(dM);
                     }
                 }
@@ -377,10 +368,7 @@ namespace Galritra.Objects
                     dM.SrcHandle = Parent.Handle;
                     dM.SourceServerID = Parent.Parent.DeviceServerID;
 
-                    float fpd = 0;
-                    fpd = DataToAudio;
-
-                    dM.DataFloat = fpd;
+                    dM.DataFloat = DataToAudio;
                     Parent.Parent.DmSendMessage(dM);
                     }
                 }
@@ -680,10 +668,7 @@ namespace Galritra.Objects
                     dM.SrcHandle = Parent.Handle;
                     dM.SourceServerID = Parent.Parent.DeviceServerID;
 
-                    float fpd = 0;
-                    fpd = DataToAudio;
-
-                    dM.DataFloat = fpd;
+                    dM.DataFloat = DataToAudio;
                     Parent.Parent.DmSendMessage(dM);
                     }
                 }

@@ -1696,9 +1696,7 @@ namespace Galritra.Objects
                     };
 
                     // The float is sent through DataFloat rather than DataBlock.
-                    float FloatPlural = 0;
-                    FloatPlural = DataToAudio;
-                    msg.DataFloat = FloatPlural;
+                    msg.DataFloat = DataToAudio;
                     Parent.Parent.DmSendMessage(msg);
                 }
             }
@@ -1797,9 +1795,7 @@ namespace Galritra.Objects
                     };
 
                     // Sending a float goes through DataFloat, the same as in AutoStateVarsDegree.
-                    float FloatPlural = 0;
-                    FloatPlural = DataToAudio;
-                    msg.DataFloat = FloatPlural;
+                    msg.DataFloat = DataToAudio;
                     Parent.Parent.DmSendMessage(msg);
                 }
             }
@@ -1899,9 +1895,7 @@ namespace Galritra.Objects
                         SourceServerID = Parent.Parent.DeviceServerID,
                     };
 
-                    float FloatPlural = 0;
-                    FloatPlural = DataToAudio;
-                    msg.DataFloat = FloatPlural;
+                    msg.DataFloat = DataToAudio;
                     Parent.Parent.DmSendMessage(msg);
                 }
             }

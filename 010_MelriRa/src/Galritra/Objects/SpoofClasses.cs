@@ -160,9 +160,7 @@ namespace Galritra.Objects
             Spoof.SvParamID = SvParamID;
             Spoof.SrcHandle = SrcHandle;
             Spoof.SourceServerID = SourceServerID;
-            float Float = 0;
-            Float = Data;
-            Spoof.DataFloat = Float;
+            Spoof.DataFloat = Data;
         }
         public override void SendSpoof()
         {
@@ -204,9 +202,7 @@ namespace Galritra.Objects
             Spoof.SvParamID = SvParamID;
             Spoof.SrcHandle = SrcHandle;
             Spoof.SourceServerID = SourceServerID;
-            float Float = 0;
-            Float = Data;
-            Spoof.DataFloat = Float;
+            Spoof.DataFloat = Data;
         }
         public override void SendSpoof()
         {
@@ -247,9 +243,7 @@ namespace Galritra.Objects
             Spoof.SvParamID = SvParamID;
             Spoof.SrcHandle = SrcHandle;
             Spoof.SourceServerID = SourceServerID;
-            float Float = 0;
-            Float = Data;
-            Spoof.DataFloat = Float;
+            Spoof.DataFloat = Data;
         }
         public override void SendSpoof()
         {
@@ -290,9 +284,7 @@ namespace Galritra.Objects
             Spoof.SvParamID = SvParamID;
             Spoof.SrcHandle = SrcHandle;
             Spoof.SourceServerID = SourceServerID;
-            float Float = 0;
-            Float = Data;
-            Spoof.DataFloat = Float;
+            Spoof.DataFloat = Data;
         }
         public override void SendSpoof()
         {

@@ -44,9 +44,7 @@ namespace Galritra.Objects
            Spoof.SvParamID = SvParamID;
            Spoof.SrcHandle = SrcHandle;
            Spoof.SourceServerID = SourceServerID;
-           float tmp = 0;
-           tmp = Data;
-           Spoof.DataFloat = tmp;
+           Spoof.DataFloat = Data;
        }
 
        public override void SendSpoof()

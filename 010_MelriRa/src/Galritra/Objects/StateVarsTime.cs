@@ -51,9 +51,7 @@ namespace Galritra.Objects
                         SrcHandle = Parent.Handle,
                         SourceServerID = Parent.Parent.DeviceServerID
                     };
-                    float dummy = 0;
-                    dummy = EventData;
-                    ThisMessage.DataFloat = dummy;
+                    ThisMessage.DataFloat = EventData;
                     Parent.Parent.DmSendMessage(ThisMessage);
                 }
             }         
@@ -74,9 +72,7 @@ namespace Galritra.Objects
                         SrcHandle = Parent.Handle,
                         SourceServerID = Parent.Parent.DeviceServerID
                     };
-                    float dummy = 0;
-                    dummy = Data;
-                    ThisMessage.DataFloat = dummy;
+                    ThisMessage.DataFloat = Data;
                     Parent.Parent.DmSendMessage(ThisMessage);
                 }
             }         
@@ -102,9 +98,7 @@ namespace Galritra.Objects
                             SrcHandle = Parent.Handle,
                             SourceServerID = Parent.Parent.DeviceServerID
                         };
-                        float dummy = 0;
-                        dummy = Data;
-                        ThisMessage.DataFloat = dummy;
+                        ThisMessage.DataFloat = Data;
                         Parent.Parent.DmSendMessage(ThisMessage);
                     }
                 }
@@ -129,9 +123,7 @@ namespace Galritra.Objects
                             SrcHandle = Parent.Handle,
                             SourceServerID = Parent.Parent.DeviceServerID
                         };
-                        float dummy = 0;
-                        dummy = Data;
-                        ThisMessage.DataFloat = dummy;
+                        ThisMessage.DataFloat = Data;
                         Parent.Parent.DmSendMessage(ThisMessage);
                     }
                 }
