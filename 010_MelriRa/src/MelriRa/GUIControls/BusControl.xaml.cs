@@ -290,9 +290,7 @@ namespace MelriRa.GUIControls
 				}
 				else
 				{
-                    var str1 = busA_LeftGain_Value.ToString("N1", Galritra.Objects.BaseObject.CultureNumberFormat);
-
-					label1.Text = str1;                    
+                    label1.Text = busA_LeftGain_Value.ToString("N1", Galritra.Objects.BaseObject.CultureNumberFormat);
 
 				}
 
@@ -542,9 +540,7 @@ namespace MelriRa.GUIControls
 				}
 				else
 				{					
-                    var str1 = busA_RightGain_Value.ToString("N1", Galritra.Objects.BaseObject.CultureNumberFormat);
-
-                    label2.Text = str1;
+                    label2.Text = busA_RightGain_Value.ToString("N1", Galritra.Objects.BaseObject.CultureNumberFormat);
 				}
 
 				// Uses the same three-segment mapping as the left gain. For example, -10 dB gives
