@@ -110,11 +110,11 @@ namespace MelriRa.GUIControls
             int upper2 = this.m_VCABins.GetUpperBound(1);
             for (int j = 0; j <= upper2; j++)
             {
-                int num3 = 0;
-                while (num3 <= upper1)
+                int channel = 0;
+                while (channel <= upper1)
                 {
-                    this.m_VCABins[num3, j] = 0xff;
-                    num3++;
+                    this.m_VCABins[channel, j] = 0xff;
+                    channel++;
                 }
             }
 
