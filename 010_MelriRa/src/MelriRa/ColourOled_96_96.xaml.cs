@@ -34,7 +34,7 @@ namespace MelriRa
             "Select_DisplayType_Value", // Property Name
             typeof(Int32), // Property Type
             typeof(ColourOled_96_96), // Property Owner Type
-            new PropertyMetadata((Int32)0, OnSelectDisplayTypeChanged)); // Metadata (Default Value)
+            new PropertyMetadata(0, OnSelectDisplayTypeChanged)); // Metadata (Default Value)
 
         private static void OnSelectDisplayTypeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {

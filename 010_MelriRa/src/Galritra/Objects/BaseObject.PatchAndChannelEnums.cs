@@ -746,7 +746,7 @@ namespace Galritra.Objects
             /// <summary>
             /// 0xFFFF is 65535.
             /// </summary>
-            NoNameDefined = (int)0XFFFF,
+            NoNameDefined = 0XFFFF,
             MultiBusPasteMainMix = 0,
             MultiBusButtonOpacity_Off = 0xFF,
             MultiBusButtonOpacity_Semi = 0x00,

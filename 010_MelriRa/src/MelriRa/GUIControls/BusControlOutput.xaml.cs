@@ -291,7 +291,7 @@ namespace MelriRa.GUIControls
             // Every handler sends a two-byte payload; only the first byte is set and the second
             // stays zero.
             Byte[] data = new Byte[2];
-            data[0] = (Byte)1;
+            data[0] = 1;
             m_SurfaceObj.HardwareEvent(data, HwEvent);
         }
 
@@ -304,7 +304,7 @@ namespace MelriRa.GUIControls
         {
             e.Handled = true;
             Byte[] data = new Byte[2];
-            data[0] = (Byte)1;
+            data[0] = 1;
             // Event ids for one bus are consecutive from HwEvent: +0 left on, +1 left VCA, +2 left
             // source, +3 left PTG, +4 right on, +5 right VCA, +6 right source, +7 right PTG.
             m_SurfaceObj.HardwareEvent(data, ((BaseObject.HardwareEventIds)(UInt16)(HwEvent) + 1));
@@ -314,14 +314,14 @@ namespace MelriRa.GUIControls
         {
             e.Handled = true;
             Byte[] data = new Byte[2];
-            data[0] = (Byte)1;
+            data[0] = 1;
             m_SurfaceObj.HardwareEvent(data, ((BaseObject.HardwareEventIds)(UInt16)(HwEvent) + 3));
         }
         void ClickOnPTGRight(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
             Byte[] data = new Byte[2];
-            data[0] = (Byte)1;
+            data[0] = 1;
             m_SurfaceObj.HardwareEvent(data, ((BaseObject.HardwareEventIds)(UInt16)(HwEvent) + 7));
         }
 
@@ -332,13 +332,13 @@ namespace MelriRa.GUIControls
             if (BusA_LeftOn_Value > 0)
             {
                 Byte[] data = new Byte[2];
-                data[0] = (Byte)0;
+                data[0] = 0;
                 m_SurfaceObj.HardwareEvent(data, BaseObject.HardwareEventIds.EncoderSwEventID_LV04);
             }
             else
             {
                 Byte[] data = new Byte[2];
-                data[0] = (Byte)1;
+                data[0] = 1;
                 m_SurfaceObj.HardwareEvent(data, BaseObject.HardwareEventIds.EncoderSwEventID_LV04);
             }
         }
@@ -352,7 +352,7 @@ namespace MelriRa.GUIControls
         {
             e.Handled = true;
             Byte[] data = new Byte[2];
-            data[0] = (Byte)1;
+            data[0] = 1;
             m_SurfaceObj.HardwareEvent(data, ((BaseObject.HardwareEventIds)(UInt16)(HwEvent) + 4));
         }
 
@@ -365,7 +365,7 @@ namespace MelriRa.GUIControls
         {
             e.Handled = true;
             Byte[] data = new Byte[2];
-            data[0] = (Byte)1;
+            data[0] = 1;
             m_SurfaceObj.HardwareEvent(data, ((BaseObject.HardwareEventIds)(UInt16)(HwEvent) + 5));
         }
 
@@ -403,7 +403,7 @@ namespace MelriRa.GUIControls
         {
             e.Handled = true;
             Byte[] data = new Byte[2];
-            data[0] = (Byte)1;
+            data[0] = 1;
             m_SurfaceObj.HardwareEvent(data, ((BaseObject.HardwareEventIds)(UInt16)(HwEvent) + 2));
         }
 
@@ -411,7 +411,7 @@ namespace MelriRa.GUIControls
         {
             e.Handled = true;
             Byte[] data = new Byte[2];
-            data[0] = (Byte)1;
+            data[0] = 1;
             m_SurfaceObj.HardwareEvent(data, ((BaseObject.HardwareEventIds)(UInt16)(HwEvent) + 6));
         }
         #endregion

@@ -312,8 +312,8 @@ namespace MelriRa.GUIControls
             freqval[2] = 0;         //HighCut should be controlled with Value16 = 0 (not used)
             freqval[3] = 0;         //Notch should be controlled with Value16 = 0 (not used)
 
-            Double[,] m_p = new Double[(int)4, (int)4];
-            Double[,] m_z = new Double[(int)4, (int)4];
+            Double[,] m_p = new Double[4, 4];
+            Double[,] m_z = new Double[4, 4];
 
             int Pole_Sigma = 0;         //refer to EQ_GUI Module 1.4.1 DOC. - subindex aBW
             int Pole_OmegaPlus = 1;

@@ -552,7 +552,7 @@ namespace MelriRa.GUIControls {
         private void OnLowShelvLowBandChecked(object sender, RoutedEventArgs e) {
             e.Handled = true;
             byte[] cmd = new byte[2];/* Request*/
-            cmd[0] = (byte)1;
+            cmd[0] = 1;
             m_SurfaceObj.HardwareEvent(cmd, Galritra.Objects.BaseObject.HardwareEventIds.HardwareEQ_LF_Shelf);
             indicatorlabel.Content = string.Format(Galritra.Objects.BaseObject.CultureNumberFormat, "{0:0.0}", LF_GainSV_Value) + " dB   " + string.Format(Galritra.Objects.BaseObject.CultureNumberFormat, "{0:0.0}", LF_FreqSV_value) + " Hz   ";
             ValueString = indicatorlabel.Content.ToString();
@@ -561,7 +561,7 @@ namespace MelriRa.GUIControls {
         private void OnLowShelvLowBandUnchecked(object sender, RoutedEventArgs e) {
             e.Handled = true;
             byte[] cmd = new byte[2];/* Request*/
-            cmd[0] = (byte)1;
+            cmd[0] = 1;
             m_SurfaceObj.HardwareEvent(cmd, Galritra.Objects.BaseObject.HardwareEventIds.HardwareEQ_LF_Shelf);
             // Unchecking brings Q back into the readout, matching the bell format used by the
             // setters, but always in Hz even above 1000.
@@ -575,7 +575,7 @@ namespace MelriRa.GUIControls {
         /// </summary>
         private void OnMouseDownOffLowBandfiler(object sender, System.Windows.Input.MouseButtonEventArgs e) {
             byte[] cmd = new byte[2];/* Request*/
-            cmd[0] = (byte)1;
+            cmd[0] = 1;
             m_SurfaceObj.HardwareEvent(cmd, Galritra.Objects.BaseObject.HardwareEventIds.HardwareEQ_LF);
         }
 
@@ -584,7 +584,7 @@ namespace MelriRa.GUIControls {
             // from the OFF label.
             e.Handled = true;
             byte[] cmd = new byte[2];/* Request*/
-            cmd[0] = (byte)1;
+            cmd[0] = 1;
             m_SurfaceObj.HardwareEvent(cmd, Galritra.Objects.BaseObject.HardwareEventIds.HardwareEQ_LF);
         }
         /// <summary>

@@ -292,7 +292,7 @@ namespace MelriRa.GUIControls
         private void OnMouseDownOffLowPassfiler(object sender, MouseButtonEventArgs e)
         {
             byte[] eventData = new byte[2];
-            eventData[0] = (byte)1;                                           //button 1
+            eventData[0] = 1;                                           //button 1
             // Clicking the ON/OFF label raises its own MouseDown and then the control's MouseDown,
             // which sends the same event again unless a handler marks it handled; this one does
             // not set e.Handled.
@@ -305,7 +305,7 @@ namespace MelriRa.GUIControls
             e.Handled = true;
 
             byte[] eventData = new byte[2];
-            eventData[0] = (byte)1;                                           //button 1
+            eventData[0] = 1;                                           //button 1
             m_SurfaceObj.HardwareEvent(eventData, BaseObject.HardwareEventIds.HardwareEQ_LPF);      
         }
 #endregion

@@ -138,7 +138,7 @@ namespace MelriRa.GUIControls
         /// The default of 2 starts both pan controls at full opacity.
         /// </summary>
         public static readonly DependencyProperty LRLRStatus_Property =
-             DependencyProperty.Register("LRLRStatusValue", typeof(int), typeof(LeftRightControl), new PropertyMetadata((int)2));
+             DependencyProperty.Register("LRLRStatusValue", typeof(int), typeof(LeftRightControl), new PropertyMetadata(2));
 
         public static readonly DependencyProperty PanStatus_Property =
              DependencyProperty.Register("PanStatusValue", typeof(byte), typeof(LeftRightControl), new PropertyMetadata((byte)0));

@@ -50,7 +50,7 @@ namespace MelriRa.GUIControls
             DependencyProperty.Register(nameof(C_Value), (typeof(int)), (typeof(OutputPanLarge)));
 
         public static readonly DependencyProperty Pan_State_Property =
-            DependencyProperty.Register(nameof(Pan_State_Value), (typeof(int)), (typeof(OutputPanLarge)), new PropertyMetadata((int)0));
+            DependencyProperty.Register(nameof(Pan_State_Value), (typeof(int)), (typeof(OutputPanLarge)), new PropertyMetadata(0));
 
         public static readonly DependencyProperty MatrixModeValueProperty =
             DependencyProperty.Register(nameof(MatrixModeValue), (typeof(bool)), (typeof(OutputPanLarge)));

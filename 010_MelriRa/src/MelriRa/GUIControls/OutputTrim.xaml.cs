@@ -726,14 +726,14 @@ namespace MelriRa.GUIControls
         private void OnClickInsert(object sender, RoutedEventArgs e)
         {
             Byte[] buffer = new Byte[2];
-            buffer[0] = (byte)0x01;
+            buffer[0] = 0x01;
             this.m_SurfaceObj.HardwareEvent(buffer, BaseObject.HardwareEventIds.HardwareOutputTrim_Insert);
         }
 
         private void OnClickInsertRight(object sender, RoutedEventArgs e)
         {
             Byte[] buffer = new Byte[2];
-            buffer[0] = (byte)0x01;
+            buffer[0] = 0x01;
             this.m_SurfaceObj.HardwareEvent(buffer, BaseObject.HardwareEventIds.HardwareOutputTrimRight_Insert);
         }
         #endregion Button Press Methods
@@ -1012,7 +1012,7 @@ namespace MelriRa.GUIControls
             Byte[] buffer = new Byte[2];
             // Every button press uses the same two-byte payload with a first byte of 1. Only the
             // event id tells the hardware which button was pressed.
-            buffer[0] = (byte)0x01;
+            buffer[0] = 0x01;
             this.m_SurfaceObj.HardwareEvent(buffer, BaseObject.HardwareEventIds.HardwareOutputTrim_Fx_Right);
         }
 
@@ -1020,7 +1020,7 @@ namespace MelriRa.GUIControls
         {
             e.Handled = true;
             Byte[] buffer = new Byte[2];
-            buffer[0] = (byte)0x01;
+            buffer[0] = 0x01;
             this.m_SurfaceObj.HardwareEvent(buffer, BaseObject.HardwareEventIds.HardwareOutputTrim_Fx_Left);
         }
 
@@ -1028,14 +1028,14 @@ namespace MelriRa.GUIControls
         {
             e.Handled = true;
             Byte[] buffer = new Byte[2];
-            buffer[0] = (byte)0x01;
+            buffer[0] = 0x01;
             this.m_SurfaceObj.HardwareEvent(buffer, BaseObject.HardwareEventIds.HardwareOutputTrim_Waves_Right);
         }
         private void OnClickWavesUnitLeft(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
             Byte[] buffer = new Byte[2];
-            buffer[0] = (byte)0x01;
+            buffer[0] = 0x01;
             this.m_SurfaceObj.HardwareEvent(buffer, BaseObject.HardwareEventIds.HardwareOutputTrim_Waves_Left);
         }
 
@@ -1043,7 +1043,7 @@ namespace MelriRa.GUIControls
         {
             e.Handled = true;
             Byte[] buffer = new Byte[2];
-            buffer[0] = (byte)0x01;
+            buffer[0] = 0x01;
             this.m_SurfaceObj.HardwareEvent(buffer, BaseObject.HardwareEventIds.HardwareOutputTrim_SendSrcSelect_Left);
         }
 
@@ -1051,7 +1051,7 @@ namespace MelriRa.GUIControls
         {
             e.Handled = true;
             Byte[] buffer = new Byte[2];
-            buffer[0] = (byte)0x01;
+            buffer[0] = 0x01;
             this.m_SurfaceObj.HardwareEvent(buffer, BaseObject.HardwareEventIds.HardwareOutputTrim_SendSrcSelect_Right);
         }
 
@@ -1059,7 +1059,7 @@ namespace MelriRa.GUIControls
         {
             e.Handled = true;
             Byte[] buffer = new Byte[2];
-            buffer[0] = (byte)0x01;
+            buffer[0] = 0x01;
             this.m_SurfaceObj.HardwareEvent(buffer, BaseObject.HardwareEventIds.HardwareOutputTrim_DirectSrcSelect_Left);
         }
 
@@ -1067,7 +1067,7 @@ namespace MelriRa.GUIControls
         {
             e.Handled = true;
             Byte[] buffer = new Byte[2];
-            buffer[0] = (byte)0x01;
+            buffer[0] = 0x01;
             this.m_SurfaceObj.HardwareEvent(buffer, BaseObject.HardwareEventIds.HardwareOutputTrim_DirectSrcSelect_Right);
         }
 
