@@ -6,7 +6,7 @@ using SharedResources;
 namespace ConsoleInstaller
 {
     /// <summary>
-    /// Interaction logic for Window1.xaml
+    /// Interaction logic for SplashWindow.xaml
     /// </summary>
     public partial class SplashWindow : Window
     {
