@@ -306,7 +306,7 @@ namespace LorroFen.DataAccess
                 {
 
                     string num = cueElement.Attribute("Number").Value;
-                    bool coneature = false;
+                    bool autofadeFound = false;
                    
                     for (var cueIdx = 0; cueIdx < _CueList.Count; cueIdx++)
                     {
@@ -332,12 +332,12 @@ namespace LorroFen.DataAccess
 
                                     }
 
-                                    coneature = true;
+                                    autofadeFound = true;
                                 }
                             }
                             _CueList[cueIdx].EventList = CueEvents;
 
-                            if (!coneature)
+                            if (!autofadeFound)
                                 _CueList[cueIdx].AutofadeUpTime = _CueList[cueIdx].AutofadeDownTime = 0;
 
                             Save(_CueList[cueIdx]);
