@@ -612,13 +612,13 @@ namespace EcoIndependentWindows
                             ChannelControl temp = channel.Find(x => x.ModeLeft == 2);
                             int tempint = Convert.ToInt32(temp.Tag);
                             tempint--;
-                            int temperatureindex = ChannelNumbers.IndexOf((byte)tempint);
+                            int tempindex = ChannelNumbers.IndexOf((byte)tempint);
                             int currentchanindex = ChannelNumbers.IndexOf((byte)index);
-                            if (!(temperatureindex < currentchanindex))
+                            if (!(tempindex < currentchanindex))
                                 position++;
                             else if (movingOntoStero)
                             {
-                                if (temperatureindex < currentchanindex)
+                                if (tempindex < currentchanindex)
                                     position++;
                             }
 
@@ -639,9 +639,9 @@ namespace EcoIndependentWindows
             {
                 int tempint = Convert.ToInt32(channel[i].Tag);
                 tempint--;
-                int temperatureindex = ChannelNumbers.IndexOf((byte)tempint);
+                int tempindex = ChannelNumbers.IndexOf((byte)tempint);
 
-                if (temperatureindex < position)
+                if (tempindex < position)
                     position--;
             }
 
@@ -785,7 +785,7 @@ namespace EcoIndependentWindows
             {
                 int tempint = Convert.ToInt32(temp.Tag);
                 tempint--;
-                int temperatureindex = ChannelNumbers.IndexOf((byte)tempint);
+                int tempindex = ChannelNumbers.IndexOf((byte)tempint);
 
                 // A linked control whose zero-based number is odd is moved by removing and
                 // reinserting it. Every other dragged channel trades places with the entry at
@@ -795,12 +795,12 @@ namespace EcoIndependentWindows
                     if (movingOntoStero)
                         position--;
 
-                    ChannelNumbers.RemoveAt(temperatureindex);
+                    ChannelNumbers.RemoveAt(tempindex);
                     ChannelNumbers.Insert(position, (byte)tempint);
                 }
                 else
                 {
-                    ChannelNumbers[temperatureindex] = ChannelNumbers[position];
+                    ChannelNumbers[tempindex] = ChannelNumbers[position];
                     ChannelNumbers[position] = (byte)tempint;
                 }
 
@@ -888,20 +888,20 @@ namespace EcoIndependentWindows
                 int tempint = Convert.ToInt32(temp.Tag);
                 tempint--;
 
-                int temperatureindex = ChannelNumbers.IndexOf((byte)tempint);
-                customarray[temperatureindex] = (temp.ChannelNumber);
+                int tempindex = ChannelNumbers.IndexOf((byte)tempint);
+                customarray[tempindex] = (temp.ChannelNumber);
 
                 if (temp.ModeLeft == (int)ChannelAttributes.Stereo_Link)
                 {
-                    int temperatureindex1 = ChannelNumbers.IndexOf((byte)(tempint + 1));
+                    int tempindex1 = ChannelNumbers.IndexOf((byte)(tempint + 1));
 
-                    byte tempint1 = ChannelNumbers[temperatureindex1];
+                    byte tempint1 = ChannelNumbers[tempindex1];
                     // For a linked control, 0xff is also written to the partner's slot. Any other
                     // value puts the partner's own channel number back into that slot.
                     if (temp.ChannelNumber == 0xff)
                         tempint1 = 0xff;
 
-                    customarray[temperatureindex1] = (tempint1);
+                    customarray[tempindex1] = (tempint1);
                 }
             }
             customarray.RemoveRange(MaxInputChannels, MaxInputChannels);
