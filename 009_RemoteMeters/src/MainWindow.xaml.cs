@@ -786,7 +786,7 @@ namespace RemoteMeters {
         {
             // An empty name returns at once. A null name reaches ToUpper and throws.
             if (machinename == string.Empty) return;
-            string Stratmachine = machinename.ToUpper();
+            string upperMachineName = machinename.ToUpper();
             string CurrentComputerName = ((ComputerName)EcoMixerSelect.SelectedItem).Name;
             // The loop only confirms the selected name is still in ComputerNames. The break ends
             // it after the one reconnect.
@@ -797,7 +797,7 @@ namespace RemoteMeters {
                     // This matches when the selected name equals the argument uppercased,
                     // compared ignoring case, so a selected name in any case can
                     // trigger the reconnect.
-                    if (string.Equals(CurrentComputerName, Stratmachine, StringComparison.OrdinalIgnoreCase))
+                    if (string.Equals(CurrentComputerName, upperMachineName, StringComparison.OrdinalIgnoreCase))
                     {
                          //clear down
                                 ClientThread.Dispose(); //this should cause a disconnect
