@@ -211,10 +211,10 @@ namespace EcoIndependentWindows
 
     private void ClearAll_PreviewMouseDown(object sender, MouseButtonEventArgs e)
     {
-      ClearAll3();
+      ConfirmClearAll();
     }
 
-    private void ClearAll3()
+    private void ConfirmClearAll()
     {
       test = MessageBoxWnd.GetMessagWnd(200, 0, 2);
       test.MessageBoxWind(0, STR_ClearAll, STR_AreYouSure,
@@ -504,7 +504,7 @@ namespace EcoIndependentWindows
     
     private void OnClickMouseClearAll(object sender, MouseButtonEventArgs e)
     {
-      ClearAll3();      //IW is it part of the nomenclat []"VCA" to perform clear??
+      ConfirmClearAll();      //IW is it part of the nomenclat []"VCA" to perform clear??
     }
 
     private void OnPreviewMouseDownVCAIndex(object sender, MouseButtonEventArgs e)
