@@ -737,24 +737,24 @@ namespace EcoIndependentWindows
 
                                 // ModeLeft values 0, 1 and 2 light Aux, Group and Matrix; any
                                 // other value leaves all three off.
-                                if (SelectedBusControl.ModeLeft == 0)
+                                if (SelectedBusControl.ModeLeft == (int)From.AUX)
                                 {
                                     ActivateAuxChecked(false);
-                                    CurrentBusControlMode = 0;
+                                    CurrentBusControlMode = (int)From.AUX;
                                 }
                                 else
                                 {
-                                    if (SelectedBusControl.ModeLeft == 1)
+                                    if (SelectedBusControl.ModeLeft == (int)From.GROUP)
                                     {
                                         ActivateGroupChecked(false);
-                                        CurrentBusControlMode = 1;
+                                        CurrentBusControlMode = (int)From.GROUP;
                                     }
                                     else
                                     {
-                                        if (SelectedBusControl.ModeLeft == 2)
+                                        if (SelectedBusControl.ModeLeft == (int)From.MATRIX)
                                         {
                                             ActivateMatrixChecked(false);
-                                            CurrentBusControlMode = 2;
+                                            CurrentBusControlMode = (int)From.MATRIX;
                                         }
                                     }
                                 }
@@ -2856,24 +2856,24 @@ namespace EcoIndependentWindows
                             ActivateStereoUnchecked(FullItemUpdate);
                         }
 
-                        if (SelectedBusControl.ModeLeft == 0)
+                        if (SelectedBusControl.ModeLeft == (int)From.AUX)
                         {
                             ActivateAuxChecked(FullItemUpdate);
-                            CurrentBusControlMode = 0;
+                            CurrentBusControlMode = (int)From.AUX;
                         }
                         else
                         {
-                            if (SelectedBusControl.ModeLeft == 1)
+                            if (SelectedBusControl.ModeLeft == (int)From.GROUP)
                             {
                                 ActivateGroupChecked(FullItemUpdate);
-                                CurrentBusControlMode = 1;
+                                CurrentBusControlMode = (int)From.GROUP;
                             }
                             else
                             {
-                                if (SelectedBusControl.ModeLeft == 2)
+                                if (SelectedBusControl.ModeLeft == (int)From.MATRIX)
                                 {
                                     ActivateMatrixChecked(FullItemUpdate);
-                                    CurrentBusControlMode = 2;
+                                    CurrentBusControlMode = (int)From.MATRIX;
                                 }
                             }
                         }
