@@ -563,7 +563,7 @@ namespace EcoIndependentWindows
             for (int i = 0; i < position; i++)
             {
 
-                if (FullList[i].ModeLeft == 2)
+                if (FullList[i].ModeLeft == (int)ChannelAttributes.Stereo_Link)
                 {
                     String Name = FullList[i].Name;
                     // Name must have more than seven characters followed by digits; otherwise
@@ -605,11 +605,11 @@ namespace EcoIndependentWindows
 
                     if (IsOdd(index))
                     {
-                        if (!channel.Exists(x => x.ModeLeft == 2))
+                        if (!channel.Exists(x => x.ModeLeft == (int)ChannelAttributes.Stereo_Link))
                             position++;
                         else
                         {
-                            ChannelControl temp = channel.Find(x => x.ModeLeft == 2);
+                            ChannelControl temp = channel.Find(x => x.ModeLeft == (int)ChannelAttributes.Stereo_Link);
                             int tempint = Convert.ToInt32(temp.Tag);
                             tempint--;
                             int tempindex = ChannelNumbers.IndexOf((byte)tempint);
@@ -659,7 +659,7 @@ namespace EcoIndependentWindows
                     int index = ChannelNumbers.IndexOf((byte)channelindex);
                     ChannelNumbers.Remove((byte)channelindex);
 
-                    if (channel[i].ModeLeft == 2)
+                    if (channel[i].ModeLeft == (int)ChannelAttributes.Stereo_Link)
                         ChannelNumbers.Remove((byte)(channelindex + 1));
                 }
             }
@@ -678,7 +678,7 @@ namespace EcoIndependentWindows
                 {
                     ChannelNumbers.Insert(position, (byte)linkedtag);
 
-                    if (channel[i].ModeLeft == 2)
+                    if (channel[i].ModeLeft == (int)ChannelAttributes.Stereo_Link)
                     {
                         ChannelNumbers.Insert(position + 1, (byte)(linkedtag + 1));
                         position++;
@@ -688,7 +688,7 @@ namespace EcoIndependentWindows
                 {
                     ChannelNumbers.Add((byte)linkedtag);
 
-                    if (channel[i].ModeLeft == 2)
+                    if (channel[i].ModeLeft == (int)ChannelAttributes.Stereo_Link)
                     {
                         ChannelNumbers.Add((byte)(linkedtag + 1));
                     }
@@ -738,7 +738,7 @@ namespace EcoIndependentWindows
             for (int i = 0; i < position; i++)
             {
 
-                if (FullList[i].ModeLeft == 2)
+                if (FullList[i].ModeLeft == (int)ChannelAttributes.Stereo_Link)
                 {
                     String Name = FullList[i].Name;
                     Name = Name.Remove(0, 7);
@@ -790,7 +790,7 @@ namespace EcoIndependentWindows
                 // A linked control whose zero-based number is odd is moved by removing and
                 // reinserting it. Every other dragged channel trades places with the entry at
                 // position, and that entry goes to the dragged channel's old slot.
-                if ((temp.ModeLeft == 2) && (IsOdd(tempint)))
+                if ((temp.ModeLeft == (int)ChannelAttributes.Stereo_Link) && (IsOdd(tempint)))
                 {
                     if (movingOntoStero)
                         position--;
