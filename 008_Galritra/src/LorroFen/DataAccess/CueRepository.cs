@@ -239,8 +239,8 @@ namespace LorroFen.DataAccess
                     string num = oXCue.Attribute("Number").Value;
                     string name = oXCue.Attribute("Name").Value;
 
-                    var ZZ = oXCue.Element("ReplayScope");
-                    UInt64 XMask =ZZ==null?0:(UInt64)  Convert.ToUInt64(ZZ.Value.Trim(),16);
+                    var XReplayScope = oXCue.Element("ReplayScope");
+                    UInt64 XMask =XReplayScope==null?0:(UInt64)  Convert.ToUInt64(XReplayScope.Value.Trim(),16);
                         
                  
                     var XelementFilterSelectionList =oXCue.Elements("Filter");
