@@ -240,7 +240,7 @@ namespace LorroFen.DataAccess
                     string name = oXCue.Attribute("Name").Value;
 
                     var XReplayScope = oXCue.Element("ReplayScope");
-                    UInt64 XMask =XReplayScope==null?0:(UInt64)  Convert.ToUInt64(XReplayScope.Value.Trim(),16);
+                    UInt64 XMask =XReplayScope==null?0:Convert.ToUInt64(XReplayScope.Value.Trim(),16);
                         
                  
                     var XelementFilterSelectionList =oXCue.Elements("Filter");
