@@ -302,7 +302,7 @@ namespace SurfaceSelfTester
                 Console.WriteLine("\nScan For EcoMixers");
                 foreach (IPHostEntry hostInfo in scannedDeviceList)
                 {
-                    string item = (string)hostInfo.HostName.ToString();
+                    string item = hostInfo.HostName.ToString();
                     // The local machine is matched by its full name, ignoring case.
                     if (item.ToLower() == myHostName.ToLower())
                     {
