@@ -18,8 +18,7 @@ namespace Etype_AutoSurface
 
         public static SvMapAuto Create()
         {
-            SvMapAuto svMap = new SvMapAuto();
-            return svMap;
+            return new SvMapAuto();
         }
 
         public new void Add(StateVariableIDs.AutoSurfaceDeviceIDs key, StateVars value)

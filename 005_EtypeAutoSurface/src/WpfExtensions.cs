@@ -35,8 +35,7 @@ namespace Etype_AutoSurface
             // Null when the visual is not yet shown in an HWND-based window, so the next line
             // would throw before Loaded.
             var source = PresentationSource.FromVisual(visual) as HwndSource;
-            System.Windows.Forms.IWin32Window win = new OldWindow(source.Handle);
-            return win;
+            return new OldWindow(source.Handle);
         }
     }
 }

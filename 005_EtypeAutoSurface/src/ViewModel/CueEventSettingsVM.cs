@@ -685,9 +685,7 @@ namespace Etype_AutoSurface.ViewModel
 
         private string GetValidationError(string propertyName)
         {
-            string error = null;
-
-            return error;
+            return null;
         }
 
         public string Error

@@ -524,9 +524,7 @@ namespace Etype_AutoSurface.ViewModel
     /// <returns>System.String.</returns>
     string GetValidationError(string propertyName)
     {
-      string error = null;
-
-      return error;
+      return null;
     }
 
     #endregion
