@@ -93,8 +93,7 @@ namespace Galritra.Data
         /// </summary>
         public static CueMaster Create()
         {
-            CueMaster _cueM = new CueMaster();
-            return _cueM;
+            return new CueMaster();
         }
 
         public static void ClearCache()
