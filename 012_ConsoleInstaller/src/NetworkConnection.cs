@@ -230,9 +230,7 @@ namespace ConsoleInstaller
         {
             System.Windows.Automation.Condition c = new PropertyCondition(AutomationElement.NameProperty, "Save changes");
 
-            AutomationElement elementFound = UIElement.FindFirst(TreeScope.Descendants, c);
-
-            return elementFound;
+            return UIElement.FindFirst(TreeScope.Descendants, c);
         }
 
         /// <summary>
