@@ -1082,7 +1082,7 @@ namespace EcoIndependentWindows
                 // the local mode ids. For example, bl = 3 links rack value 208 to BusB_RightMode.
                 AssforPage.AddAssignment(Name,
                                            Galritra.Globals.STR_AudioRackName,
-                                           (ushort)((ushort)(ushort)205 + bl),
+                                           (ushort)((ushort)205 + bl),
                                            (ushort)((ushort)LayerSvIds.BusA_LeftMode + bl),
                                            (ushort)((ushort)LayerSvIds.BusA_LeftMode + bl),
                                            Galritra.Messages.Message.eConnectionControlCodes.bModeConnection,
@@ -1092,16 +1092,16 @@ namespace EcoIndependentWindows
                 // BusA_LeftName onward.
                 AssforPage.AddAssignment(Name,
                                            Galritra.Globals.STR_AudioRackName,
-                                           (ushort)((ushort)(ushort)133 + bl),
-                                           (ushort)((ushort)(ushort)LayerSvIds.BusA_LeftName + bl),
-                                           (ushort)((ushort)(ushort)LayerSvIds.BusA_LeftName + bl),
+                                           (ushort)((ushort)133 + bl),
+                                           (ushort)((ushort)LayerSvIds.BusA_LeftName + bl),
+                                           (ushort)((ushort)LayerSvIds.BusA_LeftName + bl),
                                            Galritra.Messages.Message.eConnectionControlCodes.bModeConnection,
                                            Galritra.Messages.Message.eEventMode.NoSetLocalEvent);
 
                 // Rack bus sources start at 306 and map onto the source run one output at a time.
                 AssforPage.AddAssignment(Name,
                                             Galritra.Globals.STR_AudioRackName,
-                                            (ushort)((ushort)(ushort)306 + (ushort)bl),
+                                            (ushort)((ushort)306 + (ushort)bl),
                                             (ushort)((ushort)LayerSvIds.BusA_LeftSource + (ushort)bl),
                                             (ushort)((ushort)LayerSvIds.BusA_LeftSource + (ushort)bl),
                                             Galritra.Messages.Message.eConnectionControlCodes.bModeConnection,
@@ -1112,9 +1112,9 @@ namespace EcoIndependentWindows
                 // One width per pair: bl = 2 links rack value 276 to BusC_WidthMode.
                 AssforPage.AddAssignment(Name,
                                            Galritra.Globals.STR_AudioRackName,
-                                           (ushort)((ushort)(ushort)274 + bl),
-                                           (ushort)((ushort)(ushort)LayerSvIds.BusA_WidthMode + bl),
-                                           (ushort)((ushort)(ushort)LayerSvIds.BusA_WidthMode + bl),
+                                           (ushort)((ushort)274 + bl),
+                                           (ushort)((ushort)LayerSvIds.BusA_WidthMode + bl),
+                                           (ushort)((ushort)LayerSvIds.BusA_WidthMode + bl),
                                            Galritra.Messages.Message.eConnectionControlCodes.bModeConnection,
                                            Galritra.Messages.Message.eEventMode.NoSetLocalEvent);
             }
@@ -1125,7 +1125,7 @@ namespace EcoIndependentWindows
                 // Rack mix names start at 197 and feed the three monitor mix ids.
                 AssforPage.AddAssignment(Name,
                                             Galritra.Globals.STR_AudioRackName,
-                                            (ushort)((ushort)(ushort)197 + (ushort)m),
+                                            (ushort)((ushort)197 + (ushort)m),
                                             (ushort)((ushort)LayerSvIds.BusLMix_LeftBusName + (ushort)m),
                                             (ushort)((ushort)LayerSvIds.BusLMix_LeftBusName + (ushort)m),
                                             Galritra.Messages.Message.eConnectionControlCodes.bModeConnection,
@@ -1156,7 +1156,7 @@ namespace EcoIndependentWindows
                 // IpChannelMode_003_004.
                 AssforPage.AddAssignment(Name,
                                            Galritra.Globals.STR_AudioRackName,
-                                           (ushort)((ushort)(ushort)413 + (ushort)cm),
+                                           (ushort)((ushort)413 + (ushort)cm),
                                            (ushort)((ushort)LayerSvIds.IpChannelMode_001_002 + (ushort)cm),
                                            (ushort)((ushort)LayerSvIds.IpChannelMode_001_002 + (ushort)cm),
                                            Galritra.Messages.Message.eConnectionControlCodes.bModeConnection,
