@@ -112,7 +112,6 @@ namespace CyneVex
             // by the receiver constructor.
             if (MidiOutput != null)
             {
-                int signal = TxEvent.GetAsShortMessage();
                 // A short message carries a status byte and at most two data bytes.
                 MidiOutput.Send(TxEvent.GetAsShortMessage());
             }
