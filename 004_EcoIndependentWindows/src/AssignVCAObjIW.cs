@@ -1791,8 +1791,7 @@ namespace EcoIndependentWindows
                 SvMap.TryGetValue(SvID, out svTemp);
                 int channel = (ushort)SvID;
                 StateVarsString caption = (StateVarsString)svTemp;
-                string nam1 = caption.Data;
-                ((VcaSetupWindowIW)r).SetChannelControlName(channel + 1, nam1);
+                ((VcaSetupWindowIW)r).SetChannelControlName(channel + 1, caption.Data);
             }
             else if ((ushort)SvID >= (ushort)AssignVCASvIds.IpChannelMode_001_002 && (ushort)SvID <= (ushort)AssignVCASvIds.IpChannelMode_129_130)
             {
