@@ -116,32 +116,32 @@ namespace Galritra.Objects
         {
           // Declared outside the try so the catch can log the SV number. It stays 0 if the failure
           // comes before it is read.
-          ushort tempI = 0;
+          ushort SvId = 0;
             try
             {
                 // Lookup Function Map.
                 if (message.MessageType == Message.eMsgType.DataMsgSurface)
                 {
-                    tempI = message.SvParamID;
+                    SvId = message.SvParamID;
                     StateVars sv;
                     // Unlike the mute and VCA controllers, the full ID is cast without masking to
                     // a byte.
-                    this.SvMap.TryGetValue((StateVariableIDs.SystemSurfaceCtrlIDs)tempI, out sv);
+                    this.SvMap.TryGetValue((StateVariableIDs.SystemSurfaceCtrlIDs)SvId, out sv);
                     this.DecodeMessage(message, sv);
                     CommandHandler function;
-                    this.SvFunctionMap.TryGetValue(tempI, out function);
+                    this.SvFunctionMap.TryGetValue(SvId, out function);
                     if (function != null)
                     {
-                        function(tempI);
+                        function(SvId);
                     }
                 }
                 else
                 {
                     if (message.MessageType == Message.eMsgType.DataMsgEvents)
                     {
-                        tempI = message.SvParamID;
+                        SvId = message.SvParamID;
                         StateVars sv;
-                        this.SvMap.TryGetValue((StateVariableIDs.SystemSurfaceCtrlIDs)tempI, out sv);
+                        this.SvMap.TryGetValue((StateVariableIDs.SystemSurfaceCtrlIDs)SvId, out sv);
                         this.DecodeMessage(message, sv);
                     }
                     else
@@ -157,7 +157,7 @@ namespace Galritra.Objects
                 // follows, and the method still returns 0.
                 Logger.Write(
                     string.Format("Can't find SV in this object {0} sv {1}",
-                    this.Name,tempI));
+                    this.Name,SvId));
                 Logger.Write(
                     string.Format("Exception {0}",
                     e));
