@@ -78,16 +78,16 @@ namespace Etype_CentreSurface
                                     AutoStateVarsByte halByte = new AutoStateVarsByte(SvIdInitTable[i].AutoXmlTag, ref title);
 
                                     ushort k = SvIdInitTable[i].AutoSvID;
-                                    SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)k, (AutoStateVars)halByte);
-                                    ((AutoStateVars)halByte).Parent = this;
+                                    SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)k, halByte);
+                                    halByte.Parent = this;
                         break;
                             case AutoStateVarsTypes.AutoSvDegree:
                                     {
                                         AutoStateVarsDegree halDegree = new AutoStateVarsDegree(SvIdInitTable[i].AutoXmlTag, ref title);
 
                                         ushort tn = SvIdInitTable[i].AutoSvID;
-                                        SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)tn, (AutoStateVars)halDegree);
-                                        ((AutoStateVars)halDegree).Parent = this;
+                                        SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)tn, halDegree);
+                                        halDegree.Parent = this;
                                     }
                                  break;
 
@@ -96,8 +96,8 @@ namespace Etype_CentreSurface
                                         AutoStateVarsFreq halFreq = new AutoStateVarsFreq(SvIdInitTable[i].AutoXmlTag, ref title);
 
                                         ushort f = SvIdInitTable[i].AutoSvID;
-                                        SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)f, (AutoStateVars)halFreq);
-                                        ((AutoStateVars)halFreq).Parent = this;
+                                        SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)f, halFreq);
+                                        halFreq.Parent = this;
                                     }
                             break;
                                     case AutoStateVarsTypes.AutoSvGain:
@@ -105,8 +105,8 @@ namespace Etype_CentreSurface
                                             AutoStateVarsGain halGain = new AutoStateVarsGain(SvIdInitTable[i].AutoXmlTag, ref title);
 
                                             ushort g = SvIdInitTable[i].AutoSvID;
-                                            SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)g, (AutoStateVars)halGain);
-                                            ((AutoStateVars)halGain).Parent = this;
+                                            SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)g, halGain);
+                                            halGain.Parent = this;
                                         }
                                 break;
                                     case AutoStateVarsTypes.AutoSvGroupLevel:
@@ -114,8 +114,8 @@ namespace Etype_CentreSurface
                                             AutoStateVarsGain halLevel = new AutoStateVarsGain(SvIdInitTable[i].AutoXmlTag, ref title);
 
                                             ushort lv = SvIdInitTable[i].AutoSvID;
-                                            SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)lv, (AutoStateVars)halLevel);
-                                            ((AutoStateVars)halLevel).Parent = this;
+                                            SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)lv, halLevel);
+                                            halLevel.Parent = this;
                                         }
                                 break;
                             case AutoStateVarsTypes.AutoSvSwitch:
@@ -123,8 +123,8 @@ namespace Etype_CentreSurface
                                             AutoStateVarsSwitch halSwitch = new AutoStateVarsSwitch(SvIdInitTable[i].AutoXmlTag, ref title);
 
                                             ushort st = SvIdInitTable[i].AutoSvID;
-                                            SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)st, (AutoStateVars)halSwitch);
-                                            ((AutoStateVars)halSwitch).Parent = this;
+                                            SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)st, halSwitch);
+                                            halSwitch.Parent = this;
                                         }
                                 break;
                             case AutoStateVarsTypes.AutoSvString:
@@ -132,8 +132,8 @@ namespace Etype_CentreSurface
                                             AutoStateVarsString haSaveRecallString = new AutoStateVarsString(SvIdInitTable[i].AutoXmlTag,
                                                     ref title) { DataFromAudio = string.Empty, DataToAudio = string.Empty };
                                             ushort s = SvIdInitTable[i].AutoSvID;
-                                            SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)s, (AutoStateVars)haSaveRecallString);
-                                            ((AutoStateVars)haSaveRecallString).Parent = this;
+                                            SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)s, haSaveRecallString);
+                                            haSaveRecallString.Parent = this;
                                         }
                                 break;
 
@@ -141,8 +141,8 @@ namespace Etype_CentreSurface
                                         AutoStateVarsTime halTime = new AutoStateVarsTime(SvIdInitTable[i].AutoXmlTag, ref title);
 
                                         ushort l = SvIdInitTable[i].AutoSvID;
-                                        SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)l, (AutoStateVars)halTime);
-                                        ((AutoStateVars)halTime).Parent = this;
+                                        SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)l, halTime);
+                                        halTime.Parent = this;
 
                                         break; // end of case Time
 
