@@ -77,16 +77,14 @@ namespace Etype_CentreSurface
                         case AutoStateVarsTypes.AutoSvByte:
                                     AutoStateVarsByte halByte = new AutoStateVarsByte(SvIdInitTable[i].AutoXmlTag, ref title);
 
-                                    ushort k = SvIdInitTable[i].AutoSvID;
-                                    SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)k, halByte);
+                                    SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)SvIdInitTable[i].AutoSvID, halByte);
                                     halByte.Parent = this;
                         break;
                             case AutoStateVarsTypes.AutoSvDegree:
                                     {
                                         AutoStateVarsDegree halDegree = new AutoStateVarsDegree(SvIdInitTable[i].AutoXmlTag, ref title);
 
-                                        ushort tn = SvIdInitTable[i].AutoSvID;
-                                        SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)tn, halDegree);
+                                        SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)SvIdInitTable[i].AutoSvID, halDegree);
                                         halDegree.Parent = this;
                                     }
                                  break;
@@ -95,8 +93,7 @@ namespace Etype_CentreSurface
                                     {
                                         AutoStateVarsFreq halFreq = new AutoStateVarsFreq(SvIdInitTable[i].AutoXmlTag, ref title);
 
-                                        ushort f = SvIdInitTable[i].AutoSvID;
-                                        SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)f, halFreq);
+                                        SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)SvIdInitTable[i].AutoSvID, halFreq);
                                         halFreq.Parent = this;
                                     }
                             break;
@@ -104,8 +101,7 @@ namespace Etype_CentreSurface
                                         {
                                             AutoStateVarsGain halGain = new AutoStateVarsGain(SvIdInitTable[i].AutoXmlTag, ref title);
 
-                                            ushort g = SvIdInitTable[i].AutoSvID;
-                                            SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)g, halGain);
+                                            SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)SvIdInitTable[i].AutoSvID, halGain);
                                             halGain.Parent = this;
                                         }
                                 break;
@@ -113,8 +109,7 @@ namespace Etype_CentreSurface
                                         {
                                             AutoStateVarsGain halLevel = new AutoStateVarsGain(SvIdInitTable[i].AutoXmlTag, ref title);
 
-                                            ushort lv = SvIdInitTable[i].AutoSvID;
-                                            SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)lv, halLevel);
+                                            SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)SvIdInitTable[i].AutoSvID, halLevel);
                                             halLevel.Parent = this;
                                         }
                                 break;
@@ -122,8 +117,7 @@ namespace Etype_CentreSurface
                                         {
                                             AutoStateVarsSwitch halSwitch = new AutoStateVarsSwitch(SvIdInitTable[i].AutoXmlTag, ref title);
 
-                                            ushort st = SvIdInitTable[i].AutoSvID;
-                                            SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)st, halSwitch);
+                                            SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)SvIdInitTable[i].AutoSvID, halSwitch);
                                             halSwitch.Parent = this;
                                         }
                                 break;
@@ -131,8 +125,7 @@ namespace Etype_CentreSurface
                                         {
                                             AutoStateVarsString haSaveRecallString = new AutoStateVarsString(SvIdInitTable[i].AutoXmlTag,
                                                     ref title) { DataFromAudio = string.Empty, DataToAudio = string.Empty };
-                                            ushort s = SvIdInitTable[i].AutoSvID;
-                                            SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)s, haSaveRecallString);
+                                            SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)SvIdInitTable[i].AutoSvID, haSaveRecallString);
                                             haSaveRecallString.Parent = this;
                                         }
                                 break;
@@ -140,8 +133,7 @@ namespace Etype_CentreSurface
                                     case AutoStateVarsTypes.AutoSvTime:
                                         AutoStateVarsTime halTime = new AutoStateVarsTime(SvIdInitTable[i].AutoXmlTag, ref title);
 
-                                        ushort l = SvIdInitTable[i].AutoSvID;
-                                        SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)l, halTime);
+                                        SvMap.Add((StateVariableAutoIDs.AutoFxReverbUnitIds)SvIdInitTable[i].AutoSvID, halTime);
                                         halTime.Parent = this;
 
                                         break; // end of case Time
