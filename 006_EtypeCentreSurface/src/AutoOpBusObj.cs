@@ -113,11 +113,10 @@ namespace Etype_CentreSurface
                 {
                     for (int SvInitIndex = 0; SvInitIndex < MyBusArrayLeng; SvInitIndex++)
                     {
-                        uint tempStemp = SvIdInitTable[SvInitIndex].AutoSvType;
                         // Type codes are 0 byte, 1 frequency, 2 gain, 3 Q, 4 switch, 6 string, 7
                         // time and 8 percentage. Any other code is logged, and that row gets no
                         // state variable.
-                        switch (tempStemp)
+                        switch (SvIdInitTable[SvInitIndex].AutoSvType)
                         {
                             case 0:
                                 {
