@@ -118,7 +118,7 @@ namespace Etype_CentreSurface
                         // state variable.
                         switch (SvIdInitTable[SvInitIndex].AutoSvType)
                         {
-                            case 0:
+                            case (ushort)AutoStateVarsTypes.AutoSvByte:
                                 {
 
                                     AutoStateVarsByte myVarClass = new AutoStateVarsByte((busIndexeStrings[busIndex] + SvIdInitTable[SvInitIndex].AutoXmlTag),
@@ -135,7 +135,7 @@ namespace Etype_CentreSurface
 
                                 }
                                 break;
-                            case 1:
+                            case (ushort)AutoStateVarsTypes.AutoSvFreq:
                                 {
 
 
@@ -146,7 +146,7 @@ namespace Etype_CentreSurface
                                     myVarClass.Parent = this;
                                 }
                                 break;
-                            case 2:
+                            case (ushort)AutoStateVarsTypes.AutoSvGain:
                                 {
                                     AutoStateVarsGain myVarClass = new AutoStateVarsGain((busIndexeStrings[busIndex] + SvIdInitTable[SvInitIndex].AutoXmlTag),
                                         ref (channelNameString));
@@ -156,7 +156,7 @@ namespace Etype_CentreSurface
                                 }
                                 break;
 
-                            case 8:
+                            case (ushort)AutoStateVarsTypes.AutoSvPercentage:
                                 {
                                     AutoStateVarsPercentage myVarClass = new AutoStateVarsPercentage((busIndexeStrings[busIndex] + SvIdInitTable[SvInitIndex].AutoXmlTag),
                                         ref (channelNameString));
@@ -166,7 +166,7 @@ namespace Etype_CentreSurface
                                 }
                                 break;
 
-                            case 3:
+                            case (ushort)AutoStateVarsTypes.AutoSvQ:
                                 {
                                     AutoStateVarsQ myVarClass = new AutoStateVarsQ((busIndexeStrings[busIndex] + SvIdInitTable[SvInitIndex].AutoXmlTag),
                                         ref (channelNameString));
@@ -175,7 +175,7 @@ namespace Etype_CentreSurface
                                     myVarClass.Parent = this;
                                 }
                                 break;
-                            case 4:
+                            case (ushort)AutoStateVarsTypes.AutoSvSwitch:
                                 {
                                     AutoStateVarsSwitch myVarClass = new AutoStateVarsSwitch((busIndexeStrings[busIndex] + SvIdInitTable[SvInitIndex].AutoXmlTag),
                                         ref (channelNameString));
@@ -186,7 +186,7 @@ namespace Etype_CentreSurface
                                 }
                                 break;
 
-                            case 6:
+                            case (ushort)AutoStateVarsTypes.AutoSvString:
                                 {
                                     AutoStateVarsString myVarClass = new AutoStateVarsString((busIndexeStrings[busIndex] + SvIdInitTable[SvInitIndex].AutoXmlTag),
                                         ref (channelNameString));
@@ -196,7 +196,7 @@ namespace Etype_CentreSurface
                                 }
                                 break;
 
-                            case 7:
+                            case (ushort)AutoStateVarsTypes.AutoSvTime:
                                 {
 
                                     AutoStateVarsTime myVarClass = new AutoStateVarsTime((busIndexeStrings[busIndex] + SvIdInitTable[SvInitIndex].AutoXmlTag),
