@@ -319,20 +319,20 @@ namespace Etype_CentreSurface
         /// <summary>
         /// Level text shown until the console reports a value through updatePageLabels.
         /// </summary>
-        public static readonly DependencyProperty TBstring_Property = DependencyProperty.Register("TBstring_Value", typeof(string), typeof(TalkBackSettings), new UIPropertyMetadata((string)"-80 dB"));
+        public static readonly DependencyProperty TBstring_Property = DependencyProperty.Register("TBstring_Value", typeof(string), typeof(TalkBackSettings), new UIPropertyMetadata("-80 dB"));
         public string TBstring_Value
         {
             get { return (string)GetValue(TBstring_Property); }
             set { SetValue(TBstring_Property, value); }
         }
-        public static readonly DependencyProperty Phonesstring_Property = DependencyProperty.Register("Phonesstring_Value", typeof(string), typeof(TalkBackSettings), new UIPropertyMetadata((string)"-80 dB"));
+        public static readonly DependencyProperty Phonesstring_Property = DependencyProperty.Register("Phonesstring_Value", typeof(string), typeof(TalkBackSettings), new UIPropertyMetadata("-80 dB"));
         public string Phonesstring_Value
         {
             get { return (string)GetValue(Phonesstring_Property); }
             set { SetValue(Phonesstring_Property, value); }
         }
 
-        public static readonly DependencyProperty ExtTBTrimstring_Property = DependencyProperty.Register("ExtTBTrimstring_Value", typeof(string), typeof(TalkBackSettings), new UIPropertyMetadata((string)"-80 0dB"));
+        public static readonly DependencyProperty ExtTBTrimstring_Property = DependencyProperty.Register("ExtTBTrimstring_Value", typeof(string), typeof(TalkBackSettings), new UIPropertyMetadata("-80 0dB"));
         public string ExtTBTrimstring_Value
         {
             get { return (string)GetValue(ExtTBTrimstring_Property); }
