@@ -245,8 +245,7 @@ namespace Etype_CentreSurface
             // An unknown ID leaves foundSv null, and GetAudioDataFromSV then receives null.
             SvMap.TryGetValue((StateVariableAutoIDs.AutoOpGEQIDs)(UInt16)SvID, out foundSv);
             // The SvID is cut to 16 bits before lookup, so 0x10000 reads the same SV as 0.
-            string liveData = GetAudioDataFromSV(foundSv);
-            return liveData;
+            return GetAudioDataFromSV(foundSv);
         }
 
         /// <summary>

@@ -25,8 +25,7 @@ namespace Etype_CentreSurface
 
         public static SvMapCentre Create()
         {
-            SvMapCentre svMap = new SvMapCentre();
-            return svMap;
+            return new SvMapCentre();
         }
 
         public new void Add(StateVariableIDs.CentreSurfaceDeviceIDs key, StateVarsString value)
