@@ -223,8 +223,8 @@ namespace Etype_CentreSurface
             {
                 // Same inverted 0..679 scale and 1..678 clamp as the lamp setter; e.g. 25% gives
                 // 679 - 169 = 510.
-                ushort Value = (ushort)(679 - (ushort)(brightnessPercent * 679.0f / 100));
-                if (Value >= 679)
+                ushort Value = (ushort)(INT_MaxMetersBrightness - (ushort)(brightnessPercent * INT_MaxMetersBrightness / 100));
+                if (Value >= INT_MaxMetersBrightness)
                 {
                     Value = 678;
                 }
@@ -277,8 +277,8 @@ namespace Etype_CentreSurface
             {
                 // Same inverted scale and clamp as the lamp and meter setters, but the one message
                 // goes to both USB devices.
-                ushort Value = (ushort)(679 - (ushort)(brightnessPercent * 679.0f / 100));
-                if (Value >= 679)
+                ushort Value = (ushort)(INT_MaxSurfaceBrightness - (ushort)(brightnessPercent * INT_MaxSurfaceBrightness / 100));
+                if (Value >= INT_MaxSurfaceBrightness)
                 {
                     Value = 678;
                 }
