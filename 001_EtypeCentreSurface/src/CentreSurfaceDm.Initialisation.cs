@@ -237,12 +237,12 @@ namespace Etype_CentreSurface
 
             // percentage SVs
 
-            AttachPercentageSv(StateVariableIDs.CentreSurfaceDeviceIDs.Brightness_value, 50, new EventHandler<SvEventArgs>(CommandMetersBrightness));
+            AttachPercentageSv(StateVariableIDs.CentreSurfaceDeviceIDs.Brightness_value, INT_DefaultBrightness, new EventHandler<SvEventArgs>(CommandMetersBrightness));
             // All five brightness levels start at 50 percent. Each one has its own handler.
-            AttachPercentageSv(StateVariableIDs.CentreSurfaceDeviceIDs.SurfBrightness_value, 50, new EventHandler<SvEventArgs>(CommandSurfaceBrightness));
-            AttachPercentageSv(StateVariableIDs.CentreSurfaceDeviceIDs.ScreenBrightness_value, 50, new EventHandler<SvEventArgs>(CommandScreenBrightness));
-            AttachPercentageSv(StateVariableIDs.CentreSurfaceDeviceIDs.MasterBrightness_value, 50, new EventHandler<SvEventArgs>(CommandMasterBrightness));
-            AttachPercentageSv(StateVariableIDs.CentreSurfaceDeviceIDs.LampBrightness_value, 50, new EventHandler<SvEventArgs>(CommandLampBrightness));
+            AttachPercentageSv(StateVariableIDs.CentreSurfaceDeviceIDs.SurfBrightness_value, INT_DefaultBrightness, new EventHandler<SvEventArgs>(CommandSurfaceBrightness));
+            AttachPercentageSv(StateVariableIDs.CentreSurfaceDeviceIDs.ScreenBrightness_value, INT_DefaultBrightness, new EventHandler<SvEventArgs>(CommandScreenBrightness));
+            AttachPercentageSv(StateVariableIDs.CentreSurfaceDeviceIDs.MasterBrightness_value, INT_DefaultBrightness, new EventHandler<SvEventArgs>(CommandMasterBrightness));
+            AttachPercentageSv(StateVariableIDs.CentreSurfaceDeviceIDs.LampBrightness_value, INT_DefaultBrightness, new EventHandler<SvEventArgs>(CommandLampBrightness));
 
             // Each platform version string has its own handler to fill or react to its value.
             AttachStringSv(StateVariableIDs.CentreSurfaceDeviceIDs.SettingsAudioPlatformVersion, new EventHandler<SvEventArgs>(CommandVersionAudio), " ");
@@ -269,8 +269,8 @@ namespace Etype_CentreSurface
 
             // Both trims start at 50. PFL trim drives the headphones and monitor trim drives the
             // monitor view.
-            AttachGainSv(StateVariableIDs.CentreSurfaceDeviceIDs.TrimPFL, 50, new EventHandler<SvEventArgs>(CommandPflTrim)); // Headphones
-            AttachGainSv(StateVariableIDs.CentreSurfaceDeviceIDs.TrimMonitor, 50, new EventHandler<SvEventArgs>(CommandMonitorTrim)); // MonitorView
+            AttachGainSv(StateVariableIDs.CentreSurfaceDeviceIDs.TrimPFL, INT_defaultgain, new EventHandler<SvEventArgs>(CommandPflTrim)); // Headphones
+            AttachGainSv(StateVariableIDs.CentreSurfaceDeviceIDs.TrimMonitor, INT_defaultgain, new EventHandler<SvEventArgs>(CommandMonitorTrim)); // MonitorView
             // The four monitor select switches share one handler, so it must identify the source
             // SV.
             AttachSwitchSv(StateVariableIDs.CentreSurfaceDeviceIDs.MonitorSourceLR_SW, new EventHandler<SvEventArgs>(CommandMonitorMode));
