@@ -650,7 +650,7 @@ namespace Etype_CentreSurface
                     // stops the handler being added twice.
                     if (vcaSetupWindow == null)
                     {
-                        vcaSetupWindow = VcaSetupWindowIW.Create(VcaSetupWindowIW.VCAMuteType.VCA, MyDeviceManager.AssignVCA, this, Galritra.Objects.BaseObject.HardwareEventIds.VCA_WND_CLOSE, STR_VCASetup, 40d);
+                        vcaSetupWindow = VcaSetupWindowIW.Create(VcaSetupWindowIW.VCAMuteType.VCA, MyDeviceManager.AssignVCA, this, Galritra.Objects.BaseObject.HardwareEventIds.VCA_WND_CLOSE, STR_VCASetup, INT_VCASetupLeftMargin);
                      
                         // -1 clears any previously selected VCA controller before the window binds
                         // to AssignVCA.

@@ -189,7 +189,7 @@ namespace Etype_CentreSurface
 							this,
 							CentreHardwareEventIds.ClearAllMuteGroups,
                             Strings.MuteGroupsSetup,
-							40);
+							INT_MuteSetupLeftMargin);
 						// -1 leaves no VCA controller selected when the window opens.
 						MyDeviceManager.AssignVCA.SelectedVCAControllerIndex = -1;
 						MyDeviceManager.AssignVCA.MapSVIdsToWndObjMap(muteSetupWindow, AssignVCAObjIW.WindowsModes.MuteGroupSetup);
