@@ -295,7 +295,7 @@ namespace Etype_CentreSurface
             MyDeviceManager = dm;
             DM = dm;
 
-			DM.CentralWindows.Add(this);	//EC-1739
+			DM.CentralWindows.Add(this);
 
             DragEnter += (sender, e) => MessageBox.Show("Clck");
             
@@ -309,7 +309,7 @@ namespace Etype_CentreSurface
                 nameOfEura = ".";
             }
             else
-			{  // EraConsole     //EC-1739
+			{  // EraConsole
 				WindowStyle = WindowStyle.None;                          
 				ResizeMode = ResizeMode.NoResize;
 			}//EraConsole
@@ -342,7 +342,7 @@ namespace Etype_CentreSurface
 			AES3.Visibility = Visibility.Visible;
 			_Aes3ConfigDataModel = Aes3ConfigDataModel.Factory(App.ScreenIndex, DM);
 			TalkbackWindow = Etype_CentreSurface.TalkBackSettings.Factory(App.ScreenIndex, DM);
-			// Under the condition of Both console mode or analog console mode disable MicAutonull.	//EC-3104
+			// Under the condition of Both console mode or analog console mode disable MicAutonull.
 			if (MyDeviceManager.ConsoleMode == 1)
             {
                 MicAutoNull.Visibility = Visibility.Collapsed;
@@ -382,12 +382,12 @@ namespace Etype_CentreSurface
 			}
 			CheckifUserLayeridOpen();
             // Pushes the menu onto the history, so the menu becomes the page Back returns to.
-            this.WindowsBackHistory.AddWindow(this);//EC-1727 To fix the bottom bar not displaying.
+            this.WindowsBackHistory.AddWindow(this);// To fix the bottom bar not displaying.
             this.Topmost = true;
             CueActionsWindow.Reference.Topmost = false;
             CueActionsWindow.Reference.Hide();
             DM.notifactionBar.Topmost = true;
-            DM.notifactionBar.Activate();//EC-2541
+            DM.notifactionBar.Activate();
 		}
 
 		#region Factory
@@ -530,11 +530,10 @@ namespace Etype_CentreSurface
 
 		private void AutomationEditor()
 		{
-			UpdateSVsFromEcoProp(); //EC-198
+			UpdateSVsFromEcoProp();
 			MyDeviceManager.SetSwitchValue(StateVariableIDs.CentreSurfaceDeviceIDs.AutomationEditor, 1);
 		}
 
-		//EC-1862 start
 		private void CheckifUserLayeridOpen()
 		{
 			
@@ -550,7 +549,6 @@ namespace Etype_CentreSurface
 			
 			
 		}
-		//EC-1862 end
 
 		#endregion Helper Methods
 
@@ -866,7 +864,7 @@ namespace Etype_CentreSurface
             this.WindowsBackHistory.AddWindow(UserLayerPage);
 	        // Marks the layer page as the last closed window so the layer-open flag is cleared the
 	        // next time another page is pushed or the menu is shown again.
-	        this.WindowsBackHistory.Lastclosed = UserLayerPage;  //EC-1862
+	        this.WindowsBackHistory.Lastclosed = UserLayerPage;
             DM.LayerPage_openSv.Data = 1;
             DM.LayerPage_openSv.NotifySubscriber();
             // The layer page needs the cue list display flag set as well as the menu flag.
@@ -917,7 +915,7 @@ namespace Etype_CentreSurface
 			}
 			else
 			{
-				//EC-497, The Big Red Button window should rerepenced (don't create new instance each time)
+				//The Big Red Button window should rerepenced (don't create new instance each time)
 				(DM).ShowLargeUserButtonWindow(true);
 			}
 		}
@@ -993,7 +991,7 @@ namespace Etype_CentreSurface
 			{
 				Win.Topmost = true;
 			}
-			CheckifUserLayeridOpen(); //EC-1862
+			CheckifUserLayeridOpen();
 		}
 
 		private void TalkbackSettings_Click(object sender, RoutedEventArgs e)
@@ -1031,7 +1029,6 @@ namespace Etype_CentreSurface
 		}
 		private void ScrollLock_ButtonClick(object sender, RoutedEventArgs e)
 		{
-			//EC-2908 Start
 			StateVars svLeft;
 			StateVars svRight;
 			DM.SvMap.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.ScrollLeft, out svLeft);
@@ -1104,14 +1101,14 @@ namespace Etype_CentreSurface
 					((StateVarsSwitch)svLeft).Data = 1;
 					((StateVarsSwitch)svRight).Data = 1;
 				}
-			}//EC-2908
+			}
 			// Subscribers are notified only after both switches are set, so they never see one
 			// screen updated and the other stale.
 			svLeft.NotifySubscriber();
 			svRight.NotifySubscriber();
 		}
 
-		//EC-3222 Start to Fix the invalid back event if a key will be pressed accidentally twice
+		//To fix the invalid back event if a key will be pressed accidentally twice
 		private void DumpKey(object sender, KeyEventArgs e)
 		{
 			// Every key sent to the menu window is swallowed in the preview pass, so no child
@@ -1120,7 +1117,6 @@ namespace Etype_CentreSurface
 			e.Handled = true;
 			Key pressedVk = e.Key; 
 		}
-		//EC-3222
 		#endregion Button Handling
 	}
 }
