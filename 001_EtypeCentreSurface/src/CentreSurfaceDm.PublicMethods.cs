@@ -74,7 +74,7 @@ namespace Etype_CentreSurface
 
       // Each button consumes the next CurrentHandle, so handles follow creation order and must be
       // unique across the device.
-      surfButton = (SwitchObj)SwitchObj.Factory(this, CurrentHandle++, switchName);
+      surfButton = SwitchObj.Factory(this, CurrentHandle++, switchName);
       surfButton.SetOffOnColours(offColour, onColour); // set the colours
       surfButton.setSwitchMode((byte)mode);     // set the mode (momentary, toggling, etc)
       // add hardware drivers (in red, green, amber order)

@@ -565,7 +565,7 @@ namespace Etype_CentreSurface
             // panels.
             int Val = Convert.ToInt16(((RadioButton)sender).Tag);
             StateVars myStateVar;
-            myCdm.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)StateVariableIDs.CentreSurfaceDeviceIDs.CustomScreenUserButtonSetSelect, out myStateVar);
+            myCdm.SvMap.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.CustomScreenUserButtonSetSelect, out myStateVar);
             ((StateVarsSwitch)myStateVar).Data = (byte)Val;
             myStateVar.NotifySubscriber();
             ButtonSetSelectExtracted(Val);
