@@ -238,7 +238,7 @@ namespace Etype_CentreSurface
 
                 // Every value under HKCU\CDC_Hardware is listed as name: value. A missing key
                 // leaves this section empty.
-                ExtraHardwareinfo += "\n---------- CDC USB Hardware ----------\n"; //TP-1037
+                ExtraHardwareinfo += "\n---------- CDC USB Hardware ----------\n";
                 using (RegistryKey registryKey = Registry.CurrentUser.OpenSubKey("CDC_Hardware", true))
                 {
                     if (registryKey != null)
