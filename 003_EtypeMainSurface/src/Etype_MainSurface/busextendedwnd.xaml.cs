@@ -206,7 +206,7 @@ namespace Etype_MainSurface
             this.Cursor = System.Windows.Input.Cursors.None;
 
             this.Height = 734;
-            //ticket # 12524, making the size bigger for buses
+            //making the size bigger for buses
             btnOneLeft.Width = 50;
             btnOneLeft.Height = 50;
             btnOneRight.Width = 50;
