@@ -204,7 +204,7 @@ namespace Etype_MainSurface
             MoveCanvasGroup = new TransformGroup();
             MoveCanvasGroup.Children.Add(MoveCanvas);          
             mousedown = true;
-            MouseStartPosition = e.GetPosition((IInputElement)Mouseposition);
+            MouseStartPosition = e.GetPosition(Mouseposition);
             e.Handled = true;
         }
 
@@ -214,7 +214,7 @@ namespace Etype_MainSurface
             if (mousedown)
             {
                 MouseCurrentPosition = MouseEndPosition;
-                MouseEndPosition = e.GetPosition((IInputElement)Mouseposition);
+                MouseEndPosition = e.GetPosition(Mouseposition);
                 Yoffset = MouseEndPosition.Y - MouseStartPosition.Y;
                 MoveCanvas.X = 0;
                 // The drag distance is added to the position left by the previous drag or snap.
@@ -235,7 +235,7 @@ namespace Etype_MainSurface
             if (!movecalled & mousedown)//this is a stationary mouse click possibly with some invisible movement make sure it jumps to the right place
             {
                 MouseCurrentPosition = MouseEndPosition;
-                MouseEndPosition = e.GetPosition((IInputElement)Mouseposition);
+                MouseEndPosition = e.GetPosition(Mouseposition);
             }
             MouseUp();
             e.Handled = true;

@@ -421,8 +421,8 @@ namespace Etype_MainSurface
             // current_index is updated before the encoder controller shifts, and IsOutput is
             // passed along with the strip.
             current_index = realval;
-            ((dynamic)myHorizontalEncoderCtrlObj).ShiftStripData(4);
-            ((dynamic)myHorizontalEncoderCtrlObj).ShiftToStrip(realval, IsOutput);
+            myHorizontalEncoderCtrlObj.ShiftStripData(4);
+            myHorizontalEncoderCtrlObj.ShiftToStrip(realval, IsOutput);
         }
 
     }//End class EQSectionWindow

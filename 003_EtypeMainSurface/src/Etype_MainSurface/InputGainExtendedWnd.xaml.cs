@@ -140,7 +140,7 @@ namespace Etype_MainSurface
                         // null and the call below throws.
                         MyDm.ObjectNameMap.TryGetValue("Left Encoder Controller", out EncoderBaseObj);
                         var vertEncoderCtrlObj = EncoderBaseObj as EncoderCtrlObj;
-                        ((EncoderCtrlObj)vertEncoderCtrlObj).setEncoderModes(Galritra.Objects.SurfaceObject.EncoderControllerModes.AuxSendControlStereo, MyDm.inputgainwnd_left, MyDm.InputGainLeft.CurrentStripIndex, false);
+                        vertEncoderCtrlObj.setEncoderModes(Galritra.Objects.SurfaceObject.EncoderControllerModes.AuxSendControlStereo, MyDm.inputgainwnd_left, MyDm.InputGainLeft.CurrentStripIndex, false);
                         var aniresize = new DoubleAnimation(0, System.TimeSpan.FromMilliseconds(100));
                         MyDm.inputgainwnd_left.BeginAnimation(Window.TopProperty, aniresize);
                     }
@@ -151,7 +151,7 @@ namespace Etype_MainSurface
                         BaseObject EncoderBaseObj;
                         MyDm.ObjectNameMap.TryGetValue("Right Encoder Controller", out EncoderBaseObj);
                         var vertEncoderCtrlObj = EncoderBaseObj as EncoderCtrlObj;
-                        ((EncoderCtrlObj)vertEncoderCtrlObj).setEncoderModes(Galritra.Objects.SurfaceObject.EncoderControllerModes.AuxSendControlStereo, MyDm.inputgainwnd_right, MyDm.InputGainRight.CurrentStripIndex, false);
+                        vertEncoderCtrlObj.setEncoderModes(Galritra.Objects.SurfaceObject.EncoderControllerModes.AuxSendControlStereo, MyDm.inputgainwnd_right, MyDm.InputGainRight.CurrentStripIndex, false);
                         var ani = new DoubleAnimation(0, System.TimeSpan.FromMilliseconds(100));
                         MyDm.inputgainwnd_right.BeginAnimation(Window.TopProperty, ani);
                     }
@@ -165,7 +165,7 @@ namespace Etype_MainSurface
                         BaseObject EncoderBaseObj;
                         MyDm.ObjectNameMap.TryGetValue("Left Encoder Controller", out EncoderBaseObj);
                         var vertEncoderCtrlObj = EncoderBaseObj as EncoderCtrlObj;
-                        ((EncoderCtrlObj)vertEncoderCtrlObj).setEncoderModes(Galritra.Objects.SurfaceObject.EncoderControllerModes.AuxSendControlStereo, MyDm.inputgainwnd_left, MyDm.InputGainLeft.CurrentStripIndex, false);
+                        vertEncoderCtrlObj.setEncoderModes(Galritra.Objects.SurfaceObject.EncoderControllerModes.AuxSendControlStereo, MyDm.inputgainwnd_left, MyDm.InputGainLeft.CurrentStripIndex, false);
                         // 273 matches inputgainwndtop. Keep the two equal, or mono placement will
                         // differ between this setter and ShiftToSelectedIndex.
                         var ani = new DoubleAnimation(273, System.TimeSpan.FromMilliseconds(100));
@@ -178,7 +178,7 @@ namespace Etype_MainSurface
                         BaseObject EncoderBaseObj;
                         MyDm.ObjectNameMap.TryGetValue("Right Encoder Controller", out EncoderBaseObj);
                         var vertEncoderCtrlObj = EncoderBaseObj as EncoderCtrlObj;
-                        ((EncoderCtrlObj)vertEncoderCtrlObj).setEncoderModes(Galritra.Objects.SurfaceObject.EncoderControllerModes.AuxSendControlStereo, MyDm.inputgainwnd_right, MyDm.InputGainRight.CurrentStripIndex, false);
+                        vertEncoderCtrlObj.setEncoderModes(Galritra.Objects.SurfaceObject.EncoderControllerModes.AuxSendControlStereo, MyDm.inputgainwnd_right, MyDm.InputGainRight.CurrentStripIndex, false);
                         var ani = new DoubleAnimation(273, System.TimeSpan.FromMilliseconds(100));
                         MyDm.inputgainwnd_right.BeginAnimation(Window.TopProperty, ani);
                     }
@@ -436,7 +436,7 @@ namespace Etype_MainSurface
             }
             if (this.Dispatcher.CheckAccess())
             {       //do UI Thread work here
-                InputGain_LeftPropertyChangedExtracted(e, (MainSurfaceDm)MyDm);
+                InputGain_LeftPropertyChangedExtracted(e, MyDm);
                 return;
             }
             else
@@ -1460,11 +1460,11 @@ namespace Etype_MainSurface
             // The first Begin runs only the 10 ms fade to 0. The 2 s fade-up is then added to the
             // same storyboard, and the second Begin restarts it with both Opacity animations
             // starting from time zero.
-            storyboard.Begin((FrameworkElement)name);
+            storyboard.Begin(name);
             Storyboard.SetTargetName(animationup, name.Name);
             Storyboard.SetTargetProperty(animationup, new PropertyPath(UIElement.OpacityProperty));
             storyboard.Children.Add(animationup);
-            storyboard.Begin((FrameworkElement)name);
+            storyboard.Begin(name);
         }
         #endregion Window Control
     }
