@@ -755,7 +755,7 @@ namespace Etype_MainSurface
                         break;
                     }
 
-                    FrameDatatoSend[(int)item.AlternationCount][Convert.ToInt16(item.Tag)] =
+                    FrameDatatoSend[item.AlternationCount][Convert.ToInt16(item.Tag)] =
                         Convert.ToByte(item.IsChecked);
                 }
 
@@ -869,7 +869,7 @@ namespace Etype_MainSurface
                         break;
                     }
 
-                    FrameDatatoSend[(int)item.AlternationCount][Convert.ToInt16(item.Tag)] =
+                    FrameDatatoSend[item.AlternationCount][Convert.ToInt16(item.Tag)] =
                         Convert.ToByte(item.IsChecked);
                 }
 
@@ -922,7 +922,7 @@ namespace Etype_MainSurface
                                 break;
                             }
                             mi.IsChecked = Convert.ToBoolean(OutputIndicators[Channel][counter]);
-                            FrameDatatoSend[(int)mi.AlternationCount][Convert.ToInt16(mi.Tag)] = Convert.ToByte(mi.IsChecked);
+                            FrameDatatoSend[mi.AlternationCount][Convert.ToInt16(mi.Tag)] = Convert.ToByte(mi.IsChecked);
                             switchedon |= OutputIndicators[Channel][counter];
                             if (mi.IsChecked)
                             {
@@ -984,7 +984,7 @@ namespace Etype_MainSurface
                             break;
                         }
                         mi.IsChecked = Convert.ToBoolean(InputIndicators[Channel][counter]);
-                        FrameDatatoSend[(int)mi.AlternationCount][Convert.ToInt16(mi.Tag)] = Convert.ToByte(mi.IsChecked);
+                        FrameDatatoSend[mi.AlternationCount][Convert.ToInt16(mi.Tag)] = Convert.ToByte(mi.IsChecked);
                         switchedon |= InputIndicators[Channel][counter];
                         if (mi.IsChecked)
                         {
@@ -1245,7 +1245,7 @@ namespace Etype_MainSurface
                                     break;
                                 }
 
-                                FrameDatatoSend[(int)mi.AlternationCount][Convert.ToInt16(mi.Tag)] =
+                                FrameDatatoSend[mi.AlternationCount][Convert.ToInt16(mi.Tag)] =
                                     Convert.ToByte(false);
                             }
                         }
@@ -1258,7 +1258,7 @@ namespace Etype_MainSurface
                     }
                     // SwapArray turns the block index into the Sections index. With the swap
                     // shown, gain block 0 is found at Sections[4].
-                    foreach (MenuItem mi in Sections[SwapArray[(int)sel.AlternationCount]])
+                    foreach (MenuItem mi in Sections[SwapArray[sel.AlternationCount]])
                     {
                         mi.IsChecked = false;
                         mi.Foreground = Brushes.Red;
@@ -1268,7 +1268,7 @@ namespace Etype_MainSurface
                             break;
                         }
 
-                        FrameDatatoSend[(int)sel.AlternationCount][Convert.ToInt16(mi.Tag)] =
+                        FrameDatatoSend[sel.AlternationCount][Convert.ToInt16(mi.Tag)] =
                             Convert.ToByte(false);
                     }
                 }
@@ -1289,7 +1289,7 @@ namespace Etype_MainSurface
                                     break;
                                 }
 
-                                FrameDatatoSend[(int)mi.AlternationCount][Convert.ToInt16(mi.Tag)] =
+                                FrameDatatoSend[mi.AlternationCount][Convert.ToInt16(mi.Tag)] =
                                     Convert.ToByte(true);
                             }
                         }
@@ -1302,7 +1302,7 @@ namespace Etype_MainSurface
                         SetColours();
 
                     }
-                    foreach (MenuItem mi in Sections[SwapArray[(int)sel.AlternationCount]])
+                    foreach (MenuItem mi in Sections[SwapArray[sel.AlternationCount]])
                     {
                         mi.IsChecked = true;
                         mi.Foreground = new SolidColorBrush(
@@ -1312,7 +1312,7 @@ namespace Etype_MainSurface
                             break;
                         }
 
-                        FrameDatatoSend[(int)sel.AlternationCount][Convert.ToInt16(mi.Tag)] =
+                        FrameDatatoSend[sel.AlternationCount][Convert.ToInt16(mi.Tag)] =
                             Convert.ToByte(true);
                     }
                 }
@@ -1323,17 +1323,17 @@ namespace Etype_MainSurface
                 {
                     sel.IsChecked = false;
                     sel.Foreground = Brushes.Red;
-                    FrameDatatoSend[(int)sel.AlternationCount][Convert.ToInt16(sel.Tag)] = Convert.ToByte(false);
+                    FrameDatatoSend[sel.AlternationCount][Convert.ToInt16(sel.Tag)] = Convert.ToByte(false);
                     // Unchecking one item also clears its section's "All" and the misc "All",
                     // since neither can still hold. Misc is the last Sections entry, so it is left
                     // to the unconditional lines below. Checking an item never re-checks either
                     // "All".
                     if (sel.AlternationCount != Sections.Count - 1)
                     {
-                        Sections[SwapArray[(int)sel.AlternationCount]]
-                            [Sections[SwapArray[(int)sel.AlternationCount]].Count - 1].IsChecked = false;
-                        Sections[SwapArray[(int)sel.AlternationCount]]
-                            [Sections[SwapArray[(int)sel.AlternationCount]].Count - 1].Foreground = Brushes.Red;
+                        Sections[SwapArray[sel.AlternationCount]]
+                            [Sections[SwapArray[sel.AlternationCount]].Count - 1].IsChecked = false;
+                        Sections[SwapArray[sel.AlternationCount]]
+                            [Sections[SwapArray[sel.AlternationCount]].Count - 1].Foreground = Brushes.Red;
                     }
                     Sections[5]
                     [Sections[5].Count - 1].IsChecked = false;
@@ -1346,7 +1346,7 @@ namespace Etype_MainSurface
                     sel.IsChecked = true;
                     sel.Foreground = new SolidColorBrush(
                         (Color)ColorConverter.ConvertFromString("#FFFFFD00"));
-                    FrameDatatoSend[(int)sel.AlternationCount][Convert.ToInt16(sel.Tag)] = Convert.ToByte(true);
+                    FrameDatatoSend[sel.AlternationCount][Convert.ToInt16(sel.Tag)] = Convert.ToByte(true);
                 }
             }
             // Every click is sent at once, and then the top-level buttons are recoloured.
@@ -1495,35 +1495,35 @@ namespace Etype_MainSurface
                     //0 - 1 Gain
                     for (int i = 0; i < 2; i++)
                     {
-                        ReturnData[0] |= (byte) indicationdata[startpoint];
+                        ReturnData[0] |= indicationdata[startpoint];
                         startpoint += 1;
                     }
 
                     //0 - 6 EQ
                     for (int i = 0; i < 7; i++)
                     {
-                        ReturnData[1] |= (byte) indicationdata[startpoint];
+                        ReturnData[1] |= indicationdata[startpoint];
                         startpoint += 1;
                     }
 
                     //0 - 1 Dynamics
                     for (int i = 0; i < 2; i++)
                     {
-                        ReturnData[2] |= (byte) indicationdata[startpoint];
+                        ReturnData[2] |= indicationdata[startpoint];
                         startpoint += 1;
                     }
 
                     //0 - 0 Busses Outputs
                     for (int i = 0; i < 1; i++)
                     {
-                        ReturnData[3] |= (byte) indicationdata[startpoint];
+                        ReturnData[3] |= indicationdata[startpoint];
                         startpoint += 1;
                     }
 
                     //0 - 1 Pan Outputs
                     for (int i = 0; i < 2; i++)
                     {
-                        ReturnData[4] |= (byte) indicationdata[startpoint];
+                        ReturnData[4] |= indicationdata[startpoint];
                         startpoint += 1;
                     }
                 }
@@ -1535,35 +1535,35 @@ namespace Etype_MainSurface
                         // The loop runs i from 3 to 8 only to count six gain bytes; i indexes
                         // nothing. In the stored input layout that CheckAndShowSafeData reads,
                         // these bytes follow the three A/B bytes.
-                        ReturnData[0] |= (byte) indicationdata[startpoint];
+                        ReturnData[0] |= indicationdata[startpoint];
                         startpoint += 1;
                     }
 
                     //0 - 6 EQ
                     for (int i = 0; i < 7; i++)
                     {
-                        ReturnData[1] |= (byte) indicationdata[startpoint];
+                        ReturnData[1] |= indicationdata[startpoint];
                         startpoint += 1;
                     }
 
                     //0 - 2 Dynamics
                     for (int i = 0; i < 3; i++)
                     {
-                        ReturnData[2] |= (byte) indicationdata[startpoint];
+                        ReturnData[2] |= indicationdata[startpoint];
                         startpoint += 1;
                     }
 
                     //0 - 2 Busses
                     for (int i = 0; i < 3; i++)
                     {
-                        ReturnData[3] |= (byte) indicationdata[startpoint];
+                        ReturnData[3] |= indicationdata[startpoint];
                         startpoint += 1;
                     }
 
                     //0 - 0 Pan
                     for (int i = 0; i < 1; i++)
                     {
-                        ReturnData[4] |= (byte) indicationdata[startpoint];
+                        ReturnData[4] |= indicationdata[startpoint];
                         startpoint += 1;
                     }
                 }
@@ -1614,35 +1614,35 @@ namespace Etype_MainSurface
                         //0 - 1 Gain
                         for (int i = 0; i < 2; i++)
                         {
-                            ReturnData[0] |= (byte)indicationdata[startpoint];
+                            ReturnData[0] |= indicationdata[startpoint];
                             startpoint += 1;
                         }
 
                         //0 - 6 EQ
                         for (int i = 0; i < 7; i++)
                         {
-                            ReturnData[1] |= (byte)indicationdata[startpoint];
+                            ReturnData[1] |= indicationdata[startpoint];
                             startpoint += 1;
                         }
 
                         //0 - 1 Dynamics
                         for (int i = 0; i < 2; i++)
                         {
-                            ReturnData[2] |= (byte)indicationdata[startpoint];
+                            ReturnData[2] |= indicationdata[startpoint];
                             startpoint += 1;
                         }
 
                         //0 - 0 Busses Outputs
                         for (int i = 0; i < 1; i++)
                         {
-                            ReturnData[3] |= (byte)indicationdata[startpoint];
+                            ReturnData[3] |= indicationdata[startpoint];
                             startpoint += 1;
                         }
 
                         //0 - 1 Pan Outputs
                         for (int i = 0; i < 2; i++)
                         {
-                            ReturnData[4] |= (byte)indicationdata[startpoint];
+                            ReturnData[4] |= indicationdata[startpoint];
                             startpoint += 1;
                         }
                     }
@@ -1691,35 +1691,35 @@ namespace Etype_MainSurface
                         //0 - 5 Gain                    
                         for (int i = 3; i < 9; i++)
                         {
-                            ReturnData[0] |= (byte)indicationdata[startpoint];
+                            ReturnData[0] |= indicationdata[startpoint];
                             startpoint += 1;
                         }
 
                         //0 - 6 EQ
                         for (int i = 0; i < 7; i++)
                         {
-                            ReturnData[1] |= (byte)indicationdata[startpoint];
+                            ReturnData[1] |= indicationdata[startpoint];
                             startpoint += 1;
                         }
 
                         //0 - 2 Dynamics
                         for (int i = 0; i < 3; i++)
                         {
-                            ReturnData[2] |= (byte)indicationdata[startpoint];
+                            ReturnData[2] |= indicationdata[startpoint];
                             startpoint += 1;
                         }
 
                         //0 - 2 Busses
                         for (int i = 0; i < 3; i++)
                         {
-                            ReturnData[3] |= (byte)indicationdata[startpoint];
+                            ReturnData[3] |= indicationdata[startpoint];
                             startpoint += 1;
                         }
 
                         //0 - 0 Pan
                         for (int i = 0; i < 1; i++)
                         {
-                            ReturnData[4] |= (byte)indicationdata[startpoint];
+                            ReturnData[4] |= indicationdata[startpoint];
                             startpoint += 1;
                         }
                     }
