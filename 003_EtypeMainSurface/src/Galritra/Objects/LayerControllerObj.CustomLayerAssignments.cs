@@ -789,9 +789,6 @@ namespace Galritra.Objects
                 // Output and GEQ strips share this branch.
                 case LayerLibItem.Libitem.Types.MasterChannel:  // GEQ                    
                     {
-                        int MaxInputChannels = BaseObject.MaxInputChannels;
-                        int MaxMixChannels = BaseObject.MaxMixChannels;
-
                         if (MySurfaceDM.GEQExtendedWnd.IsShown == true)
                         {
                             SettingsLibView.CollapseSettingsLib(SettingsLibItem.Types.GRAPHIC_EQUALIZER, MySurfaceDM.GEQExtendedWnd.Dispatcher); //remove libaray      
