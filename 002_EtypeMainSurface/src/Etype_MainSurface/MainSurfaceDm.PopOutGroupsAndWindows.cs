@@ -37,7 +37,7 @@ namespace Etype_MainSurface
 
         /// <summary>
         /// The set the layer controller activates when no custom layer was laid out on this screen
-        /// (LayerControllerObj.6); it holds no links of its own.
+        /// (ActivateLayerFunction); it holds no links of its own.
         /// </summary>
         public AssignmentSet Mapping_Dummy_Assignment_Set;
 

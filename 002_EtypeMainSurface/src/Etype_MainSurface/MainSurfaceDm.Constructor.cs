@@ -12,7 +12,7 @@ namespace Etype_MainSurface
     {
         /// <summary>
         /// The current meter mode, shared by every surface object: the meter decoding
-        /// (MainSurfaceDm.11) and the layer faders' meter maps read it.
+        /// (MainSurfaceDm.Meters) and the layer faders' meter maps read it.
         /// </summary>
         public static int meterMods;
 
@@ -80,7 +80,7 @@ namespace Etype_MainSurface
 
             // Input meter blocks hold one byte per input, the output blocks two per output (as
             // InitMeters fills them); the monitor block holds the extra slots, and the assembled
-            // block all of them in the order MainSurfaceDm.11 copies them.
+            // block all of them in the order MainSurfaceDm.Meters copies them.
             RawMeterBlockInputA = new byte[BaseObject.MaxInputChannels];
             RawMeterBlockInputB = new byte[BaseObject.MaxInputChannels];
             RawMeterBlockInputC = new byte[BaseObject.MaxInputChannels];
