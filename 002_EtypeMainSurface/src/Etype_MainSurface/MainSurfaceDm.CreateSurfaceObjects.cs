@@ -622,63 +622,63 @@ namespace Etype_MainSurface
                         (MainWindow.SplashScreen.UpdateBarStatus));
 
                     // top Controls
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)43, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)42, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)40, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)45, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)46, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)47, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)44, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)48, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)50, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)51, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)52, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)49, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)54, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)55, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)56, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)53, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)58, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)59, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)60, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)57, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)61, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)63, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)62, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)1, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)2, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)6, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)8, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)21, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)11, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)22, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)15, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)16, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)18, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)19, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)38, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)34, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)37, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)39, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)9, ctrl);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)10, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.HPF_FreqStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.HPF_BypassStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.EQ_BypassStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.LF_FreqStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.LF_GainStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.LF_QStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.LF_BypassStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.LF_ShelfStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.LMF_FreqStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.LMF_GainStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.LMF_QStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.LMF_BypassStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.HMF_FreqStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.HMF_GainStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.HMF_QStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.HMF_BypassStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.HF_FreqStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.HF_GainStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.HF_QStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.HF_BypassStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.HF_ShelfStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.LPF_FreqStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.LPF_BypassStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.LeftInputStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.RightInputStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.DanDuganSwStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.MicGainStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.MicGainRightStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.InputGainControlMode, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.InputGainControlModeRight, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.MainInputTypeLeft, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.MainInputTypeRight, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.FilterSwStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.FilterFrequency, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.Compressor_GainReduction, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.Gate_InOut, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.Compressor_InOut, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.GateState, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.TrimStatus, ctrl);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.TrimStatusRight, ctrl);
 
                     // bottom control
                     bot = MyMultiChannelWindow.myStripController.SingleBottomControl(i);
 
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)224, bot);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)228, bot);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)226, bot);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)231, bot);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)230, bot);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)235, bot);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)236, bot);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)26, bot);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)232, bot);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)233, bot);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)234, bot);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)0, bot);
-                    IpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.InputChannelCtlSvIds)3, bot);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.Mix_PanStatus, bot);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.Mix_SubPanStatus, bot);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.Mix_WidthStatus, bot);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.Mix_Routing_Status, bot);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.PanToGrpStatus, bot);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.MeterLeft, bot);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.MeterRight, bot);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.Mix_BalanceStatus, bot);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.VCA_Status, bot);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.Mute_Status, bot);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.ChannelOpenStatus, bot);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.ChannelName, bot);
+                    IpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.InputChannelCtlSvIds.SafeIndicator, bot);
 
                 }
                 bool firsttime = false;
@@ -698,8 +698,8 @@ namespace Etype_MainSurface
 
                     if (!firsttime)
                     {
-                        WindObjMap.Add((StateVariableIDs.SurfaceDeviceIDs)39, ctrl.TopControls_DynamicsControl);
-                        WindObjMap.Add((StateVariableIDs.SurfaceDeviceIDs)20, ctrl.TopControls_DynamicsControl);
+                        WindObjMap.Add(StateVariableIDs.SurfaceDeviceIDs.GateState, ctrl.TopControls_DynamicsControl);
+                        WindObjMap.Add(StateVariableIDs.SurfaceDeviceIDs.MeterData, ctrl.TopControls_DynamicsControl);
                     }
 
                     // The stereo buttons and the panning values must map to each of the 24 channels
@@ -780,119 +780,119 @@ namespace Etype_MainSurface
 
                     TopControlsOutputChannels ctrl = MyMultiChannelWindow.myStripController.SingleTopControlOutput(i);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)24,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICGQControl,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)23,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICGateControl,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)21,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICQControl,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)26,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICFilterACFFrequency,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)27,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICFilterACTFrequency,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)28,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICFilterCompFrequency,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)25,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICFilterDeessFrequency,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)29,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICFilterExpFrequency,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)31,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICFilterLFFrequency,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)32,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICFilterHFFrequency,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)33,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICFilterLMFrequency,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)30,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICFilterHMFrequency,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)35,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICFilterHPFFrequency,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)36,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICFilterLPFFrequency,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)37,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICFilterACFQ,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)34,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICFilterACTQ,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)39,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICFilterCompQ,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)40,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICFilterDeessQ,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)41,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICFilterExpandQ,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)38,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICFilterLFQ,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)42,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICFilterHFQ,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)44,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICFilterLMQ,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)43,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICFilterHMQ,
                                                     ctrl.TopControlsOutputChannels_FGQControl);
 
 
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)17,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.TRIMInputGain,
                                                     ctrl.TopControlsOutputChannels_TrimControl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)15,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.TRIMPhaseInverted,
                                                     ctrl.TopControlsOutputChannels_TrimControl);
 
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)295,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICOutputControl,
                                                     ctrl);
 
                     // Bottom controls
                     BottomControlsOutputChannels bot = MyMultiChannelWindow.myStripController.SingleBottomControlOutput(i);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)2,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DynamicsIsOn,
                                                     bot.OutputPanCtrl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)6,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICPanPresetValue,
                                                     bot.OutputPanCtrl);
-                    OpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.OutputChannelCtlSvIds)9,
+                    OpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.OutputChannelCtlSvIds.AUTOMixerIsOn,
                                                     bot.OutputPanCtrl);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)11,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICGainRampTime,
                                                     bot.OutputPanCtrl);
-                    OpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.OutputChannelCtlSvIds)13,
+                    OpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.OutputChannelCtlSvIds.DYNAMICStereoEnabled,
                                                     bot.OutputPanCtrl);
-                    OpCtlObjArray[i].WindObjMap.Add((StateVariableIDs.OutputChannelCtlSvIds)8,
+                    OpCtlObjArray[i].WindObjMap.Add(StateVariableIDs.OutputChannelCtlSvIds.DYNAMICDynamicsIsOn,
                                                     bot.OutputPanCtrl);
 
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)293,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICCurrentOutputValue,
                                                     bot);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)294,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.OutputLevelGain,
                                                     bot);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)296,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.OutputCompLevel,
                                                     ctrl.topctrlOutputCompressor);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)19,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.TrimVUScale,
                                                     bot);
                     OpCtlObjArray[i].WindObjMap.Add(
-                                                    (StateVariableIDs.OutputChannelCtlSvIds)297,
+                                                    StateVariableIDs.OutputChannelCtlSvIds.DYNAMICComplementPairIsEnabled,
                                                     bot.OutputPanCtrl);
                 }
                 #endregion
