@@ -328,7 +328,7 @@ namespace Galritra.Objects
             var mySv = (ushort)(myInd - myElem);
             // Assumes every control in WindObjMap is a BusControlSmall. Any other type throws here
             // on the dispatcher thread, outside the catch in EntryPointMessage.
-            var pChController = (BusControlSmall)(object)r;
+            var pChController = (BusControlSmall)r;
             // mySv is always in the range 0 to 4, so these cases cover every element. An id below
             // 64 wraps in the ushort cast and produces an out-of-range bus index.
             switch (mySv)

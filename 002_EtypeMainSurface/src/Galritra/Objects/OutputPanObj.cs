@@ -56,7 +56,7 @@ namespace Galritra.Objects
         /// </summary>
         public AssignmentSet CreateAssignementSetForOutputPan(string objname)
         {
-            AssChannelOpOutputPan = new AssignmentSet("OutputPan", (SurfaceDevice)(object)MyDm);
+            AssChannelOpOutputPan = new AssignmentSet("OutputPan", (SurfaceDevice)MyDm);
 
             AssChannelOpOutputPan.AddAssignment(objname, BaseObject.getSystemOutputChannelNames(0), 1, 0, 0, Galritra.Messages.Message.eConnectionControlCodes.RackConfigurationCommit, Message.eEventMode.Normal);
             AssChannelOpOutputPan.AddAssignment(objname, BaseObject.getSystemOutputChannelNames(0), 449, 6, 12, Galritra.Messages.Message.eConnectionControlCodes.RackConfigurationCommit, Message.eEventMode.Normal);
