@@ -51,8 +51,6 @@ namespace Etype_MainSurface
         public void Dynamics_Handling_Function(StateVariableIDs.SurfaceDeviceIDs SvID)
         {
             // Dummy function.
-            int i = 1;
-            i++;
         }
 
 		public override ushort EntryPointMessage(Message message)       // Added to dump bad messages

@@ -117,8 +117,7 @@ namespace Galritra.Objects
 		/// </summary>
 		public virtual ushort setupSubObjects(ushort StartingHandle, string Name)
 			{
-			ushort nextobject = StartingHandle;
-			return nextobject;
+			return StartingHandle;
 			}
 		// The following function further shifts down or up one stripdata position
 		// For timebased strips one is added to the datapoint only on one state var.

@@ -116,8 +116,7 @@ namespace Galritra.Objects
 		/// </summary>
 		public virtual ushort setupSubObjects(ushort StartingHandle, string Name)
 			{
-			ushort nextobject = StartingHandle;
-			return nextobject;
+			return StartingHandle;
 			}
 		public virtual void ShiftStripData(int datatype)
 			{
