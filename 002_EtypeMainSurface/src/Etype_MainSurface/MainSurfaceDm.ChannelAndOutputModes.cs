@@ -294,7 +294,7 @@ namespace Etype_MainSurface
                     // synchronously. The queued update may therefore run after the flag has been
                     // set.
                     topctrlA.Dispatcher.BeginInvoke(new UpdateSingleInputGainStereo(UpdateTopCtrlsInputGainStereoMode), new Object[] { topctrlA, (ushort)ChannelModeStatusFlags.Channel_Stereo });
-                    SetChannelModeExtracted(i, false);
+                    SetChannelModeView(i, false);
                     topctrlA.TopControls_InputGainControl.Dispatcher.Invoke(new System.Action(() =>
                     {
                         topctrlA.TopControls_InputGainControl.StereoChannelModeValue = true;
@@ -322,7 +322,7 @@ namespace Etype_MainSurface
 
                         TopControls topctrlA = (TopControls)MyMultiChannelWindow.myStripController.SingleTopControl(i);
                         topctrlA.Dispatcher.BeginInvoke(new UpdateSingleInputGainStereo(UpdateTopCtrlsInputGainStereoMode), new Object[] { topctrlA, (ushort)ChannelModeStatusFlags.Channel_Mono });
-                        SetChannelModeExtracted(i, true);
+                        SetChannelModeView(i, true);
 
                         topctrlA.TopControls_InputGainControl.Dispatcher.Invoke(new System.Action(() =>
                         {
@@ -344,7 +344,7 @@ namespace Etype_MainSurface
 
                         TopControls topctrlB = (TopControls)MyMultiChannelWindow.myStripController.SingleTopControl(i);
                         topctrlB.Dispatcher.BeginInvoke(new UpdateSingleInputGainStereo(UpdateTopCtrlsInputGainStereoMode), new Object[] { topctrlB, (ushort)ChannelModeStatusFlags.Mode_LCR });
-                        SetChannelModeExtracted(i, true);
+                        SetChannelModeView(i, true);
 
                         topctrlB.TopControls_InputGainControl.Dispatcher.Invoke(new System.Action(() =>
                         {
@@ -364,7 +364,7 @@ namespace Etype_MainSurface
                         TopControls topctrlD = (TopControls)MyMultiChannelWindow.myStripController.SingleTopControl(i);
 
                         topctrlD.Dispatcher.BeginInvoke(new UpdateSingleInputGainStereo(UpdateTopCtrlsInputGainStereoMode), new Object[] { topctrlD, (ushort)ChannelModeStatusFlags.Channel_Stereo });
-                        SetChannelModeExtracted(i, true);
+                        SetChannelModeView(i, true);
 
                         topctrlD.TopControls_InputGainControl.Dispatcher.Invoke(new System.Action(() =>
                         {
@@ -386,7 +386,7 @@ namespace Etype_MainSurface
 
                         TopControls topctrlF = (TopControls)MyMultiChannelWindow.myStripController.SingleTopControl(i);
                         topctrlF.Dispatcher.BeginInvoke(new UpdateSingleInputGainStereo(UpdateTopCtrlsInputGainStereoMode), new Object[] { topctrlF, (ushort)ChannelModeStatusFlags.Channel_TalkBack });
-                        SetChannelModeExtracted(i, true);
+                        SetChannelModeView(i, true);
 
                         topctrlF.TopControls_InputGainControl.Dispatcher.Invoke(new System.Action(() =>
                         {

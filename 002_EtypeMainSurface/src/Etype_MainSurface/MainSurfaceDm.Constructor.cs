@@ -638,7 +638,7 @@ namespace Etype_MainSurface
         }
 
         /// <summary>
-        /// The five section switches of one strip (SetChannelModeExtracted, SetCustomChannelModeView):
+        /// The five section switches of one strip (SetChannelModeView, SetCustomChannelModeView):
         /// each shows or hides its section through the control's IsControlVisible_Value, which keeps
         /// the section's space; the bus section has no such switch, so its canvas is hidden instead.
         /// </summary>

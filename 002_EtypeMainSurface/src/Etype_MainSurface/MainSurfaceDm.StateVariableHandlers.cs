@@ -691,7 +691,7 @@ namespace Etype_MainSurface
 		/// Each visibility update is queued on its own control's dispatcher, so the five updates
 		/// may apply in separate dispatcher passes.
 		/// </summary>
-		void SetChannelModeExtracted(UInt16 channel, bool Visible)
+		void SetChannelModeView(UInt16 channel, bool Visible)
 		{
 			TopControls tmpTop = MyMultiChannelWindow.myStripController.SingleTopControl(channel);
 			BottomControls tmpBottom = MyMultiChannelWindow.myStripController.SingleBottomControl(channel);
