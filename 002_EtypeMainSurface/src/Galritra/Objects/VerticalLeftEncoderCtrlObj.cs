@@ -618,38 +618,38 @@ namespace Galritra.Objects
         }
 
         /// <summary>
-        /// Maps two hardware id ranges onto the same twelve encoder names. Id 101+i and id 45+i
-        /// both name LeftEncoderNames[i]; for example, 107 and 51 both name index 6. Any id already
-        /// in the map makes Add throw.
+        /// Maps two hardware id ranges onto the same twelve encoder names. The move id and the
+        /// switch id of encoder i both name LeftEncoderNames[i]; for example, EncoderMoveEventID_LV07
+        /// and EncoderSwEventID_LV07 both name index 6. Any id already in the map makes Add throw.
         /// </summary>
         public void addHardwareEventsIn()
         {
             Dictionary<HardwareEventIds, string> hwevents = ((SurfaceDevice)MyDeviceManager).HardwareEventMap;
-            hwevents.Add((HardwareEventIds)101, BaseObject.LeftEncoderNames[0]);
-            hwevents.Add((HardwareEventIds)102, BaseObject.LeftEncoderNames[1]);
-            hwevents.Add((HardwareEventIds)103, BaseObject.LeftEncoderNames[2]);
-            hwevents.Add((HardwareEventIds)104, BaseObject.LeftEncoderNames[3]);
-            hwevents.Add((HardwareEventIds)105, BaseObject.LeftEncoderNames[4]);
-            hwevents.Add((HardwareEventIds)106, BaseObject.LeftEncoderNames[5]);
-            hwevents.Add((HardwareEventIds)107, BaseObject.LeftEncoderNames[6]);
-            hwevents.Add((HardwareEventIds)108, BaseObject.LeftEncoderNames[7]);
-            hwevents.Add((HardwareEventIds)109, BaseObject.LeftEncoderNames[8]);
-            hwevents.Add((HardwareEventIds)110, BaseObject.LeftEncoderNames[9]);
-            hwevents.Add((HardwareEventIds)111, BaseObject.LeftEncoderNames[10]);
-            hwevents.Add((HardwareEventIds)112, BaseObject.LeftEncoderNames[11]);
+            hwevents.Add(HardwareEventIds.EncoderMoveEventID_LV01, BaseObject.LeftEncoderNames[0]);
+            hwevents.Add(HardwareEventIds.EncoderMoveEventID_LV02, BaseObject.LeftEncoderNames[1]);
+            hwevents.Add(HardwareEventIds.EncoderMoveEventID_LV03, BaseObject.LeftEncoderNames[2]);
+            hwevents.Add(HardwareEventIds.EncoderMoveEventID_LV04, BaseObject.LeftEncoderNames[3]);
+            hwevents.Add(HardwareEventIds.EncoderMoveEventID_LV05, BaseObject.LeftEncoderNames[4]);
+            hwevents.Add(HardwareEventIds.EncoderMoveEventID_LV06, BaseObject.LeftEncoderNames[5]);
+            hwevents.Add(HardwareEventIds.EncoderMoveEventID_LV07, BaseObject.LeftEncoderNames[6]);
+            hwevents.Add(HardwareEventIds.EncoderMoveEventID_LV08, BaseObject.LeftEncoderNames[7]);
+            hwevents.Add(HardwareEventIds.EncoderMoveEventID_LV09, BaseObject.LeftEncoderNames[8]);
+            hwevents.Add(HardwareEventIds.EncoderMoveEventID_LV10, BaseObject.LeftEncoderNames[9]);
+            hwevents.Add(HardwareEventIds.EncoderMoveEventID_LV11, BaseObject.LeftEncoderNames[10]);
+            hwevents.Add(HardwareEventIds.EncoderMoveEventID_LV12, BaseObject.LeftEncoderNames[11]);
 
-            hwevents.Add((HardwareEventIds)45, BaseObject.LeftEncoderNames[0]);
-            hwevents.Add((HardwareEventIds)46, BaseObject.LeftEncoderNames[1]);
-            hwevents.Add((HardwareEventIds)47, BaseObject.LeftEncoderNames[2]);
-            hwevents.Add((HardwareEventIds)48, BaseObject.LeftEncoderNames[3]);
-            hwevents.Add((HardwareEventIds)49, BaseObject.LeftEncoderNames[4]);
-            hwevents.Add((HardwareEventIds)50, BaseObject.LeftEncoderNames[5]);
-            hwevents.Add((HardwareEventIds)51, BaseObject.LeftEncoderNames[6]);
-            hwevents.Add((HardwareEventIds)52, BaseObject.LeftEncoderNames[7]);
-            hwevents.Add((HardwareEventIds)53, BaseObject.LeftEncoderNames[8]);
-            hwevents.Add((HardwareEventIds)54, BaseObject.LeftEncoderNames[9]);
-            hwevents.Add((HardwareEventIds)55, BaseObject.LeftEncoderNames[10]);
-            hwevents.Add((HardwareEventIds)56, BaseObject.LeftEncoderNames[11]);
+            hwevents.Add(HardwareEventIds.EncoderSwEventID_LV01, BaseObject.LeftEncoderNames[0]);
+            hwevents.Add(HardwareEventIds.EncoderSwEventID_LV02, BaseObject.LeftEncoderNames[1]);
+            hwevents.Add(HardwareEventIds.EncoderSwEventID_LV03, BaseObject.LeftEncoderNames[2]);
+            hwevents.Add(HardwareEventIds.EncoderSwEventID_LV04, BaseObject.LeftEncoderNames[3]);
+            hwevents.Add(HardwareEventIds.EncoderSwEventID_LV05, BaseObject.LeftEncoderNames[4]);
+            hwevents.Add(HardwareEventIds.EncoderSwEventID_LV06, BaseObject.LeftEncoderNames[5]);
+            hwevents.Add(HardwareEventIds.EncoderSwEventID_LV07, BaseObject.LeftEncoderNames[6]);
+            hwevents.Add(HardwareEventIds.EncoderSwEventID_LV08, BaseObject.LeftEncoderNames[7]);
+            hwevents.Add(HardwareEventIds.EncoderSwEventID_LV09, BaseObject.LeftEncoderNames[8]);
+            hwevents.Add(HardwareEventIds.EncoderSwEventID_LV10, BaseObject.LeftEncoderNames[9]);
+            hwevents.Add(HardwareEventIds.EncoderSwEventID_LV11, BaseObject.LeftEncoderNames[10]);
+            hwevents.Add(HardwareEventIds.EncoderSwEventID_LV12, BaseObject.LeftEncoderNames[11]);
 
 
         }
