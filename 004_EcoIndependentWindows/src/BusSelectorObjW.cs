@@ -347,7 +347,7 @@ namespace EcoIndependentWindows
 
                 // Added after the loop, so an exception inside the loop also leaves
                 // ProjectLocation out of the map.
-                SvMap.Add((BusesSvIds)224, new StateVarsString("", false, false) { Parent = this });
+                SvMap.Add(BusesSvIds.ProjectLocation, new StateVarsString("", false, false) { Parent = this });
 
                 
             }
@@ -379,7 +379,7 @@ namespace EcoIndependentWindows
             for (ushort id = 0; id < MaxOutputChannels / 2; id++)
                 WindObjMap.Add((BusesSvIds)(128 + id), wnd);
 
-            WindObjMap.Add((BusesSvIds)(Convert.ToUInt16(224)), wnd);
+            WindObjMap.Add(BusesSvIds.ProjectLocation, wnd);
         }
 
     }

@@ -945,17 +945,17 @@ namespace EcoIndependentWindows
                 svS.Parent = this;
 
                 //Activate lay
-                SvFunctionMap.Add((LayerSvIds)0, ActivateLayerFunction);
+                SvFunctionMap.Add(LayerSvIds.ActivateLayer, ActivateLayerFunction);
                 //DeActivate lay
-                SvFunctionMap.Add((LayerSvIds)1, DeActivateLayerFunction);
+                SvFunctionMap.Add(LayerSvIds.DeActivateLayer, DeActivateLayerFunction);
                 //Update lay
-                SvFunctionMap.Add((LayerSvIds)2, UpdateLayerFunction);
+                SvFunctionMap.Add(LayerSvIds.UpdateLayer, UpdateLayerFunction);
                 //Delete lay
-                SvFunctionMap.Add((LayerSvIds)3, DeleteLayerFunction);
+                SvFunctionMap.Add(LayerSvIds.DeleteLayer, DeleteLayerFunction);
                 // Activate screen
-                SvFunctionMap.Add((LayerSvIds)4, ActivateScreenFunction);
+                SvFunctionMap.Add(LayerSvIds.ActivateScreen, ActivateScreenFunction);
                 // deactivate and update
-                SvFunctionMap.Add((LayerSvIds)5, DeActivateLayerUpdateFileFunction);
+                SvFunctionMap.Add(LayerSvIds.DeactivateUpdate, DeActivateLayerUpdateFileFunction);
 
                 // Must exist before FindLayers below, which reads from it.
                 MyLib = new LorroFen.LayerLibrary();
@@ -1404,7 +1404,7 @@ namespace EcoIndependentWindows
         {
             MyLib.SaveLayer(NewLayer);
             Galritra.Objects.StateVars valu;
-            SvMap.TryGetValue((LayerSvIds)2, out valu);
+            SvMap.TryGetValue(LayerSvIds.UpdateLayer, out valu);
             ((Galritra.Objects.StateVarsString)valu).Data = NewLayer.Name;
             valu.NotifySubscriber();
             FindLayers();
@@ -1441,7 +1441,7 @@ namespace EcoIndependentWindows
         {
             MyLib.UpdateLayer(NewLayer);
             Galritra.Objects.StateVars valu;
-            SvMap.TryGetValue((LayerSvIds)2, out valu);
+            SvMap.TryGetValue(LayerSvIds.UpdateLayer, out valu);
             ((Galritra.Objects.StateVarsString)valu).Data = NewLayer.Name;
             valu.NotifySubscriber();
             FindLayers();
@@ -1469,7 +1469,7 @@ namespace EcoIndependentWindows
             // and the list is not reloaded.
             if (valres == true)
             {
-                SvMap.TryGetValue((LayerSvIds)2, out Svval);
+                SvMap.TryGetValue(LayerSvIds.UpdateLayer, out Svval);
                 Svval.NotifySubscriber();
                 FindLayers();
             }
@@ -1498,7 +1498,7 @@ namespace EcoIndependentWindows
             MyLib.MakeLayerActive(((Galritra.Objects.StateVarsString)Svval).Data);
             Galritra.Objects.StateVars Svn;
             // Id 4 is ActivateScreen in the enum.
-            SvMap.TryGetValue((LayerSvIds)4, out Svn);
+            SvMap.TryGetValue(LayerSvIds.ActivateScreen, out Svn);
             ((Galritra.Objects.StateVarsString)Svn).Data = ((Galritra.Objects.StateVarsString)Svval).Data;
             Svn.NotifySubscriber();
         };
