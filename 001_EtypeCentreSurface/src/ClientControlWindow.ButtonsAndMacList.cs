@@ -79,7 +79,7 @@ namespace Etype_CentreSurface
                 // Every client reuses the same state variable, so each assignment replaces the
                 // last one. NotifySubscriber must run inside the loop, otherwise only the final
                 // client would be sent.
-                CentreSurfaceDm.DM.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)108, out perm);
+                CentreSurfaceDm.DM.SvMap.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.BridgeClientData, out perm);
                 (perm as StateVarsString).Data = c.CMAC + "␟" + c.CName + "␟" + c.CType + "␟" + "Accepted" + "␟" + c.CIP;
                 perm.NotifySubscriber();
             }
@@ -130,7 +130,7 @@ namespace Etype_CentreSurface
             foreach (Client c in Clients)
             {
                 StateVars perm;
-                CentreSurfaceDm.DM.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)108, out perm);
+                CentreSurfaceDm.DM.SvMap.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.BridgeClientData, out perm);
                 (perm as StateVarsString).Data = c.CMAC + "␟" + c.CName + "␟" + c.CType + "␟" + "Rejected" + "␟" + c.CIP;
                 perm.NotifySubscriber();
             }
@@ -175,7 +175,7 @@ namespace Etype_CentreSurface
                 if (c.CPermission == PermissionStates.AlwaysReject)
                 {
                     StateVars perm;
-                    CentreSurfaceDm.DM.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)108, out perm);
+                    CentreSurfaceDm.DM.SvMap.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.BridgeClientData, out perm);
                     (perm as StateVarsString).Data = c.CMAC + "␟" + c.CName + "␟" + c.CType + "␟" + "Rejected" + "␟" + c.CIP;
                     perm.NotifySubscriber();
                 }
@@ -312,7 +312,7 @@ namespace Etype_CentreSurface
                 }
 
                 StateVars perm;
-                CentreSurfaceDm.DM.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)108, out perm);
+                CentreSurfaceDm.DM.SvMap.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.BridgeClientData, out perm);
                 (perm as StateVarsString).Data = c.CMAC + "␟" + c.CName + "␟" + c.CType + "␟" + c.CPermission + "␟" + c.CIP;
                 perm.NotifySubscriber();
 
@@ -451,7 +451,7 @@ namespace Etype_CentreSurface
                 }
 
                 StateVars perm;
-                CentreSurfaceDm.DM.SvMap.TryGetValue((StateVariableIDs.CentreSurfaceDeviceIDs)108, out perm);
+                CentreSurfaceDm.DM.SvMap.TryGetValue(StateVariableIDs.CentreSurfaceDeviceIDs.BridgeClientData, out perm);
                 (perm as StateVarsString).Data = c.CMAC + "␟" + c.CName + "␟" + c.CType + "␟" + c.CPermission + "␟" + c.CIP;
                 perm.NotifySubscriber();
 
