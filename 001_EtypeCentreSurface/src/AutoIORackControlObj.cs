@@ -155,14 +155,14 @@ namespace Etype_CentreSurface
                 this.PhantomPowerChannelArraySv = new AutoStateVarsBlock(string.Format("PhantomPowerArray"));
                 this.PhantomPowerChannelArraySv.Parent = this;
                 this.PhantomPowerChannelArraySv.SaveInCueFile = false;
-                SvMap.Add((StateVariableAutoIDs.AutoIORacksIDs) 384 , this.PhantomPowerChannelArraySv);
+                SvMap.Add(StateVariableAutoIDs.AutoIORacksIDs.PhantomPowerArray, this.PhantomPowerChannelArraySv);
                 this.PhantomPowerChannelArraySv.DataFromAudio = new byte[] { Convert.ToByte(0)};
                 this.PhantomPowerChannelArraySv.DataToAudio = new byte[] { Convert.ToByte(0) };
 
                 this.MicGainChannelArraySv = new AutoStateVarsBlock(string.Format("MicGainArray"));
                 this.MicGainChannelArraySv.Parent = this;
                 this.MicGainChannelArraySv.SaveInCueFile = false;
-                SvMap.Add((StateVariableAutoIDs.AutoIORacksIDs)385 , this.MicGainChannelArraySv);
+                SvMap.Add(StateVariableAutoIDs.AutoIORacksIDs.MicGainArray, this.MicGainChannelArraySv);
                 this.MicGainChannelArraySv.DataFromAudio = new byte[] { Convert.ToByte(0) };
                 this.MicGainChannelArraySv.DataToAudio = new byte[] { Convert.ToByte(0) };
             }
@@ -360,7 +360,7 @@ namespace Etype_CentreSurface
             if (M48V != null)
             {
                 AutoStateVars sv;
-                this.SvMap.TryGetValue((StateVariableAutoIDs.AutoIORacksIDs)384, out sv);
+                this.SvMap.TryGetValue(StateVariableAutoIDs.AutoIORacksIDs.PhantomPowerArray, out sv);
                 ((AutoStateVarsBlock)sv).DataToAudio = M48V;
                 ((AutoStateVarsBlock)sv).DataFromAudio = M48V;
                 sv.NotifySubscriber();
@@ -368,7 +368,7 @@ namespace Etype_CentreSurface
             else
             {
                 AutoStateVars sv;
-                this.SvMap.TryGetValue((StateVariableAutoIDs.AutoIORacksIDs)384, out sv);
+                this.SvMap.TryGetValue(StateVariableAutoIDs.AutoIORacksIDs.PhantomPowerArray, out sv);
                 ((AutoStateVarsBlock)sv).DataToAudio = BlankFilter;
                 ((AutoStateVarsBlock)sv).DataFromAudio = BlankFilter;
                 sv.NotifySubscriber();
@@ -376,7 +376,7 @@ namespace Etype_CentreSurface
         }
 
         /// <summary>
-        /// Same as the phantom power handling but for ID 385. A null array again falls back to
+        /// Same as the phantom power handling but for MicGainArray. A null array again falls back to
         /// BlankFilter.
         /// </summary>
         public void ProcessMicGainArray(byte[] MicGain)
@@ -384,7 +384,7 @@ namespace Etype_CentreSurface
             if (MicGain != null)
             {
                 AutoStateVars sv;
-                this.SvMap.TryGetValue((StateVariableAutoIDs.AutoIORacksIDs)385, out sv);
+                this.SvMap.TryGetValue(StateVariableAutoIDs.AutoIORacksIDs.MicGainArray, out sv);
                 ((AutoStateVarsBlock)sv).DataToAudio = MicGain;
                 ((AutoStateVarsBlock)sv).DataFromAudio = MicGain;
                 sv.NotifySubscriber();
@@ -392,7 +392,7 @@ namespace Etype_CentreSurface
             else
             {
                 AutoStateVars sv;
-                this.SvMap.TryGetValue((StateVariableAutoIDs.AutoIORacksIDs)385, out sv);
+                this.SvMap.TryGetValue(StateVariableAutoIDs.AutoIORacksIDs.MicGainArray, out sv);
                 ((AutoStateVarsBlock)sv).DataToAudio = BlankFilter;
                 ((AutoStateVarsBlock)sv).DataFromAudio = BlankFilter;
                 sv.NotifySubscriber();
