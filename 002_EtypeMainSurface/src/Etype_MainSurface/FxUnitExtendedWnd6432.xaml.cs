@@ -265,7 +265,7 @@ namespace Etype_MainSurface
             StateVars myStatevar;
             // This flips the modulation mute switch. Any value other than 1 becomes 1.
             // NotifySubscriber pushes the new value out, and without it the change stays local.
-            FxUnit.SvMap.TryGetValue((SingleFxUnitSurfaceObj.SingleFxUnitSurfaceSvIds)39, out myStatevar);
+            FxUnit.SvMap.TryGetValue(SingleFxUnitSurfaceObj.SingleFxUnitSurfaceSvIds.ModMute, out myStatevar);
 
             if (((StateVarsSwitch)myStatevar).Data == 1)
             {
@@ -283,7 +283,7 @@ namespace Etype_MainSurface
             StateVars myStatevar;
             // This flips the delay mute switch, with the same rule as modulation: anything other
             // than 1 becomes 1.
-            FxUnit.SvMap.TryGetValue((SingleFxUnitSurfaceObj.SingleFxUnitSurfaceSvIds)41, out myStatevar);
+            FxUnit.SvMap.TryGetValue(SingleFxUnitSurfaceObj.SingleFxUnitSurfaceSvIds.DelMute, out myStatevar);
 
             if (((StateVarsSwitch)myStatevar).Data == 1)
             {
@@ -301,7 +301,7 @@ namespace Etype_MainSurface
             StateVars myStatevar;
             // This flips the reverb mute switch. Unlike the other two, the test is on 0, so any
             // value other than 0 becomes 0.
-            FxUnit.SvMap.TryGetValue((SingleFxUnitSurfaceObj.SingleFxUnitSurfaceSvIds)40, out myStatevar);
+            FxUnit.SvMap.TryGetValue(SingleFxUnitSurfaceObj.SingleFxUnitSurfaceSvIds.RevMute, out myStatevar);
 
             if (((StateVarsSwitch)myStatevar).Data == 0)
             {
@@ -397,7 +397,7 @@ namespace Etype_MainSurface
         {
             ComboBox myComboBox = (ComboBox)sender;
             StateVars myStatevar;
-            RevSection.SvMap.TryGetValue((SingleFxReverbSurfaceObj.SingleFXReverbSurfaceSvIds)9, out myStatevar);
+            RevSection.SvMap.TryGetValue(SingleFxReverbSurfaceObj.SingleFXReverbSurfaceSvIds.FxReverbPresetNumber, out myStatevar);
             // This sets the list to the reverb's stored preset when it opens. Setting
             // SelectedIndex raises SelectionChanged, which sends that preset through UpdatePreset
             // again.
@@ -408,7 +408,7 @@ namespace Etype_MainSurface
         {
             ComboBox myComboBox = (ComboBox)sender;
             StateVars myStatevar;
-            DelSection.SvMap.TryGetValue((SingleFxDelaySurfaceObj.SingleFXDelaySurfaceSvIds)8, out myStatevar);
+            DelSection.SvMap.TryGetValue(SingleFxDelaySurfaceObj.SingleFXDelaySurfaceSvIds.FxDelayPresetNumber, out myStatevar);
             // This does the same for the delay's stored preset.
             myComboBox.SelectedIndex = (int)((StateVarsSwitch)myStatevar).Data;
         }
@@ -417,7 +417,7 @@ namespace Etype_MainSurface
         {
             ComboBox myComboBox = (ComboBox)sender;
             StateVars myStatevar;
-            ModSection.SvMap.TryGetValue((SingleFxModulationSurfaceObj.SingleFXModulationSurfaceSvIds)9, out myStatevar);
+            ModSection.SvMap.TryGetValue(SingleFxModulationSurfaceObj.SingleFXModulationSurfaceSvIds.FxModulationPresetNumber, out myStatevar);
             // This does the same for the modulation's stored preset.
             myComboBox.SelectedIndex = (int)((StateVarsSwitch)myStatevar).Data;
         }
@@ -425,7 +425,7 @@ namespace Etype_MainSurface
         private void FxUnitCtrl_UnitNameDoubleClicked(object sender, EventArgs e)
         {
             StateVars itemCaption;
-            FxUnit.SvMap.TryGetValue((SingleFxUnitSurfaceObj.SingleFxUnitSurfaceSvIds)1, out itemCaption);
+            FxUnit.SvMap.TryGetValue(SingleFxUnitSurfaceObj.SingleFxUnitSurfaceSvIds.UnitName, out itemCaption);
 
             if (itemCaption is StateVarsString myctrl)
             {

@@ -438,7 +438,7 @@ namespace Etype_MainSurface
 
                 vcaSetupWndMain =
                             EcoIndependentWindows.VcaSetupWindowIW.Create(
-                                                        (EcoIndependentWindows.VcaSetupWindowIW.VCAMuteType)1,
+                                                        EcoIndependentWindows.VcaSetupWindowIW.VCAMuteType.VCA,
                                                         vcaSetup, this,
                                                         (BaseObject.HardwareEventIds)590, STR_VCASetup, 40);
                 vcaSetupWndMain.Left = LeftOfCurrentScreen;

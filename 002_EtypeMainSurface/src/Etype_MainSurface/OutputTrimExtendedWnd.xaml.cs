@@ -764,15 +764,15 @@ namespace Etype_MainSurface
         {
             if (IsLeftWnd)
             {
-                MyDm.inputTrimObjLeft.SvMap.TryGetValue((BusInputTrimObj.InputTrimSvIds)22, out MainPatchSv);
-                MyDm.inputTrimObjLeft.SvMap.TryGetValue((BusInputTrimObj.InputTrimSvIds)23, out DirectPatchSv);
-                MyDm.inputTrimObjLeft.SvMap.TryGetValue((BusInputTrimObj.InputTrimSvIds)24, out InsertSendPatchSv);
+                MyDm.inputTrimObjLeft.SvMap.TryGetValue(BusInputTrimObj.InputTrimSvIds.MainOutputPatchL_Status, out MainPatchSv);
+                MyDm.inputTrimObjLeft.SvMap.TryGetValue(BusInputTrimObj.InputTrimSvIds.DirectOutputPatchL_Status, out DirectPatchSv);
+                MyDm.inputTrimObjLeft.SvMap.TryGetValue(BusInputTrimObj.InputTrimSvIds.SendPatchL_Status, out InsertSendPatchSv);
             }
             else
             {
-                MyDm.inputTrimObjRight.SvMap.TryGetValue((BusInputTrimObj.InputTrimSvIds)22, out MainPatchSv);
-                MyDm.inputTrimObjRight.SvMap.TryGetValue((BusInputTrimObj.InputTrimSvIds)23, out DirectPatchSv);
-                MyDm.inputTrimObjRight.SvMap.TryGetValue((BusInputTrimObj.InputTrimSvIds)24, out InsertSendPatchSv);
+                MyDm.inputTrimObjRight.SvMap.TryGetValue(BusInputTrimObj.InputTrimSvIds.MainOutputPatchL_Status, out MainPatchSv);
+                MyDm.inputTrimObjRight.SvMap.TryGetValue(BusInputTrimObj.InputTrimSvIds.DirectOutputPatchL_Status, out DirectPatchSv);
+                MyDm.inputTrimObjRight.SvMap.TryGetValue(BusInputTrimObj.InputTrimSvIds.SendPatchL_Status, out InsertSendPatchSv);
             }
         }
 
@@ -780,15 +780,15 @@ namespace Etype_MainSurface
         {
             if (IsLeftWnd)
             {
-                MyDm.inputTrimObjLeft.SvMap.TryGetValue((BusInputTrimObj.InputTrimSvIds)45, out MainPatchSv);
-                MyDm.inputTrimObjLeft.SvMap.TryGetValue((BusInputTrimObj.InputTrimSvIds)46, out DirectPatchSv);
-                MyDm.inputTrimObjLeft.SvMap.TryGetValue((BusInputTrimObj.InputTrimSvIds)47, out InsertSendPatchSv);
+                MyDm.inputTrimObjLeft.SvMap.TryGetValue(BusInputTrimObj.InputTrimSvIds.MainOutputPatchR_Status, out MainPatchSv);
+                MyDm.inputTrimObjLeft.SvMap.TryGetValue(BusInputTrimObj.InputTrimSvIds.DirectOutputPatchR_Status, out DirectPatchSv);
+                MyDm.inputTrimObjLeft.SvMap.TryGetValue(BusInputTrimObj.InputTrimSvIds.SendPatchR_Status, out InsertSendPatchSv);
             }
             else
             {
-                MyDm.inputTrimObjRight.SvMap.TryGetValue((BusInputTrimObj.InputTrimSvIds)45, out MainPatchSv);
-                MyDm.inputTrimObjRight.SvMap.TryGetValue((BusInputTrimObj.InputTrimSvIds)46, out DirectPatchSv);
-                MyDm.inputTrimObjRight.SvMap.TryGetValue((BusInputTrimObj.InputTrimSvIds)47, out InsertSendPatchSv);
+                MyDm.inputTrimObjRight.SvMap.TryGetValue(BusInputTrimObj.InputTrimSvIds.MainOutputPatchR_Status, out MainPatchSv);
+                MyDm.inputTrimObjRight.SvMap.TryGetValue(BusInputTrimObj.InputTrimSvIds.DirectOutputPatchR_Status, out DirectPatchSv);
+                MyDm.inputTrimObjRight.SvMap.TryGetValue(BusInputTrimObj.InputTrimSvIds.SendPatchR_Status, out InsertSendPatchSv);
             }
         }
 
@@ -899,11 +899,11 @@ namespace Etype_MainSurface
             StateVars returnPatchSv;
             if (IsLeftWnd)
             {
-                MyDm.inputTrimObjLeft.SvMap.TryGetValue((BusInputTrimObj.InputTrimSvIds)25, out returnPatchSv);
+                MyDm.inputTrimObjLeft.SvMap.TryGetValue(BusInputTrimObj.InputTrimSvIds.InsertReturnPatchL_Status, out returnPatchSv);
             }
             else
             {
-                MyDm.inputTrimObjRight.SvMap.TryGetValue((BusInputTrimObj.InputTrimSvIds)25, out returnPatchSv);
+                MyDm.inputTrimObjRight.SvMap.TryGetValue(BusInputTrimObj.InputTrimSvIds.InsertReturnPatchL_Status, out returnPatchSv);
             }
 
             ResetAssignButtons();
