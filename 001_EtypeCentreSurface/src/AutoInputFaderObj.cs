@@ -69,24 +69,21 @@ namespace Etype_CentreSurface
                     {
                         case (ushort)AutoStateVarsTypes.AutoSvByte:
                             var svByte = new AutoStateVarsByte(SvIdInitTable[a].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
-                            var SviD = SvIdInitTable[a].AutoSvID;
-                            SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)SviD, svByte);
+                            SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)SvIdInitTable[a].AutoSvID, svByte);
                             svByte.SvReplayMask = SvIdInitTable[a].ReplayScope;
                             svByte.SaveInCueFile = SvIdInitTable[a].SaveInCueFile;
                             svByte.Parent = this;
                             break;
                         case (ushort)AutoStateVarsTypes.AutoSvFreq:
                             var svShort = new AutoStateVarsFreq(SvIdInitTable[a].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
-                            var SviD1 = SvIdInitTable[a].AutoSvID;
-                            SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)SviD1, svShort);
+                            SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)SvIdInitTable[a].AutoSvID, svShort);
                             svShort.SvReplayMask = SvIdInitTable[a].ReplayScope;
                             svShort.SaveInCueFile = SvIdInitTable[a].SaveInCueFile;
                             svShort.Parent = this;
                             break;
                         case (ushort)AutoStateVarsTypes.AutoSvGain:
                             var svfader1 = new AutoStateVarsGain(SvIdInitTable[a].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
-                            var SviD01 = SvIdInitTable[a].AutoSvID;
-                            SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)SviD01, svfader1);
+                            SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)SvIdInitTable[a].AutoSvID, svfader1);
                             svfader1.SvReplayMask = SvIdInitTable[a].ReplayScope;
                             svfader1.SaveInCueFile = SvIdInitTable[a].SaveInCueFile;
                             svfader1.Parent = this;
@@ -97,24 +94,21 @@ namespace Etype_CentreSurface
                             break;
                         case (ushort)AutoStateVarsTypes.AutoSvPercentage:
                             var svPerc = new AutoStateVarsPercentage(SvIdInitTable[a].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
-                            var SviD006 = SvIdInitTable[a].AutoSvID;
-                            SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)SviD006, svPerc);
+                            SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)SvIdInitTable[a].AutoSvID, svPerc);
                             svPerc.SvReplayMask = SvIdInitTable[a].ReplayScope;
                             svPerc.SaveInCueFile = SvIdInitTable[a].SaveInCueFile;
                             svPerc.Parent = this;
                             break;
                         case (ushort)AutoStateVarsTypes.AutoSvQ:
                             var svQ = new AutoStateVarsQ(SvIdInitTable[a].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
-                            var ucSviC = SvIdInitTable[a].AutoSvID;
-                            SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)ucSviC, svQ);
+                            SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)SvIdInitTable[a].AutoSvID, svQ);
                             svQ.SvReplayMask = SvIdInitTable[a].ReplayScope;
                             svQ.SaveInCueFile = SvIdInitTable[a].SaveInCueFile;
                             svQ.Parent = this;
                             break;
                         case (ushort)AutoStateVarsTypes.AutoSvSwitch:
                             var svSwitch = new AutoStateVarsSwitch(SvIdInitTable[a].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
-                            var MamSlime = SvIdInitTable[a].AutoSvID;
-                            SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)MamSlime, svSwitch);
+                            SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)SvIdInitTable[a].AutoSvID, svSwitch);
                             svSwitch.SvReplayMask = SvIdInitTable[a].ReplayScope;
                             svSwitch.SaveInCueFile = SvIdInitTable[a].SaveInCueFile;
                             svSwitch.Parent = this;
@@ -122,16 +116,14 @@ namespace Etype_CentreSurface
 
                         case (ushort)AutoStateVarsTypes.AutoSvString:
                             var svstr = new AutoStateVarsString(SvIdInitTable[a].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
-                            var ucSviCx = SvIdInitTable[a].AutoSvID;
-                            SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)ucSviCx, svstr);
+                            SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)SvIdInitTable[a].AutoSvID, svstr);
                             svstr.SvReplayMask = SvIdInitTable[a].ReplayScope;
                             svstr.SaveInCueFile = SvIdInitTable[a].SaveInCueFile;
                             svstr.Parent = this;
                             break;
                         case (ushort)AutoStateVarsTypes.AutoSvTime:
                             var svt = new AutoStateVarsTime(SvIdInitTable[a].AutoXmlTag, ref SystemInputChannelNames[channelIndex]);
-                            var MerSviS = SvIdInitTable[a].AutoSvID;
-                            SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)MerSviS, svt);
+                            SvMap.Add((StateVariableAutoIDs.AutoInpFaderIDs)SvIdInitTable[a].AutoSvID, svt);
                             svt.SvReplayMask = SvIdInitTable[a].ReplayScope;
                             svt.SaveInCueFile = SvIdInitTable[a].SaveInCueFile;
                             svt.Parent = this;
