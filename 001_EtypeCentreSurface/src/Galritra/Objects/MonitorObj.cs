@@ -404,9 +404,6 @@ namespace Galritra.Objects
         private void AddButtonDrivers()
         {
             SwitchDrv driver;
-            // Mute All uses these as its off and on colours.
-            var chydrn = SwitchDrv.SwitchColours.SclrAmb;
-            var chorgn = SwitchDrv.SwitchColours.SclrOff;
             driver = new SwitchDrv(MyDeviceManager, MonitorSwitchRef.SoloClear);
             SoloClearSwitch.AddDriverFunction(2, driver);
             Talkback_On_SW = MyDeviceManager.CreateSurfaceButton("Talkback_On", SwitchDrv.SwitchColours.SclrOff, SwitchDrv.SwitchColours.SclrRed, MonitorSwitchRef.Talkback_On,
@@ -460,7 +457,7 @@ namespace Galritra.Objects
             SvFunctionMap.Add((ushort)MonitorSurfaceCtrlIDs.CueListSwitchPressandHold, SendButtonPress);
 
 
-            this.MUTE_ALL_SW = MyDeviceManager.CreateSurfaceButton("Mute_All", chorgn, chydrn, MonitorSwitchRef.MUTE_ALL,
+            this.MUTE_ALL_SW = MyDeviceManager.CreateSurfaceButton("Mute_All", SwitchDrv.SwitchColours.SclrOff, SwitchDrv.SwitchColours.SclrAmb, MonitorSwitchRef.MUTE_ALL,
                 MyDeviceManager.MyMainWindows.Mute_All, SwitchObj.SwitchModes.StandardToggle);
             // Mute All flashes fast when on and does not flash when off.
             this.MUTE_ALL_SW.SetupFlashOnOff(SwitchDrv.SwitchFlash.LED_FAST_PHASE_1, SwitchDrv.SwitchFlash.LED_OFF);
