@@ -301,12 +301,12 @@ namespace Etype_CentreSurface
             
             EcoProp.RaiseCurrentShowNameEvent += (sender, e) => { };
             localMachineName = Dns.GetHostName();
-            var nameOfEura = (string)App.CommandLineArgs[STR_Server];
+            var serverName = (string)App.CommandLineArgs[STR_Server];
             // When the server is local it is addressed as "."; any remote server means the menu
             // runs borderless and cannot be resized.
-            if (nameOfEura == Globals.STR_localHostName)
+            if (serverName == Globals.STR_localHostName)
             {
-                nameOfEura = ".";
+                serverName = ".";
             }
             else
 			{  // EraConsole
