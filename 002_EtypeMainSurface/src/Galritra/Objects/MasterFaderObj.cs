@@ -1802,8 +1802,7 @@ namespace Galritra.Objects
 
             for (var ctr = 0; ctr < MaxMuteGrps; ctr++)
             {
-                var temperature = (ushort) (ctrl + ctr);
-                UserOption_UpdateMuteGroupOptions((ushort) temperature);
+                UserOption_UpdateMuteGroupOptions((ushort) (ctrl + ctr));
             }
         }
 
