@@ -7,7 +7,7 @@ namespace Etype_CentreSurface
     /// <summary>
     /// The cue list of one show folder. GetCue_List hands out one instance per folder, so the
     /// list the show model has loaded (ShowViewModel.LoadedCueList) is the same object as the
-    /// one a remote cue command finds for that folder (CentreSurfaceDm.8).
+    /// one a remote cue command finds for that folder (CentreSurfaceDm.ProjectAndShowCommands).
     /// </summary>
     public class Cue_List
     {

@@ -21,7 +21,7 @@ namespace Etype_MainSurface
     }
 
     /// <summary>
-    /// The y limits of the EQ graph's gain axis (EQSectionWindow.2 drops thumb moves outside
+    /// The y limits of the EQ graph's gain axis (EQSectionWindow.ButtonsAndThumbs drops thumb moves outside
     /// them): the full height of the 560 px GraphCanvas, 0 dB being at its middle (y = 280).
     /// No gain range is given elsewhere.
     /// </summary>
