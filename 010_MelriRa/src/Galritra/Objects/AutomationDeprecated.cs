@@ -200,12 +200,9 @@ namespace Galritra.Objects
                         dM.SrcHandle = Parent.Handle;
                         dM.SourceServerID = Parent.Parent.DeviceServerID;
 
-                        float fpd = 0;
                         // Subscribers always receive the level rounded to one decimal place.
                         // Example: -12.347 is sent as -12.3.
-                        fpd = (float)Math.Round(DataToAudio, 1);
-
-                        dM.DataFloat = fpd;
+                        dM.DataFloat = (float)Math.Round(DataToAudio, 1);
                         Parent.Parent.DmSendMessage(dM);
                         }
                     }
