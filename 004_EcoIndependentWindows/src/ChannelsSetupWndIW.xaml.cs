@@ -1527,13 +1527,13 @@ namespace EcoIndependentWindows
                         if (keyb.Result)
                         {
                             new_string = keyb.Text;
-                            foreach (XElement element_joke in sourceShow.XPathSelectElements(xPath.ToString()).ToList())
+                            foreach (XElement element in sourceShow.XPathSelectElements(xPath.ToString()).ToList())
                             {
-                                string name_pair = element_joke.Attribute(STR_Name).Value;
-                                string type_pair = element_joke.Attribute(STR_Type).Value;
+                                string name_pair = element.Attribute(STR_Name).Value;
+                                string type_pair = element.Attribute(STR_Type).Value;
                                 if (name_pair == ((Button)sender).Content.ToString() && type_pair == STR_Text)
                                 {
-                                    xel_ToEdit = element_joke;
+                                    xel_ToEdit = element;
                                     break;
                                 }
                             }
