@@ -2563,7 +2563,7 @@ namespace EcoIndependentWindows
 
                 //remove bottom bits of stereo...
 
-                int ChannelStripsThatSeemsLike = 0;
+                int skippedStrips = 0;
                 foreach (var item in ChannelView.Items)
                 {
                     // The items are the ChannelControl elements themselves, and ContainerFromItem
@@ -2577,7 +2577,7 @@ namespace EcoIndependentWindows
                     }
                     else
                     {
-                        ChannelStripsThatSeemsLike++;
+                        skippedStrips++;
                     }
                 }
                 // Caps the loop at MaxInputChannels rounds even if the keyboard keeps returning
@@ -2635,7 +2635,7 @@ namespace EcoIndependentWindows
                                             // - skipped; with 16 channels and two stereo pairs
                                             // that is 13. There Next saves and keeps the same
                                             // channel.
-                                            if ((ChannelControl)item == ChannelListlist[BaseObject.MaxInputChannels - 1 - ChannelStripsThatSeemsLike])
+                                            if ((ChannelControl)item == ChannelListlist[BaseObject.MaxInputChannels - 1 - skippedStrips])
                                             {
                                                 OnClickedRenameExtracted((ChannelControl)item, (ChannelControl)item);
                                                 break;
@@ -2675,7 +2675,7 @@ namespace EcoIndependentWindows
                                     else if (item == SelectedChannelControl)
                                     {
                                         Valid = true;
-                                            if ((ChannelControl)item == ChannelListlist[BaseObject.MaxInputChannels - 1 - ChannelStripsThatSeemsLike])
+                                            if ((ChannelControl)item == ChannelListlist[BaseObject.MaxInputChannels - 1 - skippedStrips])
                                             {
                                                 OnClickedRenameExtracted((ChannelControl)item, (ChannelControl)item);
                                                 ChannelListlist.Reverse();
