@@ -345,8 +345,7 @@ namespace Etype_AutoSurface.ViewModel
             Console.WriteLine("Selected Item {0}", SelectedCueIndex);
             if (SelectedCueIndex >= 0 && SelectedCueIndex < myCueList.Count)
             {
-                CueItem cLEctCue = myCueList[SelectedCueIndex];
-                cLEctCue.IsSelected = true;
+                myCueList[SelectedCueIndex].IsSelected = true;
                 // In copy mode, selecting a cue must not load that cue's filters into the toggles.
                 // The toggles hold the source filters that are copied onto the cues picked
                 // afterwards.
