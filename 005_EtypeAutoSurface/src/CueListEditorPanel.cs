@@ -368,9 +368,9 @@ namespace Etype_AutoSurface
         {
             try
             {
-                Storyboard boa = (Storyboard)this.Resources["SlideStoryboard"];
-                Debug.Assert(boa != null, "SlideStoryboard XAML Elementnot found.");
-                foreach (DoubleAnimation anim in boa.Children)
+                Storyboard storyboard = (Storyboard)this.Resources["SlideStoryboard"];
+                Debug.Assert(storyboard != null, "SlideStoryboard XAML Elementnot found.");
+                foreach (DoubleAnimation anim in storyboard.Children)
                 {
                     switch (anim.Name)
                     {
@@ -390,7 +390,7 @@ namespace Etype_AutoSurface
                     }
 
                 }
-                boa.Begin(this);
+                storyboard.Begin(this);
             }
             catch { }
         }
