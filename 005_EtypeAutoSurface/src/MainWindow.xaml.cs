@@ -236,14 +236,14 @@ namespace Etype_AutoSurface
         /// </summary>
         private static string LoadKey(string moduleName, string keyName)
         {
-            string upgrade = string.Empty;
+            string returnValue = string.Empty;
             RegistryKey key = null;
             try
             {
                 key = Registry.CurrentUser.OpenSubKey(moduleName, true);
                 if (key != null)
                 {
-                    upgrade = (string)key.GetValue(keyName, string.Empty);
+                    returnValue = (string)key.GetValue(keyName, string.Empty);
                     // The finally block closes the key again; closing an already closed
                     // RegistryKey does nothing.
                     key.Close();
@@ -260,7 +260,7 @@ namespace Etype_AutoSurface
                     key.Close();
                 }
             }
-            return upgrade;
+            return returnValue;
         }
 
         /// <summary>
