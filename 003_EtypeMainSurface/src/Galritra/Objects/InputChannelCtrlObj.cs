@@ -279,8 +279,8 @@ namespace Galritra.Objects
 
       // Only ids 4 and 5 have handlers. They run after the value is decoded, so UpdateStereoSwitch
       // and UpdatePanSwitch already see the new switch data.
-      this.SvFunctionMap.Add((StateVariableIDs.InputChannelCtlSvIds)4, this.UpdateStereoSwitch);
-      this.SvFunctionMap.Add((StateVariableIDs.InputChannelCtlSvIds)5, this.UpdatePanSwitch);
+      this.SvFunctionMap.Add(StateVariableIDs.InputChannelCtlSvIds.StereoSwitch, this.UpdateStereoSwitch);
+      this.SvFunctionMap.Add(StateVariableIDs.InputChannelCtlSvIds.PanSwitch, this.UpdatePanSwitch);
       this.LockStateStereoFlag = false; 
     }
 
@@ -380,79 +380,79 @@ namespace Galritra.Objects
     {
       // Keys are InputChannelCtlSvIds, not the parameter numbers used with SubscribeTo. For
       // example, key 7 is MicGainChangedSV, which is subscribed as parameter 52.
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)1, this.InputStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)2, this.RightInputStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)6, this.DanDuganSwSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)0, this.ChannelNameStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)3, this.SafeIndicatorSv);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)7, this.MicGainChangedSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)8, this.MicGainStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)12, this.InputGainControlModeChanged);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)11, this.InputGainControlMode);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)15, this.MainInputTypeLeft);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)16, this.MainInputTypeRight);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)23, this.InputGainControlModeRightChanged);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)22, this.InputGainControlModeRight);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)28, this.MicGainStereoOffsetChangedSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)29, this.MicGainStereoOffsetStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)30, this.TrimStereoOffsetChangedSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)31, this.TrimStereoOffsetStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)20, this.MicGainRightChangedSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)21, this.MicGainRightStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)17, this.DelayStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)18, this.FilterSwStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)19, this.FilterFrequencySwStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)34, this.Gate_InOutSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)39, this.Gate_StateSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)37, this.Compressor_InOutSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)38, this.Compressor_GainReductionSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)36, this.Gate_HoldTimeSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)35, this.Gate_ReleaseTimeSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)9, this.TrimStatusValue);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)10, this.TrimStatusRightValue);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)231, this.Mix_Routing_StatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)32, this.StereoBalanceChangedSwSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)33, this.StereoBalanceStatusSwSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)224, this.PanLeftRightStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)225, this.PanLeftRightChangedSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)228, this.SubPanLeftRightStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)229, this.SubPanLeftRightChangedSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)226, this.PanWidthStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)227, this.PanWidthChangedSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)230, this.PanToGroupActiveSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)232, this.VCAStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)233, this.MuteStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)234, this.ChannelOpenStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)24, this.PanRightChannelStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)25, this.PanRightChannelChangedSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)26, this.Mix_BalanceStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)27, this.Mix_BalanceChangedSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)40, this.EQ_ByPassStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)41, this.EQ_FlatStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)42, this.HPF_ByPassStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)43, this.HPF_FreqStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)44, this.LF_ByPassStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)45, this.LF_FreqStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)46, this.LF_GainStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)47, this.LF_QStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)48, this.LF_ShelfStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)49, this.LMF_ByPassStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)50, this.LMF_FreqStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)51, this.LMF_GainStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)52, this.LMF_QStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)53, this.HMF_ByPassStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)54, this.HMF_FreqStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)55, this.HMF_GainStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)56, this.HMF_QStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)57, this.HF_ByPassStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)58, this.HF_FreqStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)59, this.HF_GainStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)60, this.HF_QStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)61, this.HF_ShelfStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)62, this.LPF_ByPassStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)63, this.LPF_FreqStatusSV);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)4, this.StereoSwitchSv);
-      MapforSV.Add((StateVariableIDs.InputChannelCtlSvIds)5, this.PanSwitchSv);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.LeftInputStatus, this.InputStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.RightInputStatus, this.RightInputStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.DanDuganSwStatus, this.DanDuganSwSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.ChannelName, this.ChannelNameStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.SafeIndicator, this.SafeIndicatorSv);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.MicGainChanged, this.MicGainChangedSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.MicGainStatus, this.MicGainStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.InputGainControlModeChanged, this.InputGainControlModeChanged);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.InputGainControlMode, this.InputGainControlMode);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.MainInputTypeLeft, this.MainInputTypeLeft);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.MainInputTypeRight, this.MainInputTypeRight);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.InputGainControlModeRightChanged, this.InputGainControlModeRightChanged);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.InputGainControlModeRight, this.InputGainControlModeRight);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.MicGainStereoOffsetChanged, this.MicGainStereoOffsetChangedSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.MicGainStereoOffsetStatus, this.MicGainStereoOffsetStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.TrimStereoOffsetChanged, this.TrimStereoOffsetChangedSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.TrimStereoOffsetStatus, this.TrimStereoOffsetStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.MicGainRightChanged, this.MicGainRightChangedSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.MicGainRightStatus, this.MicGainRightStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.DelayValStatus, this.DelayStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.FilterSwStatus, this.FilterSwStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.FilterFrequency, this.FilterFrequencySwStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.Gate_InOut, this.Gate_InOutSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.GateState, this.Gate_StateSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.Compressor_InOut, this.Compressor_InOutSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.Compressor_GainReduction, this.Compressor_GainReductionSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.Gate_HoldTime, this.Gate_HoldTimeSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.Gate_ReleaseTime, this.Gate_ReleaseTimeSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.TrimStatus, this.TrimStatusValue);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.TrimStatusRight, this.TrimStatusRightValue);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.Mix_Routing_Status, this.Mix_Routing_StatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.Mix_StereoBalanceSwChanged, this.StereoBalanceChangedSwSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.Mix_StereoBalanceSwStatus, this.StereoBalanceStatusSwSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.Mix_PanStatus, this.PanLeftRightStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.Mix_PanChanged, this.PanLeftRightChangedSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.Mix_SubPanStatus, this.SubPanLeftRightStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.Mix_SubPanChanged, this.SubPanLeftRightChangedSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.Mix_WidthStatus, this.PanWidthStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.Mix_WidthChanged, this.PanWidthChangedSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.PanToGrpStatus, this.PanToGroupActiveSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.VCA_Status, this.VCAStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.Mute_Status, this.MuteStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.ChannelOpenStatus, this.ChannelOpenStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.Mix_PanRightStatus, this.PanRightChannelStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.Mix_PanRightChanged, this.PanRightChannelChangedSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.Mix_BalanceStatus, this.Mix_BalanceStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.Mix_BalanceChanged, this.Mix_BalanceChangedSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.EQ_BypassStatus, this.EQ_ByPassStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.EQ_FlatStatus, this.EQ_FlatStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.HPF_BypassStatus, this.HPF_ByPassStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.HPF_FreqStatus, this.HPF_FreqStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.LF_BypassStatus, this.LF_ByPassStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.LF_FreqStatus, this.LF_FreqStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.LF_GainStatus, this.LF_GainStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.LF_QStatus, this.LF_QStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.LF_ShelfStatus, this.LF_ShelfStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.LMF_BypassStatus, this.LMF_ByPassStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.LMF_FreqStatus, this.LMF_FreqStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.LMF_GainStatus, this.LMF_GainStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.LMF_QStatus, this.LMF_QStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.HMF_BypassStatus, this.HMF_ByPassStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.HMF_FreqStatus, this.HMF_FreqStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.HMF_GainStatus, this.HMF_GainStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.HMF_QStatus, this.HMF_QStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.HF_BypassStatus, this.HF_ByPassStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.HF_FreqStatus, this.HF_FreqStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.HF_GainStatus, this.HF_GainStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.HF_QStatus, this.HF_QStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.HF_ShelfStatus, this.HF_ShelfStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.LPF_BypassStatus, this.LPF_ByPassStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.LPF_FreqStatus, this.LPF_FreqStatusSV);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.StereoSwitch, this.StereoSwitchSv);
+      MapforSV.Add(StateVariableIDs.InputChannelCtlSvIds.PanSwitch, this.PanSwitchSv);
     }
 
     /// <summary>
@@ -673,7 +673,7 @@ namespace Galritra.Objects
       object t;
       // Id 21 is the control showing the right mic gain. Active bar 1, 2 and 3 are sent for Up,
       // Down and Lock.
-      this.WindObjMap.TryGetValue((StateVariableIDs.InputChannelCtlSvIds)21, out t);
+      this.WindObjMap.TryGetValue(StateVariableIDs.InputChannelCtlSvIds.MicGainRightStatus, out t);
       var v = (UserControl)t;
 
       // Defaults used when StereoSwitchSv.Data matches no EncoderStates case.
@@ -708,7 +708,7 @@ namespace Galritra.Objects
         case EncoderStates.UpState:
           if (v != null)
           {
-            v.Dispatcher.BeginInvoke(new UpdateIpChActiveBarIndex(this.UpdateIpChannelActiveBarIndex), v, (int)1, (StateVariableIDs.InputChannelCtlSvIds)21);
+            v.Dispatcher.BeginInvoke(new UpdateIpChActiveBarIndex(this.UpdateIpChannelActiveBarIndex), v, (int)1, StateVariableIDs.InputChannelCtlSvIds.MicGainRightStatus);
           }
 
           // gainAssign is false whenever the chosen parameter is a trim (55 or 77) rather than a
@@ -724,7 +724,7 @@ namespace Galritra.Objects
         case EncoderStates.DownState:
           if (v != null)
           {
-            v.Dispatcher.BeginInvoke(new UpdateIpChActiveBarIndex(this.UpdateIpChannelActiveBarIndex), v, (int)2, (StateVariableIDs.InputChannelCtlSvIds)21);
+            v.Dispatcher.BeginInvoke(new UpdateIpChActiveBarIndex(this.UpdateIpChannelActiveBarIndex), v, (int)2, StateVariableIDs.InputChannelCtlSvIds.MicGainRightStatus);
           }
 
           if (this.GainModeRight == 2)
@@ -777,7 +777,7 @@ namespace Galritra.Objects
 
           if (v != null)
           {
-            v.Dispatcher.BeginInvoke(new UpdateIpChActiveBarIndex(this.UpdateIpChannelActiveBarIndex), v, (int)3, (StateVariableIDs.InputChannelCtlSvIds)21);
+            v.Dispatcher.BeginInvoke(new UpdateIpChActiveBarIndex(this.UpdateIpChannelActiveBarIndex), v, (int)3, StateVariableIDs.InputChannelCtlSvIds.MicGainRightStatus);
           }
 
           break;
@@ -945,11 +945,11 @@ namespace Galritra.Objects
       // returns. Meters are first drawn on the next call. A key that is absent gives null.
       if (this.CurrentBottomGuiObj == null)
       {
-        this.WindObjMap.TryGetValue((StateVariableIDs.InputChannelCtlSvIds)235, out this.windObj);
+        this.WindObjMap.TryGetValue(StateVariableIDs.InputChannelCtlSvIds.MeterLeft, out this.windObj);
         this.CurrentBottomGuiObj = (Etype_MainSurface.BottomControls)this.windObj;
-        this.WindObjMap.TryGetValue((StateVariableIDs.InputChannelCtlSvIds)38, out this.windObj);
+        this.WindObjMap.TryGetValue(StateVariableIDs.InputChannelCtlSvIds.Compressor_GainReduction, out this.windObj);
         this.CurrentTopGuiObj = (Etype_MainSurface.TopControls)this.windObj;
-        this.WindObjMap.TryGetValue((StateVariableIDs.InputChannelCtlSvIds)39, out this.windObj);
+        this.WindObjMap.TryGetValue(StateVariableIDs.InputChannelCtlSvIds.GateState, out this.windObj);
         this.CurrentTopGuiObj = (Etype_MainSurface.TopControls)this.windObj;
         return;
       }
@@ -1276,10 +1276,10 @@ namespace Galritra.Objects
     {
       switch (SvID)
       {
-        case (StateVariableIDs.InputChannelCtlSvIds)8:
+        case StateVariableIDs.InputChannelCtlSvIds.MicGainStatus:
           ((Etype_MainSurface.TopControls)r).TopControls_InputGainControl.ActiveBar_Value = activebarindex;
           break;
-        case (StateVariableIDs.InputChannelCtlSvIds)21:
+        case StateVariableIDs.InputChannelCtlSvIds.MicGainRightStatus:
           ((Etype_MainSurface.TopControls)r).TopControls_InputGainControl.ActiveBar_Value = activebarindex;
           break;
       }
@@ -1295,7 +1295,7 @@ namespace Galritra.Objects
       // thread.
       switch (SvID)
       {
-        case (StateVariableIDs.InputChannelCtlSvIds)0:
+        case StateVariableIDs.InputChannelCtlSvIds.ChannelName:
           {
             var bottom = (Etype_MainSurface.BottomControls)r;
             bottom.StripeChannelName.TextValue_Value = this.ChannelNameStatusSV.Data;
@@ -1330,151 +1330,151 @@ namespace Galritra.Objects
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)40:
+        case StateVariableIDs.InputChannelCtlSvIds.EQ_BypassStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.GENERALByPassValue = this.EQ_ByPassStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)43:
+        case StateVariableIDs.InputChannelCtlSvIds.HPF_FreqStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.FrequencyValueHP = this.HPF_FreqStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)42:
+        case StateVariableIDs.InputChannelCtlSvIds.HPF_BypassStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.HPByPassValue = this.HPF_ByPassStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)63:
+        case StateVariableIDs.InputChannelCtlSvIds.LPF_FreqStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.FrequencyValueLP = this.LPF_FreqStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)62:
+        case StateVariableIDs.InputChannelCtlSvIds.LPF_BypassStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.LPByPassValue = this.LPF_ByPassStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)44:
+        case StateVariableIDs.InputChannelCtlSvIds.LF_BypassStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.Filter0ByPassValue = this.LF_ByPassStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)45:
+        case StateVariableIDs.InputChannelCtlSvIds.LF_FreqStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.FrequencyValue0 = this.LF_FreqStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)46:
+        case StateVariableIDs.InputChannelCtlSvIds.LF_GainStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.GainValue0 = this.LF_GainStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)47:
+        case StateVariableIDs.InputChannelCtlSvIds.LF_QStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.QValue0 = this.LF_QStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)48:
+        case StateVariableIDs.InputChannelCtlSvIds.LF_ShelfStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.LowBandShelfValue = this.LF_ShelfStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)49:
+        case StateVariableIDs.InputChannelCtlSvIds.LMF_BypassStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.Filter1ByPassValue = this.LMF_ByPassStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)50:
+        case StateVariableIDs.InputChannelCtlSvIds.LMF_FreqStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.FrequencyValue1 = this.LMF_FreqStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)51:
+        case StateVariableIDs.InputChannelCtlSvIds.LMF_GainStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.GainValue1 = this.LMF_GainStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)52:
+        case StateVariableIDs.InputChannelCtlSvIds.LMF_QStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.QValue1 = this.LMF_QStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)53:
+        case StateVariableIDs.InputChannelCtlSvIds.HMF_BypassStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.Filter2ByPassValue = this.HMF_ByPassStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)54:
+        case StateVariableIDs.InputChannelCtlSvIds.HMF_FreqStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.FrequencyValue2 = this.HMF_FreqStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)55:
+        case StateVariableIDs.InputChannelCtlSvIds.HMF_GainStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.GainValue2 = this.HMF_GainStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)56:
+        case StateVariableIDs.InputChannelCtlSvIds.HMF_QStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.QValue2 = this.HMF_QStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)57:
+        case StateVariableIDs.InputChannelCtlSvIds.HF_BypassStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.Filter3ByPassValue = this.HF_ByPassStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)58:
+        case StateVariableIDs.InputChannelCtlSvIds.HF_FreqStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.FrequencyValue3 = this.HF_FreqStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)61:
+        case StateVariableIDs.InputChannelCtlSvIds.HF_ShelfStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.HFBandShelfValue = this.HF_ShelfStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)59:
+        case StateVariableIDs.InputChannelCtlSvIds.HF_GainStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.GainValue3 = this.HF_GainStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)60:
+        case StateVariableIDs.InputChannelCtlSvIds.HF_QStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_FGQControl.QValue3 = this.HF_QStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)6:
+        case StateVariableIDs.InputChannelCtlSvIds.DanDuganSwStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_InputGainControl.Dugan_Value = this.DanDuganSwSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)1:
+        case StateVariableIDs.InputChannelCtlSvIds.LeftInputStatus:
           {
             // This decides InputChannelStereoMode, which UpdateStereoSwitch checks before doing
             // anything. The mic gain encoder is reassigned only on the change from mono to stereo,
@@ -1507,7 +1507,7 @@ namespace Galritra.Objects
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)2:
+        case StateVariableIDs.InputChannelCtlSvIds.RightInputStatus:
           {
             if (((Etype_MainSurface.TopControls)r).ChannelMode == 0)
             {
@@ -1536,31 +1536,31 @@ namespace Galritra.Objects
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)8:
+        case StateVariableIDs.InputChannelCtlSvIds.MicGainStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_InputGainControl.MicGainLeft_Value = this.MicGainStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)21:
+        case StateVariableIDs.InputChannelCtlSvIds.MicGainRightStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_InputGainControl.MicGainRight_Value = this.MicGainRightStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)9:
+        case StateVariableIDs.InputChannelCtlSvIds.TrimStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_InputGainControl.TrimSV_Value = this.TrimStatusValue.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)10:
+        case StateVariableIDs.InputChannelCtlSvIds.TrimStatusRight:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_InputGainControl.TrimSVRight_Value = this.TrimStatusRightValue.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)15:
+        case StateVariableIDs.InputChannelCtlSvIds.MainInputTypeLeft:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_InputGainControl.InputTypeLeft_Value = (BaseObject.RackInputSocketTypes)this.MainInputTypeLeft.Data;
             // GainModeLeft feeds UpdateStereoSwitch. The encoder is reassigned only when the input
@@ -1574,7 +1574,7 @@ namespace Galritra.Objects
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)16:
+        case StateVariableIDs.InputChannelCtlSvIds.MainInputTypeRight:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_InputGainControl.InputTypeRight_Value = (BaseObject.RackInputSocketTypes)this.MainInputTypeRight.Data;
             if (this.GainModeRight != this.MainInputTypeRight.Data)
@@ -1586,31 +1586,31 @@ namespace Galritra.Objects
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)17:
+        case StateVariableIDs.InputChannelCtlSvIds.DelayValStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_InputGainControl.DelayValue_Value = this.DelayStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)18:
+        case StateVariableIDs.InputChannelCtlSvIds.FilterSwStatus:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_InputGainControl.FilterSV_Value = this.FilterSwStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)34:
+        case StateVariableIDs.InputChannelCtlSvIds.Gate_InOut:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_DynamicsControl.Gate_InOut_Value = this.Gate_InOutSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)37:
+        case StateVariableIDs.InputChannelCtlSvIds.Compressor_InOut:
           {
             ((Etype_MainSurface.TopControls)r).TopControls_DynamicsControl.Compressor_InOut_Value = this.Compressor_InOutSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)230:
+        case StateVariableIDs.InputChannelCtlSvIds.PanToGrpStatus:
           {
             ((Etype_MainSurface.BottomControls)r).LeftRightCtrl.DisplayPanControlValue = this.PanToGroupActiveSV.Data;
             // FindInputPanType picks the new pan parameter from the strip, and the switch is
@@ -1628,31 +1628,31 @@ namespace Galritra.Objects
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)224:
+        case StateVariableIDs.InputChannelCtlSvIds.Mix_PanStatus:
           {
             ((Etype_MainSurface.BottomControls)r).LeftRightCtrl.LeftRightValue = this.PanLeftRightStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)228:
+        case StateVariableIDs.InputChannelCtlSvIds.Mix_SubPanStatus:
           {
             ((Etype_MainSurface.BottomControls)r).LeftRightCtrl.SubLeftRightValue = this.SubPanLeftRightStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)226:
+        case StateVariableIDs.InputChannelCtlSvIds.Mix_WidthStatus:
           {
             ((Etype_MainSurface.BottomControls)r).LeftRightCtrl.WidthValue = this.PanWidthStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)26:
+        case StateVariableIDs.InputChannelCtlSvIds.Mix_BalanceStatus:
           {
             ((Etype_MainSurface.BottomControls)r).LeftRightCtrl.LeftRightBalancetValue = this.Mix_BalanceStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)232:
+        case StateVariableIDs.InputChannelCtlSvIds.VCA_Status:
           {
             if (this.VCAStatusSV.Data == 255)
             {
@@ -1666,7 +1666,7 @@ namespace Galritra.Objects
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)233:
+        case StateVariableIDs.InputChannelCtlSvIds.Mute_Status:
           {
             if (this.MuteStatusSV.Data == 255)
             {
@@ -1680,16 +1680,16 @@ namespace Galritra.Objects
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)234:
+        case StateVariableIDs.InputChannelCtlSvIds.ChannelOpenStatus:
           {
             ((Etype_MainSurface.BottomControls)r).ChannelOpen_Value = this.ChannelOpenStatusSV.Data;
             break;
           }
 
-        case (StateVariableIDs.InputChannelCtlSvIds)3:
+        case StateVariableIDs.InputChannelCtlSvIds.SafeIndicator:
           {
             StateVars sv;
-            this.SvMap.TryGetValue((StateVariableIDs.InputChannelCtlSvIds)3, out sv);
+            this.SvMap.TryGetValue(StateVariableIDs.InputChannelCtlSvIds.SafeIndicator, out sv);
             StateVarsBlock st = (StateVarsBlock)sv;
 
             var b = new System.Windows.Controls.BooleanToVisibilityConverter();
@@ -1764,7 +1764,7 @@ namespace Galritra.Objects
 
         // The routing value is shown on the pan display, then the pan encoder assignment is
         // rebuilt. UpdatePanSwitch branches on routing values 8 to 12.
-        case (StateVariableIDs.InputChannelCtlSvIds)231:
+        case StateVariableIDs.InputChannelCtlSvIds.Mix_Routing_Status:
           {
             ((Etype_MainSurface.BottomControls)r).LeftRightCtrl.PanStatusValue = this.Mix_Routing_StatusSV.Data;
             ((Etype_MainSurface.MainSurfaceDm)this.MyDeviceManager).PanEncoders.UpdatePanAssignmentfromCtrl(this.IpObjIndex, false, this.IsCustomCtrl, this.CustomStripLoc);
