@@ -329,7 +329,7 @@ namespace Galritra.Objects
       ushort subscriberHandle = Msg.AudioSubscriberHandle;
       Message.eServerIDs serverId = Msg.SourceServerID;
       Message.eConnectionControlCodes controlCode = Msg.SurfaceControlCode;
-      if (controlCode == (Message.eConnectionControlCodes)8)
+      if (controlCode == Message.eConnectionControlCodes.CC_InputChannelTopBottom)
       {
         this.MicGainChangedSV.SubscribeTo(52, subscriberHandle, serverId, false);
         this.MicGainStereoOffsetChangedSV.SubscribeTo(53, subscriberHandle, serverId, false);
@@ -355,7 +355,7 @@ namespace Galritra.Objects
       ushort subscriberHandle = Msg.AudioSubscriberHandle;
       Message.eServerIDs serverId = Msg.SourceServerID;
       Message.eConnectionControlCodes controlCode = Msg.SurfaceControlCode;
-      if (controlCode == (Message.eConnectionControlCodes)8)
+      if (controlCode == Message.eConnectionControlCodes.CC_InputChannelTopBottom)
       {
         this.MicGainChangedSV.UnSubscribe(52, subscriberHandle, serverId);
         this.MicGainStereoOffsetChangedSV.UnSubscribe(53, subscriberHandle, serverId);

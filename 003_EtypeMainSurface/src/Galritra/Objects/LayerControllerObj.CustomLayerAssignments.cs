@@ -431,7 +431,7 @@ namespace Galritra.Objects
                         {
                             //Input Gain Knob turned, rotary EQ Gain turned, rotary EQ Frequency turned, EQ On, EQ Out, GEQ, Channel IN
                             InputEqDynAss.AddAssignment("Custom Input" + custumnum.ToString(), BaseObject.SystemInputChannelNames[OP_MappingObject.getMappedInputChannel((ushort)StartingChannelNumber)],
-                                0, 0, 0, (Message.eConnectionControlCodes)0x04, Message.eEventMode.Normal);
+                                0, 0, 0, Message.eConnectionControlCodes.CC_InputChannelGainControl, Message.eEventMode.Normal);
                         }
                     }
                     finally
@@ -468,7 +468,7 @@ namespace Galritra.Objects
                             InputTopBottomAss = new AssignmentSet("Custom Top-Bottom IP Gain Layer Assignments", MySurfaceDM);
 
                         //Custom layer  EMITS ON POSSIBLE CONNECTION 08 - RECEIVES ON  CUSTOM 04's  ACCORDING TO THE POSSIBLE;
-                        Message.eConnectionControlCodes POCC = (Message.eConnectionControlCodes)0x08;
+                        Message.eConnectionControlCodes POCC = Message.eConnectionControlCodes.CC_InputChannelTopBottom;
 
                         //StartingChannelNumber = Scroll Index (as it uses all the system channels so don't scroll thru offscreen ones.)
                         if (OP_MappingObject.getMappedInputChannelFlag((ushort)StartingChannelNumber) != ChannelModeTypeFlags.rightChannel)
@@ -488,7 +488,7 @@ namespace Galritra.Objects
                             // the mapped index plus one. Example: mapped channel 6 also adds name
                             // index 7.
                             InputTopBottomAss.AddAssignment("Custom Input" + custumnum.ToString(), BaseObject.SystemInputChannelNames[GCS + 1],
-                                2, 2, 2, (Message.eConnectionControlCodes)0x06, Message.eEventMode.Normal);        // N.B if rotary turned then just pass it on unassigned       
+                                2, 2, 2, Message.eConnectionControlCodes.CC_InputChannelStereoPanCut, Message.eEventMode.Normal);        // N.B if rotary turned then just pass it on unassigned       
                         }
                     }
                     finally
@@ -529,7 +529,7 @@ namespace Galritra.Objects
                             //Input fader touched, Input MUTE pressed, Input touched, Input to BUS1 Pressed etc
                             InputBusAss.AddAssignment("Custom Input Bus" + custumnum.ToString(), 
                                 BaseObject.SystemInputChannelNames[OP_MappingObject.getMappedInputChannel((ushort)StartingChannelNumber)],
-                                0, 0, 0, (Message.eConnectionControlCodes)0x02, Message.eEventMode.Normal);
+                                0, 0, 0, Message.eConnectionControlCodes.CC_InputBusGainControl, Message.eEventMode.Normal);
                         }
                     }
                     finally
