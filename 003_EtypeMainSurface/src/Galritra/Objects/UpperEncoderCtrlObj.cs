@@ -605,39 +605,39 @@ namespace Galritra.Objects
 
 			map = MyDeviceManager.HardwareEventMap;
 
-			map.Add((HardwareEventIds)69, UpperEncoderNames[0]);
-			map.Add((HardwareEventIds)70, UpperEncoderNames[1]);
-			map.Add((HardwareEventIds)71, UpperEncoderNames[2]);
-			map.Add((HardwareEventIds)72, UpperEncoderNames[3]);
-			map.Add((HardwareEventIds)73, UpperEncoderNames[4]);
-			map.Add((HardwareEventIds)74, UpperEncoderNames[5]);
-			map.Add((HardwareEventIds)75, UpperEncoderNames[6]);
-			map.Add((HardwareEventIds)76, UpperEncoderNames[7]);
-			map.Add((HardwareEventIds)77, UpperEncoderNames[8]);
-			map.Add((HardwareEventIds)78, UpperEncoderNames[9]);
-			map.Add((HardwareEventIds)79, UpperEncoderNames[10]);
-			map.Add((HardwareEventIds)80, UpperEncoderNames[11]);
-			map.Add((HardwareEventIds)81, UpperEncoderNames[12]);
-			map.Add((HardwareEventIds)82, UpperEncoderNames[13]);
-			map.Add((HardwareEventIds)83, UpperEncoderNames[14]);
-			map.Add((HardwareEventIds)84, UpperEncoderNames[15]);
+			map.Add(HardwareEventIds.EncoderMoveEventID_U01, UpperEncoderNames[0]);
+			map.Add(HardwareEventIds.EncoderMoveEventID_U02, UpperEncoderNames[1]);
+			map.Add(HardwareEventIds.EncoderMoveEventID_U03, UpperEncoderNames[2]);
+			map.Add(HardwareEventIds.EncoderMoveEventID_U04, UpperEncoderNames[3]);
+			map.Add(HardwareEventIds.EncoderMoveEventID_U05, UpperEncoderNames[4]);
+			map.Add(HardwareEventIds.EncoderMoveEventID_U06, UpperEncoderNames[5]);
+			map.Add(HardwareEventIds.EncoderMoveEventID_U07, UpperEncoderNames[6]);
+			map.Add(HardwareEventIds.EncoderMoveEventID_U08, UpperEncoderNames[7]);
+			map.Add(HardwareEventIds.EncoderMoveEventID_U09, UpperEncoderNames[8]);
+			map.Add(HardwareEventIds.EncoderMoveEventID_U10, UpperEncoderNames[9]);
+			map.Add(HardwareEventIds.EncoderMoveEventID_U11, UpperEncoderNames[10]);
+			map.Add(HardwareEventIds.EncoderMoveEventID_U12, UpperEncoderNames[11]);
+			map.Add(HardwareEventIds.EncoderMoveEventID_U13, UpperEncoderNames[12]);
+			map.Add(HardwareEventIds.EncoderMoveEventID_U14, UpperEncoderNames[13]);
+			map.Add(HardwareEventIds.EncoderMoveEventID_U15, UpperEncoderNames[14]);
+			map.Add(HardwareEventIds.EncoderMoveEventID_U16, UpperEncoderNames[15]);
 
-			map.Add((HardwareEventIds)13, UpperEncoderNames[0]);
-			map.Add((HardwareEventIds)14, UpperEncoderNames[1]);
-			map.Add((HardwareEventIds)15, UpperEncoderNames[2]);
-			map.Add((HardwareEventIds)16, UpperEncoderNames[3]);
-			map.Add((HardwareEventIds)17, UpperEncoderNames[4]);
-			map.Add((HardwareEventIds)18, UpperEncoderNames[5]);
-			map.Add((HardwareEventIds)19, UpperEncoderNames[6]);
-			map.Add((HardwareEventIds)20, UpperEncoderNames[7]);
-			map.Add((HardwareEventIds)21, UpperEncoderNames[8]);
-			map.Add((HardwareEventIds)22, UpperEncoderNames[9]);
-			map.Add((HardwareEventIds)23, UpperEncoderNames[10]);
-			map.Add((HardwareEventIds)24, UpperEncoderNames[11]);
-			map.Add((HardwareEventIds)25, UpperEncoderNames[12]);
-			map.Add((HardwareEventIds)26, UpperEncoderNames[13]);
-			map.Add((HardwareEventIds)27, UpperEncoderNames[14]);
-			map.Add((HardwareEventIds)28, UpperEncoderNames[15]);
+			map.Add(HardwareEventIds.EncoderSwEventID_U01, UpperEncoderNames[0]);
+			map.Add(HardwareEventIds.EncoderSwEventID_U02, UpperEncoderNames[1]);
+			map.Add(HardwareEventIds.EncoderSwEventID_U03, UpperEncoderNames[2]);
+			map.Add(HardwareEventIds.EncoderSwEventID_U04, UpperEncoderNames[3]);
+			map.Add(HardwareEventIds.EncoderSwEventID_U05, UpperEncoderNames[4]);
+			map.Add(HardwareEventIds.EncoderSwEventID_U06, UpperEncoderNames[5]);
+			map.Add(HardwareEventIds.EncoderSwEventID_U07, UpperEncoderNames[6]);
+			map.Add(HardwareEventIds.EncoderSwEventID_U08, UpperEncoderNames[7]);
+			map.Add(HardwareEventIds.EncoderSwEventID_U09, UpperEncoderNames[8]);
+			map.Add(HardwareEventIds.EncoderSwEventID_U10, UpperEncoderNames[9]);
+			map.Add(HardwareEventIds.EncoderSwEventID_U11, UpperEncoderNames[10]);
+			map.Add(HardwareEventIds.EncoderSwEventID_U12, UpperEncoderNames[11]);
+			map.Add(HardwareEventIds.EncoderSwEventID_U13, UpperEncoderNames[12]);
+			map.Add(HardwareEventIds.EncoderSwEventID_U14, UpperEncoderNames[13]);
+			map.Add(HardwareEventIds.EncoderSwEventID_U15, UpperEncoderNames[14]);
+			map.Add(HardwareEventIds.EncoderSwEventID_U16, UpperEncoderNames[15]);
 		}
 
     }
