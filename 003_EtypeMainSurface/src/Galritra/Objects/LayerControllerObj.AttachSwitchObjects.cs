@@ -555,63 +555,63 @@ namespace Galritra.Objects
             // Refs 0 to 3 always go to the last four layers wired.
             if (CDC_Consoletype == BaseObject.eCDC_ConsoleType.CDC6)
             {
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)0);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer1);
                     InputLayerSw1_16.AddDriverFunction(2, NewSwitchDrvr);
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)1);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer2);
                     InputLayerSw17_32.AddDriverFunction(2, NewSwitchDrvr);
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)2);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer3);
                     InputLayerSw33_48.AddDriverFunction(2, NewSwitchDrvr);
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)3);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer4);
                     InputLayerSw49_64.AddDriverFunction(2, NewSwitchDrvr);
             }
             else if (CDC_Consoletype == BaseObject.eCDC_ConsoleType.CDC8)
             {
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)57);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer5);
                     InputLayerSw1_16.AddDriverFunction(2, NewSwitchDrvr);
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)58);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer6);
                     InputLayerSw17_32.AddDriverFunction(2, NewSwitchDrvr);
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)0);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer1);
                     InputLayerSw33_48.AddDriverFunction(2, NewSwitchDrvr);
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)1);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer2);
                     InputLayerSw49_64.AddDriverFunction(2, NewSwitchDrvr);
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)2);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer3);
                     InputLayerSw65_80.AddDriverFunction(2, NewSwitchDrvr);
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)3);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer4);
                     InputLayerSw81_96.AddDriverFunction(2, NewSwitchDrvr);
             }
             else if (CDC_Consoletype == BaseObject.eCDC_ConsoleType.CDC9)
             {
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)59);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer7);
                     InputLayerSw1_16.AddDriverFunction(2, NewSwitchDrvr);
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)60);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer8);
                     InputLayerSw17_32.AddDriverFunction(2, NewSwitchDrvr);
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)57);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer5);
                     InputLayerSw33_48.AddDriverFunction(2, NewSwitchDrvr);
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)58);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer6);
                     InputLayerSw49_64.AddDriverFunction(2, NewSwitchDrvr);
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)0);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer1);
                     InputLayerSw65_80.AddDriverFunction(2, NewSwitchDrvr);
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)1);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer2);
                     InputLayerSw81_96.AddDriverFunction(2, NewSwitchDrvr);
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)2);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer3);
                     InputLayerSw97_112.AddDriverFunction(2, NewSwitchDrvr);
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)3);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer4);
                     InputLayerSw113_128.AddDriverFunction(2, NewSwitchDrvr);
             }
             else if (CDC_Consoletype == BaseObject.eCDC_ConsoleType.CDC7)
             {
                     // Same refs as CDC8.
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)57);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer5);
                     InputLayerSw1_16.AddDriverFunction(2, NewSwitchDrvr);
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)58);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer6);
                     InputLayerSw17_32.AddDriverFunction(2, NewSwitchDrvr);
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)0);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer1);
                     InputLayerSw33_48.AddDriverFunction(2, NewSwitchDrvr);
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)1);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer2);
                     InputLayerSw49_64.AddDriverFunction(2, NewSwitchDrvr);
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)2);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer3);
                     InputLayerSw65_80.AddDriverFunction(2, NewSwitchDrvr);
-                    NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)3);
+                    NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Input_Layer4);
                     InputLayerSw81_96.AddDriverFunction(2, NewSwitchDrvr);
             }
 
@@ -620,31 +620,31 @@ namespace Galritra.Objects
             // get no driver function.
             if (CDC_Consoletype == BaseObject.eCDC_ConsoleType.CDC5)
             {
-                NewSwitchDrvr = new SwitchDrv(dm, (CDC5SideSwitchRef)17);
+                NewSwitchDrvr = new SwitchDrv(dm, CDC5SideSwitchRef.AutoMenu);
                 MenuSw.AddDriverFunction(2, NewSwitchDrvr);
-                NewSwitchDrvr = new SwitchDrv(dm, (CDC5SideSwitchRef)18);
+                NewSwitchDrvr = new SwitchDrv(dm, CDC5SideSwitchRef.AutoBack);
                 BackSw.AddDriverFunction(2, NewSwitchDrvr);
-                NewSwitchDrvr = new SwitchDrv(dm, (CDC5SideSwitchRef)19);
+                NewSwitchDrvr = new SwitchDrv(dm, CDC5SideSwitchRef.AutoCue);
                 CueSw.AddDriverFunction(2, NewSwitchDrvr);
-                NewSwitchDrvr = new SwitchDrv(dm, (CDC5SideSwitchRef)20);
+                NewSwitchDrvr = new SwitchDrv(dm, CDC5SideSwitchRef.SoloClear);
                 SoloClearSw.AddDriverFunction(2, NewSwitchDrvr);
-                NewSwitchDrvr = new SwitchDrv(dm, (CDC5SideSwitchRef)21);
+                NewSwitchDrvr = new SwitchDrv(dm, CDC5SideSwitchRef.Talkback_On);
                 TB_OnSw.AddDriverFunction(2, NewSwitchDrvr);
-                NewSwitchDrvr = new SwitchDrv(dm, (CDC5EncoderSwitchRef)37);
+                NewSwitchDrvr = new SwitchDrv(dm, CDC5EncoderSwitchRef.MoveLeft);
                 ScrollLeftSw.AddDriverFunction(2, NewSwitchDrvr);
-                NewSwitchDrvr = new SwitchDrv(dm, (CDC5EncoderSwitchRef)36);
+                NewSwitchDrvr = new SwitchDrv(dm, CDC5EncoderSwitchRef.MoveRight);
                 ScrollRightSw.AddDriverFunction(2, NewSwitchDrvr);
-                NewSwitchDrvr = new SwitchDrv(dm, (CDC5EncoderSwitchRef)17);
+                NewSwitchDrvr = new SwitchDrv(dm, CDC5EncoderSwitchRef.EncoderSwap);
                 SwapSw.AddDriverFunction(2, NewSwitchDrvr);
-                NewSwitchDrvr = new SwitchDrv(dm, (CDC5SideSwitchRef)23);
+                NewSwitchDrvr = new SwitchDrv(dm, CDC5SideSwitchRef.GEQ);
                 GEQSw.AddDriverFunction(2, NewSwitchDrvr);
-                NewSwitchDrvr = new SwitchDrv(dm, (CDC5SideSwitchRef)24);
+                NewSwitchDrvr = new SwitchDrv(dm, CDC5SideSwitchRef.Fader_Follow);
                 FollowSw.AddDriverFunction(2, NewSwitchDrvr);
-                NewSwitchDrvr = new SwitchDrv(dm, (CDC5SideSwitchRef)22);
+                NewSwitchDrvr = new SwitchDrv(dm, CDC5SideSwitchRef.VCA);
                 VcaLayerSw.AddDriverFunction(2, NewSwitchDrvr);
-                NewSwitchDrvr = new SwitchDrv(dm, (CDC5SideSwitchRef)16);
+                NewSwitchDrvr = new SwitchDrv(dm, CDC5SideSwitchRef.MUTE_ALL);
                 MuteAllSw.AddDriverFunction(2, NewSwitchDrvr);
-                NewSwitchDrvr = new SwitchDrv(dm, (CDC5EncoderSwitchRef)16);
+                NewSwitchDrvr = new SwitchDrv(dm, CDC5EncoderSwitchRef.Shift);
                 ShiftSw.AddDriverFunction(2, NewSwitchDrvr);
             }
             else
@@ -654,22 +654,22 @@ namespace Galritra.Objects
                 ScrollLeftSw.AddDriverFunction(2, NewSwitchDrvr);
                 NewSwitchDrvr = new SwitchDrv(dm, 0, (BaseObject.FaderSwitchRef)(25 + 1));
                 ScrollRightSw.AddDriverFunction(2, NewSwitchDrvr);
-                NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)9);
+                NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.GEQ);
                 GEQSw.AddDriverFunction(2, NewSwitchDrvr);
-                NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)8);
+                NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Fader_Follow);
                 FollowSw.AddDriverFunction(2, NewSwitchDrvr);
-                NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)28);
+                NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.EncoderSwap);
                 SwapSw.AddDriverFunction(2, NewSwitchDrvr);
-                NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)7);
+                NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.VCA);
                 VcaLayerSw.AddDriverFunction(2, NewSwitchDrvr);
             }
 
             // The output layer switches are wired the same way on every model, CDC5 included.
-            NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)4);
+            NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Output_Layer1);
             OutputLayerSw1_16.AddDriverFunction(2, NewSwitchDrvr);
-            NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)5);
+            NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Output_Layer2);
             OutputLayerSw17_32.AddDriverFunction(2, NewSwitchDrvr);
-            NewSwitchDrvr = new SwitchDrv(dm, (BaseObject.EncoderSwitchRef)6);
+            NewSwitchDrvr = new SwitchDrv(dm, BaseObject.EncoderSwitchRef.Output_Layer3);
             OutputLayerSw33_48.AddDriverFunction(2, NewSwitchDrvr);
 
             // ShiftSv and its handler are registered on every model, although ShiftSw is created
