@@ -578,7 +578,7 @@ namespace Etype_MainSurface
                 UInt16 AudioLinkValue = ((Galritra.SurfaceDevice)MyDeviceManager).GetAudioHandle(AudioChannelName);
 
                 //For surface side
-                UnAssignMsg.DestServerID = (Message.eServerIDs)0;
+                UnAssignMsg.DestServerID = Message.eServerIDs.AUDIO_SERVER_ID;
                 UnAssignMsg.SourceServerID = DeviceServerID;
                 UnAssignMsg.SrcHandle = Handle;
                 UnAssignMsg.SurfaceSubscriberHandle = SurfaceHandle;
@@ -590,7 +590,7 @@ namespace Etype_MainSurface
                 SingleObjectDisConnectMsg UnAssignMsg2 = new SingleObjectDisConnectMsg();
                 UnAssignMsg2.DestHandle = SurfaceHandle;
                 UnAssignMsg2.AudioSubscriberHandle = AudioLinkValue;
-                UnAssignMsg2.SourceServerID = (Message.eServerIDs)0;
+                UnAssignMsg2.SourceServerID = Message.eServerIDs.AUDIO_SERVER_ID;
                 UnAssignMsg2.DestServerID = DeviceServerID;
                 UnAssignMsg2.SurfaceControlCode = ConectionCode;
                 DmSendMessage(UnAssignMsg2);

@@ -685,7 +685,7 @@ namespace Galritra.Objects
 
                     DisableFaders();
 
-                    MySurfaceDM.SelectMultiBusPopOutgroup(255, (StateVariableIDs.OutputChannelBusModes)12, 0);
+                    MySurfaceDM.SelectMultiBusPopOutgroup(255, StateVariableIDs.OutputChannelBusModes.NotSet, 0);
 
                     FaderLayerAssignment.DeActivateSet();
                     FaderLayerAssignment.ClearSet();
@@ -696,7 +696,7 @@ namespace Galritra.Objects
                     //turn off buttons and clear state as well 
                     for (int ret = 0; ret < 16; ret++)
                     {
-                        OnSwitchArray[ret].SetupSwitchColours((SwitchDrv.SwitchColours)2, SwitchDrv.SwitchColours.statusOff);
+                        OnSwitchArray[ret].SetupSwitchColours(SwitchDrv.SwitchColours.GREEN, SwitchDrv.SwitchColours.statusOff);
                         OnSwitchArray[ret].putSwitchStatus(0);
                     }
                 }

@@ -346,7 +346,7 @@ namespace Galritra.Objects {
          StateVars sVal;
          // State variable 45 carries the request as text: "I3" asks for input 3, "O12" for output
          // 12. Nothing is sent if it is not a StateVarsString.
-         SvMap.TryGetValue((StateVariableIDs.LayerCtlSvIds)45, out sVal);
+         SvMap.TryGetValue(StateVariableIDs.LayerCtlSvIds.CueRippleChannelDataReq, out sVal);
          var sstr1 = sVal as StateVarsString;
          if (sstr1 != null) {
             string chanReqStr;
