@@ -2143,7 +2143,7 @@ namespace Galritra.Objects
 
             // -128 as a byte is 0x80. It fills the second meter of mono sources and both meters of
             // sources that have no metering.
-            sbyte DomeValue = -128;
+            sbyte ZeroLevel = -128;
 
             try
             {
@@ -2170,7 +2170,7 @@ namespace Galritra.Objects
                             else
                             {
                                 UsbMeterUpdateBuffer[UsbMetercount++] = MeterBuffer[fader.ChannelIndex()];
-                                UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
+                                UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
                             }
 
                             break;
@@ -2200,13 +2200,13 @@ namespace Galritra.Objects
                             else
                             {
                                 UsbMeterUpdateBuffer[UsbMetercount++] = MeterBuffer[MtrIndex];
-                                UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
+                                UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
                             }
 
                             break;
                         case MasterFaderAssignment.LayerType.VCA:
-                            UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
-                            UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
+                            UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
+                            UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
                             break;
                         case MasterFaderAssignment.LayerType.MONITOR:
                             switch (fader.AssignmentName)
@@ -2219,8 +2219,8 @@ namespace Galritra.Objects
                                     }
                                     else
                                     {
-                                        UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
-                                        UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
+                                        UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
+                                        UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
                                     }
 
                                     break;
@@ -2228,12 +2228,12 @@ namespace Galritra.Objects
                                     if (MaxMixChannels != 0)
                                     {
                                         UsbMeterUpdateBuffer[UsbMetercount++] = MonitorMeterBuffer[2];
-                                        UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
+                                        UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
                                     }
                                     else
                                     {
-                                        UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
-                                        UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
+                                        UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
+                                        UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
                                     }
 
                                     break;
@@ -2279,22 +2279,22 @@ namespace Galritra.Objects
                                     }
                                     else
                                     {
-                                        UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
-                                        UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
+                                        UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
+                                        UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
                                     }
 
                                     break;
                                 case "MixLeft":
                                     UsbMeterUpdateBuffer[UsbMetercount++] = LCRMeterBuffer[0];
-                                    UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
+                                    UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
                                     break;
                                 case "MixRight":
                                     UsbMeterUpdateBuffer[UsbMetercount++] = LCRMeterBuffer[1];
-                                    UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
+                                    UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
                                     break;
                                 case "MixCentre":
                                     UsbMeterUpdateBuffer[UsbMetercount++] = LCRMeterBuffer[2];
-                                    UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
+                                    UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
                                     break;
                                 default:
                                     // Other monitor names either index the monitor meters by their
@@ -2304,45 +2304,45 @@ namespace Galritra.Objects
                                     {
                                         case (int) StateVariableIDs.NoOfOutputs.Surround7_1RetMat:
                                             UsbMeterUpdateBuffer[UsbMetercount++] = MonitorMeterBuffer[fader.AssignmentNumber - MaxMixChannels];
-                                            UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
+                                            UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
                                             break;
                                         case (int) StateVariableIDs.NoOfOutputs._7_1_wPhonesRetMat:
                                             if (fader.AssignmentName.Contains("Phones L"))
                                             {
                                                 UsbMeterUpdateBuffer[UsbMetercount++] = MonitorMeterBuffer[0];
-                                                UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
+                                                UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
                                             }
                                             else if (fader.AssignmentName.Contains("Phones R"))
                                             {
                                                 UsbMeterUpdateBuffer[UsbMetercount++] = MonitorMeterBuffer[1];
-                                                UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
+                                                UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
                                             }
                                             else
                                             {
-                                                UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
-                                                UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
+                                                UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
+                                                UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
                                             }
 
                                             break;
                                         case (int) StateVariableIDs.NoOfOutputs._7_1_wPhonesRetMatD:
                                             UsbMeterUpdateBuffer[UsbMetercount++] = MonitorMeterBuffer[fader.AssignmentNumber - MaxMixChannels];
-                                            UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
+                                            UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
                                             break;
                                         case (int) StateVariableIDs.NoOfOutputs._9_1_wPhonesRetMat:
                                             if (fader.AssignmentName.Contains("Phones L"))
                                             {
                                                 UsbMeterUpdateBuffer[UsbMetercount++] = MonitorMeterBuffer[0];
-                                                UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
+                                                UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
                                             }
                                             else if (fader.AssignmentName.Contains("Phones R"))
                                             {
                                                 UsbMeterUpdateBuffer[UsbMetercount++] = MonitorMeterBuffer[1];
-                                                UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
+                                                UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
                                             }
                                             else
                                             {
-                                                UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
-                                                UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
+                                                UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
+                                                UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
                                             }
 
                                             break;
@@ -2353,8 +2353,8 @@ namespace Galritra.Objects
 
                             break;
                         case MasterFaderAssignment.LayerType.BLANK:
-                            UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
-                            UsbMeterUpdateBuffer[UsbMetercount++] = (byte)DomeValue;
+                            UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
+                            UsbMeterUpdateBuffer[UsbMetercount++] = (byte)ZeroLevel;
                             break;
                     }
                 }
