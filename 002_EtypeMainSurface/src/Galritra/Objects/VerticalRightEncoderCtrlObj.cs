@@ -457,7 +457,7 @@ namespace Galritra.Objects
             if (((MainSurfaceDm)MyDeviceManager).LayerController.CurrentStripIndex >= MaxInputChannels)
                 isoutput = true;
             Tuple<bool, int, Window> eqitem = ((MainSurfaceDm)MyDeviceManager).IsEQChannelInPosition(1, isoutput);
-            Tuple<bool, int, Window> miciIem = ((MainSurfaceDm)MyDeviceManager).IsMicGainInPosition(1, isoutput);
+            Tuple<bool, int, Window> micitem = ((MainSurfaceDm)MyDeviceManager).IsMicGainInPosition(1, isoutput);
             Tuple<bool, int, Window> busitem = ((MainSurfaceDm)MyDeviceManager).IsBusSendInPosition(1, isoutput);
 
 
@@ -472,10 +472,10 @@ namespace Galritra.Objects
                 return;
             }
 
-            if (miciIem.Item1)// input or output
+            if (micitem.Item1)// input or output
             {
                 setEncoderModes(
-                                            SurfaceObject.EncoderControllerModes.KNOBMODE_INPUT_TRIM_EXTENDED, miciIem.Item3, miciIem.Item2, isoutput);
+                                            SurfaceObject.EncoderControllerModes.KNOBMODE_INPUT_TRIM_EXTENDED, micitem.Item3, micitem.Item2, isoutput);
                 // Make it available for updates
                 return;
             }
