@@ -354,16 +354,16 @@ namespace Etype_MainSurface
         /// </summary>
         public void CloseBottomControls()
         {
-            BottomControlsOutputChannels outcloudsw;
+            BottomControlsOutputChannels bcsw;
 
             for (int i = 0; i < BaseObject.MaxOutputChannels + BaseObject.MaxMixChannels + BaseObject.NumberOfExtraSlots; i++)
             {
-                outcloudsw = myMainSurfaceDm.MyMultiChannelWindow.myStripController.SingleBottomControlOutput(i);
+                bcsw = myMainSurfaceDm.MyMultiChannelWindow.myStripController.SingleBottomControlOutput(i);
 
                 // 255 means no output pan window is open.
                 if (myMainSurfaceDm.OutPutExtWindow.Data != 255)
                 {
-                    outcloudsw.CloseOutputPanWnd();
+                    bcsw.CloseOutputPanWnd();
                 }
             }
 
