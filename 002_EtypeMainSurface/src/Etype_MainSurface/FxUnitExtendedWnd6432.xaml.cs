@@ -132,7 +132,7 @@ namespace Etype_MainSurface
             // Single-section modes give one token and leave the tab unchanged.
             string s = string.Format(@"{0}", ((ComboBox)sender).SelectedItem);
             string[] seperator = { "and", "to", " ", "Only", "OFF", "Parallel", "Serial", "Mono" };
-            string[] experiment = s.Split(seperator, StringSplitOptions.RemoveEmptyEntries);
+            string[] sectionNames = s.Split(seperator, StringSplitOptions.RemoveEmptyEntries);
 
             if (FxUnit != null)
             {
@@ -167,23 +167,23 @@ namespace Etype_MainSurface
                 }
 
 
-                if (experiment.Length > 1)
+                if (sectionNames.Length > 1)
                 {
                     // Tab indices 0, 1 and 2 must match the order of ModItem, DelayItem and
                     // ReverbItem in FXTabControl.
-                    if (experiment[1] == "Modulation")
+                    if (sectionNames[1] == "Modulation")
                     {
                         this.FXTabControl.SelectedIndex = 0;
                     }
                     else
                     {
-                        if (experiment[1] == "Delay")
+                        if (sectionNames[1] == "Delay")
                         {
                             this.FXTabControl.SelectedIndex = 1;
                         }
                         else
                         {
-                            if (experiment[1] == "Reverb")
+                            if (sectionNames[1] == "Reverb")
                             {
                                 this.FXTabControl.SelectedIndex = 2;
                             }
