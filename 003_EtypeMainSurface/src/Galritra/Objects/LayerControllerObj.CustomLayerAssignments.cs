@@ -926,7 +926,7 @@ namespace Galritra.Objects
         public string FindName(CustomHardware.LayerType Type, int Number, string name)
         {
             // Types not handled below return a single space.
-            string RuName = " ";
+            string Answer = " ";
 
             switch (Type)
             {
@@ -939,24 +939,24 @@ namespace Galritra.Objects
                         // The right half of a stereo pair takes the name of its left partner.
                         // Example: mapped channel 7 gives name index 6.
                         Number = IP_MappingObject.getMappedInputChannel((ushort)Number);
-                        RuName = BaseObject.SystemInputChannelNames[Number - 1];
+                        Answer = BaseObject.SystemInputChannelNames[Number - 1];
                     }
                     else
-                        RuName = BaseObject.SystemInputChannelNames[IP_MappingObject.getMappedInputChannel((ushort)Number)];
+                        Answer = BaseObject.SystemInputChannelNames[IP_MappingObject.getMappedInputChannel((ushort)Number)];
                     break;
                 case LayerControllerObj.CustomHardware.LayerType.OUTPUT:   // Output.                        
                     OutputOutputMappingObj OP_MappingObject = ((MainSurfaceDm)this.Parent).O_O_MappingObj;
-                    RuName = this.getScrollOrderOutputChannelNames(OP_MappingObject.getMappedOutputChannel((ushort)Number));
+                    Answer = this.getScrollOrderOutputChannelNames(OP_MappingObject.getMappedOutputChannel((ushort)Number));
                     break;
 
                 case LayerControllerObj.CustomHardware.LayerType.VCA:   //N.B. The VCA Index is never mapped at the moment and is a measure of the index of the array of controller names          
-                    RuName = BaseObject.VcaControllerNames[Number];
+                    Answer = BaseObject.VcaControllerNames[Number];
                     break;
 
                 case LayerControllerObj.CustomHardware.LayerType.MONITOR:   // Monitor                        
 
                     if (name == "LCR" || name == "Wedge" || name == "Phones" || name == "Monitor LR")
-                        RuName = BaseObject.MonitorControllerName;
+                        Answer = BaseObject.MonitorControllerName;
                     else
                     {
                         // Numbers at or beyond MaxMixChannels are shifted past the output channels
@@ -964,15 +964,15 @@ namespace Galritra.Objects
                         // as 33.
                         if (Number >= BaseObject.MaxMixChannels) Number += BaseObject.MaxOutputChannels;
                         OutputOutputMappingObj OP_MappingObject4 = ((MainSurfaceDm)this.Parent).O_O_MappingObj;
-                        RuName = this.getScrollOrderOutputChannelNames(OP_MappingObject4.getMappedOutputChannel((ushort)Number));
+                        Answer = this.getScrollOrderOutputChannelNames(OP_MappingObject4.getMappedOutputChannel((ushort)Number));
                     }
                     break;
                 case LayerControllerObj.CustomHardware.LayerType.BLANK:   // Blank.    
-                    RuName = "Dummy_Chan";
+                    Answer = "Dummy_Chan";
                     break;
                 
             }
-            return RuName;
+            return Answer;
         }
         #endregion
 
