@@ -661,7 +661,7 @@ namespace Etype_MainSurface
                                             }
                                             else
                                             {
-                                                string ofsfn;
+                                                string ctrlnme;
 
 
                                                 // Control names are 1-based (BusContrOutput1 and
@@ -672,11 +672,11 @@ namespace Etype_MainSurface
 
 
 
-                                                    ofsfn = ctrlnmeLarge + (i + 1).ToString();
+                                                    ctrlnme = ctrlnmeLarge + (i + 1).ToString();
 
 
 
-                                                    obj2 = sv1.FindName(ofsfn);
+                                                    obj2 = sv1.FindName(ctrlnme);
 
                                                     // Only sends to outputs that are currently matrix
                                                     // strips stay visible; every other send is hidden.
@@ -694,20 +694,20 @@ namespace Etype_MainSurface
                                                     // Small control names are 1-based per channel. For
                                                     // example, busindex 3 gives BusControlOutput5 and
                                                     // BusControlOutput6.
-                                                    ofsfn = ctrlnmeSmall + ((busindex * 2) - 1).ToString();
-                                                    obj2 = matrixextendwnd_left.BusList.Find(x => x.Name == ofsfn);
+                                                    ctrlnme = ctrlnmeSmall + ((busindex * 2) - 1).ToString();
+                                                    obj2 = matrixextendwnd_left.BusList.Find(x => x.Name == ctrlnme);
                                                     ((MelriRa.GUIControls.BusControlOutput)obj2).Visibility = System.Windows.Visibility.Hidden;
-                                                    ofsfn = ctrlnmeSmall + ((busindex * 2)).ToString();
-                                                    obj2 = matrixextendwnd_left.BusList.Find(x => x.Name == ofsfn);
+                                                    ctrlnme = ctrlnmeSmall + ((busindex * 2)).ToString();
+                                                    obj2 = matrixextendwnd_left.BusList.Find(x => x.Name == ctrlnme);
                                                     ((MelriRa.GUIControls.BusControlOutput)obj2).Visibility = System.Windows.Visibility.Hidden;
                                                 }
                                                 if (matrixextendwnd_right?.IsShown ?? false)
                                                 {
-                                                    ofsfn = ctrlnmeSmall + ((busindex * 2) - 1).ToString();
-                                                    obj2 = matrixextendwnd_right.BusList.Find(x => x.Name == ofsfn);
+                                                    ctrlnme = ctrlnmeSmall + ((busindex * 2) - 1).ToString();
+                                                    obj2 = matrixextendwnd_right.BusList.Find(x => x.Name == ctrlnme);
                                                     ((MelriRa.GUIControls.BusControlOutput)obj2).Visibility = System.Windows.Visibility.Hidden;
-                                                    ofsfn = ctrlnmeSmall + ((busindex * 2)).ToString();
-                                                    obj2 = matrixextendwnd_right.BusList.Find(x => x.Name == ofsfn);
+                                                    ctrlnme = ctrlnmeSmall + ((busindex * 2)).ToString();
+                                                    obj2 = matrixextendwnd_right.BusList.Find(x => x.Name == ctrlnme);
                                                     ((MelriRa.GUIControls.BusControlOutput)obj2).Visibility = System.Windows.Visibility.Hidden;
                                                 }
 
