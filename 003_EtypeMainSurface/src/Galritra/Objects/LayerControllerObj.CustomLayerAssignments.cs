@@ -468,13 +468,11 @@ namespace Galritra.Objects
                             InputTopBottomAss = new AssignmentSet("Custom Top-Bottom IP Gain Layer Assignments", MySurfaceDM);
 
                         //Custom layer  EMITS ON POSSIBLE CONNECTION 08 - RECEIVES ON  CUSTOM 04's  ACCORDING TO THE POSSIBLE;
-                        Message.eConnectionControlCodes POCC = Message.eConnectionControlCodes.CC_InputChannelTopBottom;
-
                         //StartingChannelNumber = Scroll Index (as it uses all the system channels so don't scroll thru offscreen ones.)
                         if (OP_MappingObject.getMappedInputChannelFlag((ushort)StartingChannelNumber) != ChannelModeTypeFlags.rightChannel)
                         {                            
                             InputTopBottomAss.AddAssignment("Custom Input" + custumnum.ToString(), BaseObject.SystemInputChannelNames[OP_MappingObject.getMappedInputChannel((ushort)StartingChannelNumber)],
-                                0, 0, 0, POCC, Message.eEventMode.Normal);
+                                0, 0, 0, Message.eConnectionControlCodes.CC_InputChannelTopBottom, Message.eEventMode.Normal);
                         }
 
                         // Check if the Starting Index Channel is Locked Stereo, if so then create Right Channel Gain Assignments too
