@@ -406,9 +406,9 @@ namespace Etype_CentreSurface
 
                             faderMuteSv = (AutoStateVarsSwitch)av;
 
-                            var ha = (AutomationSurfaceObject)av.Parent;
-                            string hb = ha.XmlAutoObjTag;
-                            CueMaster.ReadCueValue(OptParams[0].ToString(), null, av.ChannelName, hb, faderMuteSv.XmlTag, out Value);                            
+                            var muteObj = (AutomationSurfaceObject)av.Parent;
+                            string muteObjTag = muteObj.XmlAutoObjTag;
+                            CueMaster.ReadCueValue(OptParams[0].ToString(), null, av.ChannelName, muteObjTag, faderMuteSv.XmlTag, out Value);                            
                             if (String.IsNullOrEmpty(Value))
                                 break;
                             // The mute value is parsed as a float and then cut to a byte, so "1.0"
