@@ -148,7 +148,7 @@ namespace Etype_CentreSurface
         /// </summary>
         public AssignmentSet ActivateAssignments(int channelIndex, AssignmentSet InputFaderAssignments)
         {
-            var ML = (CentreSurfaceDm)MyDeviceManager;            
+            var centreDm = (CentreSurfaceDm)MyDeviceManager;            
             var count = ChannelLinkData.GetLength(0);
             for (int i = 0; i < count; i++)
             {
@@ -162,10 +162,10 @@ namespace Etype_CentreSurface
         /// </summary>
         public void ActivateAssignments(int channelIndex)
         {
-            var ML = (CentreSurfaceDm)MyDeviceManager;
-            if (ML.SingleAssignments)
+            var centreDm = (CentreSurfaceDm)MyDeviceManager;
+            if (centreDm.SingleAssignments)
             {
-                AssignmentSet fader = new AssignmentSet("Fader Assignments " + channelIndex.ToString(), ML);
+                AssignmentSet fader = new AssignmentSet("Fader Assignments " + channelIndex.ToString(), centreDm);
 
                 var count = ChannelLinkData.GetLength(0);
                 for (int i = 0; i < count; i++)
@@ -177,18 +177,18 @@ namespace Etype_CentreSurface
             else
             {
                 var count = ChannelLinkData.GetLength(0);
-                        var DestAreaHandle = ML.GetAudioHandle(SystemInputChannelNames[channelIndex]);
+                        var DestAreaHandle = centreDm.GetAudioHandle(SystemInputChannelNames[channelIndex]);
                         var bulkAudio = new BulkAudioSubscriptionMsg
                         {
-                            SrcHandle = ML.Handle,
+                            SrcHandle = centreDm.Handle,
                             DestHandle = DestAreaHandle,
-                            SourceServerID = ML.DeviceServerID
+                            SourceServerID = centreDm.DeviceServerID
                         };
                         for (int b = 0; b < count; b++)
                         {
                             bulkAudio.addedAudioChannelIn(new SingleAudioLink(ChannelLinkData[b, 0], Handle, ChannelLinkData[b, 1]));
                         }
-                        ML.DmSendMessage(bulkAudio);
+                        centreDm.DmSendMessage(bulkAudio);
             }
         }
 
@@ -199,11 +199,11 @@ namespace Etype_CentreSurface
         /// </summary>
         public BulkAudioSubscriptionMsg ActivateAssignments(int channelIndex, BulkAudioSubscriptionMsg bulkAudioMessage)
         {
-            var ML = (CentreSurfaceDm)MyDeviceManager;
+            var centreDm = (CentreSurfaceDm)MyDeviceManager;
             var count = ChannelLinkData.GetLength(0);
-            bulkAudioMessage.SrcHandle = ML.Handle;
-            bulkAudioMessage.DestHandle = ML.GetAudioHandle(SystemInputChannelNames[channelIndex]);
-            bulkAudioMessage.SourceServerID = ML.DeviceServerID;
+            bulkAudioMessage.SrcHandle = centreDm.Handle;
+            bulkAudioMessage.DestHandle = centreDm.GetAudioHandle(SystemInputChannelNames[channelIndex]);
+            bulkAudioMessage.SourceServerID = centreDm.DeviceServerID;
             for (int b = 0; b < count; b++)
             {
                 bulkAudioMessage.addedAudioChannelIn(new SingleAudioLink(ChannelLinkData[b, 0], Handle, ChannelLinkData[b, 1]));
