@@ -487,23 +487,23 @@ namespace Etype_CentreSurface
                     systemDrive = Directory.CreateDirectory(path);
 
                 //No MAC file exists, create a new one with permission set to list
-                XmlDocument xmlstuff = new XmlDocument();
-                XmlNode xmlnoob = xmlstuff.CreateXmlDeclaration("1.0", "UTF-8", null);
-                xmlstuff.AppendChild(xmlnoob);
-                XmlNode xamlnood = xmlstuff.CreateNode(XmlNodeType.Element, "Permissions", "");
-                XmlAttribute xatr = xmlstuff.CreateAttribute("Allow");
+                XmlDocument doc = new XmlDocument();
+                XmlNode declaration = doc.CreateXmlDeclaration("1.0", "UTF-8", null);
+                doc.AppendChild(declaration);
+                XmlNode root = doc.CreateNode(XmlNodeType.Element, "Permissions", "");
+                XmlAttribute xatr = doc.CreateAttribute("Allow");
                 xatr.Value = "List";
                 // Setting Permission to List here makes the switch below skip the List case. So a
                 // freshly created file does not call AllowListBtn_Click and does not load the
                 // empty lists.
                 Permission = PermissionStates.List;
-                xamlnood.Attributes.Append(xatr);
-                xmlstuff.AppendChild(xamlnood);
+                root.Attributes.Append(xatr);
+                doc.AppendChild(root);
 
                 XmlWriterSettings settings = new XmlWriterSettings();
                 settings.Indent = true;
                 XmlWriter writer = XmlWriter.Create(macfilename, settings);
-                xmlstuff.Save(writer);
+                doc.Save(writer);
                 writer.Close();
             }
 
