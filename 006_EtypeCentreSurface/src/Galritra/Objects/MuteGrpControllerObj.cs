@@ -280,15 +280,15 @@ namespace Galritra.Objects
 
             // Events 510 to 518 map to the setup switch, then mute switches 1 to 8. A second call
             // throws on the duplicate keys.
-            HwList.Add((BaseObject.HardwareEventIds)510, STR_MuteGrpSetup);
-            HwList.Add((BaseObject.HardwareEventIds)511, BaseObject.MuteControllerNames[2]);
-            HwList.Add((BaseObject.HardwareEventIds)512, BaseObject.MuteControllerNames[3]);
-            HwList.Add((BaseObject.HardwareEventIds)513, BaseObject.MuteControllerNames[4]);
-            HwList.Add((BaseObject.HardwareEventIds)514, BaseObject.MuteControllerNames[5]);
-            HwList.Add((BaseObject.HardwareEventIds)515, BaseObject.MuteControllerNames[6]);
-            HwList.Add((BaseObject.HardwareEventIds)516, BaseObject.MuteControllerNames[7]);
-            HwList.Add((BaseObject.HardwareEventIds)517, BaseObject.MuteControllerNames[8]);
-            HwList.Add((BaseObject.HardwareEventIds)518, BaseObject.MuteControllerNames[9]);
+            HwList.Add(BaseObject.HardwareEventIds.HardwareMuteGrpSetup, STR_MuteGrpSetup);
+            HwList.Add(BaseObject.HardwareEventIds.HardwareMuteGrp01, BaseObject.MuteControllerNames[2]);
+            HwList.Add(BaseObject.HardwareEventIds.HardwareMuteGrp02, BaseObject.MuteControllerNames[3]);
+            HwList.Add(BaseObject.HardwareEventIds.HardwareMuteGrp03, BaseObject.MuteControllerNames[4]);
+            HwList.Add(BaseObject.HardwareEventIds.HardwareMuteGrp04, BaseObject.MuteControllerNames[5]);
+            HwList.Add(BaseObject.HardwareEventIds.HardwareMuteGrp05, BaseObject.MuteControllerNames[6]);
+            HwList.Add(BaseObject.HardwareEventIds.HardwareMuteGrp06, BaseObject.MuteControllerNames[7]);
+            HwList.Add(BaseObject.HardwareEventIds.HardwareMuteGrp07, BaseObject.MuteControllerNames[8]);
+            HwList.Add(BaseObject.HardwareEventIds.HardwareMuteGrp08, BaseObject.MuteControllerNames[9]);
         }
 
         /// <summary>
