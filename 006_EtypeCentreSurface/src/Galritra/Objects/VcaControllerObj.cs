@@ -96,7 +96,7 @@ namespace Galritra.Objects
 
             // Follows the mute controller's events 510 to 518. A second call throws on the
             // duplicate key.
-            HwList.Add((BaseObject.HardwareEventIds)519, "VcaSetup");
+            HwList.Add(BaseObject.HardwareEventIds.HardwareVcaGrpSetup, "VcaSetup");
         }
 
         /// <summary>
