@@ -573,7 +573,7 @@ namespace Etype_CentreSurface
 			Slider s = (Slider)sender;
 			// Stays 0 for a slider name not listed below, and the event is still sent with that
 			// id.
-			var hwEventId = (BaseObject.HardwareEventIds)0;
+			var hwEventId = BaseObject.HardwareEventIds.HardwareEventID_Dummy;
 
 			try
 			{
@@ -865,7 +865,7 @@ namespace Etype_CentreSurface
 		private void TBLevel_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
 		{
 			Slider s = (Slider)sender;
-			var hwEventId = (BaseObject.HardwareEventIds)0;
+			var hwEventId = BaseObject.HardwareEventIds.HardwareEventID_Dummy;
 
 			try
 			{
