@@ -372,7 +372,7 @@ namespace Etype_CentreSurface
             // Each call creates a new ShowModel and replaces the previous reference. The cue
             // window itself is created once and reused.
             ShowModel = ViewModel.ShowViewModel.Create(CurrentShowLocation, MyDeviceManager);
-            CueActionsWindow XInhImpWindow = CueActionsWindow.Factory(MyDeviceManager);
+            CueActionsWindow cueActionsWindow = CueActionsWindow.Factory(MyDeviceManager);
 
             if (ActiveShowCueWindow == null)
             {
@@ -396,7 +396,7 @@ namespace Etype_CentreSurface
 
 
                 // Make sure that each window has the correct DataContext assigned
-                XInhImpWindow.DataContext = ActiveShowCueWindow.DataContext = ShowModel;
+                cueActionsWindow.DataContext = ActiveShowCueWindow.DataContext = ShowModel;
 
                 ActiveShowCueWindow.DataContext = ShowModel;
 
