@@ -320,9 +320,9 @@ namespace Etype_CentreSurface
             }
             else
             {
-                // When the layer page exists, its list is used directly instead of reading the
-                // files again.
-                layertolist = myCdm.MainMenu.UserLayerPage.LayersList;
+                // When the layer page exists, a copy of its list is used instead of reading the
+                // files again, so CreateLayerList's rebuild leaves the page's own list alone.
+                layertolist = new List<LayerLibItem>(myCdm.MainMenu.UserLayerPage.LayersList);
             }
 
             foreach (LayerLibItem Layer in layertolist)

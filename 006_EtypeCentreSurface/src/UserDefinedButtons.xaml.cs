@@ -308,7 +308,7 @@ namespace Etype_CentreSurface
             LayerButtonPanel.Children.Clear();
 
             if (myCdm.MainMenu.UserLayerPage == null) CreateLayerList();
-            else layertolist = myCdm.MainMenu.UserLayerPage.LayersList;
+            else layertolist = new List<LayerLibItem>(myCdm.MainMenu.UserLayerPage.LayersList);
 
             foreach (LayerLibItem item in layertolist)
             {
