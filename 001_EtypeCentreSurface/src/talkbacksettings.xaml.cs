@@ -347,10 +347,10 @@ namespace Etype_CentreSurface
             switch (SvID)
             {
                 case (ushort)StateVariableIDs.MonitorSurfaceCtrlIDs.Talk_To_Buses_SW:
-                    TBtoBus_Value = data;
+                    TBtoBuses_Value = data;
                     break;
                 case (ushort)StateVariableIDs.MonitorSurfaceCtrlIDs.Talk_To_Bus_SW:
-                    TBtoBuses_Value = data;
+                    TBtoBus_Value = data;
                     break;
                 case (ushort)StateVariableIDs.MonitorSurfaceCtrlIDs.TalkBackButton:
                     TB_Value = data;

@@ -9,12 +9,13 @@ using LorroFen;
 using Xunit;
 using CentreSurfaceDeviceIDs = Galritra.Objects.StateVariablesIds.StateVariableIDs.CentreSurfaceDeviceIDs;
 using HardwareEventIds = Galritra.Objects.BaseObject.HardwareEventIds;
+using MonitorSurfaceCtrlIDs = Galritra.Objects.StateVariablesIds.StateVariableIDs.MonitorSurfaceCtrlIDs;
 
 namespace Etype_CentreSurface.Tests
 {
     /// <summary>
     /// What the operator does on the started centre: the project page, the brightness window, the
-    /// number pad and the user options.
+    /// number pad, the user options and the talkback page.
     /// </summary>
     [Collection("CentreSurfaceDm")]
     public class OperatorTests
@@ -177,6 +178,28 @@ namespace Etype_CentreSurface.Tests
             {
                 dm.MainMenu = previous;
             }
+        }
+
+        /// <summary>
+        /// The talkback page as the menu opens it (TalkBackSettings.Factory): the console's talk to
+        /// bus and talk to buses switches, as the monitor object hands them on
+        /// (updateTalkbackButtons), each check their own button, TalktoBus and TalktoBuses.
+        /// </summary>
+        [Fact]
+        public void The_talkback_pages_bus_and_buses_buttons_show_their_own_switches()
+        {
+            CentreSurfaceDm dm = CentreSurfaceDmTests.Device();
+            TalkBackSettings page = TalkBackSettings.Factory(App.ScreenIndex, dm);
+
+            page.updatePageButtons((ushort)MonitorSurfaceCtrlIDs.Talk_To_Bus_SW, true);
+            page.updatePageButtons((ushort)MonitorSurfaceCtrlIDs.Talk_To_Buses_SW, false);
+            Assert.True(page.TBtoBus_Value);
+            Assert.False(page.TBtoBuses_Value);
+
+            page.updatePageButtons((ushort)MonitorSurfaceCtrlIDs.Talk_To_Bus_SW, false);
+            page.updatePageButtons((ushort)MonitorSurfaceCtrlIDs.Talk_To_Buses_SW, true);
+            Assert.False(page.TBtoBus_Value);
+            Assert.True(page.TBtoBuses_Value);
         }
     }
 }
