@@ -240,8 +240,8 @@ namespace Etype_CentreSurface
 
 
         /// <summary>
-        /// Fills the caller's bulk message and also subscribes each state variable, so several
-        /// channels can be batched into one message before it is sent.
+        /// Fills the caller's bulk message and also subscribes each state variable, so the
+        /// automation objects of one channel can be batched into one message before it is sent.
         /// </summary>
         public BulkAudioSubscriptionMsg ActivateAssignments(int channelIndex,BulkAudioSubscriptionMsg bulkAudioMessage)
         {
