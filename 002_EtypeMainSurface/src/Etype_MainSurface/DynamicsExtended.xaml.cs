@@ -174,6 +174,9 @@ namespace Etype_MainSurface
             ChannelModeTypeFlags m = topctrls.myMainSurfaceDm.I_O_MappingObj.getMappedInputChannelFlag(chid);
             if (m == ChannelModeTypeFlags.Channel_Stereo_Right)
             {
+                // The last slot is the right half of the strip already shown: nothing to the right.
+                if (current_index + 2 > BaseObject.MaxInputChannels - 1)
+                    return;
                 chid = (ushort)topctrls.myMainSurfaceDm.I_O_MappingObj.getMappedInputIndex((ushort)(current_index + 2));
                 current_index++;
             }
