@@ -1047,8 +1047,9 @@ namespace Galritra.Objects
                 String ChannelName = RightName;
                 // An even walk is the left channel of a pair. In stereo, both slots are written
                 // from the left channel's name. For example, ChannelNameSv3 gives walk 2, which
-                // writes "x.L" to channel 3 and "x.R" to channel 4. An odd walk writes only
-                // RightName to its own slot.
+                // writes "x.L" to channel 3 and "x.R" to channel 4. A pair's mode change back to
+                // mono also sets stereo, so each channel gets its own name. An odd walk writes
+                // only RightName to its own slot.
                 if ((walk % 2) == 0)
                 {
                     ChannelName = LeftName; 
@@ -1137,9 +1138,9 @@ namespace Galritra.Objects
                 else
                 {
                     // In mono, LeftName and RightName come from the two channels of the pair.
-                    // Because SvID is set to the left channel, the extracted method writes only
-                    // LeftName to the left slot on this path.
-                    stereo = false;
+                    // SvID is set to the left channel, and stereo is set so that the extracted
+                    // method also writes RightName over the right slot's old stereo name.
+                    stereo = true;
                     chsv = getSV((UInt16)(AssignVCASvIds.ChannelNameSv1 + chMode));
                     LeftName = ((StateVarsString)chsv).Data;
                     chsv = getSV((UInt16)((UInt16)(AssignVCASvIds.ChannelNameSv1 + chMode) + 1));
@@ -1226,7 +1227,8 @@ namespace Galritra.Objects
                 }
                 else
                 {
-                    stereo = false;
+                    // As on the all-strips path, both channels of the pair take their own names.
+                    stereo = true;
                     chsv = getSV((UInt16)(AssignVCASvIds.ChannelNameSv1 + chMode));
                     LeftName = ((StateVarsString)chsv).Data;
                     chsv = getSV((UInt16)((UInt16)(AssignVCASvIds.ChannelNameSv1 + chMode) + 1));
