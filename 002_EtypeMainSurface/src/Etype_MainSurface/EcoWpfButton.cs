@@ -146,6 +146,35 @@ namespace Etype_MainSurface
                 if (this.Name == "SoloSw16")
                 { myHardwareEvent = BaseObject.HardwareEventIds.HardwareSoloEventID_16; }
 
+                if (this.Name == "IpLayer1_16")
+                { myHardwareEvent = BaseObject.HardwareEventIds.HardwareIpLayer1_16; }
+                if (this.Name == "IpLayer17_32")
+                { myHardwareEvent = BaseObject.HardwareEventIds.HardwareIpLayer17_32; }
+                if (this.Name == "IpLayer33_48")
+                { myHardwareEvent = BaseObject.HardwareEventIds.HardwareIpLayer33_48; }
+                if (this.Name == "IpLayer49_64")
+                { myHardwareEvent = BaseObject.HardwareEventIds.HardwareIpLayer49_64; }
+                if (this.Name == "IpLayer65_80")
+                { myHardwareEvent = BaseObject.HardwareEventIds.HardwareIpLayer65_80; }
+                if (this.Name == "IpLayer81_96")
+                { myHardwareEvent = BaseObject.HardwareEventIds.HardwareIpLayer81_96; }
+                if (this.Name == "IpLayer97_112")
+                { myHardwareEvent = BaseObject.HardwareEventIds.HardwareIpLayer97_112; }
+                if (this.Name == "IpLayer113_128")
+                { myHardwareEvent = BaseObject.HardwareEventIds.HardwareIpLayer113_128; }
+
+                if (this.Name == "OpLayer1_16")
+                { myHardwareEvent = BaseObject.HardwareEventIds.HardwareOpLayer1_16; }
+                if (this.Name == "OpLayer17_32")
+                { myHardwareEvent = BaseObject.HardwareEventIds.HardwareOpLayer17_32; }
+                if (this.Name == "OpLayer33_48")
+                { myHardwareEvent = BaseObject.HardwareEventIds.HardwareOpLayer33_48; }
+                if (this.Name == "OpLayer49_64")
+                { myHardwareEvent = BaseObject.HardwareEventIds.HardwareOpLayer49_64; }
+
+                if (this.Name == "OpLayerVca")
+                { myHardwareEvent = BaseObject.HardwareEventIds.HardwareOpLayerVCA; }
+
                 // ScrollLeft and ScrollRight are matched on both press and release.
                 if (this.Name == "ScrollLeft")
                 { myHardwareEvent = BaseObject.HardwareEventIds.HardwareLeftScroll; }
@@ -164,8 +193,7 @@ namespace Etype_MainSurface
                 if (this.Name == "AssignBottom")
                 { myHardwareEvent = BaseObject.HardwareEventIds.HardwareAssignBottom; }
 
-                // SocketRemapper is matched only on press. The release test list has no entry for
-                // it, so its release goes out with event id 0.
+                // SocketRemapper is matched on both press and release.
                 if (this.Name == "SocketRemapper")
                 { myHardwareEvent = BaseObject.HardwareEventIds.SocketRemapper; }
 
@@ -221,7 +249,7 @@ namespace Etype_MainSurface
                 if (this.Name == "Followbtn")
                 { myHardwareEvent = BaseObject.HardwareEventIds.HardwareFollow; }
 
-                // VCAbtn sends OpLayerVca, the same id the OpLayerVca button sends on release.
+                // VCAbtn sends OpLayerVca, the same id the OpLayerVca button sends.
                 if (this.Name == "VCAbtn")
                 { myHardwareEvent = BaseObject.HardwareEventIds.HardwareOpLayerVCA; }
 
@@ -463,6 +491,9 @@ namespace Etype_MainSurface
                 else if (this.Name == "OpLayerVca")
                 { myHardwareEvent = BaseObject.HardwareEventIds.HardwareOpLayerVCA; }
 
+                else if (this.Name == "SocketRemapper")
+                { myHardwareEvent = BaseObject.HardwareEventIds.SocketRemapper; }
+
                 // Only one name can match, because every name tested in this method is different.
                 // That keeps mixing the else-if chain above with the separate ifs from here on
                 // harmless. A new entry must use a name not tested earlier, or it will override
@@ -533,8 +564,8 @@ namespace Etype_MainSurface
                 if (this.Name == "Followbtn")
                 { myHardwareEvent = BaseObject.HardwareEventIds.HardwareFollow; }
 
-                // VCAbtn is the one name on this side that maps to OpLayerVca on both press and
-                // release. The OpLayerVca button itself is tested only in the release chain.
+                // VCAbtn maps to OpLayerVca, as the OpLayerVca button itself does, on both press
+                // and release.
                 if (this.Name == "VCAbtn")
                 { myHardwareEvent = BaseObject.HardwareEventIds.HardwareOpLayerVCA; }
 
