@@ -1,7 +1,12 @@
+using System;
 using System.IO;
 using System.IO.Compression;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
+using Galritra;
 using Galritra.Messages;
+using Galritra.Objects;
 using Xunit;
 
 namespace MelriRa.Tests
@@ -85,6 +90,85 @@ namespace MelriRa.Tests
             Assert.Equal(Message.eMsgType.AckMsg, got.MessageType);
             Assert.Equal((ushort)1, got.DestHandle);
             Assert.Equal((ushort)9, got.SrcHandle);
+        }
+
+        /// <summary>
+        /// An object on the surface that keeps the last message the pipe's reader hands it.
+        /// </summary>
+        private sealed class Receiver : SurfaceObject
+        {
+            public Message Got;
+
+            public Receiver(TestSurface dm) : base(dm)
+            {
+                Handle = dm.CurrentHandle++;
+                Name = "Receiver";
+            }
+
+            public override ushort EntryPointMessage(Message message)
+            {
+                Got = message;
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// A type of no message, which the far end of the pipe could put in the stream.
+        /// </summary>
+        [Serializable]
+        private sealed class NotAMessage : ISerializable
+        {
+            public static bool Built;
+
+            public NotAMessage() { }
+
+            private NotAMessage(SerializationInfo info, StreamingContext context)
+            {
+                Built = true;
+            }
+
+            public void GetObjectData(SerializationInfo info, StreamingContext context) { }
+        }
+
+        /// <summary>
+        /// What the far end of the pipe sends, read by the surface client's receive path
+        /// (SurfaceComms.processMessage) as a local pipe hands it on.
+        /// </summary>
+        private static void FromPipe(TestSurface surface, object sent)
+        {
+            MemoryStream pipe = new MemoryStream();
+            new BinaryFormatter().Serialize(pipe, sent);
+            pipe.Position = 0;
+            Type comms = typeof(SurfaceClient).Assembly.GetType("Galritra.SurfaceComms");
+            object reader = Activator.CreateInstance(comms, true);
+            comms.GetMethod("setSurfaceDM").Invoke(reader, new object[] { surface });
+            comms.GetMethod("processMessage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(reader, new object[] { pipe });
+        }
+
+        [Fact]
+        public void The_pipe_reader_hands_on_the_engines_messages_and_builds_no_other_type()
+        {
+            TestSurface surface = new TestSurface();
+            Receiver receiver = surface.Add(new Receiver(surface));
+
+            FromPipe(surface, new AudioObjectAckMsg { ObjectName = Globals.STR_AudioRackName, ObjectHandle = 7, DestHandle = surface.Handle });
+            Assert.Equal(1, surface.RackStarts);
+
+            FromPipe(surface, new DataMsg { DestHandle = receiver.Handle, SvParamID = 12, DataBlock = new byte[] { 4 }, DataString = "Vocal" });
+            DataMsg data = Assert.IsType<DataMsg>(receiver.Got);
+            Assert.Equal(new byte[] { 4 }, data.DataBlock);
+            Assert.Equal("Vocal", data.DataString);
+
+            BulkAudioSubscriptionMsg bulk = new BulkAudioSubscriptionMsg { DestHandle = receiver.Handle };
+            bulk.addedAudioChannelIn(new SingleAudioLink(21, 3, 5));
+            FromPipe(surface, bulk);
+            SingleAudioLink link = Assert.IsType<SingleAudioLink>(Assert.Single(Assert.IsType<BulkAudioSubscriptionMsg>(receiver.Got).BulkMessage));
+            Assert.Equal((ushort)21, link.AudioSubscriberSvID);
+            Assert.Equal((ushort)3, link.SurfaceSubscriberHandle);
+            Assert.Equal((ushort)5, link.SurfaceSubscriberSvID);
+
+            FromPipe(surface, new NotAMessage());
+            Assert.False(NotAMessage.Built);
         }
     }
 }

@@ -1,8 +1,10 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.IO.Compression;
 using System.IO.Pipes;
 using System.Runtime.InteropServices;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Principal;
 using System.Threading;
@@ -205,7 +207,7 @@ namespace Galritra
         {
             Galritra.Messages.Message RxMessage = new Galritra.Messages.Message();
 
-            System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter() { Binder = new MessageBinder() };
             // extract message from pipe
             try
             {
@@ -228,6 +230,21 @@ namespace Galritra
             {
                 Microsoft.Practices.EnterpriseLibrary.Logging.Logger.Write(String.Format("Audio Object for Handle {0} can be found", RxMessage.DestHandle), MelriRa.Properties.ClassSettings.Default.ProcessName);
                 Microsoft.Practices.EnterpriseLibrary.Logging.Logger.Write(String.Format("Exception {0}", Ex), MelriRa.Properties.ClassSettings.Default.ProcessName);
+            }
+        }
+
+        /// <summary>
+        /// Lets the pipe's reader build only what a message holds: the messages themselves and a bulk
+        /// message's list of links. Any other type in the stream is refused before it is built.
+        /// </summary>
+        private sealed class MessageBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = (typeName == typeof(ArrayList).FullName) ? typeof(ArrayList) : typeof(Galritra.Messages.Message).Assembly.GetType(typeName);
+                if ((type == typeof(ArrayList)) || (type == typeof(Galritra.Messages.SingleAudioLink)) || typeof(Galritra.Messages.Message).IsAssignableFrom(type))
+                    return type;
+                throw new SerializationException(String.Format("{0} is not part of a pipe message", typeName));
             }
         }
     }
