@@ -51,7 +51,7 @@ namespace CueControls
 			get { return (Int32)GetValue(MinValueProperty); }
 			set
 			{
-				if (value < MinValue) value = MinValue;
+				if (value > MaxValue) value = MaxValue;
 				SetValue(MinValueProperty, value);
 				UpdateScaleFactor();
 			}
@@ -62,7 +62,7 @@ namespace CueControls
 			get { return (Int32)GetValue(MaxValueProperty); }
 			set
 			{
-				if (value > MaxValue) value = MaxValue;
+				if (value < MinValue) value = MinValue;
 				SetValue(MaxValueProperty, value);
 				UpdateScaleFactor();
 			}
