@@ -183,8 +183,8 @@ namespace Etype_AutoSurface.ViewModel
             }
         }
         /// <summary>
-        /// Both flags depend on IsParam1Visible, yet only their own names raise change events.
-        /// Changing IsParam1Visible alone does not tell bindings that these values changed.
+        /// Both flags depend on IsParam1Visible, so setting IsParam1Visible raises their change
+        /// events too.
         /// </summary>
         public Boolean IsParam1Note
         {
@@ -256,6 +256,8 @@ namespace Etype_AutoSurface.ViewModel
             {
                 _IsParam1Visible = value;
                 OnPropertyChanged("IsParam1Visible");
+                OnPropertyChanged("IsParam1Note");
+                OnPropertyChanged("IsParam1Value");
             }
         }
         public Boolean IsParam2Visible
