@@ -357,8 +357,9 @@ namespace Etype_CentreSurface
                     Number = Convert.ToInt16(doc.Root.Attribute("Number").Value)
                 };
                 // Because of short-circuit evaluation, UserLayerPage is read only for Master
-                // layers. Those are listed only when ControlTypeAllowed is set.
-                if (newlist.Type != LayerLibItem.LayerType.COM_LAYER || myCdm.MainMenu.UserLayerPage.ControlTypeAllowed)
+                // layers. Those are left out only when the layer page exists and clears
+                // ControlTypeAllowed; with no layer page they are listed, as it starts true.
+                if (newlist.Type != LayerLibItem.LayerType.COM_LAYER || myCdm.MainMenu.UserLayerPage?.ControlTypeAllowed != false)
                 {
                     layertolist.Add(newlist);
                 }
