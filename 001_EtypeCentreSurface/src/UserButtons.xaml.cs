@@ -368,8 +368,9 @@ namespace Etype_CentreSurface
                     Active = Convert.ToBoolean(XMLDoc.Root.Attribute("Active").Value),
                     Number = Convert.ToInt16(XMLDoc.Root.Attribute("Number").Value),
                 };
-                /* control layers cannot be chosen unless there is a control surface attached */
-                if (!(addLine.Type == LayerLibItem.LayerType.COM_LAYER && myCdm.MainMenu.UserLayerPage.ControlTypeAllowed == false))
+                /* control layers cannot be chosen unless there is a control surface attached; with no
+                   layer page yet they are listed, as its ControlTypeAllowed starts true */
+                if (!(addLine.Type == LayerLibItem.LayerType.COM_LAYER && myCdm.MainMenu.UserLayerPage?.ControlTypeAllowed == false))
                 {
                     layertolist.Add(addLine);
                 }
