@@ -890,7 +890,7 @@ namespace Etype_MainSurface
         {
             StateVars myStateVar;
 
-            MyDm.InputGainLeft.SvMap.TryGetValue(InputGainObj.InputGainSvIds.InputGain_LeftAB_Status, out myStateVar);
+            (IsLeftWnd ? MyDm.InputGainLeft : MyDm.InputGainRight).SvMap.TryGetValue(InputGainObj.InputGainSvIds.InputGain_LeftAB_Status, out myStateVar);
             if (((StateVarsSwitch)myStateVar).Data == 0)
                 Is_A_Selected = true;
             else
