@@ -43,5 +43,27 @@ namespace Etype_MainSurface.Tests
             Assert.NotEmpty(surface.Writes);
             Assert.All(surface.Writes, cmd => Assert.Equal((int)SwitchDrv.SwitchColours.GREEN, cmd[3] >> 4));
         }
+
+        /// <summary>
+        /// The assign controller's assign mode lights its top assign key (AssignTop) and makes it
+        /// flash fast; leaving the mode turns the key off again.
+        /// </summary>
+        [Fact]
+        public void Assign_mode_lights_and_flashes_the_top_assign_key_and_its_exit_clears_it()
+        {
+            var surface = new BoardSurface();
+            var assign = new AssignControllerObj(surface);
+            var top = (SwitchObj)surface.ObjectNameMap["AssignTop"];
+            surface.Writes.Clear();
+
+            assign.AssignFunction(0);
+
+            Assert.Equal(1, ((StateVarsSwitch)top.getSV((ushort)StateVariableIDs.SwitchSvIds.Status)).Data);
+            Assert.Contains(surface.Writes, cmd => (cmd[3] & 0x0F) == (int)SwitchDrv.SwitchFlash.LED_FAST_PHASE_1);
+
+            assign.AssignExitFunction(0);
+
+            Assert.Equal(0, ((StateVarsSwitch)top.getSV((ushort)StateVariableIDs.SwitchSvIds.Status)).Data);
+        }
     }
 }

@@ -62,6 +62,8 @@ namespace Galritra.Objects
             AssignSafeSW.SetOffOnColours(SwitchDrv.SwitchColours.BL, SwitchDrv.SwitchColours.WH);
             ((MainSurfaceDm)dm).ObjectHandleMap.Add(AssignSafeSW.Handle, AssignSafeSW);
             ((MainSurfaceDm)dm).ObjectNameMap.Add(AssignSafeSW.Name, AssignSafeSW);
+            // AssignFunction and AssignExitFunction light and flash this same AssignTop switch.
+            TopAssignSW = AssignSafeSW;
             AssignSafeSW.SwitchModeSV.Data = 0x01;
             AssignSafeSV = new StateVarsSwitch(0x00, false, false);
             SvMap.Add(StateVariableIDs.AssignCtlSvIds.Safe, AssignSafeSV);

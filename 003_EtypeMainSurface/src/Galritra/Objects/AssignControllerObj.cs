@@ -80,6 +80,8 @@ namespace Galritra.Objects
             AssignSafeSW.SetOffOnColours(SwitchDrv.SwitchColours.OffColour1,SwitchDrv.SwitchColours.OnColour1);
             ((MainSurfaceDm)dm).ObjectHandleMap.Add(AssignSafeSW.Handle, AssignSafeSW);
             ((MainSurfaceDm)dm).ObjectNameMap.Add(AssignSafeSW.Name, AssignSafeSW);
+            // AssignFunction and AssignExitFunction light and flash this same AssignTop switch.
+            TopAssignSW = AssignSafeSW;
             
             AssignSafeSW.SwitchModeSV.Data = ((byte)SwitchDrv.SwitchFunctions.OnlyMomentary);
 
