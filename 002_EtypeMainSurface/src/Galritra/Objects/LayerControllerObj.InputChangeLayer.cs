@@ -768,11 +768,11 @@ namespace Galritra.Objects
                                     Alt65_80 = true;
                                     if(BaseObject.MaxOutputChannels == 62)
                                     {
-                                        ScrollToNewOpChanel((ushort)(43 - BaseObject.GlobalBusOffset), 0, false);
+                                        ScrollToNewOpChanel((ushort)(49 - BaseObject.GlobalBusOffset), 0, false);
                                     }
                                     else
                                     {
-                                        ScrollToNewOpChanel((ushort)(49 - BaseObject.GlobalBusOffset), 0, false);
+                                        ScrollToNewOpChanel((ushort)(43 - BaseObject.GlobalBusOffset), 0, false);
                                     }
                                 }
                             }

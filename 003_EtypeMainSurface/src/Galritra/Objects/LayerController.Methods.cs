@@ -803,8 +803,8 @@ namespace Galritra.Objects
                             InputLayerActive = false;
                             VcaLayerActive = false;
                             // With 48 outputs this always goes to strip 35. Otherwise presses
-                            // alternate: Alt33_48 true goes to 35 and clears it; false goes to 43
-                            // for 62 outputs or 49 for others, and sets it. All values are minus
+                            // alternate: Alt33_48 true goes to 35 and clears it; false goes to 49
+                            // for 62 outputs or 43 for others, and sets it. All values are minus
                             // GlobalBusOffset.
                             if (MaxOutputChannels == 48)
                             {
@@ -822,11 +822,11 @@ namespace Galritra.Objects
                                 Alt65_80 = true;
                                 if (MaxOutputChannels == 62)
                                 {
-                                    ScrollToNewOpChanel((ushort)(43 - GlobalBusOffset), 0, false, true);
+                                    ScrollToNewOpChanel((ushort)(49 - GlobalBusOffset), 0, false, true);
                                 }
                                 else
                                 {
-                                    ScrollToNewOpChanel((ushort)(49 - GlobalBusOffset), 0, false, true);
+                                    ScrollToNewOpChanel((ushort)(43 - GlobalBusOffset), 0, false, true);
                                 }
                             }
                         }
