@@ -346,8 +346,8 @@ namespace Galritra.Objects
             }
             /// <summary>
             /// The delta arrives as a little-endian 16-bit count in blockdata[0..1]. For {3, 0},
-            /// dir is 3 and the position moves up three steps. For {0xFF, 0xFF}, dir is -1. Any
-            /// zero or negative delta moves down exactly one step, whatever its size.
+            /// dir is 3 and the position moves up three steps. For {0xFE, 0xFF}, dir is -2 and the
+            /// position moves down two steps; a zero delta does not move it.
             /// </summary>
             public void moved(byte[] blockdata)
             {
@@ -369,7 +369,7 @@ namespace Galritra.Objects
                 }
                 else
                 {
-                    CurrentPosition = (short)(CurrentPosition - 1);
+                    CurrentPosition = (short)(CurrentPosition + dir);
                     if (CurrentPosition < MinValue)
                     {
                         CurrentPosition = MinValue;

@@ -452,8 +452,8 @@ namespace Galritra.Objects
                 changedelta = (short)(changedelta << 8);
                 changedelta += blockdata[0];
                 // A positive delta moves up by its full size and is clamped to MaxValue. A zero or
-                // negative delta always steps down by exactly one, whatever its size, and is
-                // clamped to MinValue.
+                // negative delta moves down by its full size (zero does not move) and is clamped
+                // to MinValue.
                 if (changedelta > 0)
                 {
                     m_CurrentPosition += changedelta;
@@ -462,7 +462,7 @@ namespace Galritra.Objects
                 }
                 else
                 {
-                    m_CurrentPosition--;
+                    m_CurrentPosition += changedelta;
                     if (m_CurrentPosition < m_MinValue)
                         m_CurrentPosition = m_MinValue;
                 }
