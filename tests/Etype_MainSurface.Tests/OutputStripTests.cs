@@ -90,6 +90,21 @@ namespace Etype_MainSurface.Tests
         }
 
         /// <summary>
+        /// The bus input trim encoder steps the same way: two steps down from 5 give 3, and 0 stays.
+        /// </summary>
+        [Fact]
+        public void The_bus_input_trim_encoder_moves_by_the_whole_count_down_and_not_on_zero()
+        {
+            var encoder = new BusInputTrimObj.encoderData(new float[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, 0, 10, 5);
+
+            encoder.moved(new byte[] { 0xFE, 0xFF });
+            Assert.Equal(3, encoder.CurrentPosition);
+
+            encoder.moved(new byte[] { 0, 0 });
+            Assert.Equal(3, encoder.CurrentPosition);
+        }
+
+        /// <summary>
         /// A custom layer's LCR item (a master channel) binds the slot's output object to that
         /// channel, as its output items do; the strip's screen controls come next, from the
         /// multi-channel window, which Mono cannot open.

@@ -1874,7 +1874,7 @@ namespace Galritra.Objects
 
             /// <summary>
             /// The count is 16 bits, low byte first. A positive count moves up by that amount,
-            /// while zero or any negative count moves down by exactly one.
+            /// and a negative count down by that amount; zero does not move.
             /// </summary>
             public void moved(Byte[] blockdata)
             {
@@ -1882,7 +1882,6 @@ namespace Galritra.Objects
                 cnt = (Int16)(cnt << 8);
                 cnt += (Int16)blockdata[0];
 
-                // Zero is treated as a backward step.
                 if (cnt > 0)
                 {
                     // The short addition can wrap past 32767 before the MaxValue clamp is checked.
@@ -1894,7 +1893,7 @@ namespace Galritra.Objects
                 }
                 else
                 {
-                    CurrentPosition -= 1;
+                    CurrentPosition += cnt;
                     if (CurrentPosition < MinValue)
                     {
                         CurrentPosition = MinValue;

@@ -196,9 +196,9 @@ namespace Galritra.Objects
 
                 NoOfclicks += blockdata[0];
 
-                // Positive counts advance by the full count and clamp at MaxValue. Zero or
-                // negative counts step back by exactly one whatever their size, and clamp at
-                // MinValue. {0x02,0x00} moves +2, and {0xFE,0xFF} moves back only 1.
+                // Positive counts advance by the full count and clamp at MaxValue. Negative
+                // counts step back by the full count and clamp at MinValue; zero does not move.
+                // {0x02,0x00} moves +2, and {0xFE,0xFF} moves back 2.
                 if (NoOfclicks > 0)
                 {
                     CurrentPosition += NoOfclicks;
@@ -209,7 +209,7 @@ namespace Galritra.Objects
                 }
                 else
                 {
-                    CurrentPosition--;
+                    CurrentPosition += NoOfclicks;
                     if (CurrentPosition < MinValue)
                     {
                         CurrentPosition = MinValue;
