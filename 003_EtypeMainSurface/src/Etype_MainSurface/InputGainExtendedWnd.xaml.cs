@@ -883,14 +883,15 @@ namespace Etype_MainSurface
         #region Window Control
         public bool Is_A_Selected { get; set; } = false;
         /// <summary>
-        /// A Data value of 0 in InputGain_LeftAB_Status means A is selected; any other value means it is
+        /// A Data value of 0 in the column's AB status (InputGain_LeftAB_Status unless the right
+        /// column passes InputGain_RightAB_Status) means A is selected; any other value means it is
         /// not. The state var must be a StateVarsSwitch.
         /// </summary>
-        void getChannelStatus()
+        void getChannelStatus(InputGainObj.InputGainSvIds abStatus = InputGainObj.InputGainSvIds.InputGain_LeftAB_Status)
         {
             StateVars myStateVar;
 
-            (IsLeftWnd ? MyDm.InputGainLeft : MyDm.InputGainRight).SvMap.TryGetValue(InputGainObj.InputGainSvIds.InputGain_LeftAB_Status, out myStateVar);
+            (IsLeftWnd ? MyDm.InputGainLeft : MyDm.InputGainRight).SvMap.TryGetValue(abStatus, out myStateVar);
             if (((StateVarsSwitch)myStateVar).Data == 0)
                 Is_A_Selected = true;
             else
@@ -1182,7 +1183,7 @@ namespace Etype_MainSurface
                 }
             }
             CloseExtenedBusWindows();
-            getChannelStatus();
+            getChannelStatus(InputGainObj.InputGainSvIds.InputGain_RightAB_Status);
             ToggleBtnLeftAssignInput.IsChecked = false;
             ToggleBtnLeftAssignDirect.IsChecked = false;
             ToggleBtnLeftAssignSend.IsChecked = false;
@@ -1230,7 +1231,7 @@ namespace Etype_MainSurface
                 }
             }
             CloseExtenedBusWindows();
-            getChannelStatus();
+            getChannelStatus(InputGainObj.InputGainSvIds.InputGain_RightAB_Status);
             ToggleBtnLeftAssignInput.IsChecked = false;
             ToggleBtnLeftAssignDirect.IsChecked = false;
             ToggleBtnLeftAssignSend.IsChecked = false;
@@ -1278,7 +1279,7 @@ namespace Etype_MainSurface
                 }
             }
             CloseExtenedBusWindows();
-            getChannelStatus();
+            getChannelStatus(InputGainObj.InputGainSvIds.InputGain_RightAB_Status);
 
             ToggleBtnLeftAssignInput.IsChecked = false;
             ToggleBtnLeftAssignDirect.IsChecked = false;
@@ -1328,7 +1329,7 @@ namespace Etype_MainSurface
                 }
             }
             CloseExtenedBusWindows();
-            getChannelStatus();
+            getChannelStatus(InputGainObj.InputGainSvIds.InputGain_RightAB_Status);
             ToggleBtnLeftAssignInput.IsChecked = false;
             ToggleBtnLeftAssignDirect.IsChecked = false;
             ToggleBtnLeftAssignSend.IsChecked = false;
