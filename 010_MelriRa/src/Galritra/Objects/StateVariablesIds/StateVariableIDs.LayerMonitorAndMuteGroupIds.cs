@@ -1217,7 +1217,8 @@ namespace Galritra.Objects.StateVariablesIds
         }
         public enum NamedRoutingDestinationIds : ushort
         {
-            MixBusPanMeterSelectLeft1
+            // the audio device's first bus slot, the 133 + bus number that 003's copy and the output strips use
+            MixBusPanMeterSelectLeft1 = 133
         }
         public enum NoOfOutputs
         {
