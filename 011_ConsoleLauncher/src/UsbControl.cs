@@ -638,6 +638,7 @@ namespace ConsoleLauncher
                             this.fadernumber = 16;
                         }
 
+                        this.FaderTableArray[0] = new FaderCalData.faderDataTable();
                         XmlWriterSettings settings = new XmlWriterSettings { Encoding = Encoding.UTF8, Indent = true };
                         this.Xmlwriter = XmlWriter.Create(File, settings);
 
