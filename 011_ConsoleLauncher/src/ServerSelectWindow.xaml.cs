@@ -81,7 +81,7 @@ namespace ConsoleLauncher
             WindowCreateTimer.Interval = TimeSpan.FromMilliseconds(20);
             WindowCreateTimer.Tick += new EventHandler(WindowCreateTimerAction);
             // The scan runs off the UI thread, and all UI changes go through Dispatcher.Invoke.
-            DoitThread = new Thread(doit);
+            DoitThread = new Thread(doit) { IsBackground = true };
             DoitThread.Start();
         }
         private void WindowCreateTimerAction(object sender, EventArgs e)
@@ -142,7 +142,7 @@ namespace ConsoleLauncher
             NetworkBrowser.scancounter = 0;
             DoitThread = null;
             Thread.Sleep(1000);
-            DoitThread = new Thread(doit);
+            DoitThread = new Thread(doit) { IsBackground = true };
             DoitThread.Start();
             WindowCreateTimer.Start();
          }
