@@ -1,4 +1,6 @@
+using System.Reflection;
 using Galritra.Objects;
+using Galritra.Objects.StateVariablesIds;
 using Xunit;
 
 namespace Etype_MainSurface.Tests
@@ -43,6 +45,25 @@ namespace Etype_MainSurface.Tests
 
             Assert.Equal(1, left8.getSwitchStatus());
             Assert.Equal(1, right5.getSwitchStatus());
+        }
+
+        /// <summary>
+        /// Set 2 chosen before Set 1 ever was leaves the set switches and the replayed buttons at
+        /// Set 1 (UserSetFunction), so Set 1 stays the active set, whose buttons 0 to 9 take their
+        /// texts. The bank's button texts as Initdata adds them, none received yet.
+        /// </summary>
+        [Fact]
+        public void Set2BeforeSet1_KeepsSet1Active()
+        {
+            var bank = new UserDefsButtonsObj(f.Dm, false);
+            for (int x = 0; x < BaseObject.MaxUserDefButtons; x++)
+            {
+                bank.SvMap[(StateVariableIDs.UserDefButtonsCtrl)x] = new StateVarsString(null);
+            }
+
+            bank.UserSetFunction((ushort)StateVariableIDs.UserDefButtonsCtrl.UserSet2);
+
+            Assert.Equal(StateVariableIDs.UserDefButtonsCtrl.UserSet1, typeof(UserDefsButtonsObj).GetField("WhichSet", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(bank));
         }
     }
 }

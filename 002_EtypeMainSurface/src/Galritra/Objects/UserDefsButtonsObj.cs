@@ -90,8 +90,8 @@ namespace Galritra.Objects
         // Misc
         StateVariableIDs.UserDefButtonsCtrl WhichSet = StateVariableIDs.UserDefButtonsCtrl.UserSet1;
         /// <summary>
-        /// Stays false until Set 1 has been selected once. Until then a Set 2 request changes
-        /// WhichSet but does not light the Set 2 switch or move StartButton to 10.
+        /// Stays false until Set 1 has been selected once. Until then a Set 2 request leaves
+        /// WhichSet at Set 1 and does not light the Set 2 switch or move StartButton to 10.
         /// </summary>
         private bool startflag = false;
 
@@ -716,10 +716,9 @@ namespace Galritra.Objects
         {
             StateVars SvTemp;
             SvMap.TryGetValue((StateVariableIDs.UserDefButtonsCtrl)(byte)SwitchSvid, out SvTemp);
-            // WhichSet is updated even when Set 2 is ignored because startflag is still false. In
-            // that case the loop below reruns buttons 0 to 9, and UserLayerButtonProcessor drops
-            // all of them.
-            WhichSet = (StateVariableIDs.UserDefButtonsCtrl)(byte)SwitchSvid;
+            // While startflag is still false, Set 2 is ignored and WhichSet stays Set 1, so the
+            // loop below reruns buttons 0 to 9, the set the switches still show.
+            WhichSet = startflag ? (StateVariableIDs.UserDefButtonsCtrl)(byte)SwitchSvid : StateVariableIDs.UserDefButtonsCtrl.UserSet1;
             ushort StartButton = 0;
 
             switch (((StateVariableIDs.UserDefButtonsCtrl)(byte)SwitchSvid))

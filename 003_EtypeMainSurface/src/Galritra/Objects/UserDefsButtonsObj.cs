@@ -885,7 +885,7 @@ namespace Galritra.Objects
       StateVars TempSV;
       this.SvMap.TryGetValue((UserDefButtonsCtrl)((byte)SwitchSvid), out TempSV);
       // Stored before the replay loop because UserLayerButtonProcessor filters on WhichSet.
-      this.WhichSet = (UserDefButtonsCtrl)((byte)SwitchSvid);
+      this.WhichSet = this.startflag ? (UserDefButtonsCtrl)((byte)SwitchSvid) : UserDefButtonsCtrl.UserSet1;
       ushort offset = 0;
 
       var temp = (UserDefButtonsCtrl)((byte)SwitchSvid);
@@ -898,8 +898,7 @@ namespace Galritra.Objects
           break;
         case UserDefButtonsCtrl.UserSet2:
           // Set R only takes effect once set L has been chosen. Before that the offset stays 0
-          // while WhichSet is already SetR, so every replayed SV below 10 is dropped and nothing
-          // is redrawn.
+          // and WhichSet stays SetL, so the replay redraws set L's buttons.
           if (this.startflag)
           {
             this.Set2Sw.updateSwitchStatus(1);
