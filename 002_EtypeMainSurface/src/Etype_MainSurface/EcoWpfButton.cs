@@ -333,7 +333,7 @@ namespace Etype_MainSurface
                 // Every failure in the try ends up here: the cast, a missing Tag, or an exception
                 // from HardwareEventFunction. The full exception text is written under the process
                 // name from the class settings, and nothing is rethrown to the UI.
-                Logger.Write(string.Format(ex.ToString(), new object[0]), MelriRa.Properties.ClassSettings.Default.ProcessName);
+                Logger.Write(ex.ToString(), MelriRa.Properties.ClassSettings.Default.ProcessName);
         
             }
                       
@@ -640,7 +640,7 @@ namespace Etype_MainSurface
             {
                 // Release failures are logged the same way as press failures. A failed release can
                 // leave the device holding a press that is never cleared by this method.
-                Logger.Write(string.Format(ex.ToString(), new object[0]), MelriRa.Properties.ClassSettings.Default.ProcessName);
+                Logger.Write(ex.ToString(), MelriRa.Properties.ClassSettings.Default.ProcessName);
                
             }
            
