@@ -330,10 +330,10 @@ namespace Galritra.Objects
                         CurrentPosition = (short)(i - 1);
                     }
                 }
-                // If no entry crosses a bound, the raw Min or Max value is cast to short and used
-                // as the index. In that case the index is not checked against the table length.
+                // If no entry is above Max, the last index of the table is the limit. If no entry
+                // reaches Min, the raw Min value is cast to short and used as the index, unchecked.
                 if (!maxDef)
-                    MaxValue = (short)max;
+                    MaxValue = (short)(size - 1);
                 if (!minDef)
                     MinValue = (short)min;
             }

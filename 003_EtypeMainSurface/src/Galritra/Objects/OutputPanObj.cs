@@ -424,10 +424,11 @@ namespace Galritra.Objects
                     }
                 }
 
-                // When no entry passes a limit, the raw limit is cast and used as the index. If no
-                // entry exceeds init, CurrentPosition stays at its default of 0.
+                // When no entry is above Max, the last index is the limit. When no entry reaches Min,
+                // the raw limit is cast and used as the index. If no entry exceeds init,
+                // CurrentPosition stays at its default of 0.
                 if(foundmax==false)
-                    MaxValue = (short)tmpmax;
+                    MaxValue = (short)(items - 1);
 
                 if (foundmin == false)
                     MinValue = (short)tmpmin;
