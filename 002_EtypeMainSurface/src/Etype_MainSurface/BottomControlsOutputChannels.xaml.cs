@@ -254,7 +254,7 @@ namespace Etype_MainSurface
             }
             myMainSurfaceDm.busesSetupWndMain.IsOnSideCarScreen = isDALRIVIK8SideCarConsole;
 
-            ushort chnum = btmctrlsclas.StripIndex;                                                 // controls all of the above   
+            ushort chnum = (ushort)btmctrlsclas.StripIndex;                                         // controls all of the above   
             chnum -= (ushort)BaseObject.MaxMixChannels;
             int mappedmode = myMainSurfaceDm.O_O_MappingObj.getMappedOutputChannel(chnum);          // find what output is mapped to this ourput strip
 
