@@ -654,6 +654,7 @@ namespace Etype_CentreSurface
                 ImportFinished(false, false);
             };
 
+            longOperationInProgress = true;
             importThread.RunWorkerAsync(projectName);
 
             return ConfigImported;

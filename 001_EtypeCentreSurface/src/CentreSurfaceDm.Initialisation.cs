@@ -87,6 +87,7 @@ namespace Etype_CentreSurface
                 // The progress window closes first, before any page refresh, so the user sees the
                 // refreshed pages rather than the progress bar.
                 LongOperationWindow.Close();
+                longOperationInProgress = false;
 
                 // The user options page is reloaded only when project settings files came in;
                 // otherwise it keeps its current content.

@@ -277,6 +277,7 @@ namespace Etype_CentreSurface
                 // The progress window is closed first, so it is gone even if a later page refresh
                 // fails.
                 this.LongOperationWindow.Close();
+                longOperationInProgress = false;
 
                 if (ProjectSettingsFilesImported)
                 {

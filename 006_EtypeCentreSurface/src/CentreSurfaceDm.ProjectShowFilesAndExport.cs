@@ -559,6 +559,7 @@ namespace Etype_CentreSurface
                 importThread.CancelAsync();
                 ImportFinished(false, false);
             };
+            longOperationInProgress = true;
             // The object name is passed on as DoWorkEventArgs.Argument.
             importThread.RunWorkerAsync(objectName);
             return mainWindow;
