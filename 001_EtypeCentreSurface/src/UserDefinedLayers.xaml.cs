@@ -254,8 +254,6 @@ namespace Etype_CentreSurface
             {
                 IEnumerable<string> Files = Directory.EnumerateFiles(_SettingsPath);
                 string result = string.Empty;
-                bool onLeftSide = true;
-                bool onLeftScreen = true;
                 foreach (string s in Files)
                 {
                     using (var sr = new StreamReader(s))
@@ -292,11 +290,12 @@ namespace Etype_CentreSurface
                         Height = 80
                     };
 
+                    bool onLeftSide = true;
+                    bool onLeftScreen = true;
                     if (ltype != LayerLibItem.LayerType.COM_LAYER)
                     {
-                        // onLeftSide and onLeftScreen are declared outside the loop. A file
-                        // without OnLeftSide therefore reuses the values of the last file that had
-                        // one, which start as true.
+                        // Common layers and files without OnLeftSide (or IsonLeftScreen) keep
+                        // these values true, set afresh for each file.
                         if (xdoc.Root.Attribute("OnLeftSide") != null)
                         {
                             onLeftSide = Convert.ToBoolean(xdoc.Root.Attribute("OnLeftSide").Value);
