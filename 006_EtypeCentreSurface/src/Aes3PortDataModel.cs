@@ -8,12 +8,11 @@ namespace Etype_CentreSurface
     /// View model for the four AES ports. Each port's settings sit in an AESPortData instance,
     /// which the setters swap by reference.
     /// </summary>
-    public class Aes3ConfigDataModel : INotifyPropertyChanged
+    public class Aes3PortDataModel : INotifyPropertyChanged
     {
         
         /// <summary>
-        /// Zero-based. AESobj adds 1 when writing a clock source into its state variable, so PORT1
-        /// (1) is sent as 2.
+        /// Zero-based: AUTO is 0 and PORT1 is 1.
         /// </summary>
         public enum AESClockSource
         {
@@ -26,7 +25,7 @@ namespace Etype_CentreSurface
             WORDCLOCK,
         }
         /// <summary>
-        /// Zero-based, like AESClockSource. AESobj sends HS48K (1) as 2.
+        /// Zero-based, like AESClockSource: HS44K1 is 0 and HS48K is 1.
         /// </summary>
         public enum AESSampleRate
         {
@@ -242,8 +241,8 @@ namespace Etype_CentreSurface
         #endregion
 
         /// <summary>
-        /// A plain mutable holder with no equality override. AESobj's ID arithmetic expects PortNo
-        /// to be 1–4.
+        /// A plain mutable holder with no equality override. PortNo is 1–4, as the four port
+        /// fields above set it.
         /// </summary>
         public class AESPortData
         {
