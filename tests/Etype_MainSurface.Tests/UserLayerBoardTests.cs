@@ -50,7 +50,7 @@ namespace Etype_MainSurface.Tests
         /// <summary>
         /// Set 2 chosen before Set 1 ever was leaves the set switches and the replayed buttons at
         /// Set 1 (UserSetFunction), so Set 1 stays the active set, whose buttons 0 to 9 take their
-        /// texts. The bank's button texts as Initdata adds them, none received yet.
+        /// texts. The bank's button texts hold no text yet, so the replay draws nothing.
         /// </summary>
         [Fact]
         public void Set2BeforeSet1_KeepsSet1Active()
